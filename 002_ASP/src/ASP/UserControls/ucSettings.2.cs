@@ -1,0 +1,191 @@
+using System;
+using System.Windows.Forms;
+using ScanEngine.Utils;
+using ScanEngine.Core;
+
+namespace ASP.UserControls
+{
+    public partial class ucSettings : System.Windows.Forms.UserControl
+    {
+        /// <summary>
+        /// Fills every caption on the settings tabs from the localized resources and then refreshes
+        /// the startup-update mark, so it can be called again after the language changes.
+        /// </summary>
+        public void LoadStrings()
+        {
+            // One catch covers every caption, so a failure in any lookup or assignment stops the
+            // remaining captions from being set and skips the startup-update check, leaving those
+            // controls with their previous text.
+            try
+            {
+                //General Settings
+                #region GeneralSettings
+
+                GgXvJxUSbS.Text = cResourceManager.LoadString("lblCTScanTitle");
+
+                cTabCustomScan.Text = cResourceManager.LoadString("lblGenSetCTScan");
+                TmfiSjc41n.Text = cResourceManager.LoadString("lblGenSetCTScanZIP");
+                aSMiNn3P65.Text = cResourceManager.LoadString("lblGenSetCTScanQT");
+                FyAi4hajw7.Text = cResourceManager.LoadString("lblGenSetCTScanArc");
+                PTliwnrjpf.Text = cResourceManager.LoadString("lblGenSetCTScanReg");
+                Gy8LMA9uMY.Text = cResourceManager.LoadString("lblGenSetCTScanProcM");
+                vVbiXU5GdW.Text = cResourceManager.LoadString("lblGenSetCTScanAppD");
+                sZpiyUJlVN.Text = cResourceManager.LoadString("lblGenSetCTScanStart");
+                C6LLwvQ4C7.Text = cResourceManager.LoadString("lblGenSetsd");
+                jLNLuGKARx.Text = cResourceManager.LoadString("lblCTScanStart");
+                actLAa4nRZ.Text = cResourceManager.LoadString("lblGenSetSave");
+                // The Save button takes over the other button's position, so both share one spot
+                // on the custom scan tab; this must run while that button is still placed where
+                // the design puts it.
+                actLAa4nRZ.Location = ee1L9A3wLq.Location;
+                ee1L9A3wLq.Text = cResourceManager.LoadString("lblCTScanBtn");
+                RjuvIbk7xG.Text = cResourceManager.LoadString("lblCTScanDefault");
+                pFKLbwWWfe.Text = cResourceManager.LoadString("lblGenSetHint");
+                WTtv0OuR6p.Text = cResourceManager.LoadString("lblCTScanHint");
+                AyPv6T5hA7.Text = cResourceManager.LoadString("lblGenSetInfo");
+                bMsvo1feSK.Text = cResourceManager.LoadString("lblGenSettings");
+
+                cTabGenSettings.Text = cResourceManager.LoadString("lblGenSettings");
+
+                BY8vgJPjh2.Text = cResourceManager.LoadString("lblGenSetLang");
+                eH4vugJKLP.Text = cResourceManager.LoadString("lblGenSetUpdInfo");
+                // Shares the hint key with the custom scan tab, so editing that resource changes
+                // both tabs.
+                qhJv7Xy24N.Text = cResourceManager.LoadString("lblGenSetHint");
+                DEOvMHZ3AT.Text = cResourceManager.LoadString("lblGenSetResetInfo");
+                DD6vYNVnBG.Text = cResourceManager.LoadString("lblGenSetAboutInfo");
+                xcMv3G1fjp.Text = cResourceManager.LoadString("lblGenSetSave");
+
+                R2ULOUVNwu.Text = cResourceManager.LoadString("lblGenSetASPIcon");
+                ameilbxoSp.Text = cResourceManager.LoadString("lblGenSetCheckup");
+                h5bLJtWr2F.Text = cResourceManager.LoadString("lblGenSetAV");
+                M0xL4rvfwM.Text = cResourceManager.LoadString("lblGenSetGr");
+                y1XLzyJNjV.Text = cResourceManager.LoadString("lblGenSetLangAut");
+                #endregion
+
+                //Ignorelist
+                #region Ignorelist
+
+                cTabIgnorelist.Text = cResourceManager.LoadString("lblGenSetIgnorelist");
+
+                // This button already received this caption in the general section, so setting it
+                // again changes nothing and can be removed without effect.
+                xcMv3G1fjp.Text = cResourceManager.LoadString("lblGenSetSave");
+                EyqvGb4LwP.Text = cResourceManager.LoadString("lblIlFiles");
+                anovmFhaTq.Text = cResourceManager.LoadString("lblIlQuarantine");
+                EuTvWC1D2U.Text = cResourceManager.LoadString("lblIlRemove");
+                wouvfPqt9U.Text = cResourceManager.LoadString("lblIlInfo");
+                // Two controls show the same ignore list info text.
+                kBNvrHZArD.Text = cResourceManager.LoadString("lblIlInfo");
+                #endregion
+
+                //Schedule
+                #region Schedule
+
+                cTabSchedule.Text = cResourceManager.LoadString("lblGenSetSchedule");
+
+                orhvQ5P9VS.Text = cResourceManager.LoadString("lblSchedTitle");
+                U01v1YQbVV.Text = cResourceManager.LoadString("lblSchedFrequency");
+                JqwitsfkXy.Text = cResourceManager.LoadString("lblSchedActive");
+                FymiTXTtHy.Text = cResourceManager.LoadString("lblSchedInterval");
+                sWniVqx4UV.Text = cResourceManager.LoadString("lblSchedDaily");
+                kmniqKyLSA.Text = cResourceManager.LoadString("lblSchedWeekly");
+                HndvU5uhHe.Text = cResourceManager.LoadString("lblSchedScanType");
+                // These scan options reuse the custom scan captions, so the schedule and custom
+                // scan tabs change together.
+                fhwieQqafd.Text = cResourceManager.LoadString("lblGenSetCTScanStart");
+                CLQiMAA7I7.Text = cResourceManager.LoadString("lblGenSetCTScanAppD");
+                KS9LSd2R8Y.Text = cResourceManager.LoadString("lblGenSetCTScanProcM");
+                e0hvL1Ur4v.Text = cResourceManager.LoadString("lblSchedDays");
+
+                rn5iZIU4M3.Text = cResourceManager.LoadString("lblDayMon");
+                rD2i3u9Q0r.Text = cResourceManager.LoadString("lblDayTue");
+                Angi7TW4Rg.Text = cResourceManager.LoadString("lblDayWed");
+                R3SiBu6oO2.Text = cResourceManager.LoadString("lblDayThu");
+                kIPiAx386X.Text = cResourceManager.LoadString("lblDayFri");
+                t49iunBxF6.Text = cResourceManager.LoadString("lblDaySat");
+                o8PidgsEge.Text = cResourceManager.LoadString("lblDaySun");
+
+                rF5i9aoqKl.Text = cResourceManager.LoadString("lblSchedTime");
+                i32iYQnZBu.Text = cResourceManager.LoadString("lblSchedNextRun");
+                sCivvix8Re.Text = cResourceManager.LoadString("lblGenSetSave");
+                DiGviTICgD.Text = cResourceManager.LoadString("lblGenSetInfo");
+                #endregion
+
+                //Update Settings
+                #region UpdateSettings
+
+                cTabUpdateSettings.Text = cResourceManager.LoadString("lblGenSetUpd");
+                YFWvqbS3rH.Text = cResourceManager.LoadString("lblUpdTitle");
+                booikDTFPs.Text = cResourceManager.LoadString("lblGenSetUpd2");
+                XDjvpNC6jA.Text = cResourceManager.LoadString("lblUpdNow");
+                hggvVJM4Vc.Text = cResourceManager.LoadString("lblUpdWeekly");
+                // The title key is used for two controls on the update tab.
+                sWHvdHa7sb.Text = cResourceManager.LoadString("lblUpdTitle");
+
+                L8ILUtt4Mw.Text = cResourceManager.LoadString("lblUpdHigh");
+                c99LnqSFc8.Text = cResourceManager.LoadString("lblUpdLow");
+
+                uS3Lv5MBAl.Text = cResourceManager.LoadString("lblUpdDayly");
+                bB2LLog8KM.Text = cResourceManager.LoadString("lblUpdSep");
+                eYTLCWmvyC.Text = cResourceManager.LoadString("lblUpdInterval");
+                kOhLiK29Zs.Text = cResourceManager.LoadString("lblUpdPriority");
+                xCJL5g3OUi.Text = cResourceManager.LoadString("lblUpdLast");
+                HfOvKpD5Ur.Text = cResourceManager.LoadString("lblGenSetSave");
+                #endregion
+
+                //About
+                #region About
+
+                w5tLr2JB0U.Text = cResourceManager.LoadString("lblGenSetAbout");
+                #endregion
+                // The step numbers are fixed outside the localized text, so translations of the
+                // reset steps must not carry their own numbering.
+                Mg0L2QXupT.Text = string.Format("{0} {1}", "1.", cResourceManager.LoadString("lblGenSetResetStep1"));
+                zBaLQfrdDv.Text = string.Format("{0} {1}", "2.", cResourceManager.LoadString("lblGenSetResetStep2"));
+                NYtLHRgOOh.Text = string.Format("{0} {1}", "3.", cResourceManager.LoadString("lblGenSetResetStep3"));
+                saZLDp6W4Q.Text = cResourceManager.LoadString("lblGenSetReset");
+                SyZvl758X2.Text = cResourceManager.LoadString("lblGenSetResetNow");
+                UyBLkm1OuD.Text = cResourceManager.LoadString("lblGenSetHelp");
+                xWOLxYLE4l.Text = cResourceManager.LoadString("lblGenSetHelpInfo");
+
+                // Runs last so the startup-update mark is refreshed every time the captions are
+                // reloaded; if it throws here, its own catch logs it and LoadStrings still
+                // completes.
+                checkRunOnceTaskStatus();
+            }
+            catch (Exception ex)
+            {
+                // Only the message is logged, prefixed with this control and the method name, so
+                // the stack trace is lost.
+                W5si2qaT8s.WriteToFile(string.Format("{0} :: LoadStrings() :: {1}", this, ex.Message));
+            }
+        }
+
+        /// <summary>
+        /// Sets the update-on-startup mark to match whether the run-once task is currently
+        /// registered; on any exception the mark keeps its previous state and the error is only
+        /// logged.
+        /// </summary>
+        public void checkRunOnceTaskStatus()
+        {
+            try
+            {
+                // Both branches pass the check result straight through, so the mark always mirrors
+                // what the check returned.
+                if (checkIfRunOnceTaskExists())
+                {
+                    SetUpdateOnStartupChecked(true);
+                }
+                else
+                {                    
+                    SetUpdateOnStartupChecked(false);
+                }
+            }
+            catch (Exception ex)
+            {
+                W5si2qaT8s.WriteToFile(string.Format("{0} :: checkRunOnceTaskStatus() :: {1}", this, ex.Message));
+            }
+        }
+    }
+}

@@ -1,0 +1,478 @@
+using ScanEngine;
+using ScanEngine.Core;
+using ScanEngine.Data;
+using ScanEngine.Utils;
+using Microsoft.Win32.TaskScheduler;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace ASP.UserControls
+{
+  public partial class ucSettings : UserControl
+  {
+    /// <summary>
+    /// Copies the scan-area checkboxes and the scan-type choice into the shared data manager,
+    /// rebuilds the custom item list, then persists it. Any exception is only logged, so callers
+    /// never see a failure.
+    /// </summary>
+    public void SaveScanSettings()
+    {
+      try
+      {
+        cGlobal.DataManager.ScanFileSystem = this.aSMiNn3P65.Checked;
+        cGlobal.DataManager.ScanMemory = this.FyAi4hajw7.Checked;
+        cGlobal.DataManager.ScanRegistry = this.PTliwnrjpf.Checked;
+        cGlobal.DataManager.ScanCookies = this.TmfiSjc41n.Checked;
+        cGlobal.DataManager.ScanWindowsSettings = this.C6LLwvQ4C7.Checked;
+        // The radio buttons are checked in a fixed order: custom, then deep, then quick. If none
+        // is checked, the scan type falls back to DeepScan.
+        if (this.vVbiXU5GdW.Checked)
+          cGlobal.DataManager.ScanType = cEnums.eScanType.CustomScan;
+        else if (this.sZpiyUJlVN.Checked)
+          cGlobal.DataManager.ScanType = cEnums.eScanType.DeepScan;
+        else if (this.Gy8LMA9uMY.Checked)
+          cGlobal.DataManager.ScanType = cEnums.eScanType.QuickScan;
+        else
+          cGlobal.DataManager.ScanType = cEnums.eScanType.DeepScan;
+        // The list is cleared and rebuilt so it mirrors the checklist exactly. Each entry's value
+        // is 1 if the item is checked and 0 if not, so three items with only the second checked
+        // give 0, 1, 0.
+        cGlobal.DataManager.CustomScanItems.Clear();
+        int index1 = 0;
+        while (index1 < this.IZCLYLgm6M.Items.Count)
+        {
+          cGlobal.DataManager.CustomScanItems.Add(new KeyValuePair<string, int>(this.IZCLYLgm6M.Items[index1].ToString(), Convert.ToInt32(this.IZCLYLgm6M.GetItemChecked(index1))));
+          checked { ++index1; }
+        }
+        // This local copy is refreshed only when the resulting type is DeepScan. For other types
+        // it keeps whatever it held before.
+        if (cGlobal.DataManager.ScanType == cEnums.eScanType.DeepScan)
+        {
+          this.nnbiiGYTSo.Clear();
+          int index2 = 0;
+          while (index2 < this.IZCLYLgm6M.Items.Count)
+          {
+            this.nnbiiGYTSo.Add(new KeyValuePair<string, int>(this.IZCLYLgm6M.Items[index2].ToString(), Convert.ToInt32(this.IZCLYLgm6M.GetItemChecked(index2))));
+            checked { ++index2; }
+          }
+        }
+        cGlobal.oScanSettings.SaveCustomScanSettings();
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.SaveScanSettings::{1}", (object) this, (object) ex.Message));
+      }
+    }
+
+    /// <summary>
+    /// Sets the controls first so that a later read of the form, such as SaveScanSettings, sees the
+    /// same quick-scan state. Cookies are the only area left off, and the custom item list is
+    /// emptied before saving.
+    /// </summary>
+    public void SaveQuickScanSettings()
+    {
+      try
+      {
+        this.aSMiNn3P65.Checked = true;
+        this.FyAi4hajw7.Checked = true;
+        this.PTliwnrjpf.Checked = true;
+        this.C6LLwvQ4C7.Checked = true;
+        this.TmfiSjc41n.Checked = false;
+        cGlobal.DataManager.ScanFileSystem = this.aSMiNn3P65.Checked;
+        cGlobal.DataManager.ScanMemory = this.FyAi4hajw7.Checked;
+        cGlobal.DataManager.ScanRegistry = this.PTliwnrjpf.Checked;
+        cGlobal.DataManager.ScanCookies = this.TmfiSjc41n.Checked;
+        cGlobal.DataManager.ScanWindowsSettings = this.C6LLwvQ4C7.Checked;
+        this.vVbiXU5GdW.Checked = false;
+        this.sZpiyUJlVN.Checked = false;
+        this.Gy8LMA9uMY.Checked = true;
+        cGlobal.DataManager.ScanType = cEnums.eScanType.QuickScan;
+        cGlobal.DataManager.CustomScanItems.Clear();
+        cGlobal.oScanSettings.SaveCustomScanSettings();
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.SaveQuickScanSettings::{1}", (object) this, (object) ex.Message));
+      }
+    }
+
+    private void btnApply_Click(object sender, EventArgs e)
+    {
+      try
+      {
+        // Apply is refused with a message when no checklist item is checked, and nothing is saved
+        // in that case.
+        if (this.IZCLYLgm6M.CheckedItems.Count == 0)
+          cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSelectinValidScanType"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+        else
+          this.SaveScanSettings();
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.btnApply_Click::{1}", (object) this, (object) ex.Message));
+      }
+    }
+
+    private void btnScanNow_Click(object sender, EventArgs e)
+    {
+      try
+      {
+        // Settings are stored before the checks below run. A choice that is then rejected has
+        // already been written.
+        this.SaveScanSettings();
+        // A custom scan with every area unchecked is rejected.
+        if (this.vVbiXU5GdW.Checked && !this.TmfiSjc41n.Checked && !this.aSMiNn3P65.Checked && !this.PTliwnrjpf.Checked && !this.FyAi4hajw7.Checked && !this.C6LLwvQ4C7.Checked)
+        {
+          cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSelectinValidScanType"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+        }
+        else
+        {
+          // A custom or deep scan that includes the file system needs at least one checked item in
+          // the checklist.
+          if ((this.vVbiXU5GdW.Checked || this.sZpiyUJlVN.Checked) && (this.aSMiNn3P65.Checked && (this.IZCLYLgm6M.Items.Count == 0 || this.IZCLYLgm6M.CheckedItems.Count == 0)))
+            cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSelectinValidScanType"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+          else
+          {
+            ((frmMain) this.Parent).oScannerUI.UseCustomScanSettings = true;
+            ((frmMain) this.Parent).ShowScanner(false);
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.btnApply_Click::{1}", (object) this, (object) ex.Message));
+      }
+    }
+
+    private void cbScanOption_CheckedChanged(object sender, EventArgs e)
+    {
+      // Unchecking any area option switches the form to custom scan, unless the sender's text is
+      // "OptionText" or custom is already selected. The settings are saved on every change.
+      if (!(sender as CheckBox).Checked && ((ButtonBase) sender).Text != "OptionText" && !this.vVbiXU5GdW.Checked)
+      {
+        this.vVbiXU5GdW.Checked = true;
+        this.rbCustomScan_Click(sender, e);
+      }
+      this.SaveScanSettings();
+    }
+
+    private void btnAddFolder_Click(object sender, EventArgs e)
+    {
+      try
+      {
+        bool flag = false;
+        FolderBrowserDialog folderBrowserDialog = new FolderBrowserDialog();
+        // The folder is added only if it is not already covered by an ignored folder and does not
+        // clash with a path in the scan checklist. The two CheckForExistingParentPath calls differ
+        // only in their trailing flags.
+        if (folderBrowserDialog.ShowDialog() == DialogResult.OK && !((frmMain) this.Parent).CheckForExistingParentPath(folderBrowserDialog.SelectedPath, ((frmMain) this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder), false) && !((frmMain) this.Parent).CheckForExistingParentPath(folderBrowserDialog.SelectedPath, this.IZCLYLgm6M.Items.Cast<string>().ToList<string>(), true, true))
+        {
+          ((frmMain) this.Parent).oScannerUI.oScanEngine.AddToIgnoreList(folderBrowserDialog.SelectedPath, cEnums.eIgnoreListType.Folder, true, out flag);
+          // A true flag means the engine did not add the entry. The list is refilled only on
+          // success.
+          if (!flag)
+          {
+            this.RefillExclusionList();
+          }
+          else
+          {
+            cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSingleFolderForScan"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.btnAddFolder_Click::{1}", (object) this, (object) ex.Message));
+      }
+    }
+
+    private void btnAddFile_Click(object sender, EventArgs e)
+    {
+      try
+      {
+        bool flag = false;
+        OpenFileDialog openFileDialog = new OpenFileDialog();
+        if (openFileDialog.ShowDialog() == DialogResult.OK)
+        {
+          ((frmMain) this.Parent).oScannerUI.oScanEngine.AddToIgnoreList(openFileDialog.FileName, cEnums.eIgnoreListType.Files, true, out flag);
+          if (!flag)
+          {
+            this.RefillExclusionList();
+          }
+          else
+          {
+            cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSingleFolderForScan"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+          }
+        }
+        // Disposed only when no exception occurs before this line.
+        openFileDialog.Dispose();
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.btnAddFile_Click::{1}", (object) this, (object) ex.Message));
+      }
+    }
+
+    private void btnRemove_Click(object sender, EventArgs e)
+    {
+      try
+      {
+        // All stops at the first item for which CheckExcludeItem returns false, so later items are
+        // not visited.
+        this.aUCL0v3KB6.Items.Cast<string>().ToArray<string>().All<string>(new Func<string, bool>(this.CheckExcludeItem));
+        // Removal needs at least one checked item and a Yes answer.
+        if (this.aUCL0v3KB6.CheckedItems.Count > 0)
+        {
+          if (DialogResult.Yes == cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strClearIgnoreList"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question))
+          {
+            ((frmMain) this.Parent).oScannerUI.oScanEngine.RemoveFromIgnoreList(this.aUCL0v3KB6.CheckedItems.Cast<string>().ToArray<string>(), cEnums.eIgnoreListType.Any);
+            // Removed exclusions are also dropped from the scan checklist, so the two lists stay
+            // consistent.
+            foreach (string str in this.aUCL0v3KB6.CheckedItems)
+              this.IZCLYLgm6M.Items.Remove((object) str);
+            this.RefillExclusionList();
+          }
+        }
+        else
+        {
+          cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSelectItemFromIgnoreList"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+        }
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.btnRemove_Click::{1}", (object) this, (object) ex.Message));
+      }
+    }
+
+    /// <summary>
+    /// Rebuilds the exclusion list from the engine, listing folders before files. Every item starts
+    /// checked, and the remove button is enabled only when the list is not empty.
+    /// </summary>
+    public void RefillExclusionList()
+    {
+      try
+      {
+        this.aUCL0v3KB6.Items.Clear();
+        this.aUCL0v3KB6.Items.AddRange((object[]) ((frmMain) this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder).ToArray());
+        this.aUCL0v3KB6.Items.AddRange((object[]) ((frmMain) this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Files).ToArray());
+        for (int index = 0; index < this.aUCL0v3KB6.Items.Count; ++index)
+          this.aUCL0v3KB6.SetItemChecked(index, true);
+        this.EuTvWC1D2U.Enabled = this.aUCL0v3KB6.Items.Count > 0;
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.fillExclusionList::{1}", (object) this, (object) ex.Message));
+      }
+    }
+
+    private void saveScheduleToDB(int iDayOfWeek, DateTime oTime)
+    {
+      try
+      {
+        this.cCTinBTVqi.CreateConnection(this.W5si2qaT8s.getAppDataApplicationPath(), "DBSP_Config", false, true);
+        // Reads the first checked schedule option and maps it to a value from 0 to 4. A value of 0
+        // stores no schedule row.
+        int num1 = this.kmniqKyLSA.Checked ? 0 : (this.JqwitsfkXy.Checked ? 1 : (this.sWniVqx4UV.Checked ? 2 : (this.FymiTXTtHy.Checked ? 3 : 4)));
+        int num2 = this.rn5iZIU4M3.Checked ? 1 : 0;
+        int num3 = this.rD2i3u9Q0r.Checked ? 1 : 0;
+        int num4 = this.Angi7TW4Rg.Checked ? 1 : 0;
+        int num5 = this.R3SiBu6oO2.Checked ? 1 : 0;
+        int num6 = this.kIPiAx386X.Checked ? 1 : 0;
+        int num7 = this.t49iunBxF6.Checked ? 1 : 0;
+        int num8 = this.o8PidgsEge.Checked ? 1 : 0;
+        // Stored as 1 or 2 depending on which option is checked, and 0 when neither is.
+        int num9 = this.fhwieQqafd.Checked ? 1 : (this.KS9LSd2R8Y.Checked ? 2 : 0);
+        if (!this.cCTinBTVqi.doesTableExist("Defender_Settings"))
+        {
+          string tableName = "DBSP_Config";
+          this.cCTinBTVqi.deleteData(tableName);
+        }
+        if (this.cCTinBTVqi.doesTableExist("DBSP_Config"))
+        {
+          // The table is emptied before any insert, so it holds at most one schedule row.
+          this.cCTinBTVqi.deleteData("DELETE FROM 'DBSP_Config'");
+          if (num1 != 0)
+            this.cCTinBTVqi.deleteData("INSERT INTO 'DBSP_Config' (ScheduleType, Monday, Tuesday, Wednessday, Thusday, Friday, Saturday, Sunday, ScanTime, ScanType, ScheduleTime) VALUES (" + num1.ToString() + ", " + num2.ToString() + ", " + num3.ToString() + ", " + num4.ToString() + ", " + num5.ToString() + ", " + num6.ToString() + ", " + num7.ToString() + ", " + num8.ToString() + ", " + iDayOfWeek.ToString() + ", " + num9.ToString() + ", '" + oTime.ToString("HH:mm") + "')");
+        }
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.saveScheduleToDB::{1}", (object) this, (object) ex.Message));
+      }
+    }
+
+    /// <summary>
+    /// Reads the product's scheduled task back from the Task Scheduler and stores it as the single
+    /// row in DBSP_Config. When no task is found, the table is just emptied. The schedule display
+    /// is refreshed either way.
+    /// </summary>
+    public void SaveScheduleFromTaskScheduler()
+    {
+      try
+      {
+        int iDayOfWeek = 0;
+        DateTime oTime = new DateTime();
+        cEnums.eScanType oScanType = cEnums.eScanType.None;
+        Trigger obj = this.DisplayPresentSchedules(ref oScanType);
+        if (obj != null)
+        {
+          this.cCTinBTVqi.CreateConnection(this.W5si2qaT8s.getAppDataApplicationPath(), "DBSP_Config", false, true);
+          int num1 = 0;
+          int num2 = 0;
+          int num3 = 0;
+          int num4 = 0;
+          int num5 = 0;
+          int num6 = 0;
+          int num7 = 0;
+          // The trigger type is stored as the schedule type. A value of 0 writes no row.
+          int scheduleType = checked ((int) obj.TriggerType);
+          oTime = obj.StartBoundary;
+          if (obj.TriggerType == TaskTriggerType.Daily || obj.TriggerType == TaskTriggerType.Time)
+          {
+            // Daily and one-time triggers mark only the weekday of their start time, and the
+            // ScanTime bitmask stays 0.
+            switch (oTime.DayOfWeek)
+            {
+              case DayOfWeek.Monday:
+                num1 = 1;
+                break;
+              case DayOfWeek.Tuesday:
+                num2 = 1;
+                break;
+              case DayOfWeek.Wednesday:
+                num3 = 1;
+                break;
+              case DayOfWeek.Thursday:
+                num4 = 1;
+                break;
+              case DayOfWeek.Friday:
+                num5 = 1;
+                break;
+              case DayOfWeek.Saturday:
+                num6 = 1;
+                break;
+              case DayOfWeek.Sunday:
+                num7 = 1;
+                break;
+            }
+          }
+          else
+          {
+            // Every other trigger type is read as weekly. If the cast yields null, the exception
+            // is caught and logged.
+            string fullName = (obj as WeeklyTrigger).DaysOfWeek.ToString();
+            if (fullName.Equals("Everyday"))
+            {
+              // For "Everyday", all seven day flags and the bitmask are set to 1.
+              num7 = num6 = num5 = num4 = num3 = num2 = num1 = checked (iDayOfWeek = 1);
+            }
+            else
+            {
+              // Builds the bitmask with Sunday as 1, Monday as 2, and so on up to Saturday as 64.
+              // Monday and Friday together give 2 + 32 = 34.
+              if (fullName.Contains(DaysOfTheWeek.Monday.ToString()))
+                iDayOfWeek = checked (iDayOfWeek + 2);
+              if (fullName.Contains(DaysOfTheWeek.Tuesday.ToString()))
+                iDayOfWeek = checked (iDayOfWeek + 4);
+              if (fullName.Contains(DaysOfTheWeek.Wednesday.ToString()))
+                iDayOfWeek = checked (iDayOfWeek + 8);
+              if (fullName.Contains(DaysOfTheWeek.Thursday.ToString()))
+                iDayOfWeek = checked (iDayOfWeek + 16);
+              if (fullName.Contains(DaysOfTheWeek.Friday.ToString()))
+                iDayOfWeek = checked (iDayOfWeek + 32);
+              if (fullName.Contains(DaysOfTheWeek.Saturday.ToString()))
+                iDayOfWeek = checked (iDayOfWeek + 64);
+              if (fullName.Contains(DaysOfTheWeek.Sunday.ToString()))
+                iDayOfWeek = checked (iDayOfWeek + 1);
+              num1 = Convert.ToInt32(fullName.Contains(DaysOfTheWeek.Monday.ToString()));
+              num2 = Convert.ToInt32(fullName.Contains(DaysOfTheWeek.Tuesday.ToString()));
+              num3 = Convert.ToInt32(fullName.Contains(DaysOfTheWeek.Wednesday.ToString()));
+              num4 = Convert.ToInt32(fullName.Contains(DaysOfTheWeek.Thursday.ToString()));
+              num5 = Convert.ToInt32(fullName.Contains(DaysOfTheWeek.Friday.ToString()));
+              num6 = Convert.ToInt32(fullName.Contains(DaysOfTheWeek.Saturday.ToString()));
+              num7 = Convert.ToInt32(fullName.Contains(DaysOfTheWeek.Sunday.ToString()));
+            }
+          }
+          // ScanType is 1 only for a deep scan. Custom and quick scans both store 0.
+          int num8 = Convert.ToInt32(oScanType == cEnums.eScanType.DeepScan);
+          if (!this.cCTinBTVqi.doesTableExist("Defender_Settings"))
+          {
+            string tableName = "DBSP_Config";
+            this.cCTinBTVqi.deleteData(tableName);
+          }
+          if (this.cCTinBTVqi.doesTableExist("DBSP_Config"))
+          {
+            this.cCTinBTVqi.deleteData("DELETE FROM 'DBSP_Config'");
+            if (scheduleType != 0)
+              this.cCTinBTVqi.deleteData("INSERT INTO 'DBSP_Config' (ScheduleType, Monday, Tuesday, Wednessday, Thusday, Friday, Saturday, Sunday, ScanTime, ScanType, ScheduleTime) VALUES (" + scheduleType.ToString() + ", " + num1.ToString() + ", " + num2.ToString() + ", " + num3.ToString() + ", " + num4.ToString() + ", " + num5.ToString() + ", " + num6.ToString() + ", " + num7.ToString() + ", " + iDayOfWeek.ToString() + ", " + num8.ToString() + ", '" + oTime.ToString("HH:mm") + "')");
+          }
+        }
+        else
+        {
+          this.cCTinBTVqi.CreateConnection(this.W5si2qaT8s.getAppDataApplicationPath(), "DBSP_Config", false, true);
+          if (this.cCTinBTVqi.doesTableExist("DBSP_Config"))
+            this.cCTinBTVqi.deleteData("DELETE FROM 'DBSP_Config'");
+        }
+        this.fillScheduleDate();
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.saveScheduleToDB::{1}", (object) this, (object) ex.Message));
+      }
+    }
+
+    /// <summary>
+    /// Returns a trigger of the first task in the root folder whose path contains the product name
+    /// and whose name equals it, ignoring case. The scan type is set from the first action's
+    /// arguments.
+    /// </summary>
+    public Trigger DisplayPresentSchedules(ref cEnums.eScanType oScanType)
+    {
+      Trigger trigger = (Trigger) null;
+      try
+      {
+        bool flag = false;
+        // Quick scan is the default when no task matches or when the action names none of the
+        // three switches.
+        oScanType = cEnums.eScanType.QuickScan;
+        TaskFolder rootFolder = new TaskService().RootFolder;
+        foreach (Task task in rootFolder.Tasks)
+        {
+          foreach (Trigger trigger1 in task.Definition.Triggers)
+          {
+            if (task.Path.ToLower().Contains(cGlobal.GetProductNameFromDesc().ToLower()) && task.Name.ToLower() == cGlobal.GetProductNameFromDesc().ToLower())
+            {
+              trigger = trigger1;
+              if (task.Definition.Actions.Count > 0)
+              {
+                string lower = task.Definition.Actions[0].ToString().ToLower();
+                if (lower.Contains("/custom_scan"))
+                  oScanType = cEnums.eScanType.CustomScan;
+                else if (lower.Contains("/deep_scan"))
+                  oScanType = cEnums.eScanType.DeepScan;
+                else if (lower.Contains("/quick_scan"))
+                  oScanType = cEnums.eScanType.QuickScan;
+                // The next run time comes from the task at GetTaskIndex. That index is not derived
+                // from the matched task.
+                cGlobal.ScheduleManager.PbScheduleTime = rootFolder.Tasks[cGlobal.GetTaskIndex()].NextRunTime;
+              }
+              flag = true;
+              break;
+            }
+          }
+          if (flag)
+            break;
+        }
+        rootFolder = (TaskFolder) null;
+      }
+      catch (Exception ex)
+      {
+        this.W5si2qaT8s.WriteToFile(string.Format("{0}.DisplayPresentSchedules::{1}", (object) this, (object) ex.Message));
+      }
+      // Null when no task matches or when the lookup throws.
+      return trigger;
+    }
+  }
+}

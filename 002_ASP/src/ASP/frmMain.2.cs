@@ -1,0 +1,568 @@
+using Microsoft.Win32;
+using ScanEngine.Core;
+using ScanEngine.Data;
+using ScanEngine.Utils;
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Timers;
+using System.Windows.Forms;
+using ScanEngine;
+using xVirusEngine;
+using ASP.Resources_Lang;
+using ASP.UserControls;
+using ASP.Core;
+using ScanEngine.Models;
+using ASP.Trial_Protection;
+using System.Security.Cryptography.X509Certificates;
+using System.Web.Services;
+using System.Web;
+using System.Security.Permissions;
+namespace ASP
+{
+    public partial class frmMain : Form
+    {
+        public frmMain()
+        {
+            // Every timer and helper is created before InitializeComponent and the try block, so a
+            // failure anywhere later in the constructor still leaves these fields non-null.
+            OCHWQGFY11 = new System.Timers.Timer();
+            qDRW1eYc59 = new CUtils();
+            mMhW2lEfge = new cSQliteFunction();
+            oShowProgressTrans = new frmShowTransDialog();
+            oSerializer = new cSerializer();
+            BfTWnIV1eu = new cArmadilloHelper();
+
+            ud6WiAKFNl = new cBrowserMonitor();
+            sSelectedMainTab = 1;
+            m_CurrentLogName = string.Empty;
+
+            yR5WgZnLBF = new System.Timers.Timer();
+            rprWCYwa7o = new System.Timers.Timer();
+            LnjWM0h3Hf = new System.Timers.Timer();
+            pCIWeZw4lJ = new System.Timers.Timer();
+            COMMAND_LINE_PARAM = new List<string>();
+            YQJWYu3fY4 = 1;
+            caFW9s5hQQ = new System.Windows.Forms.Timer();
+            Ai2WumAwHY = new System.Timers.Timer();
+
+            try
+            {
+                InitializeComponent();
+
+                // Both nag flags are reset together only when they hold exactly 7 and 1. Any other
+                // combination is left as it is.
+                if (cGlobal.uKEqhQakG7.IsShowOneTimeCleanNag_EXIT_TRAY == 7 && cGlobal.uKEqhQakG7.IsShownedOneTimeNag == 1)
+                {
+                    cGlobal.uKEqhQakG7.IsShowOneTimeCleanNag_EXIT_TRAY = 0;
+                    cGlobal.uKEqhQakG7.IsShownedOneTimeNag = 0;
+                }
+
+                // Reading Handle forces the window handle to be created here. On a 64-bit process
+                // ToInt32 can throw OverflowException, and the catch then leaves Ey7RwakhSA at its
+                // previous value.
+                try
+                {
+                    cGlobal.Ey7RwakhSA = Convert.ToUInt32(this.Handle.ToInt32());
+                }
+                catch (Exception)
+                {
+                }
+
+                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.mOMHSPUVAS = this;
+                fdDW5f3KEF = false;
+                fAQWPg3WID = true;
+                cGlobal.wrnRbR4Blm = false;
+                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.hfrHFUbCt2(true);
+
+                oSettingsUI = new UserControls.ucSettings();
+
+                hynhHkY4w5();
+
+                cGlobal.oScanSettings.ShowGeneralSettings();
+
+                // The language must be read from the registry before the lookup below. A
+                // LanguageID of 0 falls back to the "en" entry.
+                cGlobal.oScanSettings.GetLanguageFromRegistry();
+                // FirstOrDefault yields null when no entry matches, so CurrentLangSettings can be
+                // null. The null check near the end of the constructor depends on that.
+                if (cGlobal.oScanSettings.LanguageID == 0)
+                    cGlobal.oScanSettings.CurrentLangSettings = cGlobal.oScanSettings.LanguageDetails.Where(p => p.NameAbbv == "en").FirstOrDefault<cLanguageSettings>();
+                else
+                    cGlobal.oScanSettings.CurrentLangSettings = cGlobal.oScanSettings.LanguageDetails.Where(p => p.LangId == cGlobal.oScanSettings.LanguageID).FirstOrDefault<cLanguageSettings>();
+                x9kWaoNKjd = new cResourceManager(cGlobal.oScanSettings.CurrentLangSettings);
+                x9kWaoNKjd.LoadStringsFromIni();
+
+                // Only Windows version 6.1 runs PopulateItems synchronously on the UI thread.
+                // Every other version runs checkPrevsInstance on a new foreground thread, which
+                // keeps the process alive until it ends.
+                if (Environment.OSVersion.Version.Major == 6 &&
+                    Environment.OSVersion.Version.Minor == 1)
+                {
+                    PopulateItems(false);
+                }
+                else
+                {
+                    Thread newthread = new Thread(new ThreadStart(checkPrevsInstance));
+                    newthread.Start();
+                }
+
+                // This whole block handles launch options and runs only when at least one argument
+                // is present. That guarantees LHFq60wRAj[0] exists further down.
+                if (cGlobal.LHFq60wRAj.Count > 0)
+                {
+                    COMMAND_LINE_PARAM.Clear();
+                    // COMMAND_LINE_PARAM gets its own copy, so clearing LHFq60wRAj for "c1" below
+                    // does not empty it. It is reassigned explicitly afterwards.
+                    COMMAND_LINE_PARAM = new List<String>(cGlobal.LHFq60wRAj);
+                    // The scan date uses the invariant culture, so the stored text is always
+                    // "yyyy-MM-dd HH:mm:ss" with ASCII digits, for example "2000-01-31 13:05:09".
+                    string MyScanDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
+                    if (string.IsNullOrEmpty(cGlobal.uKEqhQakG7.Get_AppInstallDate()))
+                    {
+                        cRegistrySettings.Set_AppInstallDate(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                    }
+                    // The first install date is written only while it is empty, so later launches
+                    // never overwrite it.
+                    if (string.IsNullOrEmpty(cGlobal.uKEqhQakG7.Get_FirstAppInstallDate()))
+                    {
+                        cRegistrySettings.Set_FirstAppInstallDate(MyScanDate);
+                    }
+                    // Only "K1" and "k1" match; the list is compared element by element,
+                    // case-sensitively. "IRPO" suppresses quick-scan scheduling even when K1 is
+                    // present.
+                    if (cGlobal.LHFq60wRAj.Contains("K1") || cGlobal.LHFq60wRAj.Contains("k1"))
+                    {
+                        if (!cGlobal.LHFq60wRAj.Contains("IRPO"))
+                        {
+                            oSettingsUI.SetQuickScanSchedular();
+                            cGlobal.hnSqs9WxeC = false;
+                        }
+                    }
+                    if (cGlobal.LHFq60wRAj.Contains("F1") || cGlobal.LHFq60wRAj.Contains("f1"))
+                    {
+                        cGlobal.VI7qDg1WD6 = true;
+                    }
+                    if (cGlobal.FOyRAXHNDu)
+                    {
+                        if (cGlobal.LHFq60wRAj.Contains("U1") || cGlobal.LHFq60wRAj.Contains("u1"))
+                        {
+                            // The first-install download request is sent only when the signature
+                            // database version is still 0 and "IRPO" is absent. quvhfTR3f9 runs
+                            // for every U1 or u1 launch regardless.
+                            if (cGlobal.DATABASE_VERSION == 0 && !cGlobal.LHFq60wRAj.Contains("IRPO"))
+                                SendFirstInstallDownloadRequest();
+                            quvhfTR3f9();
+                        }
+                        // Only the lowercase "c1" matches. The arguments are replaced by the
+                        // single entry "NO_PARAMS", so none of the option checks below match any
+                        // more, and the list still has one element for the index lookup.
+                        if (cGlobal.LHFq60wRAj.Contains("c1"))
+                        {
+                            cGlobal.LHFq60wRAj.Clear();
+                            cGlobal.LHFq60wRAj.Add("NO_PARAMS");
+                            cGlobal.wrnRbR4Blm = true;
+                            COMMAND_LINE_PARAM = new List<String>(cGlobal.LHFq60wRAj);
+                        }
+                    }
+                    if (cGlobal.LHFq60wRAj.Contains("/INVOKEDBYCA"))
+                    {
+                        qDRW1eYc59.KillASPifExists();
+                        cGlobal.AywRXGxqhe = true;
+                        aWfWVj43JJ.Visible = false;
+                        fAQWPg3WID = false;
+                        // The silent-check timer starts only when "c1" did not set wrnRbR4Blm.
+                        LnjWM0h3Hf.Enabled = !cGlobal.wrnRbR4Blm;
+                    }
+                    else
+                    {
+                        if (cGlobal.LHFq60wRAj.Contains("SILENT"))
+                        {
+                            // Environment.Exit ends the process with code 1 at once, without
+                            // waiting for the message loop that Application.Exit only requests.
+                            // The return statement is therefore never reached after a successful
+                            // exit.
+                            n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.hfrHFUbCt2(true);
+                            Application.Exit();
+                            Environment.Exit(1);
+                            return;
+                        }
+                        if (cGlobal.LHFq60wRAj.Contains("/STARTSCAN"))
+                        {
+                            // If a standalone install exists, the arguments are passed on joined
+                            // by single spaces and this process exits. The lines after this block
+                            // run only when no standalone file is present.
+                            if (File.Exists(qDRW1eYc59.GetASPStandAlonePath()))
+                            {
+                                qDRW1eYc59.LaunchASPifExists(string.Join(" ", cGlobal.LHFq60wRAj.ToArray()));
+                                Application.Exit();
+                                Environment.Exit(1);
+                            }
+                            COMMAND_LINE_PARAM = new List<String>(cGlobal.LHFq60wRAj);
+                            cGlobal.wrnRbR4Blm = true;
+                            cGlobal.AywRXGxqhe = true;
+                            LAUNCHED_FROM_STARTUP = true;
+                            aWfWVj43JJ.Visible = false;
+                            cGlobal.RdpqO8ODFg = true;
+                            // This sleep blocks the constructor, and therefore the UI thread, for
+                            // BrTRsq1Hod milliseconds. The log lines on either side record its
+                            // start and end.
+                            qDRW1eYc59.WriteToFile("::GPO BUNDLE SCAN:: START SILENT SLEEP: " + cGlobal.BrTRsq1Hod);
+                            System.Threading.Thread.Sleep(cGlobal.BrTRsq1Hod);
+                            qDRW1eYc59.WriteToFile("::GPO BUNDLE SCAN:: STOP SILENT SLEEP: " + cGlobal.BrTRsq1Hod);
+                            fAQWPg3WID = false;
+                        }
+                        else
+                        {
+                            // A request to exit, skip or stop a scan makes this instance terminate
+                            // immediately, without building any UI.
+                            if (cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.eexitscanserverappfunc.ToString()) ||
+                                cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.eskipstepfunc.ToString()) ||
+                                cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estopscanrpcfunc.ToString()))
+                            {
+                                fAQWPg3WID = false;
+                                Application.Exit();
+                                Environment.Exit(1);
+                                return;
+                            }
+                            else if (cGlobal.lsASOParams.Contains(cGlobal.LHFq60wRAj[0]))
+                            {
+                                fAQWPg3WID = false;
+                            }
+                            else
+                            {
+                                // Update, schedule, registry, quick, full and /STARTSCAN requests
+                                // are handed to the standalone install only when its file exists.
+                                // Otherwise this instance continues and serves them itself.
+                                if ((cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartdatabaseupdscanrpcfunc.ToString()) ||
+                                    cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartscschupscanrpcfunc.ToString()) ||
+                                    cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartregscanrpcfunc.ToString()) ||
+                                    cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartquickscanrpcfunc.ToString()) ||
+                                    cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartfullscanrpcfunc.ToString()) ||
+                                    cGlobal.LHFq60wRAj.Contains("/STARTSCAN")) && File.Exists(qDRW1eYc59.GetASPStandAlonePath()))
+                                {
+                                    qDRW1eYc59.LaunchASPifExists(string.Join(" ", cGlobal.LHFq60wRAj.ToArray()));
+                                    Application.Exit();
+                                    Environment.Exit(1);
+                                }
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    // Without arguments, an existing standalone install is launched with no
+                    // parameters and this process exits.
+                    if (File.Exists(qDRW1eYc59.GetASPStandAlonePath()))
+                    {
+                        qDRW1eYc59.LaunchASPifExists();
+                        Application.Exit();
+                        Environment.Exit(1);
+                    }
+                }
+
+
+                // The splash runs on a background thread so it cannot keep the process alive. The
+                // tray menu stays disabled while the splash is up.
+                if (fAQWPg3WID == true)
+                {
+                    this.Hide();
+                    Thread th = new Thread(new ThreadStart(SplashScreen.ShowSplashScreen));
+                    th.IsBackground = true;
+                    th.Start();
+                    NotifyIconContextMenu.Enabled = false;
+                }
+                // Flag images are added in LanguageDetails order, so an image index equals the
+                // language's position in that list.
+                cGlobal.oScanSettings.LanguageDetails.ForEach(delegate (cLanguageSettings Langauge)
+                {
+                    imgLanguage.Images.Add(Langauge.FlagImage);
+                });
+
+
+                x9kWaoNKjd.LoadCategoryFromIni();
+                om0hGcL7Ej();
+
+                InitializeTrayAnimation();
+
+                oHomeUI = new UserControls.ucHome();
+                oScanStatus = new UserControls.ucScanStatus();
+                oScannerUI = new UserControls.ucScanner();
+                oResultScreenUI = new UserControls.ucResultScreen();
+                oQuarantineUI = new UserControls.ucQuarantine();
+                oFinishUI = new UserControls.ucFinish();
+                oCleanerUI = new UserControls.ucCleaner();
+                oShieldsUI = new UserControls.ucShields();
+                oFinishCleanUI = new UserControls.ucFinishClean();
+                oStartupManagerUI = new UserControls.ucStartupManager();
+                oProtectionUI = new UserControls.ucProtection();
+                oWindowShieldUI = new UserControls.ucWindowShield();
+                oInternetShieldI = new UserControls.ucInternetShield();
+                oWebProtection = new UserControls.ucWebProtection();
+                oUtilityKit = new UserControls.ucUtilityKit();
+
+                this.Text = cGlobal.GetProductNameFromDesc();
+                aWfWVj43JJ.Text = sJ2WtYrhNv.Text = "ASP" + " - " + cGlobal.GetProductNameFromDesc();
+                // The window starts minimized. Which panel is visible is decided elsewhere.
+                WindowState = FormWindowState.Minimized;
+                GC.Collect();
+                this.webMainWindow.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(vWehUMTPCo);
+
+                // Every panel below copies this location and size, so they are all stacked in the
+                // same 845x645 area starting at (226, 41).
+                oHomeUI.Location = new Point(226, 41);
+                oHomeUI.Size = new Size(845, 645);
+                this.Controls.Add(oHomeUI);
+
+                oScanStatus.Location = oHomeUI.Location;
+                oScanStatus.Size = oHomeUI.Size;
+                this.Controls.Add(oScanStatus);
+
+                oScannerUI.Location = oHomeUI.Location;
+                oScannerUI.Size = oHomeUI.Size;
+                this.Controls.Add(oScannerUI);
+
+                oSettingsUI.Location = oHomeUI.Location;
+                oSettingsUI.Size = oHomeUI.Size;
+                this.Controls.Add(oSettingsUI);
+
+                oResultScreenUI.Location = oHomeUI.Location;
+                oResultScreenUI.Size = oHomeUI.Size;
+                this.Controls.Add(oResultScreenUI);
+
+                oQuarantineUI.Location = oHomeUI.Location;
+                oQuarantineUI.Size = oHomeUI.Size;
+                this.Controls.Add(oQuarantineUI);
+
+                oFinishUI.Location = oHomeUI.Location;
+                oFinishUI.Size = oHomeUI.Size;
+                this.Controls.Add(oFinishUI);
+
+                oCleanerUI.Location = oHomeUI.Location;
+                oCleanerUI.Size = oHomeUI.Size;
+                this.Controls.Add(oCleanerUI);
+
+                oStartupManagerUI.Location = oHomeUI.Location;
+                oStartupManagerUI.Size = oHomeUI.Size;
+                this.Controls.Add(oStartupManagerUI);
+
+                oProtectionUI.Location = oHomeUI.Location;
+                oProtectionUI.Size = oHomeUI.Size;
+                this.Controls.Add(oProtectionUI);
+
+                oWindowShieldUI.Location = oHomeUI.Location;
+                oWindowShieldUI.Size = oHomeUI.Size;
+                this.Controls.Add(oWindowShieldUI);
+
+                oInternetShieldI.Location = oHomeUI.Location;
+                oInternetShieldI.Size = oHomeUI.Size;
+                this.Controls.Add(oInternetShieldI);
+
+                oWebProtection.Location = oHomeUI.Location;
+                oWebProtection.Size = oHomeUI.Size;
+                this.Controls.Add(oWebProtection);
+
+                oFinishCleanUI.Location = oHomeUI.Location;
+                oFinishCleanUI.Size = oHomeUI.Size;
+                this.Controls.Add(oFinishCleanUI);
+
+                oUtilityKit.Location = oHomeUI.Location;
+                oUtilityKit.Size = oHomeUI.Size;
+                this.Controls.Add(oUtilityKit);
+                // InitControl is called only after every panel has been added to Controls, and
+                // only for the panels listed here.
+                oHomeUI.InitControl();
+                oScanStatus.InitControl();
+                oSettingsUI.InitControl();
+                oFinishUI.InitControl();
+                oFinishCleanUI.InitControl();
+                oStartupManagerUI.InitControl();
+                oWindowShieldUI.InitControl();
+                
+                // All scan, infection and quarantine events are subscribed on the engine owned by
+                // oScannerUI. Replacing that engine would leave these handlers attached to the old
+                // instance.
+                oScannerUI.oScanEngine.oShowScanResultProgressEvent += new cScanEngine.delScanResultProgress(oScanEngine_oScanResultProgressEvent);
+                oScannerUI.oScanEngine.oShowScanInitializedEvent += new cScanEngine.delScanInitialized(oScanEngine_oScanInitializedEvent);
+                oScannerUI.oScanEngine.oShowScanProgressEvent += new cScanEngine.delScaningProgress(oScanEngine_oScanningProgressEvent);
+                oScannerUI.oScanEngine.oShowScanFinishedEvent += new cScanEngine.delScanFinished(oScanEngine_oScanFinishedEvent);
+                oScannerUI.oScanEngine.oShowUpdateProgress += new cScanEngine.delUpdateProgress(oWebUpdator_oUpdateProgressEvent);
+                oScannerUI.oScanEngine.oInitializeScanResultEvent += new cScanEngine.delScanInitializeResultLoad(oScanEngine_oInitializeScanResultEvent);
+                oScannerUI.oScanEngine.oScanResultLoadCompleteEvent += new cScanEngine.delScanResultLoadComplete(oScanEngine_oScanResultLoadCompleteEvent);
+
+                oScannerUI.oScanEngine.oRegistryFoundEventArgs += new cScanEngine.delRegistryInfectionFound(oScanEngine_oRegistryFoundEventArgs);
+                oScannerUI.oScanEngine.oMemoryFoundEventArgs += new cScanEngine.delMemoryInfectionFound(oScanEngine_oMemoryFoundEventArgs);
+                oScannerUI.oScanEngine.oFileFoundEventArgs += new cScanEngine.delFileInfectionFound(oScanEngine_oFileFoundEventArgs);
+                oScannerUI.oScanEngine.oCookieFoundEventArgs += new cScanEngine.delCookieInfectionFound(oScanEngine_oCookieFoundEventArgs);
+                oScannerUI.oScanEngine.oWinSettingsFoundEventArgs += new cScanEngine.delWinSettingInfectionFound(oScanEngine_oWinSettingsFoundEventArgs);
+                oScannerUI.oScanEngine.oFixFilePathFoundEventArgs += new cScanEngine.delFixFilePathInfectionFound(oScanEngine_oFixFilePathFoundEventArgs);
+
+                oScannerUI.oScanEngine.oShowQuarantineProgressEvent += new cScanEngine.delShowQuarantineProgress(oScanEngine_oShowQuarantineProgressEvent);
+                oScannerUI.oScanEngine.oShowQuarantineProgressFinishedEvent += new cScanEngine.delShowQuarantineProgressFinished(oScanEngine_oShowQuarantineProgressFinishedEvent);
+                oScannerUI.oScanEngine.oAskForCompressedDelConfirmationEvent += new cScanEngine.delAskForCompressedDelConfirmation(oScanEngine_oAskForConfirmationEvent);
+
+                // System.Timers.Timer raises Elapsed on a thread-pool thread, so these handlers
+                // run off the UI thread. An interval of zero or less throws ArgumentException,
+                // which the outer catch would log, skipping the rest of the setup.
+                yR5WgZnLBF.Interval = cGlobal.Hs1RJYfrBh;
+                yR5WgZnLBF.Elapsed += new ElapsedEventHandler(yR5WgZnLBF_Elapsed);
+
+                rprWCYwa7o.Interval = cGlobal.IOYRO8NmAI;
+                rprWCYwa7o.Elapsed += new ElapsedEventHandler(rprWCYwa7o_Elapsed);
+
+                LnjWM0h3Hf.Interval = cGlobal.jp8R0tSbDI;
+                LnjWM0h3Hf.Elapsed += new ElapsedEventHandler(oTimerPowerBundleSilentCheck_Elapsed);
+
+                pCIWeZw4lJ.Interval = cGlobal.RBRREi7Plj;
+                pCIWeZw4lJ.Elapsed += new ElapsedEventHandler(pCIWeZw4lJ_Elapsed);
+
+                // Settings are saved after all launch-option flags above have been changed.
+                cGlobal.uKEqhQakG7.SaveSettings();
+                MD1maF3F88();
+                if (cGlobal.oScanSettings.CurrentLangSettings != null)
+                {
+                    if (cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToString() == "zh-CN")
+                    {
+                        Convert.ToString(cGlobal.d13ZFtM3Kv("FONT_PASS", String.Empty));
+                    }
+                }
+
+            }
+            catch (System.Exception Ex)
+            {
+                qDRW1eYc59.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
+            }
+        }
+
+        public void SetFileTypehelperSettings()
+        {
+            try
+            {
+                cFileHelper oFileHelper = new cFileHelper();
+                // When XuFRRCKIGe is set, the unknown-extension entry is added only if it is
+                // absent and the system is compatible; otherwise it is removed only if present and
+                // compatible. The Status value is written as 1 or 0 in both cases, whatever the
+                // compatibility check returned.
+                if (cGlobal.XuFRRCKIGe)
+                {
+                    if (!oFileHelper.CheckIfFileHelperExists() && oFileHelper.CheckCompatibilty())
+                    {
+                        oFileHelper.AddUnknownFileExtEntry();
+                    }
+                    cGlobal.xOdZqxcuPl(somepath + "//Status", 1, RegistryValueKind.DWord);
+                }
+                else
+                {
+                    if (oFileHelper.CheckIfFileHelperExists() && oFileHelper.CheckCompatibilty())
+                    {
+                        oFileHelper.RemoveUnknownFileExtEntry();
+                    }
+                    cGlobal.xOdZqxcuPl(somepath + "//Status", 0, RegistryValueKind.DWord);
+                }
+                oFileHelper = null;
+            }
+            catch (Exception Ex)
+            {
+                qDRW1eYc59.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
+            }
+        }
+        private void OnPowerModeChanged(Microsoft.Win32.PowerModeChangedEventArgs PowerStatus)
+        {
+            try
+            {
+                // On resume, the code waits 5 seconds and then resumes a running scan first. Only
+                // if no scan is running does it resume an update, and only if neither is active
+                // does it start tbcWXAAoQO. RunWorkerAsync throws if that worker is still busy,
+                // and the catch logs it.
+                switch (PowerStatus.Mode)
+                {
+                    case Microsoft.Win32.PowerModes.Resume:
+                        Thread.Sleep(5000);
+                        ShowWindow();
+                        if (cGlobal.XCnFKpQD2h)
+                        {
+                            oScannerUI.oScanEngine.PauseScan = false;
+                        }
+                        else if (cGlobal.bM4FpZesQy)
+                        {
+                            oSettingsUI.oUpdator.Pause = false;
+                        }
+                        else if (!cGlobal.UsNZG66igr())
+                        {
+                            tbcWXAAoQO.RunWorkerAsync();
+                        }
+                        break;
+                    case Microsoft.Win32.PowerModes.Suspend:
+                        // On suspend, the scan and the update are paused independently, so both
+                        // can be paused at once, while resume restarts only one of them.
+                        if (cGlobal.XCnFKpQD2h)
+                        {
+                            oScannerUI.oScanEngine.PauseScan = true;
+                        }
+                        if (cGlobal.bM4FpZesQy)
+                        {
+                            oSettingsUI.oUpdator.Pause = true;
+                        }
+                        break;
+                }
+            }
+            catch (Exception ex)
+            {
+                qDRW1eYc59.WriteToFile(string.Format("{0}:{1}", this, ex.Message));
+            }
+        }
+
+        private void SendFirstInstallDownloadRequest()
+        {
+            try
+            {
+                // Nothing is sent unless FOyRAXHNDu is set. qmURKdbDl3 is raised before navigation
+                // starts.
+                if (cGlobal.FOyRAXHNDu)
+                {
+                    cGlobal.qmURKdbDl3 = true;
+                    string URL = cGlobal.tm5ZH8qG9m(Convert.ToString(ConfigurationManager.AppSettings["FIRST_INSTALL_DLD_URL"]), "");
+                    // The browser is local and is kept reachable only through its
+                    // DocumentCompleted subscription. The one-second sleep blocks the calling
+                    // thread while navigation begins.
+                    WebBrowser webBrowser = new WebBrowser();
+                    webBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webBrowser_DocumentCompleted);
+                    webBrowser.ScriptErrorsSuppressed = true;
+                    webBrowser.Navigate(URL);
+                    Thread.Sleep(1000);
+                }
+            }
+            catch (Exception Ex)
+            {
+                qDRW1eYc59.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
+            }
+        }
+
+        private void SendFirstInstallRegistration(string Action)
+        {
+            try
+            {
+                if (cGlobal.FOyRAXHNDu)
+                {
+                    cGlobal.qmURKdbDl3 = true;
+                    // This URL is built from the configured address and the current language code.
+                    string URL = cGlobal.wfrZQBT2WZ(Convert.ToString(ConfigurationManager.AppSettings["FIRST_INSTALL_REG_URL"]), cGlobal.oScanSettings.LanguageCode);
+                    WebBrowser webBrowser = new WebBrowser();
+                    webBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webBrowser_DocumentCompleted);
+                    webBrowser.ScriptErrorsSuppressed = true;
+                    webBrowser.Navigate(URL);
+                    Thread.Sleep(1000);
+                }
+            }
+            catch (Exception Ex)
+            {
+                qDRW1eYc59.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
+            }
+        }
+    }
+}

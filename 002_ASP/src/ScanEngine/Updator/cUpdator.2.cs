@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Threading;
+using ScanEngine.Core;
+using ScanEngine.Utils;
+namespace ScanEngine.Updator
+{
+	public partial class cUpdator
+	{
+		public cEnums.eUpdateStatus CheckForUpdate_old(bool bRaiseEvents)
+		{
+			try
+			{
+				if (c32KABfRrD != null & bRaiseEvents)
+				{
+					c32KABfRrD(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1409457621 << 6 ^ 11644950)), true);
+				}
+				LsUpdates.Clear();
+				GetDatabaseVersionDetails(out Q8FVzLTAQy, out sZ7KD9XBGa);
+				fo7VxaTXEc = oUtils.GetUpdateParamsBasic(rJ7KOSfDFH, iv1KJrp0q4, Q8FVzLTAQy);
+				string sIniDetails = string.Empty;
+				if (!DownloadWebPage(EcdVkGp4m7 + fo7VxaTXEc, out sIniDetails, false))
+				{
+					if (uKuKZPjE5c != null & bRaiseEvents)
+					{
+						uKuKZPjE5c(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1422572412 ^ 1423863370)), true, false);
+					}
+					return cEnums.eUpdateStatus.ConnectionError;
+				}
+				string fileName = Path.Combine(oUtils.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1597011679 ^ -1596250109));
+				FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
+				StreamWriter streamWriter = new StreamWriter(fileStream);
+				streamWriter.Write(sIniDetails.ToLower());
+				streamWriter.Close();
+				fileStream.Close();
+				if (!string.IsNullOrEmpty(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1593732668), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(498108291 >> 5 ^ 16466420), fileName)))
+				{
+					cUpdateDetails cUpdateDetails = new cUpdateDetails();
+					cUpdateDetails.UpdateUrl = cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 455816921), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 705559161), fileName);
+					cUpdateDetails.TotalSize = Convert.ToInt32(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(1013665321)) ^ -1014860679), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732375704), fileName));
+					cUpdateDetails.UpdateSha1 = Convert.ToString(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(711120845 ^ 712249955), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1986195606 ^ -1987327686), fileName));
+					cUpdateDetails.OpenInBrowser = Convert.ToInt32(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311199506), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-721732112 ^ -722601044), fileName));
+					cUpdateDetails.UpdateType = 2;
+					cUpdateDetails.Secquence = 1;
+					string fileNameToBeSaved = Path.GetFileName(cUpdateDetails.UpdateUrl.Substring(cUpdateDetails.UpdateUrl.LastIndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-910790415 ^ -912079367)) + 1));
+					if (!Directory.Exists(uGSKIK3XuI))
+					{
+						Directory.CreateDirectory(uGSKIK3XuI);
+					}
+					cUpdateDetails.LocalDownloadPath = Path.Combine(uGSKIK3XuI, fileNameToBeSaved);
+					cUpdateDetails.UpdateName = fileNameToBeSaved;
+					LsUpdates.Add(cUpdateDetails);
+					cUpdateDetails = null;
+				}
+				else
+				{
+					int result = 0;
+					int.TryParse(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1326395928 ^ 1327101024), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1666077320 ^ -1666749452), fileName), out result);
+					if (result > 0)
+					{
+						for (int i = 0; i < result; i++)
+						{
+							int num = i + 1;
+							cUpdateDetails cUpdateDetails2 = new cUpdateDetails();
+							cUpdateDetails2.UpdateUrl = cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-253411986 ^ -252445930), num.ToString(), fileName);
+							cUpdateDetails2.TotalSize = Convert.ToInt32(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-977893054 ^ 979349701), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822217311) + num, fileName));
+							cUpdateDetails2.UpdateType = Convert.ToInt32(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1938701503 ^ 1939405511), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822217291) + num, fileName));
+							cUpdateDetails2.UpdateSha1 = Convert.ToString(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 455816463), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1517749292 ^ -1516356220) + num, fileName));
+							cUpdateDetails2.Secquence = num;
+							string text = string.Empty;
+							text = Path.GetFileName(cUpdateDetails2.UpdateUrl.Substring(cUpdateDetails2.UpdateUrl.LastIndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(350728350 >> 2 ^ 86858031)) + 1));
+							if (!Directory.Exists(uGSKIK3XuI))
+							{
+								Directory.CreateDirectory(uGSKIK3XuI);
+							}
+							cUpdateDetails2.LocalDownloadPath = Path.Combine(uGSKIK3XuI, text);
+							cUpdateDetails2.UpdateName = text;
+							LsUpdates.Add(cUpdateDetails2);
+							cUpdateDetails2 = null;
+						}
+					}
+					else
+					{
+						if (uKuKZPjE5c != null & bRaiseEvents)
+						{
+							uKuKZPjE5c(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210351803)), true, true);
+						}
+						return cEnums.eUpdateStatus.UptoDate;
+					}
+				}
+				if (LsUpdates.Count > 0)
+				{
+					if (LsUpdates[0].UpdateType == 2)
+					{
+						if (LsUpdates[0].OpenInBrowser == 1)
+						{
+							return cEnums.eUpdateStatus.NewAppUpDateOpenBrowser;
+						}
+						return cEnums.eUpdateStatus.NewAppUpdateAvailable;
+					}
+					return cEnums.eUpdateStatus.NewUpdateAvailable;
+				}
+			}
+			catch (Exception ex)
+			{
+				oUtils.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1517749292 ^ -1516356350) + ex.Message);
+				return cEnums.eUpdateStatus.ConnectionError;
+			}
+			return cEnums.eUpdateStatus.ConnectionError;
+		}
+
+		public bool GetLastModifiedIniDetails(out string sIniDetails)
+		{
+			sIniDetails = string.Empty;
+			bool result = false;
+			try
+			{
+				if (LsLastUpdateCheckedStatus.Count > 0)
+				{
+					if ((DateTime.Now.Subtract(LsLastUpdateCheckedStatus[0].LastCheckTime)).TotalMinutes < cGlobal.sMxRYjHloX)
+					{
+						sIniDetails = LsLastUpdateCheckedStatus[0].IniDetails;
+						result = true;
+					}
+					else
+					{
+						LsLastUpdateCheckedStatus.Clear();
+					}
+				}
+			}
+			catch (Exception ex)
+			{
+				oUtils.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(1286565217 - -693399553) ^ 1981094814) + ex.Message);
+			}
+			return result;
+		}
+		public WebResponse GetResponseNoCache(Uri uri, int nTimeOutInMilliSecond)
+		{
+			WebRequest request = WebRequest.Create(uri);
+			request.Proxy = cGlobal.oScanSettings.LoadProxySettings();
+			if (nTimeOutInMilliSecond > 0)
+			{
+				request.Timeout = nTimeOutInMilliSecond;
+			}
+			System.Net.Cache.HttpRequestCachePolicy cachePolicy = new System.Net.Cache.HttpRequestCachePolicy(System.Net.Cache.HttpRequestCacheLevel.NoCacheNoStore);
+			request.CachePolicy = cachePolicy;
+			WebResponse response = request.GetResponse();
+			Console.WriteLine(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(288604127 ^ 287678453), response.IsFromCache);
+			return response;
+		}
+		public void CheckForUpdate_Temp(bool bRaiseEvents)
+		{
+			try
+			{
+				if (c32KABfRrD != null & bRaiseEvents)
+				{
+					c32KABfRrD(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 445616041)), true);
+				}
+				LsUpdates.Clear();
+				GetDatabaseVersionDetails(out Q8FVzLTAQy, out sZ7KD9XBGa);
+				fo7VxaTXEc = oUtils.GetUpdateParamsBasic(rJ7KOSfDFH, iv1KJrp0q4, Q8FVzLTAQy);
+				string sIniDetails = string.Empty;
+				List<string> updateUrlCollection = oUtils.GetUpdateUrlCollection(cEnums.eCheckForUpdateType.Check_All_Servers);
+				bool flag = GetLastModifiedIniDetails(out sIniDetails);
+				if (!flag)
+				{
+					for (int i = 0; i < cGlobal.kviRejQqke; i++)
+					{
+						foreach (string item in updateUrlCollection)
+						{
+							if (DownloadWebPage(item + fo7VxaTXEc, out sIniDetails, false))
+							{
+								LsLastUpdateCheckedStatus.Clear();
+								LsLastUpdateCheckedStatus.Add(new cUpdateAvaiableDetails
+								{
+									isIniChecked = true,
+									IniFoundFromURL = item,
+									IniDetails = sIniDetails,
+									LastCheckTime = DateTime.Now
+								});
+								flag = true;
+								break;
+							}
+						}
+						if (flag)
+						{
+							break;
+						}
+						Thread.Sleep(cGlobal.H3GR9ZLwv2);
+					}
+				}
+				if (!flag && uKuKZPjE5c != null & bRaiseEvents)
+				{
+					uKuKZPjE5c(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327557760)), true, false);
+				}
+				FileStream fileStream = new FileStream(Path.Combine(oUtils.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1666077320 ^ -1666904998)), FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
+				StreamWriter streamWriter = new StreamWriter(fileStream);
+				streamWriter.Write(sIniDetails.ToLower());
+				streamWriter.Close();
+				fileStream.Close();
+			}
+			catch
+			{
+			}
+		}
+	}
+}

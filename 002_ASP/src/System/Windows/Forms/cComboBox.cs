@@ -1,0 +1,38 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace System.Windows.Forms
+{
+    /// <summary>
+    /// ComboBox with double buffering and ClearType grid-fit text to smooth redraws; its components
+    /// container is disposed with the control.
+    /// </summary>
+    public class cComboBox : ComboBox
+    {
+        private System.ComponentModel.IContainer components;
+        public cComboBox()
+        {
+            this.DoubleBuffered = true;
+            this.SetStyle(ControlStyles.AllPaintingInWmPaint | ControlStyles.OptimizedDoubleBuffer, true);
+            this.InitializeComponent();
+        }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            // Set before base painting so the text drawn there uses this hint.
+            e.Graphics.TextRenderingHint = Drawing.Text.TextRenderingHint.ClearTypeGridFit;
+            base.OnPaint(e);
+        }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (this.components != null))
+            {
+                this.components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+        }
+    }
+}
