@@ -11,6 +11,7 @@ namespace ScanDll
         SafeDigitallySigned,
         SignatureSuccess,
         InValidFile,
+        HighSpeed,
     }
     public enum eSignatureType
     {

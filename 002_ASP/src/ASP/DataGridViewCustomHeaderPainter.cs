@@ -195,4 +195,36 @@ public class DataGridViewCustomHeaderPainter {
             get { return ccgheader; }
         }
     }
+    /// <summary>
+    /// Select-all header cell of the hosts/IE-home grids: SelectAll is the checked state,
+    /// SelectedRows the selected row indexes, TotalSelected their count.
+    /// </summary>
+    class DataGridViewCustomHeaderCell : CSelectableDataGridViewHeaderCell
+    {
+        public bool SelectAll { get { return CheckBoxChecked; } set { CheckBoxChecked = value; } }
+        public Hashtable SelectedRows { get { return Headertext; } }
+        public int TotalSelected { get { return combochecker; } set { combochecker = value; } }
+    }
+
+    /// <summary>
+    /// The same select-all header cell under the names ucWindowShield uses.
+    /// </summary>
+    class cDataGridViewCheckBoxHeaderCell : CSelectableDataGridViewHeaderCell
+    {
+        public bool CheckBoxState { get { return CheckBoxChecked; } set { CheckBoxChecked = value; } }
+        public Hashtable dicCurrentRows { get { return Headertext; } }
+        public int iCurrentRowCount { get { return combochecker; } set { combochecker = value; } }
+    }
+
+    /// <summary>
+    /// The same select-all header cell under the accessor methods ucShields uses.
+    /// </summary>
+    class cTranslucentDataGridViewHeaderCell : CSelectableDataGridViewHeaderCell
+    {
+        public bool GetChecked() { return CheckBoxChecked; }
+        public void SetChecked(bool bChecked) { CheckBoxChecked = bChecked; }
+        public Hashtable GetValueDictionary() { return Headertext; }
+        public int GetValueCount() { return combochecker; }
+        public void SetValueCount(int iCount) { combochecker = iCount; }
+    }
 }

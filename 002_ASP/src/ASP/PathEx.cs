@@ -1,7 +1,6 @@
-using Resources;
 using System;
 
-namespace ASP
+namespace ScanEngine.Utils
 {
     /// <summary>
     /// Provides an extension to the path class.

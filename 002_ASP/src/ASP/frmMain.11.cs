@@ -1,7 +1,4 @@
 using ASP;
-using ASP.Classes;
-using ASP.MIView;
-using ASP.UIElements;
 using Microsoft.Win32;
 using ScanEngine;
 using ScanEngine.Core;

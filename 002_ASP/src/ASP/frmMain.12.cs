@@ -6,7 +6,6 @@ using System.Diagnostics;
 
 using System.Windows.Forms;
 using System.Runtime.Remoting.Channels;
-using System.Runtime.Remoting.Channels.Ipc;
 using System.Configuration;
 using System.ServiceProcess;
 
@@ -18,37 +17,18 @@ using System.Diagnostics.Eventing.Reader;
 
 
 using ASP.Nags;
-using ASP.HelpDialogs;
 
 using ScanEngine.Core;
 using ScanEngine;
 
-using FileSystem;
-using SPPCommon;
-using ScanEngine.INIUtils;
 using ScanEngine.RegistryUtils;
 
-using FWUtils;
-using ASP.Module;
-using ScanEngine.TaskScheduler;
 
-using SPPCommon.cConfiguration;
-using ScanEngine.Defines;
 using IWshRuntimeLibrary;
-using ScanEngine.TaskScheduler.TaskSchedulerUser_UI;
-using ScanEngine.CustomScan;
-using ASP.Reports;
 
-using ASP.Module.ImportExport;
-using ScanEngine.DefaultSetting;
-using ScanEngine.HostFile;
 using Microsoft.Win32.TaskScheduler;
-using ASP.ScheduleScansPages;
-using SlimDX;
 using System.Reflection.Emit;
 using System.Data.SqlClient;
-using ScanEngine.Database;
-using Xceed.Utils;
 
 
 

@@ -11,16 +11,9 @@ using System.Web.Security;
 using System.Windows.Forms;
 using libyaraNET;
 using Microsoft.Win32;
-using ScanDll.ASO;
-using ScanDll.CleanUp;
-using ScanDll.Controls;
-using ScanDll.PowerBundle;
-using ScanDll.Tools;
-using ScanDll.Update;
 using ScanEngine;
 using ScanEngine.Core;
 using ScanEngine.Utils;
-using SystemProtector.Properties;
 
 namespace ASP
 {

@@ -11,20 +11,12 @@ using ASP.Nags;
 
 using ScanEngine;
 using ScanEngine.Core;
-using ScanEngine.Core.OptOut;
-using ScanEngine.Core.SafeBrowser;
-using ScanEngine.Scanners;
 using ScanEngine.Utils;
-using ScanEngine.Extensions;
-using ScanEngine.Core.ScreenSaver;
 
 using ASP.UserControls;
 using ASP.FreeTrail;
 
-using ShellBrowser.Browser.Base;
 
-using WebForms;
-using WebForms.HtmlParent;
 using System.Security.Permissions;
 using System.Runtime.ExceptionServices;
 using libyaraNET;

@@ -1,8 +1,6 @@
 using ASP.Trial_Protection;
 using ASP.UserControls;
 using HomeClientExports;
-using HomeClientExports.CMS;
-using Microsoft.Test.Tools.WicTest;
 using ScanEngine;
 using ScanEngine.Core;
 using ScanEngine.Utils;

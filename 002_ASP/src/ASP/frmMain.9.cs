@@ -13,10 +13,7 @@ using System.Reflection;
 using Microsoft.Win32;
 using ScanEngine;
 using ScanEngine.Core;
-using ScanEngine.Scanners;
-using ScanEngine.ThreatInfoFiles;
 using ScanEngine.Utils;
-using ASP.ROPKiller;
 
 namespace ASP
 {

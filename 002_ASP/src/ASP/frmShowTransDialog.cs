@@ -55,6 +55,35 @@ namespace ASP
 			Application.DoEvents();
 		}
 
+		/// <summary>
+		/// Window the overlay covers when shown through Show() with the message in Status.
+		/// </summary>
+		public IWin32Window owner;
+
+		/// <summary>
+		/// Message of the progress box; setting it while the box is up updates the box.
+		/// </summary>
+		public string Status
+		{
+			get
+			{
+				return this.sStatus;
+			}
+			set
+			{
+				this.sStatus = value;
+				this.oProgressForm.UpdateStatus(value);
+			}
+		}
+
+		/// <summary>
+		/// Shows the overlay over owner with the progress box giving Status.
+		/// </summary>
+		public new void Show()
+		{
+			this.Show(this.owner, this.sStatus);
+		}
+
 		public void Show(IWin32Window owner, string sMessage)
 		{
 			this.Show(owner, sMessage, false, null, false);
@@ -151,6 +180,8 @@ namespace ASP
 		private frmShowProgress oProgressForm;
 
 		private bool bStop;
+
+		private string sStatus;
 
 		private IContainer components;
 	}

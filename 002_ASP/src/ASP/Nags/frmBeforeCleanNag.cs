@@ -10,15 +10,10 @@ using IfacesEnumsStructsClasses;
 using ScanEngine;
 using ScanEngine.Core;
 using ScanEngine.Utils;
-using ClCnsManagedOwn;
-using Nag;
 using ASP.Properties;
-using ASP.UILogic;
 
 using ASP;
-using Tracking;
 
-using AppProtection;
 namespace ASP.Nags
 {
     [PermissionSet(SecurityAction.Demand, Name = "FullTrust"), ComVisible(true)]

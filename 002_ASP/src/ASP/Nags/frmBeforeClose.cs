@@ -11,14 +11,10 @@ using IfacesEnumsStructsClasses;
 using ScanEngine;
 using ScanEngine.Utils;
 using ScanEngine.Core;
-using Nag;
 using ASP.Properties;
 
-using tr.Tool;
 using ASP;
-using Tracking;
 
-using AppProtection;
 namespace ASP.Nags
 {
     [PermissionSet(SecurityAction.Demand, Name = "FullTrust"), ComVisible(true)]

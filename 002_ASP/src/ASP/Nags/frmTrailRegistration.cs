@@ -10,7 +10,6 @@ using ASP.FreeTrail;
 using System.Security.Permissions;
 using ASP.Trial_Protection;
 using ScanEngine.Utils;
-using NetworkFramework;
 
 namespace ASP.Nags
 {

@@ -1721,6 +1721,16 @@ namespace ASP.Properties {
         /// <summary>
         ///   Looks up a localized resource of type System.Drawing.Bitmap.
         /// </summary>
+        internal static System.Drawing.Bitmap NuggetGreen {
+            get {
+                object obj = ResourceManager.GetObject("NuggetGreen", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
         internal static System.Drawing.Bitmap navigation_icon {
             get {
                 object obj = ResourceManager.GetObject("navigation_icon", resourceCulture);

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using ASP.Classes;
 
 namespace ASP.Trial_Protection
 {

@@ -5,12 +5,10 @@ using System.Diagnostics;
 using System.ComponentModel;
 using System.Drawing;
 using ScanEngine;
-using ASP.DatabaseLayer;
 using System.Configuration;
 using ScanEngine.Core;
 using System.Security.Permissions;
 using System.Runtime.InteropServices;
-using ASP.Tracking;
 
 namespace ASP.UserControls
 {

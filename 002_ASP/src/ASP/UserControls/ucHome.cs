@@ -18,20 +18,12 @@ namespace ASP.UserControls {
     using System.Runtime.InteropServices;
     using ScanEngine;
     using ScanEngine.Core;
-    using ScanEngine.BrowserClean;
 
-    using ScanEngine.Profile;
     using ScanEngine.Updator;
     using ScanEngine.Utils;
     using System.Drawing.Drawing2D;
 
     using ASP.UserControls;
-    using ASP.Settings;
-    using ASP.ASQLCleaner;
-    using ASP.AExportDB;
-    using ASP.Helper;
-    using ASP.UserControls.AutoScan;
-    using ASP.Classes;
     using System.Timers;
     using System.Configuration;
 

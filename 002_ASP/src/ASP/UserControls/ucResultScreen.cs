@@ -1,4 +1,3 @@
-using ASP.Classes;
 using ASP.Forms;
 using ASP.Nags;
 
@@ -12,7 +11,6 @@ using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
 
 using ScanEngine;
-using ScanEngine.Antivirus;
 using ScanEngine.Core;
 using ScanEngine.RegistryUtils;
 using ScanEngine.Utils;

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using ScanEngine;
 using ScanEngine.Utils;
-using ASP.Common;
 using ScanEngine.Core;
 using System.Data.Common;
 using System.Security.Permissions;

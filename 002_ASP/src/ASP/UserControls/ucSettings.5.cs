@@ -67,7 +67,7 @@ namespace ASP.UserControls
                         {
                             scheduleType = Convert.ToInt32(reader[1]);
                             // Any positive stored type marks a schedule as already registered.
-                            // btnApply_Click relies on this flag to decide whether a task has to
+                            // btnApplySchedule_Click relies on this flag to decide whether a task has to
                             // be deleted.
                             if (scheduleType > 0)
                             {
@@ -221,7 +221,7 @@ namespace ASP.UserControls
                         string weekDaysString = string.Empty;
                         WeeklyTrigger trigger = new WeeklyTrigger();
                         // DaysOfTheWeek uses the same bit layout as the mask built in
-                        // btnApply_Click. The cast to short keeps only the low 16 bits, which
+                        // btnApplySchedule_Click. The cast to short keeps only the low 16 bits, which
                         // covers the 7 day bits (at most 127).
                         trigger.DaysOfWeek = (DaysOfTheWeek)((short)iScheduleDays);
                         weekDaysString = this.GetWeekDaysString(trigger.DaysOfWeek);
@@ -410,7 +410,7 @@ namespace ASP.UserControls
             return result;
         }
 
-        private void btnApply_Click(object sender, EventArgs e)
+        private void btnApplySchedule_Click(object sender, EventArgs e)
         {
             // The scheduler service must be running before any task can be registered. If the user
             // declines to start it, or it fails to start, the method returns before a TaskService

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Data.SQLite;
 using System.IO;
 using System.ComponentModel;
-using ASP.code;
 using System.Configuration;
 using ScanEngine;
 using ScanEngine.Core;

@@ -13,22 +13,6 @@ namespace ASP.UserControls
     {
         #region TaskScheduler Types
 
-        /// <summary>
-        /// The numeric values are explicit, so reordering members does not change what each stored
-        /// number means.
-        /// </summary>
-        public enum TASK_TRIGGER_TYPE
-        {
-            TASK_TIME_TRIGGER_ONCE = 0,
-            TASK_TIME_TRIGGER_DAILY = 1,
-            TASK_TIME_TRIGGER_WEEKLY = 2,
-            TASK_TIME_TRIGGER_MONTHLYDATE = 3,
-            TASK_TIME_TRIGGER_MONTHLYDOW = 4,
-            TASK_EVENT_TRIGGER_ON_IDLE = 5,
-            TASK_EVENT_TRIGGER_AT_SYSTEMSTART = 6,
-            TASK_EVENT_TRIGGER_AT_LOGON = 7,
-            TASK_EVENT_TRIGGER_AT_NEVER = 8
-        }
 
         #endregion
 

@@ -7,10 +7,8 @@ using System.ServiceProcess;
 using System.Web;
 using System.Web.Services;
 using ScanEngine.Utils;
-using ScanEngine.Global;
 using System.Management;
 using ScanEngine.Updator;
-using ScanEngine.Exceptions;
 using Microsoft.Win32.TaskScheduler;
 using System.Security.Cryptography;
 using ScanEngine.Data;
@@ -19,7 +17,6 @@ using System.IO.Compression;
 using ScanEngine;
 using System.Diagnostics.Eventing.Reader;
 using System.Runtime.InteropServices;
-using ScanEngineInterface;
 
 namespace ASP.UserControls
 {

@@ -121,6 +121,8 @@ namespace ScanEngine.Actions
             try
             {
                 int iProgressValue = 0;
+                if (lsDeletedItems == null)
+                { lsDeletedItems = new List<string>(); }
 
                 foreach (var item in dicScanResult)
                 {

@@ -5,7 +5,7 @@ namespace ScanEngine.Attributes
     /// Marks an enumeration member with a file name that EnumUtils.DBFileNameValueOf returns
     /// instead of the member name.
     /// </summary>
-    class DBFileNameAttribute : Attribute
+    public class DBFileNameAttribute : Attribute
     {
         private string m_Value;
         public DBFileNameAttribute(string d)

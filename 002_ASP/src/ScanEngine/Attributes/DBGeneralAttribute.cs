@@ -5,7 +5,7 @@ namespace ScanEngine.Attributes
     /// Marks an enumeration member with a general string that EnumUtils.DBGeneralValueOf returns
     /// instead of the member name.
     /// </summary>
-    class DBGeneralAttribute : Attribute
+    public class DBGeneralAttribute : Attribute
     {
         private string m_Value;
         public DBGeneralAttribute(string d)

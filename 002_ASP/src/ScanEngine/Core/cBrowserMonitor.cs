@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Management;
 using System.ComponentModel;
+using ScanEngine.Attributes;
 
 namespace ScanEngine.Core
 {

@@ -628,7 +628,7 @@ namespace ScanEngine.Core
                 }
 
                 //sort in descending order, delete files first and then go for directories
-                this.m_FoldersDynamically.SortDescending(x => x.Value_1);
+                this.m_FoldersDynamically = this.m_FoldersDynamically.OrderByDescending(x => x.Value_1).ToList();
 
                 foreach (cFoundItems d in this.m_FoldersDynamically)
                 {

@@ -25,9 +25,9 @@ namespace ScanEngine.Core
                 {
                     // The same predicate runs twice, once for Any and again for First. The list is
                     // scanned twice for each hit.
-                    if (bYYOJc65h2s.Where(x => x.SpywareId == rNId).Count() > 0)
+                    if (oSpyWareList.Where(x => x.SpywareId == rNId).Count() > 0)
                     {
-                        cSpywareDetails mFilePath = bYYOJc65h2s.Where(x => x.SpywareId == rNId).First();
+                        cSpywareDetails mFilePath = oSpyWareList.Where(x => x.SpywareId == rNId).First();
                         oFoundItem.SpywareName = mFilePath.SpywareName; ;
                         oFoundItem.ThreatLevel = mFilePath.ThreatLevel;
                         oFoundItem.Category = mFilePath.Category;
@@ -35,7 +35,7 @@ namespace ScanEngine.Core
                         string val_1 = oFoundItem.SpywareName;
                         // The skip list is compared against the database name exactly as it is
                         // stored, with no case change. The YARA path lowercases first.
-                        if (kHvOO7miTxK.Contains(val_1))
+                        if (lsIgnoreSpywareList.Contains(val_1))
                         {
                             oFoundItem.ActionPerformed = cEnums.eActionType.Skipped;
                         }
@@ -55,13 +55,13 @@ namespace ScanEngine.Core
                     {
                         // An id with no details entry is logged together with the item value, so
                         // gaps in the local database can be traced.
-                        kMfzpR1jLA.WriteToFile("TYPE :" + rNId.ToString() + " Value _1 :" + oFoundItem.Value_1);
+                        oUtil.WriteToFile("TYPE :" + rNId.ToString() + " Value _1 :" + oFoundItem.Value_1);
                     }
                 }
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile("GetSpywareDetails:" + ex.Message);
+                oUtil.WriteToFile("GetSpywareDetails:" + ex.Message);
             }
         }
         public void GetSpywareDetails_YARA(ref cFoundItems oFoundItem)
@@ -71,14 +71,14 @@ namespace ScanEngine.Core
                 // YARA rule names are lowercased before the lookup, so skip-list entries must be
                 // stored in lowercase to match.
                 string val_1 = oFoundItem.SpywareName.ToLower();
-                if (kHvOO7miTxK.Contains(val_1))
+                if (lsIgnoreSpywareList.Contains(val_1))
                 {
                     oFoundItem.ActionPerformed = cEnums.eActionType.Skipped;
                 }
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile("GetSpywareDetails_YARA : " + ex.Message);
+                oUtil.WriteToFile("GetSpywareDetails_YARA : " + ex.Message);
             }
         }
         public void QuerySpywareDetails(object key, ref cFoundItems oFoundItem)
@@ -89,9 +89,9 @@ namespace ScanEngine.Core
                 // The connection is opened lazily, using the database file that matches the item's
                 // found type. It is only opened on the first query and then reused for later
                 // items.
-                if (E1MzbGerOy.DatabaseConnection == null)
+                if (oSQliteFunction.DatabaseConnection == null)
                 {
-                    E1MzbGerOy.CreateConnection(EnumUtils.DBFileNameValueOf(oFoundItem.FoundType), true,false);
+                    oSQliteFunction.CreateConnection(EnumUtils.DBFileNameValueOf(oFoundItem.FoundType), true,false);
                 }
 
                 // An unsigned 64-bit key is cast to long before it goes into the SQL text. Values
@@ -99,35 +99,35 @@ namespace ScanEngine.Core
                 // SQLite stores.
                 if (key.GetType() == typeof(ulong))
                 {
-                    NId = E1MzbGerOy.getScalar("select spyware_Id from [" + oFoundItem.FoundType.ToString() + "] WHERE value_1='" + (long)((ulong)key) + "'");
+                    NId = oSQliteFunction.getScalar("select spyware_Id from [" + oFoundItem.FoundType.ToString() + "] WHERE value_1='" + (long)((ulong)key) + "'");
                 }
                 else
                 {
                     // A string key is lowercased and has embedded double quotes doubled, so it
                     // compares against the stored lowercase value_1 and cannot end the quoted
                     // literal early.
-                    NId = E1MzbGerOy.getScalar("select spyware_Id from [" + oFoundItem.FoundType.ToString() + "] WHERE value_1=\"" + key.ToString().ToLower().Replace("\"", "\"\"") + "\"");
+                    NId = oSQliteFunction.getScalar("select spyware_Id from [" + oFoundItem.FoundType.ToString() + "] WHERE value_1=\"" + key.ToString().ToLower().Replace("\"", "\"\"") + "\"");
                 }
                 // A zero id means no row matched, and the item is then left unchanged.
                 if (NId != 0)
                 {
-                    if (bYYOJc65h2s.Where(x => x.SpywareId == NId).Count() > 0)
+                    if (oSpyWareList.Where(x => x.SpywareId == NId).Count() > 0)
                     {
 
-                        cSpywareDetails mFilePath = bYYOJc65h2s.Where(x => x.SpywareId == NId).First();
+                        cSpywareDetails mFilePath = oSpyWareList.Where(x => x.SpywareId == NId).First();
                         oFoundItem.SpywareName = mFilePath.SpywareName;
                         oFoundItem.ThreatLevel = mFilePath.ThreatLevel;
                         oFoundItem.Category = mFilePath.Category;
                         mFilePath = null;
                         string val_1 = oFoundItem.SpywareName;
-                        if (kHvOO7miTxK.Contains(val_1))
+                        if (lsIgnoreSpywareList.Contains(val_1))
                         {
                             oFoundItem.ActionPerformed = cEnums.eActionType.Skipped;
                         }
                     }
                     else
                     {
-                        kMfzpR1jLA.WriteToFile(NId + ":" + oFoundItem.Value_1);
+                        oUtil.WriteToFile(NId + ":" + oFoundItem.Value_1);
                     }
                 }
 
@@ -135,7 +135,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile("QuerySpywareDetails:" + ex.Message);
+                oUtil.WriteToFile("QuerySpywareDetails:" + ex.Message);
 
             }
         }
@@ -168,40 +168,40 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile("Get_Scan_Area : " + ex.Message);
+                oUtil.WriteToFile("Get_Scan_Area : " + ex.Message);
             }
             return cEnums.eScanArea.Memory;
         }
         
         private void OnScanningProgress(cProgressArgs e)
         {
-            if (MCUOJY4JHjI != null)
+            if (oShowScanProgressEvent != null)
             {
-                MCUOJY4JHjI(e);
+                oShowScanProgressEvent(e);
             }
 
         }
         private void OnScanResultProgress(cFoundItems e)
         {
-            if (P5LOJoi8qZK != null)
+            if (oShowScanResultProgressEvent != null)
             {
-                P5LOJoi8qZK(e);
+                oShowScanResultProgressEvent(e);
             }
 
         }
         private void OnDeleteProgressFinished(bool e)
         {
-            if (TrEOJVa9q2K != null)
+            if (oDeleteProgressFinished != null)
             {
-                TrEOJVa9q2K(e);
+                oDeleteProgressFinished(e);
             }
 
         }
         private void OnDeleteProgress(cProgressArgs e)
         {
-            if (K8WOJTeNROG != null)
+            if (oDeleteProgress != null)
             {
-                K8WOJTeNROG(e);
+                oDeleteProgress(e);
             }
         }
         /// <summary>
@@ -211,99 +211,99 @@ namespace ScanEngine.Core
         private bool OnDeleteAskForConfirmation(string message)
         {
             bool e = false;
-            if (Y9IOJK5fhF7 != null)
+            if (oDeleteAskForConfirmation != null)
             {
-                e = Y9IOJK5fhF7(message);
+                e = oDeleteAskForConfirmation(message);
             }
             return e;
         }
 
         private void OnQuarantineProgressFinished(bool e)
         {
-            if (TvrOJ7sPJNE != null)
+            if (oShowQuarantineProgressFinishedEvent != null)
             {
-                TvrOJ7sPJNE(e);
+                oShowQuarantineProgressFinishedEvent(e);
             }
         }
         private void OnQuarantineProgress(cProgressArgs e)
         {
-            if (ldIOJBVqwGT != null)
+            if (oShowQuarantineProgressEvent != null)
             {
-                ldIOJBVqwGT(e);
+                oShowQuarantineProgressEvent(e);
             }
         }
         private void OnQuarantineRestoreFinished(string Message)
         {
-            if (Fc2OJFke7rA != null)
+            if (oShowQuarantineRestoreFinishedEvent != null)
             {
-                Fc2OJFke7rA(Message);
+                oShowQuarantineRestoreFinishedEvent(Message);
             }
         }
         private void OnQuarantineRestoreProgress(cProgressArgs e)
         {
-            if (H1LOJd2BXfB != null)
+            if (oShowQuarantineRestoreProgressEvent != null)
             {
-                H1LOJd2BXfB(e);
+                oShowQuarantineRestoreProgressEvent(e);
             }
         }
         private void OnQuarantineRestoreInit(string e)
         {
-            if (nNBOJZPmStn != null)
+            if (oShowQuarantineRestoreInitEvent != null)
             {
-                nNBOJZPmStn(e);
+                oShowQuarantineRestoreInitEvent(e);
             }
         }
         private void OnQuarantineDeleteFinished(string e)
         {
-            if (E7NOJtm7Nkq != null)
+            if (oQuarantineDeleteFinished != null)
             {
-                E7NOJtm7Nkq(e);
+                oQuarantineDeleteFinished(e);
             }
         }
         private void OnQuarantineDeleteProgress(cProgressArgs e)
         {
-            if (cJyOJqi80ZO != null)
+            if (oQuarantineDeleteProgress != null)
             {
-                cJyOJqi80ZO(e);
+                oQuarantineDeleteProgress(e);
             }
         }
         private void OnQuarantineDeleteInit(string e)
         {
-            if (ASaOJRxs1Aj != null)
+            if (oQuarantineDeleteInit != null)
             {
-                ASaOJRxs1Aj(e);
+                oQuarantineDeleteInit(e);
             }
         }
         private bool OnAskForConfirmation(string message)
         {
             bool e = false;
-            if (dLmOJ3LAfiJ != null)
+            if (oAskForConfirmationEvent != null)
             {
-                e = dLmOJ3LAfiJ(message);
+                e = oAskForConfirmationEvent(message);
             }
             return e;
         }
 
         private bool OnAskForCompressedDelConfirmation(string message)
         {
-            if (HHLOJlfRXgr != null)
+            if (oAskForCompressedDelConfirmation != null)
             {
-                return (HHLOJlfRXgr(message));
+                return (oAskForCompressedDelConfirmation(message));
             }
             return false;
         }
         private void OnUpdateProgress(cProgressArgs e)
         {
-            if (hdxOJAYWG9O != null)
+            if (oShowUpdateProgress != null)
             {
-                hdxOJAYWG9O(e);
+                oShowUpdateProgress(e);
             }
         }
         private void OnWinSettingInfectionFound(int _NId, ref cRegistryDetails e)
         {
-            if (rCCOJSNCa8T != null)
+            if (oWinSettingInfectionFound != null)
             {
-                rCCOJSNCa8T(_NId, ref e);
+                oWinSettingInfectionFound(_NId, ref e);
             }
         }
      
@@ -323,7 +323,7 @@ namespace ScanEngine.Core
                 oFoundItem.Value_1 = XValue.ToString();
                 oFoundItem.Value_2 = string.Empty;
                 oFoundItem.Value_3 = string.Empty;
-                oFoundItem.Value_4 = kMfzpR1jLA.getMD5(XValue);
+                oFoundItem.Value_4 = oUtil.getMD5(XValue);
                 oFoundItem.FoundType = cEnums.eDbType.FilePathFIX;
                 oFoundItem.FoundArea = cEnums.eScanArea.Memory;
                 
@@ -337,24 +337,32 @@ namespace ScanEngine.Core
                 }
                 // Both counters and the callback advance only when the add returns true. A key
                 // that is already present adds nothing and raises no second notification.
-                if (this.AddFoundItemsInGenericArray(ref RJkOJHyUq8M, key, oFoundItem) == true)
+                if (this.AddFoundItemsInGenericArray(ref oFilePathFIXFoundItems, key, oFoundItem) == true)
                 {
-                    gtSOJ1I732C++;
-                    HukOJUbir7G++;
-                    if (Uv2OJxxe08l != null)
+                    iTotalItemsFound++;
+                    iFileInfectionCount++;
+                    if (oFixFilePathInfectionFound != null)
                     {
-                        Uv2OJxxe08l(HukOJUbir7G, ref oFoundItem, 0);
+                        oFixFilePathInfectionFound(iFileInfectionCount, ref oFoundItem, 0);
                     }
                 }
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile("ScanFile : " + XValue + " Message" + ex.Message);
+                oUtil.WriteToFile("ScanFile : " + XValue + " Message" + ex.Message);
             }
         }
 
 
         
+        /// <summary>
+        /// A Windows shortcut (.lnk), whose target is scanned as well.
+        /// </summary>
+        private static bool IsShortcutFile(string sFilePath)
+        {
+            return string.Equals(Path.GetExtension(sFilePath), ".lnk", StringComparison.OrdinalIgnoreCase);
+        }
+
         #endregion 
         public class YRuleMatched
         {
@@ -364,11 +372,28 @@ namespace ScanEngine.Core
             public YRuleMatched () {}
 
         }
+        /// <summary>
+        /// Per threat name: how often it was found and whether the interface skipped it, with the
+        /// details of the file it was found in.
+        /// </summary>
         public class cSkippedFilePath
         {
             public int FoundCount { get; set; }
             public bool IsbSkipped { get; set; }
 
+            public string MalwareShortName { get; set; }
+
+            public string MalwareName { get; set; }
+
+            public int DatabaseID { get; set; }
+
+            public string FilePath { get; set; }
+
+            public string FileName { get; set; }
+
+            public string FileTypes { get; set; }
+
+            public string InfectionType { get; set; }
         }
         public static class RegHive
         {

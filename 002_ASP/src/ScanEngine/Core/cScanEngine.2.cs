@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using PVCc60yijAfAJ55VLgh;
 using ScanDll;
 using ScanEngine.Utils;
 using System.Collections.Generic;
@@ -20,104 +19,104 @@ namespace ScanEngine.Core
         /// </summary>
         public event delShowQuarantineDeleteInit oShowQuarantineDeleteInitEvent
         {
-            add => ASaOJRxs1Aj += value;
-            remove => ASaOJRxs1Aj -= value;
+            add => oQuarantineDeleteInit += value;
+            remove => oQuarantineDeleteInit -= value;
         }
 
         public event delShowQuarantineDeleteProgress oShowQuarantineDeleteProgressEvent
         {
-            add => cJyOJqi80ZO += value;
-            remove => cJyOJqi80ZO -= value;
+            add => oQuarantineDeleteProgress += value;
+            remove => oQuarantineDeleteProgress -= value;
         }
 
         public event delShowQuarantineDeleteFinished oShowQuarantineDeleteFinishedEvent
         {
-            add => E7NOJtm7Nkq += value;
-            remove => E7NOJtm7Nkq -= value;
+            add => oQuarantineDeleteFinished += value;
+            remove => oQuarantineDeleteFinished -= value;
         }
 
         public event delShowDeleteProgress oShowDeleteProgressEvent
         {
-            add => K8WOJTeNROG += value;
-            remove => K8WOJTeNROG -= value;
+            add => oDeleteProgress += value;
+            remove => oDeleteProgress -= value;
         }
 
         public event delShowDeleteProgressFinished oShowDeleteProgressFinishedEvent
         {
-            add => TrEOJVa9q2K += value;
-            remove => TrEOJVa9q2K -= value;
+            add => oDeleteProgressFinished += value;
+            remove => oDeleteProgressFinished -= value;
         }
 
         public event delDeleteAskForConfirmation oDeleteAskForConfirmationEvent
         {
-            add => Y9IOJK5fhF7 += value;
-            remove => Y9IOJK5fhF7 -= value;
+            add => oDeleteAskForConfirmation += value;
+            remove => oDeleteAskForConfirmation -= value;
         }
 
         public event delAskForCompressedDelConfirmation oAskForCompressedDelConfirmationEvent
         {
-            add => HHLOJlfRXgr += value;
-            remove => HHLOJlfRXgr -= value;
+            add => oAskForCompressedDelConfirmation += value;
+            remove => oAskForCompressedDelConfirmation -= value;
         }
 
         public event delCookieInfectionFound oCookieFoundEventArgs
         {
-            add => ALiOJpKJTuX += value;
-            remove => ALiOJpKJTuX -= value;
+            add => oCookieInfectionFound += value;
+            remove => oCookieInfectionFound -= value;
         }
 
         public event delFileInfectionFound oFileFoundEventArgs
         {
-            add => R7eOJNWxRcr += value;
-            remove => R7eOJNWxRcr -= value;
+            add => oFileInfectionFound += value;
+            remove => oFileInfectionFound -= value;
         }
 
         public event delRegistryInfectionFound oRegistryFoundEventArgs
         {
-            add => a4mOJwJxPc1 += value;
-            remove => a4mOJwJxPc1 -= value;
+            add => oRegistryInfectionFound += value;
+            remove => oRegistryInfectionFound -= value;
         }
 
         public event delMemoryInfectionFound oMemoryFoundEventArgs
         {
-            add => yWtOJ4t6Rku += value;
-            remove => yWtOJ4t6Rku -= value;
+            add => oMemoryInfectionFound += value;
+            remove => oMemoryInfectionFound -= value;
         }
 
         public event delWinSettingInfectionFound oWinSettingsFoundEventArgs
         {
-            add => rCCOJSNCa8T += value;
-            remove => rCCOJSNCa8T -= value;
+            add => oWinSettingInfectionFound += value;
+            remove => oWinSettingInfectionFound -= value;
         }
 
         public event delAddtoIgnoreList_Updating oAddtoIgnoreList_UpdatingEvent
         {
-            add => BQHOJycrjYm += value;
-            remove => BQHOJycrjYm -= value;
+            add => oAddtoIgnoreList_Updating += value;
+            remove => oAddtoIgnoreList_Updating -= value;
         }
 
         public event delRemoveFromIgnoreList_Updating oRemoveFromIgnoreList_UpdatingEvent
         {
-            add => h5iOJXsR8LQ += value;
-            remove => h5iOJXsR8LQ -= value;
+            add => oRemoveFromIgnoreList_Updating += value;
+            remove => oRemoveFromIgnoreList_Updating -= value;
         }
 
         public event delShowFileIgnoreList oShowFileIgnoreListEvent
         {
-            add => a5ZOJbqd41l += value;
-            remove => a5ZOJbqd41l -= value;
+            add => oShowFileIgnoreList += value;
+            remove => oShowFileIgnoreList -= value;
         }
 
         public event delShowDirectoryIgnoreList oShowDirectoryIgnoreListEvent
         {
-            add => BEOOJkStONZ += value;
-            remove => BEOOJkStONZ -= value;
+            add => oShowDirectoryIgnoreList += value;
+            remove => oShowDirectoryIgnoreList -= value;
         }
 
         public event delFixFilePathInfectionFound oFixFilePathFoundEventArgs
         {
-            add => Uv2OJxxe08l += value;
-            remove => Uv2OJxxe08l -= value;
+            add => oFixFilePathInfectionFound += value;
+            remove => oFixFilePathInfectionFound -= value;
         }
 
         /// <summary>
@@ -126,20 +125,20 @@ namespace ScanEngine.Core
         /// </summary>
         public List<string> IgnoreFileListfromDB
         {
-            get => FKUOO3iKhfe;
-            set => FKUOO3iKhfe = value;
+            get => lsIgnoreFileList;
+            set => lsIgnoreFileList = value;
         }
 
         public List<string> IgnoreDirectoryListfromDB
         {
-            get => HrcOOZCOlW1;
-            set => HrcOOZCOlW1 = value;
+            get => lsIgnoreFolderList;
+            set => lsIgnoreFolderList = value;
         }
 
         public List<string> QuickScanDirectoryList
         {
-            get => iHTOOtKb660;
-            set => iHTOOtKb660 = value;
+            get => lsQuickScanDirectoryList;
+            set => lsQuickScanDirectoryList = value;
         }
 
         /// <summary>
@@ -148,8 +147,8 @@ namespace ScanEngine.Core
         /// </summary>
         public string[] CustomFilePathList
         {
-            get => BOAOOBbyVw0;
-            set => BOAOOBbyVw0 = value;
+            get => sCustomFilePathList;
+            set => sCustomFilePathList = value;
         }
 
         public cEnums.eScanType ScanType
@@ -160,98 +159,98 @@ namespace ScanEngine.Core
 
         public bool AllowScanFileSystem
         {
-            get => lVIOJzqygiX;
-            set => lVIOJzqygiX = value;
+            get => bAllowScanFileSystem;
+            set => bAllowScanFileSystem = value;
         }
 
         public bool AllowScanRegistry
         {
-            get => MBaOOJgpKcu;
-            set => MBaOOJgpKcu = value;
+            get => bAllowScanRegistry;
+            set => bAllowScanRegistry = value;
         }
 
         public bool AllowScanMemory
         {
-            get => wMSOOOtwDwR;
-            set => wMSOOOtwDwR = value;
+            get => bAllowScanMemory;
+            set => bAllowScanMemory = value;
         }
 
         public bool AllowScanCookies
         {
-            get => sJ6OO0UI0kF;
-            set => sJ6OO0UI0kF = value;
+            get => bAllowScanCookies;
+            set => bAllowScanCookies = value;
         }
 
         public bool AllowScanWindowsSettings
         {
-            get => YM3OOsHF2Ry;
-            set => YM3OOsHF2Ry = value;
+            get => bAllowScanWindowsSettings;
+            set => bAllowScanWindowsSettings = value;
         }
 
         public bool AllowScanFileFix
         {
-            get => FxOOOEQvdju;
-            set => FxOOOEQvdju = value;
+            get => bAllowScanFileFix;
+            set => bAllowScanFileFix = value;
         }
 
         public bool AllowQuarantine
         {
-            get => HdwOO6P63sH;
-            set => HdwOO6P63sH = value;
+            get => bAllowQuarantine;
+            set => bAllowQuarantine = value;
         }
 
         public bool AllowDelete
         {
-            get => uncOO8ncd04;
-            set => uncOO8ncd04 = value;
+            get => bAllowDelete;
+            set => bAllowDelete = value;
         }
 
         public bool AllowStoreLogInFile
         {
-            get => EroOOr230Q9;
-            set => EroOOr230Q9 = value;
+            get => bAllowStoreLogInFile;
+            set => bAllowStoreLogInFile = value;
         }
 
         public bool AllowStoreLogInFileXML
         {
-            get => Np5OOhbEDT2;
-            set => Np5OOhbEDT2 = value;
+            get => bAllowStoreLogInFileXML;
+            set => bAllowStoreLogInFileXML = value;
         }
 
         public bool AllowStoreALLInLogInFile
         {
-            get => yHiOOWdXNiE;
-            set => yHiOOWdXNiE = value;
+            get => bAllowStoreALLInLogInFile;
+            set => bAllowStoreALLInLogInFile = value;
         }
 
         public string CustomLogFilePathJSON
         {
-            get => iuSOOPIV5yF;
-            set => iuSOOPIV5yF = value;
+            get => sCustomLogFilePathJSON;
+            set => sCustomLogFilePathJSON = value;
         }
 
         public string CustomScanFilePath
         {
-            get => LNqOOjw68re;
-            set => LNqOOjw68re = value;
+            get => sCustomScanFilePath;
+            set => sCustomScanFilePath = value;
         }
 
         public string CustomLogFilePath
         {
-            get => sfeOOvOKl0x;
-            set => sfeOOvOKl0x = value;
+            get => sCustomLogFilePath;
+            set => sCustomLogFilePath = value;
         }
 
         public string CustomLogFilePathXML
         {
-            get => JavOOobMGpV;
-            set => JavOOobMGpV = value;
+            get => sCustomLogFilePathXML;
+            set => sCustomLogFilePathXML = value;
         }
 
         public bool AllowStoreLogInFileJSON
         {
-            get => CNnOOmdsc9L;
-            set => CNnOOmdsc9L = value;
+            get => bAllowStoreLogInFileJSON;
+            set => bAllowStoreLogInFileJSON = value;
         }
 
         /// <summary>
@@ -261,43 +260,43 @@ namespace ScanEngine.Core
         /// </summary>
         public bool AbortScan
         {
-            get => CNVOOHcXhY2;
-            // The order is fixed: the call into VCyzkscftl runs first, then the local field, then
+            get => bAbortScan;
+            // The order is fixed: the call into oRegistrySettingsScanner runs first, then the local field, then
             // the two Abort flags; readers of the getter can see true before every worker has been
             // told.
             set
             {
-                VCyzkscftl.SXxSXZjGXp(value);
-                CNVOOHcXhY2 = value;
-                QAVz4o6Gbt.Abort = value;
-                a4ozwpDy9u.Abort = value;
+                oRegistrySettingsScanner.SetStopRequested(value);
+                bAbortScan = value;
+                oWinRar.Abort = value;
+                oXceedZipObj.Abort = value;
             }
         }
 
         /// <summary>
-        /// Has no backing field of its own; it reads and writes the flag held by oWSzXSeUKW, so the
+        /// Has no backing field of its own; it reads and writes the flag held by oQuarantine, so the
         /// value always reflects that object, not this one.
         /// </summary>
         public bool AbortQuarantine
         {
-            get => this.oWSzXSeUKW.AbortQuarantine;
-            set => this.oWSzXSeUKW.AbortQuarantine = value;
+            get => this.oQuarantine.AbortQuarantine;
+            set => this.oQuarantine.AbortQuarantine = value;
         }
 
         /// <summary>
-        /// Goes through a method pair on jxjzyo5yFj rather than a field, so whatever state that
+        /// Goes through the stop flag of oDeleteSpyware rather than a field of its own, so whatever state that
         /// object keeps is the only source of truth for the delete abort.
         /// </summary>
         public bool AbortDelete
         {
-            get => this.jxjzyo5yFj.CwIyg98Jx3();
-            set => this.jxjzyo5yFj.NbsyCO2MEB(value);
+            get => this.oDeleteSpyware.bStopScan;
+            set => this.oDeleteSpyware.bStopScan = value;
         }
 
         public bool DatabaseNew
         {
-            get => EAEOOGOmmAo;
-            set => EAEOOGOmmAo = value;
+            get => bDatabaseNew;
+            set => bDatabaseNew = value;
         }
 
         /// <summary>
@@ -310,31 +309,31 @@ namespace ScanEngine.Core
             {
                 // A null or empty name counts as unset; assigning an empty string here does not
                 // clear the folder, it restores the default on the next read.
-                if (string.IsNullOrEmpty(KepOOcHRwNF))
+                if (string.IsNullOrEmpty(sQuarantineFolderName))
                 {
-                    KepOOcHRwNF = cGlobal.GBVFjqSGrE;
+                    sQuarantineFolderName = cGlobal.GBVFjqSGrE;
                 }
-                return KepOOcHRwNF;
+                return sQuarantineFolderName;
             }
-            set => KepOOcHRwNF = value;
+            set => sQuarantineFolderName = value;
         }
 
         public bool QuarantineList
         {
-            get => BfNOOIseea0;
-            set => BfNOOIseea0 = value;
+            get => bQuarantineList;
+            set => bQuarantineList = value;
         }
 
         public bool QuarantineRestore
         {
-            get => R34OODSBOQn;
-            set => R34OODSBOQn = value;
+            get => bQuarantineRestore;
+            set => bQuarantineRestore = value;
         }
 
         public string QuarantineRestoreItemName
         {
-            get => IdkOOfCGc3I;
-            set => IdkOOfCGc3I = value;
+            get => sQuarantineRestoreItemName;
+            set => sQuarantineRestoreItemName = value;
         }
 
         /// <summary>
@@ -342,60 +341,60 @@ namespace ScanEngine.Core
         /// </summary>
         public string ExtentionExcluded
         {
-            get => oXCOOCN87fY;
-            set => oXCOOCN87fY = value;
+            get => sExtentionExcluded;
+            set => sExtentionExcluded = value;
         }
 
         public string ExtentionIncluded
         {
-            get => U9COOgfsngN;
-            set => U9COOgfsngN = value;
+            get => sExtentionIncluded;
+            set => sExtentionIncluded = value;
         }
 
         public bool AllowScanCompressedFiles
         {
-            get => FBPOOMy9vJb;
-            set => FBPOOMy9vJb = value;
+            get => bAllowScanCompressedFiles;
+            set => bAllowScanCompressedFiles = value;
         }
 
         public bool UpdateDefinitions
         {
-            get => YenOOephGW2;
-            set => YenOOephGW2 = value;
+            get => bUpdateDefinitions;
+            set => bUpdateDefinitions = value;
         }
 
         public bool QuarantineDelete
         {
-            get => xrGOOYuNTiD;
-            set => xrGOOYuNTiD = value;
+            get => bQuarantineDelete;
+            set => bQuarantineDelete = value;
         }
 
         public string QuarantineDeleteItemName
         {
-            get => Hi5OO96V4sa;
-            set => Hi5OO96V4sa = value;
+            get => sQuarantineDeleteItemName;
+            set => sQuarantineDeleteItemName = value;
         }
 
         public cEnums.eCurrentAction CurrentAction
         {
-            get => BoBOOAHC7Hy;
-            set => BoBOOAHC7Hy = value;
+            get => eCurrentActionValue;
+            set => eCurrentActionValue = value;
         }
 
         /// <summary>
         /// Pause mirrors AbortScan: one write reaches the scanner core, the quarantine worker and
-        /// jxjzyo5yFj, so all three stop and resume together.
+        /// oDeleteSpyware, so all three stop and resume together.
         /// </summary>
         public bool PauseScan
         {
-            get => SCfOOQtNOLX;
+            get => bPauseScan;
             set
             {
                 // The call runs before the local field changes, matching the order in AbortScan.
-                VCyzkscftl.UyDSxQGv3Y(value);
-                SCfOOQtNOLX = value;
-                oWSzXSeUKW.PauseQuarantine = value;
-                jxjzyo5yFj.MO4yYwFpmR(value);
+                oRegistrySettingsScanner.SetPauseRequested(value);
+                bPauseScan = value;
+                oQuarantine.PauseQuarantine = value;
+                oDeleteSpyware.bScanPaused = value;
             }
         }
 
@@ -411,26 +410,26 @@ namespace ScanEngine.Core
 
         public bool AddIgnoreFileList
         {
-            get => JhYOOadTJcS;
-            set => JhYOOadTJcS = value;
+            get => bAddIgnoreFileList;
+            set => bAddIgnoreFileList = value;
         }
 
         public bool AddIgnoreFolderList
         {
-            get => oQXOO1GXbsV;
-            set => oQXOO1GXbsV = value;
+            get => bAddIgnoreFolderList;
+            set => bAddIgnoreFolderList = value;
         }
 
         public bool ShowFileIgnoreList
         {
-            get => VWGOOUTAJSb;
-            set => VWGOOUTAJSb = value;
+            get => bShowFileIgnoreList;
+            set => bShowFileIgnoreList = value;
         }
 
         public bool ShowDirectoryIgnoreList
         {
-            get => oD0OO5Jv3cj;
-            set => oD0OO5Jv3cj = value;
+            get => bShowDirectoryIgnoreList;
+            set => bShowDirectoryIgnoreList = value;
         }
 
         /// <summary>
@@ -438,14 +437,14 @@ namespace ScanEngine.Core
         /// </summary>
         public bool VerifyDigitalSignature
         {
-            get => SefOOucAQDy;
-            set => SefOOucAQDy = value;
+            get => bVerifyDigitalSignature;
+            set => bVerifyDigitalSignature = value;
         }
 
         public bool ShowQuarantineOptions
         {
-            get => CJPOOTRB9PC;
-            set => CJPOOTRB9PC = value;
+            get => bShowQuarantineOptions;
+            set => bShowQuarantineOptions = value;
         }
     }
 

@@ -17,10 +17,7 @@ using System.Collections.Generic;
 
 using ScanEngine.Core;
 using ScanEngine.Data;
-using ScanEngine.Quarantine;
-using ScanEngine.Quarantine.Perm_Recovery;
 using ScanEngine.Utils;
-using ScanEngine.Exceptions;
 
 using ScanEngine.RegistryUtils;
 using System.Data;
@@ -29,7 +26,6 @@ using System.ServiceProcess;
 using ScanEngine.Updator;
 using ScanDll;
 using System.Text.RegularExpressions;
-using ScanEngine.Cloud.Antivirus;
 
 
 namespace ScanEngine.Core
@@ -54,7 +50,7 @@ namespace ScanEngine.Core
             {
                 // A Regex error, such as a malformed pattern built from the arguments, is logged
                 // and counted as no match.
-                kMfzpR1jLA.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(-1144048584 ^ -1143745886), this, sParam, sShortPattern, sLongPattern, oEx.Message));
+                oUtil.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(-1144048584 ^ -1143745886), this, sParam, sShortPattern, sLongPattern, oEx.Message));
                 return false;
             }
         }
@@ -63,33 +59,33 @@ namespace ScanEngine.Core
         {
             try
             {   
-                // EAEOOGOmmAo is cleared first and set only after a new archive is extracted and
+                // bDatabaseNew is cleared first and set only after a new archive is extracted and
                 // deleted. Every later DeserializeData call gets this value.
-                EAEOOGOmmAo = false;
+                bDatabaseNew = false;
                 string sArchivePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, cGlobal.BzNMhA4QPH0(-1216512613 ^ -1217464209));
-                string sPathData = kMfzpR1jLA.GetDatabasePath();
-                if (h81OJeE5ijQ == null)
-                { h81OJeE5ijQ = new cProgressArgs(); }
-                h81OJeE5ijQ.CustomMessage = cResourceManager.LoadString(cGlobal.BzNMhA4QPH0(-1567701851 ^ -1568719733));
-                h81OJeE5ijQ.PrintOnNewLine = true;
-                h81OJeE5ijQ.StartTime = DateTime.Now;
+                string sPathData = oUtil.GetDatabasePath();
+                if (pArgs == null)
+                { pArgs = new cProgressArgs(); }
+                pArgs.CustomMessage = cResourceManager.LoadString(cGlobal.BzNMhA4QPH0(-1567701851 ^ -1568719733));
+                pArgs.PrintOnNewLine = true;
+                pArgs.StartTime = DateTime.Now;
 
                 // With no archive present, the method returns true and leaves the current database
                 // path as it is.
                 if (File.Exists(sArchivePath))
                 {
-                    if (MCUOJY4JHjI != null)
+                    if (oShowScanProgressEvent != null)
                     {
-                        h81OJeE5ijQ.CustomMessage = cResourceManager.LoadString(cGlobal.BzNMhA4QPH0(-1273696159 ^ -1272335392));
-                        MCUOJY4JHjI(h81OJeE5ijQ);
+                        pArgs.CustomMessage = cResourceManager.LoadString(cGlobal.BzNMhA4QPH0(-1273696159 ^ -1272335392));
+                        oShowScanProgressEvent(pArgs);
                     }
                     // The archive is deleted only after a successful extraction, so a failed
                     // extraction leaves it in place for the next run.
-                    if (QAVz4o6Gbt.ExtractArchive(sArchivePath, sPathData, ED4OJPGkVR5))
+                    if (oWinRar.ExtractArchive(sArchivePath, sPathData, sArchivePassword))
                     {
                         File.Delete(sArchivePath);
-                        EAEOOGOmmAo = true;
-                        DuJzlGBjNx.DatabasePath = sPathData;
+                        bDatabaseNew = true;
+                        oLoadDatabase.DatabasePath = sPathData;
                         return true;
                     }
                     else
@@ -100,7 +96,7 @@ namespace ScanEngine.Core
             }
             catch (Exception oEx)
             {
-                kMfzpR1jLA.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(-892487263 ^ -890823453), oEx.Message));
+                oUtil.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(-892487263 ^ -890823453), oEx.Message));
                 return false;
             }
         }
@@ -112,20 +108,20 @@ namespace ScanEngine.Core
             {
                 // The progress args object is created lazily and reused, so fields not set here
                 // keep their values from earlier calls.
-                if (h81OJeE5ijQ == null)
-                { h81OJeE5ijQ = new cProgressArgs(); }
-                h81OJeE5ijQ.CustomMessage = CustomMessage;
-                h81OJeE5ijQ.PrintOnNewLine = PrintOnNewLine;
-                h81OJeE5ijQ.ScanItem = sFileName;
-                h81OJeE5ijQ.MaxCount = MaxCount;
-                h81OJeE5ijQ.ScanArea = sScanArea;
-                if (MCUOJY4JHjI != null)
-                { MCUOJY4JHjI(h81OJeE5ijQ); }
+                if (pArgs == null)
+                { pArgs = new cProgressArgs(); }
+                pArgs.CustomMessage = CustomMessage;
+                pArgs.PrintOnNewLine = PrintOnNewLine;
+                pArgs.ScanItem = sFileName;
+                pArgs.MaxCount = MaxCount;
+                pArgs.ScanArea = sScanArea;
+                if (oShowScanProgressEvent != null)
+                { oShowScanProgressEvent(pArgs); }
             }
             catch (Exception ex)
             {
 
-                kMfzpR1jLA.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(104160311 ^ 103156061), ex.Message));
+                oUtil.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(104160311 ^ 103156061), ex.Message));
             }
         } 
         /// <summary>
@@ -153,16 +149,16 @@ namespace ScanEngine.Core
                 // A quarantine scan loads only its own list and skips the ignore lists and the
                 // disk check.
                 if (m_ScanType == cEnums.eScanType.quarantine)
-                { LoadListForQuarantine(); return true; }
+                { RaiseQuarantineListEvent(); return true; }
 
-                kHvOO7miTxK = GetFromIgnoreList(cEnums.eIgnoreListType.Spyware);
-                FKUOO3iKhfe = GetFromIgnoreList(cEnums.eIgnoreListType.Files);
-                HrcOOZCOlW1 = GetFromIgnoreList(cEnums.eIgnoreListType.Folder);
+                lsIgnoreSpywareList = GetFromIgnoreList(cEnums.eIgnoreListType.Spyware);
+                lsIgnoreFileList = GetFromIgnoreList(cEnums.eIgnoreListType.Files);
+                lsIgnoreFolderList = GetFromIgnoreList(cEnums.eIgnoreListType.Folder);
                 // The three ignore lists are sorted right after they are loaded, before any scan
                 // reads them.
-                kHvOO7miTxK.Sort();
-                FKUOO3iKhfe.Sort();
-                HrcOOZCOlW1.Sort();
+                lsIgnoreSpywareList.Sort();
+                lsIgnoreFileList.Sort();
+                lsIgnoreFolderList.Sort();
 
                 // Too little free disk space stops the preparation with false after two progress
                 // messages. Any exception lands in the catch and still returns true.
@@ -187,7 +183,7 @@ namespace ScanEngine.Core
             }
             catch (Exception oEx)
             {
-                kMfzpR1jLA.WriteToFile(cGlobal.BzNMhA4QPH0(501791197 ^ 502957957) + oEx.Message);
+                oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(501791197 ^ 502957957) + oEx.Message);
             }
             return true;
         }
@@ -204,12 +200,12 @@ namespace ScanEngine.Core
         {
             try
             {
-                // vYJOJCWmY5Q is raised with true before any work. The matching x08OJMAIs8m is
+                // oShowScanInitializedEvent is raised with true before any work. The matching oShowScanFinishedEvent is
                 // raised only when the method reaches its end without an exception.
-                if (vYJOJCWmY5Q != null)
-                { vYJOJCWmY5Q(true); }
+                if (oShowScanInitializedEvent != null)
+                { oShowScanInitializedEvent(true); }
 
-                BoBOOAHC7Hy = cEnums.eCurrentAction.Scan_In_Progress;
+                eCurrentActionValue = cEnums.eCurrentAction.Scan_In_Progress;
 
                 cUpdator ocUpdator = new cUpdator();
                 ocUpdator.CreateIndexIfNotExists();
@@ -218,13 +214,13 @@ namespace ScanEngine.Core
                 InitializeSpywareDetails();
                 LoadYaraScanPathsFromIni();
                 ScanEngine.WhiteList.cOurProductWhiteList.BindOurProductWhiteList();
-                if (kMfzpR1jLA != null)
-                    kMfzpR1jLA.FillDefaultQuickScanDirectoryList(ref iHTOOtKb660);
+                if (oUtil != null)
+                    oUtil.FillDefaultQuickScanDirectoryList(ref lsQuickScanDirectoryList);
 
-                // Each category runs only if its flag is set and CNVOOHcXhY2 is still clear.
+                // Each category runs only if its flag is set and bAbortScan is still clear.
                 // TotalCategoriesScanned counts the categories started, and file fixes are not
                 // counted.
-                if (sJ6OO0UI0kF && !CNVOOHcXhY2)
+                if (bAllowScanCookies && !bAbortScan)
                 {
                     TotalCategoriesScanned++;
                     // A failed cookie database load ends the whole scan with false, before any
@@ -232,10 +228,10 @@ namespace ScanEngine.Core
                     if(!InitializeCookieScan())
                         return false;
                 }
-                if (FxOOOEQvdju && !CNVOOHcXhY2)
+                if (bAllowScanFileFix && !bAbortScan)
                 { ScanFileFix(); }                
                 
-                if (wMSOOOtwDwR && !CNVOOHcXhY2)
+                if (bAllowScanMemory && !bAbortScan)
                 {
                     TotalCategoriesScanned++;
                     // The file-system databases are loaded before the memory scan uses them.
@@ -246,7 +242,7 @@ namespace ScanEngine.Core
                     DisposeFileArrays();
                 }
 
-                if (MBaOOJgpKcu && !CNVOOHcXhY2)
+                if (bAllowScanRegistry && !bAbortScan)
                 {
                     TotalCategoriesScanned++;
                     InitializeRegistryScan();
@@ -254,7 +250,7 @@ namespace ScanEngine.Core
 
                 try
                 {
-                    if (lVIOJzqygiX && !CNVOOHcXhY2)
+                    if (bAllowScanFileSystem && !bAbortScan)
                     {
                         TotalCategoriesScanned++;
                         // This reload is needed because the memory block above may already have
@@ -272,11 +268,11 @@ namespace ScanEngine.Core
                 }
                 catch (Exception oEx)
                 {
-                    kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1568416047 ^ -1567347745) + oEx.StackTrace + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1517749292 ^ -1516302692) + oEx.Message);
+                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1568416047 ^ -1567347745) + oEx.StackTrace + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1517749292 ^ -1516302692) + oEx.Message);
                     InitializeFileSystemScan_Win7SP1Lower();
                 }
 
-                if (YM3OOsHF2Ry && !CNVOOHcXhY2)
+                if (bAllowScanWindowsSettings && !bAbortScan)
                 {
                     TotalCategoriesScanned++;
                     ScanWholeRegistry();
@@ -290,31 +286,31 @@ namespace ScanEngine.Core
                     // Cleanup runs after all categories are done. Arrays, spyware details and
                     // temporary folders are removed, and a failure here is only logged.
                     DisposeFileArrays();
-                    if (bYYOJc65h2s != null)
-                        bYYOJc65h2s.Clear();
-                    bYYOJc65h2s = null;
+                    if (oSpyWareList != null)
+                        oSpyWareList.Clear();
+                    oSpyWareList = null;
                     string sUnpackerDlls = Path.Combine(CUtils.GetApplicationExecutablePath(), cGlobal.BzNMhA4QPH0(-254608670 ^ -254961668));
                     if (Directory.Exists(sUnpackerDlls))
                         Directory.Delete(sUnpackerDlls, true);
 
-                    string sTempExtractLocation = kMfzpR1jLA.getTempExtractionPath();
+                    string sTempExtractLocation = oUtil.getTempExtractionPath();
                     if (Directory.Exists(sTempExtractLocation))
                         Directory.Delete(sTempExtractLocation, true);
                 }
                 catch (Exception oEx)
                 {
-                    kMfzpR1jLA.WriteToFile(cGlobal.BzNMhA4QPH0(-892487263 ^ -890823531) + oEx.StackTrace + cGlobal.BzNMhA4QPH0(-301206643 ^ -1861183915 ^ 1628890964) + oEx.Message);
+                    oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(-892487263 ^ -890823531) + oEx.StackTrace + cGlobal.BzNMhA4QPH0(-301206643 ^ -1861183915 ^ 1628890964) + oEx.Message);
                 }
 
 
 
-                if (x08OJMAIs8m != null)
-                { x08OJMAIs8m(true); }
-                BoBOOAHC7Hy = cEnums.eCurrentAction.Scan_Finished;
+                if (oShowScanFinishedEvent != null)
+                { oShowScanFinishedEvent(true); }
+                eCurrentActionValue = cEnums.eCurrentAction.Scan_Finished;
             }
             catch (Exception oEx)
             {
-                kMfzpR1jLA.WriteToFile(cGlobal.BzNMhA4QPH0(~-1378701921 ^ 1379067195) + oEx.StackTrace + cGlobal.BzNMhA4QPH0(-428181887 ^ -357534004 ^ -82548639) + oEx.Message);
+                oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(~-1378701921 ^ 1379067195) + oEx.StackTrace + cGlobal.BzNMhA4QPH0(-428181887 ^ -357534004 ^ -82548639) + oEx.Message);
             }
             // true is returned even after an exception. Only a failed database load inside a
             // category returns false.
@@ -326,21 +322,21 @@ namespace ScanEngine.Core
             try
             {
                 GC.Collect();
-                // The early return on CNVOOHcXhY2 reports success, so the caller cannot tell a
+                // The early return on bAbortScan reports success, so the caller cannot tell a
                 // skipped run from a completed one.
-                if (CNVOOHcXhY2)
+                if (bAbortScan)
                     return true;
 
                 // The registry scan is skipped when its malware name is in the lower-cased spyware
                 // ignore list, so the stored names must be lower case for Contains to match.
-                if (kHvOO7miTxK.Contains(cRegistrySections.MalwareName_For_WindowsSettings.ToLower()))
+                if (lsIgnoreSpywareList.Contains(cRegistrySections.MalwareName_For_WindowsSettings.ToLower()))
                     return true;
 
                 cRegistrySections.FillRegistryDetails();
-                VCyzkscftl.ScanRegistry();
+                oRegistrySettingsScanner.ScanRegistry();
             }
             catch (Exception oEx)
-            { kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-977893054 ^ 979272493) + oEx.Message); }
+            { oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-977893054 ^ 979272493) + oEx.Message); }
             return true;
         }
 
@@ -349,23 +345,23 @@ namespace ScanEngine.Core
             try
             {
                 GC.Collect();
-                if (CNVOOHcXhY2)
+                if (bAbortScan)
                     return true;
 
-                // Same load order as the other databases: deserialize with EAEOOGOmmAo first; if
-                // that fails, load from DuJzlGBjNx and serialize the result for next time. Only
+                // Same load order as the other databases: deserialize with bDatabaseNew first; if
+                // that fails, load from oLoadDatabase and serialize the result for next time. Only
                 // when both fail does the method return false.
-                if (!jxOzSCpuxX.DeserializeData(ref FiJOJEiLLhw, cEnums.eDbType.FilePathFIX, EAEOOGOmmAo))
+                if (!oSerializer.DeserializeData(ref oFilePathFIXSignatures, cEnums.eDbType.FilePathFIX, bDatabaseNew))
                 {
-                    if (DuJzlGBjNx.LoadData(ref FiJOJEiLLhw, cEnums.eDbType.FilePathFIX))
-                        jxOzSCpuxX.SerializeData(ref FiJOJEiLLhw, cEnums.eDbType.FilePathFIX);
+                    if (oLoadDatabase.LoadData(ref oFilePathFIXSignatures, cEnums.eDbType.FilePathFIX))
+                        oSerializer.SerializeData(ref oFilePathFIXSignatures, cEnums.eDbType.FilePathFIX);
                     else
                         return false;
                 }
                 ScanFileFIXReverse();
             }
             catch (Exception oEx)
-            { kMfzpR1jLA.WriteToFile(cGlobal.BzNMhA4QPH0(809332246 ^ 808718098) + oEx.Message); }
+            { oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(809332246 ^ 808718098) + oEx.Message); }
             return true;
         }
         
@@ -374,8 +370,8 @@ namespace ScanEngine.Core
         {
             try
             {
-                System.Action<string, cMalwareInfo<string>> pfnScanFileFix = ProcessFileFIX;
-                for (IEnumerator<cMalwareInfo<string>> enItems = FiJOJEiLLhw.GetEnumerator(); enItems.MoveNext(); )
+                System.Action<string, cMalwareInfo<string>> pfnScanFileFix = AddMemoryFilePathInfection;
+                for (IEnumerator<cMalwareInfo<string>> enItems = oFilePathFIXSignatures.GetEnumerator(); enItems.MoveNext(); )
                 {
                     // Failures are caught per path and per entry and only logged, so one bad path
                     // or entry never stops the rest of the FilePathFIX list.
@@ -383,10 +379,10 @@ namespace ScanEngine.Core
                     {
                         // The pause is checked per entry and again per path. While PauseScan
                         // holds, the thread sleeps in 200 ms steps and returns only after the
-                        // pause ends and CNVOOHcXhY2 is checked.
+                        // pause ends and bAbortScan is checked.
                         while (PauseScan)
                             System.Threading.Thread.Sleep(200);
-                        if (CNVOOHcXhY2)
+                        if (bAbortScan)
                             return;
 
                         cMalwareInfo<string> oMalwareInfoFix = enItems.Current;
@@ -400,31 +396,31 @@ namespace ScanEngine.Core
                                 string sFilePathTypeFix = Environment.ExpandEnvironmentVariables(sFilePath);
                                 while (PauseScan)
                                 { System.Threading.Thread.Sleep(200); }
-                                if (CNVOOHcXhY2)
+                                if (bAbortScan)
                                     return;
-                                // knFOJ2IAuyC keeps counting across every database entry, so
+                                // iFileScanCount keeps counting across every database entry, so
                                 // progress is raised on every 125th path and a collection is
                                 // forced on every 5000th; 250 paths give two progress events.
-                                knFOJ2IAuyC++;
-                                if (knFOJ2IAuyC % 125 == 0)
+                                iFileScanCount++;
+                                if (iFileScanCount % 125 == 0)
                                 { ExposeDelegateProperties(sFilePathTypeFix, false, sFilePathTypeFix, Get_Scan_Area(), 0); }
-                                if (knFOJ2IAuyC % 5000 == 0)
+                                if (iFileScanCount % 5000 == 0)
                                 { GC.Collect(); }
                                 pfnScanFileFix(sFilePathTypeFix, oMalwareInfoFix);
                                 //Check for 64 bit
                                 if (sFilePath.IndexOf(cGlobal.BzNMhA4QPH0(-686272515 ^ -686273253)) > -1 && cWin32APIs.GetPlatform() == cEnums.Platform.X64)
                                 {
-                                    // The extra path checked here also advances knFOJ2IAuyC, so
+                                    // The extra path checked here also advances iFileScanCount, so
                                     // one entry can add up to four to the count and move the 125
                                     // and 5000 boundaries.
-                                    knFOJ2IAuyC++;
+                                    iFileScanCount++;
                                     string sRealFilePath = sFilePath.Replace(cGlobal.BzNMhA4QPH0(61255175 ^ 61253311),
                                         Environment.GetEnvironmentVariable(cGlobal.BzNMhA4QPH0(-1894604987 ^ -1896233181)));
                                     pfnScanFileFix(sRealFilePath, oMalwareInfoFix);
                                 }
                                 if (sFilePath.IndexOf(cGlobal.BzNMhA4QPH0(-1999871462 ^ -2000344906)) > -1 && cWin32APIs.GetPlatform() == cEnums.Platform.X64)
                                 {
-                                    knFOJ2IAuyC++;
+                                    iFileScanCount++;
                                     // Redirection is turned off only around this one call and
                                     // turned back on right after it. If the call throws, the inner
                                     // catch logs it and the re-enable line is skipped.
@@ -434,22 +430,22 @@ namespace ScanEngine.Core
                                 }
                                 if (sFilePath.IndexOf(cGlobal.BzNMhA4QPH0(2099081454 ^ 2099636153)) > -1)
                                 {
-                                    knFOJ2IAuyC++;
+                                    iFileScanCount++;
                                     string sRealFilePath = sFilePath.Replace(cGlobal.BzNMhA4QPH0(-1186427794 ^ -1184965170),
                                         cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_COMMON_DESKTOPDIRECTORY));
                                     pfnScanFileFix(sRealFilePath, oMalwareInfoFix);
                                 }
                             }
                             catch (Exception exin)
-                            { kMfzpR1jLA.WriteToFile(cGlobal.BzNMhA4QPH0(936759043 ^ 937468273) + exin.Message); }
+                            { oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(936759043 ^ 937468273) + exin.Message); }
                         }
                     }
                     catch (Exception exp)
-                    { kMfzpR1jLA.WriteToFile(cGlobal.BzNMhA4QPH0(2031325047 ^ 2031239383) + exp.Message); }
+                    { oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(2031325047 ^ 2031239383) + exp.Message); }
                 }
             }
             catch (Exception ex)
-            { kMfzpR1jLA.WriteToFile(cGlobal.BzNMhA4QPH0(-1335161417 ^ -1335122841) + ex.Message); }
+            { oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(-1335161417 ^ -1335122841) + ex.Message); }
         }
 
         public void InitializeSpywareDetails()
@@ -463,16 +459,16 @@ namespace ScanEngine.Core
                 else
                     oFoundItemsByName.Clear();
                 
-                if (bYYOJc65h2s == null)
-                    bYYOJc65h2s = new List<cSpywareDetails>();
+                if (oSpyWareList == null)
+                    oSpyWareList = new List<cSpywareDetails>();
                 else
-                    bYYOJc65h2s.Clear();
+                    oSpyWareList.Clear();
 
-                E1MzbGerOy.CreateConnection(EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware), true, false);
-                DataSet dsSpywareDetails = E1MzbGerOy.SelectData(cGlobal.BzNMhA4QPH0(-210183989 ^ -210931189));
+                oSQliteFunction.CreateConnection(EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware), true, false);
+                DataSet dsSpywareDetails = oSQliteFunction.SelectData(cGlobal.BzNMhA4QPH0(-210183989 ^ -210931189));
 
                 // Each row needs every column to be present and convertible. A bad value throws,
-                // and the rows added before it stay in bYYOJc65h2s.
+                // and the rows added before it stay in oSpyWareList.
                 for (int iCounter = 0; iCounter < dsSpywareDetails.Tables[0].Rows.Count; iCounter++)
                 {
                     cSpywareDetails oSpywareDets = new cSpywareDetails();
@@ -481,15 +477,15 @@ namespace ScanEngine.Core
                     oSpywareDets.Category = Convert.ToInt16(dsSpywareDetails.Tables[0].Rows[iCounter][cGlobal.BzNMhA4QPH0(-2002966626 ^ -2001738118)]);
                     // The name is stored as returned by EncryptString, not as the plain database
                     // text.
-                    oSpywareDets.SpywareName = kMfzpR1jLA.EncryptString(Convert.ToString(dsSpywareDetails.Tables[0].Rows[iCounter][cGlobal.BzNMhA4QPH0(1626584545 ^ 1627390485)]));
-                    bYYOJc65h2s.Add(oSpywareDets);
+                    oSpywareDets.SpywareName = oUtil.EncryptString(Convert.ToString(dsSpywareDetails.Tables[0].Rows[iCounter][cGlobal.BzNMhA4QPH0(1626584545 ^ 1627390485)]));
+                    oSpyWareList.Add(oSpywareDets);
                 }
                 dsSpywareDetails.Clear();
                 dsSpywareDetails.Dispose();
             }
             catch (Exception oEx)
             {
-                kMfzpR1jLA.WriteToFile(cGlobal.BzNMhA4QPH0(-1044299933 ^ -1043254269) + oEx.Message);
+                oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(-1044299933 ^ -1043254269) + oEx.Message);
             }
         }
 
@@ -498,10 +494,10 @@ namespace ScanEngine.Core
             try
             {             
 
-            if (!jxOzSCpuxX.DeserializeData(ref dABOJ0vgTAI, cEnums.eDbType.Cookies, EAEOOGOmmAo))
+            if (!oSerializer.DeserializeData(ref oCookiesSignatures, cEnums.eDbType.Cookies, bDatabaseNew))
             {
-                if (DuJzlGBjNx.LoadData(ref dABOJ0vgTAI, cEnums.eDbType.Cookies))
-                    jxOzSCpuxX.SerializeData(ref dABOJ0vgTAI, cEnums.eDbType.Cookies);
+                if (oLoadDatabase.LoadData(ref oCookiesSignatures, cEnums.eDbType.Cookies))
+                    oSerializer.SerializeData(ref oCookiesSignatures, cEnums.eDbType.Cookies);
                 else
                     return false;
             }
@@ -510,15 +506,15 @@ namespace ScanEngine.Core
             ScanCookies();
             // The cookie data is dropped right after the scan to free memory. If the scan throws,
             // the catch still returns true.
-            dABOJ0vgTAI.Clear();
-            dABOJ0vgTAI = null;
+            oCookiesSignatures.Clear();
+            oCookiesSignatures = null;
             GC.Collect();
             return true;
 
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(1600066452 ^ 1599422548), ex.Message));
+                oUtil.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(1600066452 ^ 1599422548), ex.Message));
                 // A cookie scan error is logged but reported as success, so InitializeScan keeps
                 // going.
                 return true;
@@ -529,52 +525,52 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (!jxOzSCpuxX.DeserializeData(ref H3szx1c5Pm, cEnums.eDbType.FilePaths, EAEOOGOmmAo))
+                if (!oSerializer.DeserializeData(ref oFilePathsSignatures, cEnums.eDbType.FilePaths, bDatabaseNew))
                 {
-                    if (DuJzlGBjNx.LoadData(ref H3szx1c5Pm, cEnums.eDbType.FilePaths))
-                        jxOzSCpuxX.SerializeData(ref H3szx1c5Pm, cEnums.eDbType.FilePaths);
+                    if (oLoadDatabase.LoadData(ref oFilePathsSignatures, cEnums.eDbType.FilePaths))
+                        oSerializer.SerializeData(ref oFilePathsSignatures, cEnums.eDbType.FilePaths);
                     else
                         return false;
                 }
 
-                if (!jxOzSCpuxX.DeserializeData(ref UZFOJOqFSfM, cEnums.eDbType.Folders, EAEOOGOmmAo))
+                if (!oSerializer.DeserializeData(ref oFoldersSignatures, cEnums.eDbType.Folders, bDatabaseNew))
                 {
-                    if (DuJzlGBjNx.LoadData(ref UZFOJOqFSfM, cEnums.eDbType.Folders))
-                        jxOzSCpuxX.SerializeData(ref UZFOJOqFSfM, cEnums.eDbType.Folders);
+                    if (oLoadDatabase.LoadData(ref oFoldersSignatures, cEnums.eDbType.Folders))
+                        oSerializer.SerializeData(ref oFoldersSignatures, cEnums.eDbType.Folders);
                     else
                         return false;
                 }
 
-                if (!jxOzSCpuxX.DeserializeData(ref acqzzXc5dZ, cEnums.eDbType.Md5, EAEOOGOmmAo))
+                if (!oSerializer.DeserializeData(ref oMd5Signatures, cEnums.eDbType.Md5, bDatabaseNew))
                 {
-                    if (DuJzlGBjNx.LoadData(ref acqzzXc5dZ, cEnums.eDbType.Md5))
-                        jxOzSCpuxX.SerializeData(ref acqzzXc5dZ, cEnums.eDbType.Md5);
+                    if (oLoadDatabase.LoadData(ref oMd5Signatures, cEnums.eDbType.Md5))
+                        oSerializer.SerializeData(ref oMd5Signatures, cEnums.eDbType.Md5);
                     else
                         return false;
                 }
 
-                if (!jxOzSCpuxX.DeserializeData(ref KtoOJJpVaUh, cEnums.eDbType.FileSignature, EAEOOGOmmAo))
+                if (!oSerializer.DeserializeData(ref oFileSignatureSignatures, cEnums.eDbType.FileSignature, bDatabaseNew))
                 {
-                    if (DuJzlGBjNx.LoadData(ref KtoOJJpVaUh, cEnums.eDbType.FileSignature))
-                        jxOzSCpuxX.SerializeData(ref KtoOJJpVaUh, cEnums.eDbType.FileSignature);
+                    if (oLoadDatabase.LoadData(ref oFileSignatureSignatures, cEnums.eDbType.FileSignature))
+                        oSerializer.SerializeData(ref oFileSignatureSignatures, cEnums.eDbType.FileSignature);
                     else
                         return false;
                 }
 
                 // The results of these three loads are not checked, so the signature lists can
                 // stay as they were before.
-                GetListfromGenericCollection<ulong>(cEnums.eDbType.DigSign, ref MKgOJIuq5hw);
-                GetListfromGenericCollection<ulong>(cEnums.eDbType.SetupSign, ref xS0OJDKuRh1);
-                GetListfromGenericCollection<string>(cEnums.eDbType.StrSetupSign, ref KIeOJf6t8aO);
+                GetListfromGenericCollection<ulong>(cEnums.eDbType.DigSign, ref lsDigSignSignatures);
+                GetListfromGenericCollection<ulong>(cEnums.eDbType.SetupSign, ref lsSetupSignSignatures);
+                GetListfromGenericCollection<string>(cEnums.eDbType.StrSetupSign, ref lsStrSetupSignSignatures);
 
                 // The lists and settings are handed to ScanDll.cGlobal here, so they must be in
                 // place before any file scan starts.
-                ScanDll.cGlobal.lsSetupSignatures   = xS0OJDKuRh1;
-                ScanDll.cGlobal.lsSetupStrings      = KIeOJf6t8aO;
+                ScanDll.cGlobal.lsSetupSignatures   = lsSetupSignSignatures;
+                ScanDll.cGlobal.lsSetupStrings      = lsStrSetupSignSignatures;
                 ScanDll.cGlobal.nMaxFileSize        = cGlobal.nMaxFileSizeToScan;
                 ScanDll.cGlobal.LogPath             = cGlobal.strAppErrorLogPath;
                 ScanDll.cGlobal.UnpackerExePath     = Path.Combine(CUtils.GetApplicationExecutablePath(), cGlobal.BzNMhA4QPH0(1428483052 ^ 1427508228));
-                ScanDll.cGlobal.ExtractionPath      = kMfzpR1jLA.getTempExtractionPath();
+                ScanDll.cGlobal.ExtractionPath      = oUtil.getTempExtractionPath();
                 // The extraction folder is created here and deleted again in InitializeScan's
                 // cleanup.
                 if (!Directory.Exists(ScanDll.cGlobal.ExtractionPath))
@@ -583,7 +579,7 @@ namespace ScanEngine.Core
             }
             catch (Exception oEx)
             {
-                kMfzpR1jLA.WriteToFile(cGlobal.BzNMhA4QPH0(707259981 ^ 706941933) + oEx.Message);
+                oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(707259981 ^ 706941933) + oEx.Message);
             }
             // Only a failed database load returns false. An exception after the loads is logged
             // and still returns true.
@@ -596,11 +592,11 @@ namespace ScanEngine.Core
             try
             {
                 ICollection<cMalwareInfo<T>> colMalInfoTemp = null;
-                if (!jxOzSCpuxX.DeserializeData(ref colMalInfoTemp, oDbType, EAEOOGOmmAo))
+                if (!oSerializer.DeserializeData(ref colMalInfoTemp, oDbType, bDatabaseNew))
                 {
-                    if (DuJzlGBjNx.LoadData(ref colMalInfoTemp, oDbType))
+                    if (oLoadDatabase.LoadData(ref colMalInfoTemp, oDbType))
                     {
-                        jxOzSCpuxX.SerializeData(ref colMalInfoTemp, oDbType);
+                        oSerializer.SerializeData(ref colMalInfoTemp, oDbType);
                         // Only the first cMalwareInfo entry is used. An empty collection makes
                         // FirstOrDefault return null, which throws here and leads to a false
                         // return.
@@ -616,7 +612,7 @@ namespace ScanEngine.Core
             }
             catch (Exception oEx)
             {
-                kMfzpR1jLA.WriteToFile(cGlobal.BzNMhA4QPH0(76569020 ^ 77525833) + oEx.Message);
+                oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(76569020 ^ 77525833) + oEx.Message);
             }
             return bRetVal;
         }
@@ -624,8 +620,8 @@ namespace ScanEngine.Core
         public bool InitializeMemoryScan()
         {
             GC.Collect();
-            // When CNVOOHcXhY2 is set, the memory scan is skipped and true is returned.
-            if (!CNVOOHcXhY2)
+            // When bAbortScan is set, the memory scan is skipped and true is returned.
+            if (!bAbortScan)
             { ScanSystemMemory(); }
             else { return true; }
             return true;
@@ -683,7 +679,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exp)
             {
-                kMfzpR1jLA.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(935673966 ^ 936586302), exp.Message));
+                oUtil.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(935673966 ^ 936586302), exp.Message));
             }
             return true;
         }

@@ -13,7 +13,6 @@ using ScanDll;
 using ScanEngine.Utils;
 using ScanEngine.Core;
 using ScanEngine.RegistryUtils;
-using ScanEngine.AssemblyRenamer;
 
 namespace ScanEngine.Core
 {
@@ -37,7 +36,7 @@ namespace ScanEngine.Core
                 {
                     // Rules are compiled before the loop, once per scan. A failure here is logged
                     // and the scan still proceeds.
-                    CompileAndCreateYaraRules();
+                    InitializeYara();
 
                     // The update helper file is deleted only when the registry flag reads exactly
                     // "1".
@@ -46,24 +45,24 @@ namespace ScanEngine.Core
                 }
                 catch (Exception Ex)
                 {
-                    kMfzpR1jLA.WriteToFile("ScanDll:cScanEngine:InitializeFileSystemScan_Win7():Error:" + Ex.Message);
+                    oUtil.WriteToFile("ScanDll:cScanEngine:InitializeFileSystemScan_Win7():Error:" + Ex.Message);
                 }
 
                 //Return, if the scan is cancelled
-                if (CNVOOHcXhY2)
+                if (bAbortScan)
                     return true;
 
                 //Raise the progress when the scan is started for file system
                 ExposeDelegateProperties(cResourceManager.LoadString("IDS_STARTED_SCAN"), true, string.Empty, cEnums.eScanArea.FileSystem, 0);
                 #region Local
-                for (int iLoop = 0; iLoop < BOAOOBbyVw0.Length; iLoop++)
+                for (int iLoop = 0; iLoop < sCustomFilePathList.Length; iLoop++)
                 {
                     #region Local
                     // The system folder is compared in lowercase, so the path is lowercased too
                     // before StartsWith.
                     string sSystemFolder = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM).ToLower();
                     //check if tye string contains the system folder
-                    if (BOAOOBbyVw0[iLoop].ToLower().StartsWith(sSystemFolder))
+                    if (sCustomFilePathList[iLoop].ToLower().StartsWith(sSystemFolder))
                     {
                         // Redirection is turned off for paths under the system folder so that a
                         // 32-bit process sees the real system folder instead of the redirected
@@ -71,37 +70,37 @@ namespace ScanEngine.Core
                         bWow64FsRedirection = cWin32APIs.DisableWin64FsRedirection();
                     }
                     //Exlude trailing path seperator
-                    if ((BOAOOBbyVw0[iLoop].EndsWith("\\")) && (!BOAOOBbyVw0[iLoop].EndsWith(":\\")))
-                        BOAOOBbyVw0[iLoop] = BOAOOBbyVw0[iLoop].Substring(0, BOAOOBbyVw0[iLoop].Length - 1);
+                    if ((sCustomFilePathList[iLoop].EndsWith("\\")) && (!sCustomFilePathList[iLoop].EndsWith(":\\")))
+                        sCustomFilePathList[iLoop] = sCustomFilePathList[iLoop].Substring(0, sCustomFilePathList[iLoop].Length - 1);
 
                     //Check if folder or directory is not listed in the ignore list, else goto next directory
-                    if ((HrcOOZCOlW1.BinarySearch(BOAOOBbyVw0[iLoop].ToLower()) <= -1) && (arAOOqW8vFR.BinarySearch(BOAOOBbyVw0[iLoop].ToLower()) <= -1))
+                    if ((lsIgnoreFolderList.BinarySearch(sCustomFilePathList[iLoop].ToLower()) <= -1) && (lsExcludedFolderList.BinarySearch(sCustomFilePathList[iLoop].ToLower()) <= -1))
                     {
                         #region If Local
                         if (m_ScanType == cEnums.eScanType.CustomScan)
                         {
                             // Entries already covered by the database lookup are skipped.
                             // Otherwise each entry may be either a folder or a single file.
-                            if (!FindDirectoryInDatabase(BOAOOBbyVw0[iLoop]))
+                            if (!FindDirectoryInDatabase(sCustomFilePathList[iLoop]))
                             {
-                                if (kMfzpR1jLA.IsFolder(BOAOOBbyVw0[iLoop]))
-                                    ScanFileSystem(new DirectoryInfo(BOAOOBbyVw0[iLoop]), string.Empty);
+                                if (oUtil.IsFolder(sCustomFilePathList[iLoop]))
+                                    ScanFileSystem(new DirectoryInfo(sCustomFilePathList[iLoop]), string.Empty);
                                 else
-                                    ScanFile(new FileInfo(BOAOOBbyVw0[iLoop]), string.Empty, true);
+                                    ScanFile(new FileInfo(sCustomFilePathList[iLoop]), string.Empty, true);
                             }
                         }
                         else if (m_ScanType == cEnums.eScanType.SingleFileScan)
                         {
-                            ScanFile(new FileInfo(BOAOOBbyVw0[iLoop]), string.Empty, true);
+                            ScanFile(new FileInfo(sCustomFilePathList[iLoop]), string.Empty, true);
                         }
                         else if (m_ScanType == cEnums.eScanType.ContextMenuScan)
                         {
-                            if (!FindDirectoryInDatabase(BOAOOBbyVw0[iLoop]))
+                            if (!FindDirectoryInDatabase(sCustomFilePathList[iLoop]))
                             {
-                                if (kMfzpR1jLA.IsFolder(BOAOOBbyVw0[iLoop]))
-                                    ScanFileSystem(new DirectoryInfo(BOAOOBbyVw0[iLoop]), string.Empty);
+                                if (oUtil.IsFolder(sCustomFilePathList[iLoop]))
+                                    ScanFileSystem(new DirectoryInfo(sCustomFilePathList[iLoop]), string.Empty);
                                 else
-                                    ScanFile(new FileInfo(BOAOOBbyVw0[iLoop]), string.Empty, true);
+                                    ScanFile(new FileInfo(sCustomFilePathList[iLoop]), string.Empty, true);
 
                                 // After a context-menu scan, the profile is reported as a custom
                                 // scan.
@@ -109,7 +108,7 @@ namespace ScanEngine.Core
                             }
                         }
                         else
-                            ScanFileSystem(new DirectoryInfo(BOAOOBbyVw0[iLoop]), string.Empty);
+                            ScanFileSystem(new DirectoryInfo(sCustomFilePathList[iLoop]), string.Empty);
                         #endregion If Local
 
                         sSystemFolder = null;
@@ -123,12 +122,12 @@ namespace ScanEngine.Core
                 }
                 #endregion Local
                 //Raise the progress when the scan is finished
-                if (!CNVOOHcXhY2)
+                if (!bAbortScan)
                     ExposeDelegateProperties(cResourceManager.LoadString("IDS_FINISHED_SCAN"), false, string.Empty, cEnums.eScanArea.FileSystem, 0);
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile("ScanDll:cScanEngine:InitializeFileSystemScan_Win7():Error:" + Ex.Message);                
+                oUtil.WriteToFile("ScanDll:cScanEngine:InitializeFileSystemScan_Win7():Error:" + Ex.Message);                
             }
             finally
             {
@@ -138,13 +137,13 @@ namespace ScanEngine.Core
                 if (cGlobal.bIsWindows7SP1OrAbove)
                 {
                     //// Release all resources
-                    if (d9KOOVZjbi9 != null)
-                        ((Rules)d9KOOVZjbi9).Dispose();
-                    if (qa3OOKBkjo5 != null)
-                        ((YaraContext)qa3OOKBkjo5).Dispose();
+                    if (oYaraRules != null)
+                        ((Rules)oYaraRules).Dispose();
+                    if (oYaraContext != null)
+                        ((YaraContext)oYaraContext).Dispose();
 
-                    d9KOOVZjbi9 = null;
-                    qa3OOKBkjo5 = null;
+                    oYaraRules = null;
+                    oYaraContext = null;
                 }
             }
 
@@ -163,62 +162,62 @@ namespace ScanEngine.Core
 
                 GC.Collect();
 
-                kMfzpR1jLA.WriteToFile("ScanDll:cScanEngine:InitializeFileSystemScan_Win7SP1Below():Considering Directories from Database for scan...");
+                oUtil.WriteToFile("ScanDll:cScanEngine:InitializeFileSystemScan_Win7SP1Below():Considering Directories from Database for scan...");
 
                 //Return, if the scan is cancelled
-                if (CNVOOHcXhY2)
+                if (bAbortScan)
                     return true;
 
                 //Raise the progress when the scan is started for file system
                 ExposeDelegateProperties(cResourceManager.LoadString("IDS_STARTED_SCAN"), true, string.Empty, cEnums.eScanArea.FileSystem, 0);
                 #region Local
-                for (int iLoop = 0; iLoop < BOAOOBbyVw0.Length; iLoop++)
+                for (int iLoop = 0; iLoop < sCustomFilePathList.Length; iLoop++)
                 {
                     #region Local
                     string sSystemFolder = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM).ToLower();
                     //check if tye string contains the system folder
-                    if (BOAOOBbyVw0[iLoop].StartsWith(sSystemFolder))
+                    if (sCustomFilePathList[iLoop].StartsWith(sSystemFolder))
                     {
                         bWow64FsRedirection = cWin32APIs.DisableWin64FsRedirection();
                     }
                     //Exlude trailing path seperator
-                    if ((BOAOOBbyVw0[iLoop].EndsWith(Path.DirectorySeparatorChar.ToString())) && (!BOAOOBbyVw0[iLoop].EndsWith(":\\")))
-                        BOAOOBbyVw0[iLoop] = BOAOOBbyVw0[iLoop].Substring(0, BOAOOBbyVw0[iLoop].Length - 1);
+                    if ((sCustomFilePathList[iLoop].EndsWith(Path.DirectorySeparatorChar.ToString())) && (!sCustomFilePathList[iLoop].EndsWith(":\\")))
+                        sCustomFilePathList[iLoop] = sCustomFilePathList[iLoop].Substring(0, sCustomFilePathList[iLoop].Length - 1);
 
                     //Check if folder or directory is not listed in the ignore list, else goto next directory
-                    if ((HrcOOZCOlW1.BinarySearch(BOAOOBbyVw0[iLoop].ToLower()) <= -1) && (arAOOqW8vFR.BinarySearch(BOAOOBbyVw0[iLoop].ToLower()) <= -1))
+                    if ((lsIgnoreFolderList.BinarySearch(sCustomFilePathList[iLoop].ToLower()) <= -1) && (lsExcludedFolderList.BinarySearch(sCustomFilePathList[iLoop].ToLower()) <= -1))
                     {
                         #region If Local
                         if (m_ScanType == cEnums.eScanType.CustomScan)
                         {
                             // This variant passes false as the third ScanFile argument, where the
                             // Windows 7 SP1+ variant passes true.
-                            if (!FindDirectoryInDatabase(BOAOOBbyVw0[iLoop]))
+                            if (!FindDirectoryInDatabase(sCustomFilePathList[iLoop]))
                             {
-                                if (kMfzpR1jLA.IsFolder(BOAOOBbyVw0[iLoop]))
-                                    ScanFileSystem(new DirectoryInfo(BOAOOBbyVw0[iLoop]), string.Empty);
+                                if (oUtil.IsFolder(sCustomFilePathList[iLoop]))
+                                    ScanFileSystem(new DirectoryInfo(sCustomFilePathList[iLoop]), string.Empty);
                                 else
-                                    ScanFile(new FileInfo(BOAOOBbyVw0[iLoop]), string.Empty, false);
+                                    ScanFile(new FileInfo(sCustomFilePathList[iLoop]), string.Empty, false);
                             }
                         }
                         else if (m_ScanType == cEnums.eScanType.SingleFileScan)
                         {
-                            ScanFile(new FileInfo(BOAOOBbyVw0[iLoop]), string.Empty, false);
+                            ScanFile(new FileInfo(sCustomFilePathList[iLoop]), string.Empty, false);
                         }
                         else if (m_ScanType == cEnums.eScanType.ContextMenuScan)
                         {
-                            if (!FindDirectoryInDatabase(BOAOOBbyVw0[iLoop]))
+                            if (!FindDirectoryInDatabase(sCustomFilePathList[iLoop]))
                             {
-                                if (kMfzpR1jLA.IsFolder(BOAOOBbyVw0[iLoop]))
-                                    ScanFileSystem(new DirectoryInfo(BOAOOBbyVw0[iLoop]), string.Empty);
+                                if (oUtil.IsFolder(sCustomFilePathList[iLoop]))
+                                    ScanFileSystem(new DirectoryInfo(sCustomFilePathList[iLoop]), string.Empty);
                                 else
-                                    ScanFile(new FileInfo(BOAOOBbyVw0[iLoop]), string.Empty, false);
+                                    ScanFile(new FileInfo(sCustomFilePathList[iLoop]), string.Empty, false);
 
                                 cGlobal.ScanprofileInfo.ScanType = cEnums.eScanType.CustomScan;
                             }
                         }
                         else
-                            ScanFileSystem(new DirectoryInfo(BOAOOBbyVw0[iLoop]), string.Empty);
+                            ScanFileSystem(new DirectoryInfo(sCustomFilePathList[iLoop]), string.Empty);
                         #endregion If Local
 
                         sSystemFolder = null;
@@ -232,12 +231,12 @@ namespace ScanEngine.Core
                 }
                 #endregion Local
                 //Raise the progress when the scan is finished
-                if (!CNVOOHcXhY2)
+                if (!bAbortScan)
                     ExposeDelegateProperties(cResourceManager.LoadString("IDS_FINISHED_SCAN"), false, string.Empty, cEnums.eScanArea.FileSystem, 0);
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile("ScanDll:cScanEngine:InitializeFileSystemScan_Win7SP1Below():Error:" + Ex.Message);
+                oUtil.WriteToFile("ScanDll:cScanEngine:InitializeFileSystemScan_Win7SP1Below():Error:" + Ex.Message);
             }
 
             return true;
@@ -254,20 +253,20 @@ namespace ScanEngine.Core
                 GC.Collect();
 
                 //Return, if the scan is cancelled
-                if (CNVOOHcXhY2)
+                if (bAbortScan)
                     return true;
 
                 //Raise the progress when the scan is started for file system
                 ExposeDelegateProperties(cResourceManager.LoadString("IDS_STARTED_SCAN"), true, string.Empty, cEnums.eScanArea.Registry, 0);
 
                 //Deserialize spyware registry data from disk
-                if (!jxOzSCpuxX.DeserializeData(ref JrAOJsD9qEg, cEnums.eDbType.Registry, EAEOOGOmmAo))
+                if (!oSerializer.DeserializeData(ref oRegistrySignatures, cEnums.eDbType.Registry, bDatabaseNew))
                 {
                     //If deserialization failed.
                     //Load data from Dat file / database and serialize it to disk.
-                    if (DuJzlGBjNx.LoadData(ref JrAOJsD9qEg, cEnums.eDbType.Registry))
+                    if (oLoadDatabase.LoadData(ref oRegistrySignatures, cEnums.eDbType.Registry))
                     {
-                        jxOzSCpuxX.SerializeData(ref JrAOJsD9qEg, cEnums.eDbType.Registry);
+                        oSerializer.SerializeData(ref oRegistrySignatures, cEnums.eDbType.Registry);
                     }
                     else
                         return false;
@@ -276,19 +275,19 @@ namespace ScanEngine.Core
                 ScanWindowsRegistry();
 
                 //Raise the progress when the scan is finished
-                if (!CNVOOHcXhY2)
+                if (!bAbortScan)
                     ExposeDelegateProperties(cResourceManager.LoadString("IDS_FINISHED_SCAN"), true, string.Empty, cEnums.eScanArea.Registry, 0);
                 // The registry signatures are released after every scan and are reloaded from the
                 // cache the next time.
-                JrAOJsD9qEg.Clear();
-                JrAOJsD9qEg = null;
+                oRegistrySignatures.Clear();
+                oRegistrySignatures = null;
                 GC.Collect();
 
                 return true;
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile("ScanDll:cScanEngine:InitializeRegistryScan():Error:" + Ex.Message);
+                oUtil.WriteToFile("ScanDll:cScanEngine:InitializeRegistryScan():Error:" + Ex.Message);
                 return false;
             }
         }
@@ -300,40 +299,40 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (H3szx1c5Pm != null)
+                if (oFilePathsSignatures != null)
                 {
-                    H3szx1c5Pm.Clear();
+                    oFilePathsSignatures.Clear();
                 }
-                if (acqzzXc5dZ != null)
+                if (oMd5Signatures != null)
                 {
-                    acqzzXc5dZ.Clear();
+                    oMd5Signatures.Clear();
                 }
-                if (KtoOJJpVaUh != null)
+                if (oFileSignatureSignatures != null)
                 {
-                    KtoOJJpVaUh.Clear();
+                    oFileSignatureSignatures.Clear();
                 }
-                if (UZFOJOqFSfM != null)
+                if (oFoldersSignatures != null)
                 {
-                    UZFOJOqFSfM.Clear();
+                    oFoldersSignatures.Clear();
                 }
                 // Each list is cleared and then dropped, so that code relying on a null check
                 // reloads the data next time.
-                H3szx1c5Pm = acqzzXc5dZ = KtoOJJpVaUh = UZFOJOqFSfM = null;
+                oFilePathsSignatures = oMd5Signatures = oFileSignatureSignatures = oFoldersSignatures = null;
 
-                if (MKgOJIuq5hw != null)
+                if (lsDigSignSignatures != null)
                 {
-                    MKgOJIuq5hw.Clear();
+                    lsDigSignSignatures.Clear();
                 }
-                if (xS0OJDKuRh1 != null)
+                if (lsSetupSignSignatures != null)
                 {
-                    xS0OJDKuRh1.Clear();
+                    lsSetupSignSignatures.Clear();
                 }
-                if (KIeOJf6t8aO != null)
+                if (lsStrSetupSignSignatures != null)
                 {
-                    KIeOJf6t8aO.Clear();
+                    lsStrSetupSignSignatures.Clear();
                 }
-                MKgOJIuq5hw = xS0OJDKuRh1 = null;
-                KIeOJf6t8aO = null;
+                lsDigSignSignatures = lsSetupSignSignatures = null;
+                lsStrSetupSignSignatures = null;
                 // Global lookup lists are dropped as well, so a later scan must rebuild them.
                 if (cGlobal.alQuickScanDirList != null)
                 {
@@ -354,7 +353,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile("ScanDll:cScanEngine:DisposeFileArrays():" + Ex.Message);
+                oUtil.WriteToFile("ScanDll:cScanEngine:DisposeFileArrays():" + Ex.Message);
             }
         }
 
@@ -365,29 +364,29 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (OmpOJ8cRL7l != null)
+                if (oMd5FoundItems != null)
                 {
-                    OmpOJ8cRL7l.Clear();
+                    oMd5FoundItems.Clear();
                 }
-                if (QY1OJrCWnfo != null)
+                if (oFilePathsFoundItems != null)
                 {
-                    QY1OJrCWnfo.Clear();
+                    oFilePathsFoundItems.Clear();
                 }
-                if (puZOJhgL2ls != null)
+                if (oFileSignatureFoundItems != null)
                 {
-                    puZOJhgL2ls.Clear();
+                    oFileSignatureFoundItems.Clear();
                 }
-                if (ExMOJmIMeFY != null)
+                if (oFoldersFoundItems != null)
                 {
-                    ExMOJmIMeFY.Clear();
+                    oFoldersFoundItems.Clear();
                 }
-                if (qABOJWsfkni != null)
+                if (oCookiesFoundItems != null)
                 {
-                    qABOJWsfkni.Clear();
+                    oCookiesFoundItems.Clear();
                 }
-                if (ofUOJGFoj1u != null)
+                if (oRegistryFoundItems != null)
                 {
-                    ofUOJGFoj1u.Clear();
+                    oRegistryFoundItems.Clear();
                 }
                 if (DFinalResultList != null)
                 {
@@ -401,24 +400,24 @@ namespace ScanEngine.Core
                 {
                     cRegistrySections.lstErrorRegDetails.Clear();
                 }
-                OmpOJ8cRL7l = QY1OJrCWnfo = puZOJhgL2ls = ExMOJmIMeFY = null;
+                oMd5FoundItems = oFilePathsFoundItems = oFileSignatureFoundItems = oFoldersFoundItems = null;
 
-                qABOJWsfkni = ofUOJGFoj1u = null;
+                oCookiesFoundItems = oRegistryFoundItems = null;
                 DFinalResultList = null;
                 // Counters are zeroed together with the result lists so that the next scan reports
                 // totals from zero.
-                gtSOJ1I732C = 0;
-                knFOJ2IAuyC = 0;
-                CRbOJngYRQL = 0;
-                HukOJUbir7G = 0;
-                jJROJ5BgaWC = 0;
-                pYyOJiP3onY = 0;
-                BaGOJLG1LHJ = 0;
-                Kx5OJvgPEuB = 0;
+                iTotalItemsFound = 0;
+                iFileScanCount = 0;
+                iRegistryScanCount = 0;
+                iFileInfectionCount = 0;
+                iMemoryInfectionCount = 0;
+                iRegistryInfectionCount = 0;
+                iCookiesInfectionCount = 0;
+                iWindowsSettingInfectionCount = 0;
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile("ScanDll:cScanEngine:ResetAllResults():" + Ex.Message);
+                oUtil.WriteToFile("ScanDll:cScanEngine:ResetAllResults():" + Ex.Message);
             }
             finally
             {
@@ -435,66 +434,66 @@ namespace ScanEngine.Core
             try
             {
                 //Download the updates from server
-                if (YenOOephGW2)
+                if (bUpdateDefinitions)
                 {
-                    BoBOOAHC7Hy = cEnums.eCurrentAction.Update_In_Progress;
+                    eCurrentActionValue = cEnums.eCurrentAction.Update_In_Progress;
                     UpdateSignatures();
-                    BoBOOAHC7Hy = cEnums.eCurrentAction.Update_Finished;
+                    eCurrentActionValue = cEnums.eCurrentAction.Update_Finished;
                 }
-                else if (BfNOOIseea0)
+                else if (bQuarantineList)
                 {
-                    List<cFoundItems> lsQuarantinInfoList = oWSzXSeUKW.GetQuarantineList();
-                    if (QXsOJ9jHuSC != null)
+                    List<cFoundItems> lsQuarantinInfoList = oQuarantine.GetQuarantineList();
+                    if (oShowQuarantineListEvent != null)
                     {
-                        QXsOJ9jHuSC(lsQuarantinInfoList);
+                        oShowQuarantineListEvent(lsQuarantinInfoList);
                     }
                     lsQuarantinInfoList.Clear();
                     lsQuarantinInfoList = null;
                 }
-                else if (R34OODSBOQn)
+                else if (bQuarantineRestore)
                 {
                     // Passing an empty name makes the restore use the name already stored in
-                    // IdkOOfCGc3I.
+                    // sQuarantineRestoreItemName.
                     QuarantineRestoreSpyware(string.Empty);
                 }
-                else if (xrGOOYuNTiD)
+                else if (bQuarantineDelete)
                 {
-                    BoBOOAHC7Hy = cEnums.eCurrentAction.QuarantineDelete_In_Progress;
-                    oWSzXSeUKW.QuarantineDeleteItems(Hi5OO96V4sa);
-                    BoBOOAHC7Hy = cEnums.eCurrentAction.QuarantineDelete_In_Finished;
+                    eCurrentActionValue = cEnums.eCurrentAction.QuarantineDelete_In_Progress;
+                    oQuarantine.QuarantineDeleteItems(sQuarantineDeleteItemName);
+                    eCurrentActionValue = cEnums.eCurrentAction.QuarantineDelete_In_Finished;
                 }
-                else if (JhYOOadTJcS)
+                else if (bAddIgnoreFileList)
                 {
                     bool blIgnoreStatus = false;
-                    AddToIgnoreList(UrWOOiVEc1N, cEnums.eIgnoreListType.Files, true, out blIgnoreStatus);
+                    AddToIgnoreList(sIgnoreFileListToAdd, cEnums.eIgnoreListType.Files, true, out blIgnoreStatus);
                 }
-                else if (oQXOO1GXbsV)
+                else if (bAddIgnoreFolderList)
                 {
                     bool blIgnoreStatus = false;
-                    AddToIgnoreList(sfROOLKLgxc, cEnums.eIgnoreListType.Folder, true, out blIgnoreStatus);
+                    AddToIgnoreList(sIgnoreFolderListToAdd, cEnums.eIgnoreListType.Folder, true, out blIgnoreStatus);
                 }
-                else if (SJnOOnBjwZk)
+                else if (bRemoveIgnoreFolderList)
                 {
-                    RemoveFromIgnoreList(HibOOFSqI4I, cEnums.eIgnoreListType.Folder);
+                    RemoveFromIgnoreList(sIgnoreFolderListToRemove, cEnums.eIgnoreListType.Folder);
                 }
-                else if (F3bOO2fuquc)
+                else if (bRemoveIgnoreFileList)
                 {
-                    RemoveFromIgnoreList(IUaOOd8t6Bi, cEnums.eIgnoreListType.Files);
+                    RemoveFromIgnoreList(sIgnoreFileListToRemove, cEnums.eIgnoreListType.Files);
                 }
-                else if (VWGOOUTAJSb)
+                else if (bShowFileIgnoreList)
                 {
-                    if (a5ZOJbqd41l != null)
-                        a5ZOJbqd41l(GetFromIgnoreList(cEnums.eIgnoreListType.Files));
+                    if (oShowFileIgnoreList != null)
+                        oShowFileIgnoreList(GetFromIgnoreList(cEnums.eIgnoreListType.Files));
                 }
-                else if (oD0OO5Jv3cj)
+                else if (bShowDirectoryIgnoreList)
                 {
-                    if (BEOOJkStONZ != null)
-                        BEOOJkStONZ(GetFromIgnoreList(cEnums.eIgnoreListType.Folder));
+                    if (oShowDirectoryIgnoreList != null)
+                        oShowDirectoryIgnoreList(GetFromIgnoreList(cEnums.eIgnoreListType.Folder));
                 }
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile("ScanDll:cScanEngine:Processing():Error:" + Ex.Message);
+                oUtil.WriteToFile("ScanDll:cScanEngine:Processing():Error:" + Ex.Message);
             }
         }
 
@@ -505,15 +504,15 @@ namespace ScanEngine.Core
         /// <returns></returns>
         public bool QuarantineRestoreSpyware(string sSpywareName)
         {
-            BoBOOAHC7Hy = cEnums.eCurrentAction.QuarantineRestore_In_Progess;
+            eCurrentActionValue = cEnums.eCurrentAction.QuarantineRestore_In_Progess;
             // A null or empty name keeps the previously stored name instead of overwriting it. The
             // delete method below follows the same rule.
             if (!string.IsNullOrEmpty(sSpywareName))
             {
-                IdkOOfCGc3I = sSpywareName;
+                sQuarantineRestoreItemName = sSpywareName;
             }
-            bool blRestorestatus = oWSzXSeUKW.QuarantineRestoreItems(IdkOOfCGc3I);
-            BoBOOAHC7Hy = cEnums.eCurrentAction.QuarantineRestore_Finished;
+            bool blRestorestatus = oQuarantine.QuarantineRestoreItems(sQuarantineRestoreItemName);
+            eCurrentActionValue = cEnums.eCurrentAction.QuarantineRestore_Finished;
             return blRestorestatus;
         }
 
@@ -523,13 +522,13 @@ namespace ScanEngine.Core
         /// <param name="sSpywareName"></param>
         public void QuarantineDeleteSpyware(string sSpywareName)
         {
-            BoBOOAHC7Hy = cEnums.eCurrentAction.QuarantineDelete_In_Progress;
+            eCurrentActionValue = cEnums.eCurrentAction.QuarantineDelete_In_Progress;
             if (!string.IsNullOrEmpty(sSpywareName))
             {
-                Hi5OO96V4sa = sSpywareName;
+                sQuarantineDeleteItemName = sSpywareName;
             }
-            oWSzXSeUKW.QuarantineDeleteItems(Hi5OO96V4sa);
-            BoBOOAHC7Hy = cEnums.eCurrentAction.QuarantineDelete_In_Finished;
+            oQuarantine.QuarantineDeleteItems(sQuarantineDeleteItemName);
+            eCurrentActionValue = cEnums.eCurrentAction.QuarantineDelete_In_Finished;
         }
 
         /// <summary>
@@ -537,10 +536,10 @@ namespace ScanEngine.Core
         /// </summary>
         public void RaiseQuarantineListEvent()
         {
-            List<cFoundItems> lsQuarantinInfoList = oWSzXSeUKW.GetQuarantineList();
-            if (QXsOJ9jHuSC != null)
+            List<cFoundItems> lsQuarantinInfoList = oQuarantine.GetQuarantineList();
+            if (oShowQuarantineListEvent != null)
             {
-                QXsOJ9jHuSC(lsQuarantinInfoList);
+                oShowQuarantineListEvent(lsQuarantinInfoList);
             }
             lsQuarantinInfoList.Clear();
             lsQuarantinInfoList = null;
@@ -552,7 +551,7 @@ namespace ScanEngine.Core
         /// <returns></returns>
         public DataSet GetGroupedQuarantineList()
         {
-            return oWSzXSeUKW.GetGroupedQuarantineList();
+            return oQuarantine.GetGroupedQuarantineList();
         }
 
         /// <summary>
@@ -565,7 +564,7 @@ namespace ScanEngine.Core
             try
             {
                 ScanEngine.Updator.cUpdator UpdateObj = new ScanEngine.Updator.cUpdator();
-                UpdateObj.oShowUpdateProgress += new ScanEngine.Updator.cUpdator.delUpdateProgress(ShowProgress);
+                UpdateObj.oShowUpdateProgress += new ScanEngine.Updator.cUpdator.delUpdateProgress(OnUpdateProgress);
                 //Check for new updates
                 if (UpdateObj.CheckForUpdate() == cEnums.eUpdateStatus.NewUpdateAvailable)
                 {
@@ -720,28 +719,28 @@ namespace ScanEngine.Core
             {
                 //Get the list of unique module names in the system
                 lsProcFileLs = GetProcessModules();
-                if (h81OJeE5ijQ == null)
-                    h81OJeE5ijQ = new cProgressArgs();
+                if (pArgs == null)
+                    pArgs = new cProgressArgs();
                 // Progress is reset here, after the process enumeration in GetProcessModules, so
                 // it counts scanned module files from zero.
-                h81OJeE5ijQ.Progress = 0;
+                pArgs.Progress = 0;
                 foreach (string sFileName in lsProcFileLs)
                 {
                     while (PauseScan) Thread.Sleep(200);
-                    if (CNVOOHcXhY2)
+                    if (bAbortScan)
                         break;
                     if (!string.IsNullOrEmpty(sFileName))
                     {
                         // Returning here, rather than breaking, skips both the quick-scan folder
                         // list and the finished event.
-                        if (CNVOOHcXhY2)
+                        if (bAbortScan)
                             return;
                         //Increment the progress scan counter
-                        knFOJ2IAuyC++;
-                        h81OJeE5ijQ.Progress++;
+                        iFileScanCount++;
+                        pArgs.Progress++;
 
                         //Raise an event to display the progress in the GUI
-                        if (h81OJeE5ijQ.Progress % 2 == 0)
+                        if (pArgs.Progress % 2 == 0)
                             ExposeDelegateProperties(sFileName, false, sFileName, cEnums.eScanArea.Memory, lsProcFileLs.Count);
 
                        ulong ulChecksum = 0;
@@ -749,9 +748,9 @@ namespace ScanEngine.Core
                        cFoundItems foundItem = new cFoundItems();
                         cEnums.eDbType eDatabaseType;
                         cMalwareInfo<ulong> sMalwareinfo = null;
-                        if (IsMalware(sFileName, ref foundItem, out ulChecksum, out eDatabaseType, string.Empty, out sMalwareinfo, false))
+                        if (ScanFileUsingScanDll(sFileName, ref foundItem, out ulChecksum, out eDatabaseType, string.Empty, out sMalwareinfo, false))
                         {
-                            GenerateResultList(foundItem, ulChecksum, eDatabaseType, cEnums.eScanArea.Memory, sMalwareinfo);
+                            _AddInfectionToDicDictionary(foundItem, ulChecksum, eDatabaseType, cEnums.eScanArea.Memory, sMalwareinfo);
                         }
                         foundItem = null;
                     }
@@ -759,12 +758,12 @@ namespace ScanEngine.Core
                 if (cGlobal.blQuickScanFlag)
                     GenerateQuickScanDirListFromProcessScan(lsProcFileLs);
 
-                if (!CNVOOHcXhY2)
+                if (!bAbortScan)
                     ExposeDelegateProperties(cResourceManager.LoadString("IDS_FINISHED_SCAN"), true, string.Empty, cEnums.eScanArea.Memory, 0);
             }
             catch (Exception x)
             {
-                kMfzpR1jLA.WriteToFile("ScanDll:cScanEngine:ScanSystemMemory():Error:" + x.Message);
+                oUtil.WriteToFile("ScanDll:cScanEngine:ScanSystemMemory():Error:" + x.Message);
             }
             finally
             {
@@ -824,17 +823,17 @@ namespace ScanEngine.Core
                 foreach (Process p in arrProc)
                 {
                     while (PauseScan) Thread.Sleep(200);
-                    if (CNVOOHcXhY2)
+                    if (bAbortScan)
                         break;
 
-                    knFOJ2IAuyC++;
-                    // h81OJeE5ijQ must already exist before this method runs, because every
+                    iFileScanCount++;
+                    // pArgs must already exist before this method runs, because every
                     // process advances its Progress. ScanSystemMemory resets Progress to 0 after
                     // this method returns, so module scanning counts from zero again.
-                    h81OJeE5ijQ.Progress++;
+                    pArgs.Progress++;
 
                     //Raise an event to display the progress in the GUI
-                    if (h81OJeE5ijQ.Progress % 2 == 0)
+                    if (pArgs.Progress % 2 == 0)
                         ExposeDelegateProperties(p.ProcessName, false, p.ProcessName, cEnums.eScanArea.Memory, arrProc.Length);
                     try
                     {
@@ -866,13 +865,13 @@ namespace ScanEngine.Core
                     }
                     catch (Exception Ex)
                     {
-                        kMfzpR1jLA.WriteToFile("ScanDll:cScanEngine:GetProcessModules():" + Ex.Message + " Process:" + p.ProcessName);
+                        oUtil.WriteToFile("ScanDll:cScanEngine:GetProcessModules():" + Ex.Message + " Process:" + p.ProcessName);
                     }
                 }
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile(string.Format("ScanDll.cScanEngine.GetProcessModules :{0}", Ex.Message));
+                oUtil.WriteToFile(string.Format("ScanDll.cScanEngine.GetProcessModules :{0}", Ex.Message));
             }
             finally
             {

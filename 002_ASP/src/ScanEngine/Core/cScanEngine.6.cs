@@ -60,7 +60,7 @@ namespace ScanEngine.Core
                 else if (Environment.OSVersion.Version.Major == 10)
                 {
                     sThisLoginUserName = "4828e97af7324ac9a1862086dc8c65fb97ba7ab2211d4e24bd885300c048489";
-                    var cookiePathCollection = kMfzpR1jLA.Get_EDGE_CookiePath();
+                    var cookiePathCollection = oUtil.Get_EDGE_CookiePath();
                     foreach (var cookiePath in cookiePathCollection)
                     {
                         objDirInfo = new DirectoryInfo(cookiePath);
@@ -70,12 +70,12 @@ namespace ScanEngine.Core
                 
 
                 // The completion message is sent only when the scan was not stopped.
-                if (!CNVOOHcXhY2)
+                if (!bAbortScan)
                     ExposeDelegateProperties(cResourceManager.LoadString("b921934e914bf9b982852441eeb547688fee870acb058649d5708ba46105a55d"), false, string.Empty, cEnums.eScanArea.Cookies, 0);
             }
             catch (Exception exp)
             {
-                kMfzpR1jLA.WriteToFile("12c75b2cbd37a470f219eb59caec56cc" + exp.Message);
+                oUtil.WriteToFile("12c75b2cbd37a470f219eb59caec56cc" + exp.Message);
             }
         }
         
@@ -89,7 +89,7 @@ namespace ScanEngine.Core
 
                 foreach (FileInfo objCurCookie in arrAllCookieFiles)
                 {
-                    if (CNVOOHcXhY2)
+                    if (bAbortScan)
                         return;
 
                     // Files whose lower-cased name contains the given token are not scanned at
@@ -125,7 +125,7 @@ namespace ScanEngine.Core
                         }
 
                         //special check
-                        var objSpyInfo = SearchInGenericCollection<string>(sCurCookieFileName, ref dABOJ0vgTAI);
+                        var objSpyInfo = SearchInGenericCollection<string>(sCurCookieFileName, ref oCookiesSignatures);
 
                         if (objSpyInfo != null)
                         {
@@ -133,35 +133,35 @@ namespace ScanEngine.Core
                             objTemp.FoundType = cEnums.eDbType.Cookies;
                             objTemp.FoundArea = cEnums.eScanArea.Cookies;
                             objTemp.Value_1 = objCurCookie.FullName;
-                            objTemp.Value_2 = kMfzpR1jLA.getMD5(objCurCookie.FullName);
+                            objTemp.Value_2 = oUtil.getMD5(objCurCookie.FullName);
 
                             // The dictionary key is the encrypted cookie name, so the same cookie
                             // name found in two folders is recorded once.
-                            string keyName = kMfzpR1jLA.EncryptString(sCurCookieFileName);
+                            string keyName = oUtil.EncryptString(sCurCookieFileName);
 
                             GetSpywareDetails(objSpyInfo.NId, ref objTemp);
 
                             if (objTemp.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                bool AddedFileSpy = AddFoundItemsInGenericArray<string>(ref qABOJWsfkni, keyName, objTemp);
+                                bool AddedFileSpy = AddFoundItemsInGenericArray<string>(ref oCookiesFoundItems, keyName, objTemp);
 
                                 if (AddedFileSpy)
                                 {
-                                    gtSOJ1I732C++;
-                                    BaGOJLG1LHJ++;
+                                    iTotalItemsFound++;
+                                    iCookiesInfectionCount++;
 
-                                    ALiOJpKJTuX?.Invoke(BaGOJLG1LHJ, ref objTemp, keyName);
+                                    oCookieInfectionFound?.Invoke(iCookiesInfectionCount, ref objTemp, keyName);
                                 }
                             }
                             objTemp = null;
                         }
 
-                        knFOJ2IAuyC++;
-                        h81OJeE5ijQ.Progress++;
+                        iFileScanCount++;
+                        pArgs.Progress++;
 
                         // Progress is reported on every second item. Each report calls GetFiles
                         // again on the folder.
-                        if (h81OJeE5ijQ.Progress % 2 == 0)
+                        if (pArgs.Progress % 2 == 0)
                             ExposeDelegateProperties(objCurCookie.FullName, false, objCurCookie.FullName, cEnums.eScanArea.Cookies, dir.GetFiles().Length);
 
                         
@@ -183,7 +183,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exp)
             {
-                kMfzpR1jLA.WriteToFile("8b40bf8b3e824c3c83a7115b9a9e6b48" + exp.Message);
+                oUtil.WriteToFile("8b40bf8b3e824c3c83a7115b9a9e6b48" + exp.Message);
             }
         }
 
@@ -205,7 +205,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile("2dd99423c94b4a80a831d0dc25f03b71" + ex.Message);
+                oUtil.WriteToFile("2dd99423c94b4a80a831d0dc25f03b71" + ex.Message);
             }
             return oToReturn;
         }
@@ -244,7 +244,7 @@ namespace ScanEngine.Core
 
             if (cGlobal.V5BRur59Ed)
             {
-                if ((RJkOJHyUq8M != null) && (RJkOJHyUq8M.Count(f => f.Key.Equals(oFoundItems.Value_1,
+                if ((oFilePathFIXFoundItems != null) && (oFilePathFIXFoundItems.Count(f => f.Key.Equals(oFoundItems.Value_1,
                     StringComparison.OrdinalIgnoreCase)) > 0))
                 {
                     return oReturnItem;
@@ -262,16 +262,16 @@ namespace ScanEngine.Core
             switch (foundItemType)
             {
                 case cEnums.eDbType.Md5:
-                    bIsAdded = AddFoundItemsInGenericArray(ref OmpOJ8cRL7l, ComputedCrc64Hash, oFoundItems);
+                    bIsAdded = AddFoundItemsInGenericArray(ref oMd5FoundItems, ComputedCrc64Hash, oFoundItems);
                     break;
                 case cEnums.eDbType.FilePaths:
-                    bIsAdded = AddFoundItemsInGenericArray(ref QY1OJrCWnfo, ComputedCrc64Hash, oFoundItems);
+                    bIsAdded = AddFoundItemsInGenericArray(ref oFilePathsFoundItems, ComputedCrc64Hash, oFoundItems);
                     break;
                 case cEnums.eDbType.FileSignature:
-                    bIsAdded = AddFoundItemsInGenericArray(ref puZOJhgL2ls, ComputedCrc64Hash, oFoundItems);
+                    bIsAdded = AddFoundItemsInGenericArray(ref oFileSignatureFoundItems, ComputedCrc64Hash, oFoundItems);
                     break;
                 case cEnums.eDbType.Folders:
-                    bIsAdded = AddFoundItemsInGenericArray(ref ExMOJmIMeFY, ComputedCrc64Hash, oFoundItems);
+                    bIsAdded = AddFoundItemsInGenericArray(ref oFoldersFoundItems, ComputedCrc64Hash, oFoundItems);
                     // Storing a folder hit also clears earlier file hits beneath that folder, so
                     // one detection is not reported twice.
                     if(bIsAdded)
@@ -281,24 +281,24 @@ namespace ScanEngine.Core
 
             if (foundItemType == cEnums.eDbType.YARARuleSet)
             {
-                bIsAdded = AddFoundItemsInGenericArray(ref OmpOJ8cRL7l, ComputedCrc64Hash, oFoundItems);
+                bIsAdded = AddFoundItemsInGenericArray(ref oMd5FoundItems, ComputedCrc64Hash, oFoundItems);
             }
 
             // The total counter always grows when an item is stored. The per-area counter and
             // event fire only for Memory and FileSystem, so other areas raise no callback here.
             if (bIsAdded)
             {
-                gtSOJ1I732C++;
+                iTotalItemsFound++;
 
                 if (ScanArea == cEnums.eScanArea.Memory)
                 {
-                    jJROJ5BgaWC++;
-                    yWtOJ4t6Rku?.Invoke(jJROJ5BgaWC, ref oFoundItems, ComputedCrc64Hash);
+                    iMemoryInfectionCount++;
+                    oMemoryInfectionFound?.Invoke(iMemoryInfectionCount, ref oFoundItems, ComputedCrc64Hash);
                 }
                 else if (ScanArea == cEnums.eScanArea.FileSystem)
                 {
-                    HukOJUbir7G++;
-                    R7eOJNWxRcr?.Invoke(HukOJUbir7G, ref oFoundItems, ComputedCrc64Hash);
+                    iFileInfectionCount++;
+                    oFileInfectionFound?.Invoke(iFileInfectionCount, ref oFoundItems, ComputedCrc64Hash);
                 }
             }
 
@@ -313,24 +313,24 @@ namespace ScanEngine.Core
 
             try
             {
-                if (QY1OJrCWnfo != null)
+                if (oFilePathsFoundItems != null)
                 {
-                    QY1OJrCWnfo = QY1OJrCWnfo.ToDictionary(r => r.Key, r => r.Value.Where(i => !i.Value_1.Contains(oFoundItems.Value_1)).ToList());
+                    oFilePathsFoundItems = oFilePathsFoundItems.ToDictionary(r => r.Key, r => r.Value.Where(i => !i.Value_1.Contains(oFoundItems.Value_1)).ToList());
                 }
 
-                if (OmpOJ8cRL7l != null)
+                if (oMd5FoundItems != null)
                 {
-                    OmpOJ8cRL7l = OmpOJ8cRL7l.ToDictionary(r => r.Key, r => r.Value.Where(i => !i.Value_1.Contains(oFoundItems.Value_1)).ToList());
+                    oMd5FoundItems = oMd5FoundItems.ToDictionary(r => r.Key, r => r.Value.Where(i => !i.Value_1.Contains(oFoundItems.Value_1)).ToList());
                 }
 
-                if (puZOJhgL2ls != null)
+                if (oFileSignatureFoundItems != null)
                 {
-                    puZOJhgL2ls = puZOJhgL2ls.ToDictionary(r => r.Key, r => r.Value.Where(i => !i.Value_1.Contains(oFoundItems.Value_1)).ToList());
+                    oFileSignatureFoundItems = oFileSignatureFoundItems.ToDictionary(r => r.Key, r => r.Value.Where(i => !i.Value_1.Contains(oFoundItems.Value_1)).ToList());
                 }
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile("c6e2adee45a84e758bb938d387c1f676" + ex.Message);
+                oUtil.WriteToFile("c6e2adee45a84e758bb938d387c1f676" + ex.Message);
             }
             return bisRemoved;
         }
@@ -349,12 +349,12 @@ namespace ScanEngine.Core
                     case cEnums.eDbType.FilePaths:
                     case cEnums.eDbType.Md5:
                     case cEnums.eDbType.FileSignature:
-                        if (ExMOJmIMeFY != null)
+                        if (oFoldersFoundItems != null)
                         {
                             // The match is case-insensitive and uses StartsWith. It looks for a
                             // stored folder entry whose Value_1 begins with this item's Value_1.
                             oAlreadyAddedItem =
-                                    ExMOJmIMeFY.Values.SelectMany(entry => entry).FirstOrDefault(x => x.Value_1.StartsWith(
+                                    oFoldersFoundItems.Values.SelectMany(entry => entry).FirstOrDefault(x => x.Value_1.StartsWith(
                                     oFoundItems.Value_1, StringComparison.OrdinalIgnoreCase));
 
                             // This is still true when no folder results exist yet, so file hits go
@@ -366,7 +366,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile("d0b37419c1a0421b831a0bcf1cb270fd" + ex.Message);
+                oUtil.WriteToFile("d0b37419c1a0421b831a0bcf1cb270fd" + ex.Message);
             }
 
             return isNotAdded;
@@ -383,7 +383,7 @@ namespace ScanEngine.Core
                     System.Threading.Thread.Sleep(200);
                 }
 
-                if (CNVOOHcXhY2)
+                if (bAbortScan)
                     return;
 
                 try
@@ -398,16 +398,16 @@ namespace ScanEngine.Core
                 }
                 catch(Exception ex)
                 {
-                    kMfzpR1jLA.WriteToFile(string.Format("927460e57cf060edf27f3d4200b6e508", this, ex.Message, sFile));
+                    oUtil.WriteToFile(string.Format("927460e57cf060edf27f3d4200b6e508", this, ex.Message, sFile));
                     return;
                 }
 
                 //if file expression is set and file name does not match then return
-                if (!String.IsNullOrEmpty(U9COOgfsngN) && !Regex.IsMatch(sFile.Name, U9COOgfsngN, RegexOptions.IgnoreCase))
+                if (!String.IsNullOrEmpty(sExtentionIncluded) && !Regex.IsMatch(sFile.Name, sExtentionIncluded, RegexOptions.IgnoreCase))
                     return;
 
                 //if ignored file expression is set and file name matches then return
-                if (!String.IsNullOrEmpty(oXCOOCN87fY) && Regex.IsMatch(sFile.Name, oXCOOCN87fY, RegexOptions.IgnoreCase)) 
+                if (!String.IsNullOrEmpty(sExtentionExcluded) && Regex.IsMatch(sFile.Name, sExtentionExcluded, RegexOptions.IgnoreCase)) 
                     return;
 
                 if (AllowScanCompressedFiles || cGlobal.yQVqr6DJaJ.ScanType == cEnums.eScanType.ContextMenuScan)
@@ -418,15 +418,15 @@ namespace ScanEngine.Core
                         // Nested extraction keeps the outermost archive path so results point to
                         // the file the user sees.
                         if (String.IsNullOrEmpty(PathIfFileIsCompressed))
-                            ExtractFileFromCompressedItem(sFile.FullName, sFile.FullName);
+                            ScanArchiveFile(sFile.FullName, sFile.FullName);
                         else
-                            ExtractFileFromCompressedItem(sFile.FullName, PathIfFileIsCompressed);
+                            ScanArchiveFile(sFile.FullName, PathIfFileIsCompressed);
                     }
                 }
 
                 // This counter drives both the 125-file progress report and the 500-file
                 // GC.Collect. Files rejected by the filters above are not counted.
-                knFOJ2IAuyC++;
+                iFileScanCount++;
 
                 ulong outHash2 = 0;
                 cFoundItems oFoundItems = new cFoundItems();
@@ -434,15 +434,15 @@ namespace ScanEngine.Core
 
                 if (sFile.Exists)
                 {
-                    if (IsFileInfected(sFile.FullName, ref oFoundItems, out outHash2, out cEnums.eDbType foundFileCategory
+                    if (ScanFileUsingScanDll(sFile.FullName, ref oFoundItems, out outHash2, out cEnums.eDbType foundFileCategory
                         , PathIfFileIsCompressed, out oMalwareFoundInfoFromGC, bPerformYaraScan))
                     {
                         //signature found, handle it now
                         _ = _AddInfectionToDicDictionary<ulong>(oFoundItems, outHash2, foundFileCategory, cEnums.eScanArea.FileSystem, oMalwareFoundInfoFromGC);
                     }
-                    else if (kMfzpR1jLA.FXGwS25NIJ(sFile.FullName))
+                    else if (IsShortcutFile(sFile.FullName))
                     {
-                        string sShortCutFilePath = kMfzpR1jLA.GetShortcutTargetFile(sFile.FullName);
+                        string sShortCutFilePath = oUtil.GetShortcutTargetFile(sFile.FullName);
 
                         if (!string.IsNullOrEmpty(sShortCutFilePath))
                         {
@@ -461,7 +461,7 @@ namespace ScanEngine.Core
 
                             cMalwareInfo<ulong> oMalwareFoundInfoFromShCut = null;
 
-                            if (IsFileInfected(sShortCutFilePath, ref oShortCutFoundItems, out outshortcutHash2, out oFoundType
+                            if (ScanFileUsingScanDll(sShortCutFilePath, ref oShortCutFoundItems, out outshortcutHash2, out oFoundType
                                 , PathIfFileIsCompressed, out oMalwareFoundInfoFromShCut, bPerformYaraScan))
                             {
                                 cFoundItems oQuanrantinedFile = null;
@@ -486,7 +486,7 @@ namespace ScanEngine.Core
                                             // computed elsewhere, or the duplicate check will
                                             // miss.
                                             string curFilePath = oFoundItems.Value_1.ToLower();
-                                            pUazNZm2uT.ValidateFilePath(ref curFilePath);
+                                            oFileCacheVault.ValidateFilePath(ref curFilePath);
                                             var asciiBytes = System.Text.Encoding.Default.GetBytes(curFilePath);
                                             outshortcutHash2 = ScanEngine.Utils.Crc64New.Compute(0, asciiBytes);
                                             asciiBytes = null;
@@ -522,25 +522,25 @@ namespace ScanEngine.Core
 
                 // Progress is raised every 125 scanned files, not per file. Items inside archives
                 // are shown by their archive path.
-                if (knFOJ2IAuyC % 125 == 0)
+                if (iFileScanCount % 125 == 0)
                 {
-                    if (MCUOJY4JHjI != null)
+                    if (oShowScanProgressEvent != null)
                     {
-                        if (h81OJeE5ijQ == null)
-                            h81OJeE5ijQ = new cProgressArgs();
+                        if (pArgs == null)
+                            pArgs = new cProgressArgs();
 
-                        h81OJeE5ijQ.CustomMessage = string.IsNullOrEmpty(PathIfFileIsCompressed) ?
+                        pArgs.CustomMessage = string.IsNullOrEmpty(PathIfFileIsCompressed) ?
                             sFile.FullName : PathIfFileIsCompressed;
-                        h81OJeE5ijQ.PrintOnNewLine = false;
-                        h81OJeE5ijQ.ScanItem = string.IsNullOrEmpty(PathIfFileIsCompressed) ?
+                        pArgs.PrintOnNewLine = false;
+                        pArgs.ScanItem = string.IsNullOrEmpty(PathIfFileIsCompressed) ?
                                 sFile.FullName : PathIfFileIsCompressed;
-                        h81OJeE5ijQ.ScanArea = cEnums.eScanArea.FileSystem;
+                        pArgs.ScanArea = cEnums.eScanArea.FileSystem;
 
-                        MCUOJY4JHjI(h81OJeE5ijQ);
+                        oShowScanProgressEvent(pArgs);
                     }
                 }
 
-                if (knFOJ2IAuyC % 500 == 0)
+                if (iFileScanCount % 500 == 0)
                 {
                     GC.Collect();
                 }
@@ -562,7 +562,7 @@ namespace ScanEngine.Core
                     cFoundItems oFoundItems = new cFoundItems();
                     cEnums.eDbType foundFileCategory;
                     cMalwareInfo<ulong> oMalwareFoundInfoFrom = null;
-                    if (IsFileInfected(sFile.FullName, ref oFoundItems, out outHash2, out foundFileCategory, PathIfFileIsCompressed
+                    if (ScanFileUsingScanDll(sFile.FullName, ref oFoundItems, out outHash2, out foundFileCategory, PathIfFileIsCompressed
                         , out oMalwareFoundInfoFrom, bPerformYaraScan))
                     {
                         //signature found, handle it now
@@ -572,7 +572,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exp)
             {
-                kMfzpR1jLA.WriteToFile(string.Format("b03ed0a0d17f485eaa770ba1da382d27", this, exp.Message, sFile.Name));
+                oUtil.WriteToFile(string.Format("b03ed0a0d17f485eaa770ba1da382d27", this, exp.Message, sFile.Name));
             }
         }
 
@@ -588,7 +588,7 @@ namespace ScanEngine.Core
 
                 if(!Directory.Exists(sCurrentDirectory))
                 {
-                    kMfzpR1jLA.WriteToFile(string.Format("b28f4040732abaaca9345d4469990d91", this,
+                    oUtil.WriteToFile(string.Format("b28f4040732abaaca9345d4469990d91", this,
                         "c3419dc3c665f7bc844fb8524c162bee010327e7344a980e166f0b911f953f41"));
                 }
 
@@ -597,7 +597,7 @@ namespace ScanEngine.Core
                 string[] files = Directory.GetFiles(sCurrentDirectory);
                 if (files == null)
                 {
-                    kMfzpR1jLA.WriteToFile(string.Format("a00- {0} - {1}", this,
+                    oUtil.WriteToFile(string.Format("a00- {0} - {1}", this,
                         "0ed48319ccc7bff193d377dbd5e764b9"));
                 }
                 
@@ -613,7 +613,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile(string.Format("b2fc5b9bf14ced1424aeb5e0cbd36fb6", this, ex.Message));
+                oUtil.WriteToFile(string.Format("b2fc5b9bf14ced1424aeb5e0cbd36fb6", this, ex.Message));
             }
 
             return oReturnCompiledRules;
@@ -629,7 +629,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exp)
             {
-                kMfzpR1jLA.WriteToFile("fa92a617e8137270ff2f1b30652ff1b1" + exp.Message);
+                oUtil.WriteToFile("fa92a617e8137270ff2f1b30652ff1b1" + exp.Message);
             }
 
             return string.Empty;
@@ -659,7 +659,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exp)
             {
-                kMfzpR1jLA.WriteToFile("1fccde1012b83b1a0eab029633d15ffd" + exp.Message);
+                oUtil.WriteToFile("1fccde1012b83b1a0eab029633d15ffd" + exp.Message);
             }
 
             return string.Empty;
@@ -685,7 +685,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile(string.Format("a50 - {0} - {1}", this, ex.Message));
+                oUtil.WriteToFile(string.Format("a50 - {0} - {1}", this, ex.Message));
             }
 
             return oReturnCompiledRules;
@@ -709,7 +709,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile(string.Format("f56-{0}", ex.Message));
+                oUtil.WriteToFile(string.Format("f56-{0}", ex.Message));
             }
             return null;
 
@@ -726,17 +726,17 @@ namespace ScanEngine.Core
                 }
 
                 #region yara
-                qa3OOKBkjo5 = new libyaraNET.YaraContext();
+                oYaraContext = new libyaraNET.YaraContext();
                 // Rules load only once, but a new context is created on every call.
-                if (d9KOOVZjbi9 == null)
+                if (oYaraRules == null)
                 {
-                    d9KOOVZjbi9 = LoadYaraRulesFromBlob();
+                    oYaraRules = LoadYaraRulesFromBlob();
                 }
                 #endregion
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile(string.Format("fa8-{0} - {1}", this, ex.Message));
+                oUtil.WriteToFile(string.Format("fa8-{0} - {1}", this, ex.Message));
             }
         }
 

@@ -42,11 +42,11 @@ namespace ScanEngine.Core
                     List<YRuleMatched> lstRuleMatched = new List<YRuleMatched>();
                     // The compiled rule set is cached in a field; when it is still null it is
                     // built once here and the field is read again afterwards.
-                    Rules oRulez = (Rules)d9KOOVZjbi9;
+                    Rules oRulez = (Rules)oYaraRules;
                     if (oRulez == null)
                     {
-                        this.PreCache_YARARules();
-                        oRulez = (Rules)this.d9KOOVZjbi9;
+                        this.InitializeYara();
+                        oRulez = (Rules)this.oYaraRules;
                     }
                     // ScanFlags.Fast is passed for every file, and any match at all counts as a
                     // detection, so the number of rules that hit does not change the outcome.
@@ -88,12 +88,12 @@ namespace ScanEngine.Core
                             oFoundInfo.FoundType = cEnums.eDbType.YARARuleSet;
                             // The MD5 is always taken from sFilePath, the file on disk, even when
                             // the displayed path is the archive path.
-                            oFoundInfo.Value_4 = kMfzpR1jLA.getMD5(sFilePath);
+                            oFoundInfo.Value_4 = oUtil.getMD5(sFilePath);
                             // The extra YARA log line is written only when a global setting read
                             // through J31Z7SdocO equals an expected value.
                             if (Convert.ToString(cGlobal.J31Z7SdocO(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1713395304 ^ 128666477 ^ -1637030957), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210402921))) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-394994952 + 234105553) ^ -160887165))
                             {
-                                kMfzpR1jLA.WriteToYARAFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(72364606 ^ 71840524)
+                                oUtil.WriteToYARAFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(72364606 ^ 71840524)
                                     , sFilePath, lstRuleMatched[0].RuleTag[0], lstRuleMatched[0].RuleName));
                             }
                             //Force GC
@@ -103,11 +103,11 @@ namespace ScanEngine.Core
                 }
                 catch (AccessViolationException exAv)
                 {
-                    kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1678354426 ^ 1678878250) + exAv.Message);
+                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1678354426 ^ 1678878250) + exAv.Message);
                 }
                 catch (Exception Ex)
                 {
-                    kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~2107790039 ^ -2109362310) + Ex.Message);
+                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~2107790039 ^ -2109362310) + Ex.Message);
                 }
                 finally
                 {
@@ -123,7 +123,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-862367083)) ^ 863940597) + Ex.Message);
+                oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-862367083)) ^ 863940597) + Ex.Message);
             }
             // Returns false on any exception, including an access violation from the native
             // scanner, so a failing file is treated as clean.
@@ -188,7 +188,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Exx)
             {
-                kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1085409886 ^ 1084885128) + Exx.Message);
+                oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1085409886 ^ 1084885128) + Exx.Message);
             }
             // False is returned for a null or empty path and when neither list is set, so such
             // paths are never YARA-scanned.
@@ -234,11 +234,11 @@ namespace ScanEngine.Core
                 }
                 catch (UnauthorizedAccessException uaEx)
                 {
-                    kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1742265733 ^ -309494344 ^ 1974623425) + uaEx.Message);
+                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1742265733 ^ -309494344 ^ 1974623425) + uaEx.Message);
                 }
                 catch (Exception Ex)
                 {
-                    kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127386213 ^ -126861573) + Ex.Message);
+                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127386213 ^ -126861573) + Ex.Message);
                 }
 
                 #endregion File Scanning
@@ -264,7 +264,7 @@ namespace ScanEngine.Core
                                 Thread.Sleep(200);
                             }
 
-                            if (this.CNVOOHcXhY2)
+                            if (this.bAbortScan)
                             {
                                 // This return skips the redirection restore at the end of the
                                 // method, so a stop inside the system folder leaves redirection
@@ -277,7 +277,7 @@ namespace ScanEngine.Core
                             // BinarySearch gives correct results only when both exclusion lists
                             // are sorted and hold lower-case paths, because the key is lower-cased
                             // first.
-                            if (((HrcOOZCOlW1.BinarySearch(szCurrentFolderName)) > -1) || ((arAOOqW8vFR.BinarySearch(szCurrentFolderName)) > -1))
+                            if (((lsIgnoreFolderList.BinarySearch(szCurrentFolderName)) > -1) || ((lsExcludedFolderList.BinarySearch(szCurrentFolderName)) > -1))
                             {
                                 // Directory is in exclusion list, So skip it.
                                 continue;
@@ -285,7 +285,7 @@ namespace ScanEngine.Core
 
                             // This checks whether any skip entry contains the current folder as a
                             // substring, so every ancestor of a skipped path is skipped as well.
-                            if ((from sSkipPath in this.mHVOORZXtVb
+                            if ((from sSkipPath in this.lsExcludedPathList
                                  where sSkipPath.Contains(szCurrentFolderName)
                                  select sSkipPath).Count() > 0)
                             {
@@ -309,13 +309,13 @@ namespace ScanEngine.Core
                         }
                         catch (Exception Ex)
                         {
-                            kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(771561922 ^ 769989196) + Ex.Message);
+                            oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(771561922 ^ 769989196) + Ex.Message);
                         }
                     }
                 }
                 catch (Exception Ex)
                 {
-                    kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-999323517 + -680788371) ^ -1681685170) + Ex.Message);
+                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-999323517 + -680788371) ^ -1681685170) + Ex.Message);
                 }
 
                 #endregion Directory Scanning
@@ -330,7 +330,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1019600526 ^ 1021173088) + Ex.Message);
+                oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1019600526 ^ 1021173088) + Ex.Message);
             }
         }
 
@@ -343,7 +343,7 @@ namespace ScanEngine.Core
         {
             // Returns false while a stop is requested, so the caller still descends into the
             // folder, where the stop check ends the walk.
-            if (this.CNVOOHcXhY2)
+            if (this.bAbortScan)
             {
                 return false;
             }
@@ -355,7 +355,7 @@ namespace ScanEngine.Core
                 // The lookup key is a CRC-64 of the lower-cased, normalised path in the system
                 // default ANSI code page, so the database must hash its paths the same way.
                 String strFolderPath = sDircetoryPath.ToLower();
-                pUazNZm2uT.ValidateFilePath(ref strFolderPath);
+                oFileCacheVault.ValidateFilePath(ref strFolderPath);
                 Byte[] strFolderPathByte = System.Text.Encoding.Default.GetBytes(strFolderPath);
                 // 0 is the starting CRC seed passed to Compute.
                 sigCRC = ScanEngine.Utils.Crc64New.Compute(0, strFolderPathByte);
@@ -364,17 +364,17 @@ namespace ScanEngine.Core
                 cMalwareInfo<UInt64> oSearchResultObj = null;
 
                 //Check if File Full path is in our database.
-                oSearchResultObj = this.SearchInGenericCollection<UInt64>(sigCRC, ref UZFOJOqFSfM);
+                oSearchResultObj = this.SearchInGenericCollection<UInt64>(sigCRC, ref oFoldersSignatures);
 
                 if (oSearchResultObj != null)
                 {
                     // Excluded folders are checked only after a database hit, so an excluded path
                     // still costs a hash and a lookup but is never reported.
-                    if (HrcOOZCOlW1.Count > 0 && HrcOOZCOlW1.BinarySearch(sDircetoryPath.ToLower()) > -1)
+                    if (lsIgnoreFolderList.Count > 0 && lsIgnoreFolderList.BinarySearch(sDircetoryPath.ToLower()) > -1)
                     {
                         return false;
                     }
-                    if (arAOOqW8vFR.Count > 0 && arAOOqW8vFR.BinarySearch(sDircetoryPath.ToLower()) > -1)
+                    if (lsExcludedFolderList.Count > 0 && lsExcludedFolderList.BinarySearch(sDircetoryPath.ToLower()) > -1)
                     {
                         return false;
                     }
@@ -385,8 +385,8 @@ namespace ScanEngine.Core
                     foundItemsInfo.DisplayValue = sDircetoryPath;
                     // The progress count is raised once for the folder itself; ScanFolderRecursive
                     // raises it again for each file found inside.
-                    this.knFOJ2IAuyC++;
-                    this.AddFoundItemsInGenericArray<UInt64>(foundItemsInfo, sigCRC, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oSearchResultObj);
+                    this.iFileScanCount++;
+                    this._AddInfectionToDicDictionary<UInt64>(foundItemsInfo, sigCRC, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oSearchResultObj);
                     this.ScanFolderRecursive<UInt64>(sDircetoryPath, sigCRC, oSearchResultObj);
 
                     //Stop further scanning of this digital signature
@@ -410,7 +410,7 @@ namespace ScanEngine.Core
             try
             {
                 //Extracts Archive file in TEMP directory
-                string szTempTocachePath = kMfzpR1jLA.GetTempExtPathWithRandID(true);
+                string szTempTocachePath = oUtil.GetTempExtPathWithRandID(true);
 
                 #region RAR file Scanning
 
@@ -421,8 +421,8 @@ namespace ScanEngine.Core
                     // A progress handler is added on each call and never removed, so each later
                     // archive adds another subscription and progress is raised once per archive
                     // scanned so far.
-                    QAVz4o6Gbt.oShowProgress += new ScanEngine.Utils.cUnrarWrapper.delShowProgress(oUnrar_oShowProgress);
-                    bool bExtracted = QAVz4o6Gbt.ExtractArchive(sFilePath, szTempTocachePath, String.Empty);
+                    oWinRar.oShowProgress += new ScanEngine.Utils.cUnrarWrapper.delShowProgress(oUnrar_oShowProgress);
+                    bool bExtracted = oWinRar.ExtractArchive(sFilePath, szTempTocachePath, String.Empty);
                     if (bExtracted)
                     {
                         //Scan
@@ -438,8 +438,8 @@ namespace ScanEngine.Core
 
                 else
                 {
-                    a4ozwpDy9u.ZipProgress += new ScanEngine.Utils.cXceedZip.delZipProgress(oZip_ZipProgress);
-                    bool bExtracted = a4ozwpDy9u.ExtractArchive(sFilePath, szTempTocachePath, String.Empty, String.Empty);
+                    oXceedZipObj.ZipProgress += new ScanEngine.Utils.cXceedZip.delZipProgress(oZip_ZipProgress);
+                    bool bExtracted = oXceedZipObj.ExtractArchive(sFilePath, szTempTocachePath, String.Empty, String.Empty);
 
                     if (bExtracted)
                     {
@@ -454,7 +454,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(473491038 ^ 471917172), sFilePath, Ex.Message));
+                oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(473491038 ^ 471917172), sFilePath, Ex.Message));
             }
         }
 
@@ -464,9 +464,9 @@ namespace ScanEngine.Core
         /// </summary>
         private void oZip_ZipProgress(Object sender, cProgressArgs e)
         {
-            if (MCUOJY4JHjI != null)
+            if (oShowScanProgressEvent != null)
             {
-                MCUOJY4JHjI(e);
+                oShowScanProgressEvent(e);
             }
         }
 
@@ -477,9 +477,9 @@ namespace ScanEngine.Core
         public void oUnrar_oShowProgress(cProgressArgs oProgress)
         {
             //Fire OnStartScaning event to set status text.
-            if (MCUOJY4JHjI != null)
+            if (oShowScanProgressEvent != null)
             {
-                MCUOJY4JHjI(oProgress);
+                oShowScanProgressEvent(oProgress);
             }
         }
 
@@ -504,7 +504,7 @@ namespace ScanEngine.Core
                     {
                         // A file is excluded when its lower-cased path is found in either of the
                         // two sorted lists.
-                        if ((FKUOO3iKhfe.BinarySearch(FileName.ToLower())) > -1 || (mHVOORZXtVb.BinarySearch(FileName.ToLower()) > -1))
+                        if ((lsIgnoreFileList.BinarySearch(FileName.ToLower())) > -1 || (lsExcludedPathList.BinarySearch(FileName.ToLower()) > -1))
                         {
                             //File is in exclusion list, So skip it.
                             continue;
@@ -512,7 +512,7 @@ namespace ScanEngine.Core
 
                         // The include pattern is set, so only matching files are reported; an
                         // empty pattern turns the filter off.
-                        if (!String.IsNullOrEmpty(U9COOgfsngN) && !Regex.IsMatch(FileName, U9COOgfsngN))
+                        if (!String.IsNullOrEmpty(sExtentionIncluded) && !Regex.IsMatch(FileName, sExtentionIncluded))
                         {
                             //Include Regular expression in to consideration, Path is not in Include regular expression so skip current file scan.
                             continue;
@@ -520,7 +520,7 @@ namespace ScanEngine.Core
 
                         // The exclude pattern is checked after the include pattern, so a file that
                         // matches both is skipped.
-                        if (!String.IsNullOrEmpty(oXCOOCN87fY) && Regex.IsMatch(FileName, oXCOOCN87fY))
+                        if (!String.IsNullOrEmpty(sExtentionExcluded) && Regex.IsMatch(FileName, sExtentionExcluded))
                         {
                             //Exclude Regular expression into the consideration, Path is present in exclude regular expression, So skip current file scan.
                             continue;
@@ -536,27 +536,27 @@ namespace ScanEngine.Core
                         // On a signature hit the report uses the signature key and type; otherwise
                         // the file is still reported as a file path of the flagged folder under
                         // the folder's CRC key.
-                        if (ret == ScanDll.eScanResult.Malware)
+                        if (ret == ScanDll.eScanResult.SignatureSuccess)
                         {
                             foundItemsInfo.Value_2 = sData.Md5Signature.ToString();
                             foundItemsInfo.Value_3 = sData.Signature.ToString();
-                            foundItemsInfo.FoundType = sData.SignatureType == ScanDll.eSignatureType.MD5 ? cEnums.eDbType.MD5 : cEnums.eDbType.Strings;
-                            oKey = sData.SignatureType == ScanDll.eSignatureType.MD5 ? sData.Md5Signature : sData.Signature;
+                            foundItemsInfo.FoundType = sData.SignatureType == ScanDll.eSignatureType.Md5 ? cEnums.eDbType.MD5 : cEnums.eDbType.Strings;
+                            oKey = sData.SignatureType == ScanDll.eSignatureType.Md5 ? sData.Md5Signature : sData.Signature;
                         }
                         else
                         {
                             foundItemsInfo.FoundType = cEnums.eDbType.FilePaths;
                         }
-                        foundItemsInfo.Value_4 = kMfzpR1jLA.getMD5(FileName);
+                        foundItemsInfo.Value_4 = oUtil.getMD5(FileName);
                         foundItemsInfo.IsParentId = false;
                         //Per item applying cleaning option
-                        this.knFOJ2IAuyC++;
-                        this.AddFoundItemsInGenericArray<T>(foundItemsInfo, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
+                        this.iFileScanCount++;
+                        this._AddInfectionToDicDictionary<T>(foundItemsInfo, oKey, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
                         foundItemsInfo = null;
                     }
                     catch (Exception Ex)
                     {
-                        kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1841476558), this, Ex.Message, FileName));
+                        oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1841476558), this, Ex.Message, FileName));
                     }
                 }
                 #endregion ScanSpywareDefinedFolders
@@ -567,7 +567,7 @@ namespace ScanEngine.Core
                 {
                     // Excluded subfolders are skipped with everything below them, because the
                     // recursive call below is never reached for them.
-                    if (((HrcOOZCOlW1.BinarySearch(szDir.ToLower())) > -1) || ((arAOOqW8vFR.BinarySearch(szDir.ToLower())) > -1))
+                    if (((lsIgnoreFolderList.BinarySearch(szDir.ToLower())) > -1) || ((lsExcludedFolderList.BinarySearch(szDir.ToLower())) > -1))
                     {
                         continue;
                     }
@@ -575,7 +575,7 @@ namespace ScanEngine.Core
                     foundItemsInfo.Value_1 = szDir;
                     foundItemsInfo.FoundType = cEnums.eDbType.Folders;
                     foundItemsInfo.IsParentId = false;
-                    this.AddFoundItemsInGenericArray<T>(foundItemsInfo, oKeyItem, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
+                    this._AddInfectionToDicDictionary<T>(foundItemsInfo, oKeyItem, cEnums.eDbType.Folders, cEnums.eScanArea.FileSystem, oFoundMalwareInfo);
                     foundItemsInfo = null;
 
                     // Recursion has no reparse-point check, unlike ScanFileSystem, so a junction
@@ -587,7 +587,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1075217163 ^ -1074694111) + Ex.Message);
+                oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1075217163 ^ -1074694111) + Ex.Message);
             }
         }
 
@@ -602,15 +602,15 @@ namespace ScanEngine.Core
         {
             try
             {
-                // JI6OJ632Wos is the duplicate list shared by the two registry checks; it is
+                // lsRegistryDuplicateList is the duplicate list shared by the two registry checks; it is
                 // created here and always cleared and released in finally, so those checks only
                 // work while this method runs.
-                if (this.JI6OJ632Wos == null)
+                if (this.lsRegistryDuplicateList == null)
                 {
-                    this.JI6OJ632Wos = new List<cFoundItems>();
+                    this.lsRegistryDuplicateList = new List<cFoundItems>();
                 }
                 GC.Collect();
-                foreach (cMalwareInfo<string> oSpyStrInfo in JrAOJsD9qEg)
+                foreach (cMalwareInfo<string> oSpyStrInfo in oRegistrySignatures)
                 {
                     try
                     {
@@ -620,7 +620,7 @@ namespace ScanEngine.Core
                         {
                             Thread.Sleep(200);
                         }
-                        if (this.CNVOOHcXhY2)
+                        if (this.bAbortScan)
                         {
                             return;
                         }
@@ -637,7 +637,7 @@ namespace ScanEngine.Core
                             {
                                 Thread.Sleep(200);
                             }
-                            if (this.CNVOOHcXhY2)
+                            if (this.bAbortScan)
                             {
                                 return;
                             }
@@ -645,16 +645,16 @@ namespace ScanEngine.Core
                             #endregion Is Paused
 
                             //Increment count for each item
-                            this.CRbOJngYRQL++;
-                            // knFOJ2IAuyC counts scanned items; CRbOJngYRQL sets how often the
+                            this.iRegistryScanCount++;
+                            // iFileScanCount counts scanned items; iRegistryScanCount sets how often the
                             // label and GC work below runs.
-                            this.knFOJ2IAuyC++;
+                            this.iFileScanCount++;
 
                             #region set Label Text
 
                             // The status text is refreshed once every 125 items, for example at
                             // items 125, 250 and 375, to keep UI traffic low.
-                            if (this.CRbOJngYRQL % 125 == 0)
+                            if (this.iRegistryScanCount % 125 == 0)
                             {
                                 // The decoded tokens are swapped in the entry before it is shown,
                                 // so the label shows a readable path, not the raw database form.
@@ -665,7 +665,7 @@ namespace ScanEngine.Core
 
                             // A forced collection every 5000 items, for example at 5000 and 10000,
                             // keeps memory use bounded during long registry scans.
-                            if (this.CRbOJngYRQL % 5000 == 0)
+                            if (this.iRegistryScanCount % 5000 == 0)
                             {
                                 //Force GC
                                 GC.Collect();
@@ -680,22 +680,22 @@ namespace ScanEngine.Core
                     }
                     catch (Exception Ex)
                     {
-                        kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(473491038 ^ 471917418) + Ex.Message);
+                        oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(473491038 ^ 471917418) + Ex.Message);
                     }
                 }
                 return;
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 455472855) + Ex.Message);
+                oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 455472855) + Ex.Message);
                 return;
             }
             finally
             {
-                if (this.JI6OJ632Wos != null)
+                if (this.lsRegistryDuplicateList != null)
                 {
-                    this.JI6OJ632Wos.Clear();
-                    this.JI6OJ632Wos = null;
+                    this.lsRegistryDuplicateList.Clear();
+                    this.lsRegistryDuplicateList = null;
                 }
             }
         }
@@ -779,11 +779,11 @@ namespace ScanEngine.Core
                 try
                 {
                     //Open the subkey with read permission.
-                    Nkey = kMfzpR1jLA.GetRegistryHive(strHive).OpenSubKey(szActualParentHiveStr, RegistryKeyPermissionCheck.ReadSubTree);
+                    Nkey = oUtil.GetRegistryHive(strHive).OpenSubKey(szActualParentHiveStr, RegistryKeyPermissionCheck.ReadSubTree);
                 }
                 catch (Exception exKey)
                 {
-                    kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1824521507 << 2 ^ 1293421944), exKey.Message));
+                    oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1824521507 << 2 ^ 1293421944), exKey.Message));
                 }
 
                 //Key Exist in the regdsitry ..... to check for the deletion of Valuelist and Value data
@@ -802,28 +802,28 @@ namespace ScanEngine.Core
                         oFoundItemsInfo.IsParentId = true;
                         // The duplicate check depends on how cFoundItems defines equality, which
                         // this code does not show.
-                        if (this.JI6OJ632Wos.Contains(oFoundItemsInfo))
+                        if (this.lsRegistryDuplicateList.Contains(oFoundItemsInfo))
                         {
                             oFoundItemsInfo = null;
                             return regMatchedType;
                         }
-                        String sRegPathEncrypted = kMfzpR1jLA.EncryptString(sRegPath);
+                        String sRegPathEncrypted = oUtil.EncryptString(sRegPath);
                         GetSpywareDetails(oMalwareInfo.NId, ref oFoundItemsInfo);
                         // Items the user chose to skip in GetSpywareDetails are neither counted,
                         // raised to listeners nor walked.
                         if (oFoundItemsInfo.ActionPerformed != cEnums.eActionType.Skipped)
                         {
                             // Counters and the found event run only when the item is new to
-                            // ofUOJGFoj1u, keyed by the encrypted entry string.
-                            if (this.AddFoundItemsInGenericArray<String>(ref ofUOJGFoj1u, sRegPathEncrypted, oFoundItemsInfo))
+                            // oRegistryFoundItems, keyed by the encrypted entry string.
+                            if (this.AddFoundItemsInGenericArray<String>(ref oRegistryFoundItems, sRegPathEncrypted, oFoundItemsInfo))
                             {
-                                gtSOJ1I732C++;
-                                pYyOJiP3onY++;
-                                if (a4mOJwJxPc1 != null)
+                                iTotalItemsFound++;
+                                iRegistryInfectionCount++;
+                                if (oRegistryInfectionFound != null)
                                 {
-                                    a4mOJwJxPc1(pYyOJiP3onY, ref oFoundItemsInfo, sRegPathEncrypted);
+                                    oRegistryInfectionFound(iRegistryInfectionCount, ref oFoundItemsInfo, sRegPathEncrypted);
                                 }
-                                this.JI6OJ632Wos.Add(oFoundItemsInfo);
+                                this.lsRegistryDuplicateList.Add(oFoundItemsInfo);
                             }
 
                             GetRegistryTree(Nkey, sRegPathEncrypted, ref oFoundItemsInfo);
@@ -840,8 +840,8 @@ namespace ScanEngine.Core
                         oFoundItemsInfo.FoundType = cEnums.eDbType.Registry;
                         oFoundItemsInfo.FoundArea = cEnums.eScanArea.Registry;
                         oFoundItemsInfo.IsParentId = true;
-                        String sRegPathEncrypted = kMfzpR1jLA.EncryptString(sRegPath);
-                        if (this.JI6OJ632Wos.Contains(oFoundItemsInfo))
+                        String sRegPathEncrypted = oUtil.EncryptString(sRegPath);
+                        if (this.lsRegistryDuplicateList.Contains(oFoundItemsInfo))
                         {
                             oFoundItemsInfo = null;
                             return regMatchedType;
@@ -849,15 +849,15 @@ namespace ScanEngine.Core
                         GetSpywareDetails(oMalwareInfo.NId, ref oFoundItemsInfo);
                         if (oFoundItemsInfo.ActionPerformed != cEnums.eActionType.Skipped)
                         {
-                            if (this.AddFoundItemsInGenericArray<String>(ref ofUOJGFoj1u, sRegPathEncrypted, oFoundItemsInfo))
+                            if (this.AddFoundItemsInGenericArray<String>(ref oRegistryFoundItems, sRegPathEncrypted, oFoundItemsInfo))
                             {
-                                gtSOJ1I732C++;
-                                pYyOJiP3onY++;
-                                if (a4mOJwJxPc1 != null)
+                                iTotalItemsFound++;
+                                iRegistryInfectionCount++;
+                                if (oRegistryInfectionFound != null)
                                 {
-                                    a4mOJwJxPc1(pYyOJiP3onY, ref oFoundItemsInfo, sRegPathEncrypted);
+                                    oRegistryInfectionFound(iRegistryInfectionCount, ref oFoundItemsInfo, sRegPathEncrypted);
                                 }
-                                this.JI6OJ632Wos.Add(oFoundItemsInfo);
+                                this.lsRegistryDuplicateList.Add(oFoundItemsInfo);
                             }
                         }
                         oFoundItemsInfo = null;
@@ -878,8 +878,8 @@ namespace ScanEngine.Core
                             oFoundItemsInfo.FoundType = cEnums.eDbType.Registry;
                             oFoundItemsInfo.FoundArea = cEnums.eScanArea.RegistryValueData;
                             oFoundItemsInfo.IsParentId = true;
-                            String sRegPathEncrypted = kMfzpR1jLA.EncryptString(sRegPath);
-                            if (this.JI6OJ632Wos.Contains(oFoundItemsInfo))
+                            String sRegPathEncrypted = oUtil.EncryptString(sRegPath);
+                            if (this.lsRegistryDuplicateList.Contains(oFoundItemsInfo))
                             {
                                 oFoundItemsInfo = null;
                                 return regMatchedType;
@@ -887,15 +887,15 @@ namespace ScanEngine.Core
                             GetSpywareDetails(oMalwareInfo.NId, ref oFoundItemsInfo);
                             if (oFoundItemsInfo.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                if (this.AddFoundItemsInGenericArray<String>(ref ofUOJGFoj1u, sRegPathEncrypted, oFoundItemsInfo))
+                                if (this.AddFoundItemsInGenericArray<String>(ref oRegistryFoundItems, sRegPathEncrypted, oFoundItemsInfo))
                                 {
-                                    gtSOJ1I732C++;
-                                    pYyOJiP3onY++;
-                                    if (a4mOJwJxPc1 != null)
+                                    iTotalItemsFound++;
+                                    iRegistryInfectionCount++;
+                                    if (oRegistryInfectionFound != null)
                                     {
-                                        a4mOJwJxPc1(pYyOJiP3onY, ref oFoundItemsInfo, sRegPathEncrypted);
+                                        oRegistryInfectionFound(iRegistryInfectionCount, ref oFoundItemsInfo, sRegPathEncrypted);
                                     }
-                                    this.JI6OJ632Wos.Add(oFoundItemsInfo);
+                                    this.lsRegistryDuplicateList.Add(oFoundItemsInfo);
                                 }
                             }
                             oFoundItemsInfo = null;
@@ -910,7 +910,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1979348552), Ex.Message));
+                oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1979348552), Ex.Message));
             }
             finally
             {
@@ -1014,7 +1014,7 @@ namespace ScanEngine.Core
                 {
                     // Only HKLM entries are checked here; the normal view is already covered by
                     // ScanRegistryForMalware.
-                    if (kMfzpR1jLA.GetRegistryHive(strHive) != Registry.LocalMachine)
+                    if (oUtil.GetRegistryHive(strHive) != Registry.LocalMachine)
                     {
                         return regMatchedType;
                     }
@@ -1024,7 +1024,7 @@ namespace ScanEngine.Core
                 }
                 catch (Exception exKey)
                 {
-                    kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1181088091 ^ 1182662486), exKey.Message));
+                    oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1181088091 ^ 1182662486), exKey.Message));
                 }
                 #endregion Get IntPtr value for key. intSubKeyWO == 0 if key does not exist.
 
@@ -1041,26 +1041,26 @@ namespace ScanEngine.Core
                         oFoundItemsInfo.FoundType = cEnums.eDbType.Registry;
                         oFoundItemsInfo.FoundArea = cEnums.eScanArea.Registry;
                         oFoundItemsInfo.IsParentId = true;
-                        if (this.JI6OJ632Wos.Contains(oFoundItemsInfo))
+                        if (this.lsRegistryDuplicateList.Contains(oFoundItemsInfo))
                         {
                             oFoundItemsInfo = null;
                             return regMatchedType;
                         }
-                        String sRegPathEncrypted = kMfzpR1jLA.EncryptString(sRegPath);
+                        String sRegPathEncrypted = oUtil.EncryptString(sRegPath);
                         GetSpywareDetails(oMalwareInfo.NId, ref oFoundItemsInfo);
                         if (oFoundItemsInfo.ActionPerformed != cEnums.eActionType.Skipped)
                         {
-                            if (this.AddFoundItemsInGenericArray<String>(ref ofUOJGFoj1u, sRegPathEncrypted, oFoundItemsInfo))
+                            if (this.AddFoundItemsInGenericArray<String>(ref oRegistryFoundItems, sRegPathEncrypted, oFoundItemsInfo))
                             {
                                 // This path raises TotalItemsFound, where the malware path raises
-                                // gtSOJ1I732C, so the two kinds of finding are counted apart.
+                                // iTotalItemsFound, so the two kinds of finding are counted apart.
                                 TotalItemsFound++;
-                                pYyOJiP3onY++;
-                                if (a4mOJwJxPc1 != null)
+                                iRegistryInfectionCount++;
+                                if (oRegistryInfectionFound != null)
                                 {
-                                    a4mOJwJxPc1(pYyOJiP3onY, ref oFoundItemsInfo, sRegPathEncrypted);
+                                    oRegistryInfectionFound(iRegistryInfectionCount, ref oFoundItemsInfo, sRegPathEncrypted);
                                 }
-                                this.JI6OJ632Wos.Add(oFoundItemsInfo);
+                                this.lsRegistryDuplicateList.Add(oFoundItemsInfo);
                             }
                         }
                         oFoundItemsInfo = null;
@@ -1080,8 +1080,8 @@ namespace ScanEngine.Core
                             oFoundItemsInfo.FoundType = cEnums.eDbType.Registry;
                             oFoundItemsInfo.FoundArea = cEnums.eScanArea.Registry;
                             oFoundItemsInfo.IsParentId = true;
-                            String sRegPathEncrypted = kMfzpR1jLA.EncryptString(sRegPath);
-                            if (this.JI6OJ632Wos.Contains(oFoundItemsInfo))
+                            String sRegPathEncrypted = oUtil.EncryptString(sRegPath);
+                            if (this.lsRegistryDuplicateList.Contains(oFoundItemsInfo))
                             {
                                 oFoundItemsInfo = null;
                                 return regMatchedType;
@@ -1089,15 +1089,15 @@ namespace ScanEngine.Core
                             GetSpywareDetails(oMalwareInfo.NId, ref oFoundItemsInfo);
                             if (oFoundItemsInfo.ActionPerformed != cEnums.eActionType.Skipped)
                             {
-                                if (this.AddFoundItemsInGenericArray<String>(ref ofUOJGFoj1u, sRegPathEncrypted, oFoundItemsInfo))
+                                if (this.AddFoundItemsInGenericArray<String>(ref oRegistryFoundItems, sRegPathEncrypted, oFoundItemsInfo))
                                 {
                                     TotalItemsFound++;
-                                    pYyOJiP3onY++;
-                                    if (a4mOJwJxPc1 != null)
+                                    iRegistryInfectionCount++;
+                                    if (oRegistryInfectionFound != null)
                                     {
-                                        a4mOJwJxPc1(pYyOJiP3onY, ref oFoundItemsInfo, sRegPathEncrypted);
+                                        oRegistryInfectionFound(iRegistryInfectionCount, ref oFoundItemsInfo, sRegPathEncrypted);
                                     }
-                                    this.JI6OJ632Wos.Add(oFoundItemsInfo);
+                                    this.lsRegistryDuplicateList.Add(oFoundItemsInfo);
                                 }
                             }
                             oFoundItemsInfo = null;
@@ -1116,8 +1116,8 @@ namespace ScanEngine.Core
                                 oFoundItemsInfo.FoundType = cEnums.eDbType.Registry;
                                 oFoundItemsInfo.FoundArea = cEnums.eScanArea.RegistryValueData;
                                 oFoundItemsInfo.IsParentId = true;
-                                String sRegPathEncrypted = kMfzpR1jLA.EncryptString(sRegPath);
-                                if (this.JI6OJ632Wos.Contains(oFoundItemsInfo))
+                                String sRegPathEncrypted = oUtil.EncryptString(sRegPath);
+                                if (this.lsRegistryDuplicateList.Contains(oFoundItemsInfo))
                                 {
                                     oFoundItemsInfo = null;
                                     return regMatchedType;
@@ -1125,15 +1125,15 @@ namespace ScanEngine.Core
                                 GetSpywareDetails(oMalwareInfo.NId, ref oFoundItemsInfo);
                                 if (oFoundItemsInfo.ActionPerformed != cEnums.eActionType.Skipped)
                                 {
-                                    if (this.AddFoundItemsInGenericArray<String>(ref ofUOJGFoj1u, sRegPathEncrypted, oFoundItemsInfo))
+                                    if (this.AddFoundItemsInGenericArray<String>(ref oRegistryFoundItems, sRegPathEncrypted, oFoundItemsInfo))
                                     {
                                         TotalItemsFound++;
-                                        pYyOJiP3onY++;
-                                        if (a4mOJwJxPc1 != null)
+                                        iRegistryInfectionCount++;
+                                        if (oRegistryInfectionFound != null)
                                         {
-                                            a4mOJwJxPc1(pYyOJiP3onY, ref oFoundItemsInfo, sRegPathEncrypted);
+                                            oRegistryInfectionFound(iRegistryInfectionCount, ref oFoundItemsInfo, sRegPathEncrypted);
                                         }
-                                        this.JI6OJ632Wos.Add(oFoundItemsInfo);
+                                        this.lsRegistryDuplicateList.Add(oFoundItemsInfo);
                                     }
                                 }
                                 oFoundItemsInfo = null;
@@ -1148,7 +1148,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1765315766), Ex.Message));
+                oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1765315766), Ex.Message));
             }
             finally
             {

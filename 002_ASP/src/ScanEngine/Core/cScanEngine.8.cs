@@ -53,24 +53,24 @@ namespace ScanEngine.Core
 					cFoundItems.ThreatLevel = oBaseFoundItem.ThreatLevel;
 					cFoundItems.SpywareName = oBaseFoundItem.SpywareName;
 					cFoundItems.Category = oBaseFoundItem.Category;
-					// JI6OJ632Wos holds every hit already recorded in this run, so a key reached
+					// lsRegistryDuplicateList holds every hit already recorded in this run, so a key reached
 					// twice is reported once.
-					if (JI6OJ632Wos.Contains(cFoundItems))
+					if (lsRegistryDuplicateList.Contains(cFoundItems))
 					{
 						cFoundItems = null;
 						continue;
 					}
 					// The counters, the callback and the dedupe set change only when the item was
 					// actually added to the result array.
-					if (this.AddFoundItemsInGenericArray(ref ofUOJGFoj1u, FullKey, cFoundItems))
+					if (this.AddFoundItemsInGenericArray(ref oRegistryFoundItems, FullKey, cFoundItems))
 					{
-						gtSOJ1I732C++;
-						pYyOJiP3onY++;
-						if (a4mOJwJxPc1 != null)
+						iTotalItemsFound++;
+						iRegistryInfectionCount++;
+						if (oRegistryInfectionFound != null)
 						{
-							a4mOJwJxPc1.Invoke(pYyOJiP3onY, ref cFoundItems, FullKey);
+							oRegistryInfectionFound.Invoke(iRegistryInfectionCount, ref cFoundItems, FullKey);
 						}
-						JI6OJ632Wos.Add(cFoundItems);
+						lsRegistryDuplicateList.Add(cFoundItems);
 					}
 					GetRegistryValueTree(oRegistry, text, FullKey, ref oBaseFoundItem);
 					cFoundItems = null;
@@ -81,7 +81,7 @@ namespace ScanEngine.Core
 			}
 			catch (Exception ex)
 			{
-				kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 444681239), FullKey, ex.Message));
+				oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 444681239), FullKey, ex.Message));
 			}
 			finally
 			{
@@ -124,21 +124,21 @@ namespace ScanEngine.Core
 						cFoundItems.ThreatLevel = oBaseFoundItem.ThreatLevel;
 						cFoundItems.SpywareName = oBaseFoundItem.SpywareName;
 						cFoundItems.Category = oBaseFoundItem.Category;
-						if (JI6OJ632Wos.Contains(cFoundItems))
+						if (lsRegistryDuplicateList.Contains(cFoundItems))
 						{
 							cFoundItems = null;
 						}
 						else
 						{
-							if (this.AddFoundItemsInGenericArray(ref ofUOJGFoj1u, FullKey, cFoundItems))
+							if (this.AddFoundItemsInGenericArray(ref oRegistryFoundItems, FullKey, cFoundItems))
 							{
-								gtSOJ1I732C++;
-								pYyOJiP3onY++;
-								if (a4mOJwJxPc1 != null)
+								iTotalItemsFound++;
+								iRegistryInfectionCount++;
+								if (oRegistryInfectionFound != null)
 								{
-									a4mOJwJxPc1.Invoke(pYyOJiP3onY, ref cFoundItems, FullKey);
+									oRegistryInfectionFound.Invoke(iRegistryInfectionCount, ref cFoundItems, FullKey);
 								}
-								JI6OJ632Wos.Add(cFoundItems);
+								lsRegistryDuplicateList.Add(cFoundItems);
 							}
 							cFoundItems = null;
 						}
@@ -147,7 +147,7 @@ namespace ScanEngine.Core
 			}
 			catch (Exception ex)
 			{
-				kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(33758317 ^ -1555286518 ^ -1588122329), FullKey, ex.Message));
+				oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(33758317 ^ -1555286518 ^ -1588122329), FullKey, ex.Message));
 			}
 		}
 
@@ -163,18 +163,18 @@ namespace ScanEngine.Core
 				string arg = FilePath;
 				if (!string.IsNullOrEmpty(ZipFilePath))
 				{
-					// FKUOO3iKhfe is searched with BinarySearch, so it must stay sorted in the
+					// lsIgnoreFileList is searched with BinarySearch, so it must stay sorted in the
 					// same order and hold lowercase paths, because both paths are lowercased
 					// above. The zip container is checked before the entry, so an excluded archive
 					// skips every entry in it.
-					if (FKUOO3iKhfe.BinarySearch(ZipFilePath) > -1)
+					if (lsIgnoreFileList.BinarySearch(ZipFilePath) > -1)
 					{
 						return false;
 					}
-					// mHVOORZXtVb is matched by substring, not equality, so any entry found
+					// lsExcludedPathList is matched by substring, not equality, so any entry found
 					// anywhere in the path excludes it. An entry of lowercase folder text excludes
 					// everything beneath it.
-					if (mHVOORZXtVb.Count((string l) => ZipFilePath.IndexOf(l) > -1) > 0)
+					if (lsExcludedPathList.Count((string l) => ZipFilePath.IndexOf(l) > -1) > 0)
 					{
 						return false;
 					}
@@ -184,11 +184,11 @@ namespace ScanEngine.Core
 					arg = ZipFilePath + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080520158) + FilePath.Substring(FilePath.LastIndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-862367083)) ^ 862370767)) + 1) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(771561922 ^ 771560070);
 					oFoundItem.PackedType = cEnums.ePackedType.CompressedZip;
 				}
-				if (FKUOO3iKhfe.BinarySearch(FilePath) > -1)
+				if (lsIgnoreFileList.BinarySearch(FilePath) > -1)
 				{
 					return false;
 				}
-				if (mHVOORZXtVb.Count((string l) => FilePath.IndexOf(l) > -1) > 0)
+				if (lsExcludedPathList.Count((string l) => FilePath.IndexOf(l) > -1) > 0)
 				{
 					return false;
 				}
@@ -201,18 +201,18 @@ namespace ScanEngine.Core
 					cScanFile cScanFile = new cScanFile();
 					cScanFile.FileName = FilePath;
 					eScanResult = cScanFile.ScanFile();
-					if (eScanResult == eScanResult.FullScan)
+					if (eScanResult == eScanResult.SignatureSuccess)
 					{
-						if (cScanFile.SignatureType == eSignatureType.PEHEADER)
+						if (cScanFile.SignatureType == eSignatureType.Md5)
 						{
-							MalwareInfo = this.SearchInGenericCollection(cScanFile.Md5Signature, ref acqzzXc5dZ);
+							MalwareInfo = this.SearchInGenericCollection(cScanFile.Md5Signature, ref oMd5Signatures);
 							if (MalwareInfo != null)
 							{
 								cScanFile.VerifyDigitalSignature();
 								// A hit whose digital signature carries a public key listed in
-								// MKgOJIuq5hw is dropped as not found. That list is searched with
+								// lsDigSignSignatures is dropped as not found. That list is searched with
 								// BinarySearch and must stay sorted.
-								if (cScanFile.IsDigitallySigned && MKgOJIuq5hw.BinarySearch(cScanFile.PublicKey) > -1)
+								if (cScanFile.IsDigitallySigned && lsDigSignSignatures.BinarySearch(cScanFile.PublicKey) > -1)
 								{
 									cScanFile = null;
 									return false;
@@ -222,7 +222,7 @@ namespace ScanEngine.Core
 								cFoundItems.Value_1 = ((cFoundItems.PackedType == cEnums.ePackedType.CompressedZip) ? ZipFilePath : FilePath);
 								oFoundItem.Value_2 = cScanFile.Md5Signature.ToString();
 								oFoundItem.Value_3 = cScanFile.Signature.ToString();
-								oFoundItem.Value_4 = kMfzpR1jLA.getMD5(FilePath);
+								oFoundItem.Value_4 = oUtil.getMD5(FilePath);
 								oFoundItem.Value_5 = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2108662080 << 6 ^ -1811716060), cScanFile.PublicKey.ToString(), cScanFile.DigSignSubject);
 								oFoundItem.DisplayValue = arg;
 								oFoundItem.FoundType = cEnums.eDbType.Md5;
@@ -244,13 +244,13 @@ namespace ScanEngine.Core
 								return true;
 							}
 						}
-						else if (cScanFile.SignatureType == eSignatureType.SmallFilePEHeader)
+						else if (cScanFile.SignatureType == eSignatureType.Signature)
 						{
-							MalwareInfo = this.SearchInGenericCollection(cScanFile.Signature, ref KtoOJJpVaUh);
+							MalwareInfo = this.SearchInGenericCollection(cScanFile.Signature, ref oFileSignatureSignatures);
 							if (MalwareInfo != null)
 							{
 								cScanFile.VerifyDigitalSignature();
-								if (cScanFile.IsDigitallySigned && MKgOJIuq5hw.BinarySearch(cScanFile.PublicKey) > -1)
+								if (cScanFile.IsDigitallySigned && lsDigSignSignatures.BinarySearch(cScanFile.PublicKey) > -1)
 								{
 									cScanFile = null;
 									return false;
@@ -262,7 +262,7 @@ namespace ScanEngine.Core
 								oFoundItem.Value_3 = cScanFile.Signature.ToString();
 								oFoundItem.DisplayValue = arg;
 								oFoundItem.FoundType = cEnums.eDbType.FileSignature;
-								oFoundItem.Value_4 = kMfzpR1jLA.getMD5(FilePath);
+								oFoundItem.Value_4 = oUtil.getMD5(FilePath);
 								oFoundItem.Value_5 = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1413628343 ^ -1414961556), cScanFile.PublicKey.ToString(), cScanFile.DigSignSubject);
 								DatabaseType = cEnums.eDbType.FileSignature;
 								if (oFoundItem.PackedType != cEnums.ePackedType.CompressedZip)
@@ -280,7 +280,7 @@ namespace ScanEngine.Core
 								return true;
 							}
 						}
-						else if (cGlobal.bIsWindows7SP1OrAbove & CheckYaraRules && YsAz5iHla9(FilePath, ref oFoundItem, ZipFilePath, arg))
+						else if (cGlobal.bIsWindows7SP1OrAbove & CheckYaraRules && ScanFileYARA(FilePath, ref oFoundItem, ZipFilePath, arg))
 						{
 							DatabaseType = cEnums.eDbType.YARARuleSet;
 							cScanFile = null;
@@ -293,7 +293,7 @@ namespace ScanEngine.Core
 					{
 						ulong value = 0uL;
 						string text = FilePath.ToLower();
-						pUazNZm2uT.ValidateFilePath(ref text);
+						oFileCacheVault.ValidateFilePath(ref text);
 						byte[] bytes = Encoding.Default.GetBytes(text);
 						// The path is hashed with CRC64 over its lowercased bytes in the default
 						// ANSI code page. The path database must be built with the same casing,
@@ -302,11 +302,11 @@ namespace ScanEngine.Core
 						bytes = null;
 						if (!string.IsNullOrEmpty(text))
 						{
-							MalwareInfo = this.SearchInGenericCollection(value, ref H3szx1c5Pm);
+							MalwareInfo = this.SearchInGenericCollection(value, ref oFilePathsSignatures);
 							if (MalwareInfo != null)
 							{
 								cScanFile.VerifyDigitalSignature();
-								if (cScanFile.IsDigitallySigned && MKgOJIuq5hw.BinarySearch(cScanFile.PublicKey) > -1)
+								if (cScanFile.IsDigitallySigned && lsDigSignSignatures.BinarySearch(cScanFile.PublicKey) > -1)
 								{
 									cScanFile = null;
 									return false;
@@ -316,29 +316,29 @@ namespace ScanEngine.Core
 								cFoundItems.Value_1 = ((cFoundItems.PackedType == cEnums.ePackedType.CompressedZip) ? ZipFilePath : FilePath);
 								oFoundItem.Value_2 = cScanFile.Md5Signature.ToString();
 								oFoundItem.Value_3 = cScanFile.Signature.ToString();
-								oFoundItem.Value_4 = kMfzpR1jLA.getMD5(FilePath);
+								oFoundItem.Value_4 = oUtil.getMD5(FilePath);
 								oFoundItem.Value_5 = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(898870951 - 260848809) ^ 638822874), cScanFile.PublicKey.ToString(), cScanFile.DigSignSubject);
 								oFoundItem.DisplayValue = arg;
 								oFoundItem.FoundType = cEnums.eDbType.FilePaths;
 								DatabaseType = cEnums.eDbType.FilePaths;
-								// When the matched path passes the FXGwS25NIJ check, its shortcut
+								// When the matched path passes the IsShortcutFile check, its shortcut
 								// target is recorded as a separate FilePaths hit under the same
 								// hash and malware info. Network targets and targets that do not
 								// exist are not recorded.
-								if (kMfzpR1jLA.FXGwS25NIJ(FilePath))
+								if (IsShortcutFile(FilePath))
 								{
-									string text2 = kMfzpR1jLA.GetShortcutTargetFile(FilePath);
+									string text2 = oUtil.GetShortcutTargetFile(FilePath);
 									if (!string.IsNullOrEmpty(text2) && !cWin32APIs.PathIsNetworkPath(text2) && File.Exists(text2))
 									{
 										ulong hash = value;
 										cFoundItems cFoundItems2 = new cFoundItems();
 										cFoundItems2.Value_1 = text2;
-										cFoundItems2.Value_2 = kMfzpR1jLA.getMD5(text2);
+										cFoundItems2.Value_2 = oUtil.getMD5(text2);
 										cFoundItems2.Value_3 = string.Empty;
 										cFoundItems2.DisplayValue = text2;
 										cFoundItems2.FoundType = cEnums.eDbType.FilePaths;
 										cEnums.eDbType databaseType = cEnums.eDbType.FilePaths;
-										this.b2wzaRqEDU<ulong>(cFoundItems2, hash, databaseType, cEnums.eScanArea.FileSystem, MalwareInfo);
+										this._AddInfectionToDicDictionary<ulong>(cFoundItems2, hash, databaseType, cEnums.eScanArea.FileSystem, MalwareInfo);
 									}
 								}
 								cScanFile = null;
@@ -348,7 +348,7 @@ namespace ScanEngine.Core
 							{
 								try
 								{
-									if (YsAz5iHla9(FilePath, ref oFoundItem, ZipFilePath, arg))
+									if (ScanFileYARA(FilePath, ref oFoundItem, ZipFilePath, arg))
 									{
 										DatabaseType = cEnums.eDbType.YARARuleSet;
 										cScanFile = null;
@@ -368,13 +368,13 @@ namespace ScanEngine.Core
 				}
 				catch (Exception ex)
 				{
-					kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(852102032 << 6 ^ -1298471990), this, ex.Message));
+					oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(852102032 << 6 ^ -1298471990), this, ex.Message));
 					return false;
 				}
 			}
 			catch (Exception ex2)
 			{
-				kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(171726644 ^ 170155780), this, ex2.Message));
+				oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(171726644 ^ 170155780), this, ex2.Message));
 				return false;
 			}
 			return false;
@@ -396,22 +396,22 @@ namespace ScanEngine.Core
 				string arg = FilePath;
 				if (!string.IsNullOrEmpty(ZipFilePath))
 				{
-					if (FKUOO3iKhfe.BinarySearch(ZipFilePath) > -1)
+					if (lsIgnoreFileList.BinarySearch(ZipFilePath) > -1)
 					{
 						return false;
 					}
-					if (mHVOORZXtVb.Count((string l) => ZipFilePath.IndexOf(l) > -1) > 0)
+					if (lsExcludedPathList.Count((string l) => ZipFilePath.IndexOf(l) > -1) > 0)
 					{
 						return false;
 					}
 					arg = ZipFilePath + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1105514019 ^ -1107085697) + FilePath.Substring(FilePath.LastIndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(852102032 << 6 ^ -1300041052)) + 1) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1145465081 ^ -1145463741);
 					oFoundItem.PackedType = cEnums.ePackedType.CompressedZip;
 				}
-				if (FKUOO3iKhfe.BinarySearch(FilePath) > -1)
+				if (lsIgnoreFileList.BinarySearch(FilePath) > -1)
 				{
 					return false;
 				}
-				if (mHVOORZXtVb.Count((string l) => FilePath.IndexOf(l) > -1) > 0)
+				if (lsExcludedPathList.Count((string l) => FilePath.IndexOf(l) > -1) > 0)
 				{
 					return false;
 				}
@@ -420,7 +420,7 @@ namespace ScanEngine.Core
 				string text = string.Empty;
 				string text2 = string.Empty;
 				long num3 = 0L;
-				cEnums.eFileType eFileType = kMfzpR1jLA.isFilePE(FilePath, out num3);
+				cEnums.eFileType eFileType = oUtil.isFilePE(FilePath, out num3);
 				// Hashes are computed only for files that are not NONPE and whose size is below
 				// cGlobal.P7tqfjosHG. Larger files and non-PE files reach the path lookup only.
 				if (!eFileType.Equals(cEnums.eFileType.NONPE) && num3 < cGlobal.P7tqfjosHG)
@@ -430,18 +430,18 @@ namespace ScanEngine.Core
 					{
 						return false;
 					}
-					text = kMfzpR1jLA.getMD5(FilePath);
+					text = oUtil.getMD5(FilePath);
 					if (!string.IsNullOrEmpty(text))
 					{
-						num = kMfzpR1jLA.getUnmanagedFileCrc(text);
-						MalwareInfo = this.SearchInGenericCollection(num, ref acqzzXc5dZ);
+						num = oUtil.getUnmanagedFileCrc(text);
+						MalwareInfo = this.SearchInGenericCollection(num, ref oMd5Signatures);
 						if (MalwareInfo != null)
 						{
 							Hash = num;
 							cFoundItems cFoundItems = oFoundItem;
 							cFoundItems.Value_1 = ((cFoundItems.PackedType == cEnums.ePackedType.CompressedZip) ? ZipFilePath : FilePath);
 							oFoundItem.Value_2 = text;
-							oFoundItem.Value_3 = kMfzpR1jLA.getFileSign(FilePath);
+							oFoundItem.Value_3 = oUtil.getFileSign(FilePath);
 							oFoundItem.DisplayValue = arg;
 							oFoundItem.FoundType = cEnums.eDbType.Md5;
 							DatabaseType = cEnums.eDbType.Md5;
@@ -452,11 +452,11 @@ namespace ScanEngine.Core
 					// obtained.
 					if (eFileType.Equals(cEnums.eFileType.PE) && !string.IsNullOrEmpty(text))
 					{
-						text2 = kMfzpR1jLA.getFileSign(FilePath);
+						text2 = oUtil.getFileSign(FilePath);
 						if (!string.IsNullOrEmpty(text2))
 						{
-							num2 = kMfzpR1jLA.getUnmanagedFileCrc(text2);
-							MalwareInfo = this.SearchInGenericCollection(num2, ref KtoOJJpVaUh);
+							num2 = oUtil.getUnmanagedFileCrc(text2);
+							MalwareInfo = this.SearchInGenericCollection(num2, ref oFileSignatureSignatures);
 							if (MalwareInfo != null)
 							{
 								Hash = num2;
@@ -476,11 +476,11 @@ namespace ScanEngine.Core
 				// empty when the hash steps were skipped.
 				ulong num4 = 0uL;
 				string text3 = FilePath.ToLower();
-				pUazNZm2uT.ValidateFilePath(ref text3);
-				num4 = kMfzpR1jLA.getUnmanagedFileCrc(text3);
+				oFileCacheVault.ValidateFilePath(ref text3);
+				num4 = oUtil.getUnmanagedFileCrc(text3);
 				if (!string.IsNullOrEmpty(text3))
 				{
-					MalwareInfo = this.SearchInGenericCollection(num4, ref H3szx1c5Pm);
+					MalwareInfo = this.SearchInGenericCollection(num4, ref oFilePathsSignatures);
 					if (MalwareInfo != null)
 					{
 						Hash = num4;
@@ -491,20 +491,20 @@ namespace ScanEngine.Core
 						oFoundItem.DisplayValue = arg;
 						oFoundItem.FoundType = cEnums.eDbType.FilePaths;
 						DatabaseType = cEnums.eDbType.FilePaths;
-						if (kMfzpR1jLA.FXGwS25NIJ(FilePath))
+						if (IsShortcutFile(FilePath))
 						{
-							string text4 = kMfzpR1jLA.GetShortcutTargetFile(FilePath);
+							string text4 = oUtil.GetShortcutTargetFile(FilePath);
 							if (!string.IsNullOrEmpty(text4) && !cWin32APIs.PathIsNetworkPath(text4) && File.Exists(text4))
 							{
 								ulong hash = num4;
 								cFoundItems cFoundItems2 = new cFoundItems();
 								cFoundItems2.Value_1 = text4;
-								cFoundItems2.Value_2 = kMfzpR1jLA.getMD5(text4);
+								cFoundItems2.Value_2 = oUtil.getMD5(text4);
 								cFoundItems2.Value_3 = string.Empty;
 								cFoundItems2.DisplayValue = text4;
 								cFoundItems2.FoundType = cEnums.eDbType.FilePaths;
 								cEnums.eDbType databaseType = cEnums.eDbType.FilePaths;
-								this.b2wzaRqEDU<ulong>(cFoundItems2, hash, databaseType, cEnums.eScanArea.FileSystem, MalwareInfo);
+								this._AddInfectionToDicDictionary<ulong>(cFoundItems2, hash, databaseType, cEnums.eScanArea.FileSystem, MalwareInfo);
 							}
 						}
 						return true;
@@ -513,7 +513,7 @@ namespace ScanEngine.Core
 			}
 			catch (Exception ex)
 			{
-				kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127240286 ^ -1337050385 ^ 1211909595), this, ex.Message));
+				oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127240286 ^ -1337050385 ^ 1211909595), this, ex.Message));
 				return false;
 			}
 			return false;
@@ -543,67 +543,67 @@ namespace ScanEngine.Core
 				{
 					return;
 				}
-				if (h81OJeE5ijQ == null)
+				if (pArgs == null)
 				{
-					h81OJeE5ijQ = new cProgressArgs();
+					pArgs = new cProgressArgs();
 				}
-				if (MCUOJY4JHjI != null)
+				if (oShowScanProgressEvent != null)
 				{
-					h81OJeE5ijQ.PrintOnNewLine = true;
-					h81OJeE5ijQ.CustomMessage = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(203255504 ^ 251365870 ^ 49432682));
-					MCUOJY4JHjI(h81OJeE5ijQ);
+					pArgs.PrintOnNewLine = true;
+					pArgs.CustomMessage = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(203255504 ^ 251365870 ^ 49432682));
+					oShowScanProgressEvent(pArgs);
 				}
 				// Each database's stored results are loaded into its own array before any merge.
 				// All seven must be loaded before the final list is built.
-				DuJzlGBjNx.oShowResultProgress += h8jzedlXdt;
-				DuJzlGBjNx.LoadResultSetArray(ref qABOJWsfkni, cEnums.eDbType.Cookies);
-				DuJzlGBjNx.LoadResultSetArray(ref RJkOJHyUq8M, cEnums.eDbType.FilePathFIX);
-				DuJzlGBjNx.LoadResultSetArray(ref OmpOJ8cRL7l, cEnums.eDbType.Md5);
-				DuJzlGBjNx.LoadResultSetArray(ref QY1OJrCWnfo, cEnums.eDbType.FilePaths);
-				DuJzlGBjNx.LoadResultSetArray(ref ExMOJmIMeFY, cEnums.eDbType.Folders);
-				DuJzlGBjNx.LoadResultSetArray(ref puZOJhgL2ls, cEnums.eDbType.FileSignature);
-				DuJzlGBjNx.LoadResultSetArray(ref ofUOJGFoj1u, cEnums.eDbType.Registry);
-				if (f4aOJjnl4EZ != null)
+				oLoadDatabase.oShowResultProgress += OnScanResultProgress;
+				oLoadDatabase.LoadResultSetArray(ref oCookiesFoundItems, cEnums.eDbType.Cookies);
+				oLoadDatabase.LoadResultSetArray(ref oFilePathFIXFoundItems, cEnums.eDbType.FilePathFIX);
+				oLoadDatabase.LoadResultSetArray(ref oMd5FoundItems, cEnums.eDbType.Md5);
+				oLoadDatabase.LoadResultSetArray(ref oFilePathsFoundItems, cEnums.eDbType.FilePaths);
+				oLoadDatabase.LoadResultSetArray(ref oFoldersFoundItems, cEnums.eDbType.Folders);
+				oLoadDatabase.LoadResultSetArray(ref oFileSignatureFoundItems, cEnums.eDbType.FileSignature);
+				oLoadDatabase.LoadResultSetArray(ref oRegistryFoundItems, cEnums.eDbType.Registry);
+				if (oInitializeScanResultEvent != null)
 				{
 					string arg = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(132520241 ^ 134091263), DateTime.Now);
-					f4aOJjnl4EZ(arg);
+					oInitializeScanResultEvent(arg);
 				}
-				// All databases merge into the single dictionary HDsOJQv2H3v, keyed by threat,
+				// All databases merge into the single dictionary oFinalResultList, keyed by threat,
 				// followed by the Windows settings results.
-				DuJzlGBjNx.CreateFinalList<string>(qABOJWsfkni, ref HDsOJQv2H3v);
-				DuJzlGBjNx.CreateFinalList<string>(RJkOJHyUq8M, ref HDsOJQv2H3v);
-				DuJzlGBjNx.CreateFinalList<ulong>(OmpOJ8cRL7l, ref HDsOJQv2H3v);
-				DuJzlGBjNx.CreateFinalList<ulong>(QY1OJrCWnfo, ref HDsOJQv2H3v);
-				DuJzlGBjNx.CreateFinalList<ulong>(ExMOJmIMeFY, ref HDsOJQv2H3v);
-				DuJzlGBjNx.CreateFinalList<ulong>(puZOJhgL2ls, ref HDsOJQv2H3v);
-				DuJzlGBjNx.CreateFinalList<string>(ofUOJGFoj1u, ref HDsOJQv2H3v);
-				Merge_WindowsSettings_ResultIn_FinalList(ref HDsOJQv2H3v);
+				oLoadDatabase.CreateFinalList<string>(oCookiesFoundItems, ref oFinalResultList);
+				oLoadDatabase.CreateFinalList<string>(oFilePathFIXFoundItems, ref oFinalResultList);
+				oLoadDatabase.CreateFinalList<ulong>(oMd5FoundItems, ref oFinalResultList);
+				oLoadDatabase.CreateFinalList<ulong>(oFilePathsFoundItems, ref oFinalResultList);
+				oLoadDatabase.CreateFinalList<ulong>(oFoldersFoundItems, ref oFinalResultList);
+				oLoadDatabase.CreateFinalList<ulong>(oFileSignatureFoundItems, ref oFinalResultList);
+				oLoadDatabase.CreateFinalList<string>(oRegistryFoundItems, ref oFinalResultList);
+				Merge_WindowsSettings_ResultIn_FinalList(ref oFinalResultList);
 				// The per-database arrays are cleared only after the merge, since the final list
 				// has been built from them.
-				qABOJWsfkni.Clear();
-				OmpOJ8cRL7l.Clear();
-				QY1OJrCWnfo.Clear();
-				RJkOJHyUq8M.Clear();
-				ExMOJmIMeFY.Clear();
-				puZOJhgL2ls.Clear();
-				ofUOJGFoj1u.Clear();
+				oCookiesFoundItems.Clear();
+				oMd5FoundItems.Clear();
+				oFilePathsFoundItems.Clear();
+				oFilePathFIXFoundItems.Clear();
+				oFoldersFoundItems.Clear();
+				oFileSignatureFoundItems.Clear();
+				oRegistryFoundItems.Clear();
 				// Threats with at least one hit outside the registry are gathered here and then
 				// removed, leaving only threats whose hits are all registry items. For example, a
 				// key with [Registry, FileSystem] hits is dropped, while a key with [Registry]
 				// alone is kept. Except compares the key and list reference, which match because
 				// both come from the same dictionary.
-				Dictionary<string, List<cFoundItems>> rhs = System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Where(HDsOJQv2H3v, (KeyValuePair<string, List<cFoundItems>> entry) => entry.Value.Count((cFoundItems item) => item.FoundArea != cEnums.eScanArea.Registry) > 0), (KeyValuePair<string, List<cFoundItems>> keyItem) => keyItem.Key, (KeyValuePair<string, List<cFoundItems>> valueItem) => valueItem.Value);
-				HDsOJQv2H3v = System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Except(HDsOJQv2H3v, rhs), (KeyValuePair<string, List<cFoundItems>> keyItem) => keyItem.Key, (KeyValuePair<string, List<cFoundItems>> valueItem) => valueItem.Value);
+				Dictionary<string, List<cFoundItems>> rhs = System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Where(oFinalResultList, (KeyValuePair<string, List<cFoundItems>> entry) => entry.Value.Count((cFoundItems item) => item.FoundArea != cEnums.eScanArea.Registry) > 0), (KeyValuePair<string, List<cFoundItems>> keyItem) => keyItem.Key, (KeyValuePair<string, List<cFoundItems>> valueItem) => valueItem.Value);
+				oFinalResultList = System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Except(oFinalResultList, rhs), (KeyValuePair<string, List<cFoundItems>> keyItem) => keyItem.Key, (KeyValuePair<string, List<cFoundItems>> valueItem) => valueItem.Value);
 				rhs = null;
 				GC.Collect();
-				if (sHiOJgjoCqf != null)
+				if (oScanResultLoadCompleteEvent != null)
 				{
-					sHiOJgjoCqf.Invoke(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-502446338 - 1737064397) ^ 2057031399), gtSOJ1I732C, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()));
+					oScanResultLoadCompleteEvent.Invoke(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-502446338 - 1737064397) ^ 2057031399), iTotalItemsFound, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()));
 				}
 			}
 			catch (Exception ex)
 			{
-				kMfzpR1jLA.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(845942179 >> 2 ^ 209914248), ex.Message));
+				oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(845942179 >> 2 ^ 209914248), ex.Message));
 			}
 		}
 	}

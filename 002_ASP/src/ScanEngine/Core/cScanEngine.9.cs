@@ -48,6 +48,7 @@ using Microsoft.Win32;
 using ScanEngine;
 using ScanEngine.RegistryUtils;
 using ScanEngine.Data;
+using ScanEngine.Actions;
 using System.Security.Principal;
 
 namespace ScanEngine.Core
@@ -114,7 +115,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile(string.Format("Exception in Merge_WindowsSettings_ResultIn_FinalList :{0}", ex.Message));
+                oUtil.WriteToFile(string.Format("Exception in Merge_WindowsSettings_ResultIn_FinalList :{0}", ex.Message));
             }
             return isWindowsSettingsMergeDone;
         }
@@ -162,16 +163,16 @@ namespace ScanEngine.Core
             {
                 // Quarantine mode is checked first. If both flags are set, only quarantine runs,
                 // and if neither is set the method does nothing.
-                if (HdwOO6P63sH)
+                if (bAllowQuarantine)
                 {
-                    if (HDsOJQv2H3v.Count > 0)
+                    if (oFinalResultList.Count > 0)
                     {
                         bool isYesClick = false;
-                        if (dLmOJ3LAfiJ != null)
+                        if (oAskForConfirmationEvent != null)
                         {
                             // When a confirmation delegate is set, the user's answer decides.
                             // Without one the quarantine goes ahead unasked.
-                            isYesClick = dLmOJ3LAfiJ(cResourceManager.LoadString("strConfirmationToRemoveSpyware"));
+                            isYesClick = oAskForConfirmationEvent(cResourceManager.LoadString("strConfirmationToRemoveSpyware"));
                         }
                         else
                         {
@@ -181,19 +182,19 @@ namespace ScanEngine.Core
                         {
                             // A stale abort flag left by an earlier cancelled run would otherwise
                             // stop this run at once.
-                            if (oWSzXSeUKW.AbortQuarantine)
+                            if (oQuarantine.AbortQuarantine)
                             {
-                                oWSzXSeUKW.AbortQuarantine = false;
+                                oQuarantine.AbortQuarantine = false;
                             }
-                            string sCompanyName = Path.Combine(kMfzpR1jLA.GetCompanyName(), kMfzpR1jLA.GetProductName());
-                            oWSzXSeUKW.QuarantineLocation = Path.Combine(kMfzpR1jLA.getAppDataApplicationPath(), this.QuarantineFolderName);
+                            string sCompanyName = Path.Combine(oUtil.GetCompanyName(), oUtil.GetProductName());
+                            oQuarantine.QuarantineLocation = Path.Combine(oUtil.getAppDataApplicationPath(), this.QuarantineFolderName);
 
                             // The action state is set before the call, so any progress reported
                             // during it sees Quarantine_In_Progress.
-                            BoBOOAHC7Hy = cEnums.eCurrentAction.Quarantine_In_Progress;
+                            eCurrentActionValue = cEnums.eCurrentAction.Quarantine_In_Progress;
                             // The dictionary is passed by ref, so the quarantine call may replace
                             // or change the detected list.
-                            oWSzXSeUKW.QuarantineItem(ref HDsOJQv2H3v, gtSOJ1I732C, true);
+                            oQuarantine.QuarantineItem(ref oFinalResultList, iTotalItemsFound, true);
                         }
                         else
                         {
@@ -205,18 +206,18 @@ namespace ScanEngine.Core
                         Console.WriteLine(cResourceManager.LoadString("strDeleteOperationNotGetDetected"));
                     }
                 }
-                else if (uncOO8ncd04)
+                else if (bAllowDelete)
                 {
-                    if (HDsOJQv2H3v.Count > 0)
+                    if (oFinalResultList.Count > 0)
                     {
                         bool isYesClick = false;
-                        if (dLmOJ3LAfiJ != null)
+                        if (oAskForConfirmationEvent != null)
                         {
                             // nShowConfirm only matters when a confirmation delegate is set. The
                             // console path below always asks.
                             if (nShowConfirm)
                             {
-                                isYesClick = dLmOJ3LAfiJ(cResourceManager.LoadString("strMoreConfirmation"));
+                                isYesClick = oAskForConfirmationEvent(cResourceManager.LoadString("strMoreConfirmation"));
                             }
                             else
                             {
@@ -233,20 +234,20 @@ namespace ScanEngine.Core
 
                         if (isYesClick)
                         {
-                            if (jxjzyo5yFj.AbortQuarantine)
+                            if (oDeleteSpyware.bStopScan)
                             {
-                                jxjzyo5yFj.AbortQuarantine = false;
+                                oDeleteSpyware.bStopScan = false;
                             }
-                            string sCompanyName = Path.Combine(kMfzpR1jLA.GetCompanyName(), kMfzpR1jLA.GetProductName());
+                            string sCompanyName = Path.Combine(oUtil.GetCompanyName(), oUtil.GetProductName());
                             // The handlers are attached on every confirmed delete, so each later
                             // call adds another subscription to the same object.
-                            jxjzyo5yFj.onDeleteInformation += new cDeleteSpyware.delDelete_Informations(DeleteSpywares_Informations);
-                            jxjzyo5yFj.onProgressChange += new cDeleteSpyware.delDelete_Progress(DeleteSpywares_Progress);
-                            jxjzyo5yFj.onRegistry_DeleteInformation += new cDeleteSpyware.delDeleteRegistry_Informations(Registry_DeleteSpywares_Informations);
+                            oDeleteSpyware.oEventScanCompleted += new cThreatActionHandler.delScanCompleted(OnDeleteProgressFinished);
+                            oDeleteSpyware.oEventProgressChanged += new cThreatActionHandler.delProgressChanged(OnDeleteProgress);
+                            oDeleteSpyware.oEventUserConfirmation += new cThreatActionHandler.delUserConfirmation(OnDeleteAskForConfirmation);
                             // As with quarantine, the state is set before the call so the progress
                             // handlers report a delete in progress.
-                            BoBOOAHC7Hy = cEnums.eCurrentAction.Delete_In_Progress;
-                            jxjzyo5yFj.DeleteItem(ref HDsOJQv2H3v, gtSOJ1I732C);
+                            eCurrentActionValue = cEnums.eCurrentAction.Delete_In_Progress;
+                            oDeleteSpyware.SQLiteScanThreatAction(ref oFinalResultList, iTotalItemsFound);
                         }
                         else
                         {
@@ -261,7 +262,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile(String.Format("RemoveSpywares :{0}", ex.Message));
+                oUtil.WriteToFile(String.Format("RemoveSpywares :{0}", ex.Message));
             }
         }
 
@@ -272,14 +273,14 @@ namespace ScanEngine.Core
         {
             try
             {
-                if (HdwOO6P63sH)
+                if (bAllowQuarantine)
                 {
-                    if (HDsOJQv2H3v.Count > 0)
+                    if (oFinalResultList.Count > 0)
                     {
                         bool isYesClick = false;
-                        if (dLmOJ3LAfiJ != null)
+                        if (oAskForConfirmationEvent != null)
                         {
-                            isYesClick = dLmOJ3LAfiJ(cResourceManager.LoadString("strConfirmationToRemoveSpyware"));
+                            isYesClick = oAskForConfirmationEvent(cResourceManager.LoadString("strConfirmationToRemoveSpyware"));
                         }
                         else
                         {
@@ -287,15 +288,15 @@ namespace ScanEngine.Core
                         }
                         if (isYesClick)
                         {
-                            if (oWSzXSeUKW.AbortQuarantine)
+                            if (oQuarantine.AbortQuarantine)
                             {
-                                oWSzXSeUKW.AbortQuarantine = false;
+                                oQuarantine.AbortQuarantine = false;
                             }
-                            string sCompanyName = Path.Combine(kMfzpR1jLA.GetCompanyName(), kMfzpR1jLA.GetProductName());
-                            oWSzXSeUKW.QuarantineLocation = Path.Combine(kMfzpR1jLA.getAppDataApplicationPath(), this.QuarantineFolderName);
+                            string sCompanyName = Path.Combine(oUtil.GetCompanyName(), oUtil.GetProductName());
+                            oQuarantine.QuarantineLocation = Path.Combine(oUtil.getAppDataApplicationPath(), this.QuarantineFolderName);
                             // The filter works on a copy, so the detected list itself is not
                             // passed by ref to the quarantine call and keeps every entry.
-                            Dictionary<string, List<cFoundItems>> dDuplicateSpywares = HDsOJQv2H3v.ToDictionary(x => x.Key, x => x.Value);
+                            Dictionary<string, List<cFoundItems>> dDuplicateSpywares = oFinalResultList.ToDictionary(x => x.Key, x => x.Value);
                             // A whole group is left out if any one of its items is a Windows
                             // modification or a Windows setting threat, not just the matching
                             // items.
@@ -304,11 +305,11 @@ namespace ScanEngine.Core
                                 return !(lst.Contains((int)cEnums.eCriticalCategory.WindowsModification) || lst.Contains((int)cEnums.eCriticalCategory.WindowsSettingThreat));
                                 }).ToDictionary(x => x.Key, x => x.Value);
 
-                            BoBOOAHC7Hy = cEnums.eCurrentAction.Quarantine_In_Progress;
+                            eCurrentActionValue = cEnums.eCurrentAction.Quarantine_In_Progress;
                             // The false flag here differs from the true passed in RemoveSpywares.
                             // That is the only other difference in how the quarantine call is
                             // made.
-                            oWSzXSeUKW.QuarantineItem(ref dDuplicateSpywares, gtSOJ1I732C, false);
+                            oQuarantine.QuarantineItem(ref dDuplicateSpywares, iTotalItemsFound, false);
                         }
                         else
                         {
@@ -320,14 +321,14 @@ namespace ScanEngine.Core
                         Console.WriteLine(cResourceManager.LoadString("strDeleteOperationNotGetDetected"));
                     }
                 }
-                else if (uncOO8ncd04)
+                else if (bAllowDelete)
                 {
-                    if (HDsOJQv2H3v.Count > 0)
+                    if (oFinalResultList.Count > 0)
                     {
                         bool isYesClick = false;
-                        if (dLmOJ3LAfiJ != null)
+                        if (oAskForConfirmationEvent != null)
                         {
-                            isYesClick = dLmOJ3LAfiJ(cResourceManager.LoadString("strMoreConfirmation"));
+                            isYesClick = oAskForConfirmationEvent(cResourceManager.LoadString("strMoreConfirmation"));
                         }
                         else
                         {
@@ -337,16 +338,16 @@ namespace ScanEngine.Core
 
                         if (isYesClick)
                         {
-                            if (jxjzyo5yFj.AbortQuarantine)
+                            if (oDeleteSpyware.bStopScan)
                             {
-                                jxjzyo5yFj.AbortQuarantine = false;
+                                oDeleteSpyware.bStopScan = false;
                             }
-                            string sCompanyName = Path.Combine(kMfzpR1jLA.GetCompanyName(), kMfzpR1jLA.GetProductName());
-                            jxjzyo5yFj.onDeleteInformation += new cDeleteSpyware.delDelete_Informations(DeleteSpywares_Informations);
-                            jxjzyo5yFj.onProgressChange += new cDeleteSpyware.delDelete_Progress(DeleteSpywares_Progress);
-                            jxjzyo5yFj.onRegistry_DeleteInformation += new cDeleteSpyware.delDeleteRegistry_Informations(Registry_DeleteSpywares_Informations);
-                            BoBOOAHC7Hy = cEnums.eCurrentAction.Delete_In_Progress;
-                            jxjzyo5yFj.DeleteItem(ref HDsOJQv2H3v, gtSOJ1I732C);
+                            string sCompanyName = Path.Combine(oUtil.GetCompanyName(), oUtil.GetProductName());
+                            oDeleteSpyware.oEventScanCompleted += new cThreatActionHandler.delScanCompleted(OnDeleteProgressFinished);
+                            oDeleteSpyware.oEventProgressChanged += new cThreatActionHandler.delProgressChanged(OnDeleteProgress);
+                            oDeleteSpyware.oEventUserConfirmation += new cThreatActionHandler.delUserConfirmation(OnDeleteAskForConfirmation);
+                            eCurrentActionValue = cEnums.eCurrentAction.Delete_In_Progress;
+                            oDeleteSpyware.SQLiteScanThreatAction(ref oFinalResultList, iTotalItemsFound);
                         }
                         else
                         {
@@ -361,7 +362,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile(String.Format("RemoveSpywares :{0}", ex.Message));
+                oUtil.WriteToFile(String.Format("RemoveSpywares :{0}", ex.Message));
             }
         }
 
@@ -376,10 +377,10 @@ namespace ScanEngine.Core
             SkippedAsDuplicate = false;
             try
             {
-                E1MzbGerOy.CreateConnection(kMfzpR1jLA.getAppDataApplicationPath(), Source.SCF_IGNORE, false, true);
+                oSQliteFunction.CreateConnection(oUtil.getAppDataApplicationPath(), Source.SCF_IGNORE, false, true);
                 // Cached signatures are cleared before the ignore list changes, presumably so a
                 // later scan does not reuse results that ignore the new entries.
-                E1MzbGerOy.deleteData(Source.CACHED_SIGNATURES);
+                oSQliteFunction.deleteData(Source.CACHED_SIGNATURES);
 
                 // Items are separated by ';'. An empty input still gives one empty entry, and a
                 // trailing ';' adds an empty entry that is then stored.
@@ -392,9 +393,9 @@ namespace ScanEngine.Core
                         case cEnums.eIgnoreListType.Files:
                             if (bValidatePath && !File.Exists(sIgnoreItemCollection[cnt]))
                             {
-                                if (BQHOJycrjYm != null)
+                                if (oAddtoIgnoreList_Updating != null)
                                 {
-                                    BQHOJycrjYm(string.Format(cResourceManager.LoadString("strIfSpecifiedFilesAvaliable"), sIgnoreItemCollection[cnt]));
+                                    oAddtoIgnoreList_Updating(string.Format(cResourceManager.LoadString("strIfSpecifiedFilesAvaliable"), sIgnoreItemCollection[cnt]));
                                 }
                                 // Returning here stops at the first missing path, but entries
                                 // earlier in the list have already been inserted and stay in the
@@ -405,9 +406,9 @@ namespace ScanEngine.Core
                         case cEnums.eIgnoreListType.Folder:
                             if (bValidatePath && !Directory.Exists(sIgnoreItemCollection[cnt]))
                             {
-                                if (BQHOJycrjYm != null)
+                                if (oAddtoIgnoreList_Updating != null)
                                 {
-                                    BQHOJycrjYm(string.Format(cResourceManager.LoadString("strIfSpecifiedFolderAvaliable"), sIgnoreItemCollection[cnt]));
+                                    oAddtoIgnoreList_Updating(string.Format(cResourceManager.LoadString("strIfSpecifiedFolderAvaliable"), sIgnoreItemCollection[cnt]));
                                 }
                                 return false;
                             }
@@ -437,10 +438,10 @@ namespace ScanEngine.Core
                     // with the type, so case variants of the same path or name count as one entry.
                     // The same transformation must be used here and in the insert below, or the
                     // duplicate check never matches.
-                    DataSet insert_dsTable = E1MzbGerOy.SelectData(Source.SCF_IGNORE, "DATA,TYPE", new string[] { "DATA", "TYPE" }, new byte[] { 1, 2 }, new string[] { kMfzpR1jLA.EncryptString(sIgnoreItemCollection[cnt].ToLower()), ((int)oIgnoreListType).ToString() });
+                    DataSet insert_dsTable = oSQliteFunction.SelectData(Source.SCF_IGNORE, "DATA,TYPE", new string[] { "DATA", "TYPE" }, new byte[] { 1, 2 }, new string[] { oUtil.EncryptString(sIgnoreItemCollection[cnt].ToLower()), ((int)oIgnoreListType).ToString() });
                     if (insert_dsTable.Tables[0].Rows.Count == 0)
                     {
-                        E1MzbGerOy.insertData(Source.SCF_IGNORE, new string[] { "DATA", "TYPE", "strSQLiteParentMalwareName" }, new byte[] { 1, 2, 1 }, new string[] { kMfzpR1jLA.EncryptString(sIgnoreItemCollection[cnt].ToLower()), ((int)oIgnoreListType).ToString(), sParentMalwareName });
+                        oSQliteFunction.insertData(Source.SCF_IGNORE, new string[] { "DATA", "TYPE", "strSQLiteParentMalwareName" }, new byte[] { 1, 2, 1 }, new string[] { oUtil.EncryptString(sIgnoreItemCollection[cnt].ToLower()), ((int)oIgnoreListType).ToString(), sParentMalwareName });
                     }
                     else
                     {
@@ -451,21 +452,21 @@ namespace ScanEngine.Core
                     }
                     insert_dsTable.Dispose();
                 }
-                if (BQHOJycrjYm != null)
+                if (oAddtoIgnoreList_Updating != null)
                 {
                     // The reported number is the count of entries split from the input, so it
                     // includes duplicates that were skipped.
-                    BQHOJycrjYm(string.Format(cResourceManager.LoadString("strAddItemToIgnoreList"), sIgnoreItemCollection.Length));
+                    oAddtoIgnoreList_Updating(string.Format(cResourceManager.LoadString("strAddItemToIgnoreList"), sIgnoreItemCollection.Length));
                 }
                 return true;
             }
             catch (Exception ex)
             {
-                if (BQHOJycrjYm != null)
+                if (oAddtoIgnoreList_Updating != null)
                 {
-                    BQHOJycrjYm(cResourceManager.LoadString("strErrorOnIgnoringItemsFromSpywareList"));
+                    oAddtoIgnoreList_Updating(cResourceManager.LoadString("strErrorOnIgnoringItemsFromSpywareList"));
                 }
-                kMfzpR1jLA.WriteToFile(String.Format("Function : AddToIgnoreList({0},{1}) Error: {2}", m_IgnoreList, oIgnoreListType.ToString(), ex.Message));
+                oUtil.WriteToFile(String.Format("Function : AddToIgnoreList({0},{1}) Error: {2}", m_IgnoreList, oIgnoreListType.ToString(), ex.Message));
                 return false;
             }
 
@@ -483,23 +484,23 @@ namespace ScanEngine.Core
                 // The clause is built from the enum's integer value, so stored TYPE values must
                 // match the enum numbering.
                 string whereclause = "strType" + (int)oIgnoreListType;
-                E1MzbGerOy.CreateConnection(kMfzpR1jLA.getAppDataApplicationPath(), Source.SCF_IGNORE, false, true);
+                oSQliteFunction.CreateConnection(oUtil.getAppDataApplicationPath(), Source.SCF_IGNORE, false, true);
                 // A missing table gives an empty list instead of an error.
-                if (E1MzbGerOy.doesTableExist(Source.SCF_IGNORE))
+                if (oSQliteFunction.doesTableExist(Source.SCF_IGNORE))
                 {
-                    DataSet dsIgnore = E1MzbGerOy.SelectData("select DATA from " + Source.SCF_IGNORE + " where " + whereclause);
+                    DataSet dsIgnore = oSQliteFunction.SelectData("select DATA from " + Source.SCF_IGNORE + " where " + whereclause);
                     for (int nIndex = 0; nIndex < dsIgnore.Tables[0].Rows.Count; nIndex++)
                     {
                         // The values are lowercased after EncryptString, matching the lowercase
                         // form used when adding.
-                        Ignore_lstItems.Add(kMfzpR1jLA.EncryptString(dsIgnore.Tables[0].Rows[nIndex]["Data"].ToString()).ToLower());
+                        Ignore_lstItems.Add(oUtil.EncryptString(dsIgnore.Tables[0].Rows[nIndex]["Data"].ToString()).ToLower());
                     }
                     dsIgnore.Dispose();
                 }
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile(String.Format("GetFromIgnoreList :{0}", ex.Message));
+                oUtil.WriteToFile(String.Format("GetFromIgnoreList :{0}", ex.Message));
             }
             return Ignore_lstItems;
         }
@@ -515,22 +516,22 @@ namespace ScanEngine.Core
             try
             {
                 string whereclause = "strType" + (int)oIgnoreListType;
-                E1MzbGerOy.CreateConnection(kMfzpR1jLA.getAppDataApplicationPath(), Source.SCF_IGNORE, false, true);
-                if (E1MzbGerOy.doesTableExist(Source.SCF_IGNORE))
+                oSQliteFunction.CreateConnection(oUtil.getAppDataApplicationPath(), Source.SCF_IGNORE, false, true);
+                if (oSQliteFunction.doesTableExist(Source.SCF_IGNORE))
                 {
-                    dsIgnore = E1MzbGerOy.SelectData("select DATA from " + Source.SCF_IGNORE + " where " + whereclause);
+                    dsIgnore = oSQliteFunction.SelectData("select DATA from " + Source.SCF_IGNORE + " where " + whereclause);
                     for (int nIndex = 0; nIndex < dsIgnore.Tables[0].Rows.Count; nIndex++)
                     {
                         // The values are transformed in place in the returned DataSet. A missing
                         // table returns an empty DataSet with no tables, so callers must check
                         // Tables.Count before indexing.
-                        dsIgnore.Tables[0].Rows[nIndex][0] = kMfzpR1jLA.EncryptString(dsIgnore.Tables[0].Rows[nIndex][0].ToString()); ;
+                        dsIgnore.Tables[0].Rows[nIndex][0] = oUtil.EncryptString(dsIgnore.Tables[0].Rows[nIndex][0].ToString()); ;
                     }
                 }
             }
             catch (Exception ex)
             {
-                kMfzpR1jLA.WriteToFile(String.Format("GetDataSetFromIgnoreList :{0}", ex.Message));
+                oUtil.WriteToFile(String.Format("GetDataSetFromIgnoreList :{0}", ex.Message));
             }
             return dsIgnore;
         }
@@ -556,8 +557,8 @@ namespace ScanEngine.Core
                     // type.
                     whereclause = "strWhereClauseTypeCl" + (int)oIgnoreListType;
                 }
-                E1MzbGerOy.CreateConnection(kMfzpR1jLA.getAppDataApplicationPath(), Source.SCF_IGNORE, false, false);
-                if (E1MzbGerOy.doesTableExist(Source.SCF_IGNORE))
+                oSQliteFunction.CreateConnection(oUtil.getAppDataApplicationPath(), Source.SCF_IGNORE, false, false);
+                if (oSQliteFunction.doesTableExist(Source.SCF_IGNORE))
                 {
                     if (RemoveItemList != null)
                     {
@@ -566,7 +567,7 @@ namespace ScanEngine.Core
                             // Each value is lowercased and passed through EncryptString, the same
                             // way values are stored, and single quotes are doubled so they stay
                             // inside the SQL string literal.
-                            deleteQuery.Append("strSpace" + kMfzpR1jLA.EncryptString(RemoveItemList[nIndex].ToLower()).Replace("'", "''") + "strComma");
+                            deleteQuery.Append("strSpace" + oUtil.EncryptString(RemoveItemList[nIndex].ToLower()).Replace("'", "''") + "strComma");
                         }
 
                         // The delete runs only if at least one entry was appended, so an empty
@@ -576,27 +577,27 @@ namespace ScanEngine.Core
                             // This drops the last character of the built list before the query is
                             // run.
                             deleteQuery.Remove(deleteQuery.Length - 1, 1);
-                            nRowsAffected = E1MzbGerOy.deleteData("strForSQLiteQueryFromIgnoreDatabase" + deleteQuery.ToString() + "strSQLiteCutClosingBrace" + whereclause);
+                            nRowsAffected = oSQliteFunction.deleteData("strForSQLiteQueryFromIgnoreDatabase" + deleteQuery.ToString() + "strSQLiteCutClosingBrace" + whereclause);
                         }
-                        if (h5iOJXsR8LQ != null)
+                        if (oRemoveFromIgnoreList_Updating != null)
                         {
-                            h5iOJXsR8LQ(string.Format(cResourceManager.LoadString("strNoOfItemUpdated"), nRowsAffected));
+                            oRemoveFromIgnoreList_Updating(string.Format(cResourceManager.LoadString("strNoOfItemUpdated"), nRowsAffected));
                         }
                     }
-                    else if (dLmOJ3LAfiJ(cResourceManager.LoadString("strConfirmForRemoveAll")))
+                    else if (oAskForConfirmationEvent(cResourceManager.LoadString("strConfirmForRemoveAll")))
                     {
                         // With no item list, every row matching the type is deleted, and only
                         // after the user confirms. Any "AND" text is stripped from the where
                         // clause for this form of query.
-                        nRowsAffected = E1MzbGerOy.deleteData(Source.SCF_IGNORE + whereclause.Replace("AND", string.Empty));
-                        if (h5iOJXsR8LQ != null)
+                        nRowsAffected = oSQliteFunction.deleteData(Source.SCF_IGNORE + whereclause.Replace("AND", string.Empty));
+                        if (oRemoveFromIgnoreList_Updating != null)
                         {
-                            h5iOJXsR8LQ(string.Format(cResourceManager.LoadString("strAllItemUpdated"), nRowsAffected));
+                            oRemoveFromIgnoreList_Updating(string.Format(cResourceManager.LoadString("strAllItemUpdated"), nRowsAffected));
                         }
                     }
-                    else if (h5iOJXsR8LQ != null)
+                    else if (oRemoveFromIgnoreList_Updating != null)
                     {
-                        h5iOJXsR8LQ(cResourceManager.LoadString("strOperationCancelled"));
+                        oRemoveFromIgnoreList_Updating(cResourceManager.LoadString("strOperationCancelled"));
                     }
                 }
                 // The result is true even when the table is missing or the user cancels. It is
@@ -606,7 +607,7 @@ namespace ScanEngine.Core
             catch (Exception ex)
             {
                 bSucceed = false;
-                kMfzpR1jLA.WriteToFile(String.Format("RemoveFromIgnoreList :{0}", ex.Message));
+                oUtil.WriteToFile(String.Format("RemoveFromIgnoreList :{0}", ex.Message));
             }
             return bSucceed;
         }
@@ -623,18 +624,18 @@ namespace ScanEngine.Core
 
             // The database file is chosen by the data type, and the same enum name is used as the
             // table name in the query.
-            E1MzbGerOy.CreateConnection(EnumUtils.DBFileNameValueOf(oDataType));
+            oSQliteFunction.CreateConnection(EnumUtils.DBFileNameValueOf(oDataType));
             // A long id is written as a bare number. Any other key is quoted, with its single
             // quotes doubled to stay inside the literal.
             if (key.GetType() == typeof(long))
             {
-                sMalwareInformation = E1MzbGerOy.getScalarString(string.Format("Select Name from {0} where ID={1}", oDataType.ToString(), (long)key));
+                sMalwareInformation = oSQliteFunction.getScalarString(string.Format("Select Name from {0} where ID={1}", oDataType.ToString(), (long)key));
             }
             else
             {
-                sMalwareInformation = E1MzbGerOy.getScalarString(string.Format("Select Name from {0} where ID='{1}'", oDataType.ToString(), key.ToString().Replace("'", "''")));
+                sMalwareInformation = oSQliteFunction.getScalarString(string.Format("Select Name from {0} where ID='{1}'", oDataType.ToString(), key.ToString().Replace("'", "''")));
             }
-            return kMfzpR1jLA.EncryptString(sMalwareInformation);
+            return oUtil.EncryptString(sMalwareInformation);
         }
     }
     #endregion

@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using Microsoft.Win32;
 using System.Windows.Forms;
 using ScanEngine.Utils;
-using ScanEngine.Core.Data;
 using System.Security.Permissions;
 using System.Data.SQLite;
 using ScanEngine.Data;
 using ScanEngine.Core;
-using ScanEngine.Spyware;
-using ScanEngine.Services;
+using ScanEngine.Actions;
 
 namespace ScanEngine.Core
 {
@@ -28,6 +26,8 @@ namespace ScanEngine.Core
         private cQuarantineSpyware oQuarantine;
         private cSQliteFunction oSQliteFunction;
         private cSpywareData oSpywareData;
+        private cThreatActionHandler oDeleteSpyware;
+        private RegistryCleanup.RegistrySettingsScanner oRegistrySettingsScanner;
 
         #region Properties
         /// <summary>
@@ -42,6 +42,20 @@ namespace ScanEngine.Core
         ICollection<cMalwareInfo<string>> ByCookieName;
         ICollection<cMalwareInfo<string>> ByMalwareClassID;
         ICollection<cMalwareInfo<string>> ByFileNames;
+
+        /// <summary>
+        /// Signature groups per database type, loaded by the Initialize* methods and dropped after use.
+        /// </summary>
+        ICollection<cMalwareInfo<ulong>> oFilePathsSignatures;
+        ICollection<cMalwareInfo<ulong>> oFoldersSignatures;
+        ICollection<cMalwareInfo<ulong>> oMd5Signatures;
+        ICollection<cMalwareInfo<ulong>> oFileSignatureSignatures;
+        ICollection<cMalwareInfo<string>> oCookiesSignatures;
+        ICollection<cMalwareInfo<string>> oRegistrySignatures;
+        ICollection<cMalwareInfo<string>> oFilePathFIXSignatures;
+        List<ulong> lsDigSignSignatures;
+        List<ulong> lsSetupSignSignatures;
+        List<string> lsStrSetupSignSignatures;
 
         /// <summary>
         /// Created with the engine, so it is empty rather than null before anything is added.
@@ -66,6 +80,31 @@ namespace ScanEngine.Core
         Dictionary<string, List<cFoundItems>> oCookiesFoundItems = new Dictionary<string, List<cFoundItems>>();
         Dictionary<string, List<cFoundItems>> oFileNameItemFoundItems = new Dictionary<string, List<cFoundItems>>();
         Dictionary<string, List<cFoundItems>> oFinalResultList = new Dictionary<string, List<cFoundItems>>();
+        Dictionary<ulong, List<cFoundItems>> oMd5FoundItems = new Dictionary<ulong, List<cFoundItems>>();
+        Dictionary<ulong, List<cFoundItems>> oFilePathsFoundItems = new Dictionary<ulong, List<cFoundItems>>();
+        Dictionary<ulong, List<cFoundItems>> oFileSignatureFoundItems = new Dictionary<ulong, List<cFoundItems>>();
+        Dictionary<ulong, List<cFoundItems>> oFoldersFoundItems = new Dictionary<ulong, List<cFoundItems>>();
+        Dictionary<string, List<cFoundItems>> oFilePathFIXFoundItems = new Dictionary<string, List<cFoundItems>>();
+        List<cFoundItems> lsRegistryDuplicateList;
+
+        /// <summary>
+        /// Ignore lists read from the ignore database (sorted for BinarySearch), and the folders and
+        /// paths the engine itself never scans.
+        /// </summary>
+        List<string> lsIgnoreSpywareList;
+        List<string> lsIgnoreFileList;
+        List<string> lsIgnoreFolderList;
+        List<string> lsExcludedFolderList;
+        List<string> lsExcludedPathList;
+        List<string> lsQuickScanDirectoryList;
+        string[] sCustomFilePathList;
+        string sIgnoreFileListToAdd;
+        string sIgnoreFolderListToAdd;
+        string[] sIgnoreFileListToRemove;
+        string[] sIgnoreFolderListToRemove;
+        string sArchivePassword;
+        object oYaraRules;
+        object oYaraContext;
 
         /// <summary>
         /// The getter hands out the live map, so callers that add or remove keys change engine
@@ -97,6 +136,44 @@ namespace ScanEngine.Core
         private int iCookiesInfectionCount = 0;
         private int iWindowsSettingInfectionCount = 0;
         private string sCurrentScanItem;
+
+        bool bAllowScanFileSystem;
+        bool bAllowScanRegistry;
+        bool bAllowScanMemory;
+        bool bAllowScanCookies;
+        bool bAllowScanWindowsSettings;
+        bool bAllowScanFileFix;
+        bool bAllowQuarantine;
+        bool bAllowDelete;
+        bool bAllowStoreLogInFile;
+        bool bAllowStoreLogInFileXML;
+        bool bAllowStoreALLInLogInFile;
+        bool bAllowStoreLogInFileJSON;
+        bool bAllowScanCompressedFiles;
+        string sCustomLogFilePathJSON;
+        string sCustomScanFilePath;
+        string sCustomLogFilePath;
+        string sCustomLogFilePathXML;
+        bool bAbortScan;
+        bool bPauseScan;
+        bool bDatabaseNew;
+        string sQuarantineFolderName;
+        bool bQuarantineList;
+        bool bQuarantineRestore;
+        string sQuarantineRestoreItemName;
+        bool bQuarantineDelete;
+        string sQuarantineDeleteItemName;
+        string sExtentionExcluded;
+        string sExtentionIncluded;
+        bool bUpdateDefinitions;
+        bool bAddIgnoreFileList;
+        bool bAddIgnoreFolderList;
+        bool bRemoveIgnoreFileList;
+        bool bRemoveIgnoreFolderList;
+        bool bShowFileIgnoreList;
+        bool bShowDirectoryIgnoreList;
+        bool bVerifyDigitalSignature;
+        bool bShowQuarantineOptions;
 
         /// <summary>
         /// Counters start at zero. The setters accept any int, negatives included, and none of them
@@ -252,17 +329,54 @@ namespace ScanEngine.Core
         
         /// <summary>
         /// A public field that starts null, so the dictionary must be created before anything is
-        /// added to it. Its entries are struct copies; see cSkippedFilePath.
+        /// added to it. InitializeSpywareDetails creates it.
         /// </summary>
         public Dictionary<string, cSkippedFilePath> oFoundItemsByName;
 
         /// <summary>
-        /// Both lock objects start null and are not created here. A lock on a null reference throws
-        /// ArgumentNullException, so they must be assigned before any locked section runs.
+        /// Both lock objects are created by the constructor.
         /// </summary>
         private object oSyncLock;
         private object oResultLock;
         #endregion
+
+        /// <summary>
+        /// Creates the helpers, the locks, empty ignore and exclusion lists and the Windows-settings
+        /// scanner, and hands the quarantine helper's and scanner's events on to this engine's events.
+        /// </summary>
+        public cScanEngine()
+        {
+            oUtil = new CUtils();
+            oLoadDatabase = new cLoadDatabase();
+            oSerializer = new cSerializer();
+            oSQliteFunction = new cSQliteFunction();
+            oWinRar = new cUnrarWrapper();
+            oXceedZipObj = new cXceedZip();
+            oFileCacheVault = new cFileCacheManager();
+            oQuarantine = new cQuarantineSpyware();
+            oDeleteSpyware = new cThreatActionHandler();
+            oSyncLock = new object();
+            oResultLock = new object();
+            lsIgnoreSpywareList = new List<string>();
+            lsIgnoreFileList = new List<string>();
+            lsIgnoreFolderList = new List<string>();
+            lsExcludedFolderList = new List<string>();
+            lsExcludedPathList = new List<string>();
+
+            oRegistrySettingsScanner = new RegistryCleanup.RegistrySettingsScanner();
+            oRegistrySettingsScanner.AddRegistryFound(OnWinSettingInfectionFound);
+
+            oQuarantine.oShowQuarantineProgressEvent += OnQuarantineProgress;
+            oQuarantine.oShowQuarantineProgressFinishedEvent += OnQuarantineProgressFinished;
+            oQuarantine.oShowQuarantineRestoreInitEvent += OnQuarantineRestoreInit;
+            oQuarantine.oShowQuarantineRestoreProgressEvent += OnQuarantineRestoreProgress;
+            oQuarantine.oShowQuarantineRestoreFinishedEvent += OnQuarantineRestoreFinished;
+            oQuarantine.oShowQuarantineDeleteInitEvent += OnQuarantineDeleteInit;
+            oQuarantine.oShowQuarantineDeleteProgressEvent += OnQuarantineDeleteProgress;
+            oQuarantine.oShowQuarantineDeleteFinishedEvent += OnQuarantineDeleteFinished;
+            oQuarantine.oAskForConfirmationEvent += OnAskForConfirmation;
+            oQuarantine.oAskForCompressedDelConfirmationEvent += OnAskForCompressedDelConfirmation;
+        }
 
         #region Events
 
@@ -310,80 +424,23 @@ namespace ScanEngine.Core
 
         #endregion
         #endregion
-
-        /// <summary>
-        /// A value type, so reading an entry out of oFoundItemsByName yields a copy. Changing a
-        /// property on that copy leaves the stored entry unchanged until it is written back under
-        /// its key. A default instance has null strings and a DatabaseID of zero.
-        /// </summary>
-        public struct cSkippedFilePath
-        {
-            private string sMalwareShortName;
-
-            public string MalwareShortName
-            {
-                get { return this.sMalwareShortName; }
-                set { this.sMalwareShortName = value; }
-            }
-
-            private string sMalwareName;
-
-            public string MalwareName
-            {
-                get { return this.sMalwareName; }
-                set { this.sMalwareName = value; }
-            }
-
-            private int iDatabaseID;
-
-            public int DatabaseID
-            {
-                get { return this.iDatabaseID; }
-                set { this.iDatabaseID = value; }
-            }
-
-            private string sFilePath;
-
-            public string FilePath
-            {
-                get { return this.sFilePath; }
-                set { this.sFilePath = value; }
-            }
-
-            private string sFileName;
-
-            public string FileName
-            {
-                get { return this.sFileName; }
-                set { this.sFileName = value; }
-            }
-
-            private string sFileTypes;
-
-            public string FileTypes
-            {
-                get { return this.sFileTypes; }
-                set { this.sFileTypes = value; }
-            }
-
-            private string sInfectionType;
-
-            public string InfectionType
-            {
-                get { return this.sInfectionType; }
-                set { this.sInfectionType = value; }
-            }
-        }
     }
     #region Structs
     /// <summary>
-    /// A value type that holds only dictionary references. Copies share the same dictionaries, so
-    /// adding to one copy's map shows in every copy, while assigning a new map to a property
-    /// changes only that copy. A default instance has every map null. An element of oSpyWareList
-    /// must be read out, changed and stored back, because the list indexer returns a copy.
+    /// One row of the spyware table (id, threat level, category, name) as InitializeSpywareDetails
+    /// reads it, plus result maps that copies share by reference. A default instance has every map
+    /// null.
     /// </summary>
-    public struct cSpywareDetails
+    public class cSpywareDetails
     {
+        public uint SpywareId { get; set; }
+
+        public short ThreatLevel { get; set; }
+
+        public short Category { get; set; }
+
+        public string SpywareName { get; set; }
+
         private Dictionary<ulong, List<cFoundItems>> oFileResultItems;
 
         public Dictionary<ulong, List<cFoundItems>> FileResults

@@ -77,17 +77,19 @@ namespace ScanEngine.Core
             // step before each query.
             if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("TABLE_NAME='Setting'").Length == 0)
             {
-                this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS \"Setting\";");
+                this.CreateTable("Setting");
             }
             else if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Columns").Select("COLUMN_NAME='AutoLaunch'").Length == 0)
             {
                 // Dropping the table here means a Setting table without the newer AutoLaunch or
                 // AutoSendLogs columns is not carried forward with its old layout.
                 this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS \"Setting\";");
+                this.CreateTable("Setting");
             }
             else if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Columns").Select("COLUMN_NAME='AutoSendLogs'").Length == 0)
             {
                 this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS \"Setting\";");
+                this.CreateTable("Setting");
             }
             if (this.oSQLiteFunc.DatabaseConnection.State == ConnectionState.Closed)
             {
@@ -95,7 +97,7 @@ namespace ScanEngine.Core
             }
             if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("TABLE_NAME='LogSendDetails'").Length == 0)
             {
-                this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS \"LogSendDetails\";");
+                this.CreateTable("LogSendDetails");
             }
             if (this.oSQLiteFunc.DatabaseConnection.State == ConnectionState.Closed)
             {
@@ -103,7 +105,7 @@ namespace ScanEngine.Core
             }
             if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("TABLE_NAME='ShieldEventList'").Length == 0)
             {
-                this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `ShieldEventList`;");
+                this.CreateTable("ShieldEventList");
             }
             if (this.oSQLiteFunc.DatabaseConnection.State == ConnectionState.Closed)
             {
@@ -111,7 +113,7 @@ namespace ScanEngine.Core
             }
             if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("TABLE_NAME='ShieldList'").Length == 0)
             {
-                this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `ShieldList`;");
+                this.CreateTable("ShieldList");
             }
             if (this.oSQLiteFunc.DatabaseConnection.State == ConnectionState.Closed)
             {
@@ -119,15 +121,17 @@ namespace ScanEngine.Core
             }
             if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("TABLE_NAME='ScanLogDetails'").Length == 0)
             {
-                this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `ScanLogDetails`;");
+                this.CreateTable("ScanLogDetails");
             }
             else if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Columns").Select("COLUMN_NAME='ScanEngineVersion'").Length == 0)
             {
                 this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `ScanLogDetails`;");
+                this.CreateTable("ScanLogDetails");
             }
             else if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Columns").Select("COLUMN_NAME='ScanType'").Length == 0)
             {
                 this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `ScanLogDetails`;");
+                this.CreateTable("ScanLogDetails");
             }
             if (this.oSQLiteFunc.DatabaseConnection.State == ConnectionState.Closed)
             {
@@ -135,7 +139,7 @@ namespace ScanEngine.Core
             }
             if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("TABLE_NAME='UpdateSetting'").Length == 0)
             {
-                this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `UpdateSetting`;");
+                this.CreateTable("UpdateSetting");
             }
             if (this.oSQLiteFunc.DatabaseConnection.State == ConnectionState.Closed)
             {
@@ -143,7 +147,7 @@ namespace ScanEngine.Core
             }
             if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("TABLE_NAME='ProxySetting'").Length == 0)
             {
-                this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `ProxySetting`;");
+                this.CreateTable("ProxySetting");
             }
             if (this.oSQLiteFunc.DatabaseConnection.State == ConnectionState.Closed)
             {
@@ -151,7 +155,7 @@ namespace ScanEngine.Core
             }
             if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("TABLE_NAME='CustomScanSetting'").Length == 0)
             {
-                this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `CustomScanSetting`;");
+                this.CreateTable("CustomScanSetting");
             }
             if (this.oSQLiteFunc.DatabaseConnection.State == ConnectionState.Closed)
             {
@@ -159,7 +163,7 @@ namespace ScanEngine.Core
             }
             if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("TABLE_NAME='CustomScanSettingItemList'").Length == 0)
             {
-                this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `CustomScanSettingItemList`;");
+                this.CreateTable("CustomScanSettingItemList");
             }
             if (this.oSQLiteFunc.DatabaseConnection.State == ConnectionState.Closed)
             {
@@ -167,18 +171,20 @@ namespace ScanEngine.Core
             }
             if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("TABLE_NAME='DeepScanSettingItemList'").Length == 0)
             {
-                this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `DeepScanSettingItemList`;");
+                this.CreateTable("DeepScanSettingItemList");
             }
             if (this.oSQLiteFunc.DatabaseConnection.State == ConnectionState.Closed)
             {
                 this.oSQLiteFunc.DatabaseConnection.Open();
             }
-            // This filters the table schema by ShieldName equal to the names of the two shield
-            // enum members. When neither matches, ShieldList is dropped.
-            if (this.oSQLiteFunc.DatabaseConnection.GetSchema("Tables").Select("String(ShieldName)='" + System.Convert.ToString(cEnums.eShieldType.HostFileMonitor) + "' OR String(ShieldName)='" + System.Convert.ToString(cEnums.eShieldType.IEHomePageMonitor) + "'").Length == 0)
+            // This looks in ShieldList for a row of either shield, by the enum name stored in
+            // ShieldEnum. When neither is there, ShieldList is made anew.
+            if (this.oSQLiteFunc.SelectData("SELECT * FROM ShieldList").Tables[0].Select("ShieldEnum='" + System.Convert.ToString(cEnums.eShieldType.HostFileMonitor) + "' OR ShieldEnum='" + System.Convert.ToString(cEnums.eShieldType.IEHomePageMonitor) + "'").Length == 0)
             {
                 this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `ShieldList`;");
+                this.CreateTable("ShieldList");
             }
+            this.CreateTable("LaunchSetting");
             // Every check above shares one connection. It is closed here and replaced by a fresh,
             // unopened connection built from the same string, so later calls start from a closed
             // connection.
@@ -200,6 +206,31 @@ namespace ScanEngine.Core
             this.GetInternetSettings();
             this.GetShieldSettings();
             this.LoadShieldEventList();
+        }
+
+        /// <summary>
+        /// Column lists of the tables in user.db. The item lists and ShieldEventList are read with
+        /// SELECT *: by position from 1 (Path, IsFile) and by the name rowid, so their first
+        /// column is an explicit rowid.
+        /// </summary>
+        private static readonly Dictionary<string, string> m_TableColumns = new Dictionary<string, string>
+        {
+            { "ScanLogDetails", "ScanDate TEXT, FoundItem INTEGER, FixedCount INTEGER, LogPath TEXT, DBVersion INTEGER, MaxSeverityLevel INTEGER, ObjectScanned INTEGER, TimeElapsed TEXT, ScanEngineVersion TEXT, ScanType TEXT" },
+            { "Setting", "AutoScan INTEGER, AutoUpdate INTEGER, AutoLaunch INTEGER, ScanCompressed INTEGER, ExitOnClose INTEGER, LanguagePref INTEGER, AutoSendLogs INTEGER, LogSendDate TEXT, IsLogSend INTEGER" },
+            { "UpdateSetting", "AutoUpdate INTEGER" },
+            { "LaunchSetting", "AutoLaunch INTEGER" },
+            { "ProxySetting", "ProxySettingOK INTEGER DEFAULT 1, UseProxy INTEGER, AutoDetectProxyIE INTEGER, ProxyIPAddress TEXT, ProxyPort INTEGER, UseAuthentication INTEGER, UserName TEXT, Password TEXT" },
+            { "ShieldList", "ShieldName INTEGER, ShieldEnum TEXT, ShieldState INTEGER" },
+            { "ShieldEventList", "rowid INTEGER PRIMARY KEY AUTOINCREMENT, ShieldName INTEGER, Allowed INTEGER, Path TEXT" },
+            { "LogSendDetails", "LogSendDate TEXT, IsLogSend INTEGER" },
+            { "CustomScanSetting", "ScanType INTEGER, ScanFileSystem INTEGER, ScanRegistry INTEGER, ScanCoookies INTEGER, ScanMemory INTEGER, ScanWindowsSettings INTEGER" },
+            { "CustomScanSettingItemList", "rowid INTEGER PRIMARY KEY AUTOINCREMENT, Path TEXT, IsFile INTEGER" },
+            { "DeepScanSettingItemList", "rowid INTEGER PRIMARY KEY AUTOINCREMENT, Path TEXT, IsFile INTEGER" },
+        };
+
+        private void CreateTable(string sTableName)
+        {
+            this.oSQLiteFunc.deleteData(string.Format("CREATE TABLE IF NOT EXISTS \"{0}\" ({1});", sTableName, m_TableColumns[sTableName]));
         }
 
         /// <summary>
@@ -1795,7 +1826,7 @@ namespace ScanEngine.Core
                     }
                     else
                     {
-                        this.oSQLiteFunc.insertData("ShieldList", new string[] { "ShieldName", "ShieldEnum", "ShieldState" }, new byte[] { 2, 2 }, new string[] { ((int) oShieldType).ToString(), oShieldType.ToString(), EnabledState.ToString() });
+                        this.oSQLiteFunc.insertData("ShieldList", new string[] { "ShieldName", "ShieldEnum", "ShieldState" }, new byte[] { 2, 1, 2 }, new string[] { ((int) oShieldType).ToString(), oShieldType.ToString(), EnabledState.ToString() });
                     }
                     // The properties are reloaded afterwards, so an unregistered copy still reads
                     // both shields as off after saving.
@@ -2160,6 +2191,26 @@ namespace ScanEngine.Core
             {
                 this._ShieldEventList = value;
             }
+        }
+
+        /// <summary>
+        /// Text put in place of the FRM31_MSG1 token of localised strings; empty until set.
+        /// </summary>
+        public string FRM31_MSG1 { get; set; } = string.Empty;
+
+        /// <summary>
+        /// The tray nag's counter and flag are kept with the other registry settings.
+        /// </summary>
+        public int Nag_Number_NLNoInfection_Tray
+        {
+            get { return cGlobal.uKEqhQakG7.Nag_Number_NLNoInfection_Tray; }
+            set { cGlobal.uKEqhQakG7.Nag_Number_NLNoInfection_Tray = value; }
+        }
+
+        public bool IsShown_NLNoInfection_Tray_Nag
+        {
+            get { return cGlobal.uKEqhQakG7.IsShown_NLNoInfection_Tray_Nag; }
+            set { cGlobal.uKEqhQakG7.IsShown_NLNoInfection_Tray_Nag = value; }
         }
 
         public cLanguageSettings CurrentLangSettings

@@ -11,8 +11,6 @@ using System.Text.RegularExpressions;
 using System.Runtime.Serialization;
 using System.ComponentModel;
 using System.Globalization;
-using Xceed.Utils.LicensingSystem.Generators;
-using Xceed.Utils.LicensingSystem;
 using ScanEngine.Utils;
 using static ScanEngine.Utils.OSInfo;
 using ScanEngine;

@@ -1,4 +1,3 @@
-using ScanEngine.Properties;
 using ScanEngine.Utils;
 using Microsoft.Win32;
 

@@ -489,7 +489,7 @@ namespace ScanEngine.Data
             if (ds.Tables[0].Rows.Count > 0)
             {
                 //Getting Count
-                uiCount = Convert.ToUInt16(ds.Tables[0].Rows[0]["Count"]);
+                uiCount = Convert.ToUInt16(ds.Tables[0].Rows[0][0]);
             }
             //Release All Objects
             ds.Clear();
@@ -806,7 +806,7 @@ namespace ScanEngine.Data
                 
                 if (dbPath.IndexOf("data source") != -1)
                 {
-                    dbPath = dbPath.Substring(dbPath.IndexOf("data source") + "data source".Length);
+                    dbPath = dbPath.Substring(dbPath.IndexOf("data source") + "data source=".Length);
                     dbPath = dbPath.Substring(0, dbPath.IndexOf(";"));
 
                     // If db does not exist, just return false.

@@ -794,17 +794,17 @@ namespace ScanEngine.Updator
             bool bStatus = false;
             try
             {
-                if (oSQliteFunction.doesTableExist(cEnums.eDbType.AddonSafelist.DescriptionValueOf()))
+                if (oSQliteFunction.doesTableExist(EnumUtils.DescriptionValueOf(cEnums.eDbType.AddonSafelist)))
                 {
-                    if (oSQliteFunction.getCount(cEnums.eDbType.AddonSafelist.DescriptionValueOf(), "KEYVALUE") > 0)
+                    if (oSQliteFunction.getCount(EnumUtils.DescriptionValueOf(cEnums.eDbType.AddonSafelist), "KEYVALUE") > 0)
                     {
                         cSQliteFunction objUpdateFunction = new cSQliteFunction();
                         cSQliteFunction objTempSQliteFunction = new cSQliteFunction(string.Format("Data Source = {0};Version=3;New=False;Compress=True;Read Only=False;FailIfMissing=True; Pooling = True;", sSafeAddonDbPath));
                         // deleteData here runs an INSERT ... SELECT. The table name is resolved
                         // from the handle's own connection, and the target table OTHERDDB must
                         // already exist in the addon database.
-                        objTempSQliteFunction.deleteData(string.Format("INSERT INTO OTHERDDB SELECT * FROM {0}", cEnums.eDbType.AddonSafelist.DescriptionValueOf()));
-                        oSQliteFunction.deleteData(string.Format("DELETE FROM {0} ", cEnums.eDbType.AddonSafelist.DescriptionValueOf()));
+                        objTempSQliteFunction.deleteData(string.Format("INSERT INTO OTHERDDB SELECT * FROM {0}", EnumUtils.DescriptionValueOf(cEnums.eDbType.AddonSafelist)));
+                        oSQliteFunction.deleteData(string.Format("DELETE FROM {0} ", EnumUtils.DescriptionValueOf(cEnums.eDbType.AddonSafelist)));
                     }
                 }
                 // This also returns true when the table is missing or empty, since there is

@@ -13,19 +13,19 @@ namespace ScanEngine.Updator
 		{
 			try
 			{
-				if (c32KABfRrD != null & bRaiseEvents)
+				if (UpdateInitalizedEvent != null & bRaiseEvents)
 				{
-					c32KABfRrD(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1409457621 << 6 ^ 11644950)), true);
+					UpdateInitalizedEvent(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1409457621 << 6 ^ 11644950)), true);
 				}
 				LsUpdates.Clear();
-				GetDatabaseVersionDetails(out Q8FVzLTAQy, out sZ7KD9XBGa);
-				fo7VxaTXEc = oUtils.GetUpdateParamsBasic(rJ7KOSfDFH, iv1KJrp0q4, Q8FVzLTAQy);
+				GetDatabaseVersionDetails(out currentUpdateVersion, out dbVersionDate);
+				updateParams = oUtils.GetUpdateParamsBasic(applicationId, productName, currentUpdateVersion);
 				string sIniDetails = string.Empty;
-				if (!DownloadWebPage(EcdVkGp4m7 + fo7VxaTXEc, out sIniDetails, false))
+				if (!DownloadWebPage(UpdateUrlField + updateParams, out sIniDetails, false))
 				{
-					if (uKuKZPjE5c != null & bRaiseEvents)
+					if (UpdateFinishedEvent != null & bRaiseEvents)
 					{
-						uKuKZPjE5c(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1422572412 ^ 1423863370)), true, false);
+						UpdateFinishedEvent(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1422572412 ^ 1423863370)), true, false);
 					}
 					return cEnums.eUpdateStatus.ConnectionError;
 				}
@@ -45,11 +45,11 @@ namespace ScanEngine.Updator
 					cUpdateDetails.UpdateType = 2;
 					cUpdateDetails.Secquence = 1;
 					string fileNameToBeSaved = Path.GetFileName(cUpdateDetails.UpdateUrl.Substring(cUpdateDetails.UpdateUrl.LastIndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-910790415 ^ -912079367)) + 1));
-					if (!Directory.Exists(uGSKIK3XuI))
+					if (!Directory.Exists(localSavePath))
 					{
-						Directory.CreateDirectory(uGSKIK3XuI);
+						Directory.CreateDirectory(localSavePath);
 					}
-					cUpdateDetails.LocalDownloadPath = Path.Combine(uGSKIK3XuI, fileNameToBeSaved);
+					cUpdateDetails.LocalDownloadPath = Path.Combine(localSavePath, fileNameToBeSaved);
 					cUpdateDetails.UpdateName = fileNameToBeSaved;
 					LsUpdates.Add(cUpdateDetails);
 					cUpdateDetails = null;
@@ -71,11 +71,11 @@ namespace ScanEngine.Updator
 							cUpdateDetails2.Secquence = num;
 							string text = string.Empty;
 							text = Path.GetFileName(cUpdateDetails2.UpdateUrl.Substring(cUpdateDetails2.UpdateUrl.LastIndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(350728350 >> 2 ^ 86858031)) + 1));
-							if (!Directory.Exists(uGSKIK3XuI))
+							if (!Directory.Exists(localSavePath))
 							{
-								Directory.CreateDirectory(uGSKIK3XuI);
+								Directory.CreateDirectory(localSavePath);
 							}
-							cUpdateDetails2.LocalDownloadPath = Path.Combine(uGSKIK3XuI, text);
+							cUpdateDetails2.LocalDownloadPath = Path.Combine(localSavePath, text);
 							cUpdateDetails2.UpdateName = text;
 							LsUpdates.Add(cUpdateDetails2);
 							cUpdateDetails2 = null;
@@ -83,9 +83,9 @@ namespace ScanEngine.Updator
 					}
 					else
 					{
-						if (uKuKZPjE5c != null & bRaiseEvents)
+						if (UpdateFinishedEvent != null & bRaiseEvents)
 						{
-							uKuKZPjE5c(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210351803)), true, true);
+							UpdateFinishedEvent(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210351803)), true, true);
 						}
 						return cEnums.eUpdateStatus.UptoDate;
 					}
@@ -119,7 +119,7 @@ namespace ScanEngine.Updator
 			{
 				if (LsLastUpdateCheckedStatus.Count > 0)
 				{
-					if ((DateTime.Now.Subtract(LsLastUpdateCheckedStatus[0].LastCheckTime)).TotalMinutes < cGlobal.sMxRYjHloX)
+					if ((DateTime.Now.Subtract(LsLastUpdateCheckedStatus[0].LastCheckTime)).TotalMinutes < cGlobal.iRelogonUpdateminutes)
 					{
 						sIniDetails = LsLastUpdateCheckedStatus[0].IniDetails;
 						result = true;
@@ -154,23 +154,23 @@ namespace ScanEngine.Updator
 		{
 			try
 			{
-				if (c32KABfRrD != null & bRaiseEvents)
+				if (UpdateInitalizedEvent != null & bRaiseEvents)
 				{
-					c32KABfRrD(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 445616041)), true);
+					UpdateInitalizedEvent(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 445616041)), true);
 				}
 				LsUpdates.Clear();
-				GetDatabaseVersionDetails(out Q8FVzLTAQy, out sZ7KD9XBGa);
-				fo7VxaTXEc = oUtils.GetUpdateParamsBasic(rJ7KOSfDFH, iv1KJrp0q4, Q8FVzLTAQy);
+				GetDatabaseVersionDetails(out currentUpdateVersion, out dbVersionDate);
+				updateParams = oUtils.GetUpdateParamsBasic(applicationId, productName, currentUpdateVersion);
 				string sIniDetails = string.Empty;
 				List<string> updateUrlCollection = oUtils.GetUpdateUrlCollection(cEnums.eCheckForUpdateType.Check_All_Servers);
 				bool flag = GetLastModifiedIniDetails(out sIniDetails);
 				if (!flag)
 				{
-					for (int i = 0; i < cGlobal.kviRejQqke; i++)
+					for (int i = 0; i < cGlobal.UPDATE_URL_TRY_COUNT; i++)
 					{
 						foreach (string item in updateUrlCollection)
 						{
-							if (DownloadWebPage(item + fo7VxaTXEc, out sIniDetails, false))
+							if (DownloadWebPage(item + updateParams, out sIniDetails, false))
 							{
 								LsLastUpdateCheckedStatus.Clear();
 								LsLastUpdateCheckedStatus.Add(new cUpdateAvaiableDetails
@@ -188,12 +188,12 @@ namespace ScanEngine.Updator
 						{
 							break;
 						}
-						Thread.Sleep(cGlobal.H3GR9ZLwv2);
+						Thread.Sleep(cGlobal.INI_REFETCH_INTERVAL);
 					}
 				}
-				if (!flag && uKuKZPjE5c != null & bRaiseEvents)
+				if (!flag && UpdateFinishedEvent != null & bRaiseEvents)
 				{
-					uKuKZPjE5c(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327557760)), true, false);
+					UpdateFinishedEvent(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327557760)), true, false);
 				}
 				FileStream fileStream = new FileStream(Path.Combine(oUtils.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1666077320 ^ -1666904998)), FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
 				StreamWriter streamWriter = new StreamWriter(fileStream);

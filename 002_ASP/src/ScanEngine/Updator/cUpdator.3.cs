@@ -16,14 +16,14 @@ namespace ScanEngine.Updator
         {
             try
             {
-                if (this.c32KABfRrD != null & bRaiseEvents)
+                if (this.UpdateInitalizedEvent != null & bRaiseEvents)
                 {
-                    this.c32KABfRrD(cResourceManager.LoadString(cGlobal.SAAA_VERIFING_DOWNLOADED_FILE), true);
+                    this.UpdateInitalizedEvent(cResourceManager.LoadString(cGlobal.SAAA_VERIFING_DOWNLOADED_FILE), true);
                 }
 
                 LsUpdates.Clear();
-                GetDatabaseVersionDetails(out Q8FVzLTAQy, out sZ7KD9XBGa);
-                fo7VxaTXEc = oUtils.GetUpdateParamsBasic(rJ7KOSfDFH, iv1KJrp0q4, Q8FVzLTAQy);
+                GetDatabaseVersionDetails(out currentUpdateVersion, out dbVersionDate);
+                updateParams = oUtils.GetUpdateParamsBasic(applicationId, productName, currentUpdateVersion);
                 string sIniDetails = string.Empty;
                 List<string> LsUrls = oUtils.GetUpdateUrlCollection(eCheckUpdateType);
                 bool bIniFoundstatus = GetLastModifiedIniDetails(out sIniDetails);
@@ -33,7 +33,7 @@ namespace ScanEngine.Updator
                     {
                         foreach (string sUpdateUrl in LsUrls)
                         {
-                            if (DownloadWebPage(sUpdateUrl + fo7VxaTXEc, out sIniDetails, false))
+                            if (DownloadWebPage(sUpdateUrl + updateParams, out sIniDetails, false))
                             {
                                 LsLastUpdateCheckedStatus.Clear();
                                 LsLastUpdateCheckedStatus.Add(new cUpdateAvaiableDetails() { isIniChecked = true, IniFoundFromURL = sUpdateUrl, IniDetails = sIniDetails, LastCheckTime = DateTime.Now });
@@ -50,9 +50,9 @@ namespace ScanEngine.Updator
                 }
                 if (!bIniFoundstatus)
                 {
-                    if (this.uKuKZPjE5c != null & bRaiseEvents)
+                    if (this.UpdateFinishedEvent != null & bRaiseEvents)
                     {
-                        this.uKuKZPjE5c(cResourceManager.LoadString(cGlobal.SAAA_CONNECTION_ERROR), true, false);
+                        this.UpdateFinishedEvent(cResourceManager.LoadString(cGlobal.SAAA_CONNECTION_ERROR), true, false);
                     }
                     return cEnums.eUpdateStatus.ConnectionError;
                 }
@@ -104,11 +104,11 @@ namespace ScanEngine.Updator
                     FullAppUpdateDetails.Secquence = 1;
 
                     string filename = Path.GetFileName(FullAppUpdateDetails.UpdateUrl.Substring(FullAppUpdateDetails.UpdateUrl.LastIndexOf("/") + 1));
-                    if (!Directory.Exists(uGSKIK3XuI))
+                    if (!Directory.Exists(localSavePath))
                     {
-                        Directory.CreateDirectory(uGSKIK3XuI);
+                        Directory.CreateDirectory(localSavePath);
                     }
-                    FullAppUpdateDetails.LocalDownloadPath = Path.Combine(uGSKIK3XuI, filename);
+                    FullAppUpdateDetails.LocalDownloadPath = Path.Combine(localSavePath, filename);
                     FullAppUpdateDetails.UpdateName = filename;
                     LsUpdates.Add(FullAppUpdateDetails);
                     FullAppUpdateDetails = null;
@@ -163,8 +163,8 @@ namespace ScanEngine.Updator
                         if (intYaraExcUsedStatus > 0)
                         {
                             int newYARAVersion = Convert.ToInt32(cWin32APIs.IniReadValue("STUseYaraUpdation", "FULDBVersion", sIniUpdateTempFileNameFpath));
-                            cGlobal.DATABASE_YARA_VERSION = cGlobal.uKEqhQakG7.YARAVersion;
-                            if (newYARAVersion > cGlobal.uKEqhQakG7.YARAVersion || !File.Exists(cGlobal.sYaraRulesFilePath))
+                            cGlobal.DATABASE_YARA_VERSION = cGlobal.oConfig.YARAVersion;
+                            if (newYARAVersion > cGlobal.oConfig.YARAVersion || !File.Exists(cGlobal.sYaraRulesFilePath))
                             {
                                 cUpdateDetails StandAloneDbUpdate = GetDetailsFromINI("STUseYaraUpdation", sIniUpdateTempFileNameFpath, cEnums.eUpdateType.YaraUpdate, 0, 1);
                                 try
@@ -192,8 +192,8 @@ namespace ScanEngine.Updator
                         if (intSafeDbUpdateMergStatus > 0)
                         {
                             int newSafeDbVersion = Convert.ToInt32(cWin32APIs.IniReadValue("STUseSafeDBUpdation", "FULDBVersion", sIniUpdateTempFileNameFpath));
-                            cGlobal.DATABASE_SAFE_VERSION = cGlobal.uKEqhQakG7.SafeDBVersion;
-                            if (newSafeDbVersion > cGlobal.uKEqhQakG7.SafeDBVersion || !File.Exists(cGlobal.sWhiteListDBFilePath))
+                            cGlobal.DATABASE_SAFE_VERSION = cGlobal.oConfig.SafeDBVersion;
+                            if (newSafeDbVersion > cGlobal.oConfig.SafeDBVersion || !File.Exists(cGlobal.sWhiteListDBFilePath))
                             {
                                 cUpdateDetails StandAloneDbUpdate = GetDetailsFromINI("STUseSafeDBUpdation", sIniUpdateTempFileNameFpath, cEnums.eUpdateType.SafeDBUpdate, 0, 1);
                                 try
@@ -229,9 +229,9 @@ namespace ScanEngine.Updator
                         //check for updte counts
                         if (LsUpdates.Count == 0)
                         {
-                            if (this.uKuKZPjE5c != null & bRaiseEvents)
+                            if (this.UpdateFinishedEvent != null & bRaiseEvents)
                             {
-                                this.uKuKZPjE5c(cResourceManager.LoadString(cGlobal.SAAA_UPTO_DATE), true, true);
+                                this.UpdateFinishedEvent(cResourceManager.LoadString(cGlobal.SAAA_UPTO_DATE), true, true);
                             }
                             return cEnums.eUpdateStatus.UptoDate;
                         }
@@ -244,15 +244,15 @@ namespace ScanEngine.Updator
                             if (nMergeStatus > 0)
                             {
                                 nDaysCount = Convert.ToInt32(cWin32APIs.IniReadValue("MergeUpdateFromDate", "FULDBVersion", sIniUpdateTempFileNameFpath));
-                                int nIndex = LsUpdates.FindIndex(x => x.UpdateType == 0 & x.DBVersionNumber > nDaysCount);
+                                int nIndex = LsUpdates.FindIndex(x => x.UpdateType == 0 & x.UpdateVersion > nDaysCount);
                                 if (nIndex > -1)
                                 {
                                     LsUpdates[nIndex] = GetDetailsFromINI("MergeUpdateFromDate", sIniUpdateTempFileNameFpath, cEnums.eUpdateType.Inc_Merged_Database, 0, 2);
-                                    LsUpdates.RemoveAll(x => x.UpdateType == 0 & x.DBVersionNumber < nDaysCount);
+                                    LsUpdates.RemoveAll(x => x.UpdateType == 0 & x.UpdateVersion < nDaysCount);
                                 }
                                 else
                                 {
-                                    LsUpdates.RemoveAll(x => x.UpdateType == 0 & x.DBVersionNumber > nDaysCount);
+                                    LsUpdates.RemoveAll(x => x.UpdateType == 0 & x.UpdateVersion > nDaysCount);
                                     LsUpdates.Add(GetDetailsFromINI("MergeUpdateFromDate", sIniUpdateTempFileNameFpath, cEnums.eUpdateType.Inc_Merged_Database, 0, LsUpdates.Count+1));
                                 }
 
@@ -263,9 +263,9 @@ namespace ScanEngine.Updator
                     }
                     else if (LsUpdates.Count == 0)
                     {
-                        if (this.uKuKZPjE5c != null & bRaiseEvents)
+                        if (this.UpdateFinishedEvent != null & bRaiseEvents)
                         {
-                            this.uKuKZPjE5c(cResourceManager.LoadString(cGlobal.SAAA_UPTO_DATE), true, true);
+                            this.UpdateFinishedEvent(cResourceManager.LoadString(cGlobal.SAAA_UPTO_DATE), true, true);
                         }
                         return cEnums.eUpdateStatus.UptoDate;
                     }
@@ -313,8 +313,8 @@ namespace ScanEngine.Updator
                     if (nSafeDbUpdateMergStatus > 0)
                     {
                         int nIntNewSafeDbVersion = Convert.ToInt32(cWin32APIs.IniReadValue("STUseSafeDBUpdation", "FULDBVersion", sIniFileName));
-                        cGlobal.DATABASE_SAFE_VERSION = cGlobal.uKEqhQakG7.SafeDBVersion;
-                        if (nIntNewSafeDbVersion > cGlobal.uKEqhQakG7.SafeDBVersion || !File.Exists(cGlobal.sWhiteListDBFilePath))
+                        cGlobal.DATABASE_SAFE_VERSION = cGlobal.oConfig.SafeDBVersion;
+                        if (nIntNewSafeDbVersion > cGlobal.oConfig.SafeDBVersion || !File.Exists(cGlobal.sWhiteListDBFilePath))
                         {
                             cUpdateDetails SafeDbUpdate = GetDetailsFromINI("STUseSafeDBUpdation", sIniFileName, cEnums.eUpdateType.SafeDBUpdate, 0, 1);
                             try
@@ -327,7 +327,7 @@ namespace ScanEngine.Updator
                             }
                             downloadSafeDB(SafeDbUpdate.UpdateUrl, SafeDbUpdate.LocalDownloadPath);
                             //update database
-                            UpdateDatabaseUsingFilePath(SafeDbUpdate);
+                            WHITELISTUPDATES(SafeDbUpdate);
                         }
                     }
                 }
@@ -359,7 +359,7 @@ namespace ScanEngine.Updator
                     tempobj.PhoneListForUpdate = new Dictionary<string, string>();
                     Numbers.ForEach(x => tempobj.PhoneListForUpdate.Add(x, x));
                 }
-                string phone = Convert.ToString(IniFileObj.IniReadValue("ApplicationInfo", cGlobal.ckXdL3gFsg()));
+                string phone = Convert.ToString(IniFileObj.IniReadValue("ApplicationInfo", cGlobal.GetModelNo()));
                 if (!string.IsNullOrEmpty(phone))
                 {
                     tempobj.DefaultPhoneNo=phone;

@@ -96,12 +96,12 @@ namespace ScanEngine.Updator
                 // example, a URL ending in "/db/sig.bin" gives "sig.bin".
                 s_Filename = oCurrentUpdateDetails.UpdateUrl.Substring(oCurrentUpdateDetails.UpdateUrl.LastIndexOf(SystemProtector.Resource1.SP_chrForwardSlash) + 1);
 
-                if (!Directory.Exists(uGSKIK3XuI))
+                if (!Directory.Exists(localSavePath))
                 {
-                    Directory.CreateDirectory(uGSKIK3XuI);
+                    Directory.CreateDirectory(localSavePath);
                 }
 
-                oCurrentUpdateDetails.LocalDownloadPath = Path.Combine(uGSKIK3XuI, s_Filename);
+                oCurrentUpdateDetails.LocalDownloadPath = Path.Combine(localSavePath, s_Filename);
                 oCurrentUpdateDetails.UpdateName = s_Filename;
 
                 // Mirror URLs and RandomURL are read only when the first mirror key exists, and
@@ -274,9 +274,9 @@ namespace ScanEngine.Updator
                     }
                 }
 
-                if (uKuKZPjE5c != null && _RaiseEvents)
+                if (UpdateFinishedEvent != null && _RaiseEvents)
                 {
-                    uKuKZPjE5c(oUpdateProgressClass.CustomMessage, oUpdateProgressClass.PrintOnNewLine, bDownload);
+                    UpdateFinishedEvent(oUpdateProgressClass.CustomMessage, oUpdateProgressClass.PrintOnNewLine, bDownload);
                 }
             }
             catch (Exception ex)
@@ -334,13 +334,13 @@ namespace ScanEngine.Updator
             var eUpdateStatus = cEnums.eDownloadStatus.DownloadSucessFull;
             try
             {
-                // OdlK6wrtjP is checked here and before each file as the abort flag. When it is
+                // bStop is checked here and before each file as the abort flag. When it is
                 // set, the callback is told the run is finished and no files are touched.
-                if (OdlK6wrtjP)
+                if (bStop)
                 {
-                    if (uKuKZPjE5c != null)
+                    if (UpdateFinishedEvent != null)
                     {
-                        uKuKZPjE5c(oUpdateProgressClass.CustomMessage, true, true);
+                        UpdateFinishedEvent(oUpdateProgressClass.CustomMessage, true, true);
                     }
                     return cEnums.eDownloadStatus.DownloadAborted;
                 }
@@ -353,25 +353,25 @@ namespace ScanEngine.Updator
                     return cEnums.eDownloadStatus.DownloadFailed_LowDiskSpace;
                 }
 
-                UpdateDownloadProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_Downloading), 1, LsUpdates.Count), LsUpdates[0].UpdateName, 100, 2, true);
-                // qJEKWlMXld is the 1-based number of the file being downloaded, shown in the
+                RaiseUpdateProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_Downloading), 1, LsUpdates.Count), LsUpdates[0].UpdateName, 100, 2, true);
+                // downLoadCount is the 1-based number of the file being downloaded, shown in the
                 // progress text as "n of Count".
-                qJEKWlMXld = 0;
+                downLoadCount = 0;
 
                 for (int index = 0; index < LsUpdates.Count; index++)
                 {
-                    if (OdlK6wrtjP)
+                    if (bStop)
                     {
-                        if (uKuKZPjE5c != null)
+                        if (UpdateFinishedEvent != null)
                         {
-                            uKuKZPjE5c(oUpdateProgressClass.CustomMessage, true, true);
+                            UpdateFinishedEvent(oUpdateProgressClass.CustomMessage, true, true);
                         }
                         return cEnums.eDownloadStatus.DownloadAborted;
                     }
 
-                    qJEKWlMXld++;
+                    downLoadCount++;
                     //download file progeress bytes
-                    LIGKf9oG4r = JMiK81Qen7 = 0;
+                    lastDownloadStatusBytes = lastDownloadAverageBytes = 0;
 
                     cEnums.eDownloadStatus eDownloadStatus = cEnums.eDownloadStatus.DownloadError;
                     if (LsUpdates.Count > 1 && index > 0)
@@ -434,7 +434,7 @@ namespace ScanEngine.Updator
                                 });
                             }
                         }
-                        UpdateDownloadProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_Downloading), qJEKWlMXld, LsUpdates.Count), LsUpdates[0].UpdateName, 100, 2, true);
+                        RaiseUpdateProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_Downloading), downLoadCount, LsUpdates.Count), LsUpdates[0].UpdateName, 100, 2, true);
                         eDownloadStatus = DownloadFile(DownloadURL, LsUpdates[index].LocalDownloadPath, ref currentSize, LsUpdates[index].UpdateName, LsUpdates[index]);
 
                         //check download sucessful if not try to download again atleast 1 more time
@@ -467,7 +467,7 @@ namespace ScanEngine.Updator
 
                     if (eDownloadStatus != cEnums.eDownloadStatus.DownloadError)
                     {
-                        UpdateDownloadFinished(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_Finished), qJEKWlMXld, LsUpdates.Count), LsUpdates[index].UpdateName, LsUpdates.Count, qJEKWlMXld, true);
+                        RaiseTotalProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_Finished), downLoadCount, LsUpdates.Count), LsUpdates[index].UpdateName, LsUpdates.Count, downLoadCount, true);
                     }
 
                     if (eDownloadStatus.Equals(cEnums.eDownloadStatus.DownloadSucessFull))
@@ -500,9 +500,9 @@ namespace ScanEngine.Updator
                     }
                 }
 
-                //if app update is downloaded we are calling UpdateProgramExe which will close the current app uninstall with old version and install hte latest
-                //so don't call any method after UpdateProgramExe
-                if (!UpdateProgramExe())
+                //if app update is downloaded we are calling InstallUpdates which will close the current app uninstall with old version and install hte latest
+                //so don't call any method after InstallUpdates
+                if (!InstallUpdates())
                 {
                     return cEnums.eDownloadStatus.InstallError;
                 }
@@ -550,7 +550,7 @@ namespace ScanEngine.Updator
             {
                 System.Threading.Thread.Sleep(200);
             }
-            if (OdlK6wrtjP)
+            if (bStop)
             {
                 return cEnums.eDownloadStatus.DownloadAborted;
             }
@@ -586,7 +586,7 @@ namespace ScanEngine.Updator
                             System.Threading.Thread.Sleep(200);
                         }
 
-                        if (OdlK6wrtjP)
+                        if (bStop)
                         {
                             return cEnums.eDownloadStatus.DownloadAborted;
                         }
@@ -599,17 +599,17 @@ namespace ScanEngine.Updator
                             downloadProgress = Math.Round(((total) * (100.0 / totalBytes)), 2);
                         }
 
-                        if (y4xKBQpMJK != null)
+                        if (UpdateProgressEvent != null)
                         {
                             if (oCurrentUpddateFile.UpdateType == (int)cEnums.eUpdateType.signaturedb)
                             {
                                 // The signature database reports kilobytes, for example 16384
                                 // bytes as 16. Other update types report a percentage.
-                                UpdateDownloadSizeProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_DownloadPercent)), source, Convert.ToInt32(Math.Round((totalBytes / 1024.0), 1)), Convert.ToInt32(Math.Round((downloadedBytes / 1024.0), 1)), false);
+                                RaiseUpdateProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_DownloadPercent)), source, Convert.ToInt32(Math.Round((totalBytes / 1024.0), 1)), Convert.ToInt32(Math.Round((downloadedBytes / 1024.0), 1)), false);
                             }
                             else
                             {
-                                UpdateDownloadProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_DnldInProgress), qJEKWlMXld, downloadProgress), false);
+                                RaiseUpdateMessage(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_DnldInProgress), downLoadCount, downloadProgress), false);
                             }
                         }
 
@@ -618,17 +618,17 @@ namespace ScanEngine.Updator
                         total = total + byteSize;
                     }
 
-                    if (y4xKBQpMJK != null)
+                    if (UpdateProgressEvent != null)
                     {
                         downloadProgress = Math.Round(((total) * (100.0 / totalBytes)), 2);
 
                         if (oCurrentUpddateFile.UpdateType == (int)cEnums.eUpdateType.signaturedb)
                         {
-                            UpdateDownloadSizeProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_DownloadPercent)), source, Convert.ToInt32(Math.Round((totalBytes / 1024.0), 1)), Convert.ToInt32(Math.Round((downloadedBytes / 1024.0), 1)), false);
+                            RaiseUpdateProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_DownloadPercent)), source, Convert.ToInt32(Math.Round((totalBytes / 1024.0), 1)), Convert.ToInt32(Math.Round((downloadedBytes / 1024.0), 1)), false);
                         }
                         else
                         {
-                            UpdateDownloadProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_DnldInProgress), qJEKWlMXld, downloadProgress), false);
+                            RaiseUpdateMessage(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_DnldInProgress), downLoadCount, downloadProgress), false);
                         }
                     }
                 }
@@ -673,7 +673,7 @@ namespace ScanEngine.Updator
             {
                 System.Threading.Thread.Sleep(200);
             }
-            if (OdlK6wrtjP)
+            if (bStop)
             {
                 return cEnums.eDownloadStatus.DownloadAborted;
             }
@@ -732,7 +732,7 @@ namespace ScanEngine.Updator
                         System.Threading.Thread.Sleep(200);
                     }
 
-                    if (OdlK6wrtjP)
+                    if (bStop)
                     {
                         return cEnums.eDownloadStatus.DownloadAborted;
                     }
@@ -742,15 +742,15 @@ namespace ScanEngine.Updator
                         downloadProgress = Math.Round(((total) * (100.0 / totalBytes)), 2);
                     }
 
-                    if (y4xKBQpMJK != null)
+                    if (UpdateProgressEvent != null)
                     {
                         if (oCurrentUpddateFile.UpdateType == (int)cEnums.eUpdateType.signaturedb)
                         {
-                            UpdateDownloadProgress(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_DownloadPercent), true);
+                            RaiseUpdateMessage(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_Dnld_DownloadPercent), true);
                         }
                         else
                         {
-                            UpdateDownloadProgress(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_DnldInProgress), qJEKWlMXld, downloadProgress), false);
+                            RaiseUpdateMessage(string.Format(cResourceManager.LoadString(SystemProtector.Resource1.SP_str_DnldInProgress), downLoadCount, downloadProgress), false);
                         }
                     }
 

@@ -123,9 +123,9 @@ namespace ScanEngine.Updator
                             break;
                         }
                     }                 
-                    if (this.nRtKdseKhN != null && this._RaiseEvents)
+                    if (this.UpdateInstallStatusEvent != null && this._RaiseEvents)
                     {
-                        this.nRtKdseKhN(cResourceManager.LoadString("Installing"),true);
+                        this.UpdateInstallStatusEvent(cResourceManager.LoadString("Installing"),true);
                     }
                     if (sUpdateDetails.UpdateType == (int)cEnums.eUpdateType.Client || sUpdateDetails.UpdateType == (int)cEnums.eUpdateType.ClientMinor) //Software update ...silent
                     {
@@ -164,7 +164,7 @@ namespace ScanEngine.Updator
                         continue;
                     }
 
-                    string sExtractionpath = sUpdateDetails.LocalDownloadPath.Substring(0,sUpdateDetails.LocalDownloadPath.LastIndexOf("\\"));
+                    string sExtractionpath = Path.GetDirectoryName(sUpdateDetails.LocalDownloadPath);
                     string sDbfName = Path.GetFileNameWithoutExtension(sUpdateDetails.UpdateName) + ".dbf";
 
                     if(File.Exists(Path.Combine(sExtractionpath,sDbfName)))
@@ -173,7 +173,7 @@ namespace ScanEngine.Updator
                     }
 
 
-                    if (!this.oUnRar.ExtractArchive(sUpdateDetails.LocalDownloadPath, sExtractionpath, Ev3KrgokZQ))
+                    if (!this.oUnRar.ExtractArchive(sUpdateDetails.LocalDownloadPath, sExtractionpath, sArchivePassword))
                     {
                         boUpdateRequired = false;
                         return false;
@@ -186,16 +186,16 @@ namespace ScanEngine.Updator
 
                     if (FirstTime == false)
                     {
-                        oUpdateInstall.LoadSafeTableDataString(cEnums.eDbType.SafeCookies, ref uZtKnRMfJ1);
-                        oUpdateInstall.LoadSafeTableDataString(cEnums.eDbType.SafeReg, ref j0GKUevq2X);
+                        oUpdateInstall.LoadSafeTableDataString(cEnums.eDbType.SafeCookies, ref _ldicFileTypesMetaExtra);
+                        oUpdateInstall.LoadSafeTableDataString(cEnums.eDbType.SafeReg, ref _ldicRespKeysMetaExtra);
                         
-                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeMd5, ref mcwKQEGavp);
-                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeSign, ref bOgKaUcb05);
-                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeFilePaths, ref F8PK1qUN9h);
-                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeFolders, ref sFhK2hm5Nn);
-                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeDigSign, ref NOXK5eTeHW);
-                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeSetupSign, ref liZKipItNk);
-                        oUpdateInstall.LoadSafeTableDataString(cEnums.eDbType.SafeStrSetupSign, ref eAUKL9BBW7);
+                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeMd5, ref _ldicGeneralMD5KeysExtra);
+                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeSign, ref _ldicGeneralKeysExtra);
+                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeFilePaths, ref _ldicFileTypesExtra);
+                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeFolders, ref _ldicRespKeysExtra);
+                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeDigSign, ref _ldicGeneralKeysPriv);
+                        oUpdateInstall.LoadSafeTableDataCRC(cEnums.eDbType.SafeSetupSign, ref _ldicGeneralMD5KeysPriv);
+                        oUpdateInstall.LoadSafeTableDataString(cEnums.eDbType.SafeStrSetupSign, ref _ldicRespKeysMetaPriv);
 
                         FirstTime = true;
                     }
@@ -204,29 +204,29 @@ namespace ScanEngine.Updator
 
                     oUpdateInstall.InsertSpywareMaster(cEnums.eDbType.SpywareMaster, out sError);
 
-                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.Md5, out sError, ref mkdKvbiRCE, ref mcwKQEGavp);
-                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.FilePaths, out sError, ref NjrKj964cq, ref F8PK1qUN9h);
-                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.FileSignature, out sError, ref PSPKP4OvC2, ref bOgKaUcb05);
-                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.Folders, out sError, ref dXHKoXRq8Z, ref sFhK2hm5Nn);
+                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.Md5, out sError, ref _ldicGeneralMD5Keys, ref _ldicGeneralMD5KeysExtra);
+                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.FilePaths, out sError, ref _ldicFileTypes, ref _ldicFileTypesExtra);
+                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.FileSignature, out sError, ref _ldicGeneralKeys, ref _ldicGeneralKeysExtra);
+                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.Folders, out sError, ref _ldicRespKeys, ref _ldicRespKeysExtra);
 
-                    oUpdateInstall.InsertStringIncUpdate(cEnums.eDbType.Registry, out sError, ref dZlKgDbuKF, ref j0GKUevq2X);
-                    oUpdateInstall.InsertStringIncUpdate(cEnums.eDbType.Cookies, out sError, ref sGbKCAVGwF, ref uZtKnRMfJ1);
+                    oUpdateInstall.InsertStringIncUpdate(cEnums.eDbType.Registry, out sError, ref _ldicRespKeysMeta, ref _ldicRespKeysMetaExtra);
+                    oUpdateInstall.InsertStringIncUpdate(cEnums.eDbType.Cookies, out sError, ref _ldicFileTypesMeta, ref _ldicFileTypesMetaExtra);
 
-                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.DigSign, out sError, ref DifKM0TLZt, ref NOXK5eTeHW);
-                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.SetupSign, out sError, ref BV7Ke9OT0u, ref liZKipItNk);
-                    oUpdateInstall.InsertStringIncUpdate(cEnums.eDbType.StrSetupSign, out sError, ref OMwKYadYNU, ref eAUKL9BBW7);
+                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.DigSign, out sError, ref _ldicFileTypesPriv, ref _ldicGeneralKeysPriv);
+                    oUpdateInstall.InsertCRCIncUpdate(cEnums.eDbType.SetupSign, out sError, ref _ldicRespKeysPriv, ref _ldicGeneralMD5KeysPriv);
+                    oUpdateInstall.InsertStringIncUpdate(cEnums.eDbType.StrSetupSign, out sError, ref _ldicFileTypesMetaPriv, ref _ldicRespKeysMetaPriv);
 
-                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeMd5, out sError, ref mcwKQEGavp);
-                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeFilePaths, out sError, ref F8PK1qUN9h);
-                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeSign, out sError, ref bOgKaUcb05);
-                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeFolders, out sError, ref sFhK2hm5Nn);
+                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeMd5, out sError, ref _ldicGeneralMD5KeysExtra);
+                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeFilePaths, out sError, ref _ldicFileTypesExtra);
+                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeSign, out sError, ref _ldicGeneralKeysExtra);
+                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeFolders, out sError, ref _ldicRespKeysExtra);
 
-                    oUpdateInstall.InsertStringIncUpdateSafe(cEnums.eDbType.SafeReg, out sError, ref j0GKUevq2X);
-                    oUpdateInstall.InsertStringIncUpdateSafe(cEnums.eDbType.SafeCookies, out sError, ref uZtKnRMfJ1);
+                    oUpdateInstall.InsertStringIncUpdateSafe(cEnums.eDbType.SafeReg, out sError, ref _ldicRespKeysMetaExtra);
+                    oUpdateInstall.InsertStringIncUpdateSafe(cEnums.eDbType.SafeCookies, out sError, ref _ldicFileTypesMetaExtra);
 
-                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeDigSign, out sError, ref NOXK5eTeHW);
-                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeSetupSign, out sError, ref liZKipItNk);
-                    oUpdateInstall.InsertStringIncUpdateSafe(cEnums.eDbType.SafeStrSetupSign, out sError, ref eAUKL9BBW7);
+                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeDigSign, out sError, ref _ldicGeneralKeysPriv);
+                    oUpdateInstall.InsertCRCIncUpdateSafe(cEnums.eDbType.SafeSetupSign, out sError, ref _ldicGeneralMD5KeysPriv);
+                    oUpdateInstall.InsertStringIncUpdateSafe(cEnums.eDbType.SafeStrSetupSign, out sError, ref _ldicRespKeysMetaPriv);
 
                     oUpdateInstall.InsertDatabaseDetail(out sError);
                     if (Directory.Exists(sExtractionpath))
@@ -250,26 +250,26 @@ namespace ScanEngine.Updator
 
                 if (this.LsUpdates.Count(x => (x.UpdateType == (int)cEnums.eUpdateType.Database || x.UpdateType == (int)cEnums.eUpdateType.AplicationLibrary)) > 0)
                 {
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.Md5, ref mkdKvbiRCE);
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.Folders, ref dXHKoXRq8Z);
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.FileSignature, ref PSPKP4OvC2);
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.FilePaths, ref NjrKj964cq);
-                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.Cookies, ref sGbKCAVGwF);
-                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.Registry, ref dZlKgDbuKF);
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.DigSign, ref DifKM0TLZt);
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SetupSign, ref BV7Ke9OT0u);
-                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.StrSetupSign, ref OMwKYadYNU);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.Md5, ref _ldicGeneralMD5Keys);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.Folders, ref _ldicRespKeys);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.FileSignature, ref _ldicGeneralKeys);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.FilePaths, ref _ldicFileTypes);
+                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.Cookies, ref _ldicFileTypesMeta);
+                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.Registry, ref _ldicRespKeysMeta);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.DigSign, ref _ldicFileTypesPriv);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SetupSign, ref _ldicRespKeysPriv);
+                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.StrSetupSign, ref _ldicFileTypesMetaPriv);
 
                     //////////////////////////
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeMd5, ref mcwKQEGavp);
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeFilePaths, ref F8PK1qUN9h);
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeSign, ref bOgKaUcb05);
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeFolders, ref sFhK2hm5Nn);
-                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.SafeCookies, ref uZtKnRMfJ1);
-                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.SafeReg, ref j0GKUevq2X);
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeDigSign, ref NOXK5eTeHW);
-                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeSetupSign, ref liZKipItNk);
-                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.SafeStrSetupSign, ref eAUKL9BBW7);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeMd5, ref _ldicGeneralMD5KeysExtra);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeFilePaths, ref _ldicFileTypesExtra);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeSign, ref _ldicGeneralKeysExtra);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeFolders, ref _ldicRespKeysExtra);
+                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.SafeCookies, ref _ldicFileTypesMetaExtra);
+                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.SafeReg, ref _ldicRespKeysMetaExtra);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeDigSign, ref _ldicGeneralKeysPriv);
+                    oUpdateInstall.CommitDataInMainDbCrc(cEnums.eDbType.SafeSetupSign, ref _ldicGeneralMD5KeysPriv);
+                    oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.SafeStrSetupSign, ref _ldicRespKeysMetaPriv);
                     //////////////////////////
                 }
 
@@ -285,9 +285,9 @@ namespace ScanEngine.Updator
 
                 if(boUpdateRequired)
                 {
-                    GetDatabaseVersionDetails(out Q8FVzLTAQy, out sZ7KD9XBGa);
-                    cGlobal.DATABASE_VERSION = Q8FVzLTAQy;
-                    cGlobal.sSpywareMasterVersion = sZ7KD9XBGa;
+                    GetDatabaseVersionDetails(out currentUpdateVersion, out dbVersionDate);
+                    cGlobal.DATABASE_VERSION = currentUpdateVersion;
+                    cGlobal.sSpywareMasterVersion = dbVersionDate;
                     return UpdateDatabaseInfo();
                 }
                 return boUpdateRequired;
@@ -436,7 +436,7 @@ namespace ScanEngine.Updator
 
                 if (File.Exists(DataBaseFilePath))
                 {
-                    if (oUnRar.ExtractArchive(DataBaseFilePath, DatabaseFolderPath, Ev3KrgokZQ))
+                    if (oUnRar.ExtractArchive(DataBaseFilePath, DatabaseFolderPath, sArchivePassword))
                     {
                         foreach (string sFile in Directory.GetFiles(DatabaseFolderPath, "*.apkg"))
                         {
@@ -545,7 +545,7 @@ namespace ScanEngine.Updator
             bool FirstTime = false;
             try
             {
-                string sExtractionpath = sUpdateDetails.LocalDownloadPath.Substring(0, sUpdateDetails.LocalDownloadPath.LastIndexOf("\\"));
+                string sExtractionpath = Path.GetDirectoryName(sUpdateDetails.LocalDownloadPath);
                 string sDbfName = Path.GetFileNameWithoutExtension(sUpdateDetails.UpdateName) + ".dbf";
 
                 if (File.Exists(Path.Combine(sExtractionpath, sDbfName)))
@@ -553,7 +553,7 @@ namespace ScanEngine.Updator
                     File.Delete(Path.Combine(sExtractionpath, sDbfName));
                 }
 
-                if (!this.oUnRar.ExtractArchive(sUpdateDetails.LocalDownloadPath, sExtractionpath, Ev3KrgokZQ))
+                if (!this.oUnRar.ExtractArchive(sUpdateDetails.LocalDownloadPath, sExtractionpath, sArchivePassword))
                 {
                     return FirstTime = false;
                 }
@@ -565,14 +565,14 @@ namespace ScanEngine.Updator
                 oUpdateInstall.CreateTableInCompDB<string>(cEnums.eDbType.FilePathFIX);
 
 
-                if (OQ6K97jNas != null)
+                if (_ldicStartUpPaths != null)
                 {
-                    OQ6K97jNas.Clear();
+                    _ldicStartUpPaths.Clear();
                 }
 
-                oUpdateInstall.InsertStringIncUpdate(cEnums.eDbType.FilePathFIX, out sError, ref OQ6K97jNas, ref AekKu01ED3);
+                oUpdateInstall.InsertStringIncUpdate(cEnums.eDbType.FilePathFIX, out sError, ref _ldicStartUpPaths, ref _ldicStartUpPathsExtra);
 
-                oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.FilePathFIX, ref OQ6K97jNas);
+                oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.FilePathFIX, ref _ldicStartUpPaths);
 
                 if (Directory.Exists(sExtractionpath))
                 {
@@ -587,6 +587,16 @@ namespace ScanEngine.Updator
                 FirstTime = false;
             }
             return FirstTime;
+        }
+
+        /// <summary>
+        /// Records the installed database's date and makes the next update check ask from the new version.
+        /// </summary>
+        private bool UpdateDatabaseInfo()
+        {
+            cGlobal.DATABASE_DATE = dbVersionDate;
+            updateParams = oUtils.GetUpdateParamsBasic(applicationId, productName, currentUpdateVersion);
+            return true;
         }
 
         void ProgressChanged(cProgressArgs args)

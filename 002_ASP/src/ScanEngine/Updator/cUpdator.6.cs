@@ -30,7 +30,7 @@ namespace ScanEngine.Updator
 					// The container type follows the load configuration, and the casts below
 					// assume that configuration stays the same for the whole call. A HashSet is
 					// used for the best-performance setting and a List otherwise.
-					current = ((!cGlobal.ceAq8wJUf8.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
+					current = ((!cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
 						? ((ICollection<T>)new List<T>())
 						: ((ICollection<T>)new HashSet<T>()));
 					// If deserialization fails, the method returns false and the stored data is
@@ -39,7 +39,7 @@ namespace ScanEngine.Updator
 					{
 						if (removedItems.Count > 0)
 						{
-							if (cGlobal.ceAq8wJUf8.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
+							if (cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
 							{
 								((HashSet<T>)(object)current).ExceptWith((IEnumerable<T>)removedItems);
 							}
@@ -66,7 +66,7 @@ namespace ScanEngine.Updator
 						}
 						if (addedItems.Count > 0)
 						{
-							if (cGlobal.ceAq8wJUf8.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
+							if (cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
 							{
 								((HashSet<T>)(object)current).UnionWith((IEnumerable<T>)addedItems);
 							}
@@ -132,7 +132,7 @@ namespace ScanEngine.Updator
 		{
 			try
 			{
-				if (y4xKBQpMJK != null && _RaiseEvents)
+				if (UpdateProgressEvent != null && _RaiseEvents)
 				{
 					if (oUpdateProgressClass == null)
 					{
@@ -147,7 +147,7 @@ namespace ScanEngine.Updator
 					oUpdateProgressClass.Progress = progress;
 					oUpdateProgressClass.ScanItem = scanItem;
 					oUpdateProgressClass.StartTime = DateTime.Now;
-					y4xKBQpMJK(oUpdateProgressClass);
+					UpdateProgressEvent(oUpdateProgressClass);
 				}
 			}
 			catch (Exception ex)
@@ -159,7 +159,7 @@ namespace ScanEngine.Updator
 
 		internal void RaiseTotalInitialized(string message, string scanItem, int maxCount, int progress, bool printOnNewLine)
 		{
-			if (mVuK7To5Cj != null && _RaiseEvents)
+			if (UpdateTotalInitializedEvent != null && _RaiseEvents)
 			{
 				if (oUpdateProgressClass == null)
 				{
@@ -172,13 +172,13 @@ namespace ScanEngine.Updator
 				oUpdateProgressClass.Progress = progress;
 				oUpdateProgressClass.ScanItem = scanItem;
 				oUpdateProgressClass.StartTime = DateTime.Now;
-				lfFK3bgsCF(oUpdateProgressClass);
+				UpdateTotalInitializedEvent(oUpdateProgressClass, printOnNewLine);
 			}
 		}
 
 		internal void RaiseTotalProgress(string message, string scanItem, int maxCount, int progress, bool printOnNewLine)
 		{
-			if (lfFK3bgsCF != null && _RaiseEvents)
+			if (UpdateTotalProgressEvent != null && _RaiseEvents)
 			{
 				if (oUpdateProgressClass == null)
 				{
@@ -191,7 +191,7 @@ namespace ScanEngine.Updator
 				oUpdateProgressClass.Progress = progress;
 				oUpdateProgressClass.ScanItem = scanItem;
 				oUpdateProgressClass.StartTime = DateTime.Now;
-				lfFK3bgsCF(oUpdateProgressClass);
+				UpdateTotalProgressEvent(oUpdateProgressClass);
 			}
 		}
 
@@ -204,9 +204,9 @@ namespace ScanEngine.Updator
 				// kept. The caller gets false.
 				if (!cWin32APIs.IsMinDiskAvalaible(200ul))
 				{
-					if (uKuKZPjE5c != null)
+					if (UpdateFinishedEvent != null)
 					{
-						uKuKZPjE5c(
+						UpdateFinishedEvent(
 							cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(872769242 ^
 							                                                                        873707618)), true,
 							false);
@@ -216,7 +216,7 @@ namespace ScanEngine.Updator
 				}
 				else
 				{
-					DirectoryInfo directoryInfo = new DirectoryInfo(cGlobal.QVhFoRfE9O);
+					DirectoryInfo directoryInfo = new DirectoryInfo(cGlobal.SPYWARE_PARAMETERS_SQL_LOCAL_FOLDER);
 					// Files matching the pattern are removed before new ones are written. A file
 					// that cannot be deleted is logged and skipped, and the rest are still
 					// processed.
@@ -242,132 +242,132 @@ namespace ScanEngine.Updator
 						}
 					}
 
-					if (nRtKdseKhN != null)
+					if (UpdateInstallStatusEvent != null)
 					{
-						nRtKdseKhN(string.Format(
+						UpdateInstallStatusEvent(string.Format(
 							cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(
 								-1057532355 ^ -1058914371))), false);
 					}
 
-					// All sets are written out before any of them is cleared below. Moving a Clear
-					// above its Serialize call would write empty data.
-					oSerializer.SerializeDataFromDB<string>(cEnums.eDbType.Cookies, ref uZtKnRMfJ1);
-					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.FilePaths, ref F8PK1qUN9h);
-					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.FileSignature, ref bOgKaUcb05);
-					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.Folders, ref sFhK2hm5Nn);
-					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.Md5, ref mcwKQEGavp);
-					oSerializer.SerializeDataFromDB<string>(cEnums.eDbType.Registry, ref j0GKUevq2X);
-					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.DigSign, ref NOXK5eTeHW);
-					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.SetupSign, ref liZKipItNk);
-					oSerializer.SerializeDataFromDB<string>(cEnums.eDbType.StrSetupSign, ref eAUKL9BBW7);
-					oSerializer.SerializeDataFromDB<string>(cEnums.eDbType.FilePathFIX, ref AekKu01ED3);
-					if (nRtKdseKhN != null)
+					// Each type's stored file is rebuilt from its database table before the sets
+					// are cleared below.
+					oSerializer.SerializeDataFromDB<string>(cEnums.eDbType.Cookies);
+					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.FilePaths);
+					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.FileSignature);
+					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.Folders);
+					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.Md5);
+					oSerializer.SerializeDataFromDB<string>(cEnums.eDbType.Registry);
+					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.DigSign);
+					oSerializer.SerializeDataFromDB<ulong>(cEnums.eDbType.SetupSign);
+					oSerializer.SerializeDataFromDB<string>(cEnums.eDbType.StrSetupSign);
+					oSerializer.SerializeDataFromDB<string>(cEnums.eDbType.FilePathFIX);
+					if (UpdateInstallStatusEvent != null)
 					{
-						nRtKdseKhN(string.Format(
+						UpdateInstallStatusEvent(string.Format(
 							cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(
 								298707783 >> 3 ^ 36492520))), false);
 					}
 
 					// Each Clear is guarded because a set may never have been loaded.
-					if (sGbKCAVGwF != null)
+					if (_ldicFileTypesMeta != null)
 					{
-						sGbKCAVGwF.Clear();
+						_ldicFileTypesMeta.Clear();
 					}
 
-					if (PSPKP4OvC2 != null)
+					if (_ldicGeneralKeys != null)
 					{
-						PSPKP4OvC2.Clear();
+						_ldicGeneralKeys.Clear();
 					}
 
-					if (dXHKoXRq8Z != null)
+					if (_ldicRespKeys != null)
 					{
-						dXHKoXRq8Z.Clear();
+						_ldicRespKeys.Clear();
 					}
 
-					if (dZlKgDbuKF != null)
+					if (_ldicRespKeysMeta != null)
 					{
-						dZlKgDbuKF.Clear();
+						_ldicRespKeysMeta.Clear();
 					}
 
-					if (NjrKj964cq != null)
+					if (_ldicFileTypes != null)
 					{
-						NjrKj964cq.Clear();
+						_ldicFileTypes.Clear();
 					}
 
-					if (mkdKvbiRCE != null)
+					if (_ldicGeneralMD5Keys != null)
 					{
-						mkdKvbiRCE.Clear();
+						_ldicGeneralMD5Keys.Clear();
 					}
 
-					if (DifKM0TLZt != null)
+					if (_ldicFileTypesPriv != null)
 					{
-						DifKM0TLZt.Clear();
+						_ldicFileTypesPriv.Clear();
 					}
 
-					if (BV7Ke9OT0u != null)
+					if (_ldicRespKeysPriv != null)
 					{
-						BV7Ke9OT0u.Clear();
+						_ldicRespKeysPriv.Clear();
 					}
 
-					if (OMwKYadYNU != null)
+					if (_ldicFileTypesMetaPriv != null)
 					{
-						OMwKYadYNU.Clear();
+						_ldicFileTypesMetaPriv.Clear();
 					}
 
-					if (uZtKnRMfJ1 != null)
+					if (_ldicFileTypesMetaExtra != null)
 					{
-						uZtKnRMfJ1.Clear();
+						_ldicFileTypesMetaExtra.Clear();
 					}
 
-					if (bOgKaUcb05 != null)
+					if (_ldicGeneralKeysExtra != null)
 					{
-						bOgKaUcb05.Clear();
+						_ldicGeneralKeysExtra.Clear();
 					}
 
-					if (sFhK2hm5Nn != null)
+					if (_ldicRespKeysExtra != null)
 					{
-						sFhK2hm5Nn.Clear();
+						_ldicRespKeysExtra.Clear();
 					}
 
-					if (j0GKUevq2X != null)
+					if (_ldicRespKeysMetaExtra != null)
 					{
-						j0GKUevq2X.Clear();
+						_ldicRespKeysMetaExtra.Clear();
 					}
 
-					if (F8PK1qUN9h != null)
+					if (_ldicFileTypesExtra != null)
 					{
-						F8PK1qUN9h.Clear();
+						_ldicFileTypesExtra.Clear();
 					}
 
-					if (mcwKQEGavp != null)
+					if (_ldicGeneralMD5KeysExtra != null)
 					{
-						mcwKQEGavp.Clear();
+						_ldicGeneralMD5KeysExtra.Clear();
 					}
 
-					if (NOXK5eTeHW != null)
+					if (_ldicGeneralKeysPriv != null)
 					{
-						NOXK5eTeHW.Clear();
+						_ldicGeneralKeysPriv.Clear();
 					}
 
-					if (liZKipItNk != null)
+					if (_ldicGeneralMD5KeysPriv != null)
 					{
-						liZKipItNk.Clear();
+						_ldicGeneralMD5KeysPriv.Clear();
 					}
 
-					if (eAUKL9BBW7 != null)
+					if (_ldicRespKeysMetaPriv != null)
 					{
-						eAUKL9BBW7.Clear();
+						_ldicRespKeysMetaPriv.Clear();
 					}
 
 					// The sets are set to null after clearing so that later code sees them as not
 					// loaded rather than as empty.
-					this.OMwKYadYNU = (sGbKCAVGwF = (dZlKgDbuKF = (this.uZtKnRMfJ1 = (this.j0GKUevq2X = null))));
-					this.PSPKP4OvC2 = (dXHKoXRq8Z = (mkdKvbiRCE = null));
-					this.NjrKj964cq = null;
-					BV7Ke9OT0u = (DifKM0TLZt = null);
-					eAUKL9BBW7 = null;
-					bOgKaUcb05 = (mcwKQEGavp = (F8PK1qUN9h = (sFhK2hm5Nn = null)));
-					liZKipItNk = (NOXK5eTeHW = null);
+					this._ldicFileTypesMetaPriv = (_ldicFileTypesMeta = (_ldicRespKeysMeta = (this._ldicFileTypesMetaExtra = (this._ldicRespKeysMetaExtra = null))));
+					this._ldicGeneralKeys = (_ldicRespKeys = (_ldicGeneralMD5Keys = null));
+					this._ldicFileTypes = null;
+					_ldicRespKeysPriv = (_ldicFileTypesPriv = null);
+					_ldicRespKeysMetaPriv = null;
+					_ldicGeneralKeysExtra = (_ldicGeneralMD5KeysExtra = (_ldicFileTypesExtra = (_ldicRespKeysExtra = null)));
+					_ldicGeneralMD5KeysPriv = (_ldicGeneralKeysPriv = null);
 					// Collects straight away to give back the memory the cleared sets held.
 					GC.Collect();
 				}
@@ -457,7 +457,7 @@ namespace ScanEngine.Updator
 
 		internal bool IsSerializedFileAvailable(cEnums.eDbType dbType)
 		{
-			return File.Exists(Path.Combine(cGlobal.QVhFoRfE9O,
+			return File.Exists(Path.Combine(cGlobal.SPYWARE_PARAMETERS_SQL_LOCAL_FOLDER,
 				dbType + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1906651211 +
 				                                                                    -890961319) ^
 				                                                         1495862674)));
@@ -501,7 +501,7 @@ namespace ScanEngine.Updator
 						sQLiteDataAdapter.Fill(dataSet2);
 						if (items == null)
 						{
-							if (cGlobal.ceAq8wJUf8.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
+							if (cGlobal.LoadConfiguration.Equals(cEnums.eLoadConfiguration.BEST_APPLICATION_PERFORMANCE))
 							{
 								items = new HashSet<T>();
 							}

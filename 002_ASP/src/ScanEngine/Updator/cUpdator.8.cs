@@ -7,11 +7,6 @@ using System.Windows.Forms;
 using Xceed.Compression;
 using Xceed.Zip;
 using ScanEngine.Core;
-using ScanEngine.Engine;
-using ScanEngine.Helper;
-using ScanEngine.Logger;
-using ScanEngine.Scanner;
-using ScanEngine.Scanner.Heuristic;
 #endregion Namespaces
 namespace ScanEngine.Updator {
 public partial class cUpdator {
@@ -51,7 +46,7 @@ public partial class cUpdator {
 	/// <summary>
 	/// Holds the latest update details together with the time of the last check.
 	/// </summary>
-	public class cUpdateAvaiableDetails {
+	public partial class cUpdateAvaiableDetails {
 		#region Properties
 		public string IniDetails { get; set; } // Ini details if theres a new update
 

@@ -43,6 +43,8 @@ namespace ScanEngine.Updator
 
 		private string updateVersion;
 
+		private string sArchivePassword;
+
 		private Thread updateCheckThread;
 
 		private int minThreads;

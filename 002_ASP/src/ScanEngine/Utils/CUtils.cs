@@ -54,7 +54,7 @@ namespace ScanEngine.Utils
             cEnums.eOS eoperatingSystem = cEnums.eOS.other;
             try
             {
-                string sOS = ScanEngine.Utils.OSVersionInfo.Name.ToString();
+                string sOS = ScanEngine.Utils.OSInfo.Name.ToString();
                 switch (sOS)
                 {
                     case "Microsoft Windows 10":

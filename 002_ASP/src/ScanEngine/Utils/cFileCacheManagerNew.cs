@@ -1,5 +1,4 @@
 using System;
-using Scan;
 using System.Text.RegularExpressions;
 
 namespace ScanEngine.Utils

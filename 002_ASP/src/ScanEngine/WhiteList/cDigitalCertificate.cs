@@ -5,6 +5,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Linq;
 using System.IO;
 using h1IEqIOPtwuDa1ZBuK5Y;
+using ScanDll;
 
 namespace ScanEngine.WhiteList
 {
@@ -330,7 +331,7 @@ namespace ScanEngine.WhiteList
         { 
             try
             {
-                return VerifyDigitalSignature.Validate(sFilePath);
+                return HasVerifiedSignature(sFilePath);
 
             }
             catch (Exception)

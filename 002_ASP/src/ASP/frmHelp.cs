@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace ASP
+{
+    /// <summary>
+    /// The help menu.
+    /// </summary>
+    public partial class frmHelp : Form
+    {
+    }
+}

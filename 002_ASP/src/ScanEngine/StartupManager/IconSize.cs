@@ -1,0 +1,8 @@
+namespace ScanEngine.StartupManager
+{
+    public enum IconSize
+    {
+        Large,
+        Small,
+    }
+}
