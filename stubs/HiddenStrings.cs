@@ -114,7 +114,7 @@ namespace SystemProtector
 	{
 		public static string SP_PhoneNoSubscription { get { return "SP_PhoneNoSubscription"; } }
 		public static string SP_UploadNumber { get { return "SP_UploadNumber"; } }
-		public static string SP_chrForwardSlash { get { return "SP_chrForwardSlash"; } }
+		public static string SP_chrForwardSlash { get { return "/"; } }
 		public static string SP_str_CheckDownloadedUpdateException { get { return "SP_str_CheckDownloadedUpdateException"; } }
 		public static string SP_str_DnldInProgress { get { return "SP_str_DnldInProgress"; } }
 		public static string SP_str_Dnld_Aborted { get { return "SP_str_Dnld_Aborted"; } }

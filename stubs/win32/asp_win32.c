@@ -260,6 +260,18 @@ int SHGetFolderPath(void *hwnd, int csidl, void *token, uint32_t flags, char *pa
     return (int)0x80004005; /* E_FAIL */
 }
 
+/* The same folders as SHGetFolderPath, as UTF-16 (the caller asks for CharSet.Unicode). */
+int SHGetSpecialFolderPathW(void *hwnd, wchar16 *path, int csidl, int create)
+{
+    char buf[260];
+    if (SHGetFolderPath(hwnd, csidl, NULL, 0, buf) != 0) return 0;
+    path[to16(buf, (uint32_t)strlen(buf), path, 259)] = 0;
+    return 1;
+}
+
+/* No shell icons here: no information, no icon. */
+intptr_t SHGetFileInfo(const char *path, uint32_t attrs, void *info, uint32_t size, uint32_t flags) { return 0; }
+
 /* ---- kernel32 ---- */
 
 /* No 8.3 names here: the short form of a path is the path itself. */

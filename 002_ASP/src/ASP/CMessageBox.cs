@@ -415,11 +415,11 @@ namespace ASP
         {
             try
             {
-                if (SingdleonDLLCall.GetSingdleon().MOMHandler != null)
+                if (Program.MainForm != null)
                 {
                     Form _f = thisForm;
 
-                    SingdleonDLLCall.GetSingdleon().MOMHandler.Progress_Show(_f, false);
+                    Program.MainForm.Progress_Show(_f, false);
                 }
             }
             catch (Exception ex) {  }
@@ -881,9 +881,9 @@ namespace ASP
 
                 // The result has been recorded by this point. When the overlay handler exists, it
                 // gets focus back and the dimming is removed.
-                if (SingdleonDLLCall.GetSingdleon().MOMHandler != null)
+                if (Program.MainForm != null)
                 {
-                    SingdleonDLLCall.GetSingdleon().MOMHandler.Activate();
+                    Program.MainForm.Activate();
                     closeMsgBox();
                 }
             }
@@ -907,9 +907,9 @@ namespace ASP
             {
                 ((cMultiResButton)sender).Parent.Parent.Parent.Parent.Dispose();
             }
-            if (SingdleonDLLCall.GetSingdleon().MOMHandler != null)
+            if (Program.MainForm != null)
             {
-                SingdleonDLLCall.GetSingdleon().MOMHandler.Activate();
+                Program.MainForm.Activate();
                 closeMsgBox();
             }
         }
@@ -923,11 +923,11 @@ namespace ASP
             Form _f = thisForm;
             if (oOwnerMain == null)
             {
-                SingdleonDLLCall.GetSingdleon().MOMHandler.Progress_Close(_f);
+                Program.MainForm.Progress_Close(_f);
             }
             else if (oOwnerMain != null && oOwnerMain is frmMain)
             {
-                SingdleonDLLCall.GetSingdleon().MOMHandler.Progress_Close(_f);
+                Program.MainForm.Progress_Close(_f);
             }
             else
                 _f.Close();
@@ -949,9 +949,9 @@ namespace ASP
             {
                 ((cMultiResButton)sender).Parent.Parent.Parent.Parent.Dispose();
             }
-            if (SingdleonDLLCall.GetSingdleon().MOMHandler != null)
+            if (Program.MainForm != null)
             {
-                SingdleonDLLCall.GetSingdleon().MOMHandler.Activate();
+                Program.MainForm.Activate();
                 closeMsgBox();
             }
         }
@@ -972,9 +972,9 @@ namespace ASP
             {
                 ((cMultiResButton)sender).Parent.Parent.Parent.Parent.Dispose();
             }
-            if (SingdleonDLLCall.GetSingdleon().MOMHandler != null)
+            if (Program.MainForm != null)
             {
-                SingdleonDLLCall.GetSingdleon().MOMHandler.Activate();
+                Program.MainForm.Activate();
                 closeMsgBox();
             }
 
@@ -998,9 +998,9 @@ namespace ASP
                 ((cMultiResButton)sender).Parent.Parent.Parent.Parent.Dispose();
 
             }
-            if (SingdleonDLLCall.GetSingdleon().MOMHandler != null)
+            if (Program.MainForm != null)
             {
-                SingdleonDLLCall.GetSingdleon().MOMHandler.Activate();
+                Program.MainForm.Activate();
                 closeMsgBox();
             }
 
@@ -1023,9 +1023,9 @@ namespace ASP
                 ((cMultiResButton)sender).Parent.Parent.Parent.Parent.Dispose();
 
             }
-            if (SingdleonDLLCall.GetSingdleon().MOMHandler != null)
+            if (Program.MainForm != null)
             {
-                SingdleonDLLCall.GetSingdleon().MOMHandler.Activate();
+                Program.MainForm.Activate();
                 closeMsgBox();
             }
 
@@ -1049,9 +1049,9 @@ namespace ASP
                 ((cMultiResButton)sender).Parent.Parent.Parent.Parent.Dispose();
 
             }
-            if (SingdleonDLLCall.GetSingdleon().MOMHandler != null)
+            if (Program.MainForm != null)
             {
-                SingdleonDLLCall.GetSingdleon().MOMHandler.Activate();
+                Program.MainForm.Activate();
                 closeMsgBox();
 
             }
@@ -1098,9 +1098,9 @@ namespace ASP
             {
                 oResult = DialogResult.Cancel;
             }
-            if (SingdleonDLLCall.GetSingdleon().MOMHandler != null)
+            if (Program.MainForm != null)
             {
-                SingdleonDLLCall.GetSingdleon().MOMHandler.Activate();
+                Program.MainForm.Activate();
                 closeMsgBox();
             }
         }

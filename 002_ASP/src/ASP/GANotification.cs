@@ -11,7 +11,6 @@ using ScanEngine.Utils;
 using System.Windows.Forms;
 using ScanEngine;
 using ScanEngine.Core;
-using Resources;
 using System.Diagnostics;
 using System.Security.Principal;
 
@@ -652,7 +651,7 @@ namespace ASP
     }
 }
 
-namespace Resources
+namespace ASP
 {
     class ConfigKeys
     {

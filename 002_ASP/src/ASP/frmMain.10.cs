@@ -31,7 +31,7 @@ namespace ASP
                 // in LanguageDetails exactly, or the lookup below throws and the catch only logs
                 // it.
                 var NewLanguage = e.ClickedItem.Text;
-                s2oWSv7wn3.Hide();
+                cmsMain.Hide();
                 
                 // This check ignores case, but the lookup below is case-sensitive.
                 if (cGlobal.oScanSettings.CurrentLangSettings.DisplayName.ToLower() == NewLanguage.ToLower())
@@ -68,7 +68,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.qDRW1eYc59.WriteToFile(string.Format("Error Occured in {0}> {1}, Method: {2}", this.Name, ex.Message, "ChangeUILanguage"));
+                this.utils.WriteToFile(string.Format("Error Occured in {0}> {1}, Method: {2}", this.Name, ex.Message, "ChangeUILanguage"));
             }
         }
 
@@ -102,7 +102,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.qDRW1eYc59.WriteToFile(string.Format("Error Occured in {0}> {1}, Method: {2}", this.Name, ex.Message, "DownloadPowerBundleUpdates"));
+                this.utils.WriteToFile(string.Format("Error Occured in {0}> {1}, Method: {2}", this.Name, ex.Message, "DownloadPowerBundleUpdates"));
             }
         }
 
@@ -146,7 +146,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.qDRW1eYc59.WriteToFile(string.Format("Error Occured in {0}> {1}, Method: {2}", this.Name, ex.Message, "webMainWindow_PreviewKeyDown"));
+                this.utils.WriteToFile(string.Format("Error Occured in {0}> {1}, Method: {2}", this.Name, ex.Message, "webMainWindow_PreviewKeyDown"));
             }
         }
 
@@ -160,7 +160,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.qDRW1eYc59.WriteToFile(string.Format("Error Occured in {0}> {1}, Method: {2}", this.Name, ex.Message, "wm_help_Click"));
+                this.utils.WriteToFile(string.Format("Error Occured in {0}> {1}, Method: {2}", this.Name, ex.Message, "wm_help_Click"));
             }
         }
 
@@ -194,7 +194,7 @@ namespace ASP
             {
                 SizeInMb = cGlobal.MinimumHardDiskSpaceRequired;
             }
-            if (!ScanEngine.Core.cWin32APIs.IsMinDiskAvalaible(Directory.GetDirectoryRoot(this.qDRW1eYc59.getAppDataApplicationPath()), SizeInMb))
+            if (!ScanEngine.Core.cWin32APIs.IsMinDiskAvalaible(Directory.GetDirectoryRoot(this.utils.getAppDataApplicationPath()), SizeInMb))
             {
                 // With bCloseApp the process ends here with code 1 after the message, so the
                 // return below is reached only when bCloseApp is false.
@@ -500,7 +500,7 @@ namespace ASP
                                                         oSettingsUI.UpdFrmMain.infobarException.CanClick = true;
 
                                                         oSettingsUI.UpdFrmMain.infobarException.Text = cResourceManager.LoadString("PreparingUpdatesDownload");
-                                                        this.qDRW1eYc59.WriteToDebugLogFile(this.Name + " : preparing for update");
+                                                        this.utils.WriteToDebugLogFile(this.Name + " : preparing for update");
                                                     }
                                                     else
                                                     {
@@ -532,7 +532,7 @@ namespace ASP
                                                     oSettingsUI.UpdFrmMain.infobarException.CanClick = true;
 
                                                     oSettingsUI.UpdFrmMain.infobarException.Text = cResourceManager.LoadString("PreparingUpdatesDownload");
-                                                    this.qDRW1eYc59.WriteToDebugLogFile(this.Name + " : preparing for update");
+                                                    this.utils.WriteToDebugLogFile(this.Name + " : preparing for update");
                                                     
                                                     break;
                                                 default:
@@ -649,7 +649,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                this.qDRW1eYc59.WriteToFile(string.Format("Error Occurd in {0}> {1}, Method: {2}", this.Name, ex.Message, "Worker_DoWork"));
+                this.utils.WriteToFile(string.Format("Error Occurd in {0}> {1}, Method: {2}", this.Name, ex.Message, "Worker_DoWork"));
             }
         }
 

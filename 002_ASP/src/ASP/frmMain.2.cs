@@ -27,25 +27,25 @@ namespace ASP
         {
             // Every timer and helper is created before InitializeComponent and the try block, so a
             // failure anywhere later in the constructor still leaves these fields non-null.
-            OCHWQGFY11 = new System.Timers.Timer();
-            qDRW1eYc59 = new CUtils();
-            mMhW2lEfge = new cSQliteFunction();
+            timerMain = new System.Timers.Timer();
+            utils = new CUtils();
+            sqliteFunction = new cSQliteFunction();
             oShowProgressTrans = new frmShowTransDialog();
             oSerializer = new cSerializer();
-            BfTWnIV1eu = new cArmadilloHelper();
+            armadilloHelper = new cArmadilloHelper();
 
-            ud6WiAKFNl = new cBrowserMonitor();
+            browserMonitor = new cBrowserMonitor();
             sSelectedMainTab = 1;
             m_CurrentLogName = string.Empty;
 
-            yR5WgZnLBF = new System.Timers.Timer();
-            rprWCYwa7o = new System.Timers.Timer();
-            LnjWM0h3Hf = new System.Timers.Timer();
-            pCIWeZw4lJ = new System.Timers.Timer();
+            timerTask1 = new System.Timers.Timer();
+            timerTask2 = new System.Timers.Timer();
+            timerTask3 = new System.Timers.Timer();
+            timerTask4 = new System.Timers.Timer();
             COMMAND_LINE_PARAM = new List<string>();
-            YQJWYu3fY4 = 1;
-            caFW9s5hQQ = new System.Windows.Forms.Timer();
-            Ai2WumAwHY = new System.Timers.Timer();
+            m_Value1 = 1;
+            formsTimer = new System.Windows.Forms.Timer();
+            timerTask5 = new System.Timers.Timer();
 
             try
             {
@@ -70,15 +70,15 @@ namespace ASP
                 {
                 }
 
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.mOMHSPUVAS = this;
-                fdDW5f3KEF = false;
-                fAQWPg3WID = true;
+                Program.MainForm = this;
+                m_bState = false;
+                m_ShowSplash = true;
                 cGlobal.wrnRbR4Blm = false;
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.hfrHFUbCt2(true);
+                ProtectionRuntime.Initialize(true);
 
                 oSettingsUI = new UserControls.ucSettings();
 
-                hynhHkY4w5();
+                CheckIfWebBrowserControlIsInstalled();
 
                 cGlobal.oScanSettings.ShowGeneralSettings();
 
@@ -91,8 +91,8 @@ namespace ASP
                     cGlobal.oScanSettings.CurrentLangSettings = cGlobal.oScanSettings.LanguageDetails.Where(p => p.NameAbbv == "en").FirstOrDefault<cLanguageSettings>();
                 else
                     cGlobal.oScanSettings.CurrentLangSettings = cGlobal.oScanSettings.LanguageDetails.Where(p => p.LangId == cGlobal.oScanSettings.LanguageID).FirstOrDefault<cLanguageSettings>();
-                x9kWaoNKjd = new cResourceManager(cGlobal.oScanSettings.CurrentLangSettings);
-                x9kWaoNKjd.LoadStringsFromIni();
+                resourceManager = new cResourceManager(cGlobal.oScanSettings.CurrentLangSettings);
+                resourceManager.LoadStringsFromIni();
 
                 // Only Windows version 6.1 runs PopulateItems synchronously on the UI thread.
                 // Every other version runs checkPrevsInstance on a new foreground thread, which
@@ -149,11 +149,11 @@ namespace ASP
                         if (cGlobal.LHFq60wRAj.Contains("U1") || cGlobal.LHFq60wRAj.Contains("u1"))
                         {
                             // The first-install download request is sent only when the signature
-                            // database version is still 0 and "IRPO" is absent. quvhfTR3f9 runs
+                            // database version is still 0 and "IRPO" is absent. SendFirstInstallRegistration runs
                             // for every U1 or u1 launch regardless.
                             if (cGlobal.DATABASE_VERSION == 0 && !cGlobal.LHFq60wRAj.Contains("IRPO"))
                                 SendFirstInstallDownloadRequest();
-                            quvhfTR3f9();
+                            SendFirstInstallRegistration(string.Empty);
                         }
                         // Only the lowercase "c1" matches. The arguments are replaced by the
                         // single entry "NO_PARAMS", so none of the option checks below match any
@@ -168,12 +168,12 @@ namespace ASP
                     }
                     if (cGlobal.LHFq60wRAj.Contains("/INVOKEDBYCA"))
                     {
-                        qDRW1eYc59.KillASPifExists();
+                        utils.KillASPifExists();
                         cGlobal.AywRXGxqhe = true;
-                        aWfWVj43JJ.Visible = false;
-                        fAQWPg3WID = false;
+                        notifyIcon.Visible = false;
+                        m_ShowSplash = false;
                         // The silent-check timer starts only when "c1" did not set wrnRbR4Blm.
-                        LnjWM0h3Hf.Enabled = !cGlobal.wrnRbR4Blm;
+                        timerTask3.Enabled = !cGlobal.wrnRbR4Blm;
                     }
                     else
                     {
@@ -183,7 +183,7 @@ namespace ASP
                             // waiting for the message loop that Application.Exit only requests.
                             // The return statement is therefore never reached after a successful
                             // exit.
-                            n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.hfrHFUbCt2(true);
+                            ProtectionRuntime.Initialize(true);
                             Application.Exit();
                             Environment.Exit(1);
                             return;
@@ -193,9 +193,9 @@ namespace ASP
                             // If a standalone install exists, the arguments are passed on joined
                             // by single spaces and this process exits. The lines after this block
                             // run only when no standalone file is present.
-                            if (File.Exists(qDRW1eYc59.GetASPStandAlonePath()))
+                            if (File.Exists(utils.GetASPStandAlonePath()))
                             {
-                                qDRW1eYc59.LaunchASPifExists(string.Join(" ", cGlobal.LHFq60wRAj.ToArray()));
+                                utils.LaunchASPifExists(string.Join(" ", cGlobal.LHFq60wRAj.ToArray()));
                                 Application.Exit();
                                 Environment.Exit(1);
                             }
@@ -203,15 +203,15 @@ namespace ASP
                             cGlobal.wrnRbR4Blm = true;
                             cGlobal.AywRXGxqhe = true;
                             LAUNCHED_FROM_STARTUP = true;
-                            aWfWVj43JJ.Visible = false;
+                            notifyIcon.Visible = false;
                             cGlobal.RdpqO8ODFg = true;
                             // This sleep blocks the constructor, and therefore the UI thread, for
                             // BrTRsq1Hod milliseconds. The log lines on either side record its
                             // start and end.
-                            qDRW1eYc59.WriteToFile("::GPO BUNDLE SCAN:: START SILENT SLEEP: " + cGlobal.BrTRsq1Hod);
+                            utils.WriteToFile("::GPO BUNDLE SCAN:: START SILENT SLEEP: " + cGlobal.BrTRsq1Hod);
                             System.Threading.Thread.Sleep(cGlobal.BrTRsq1Hod);
-                            qDRW1eYc59.WriteToFile("::GPO BUNDLE SCAN:: STOP SILENT SLEEP: " + cGlobal.BrTRsq1Hod);
-                            fAQWPg3WID = false;
+                            utils.WriteToFile("::GPO BUNDLE SCAN:: STOP SILENT SLEEP: " + cGlobal.BrTRsq1Hod);
+                            m_ShowSplash = false;
                         }
                         else
                         {
@@ -221,14 +221,14 @@ namespace ASP
                                 cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.eskipstepfunc.ToString()) ||
                                 cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estopscanrpcfunc.ToString()))
                             {
-                                fAQWPg3WID = false;
+                                m_ShowSplash = false;
                                 Application.Exit();
                                 Environment.Exit(1);
                                 return;
                             }
                             else if (cGlobal.lsASOParams.Contains(cGlobal.LHFq60wRAj[0]))
                             {
-                                fAQWPg3WID = false;
+                                m_ShowSplash = false;
                             }
                             else
                             {
@@ -240,9 +240,9 @@ namespace ASP
                                     cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartregscanrpcfunc.ToString()) ||
                                     cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartquickscanrpcfunc.ToString()) ||
                                     cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartfullscanrpcfunc.ToString()) ||
-                                    cGlobal.LHFq60wRAj.Contains("/STARTSCAN")) && File.Exists(qDRW1eYc59.GetASPStandAlonePath()))
+                                    cGlobal.LHFq60wRAj.Contains("/STARTSCAN")) && File.Exists(utils.GetASPStandAlonePath()))
                                 {
-                                    qDRW1eYc59.LaunchASPifExists(string.Join(" ", cGlobal.LHFq60wRAj.ToArray()));
+                                    utils.LaunchASPifExists(string.Join(" ", cGlobal.LHFq60wRAj.ToArray()));
                                     Application.Exit();
                                     Environment.Exit(1);
                                 }
@@ -254,9 +254,9 @@ namespace ASP
                 {
                     // Without arguments, an existing standalone install is launched with no
                     // parameters and this process exits.
-                    if (File.Exists(qDRW1eYc59.GetASPStandAlonePath()))
+                    if (File.Exists(utils.GetASPStandAlonePath()))
                     {
-                        qDRW1eYc59.LaunchASPifExists();
+                        utils.LaunchASPifExists();
                         Application.Exit();
                         Environment.Exit(1);
                     }
@@ -265,7 +265,7 @@ namespace ASP
 
                 // The splash runs on a background thread so it cannot keep the process alive. The
                 // tray menu stays disabled while the splash is up.
-                if (fAQWPg3WID == true)
+                if (m_ShowSplash == true)
                 {
                     this.Hide();
                     Thread th = new Thread(new ThreadStart(SplashScreen.ShowSplashScreen));
@@ -281,8 +281,8 @@ namespace ASP
                 });
 
 
-                x9kWaoNKjd.LoadCategoryFromIni();
-                om0hGcL7Ej();
+                resourceManager.LoadCategoryFromIni();
+                LoadLanguageMenu();
 
                 InitializeTrayAnimation();
 
@@ -303,11 +303,11 @@ namespace ASP
                 oUtilityKit = new UserControls.ucUtilityKit();
 
                 this.Text = cGlobal.GetProductNameFromDesc();
-                aWfWVj43JJ.Text = sJ2WtYrhNv.Text = "ASP" + " - " + cGlobal.GetProductNameFromDesc();
+                notifyIcon.Text = lbDistribution.Text = "ASP" + " - " + cGlobal.GetProductNameFromDesc();
                 // The window starts minimized. Which panel is visible is decided elsewhere.
                 WindowState = FormWindowState.Minimized;
                 GC.Collect();
-                this.webMainWindow.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(vWehUMTPCo);
+                this.webMainWindow.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webMainWindow_DocumentCompleted);
 
                 // Every panel below copies this location and size, so they are all stacked in the
                 // same 845x645 area starting at (226, 41).
@@ -383,43 +383,43 @@ namespace ASP
                 // All scan, infection and quarantine events are subscribed on the engine owned by
                 // oScannerUI. Replacing that engine would leave these handlers attached to the old
                 // instance.
-                oScannerUI.oScanEngine.oShowScanResultProgressEvent += new cScanEngine.delScanResultProgress(oScanEngine_oScanResultProgressEvent);
-                oScannerUI.oScanEngine.oShowScanInitializedEvent += new cScanEngine.delScanInitialized(oScanEngine_oScanInitializedEvent);
-                oScannerUI.oScanEngine.oShowScanProgressEvent += new cScanEngine.delScaningProgress(oScanEngine_oScanningProgressEvent);
-                oScannerUI.oScanEngine.oShowScanFinishedEvent += new cScanEngine.delScanFinished(oScanEngine_oScanFinishedEvent);
-                oScannerUI.oScanEngine.oShowUpdateProgress += new cScanEngine.delUpdateProgress(oWebUpdator_oUpdateProgressEvent);
-                oScannerUI.oScanEngine.oInitializeScanResultEvent += new cScanEngine.delScanInitializeResultLoad(oScanEngine_oInitializeScanResultEvent);
-                oScannerUI.oScanEngine.oScanResultLoadCompleteEvent += new cScanEngine.delScanResultLoadComplete(oScanEngine_oScanResultLoadCompleteEvent);
+                oScannerUI.oScanEngine.oShowScanResultProgressEvent += new cScanEngine.delScanResultProgress(ScannerFoundItemEvent);
+                oScannerUI.oScanEngine.oShowScanInitializedEvent += new cScanEngine.delScanInitialized(oScannerUI_BeforeUpdateAll_Event);
+                oScannerUI.oScanEngine.oShowScanProgressEvent += new cScanEngine.delScaningProgress(UpdRstScanProgress);
+                oScannerUI.oScanEngine.oShowScanFinishedEvent += new cScanEngine.delScanFinished(oScannerUI_AfterUpdateAll_Event);
+                oScannerUI.oScanEngine.oShowUpdateProgress += new cScanEngine.delUpdateProgress(ProgressChangedCallBack);
+                oScannerUI.oScanEngine.oInitializeScanResultEvent += new cScanEngine.delScanInitializeResultLoad(ScannerStatusEvent);
+                oScannerUI.oScanEngine.oScanResultLoadCompleteEvent += new cScanEngine.delScanResultLoadComplete(ScannerMessageEvent);
 
-                oScannerUI.oScanEngine.oRegistryFoundEventArgs += new cScanEngine.delRegistryInfectionFound(oScanEngine_oRegistryFoundEventArgs);
-                oScannerUI.oScanEngine.oMemoryFoundEventArgs += new cScanEngine.delMemoryInfectionFound(oScanEngine_oMemoryFoundEventArgs);
-                oScannerUI.oScanEngine.oFileFoundEventArgs += new cScanEngine.delFileInfectionFound(oScanEngine_oFileFoundEventArgs);
-                oScannerUI.oScanEngine.oCookieFoundEventArgs += new cScanEngine.delCookieInfectionFound(oScanEngine_oCookieFoundEventArgs);
-                oScannerUI.oScanEngine.oWinSettingsFoundEventArgs += new cScanEngine.delWinSettingInfectionFound(oScanEngine_oWinSettingsFoundEventArgs);
-                oScannerUI.oScanEngine.oFixFilePathFoundEventArgs += new cScanEngine.delFixFilePathInfectionFound(oScanEngine_oFixFilePathFoundEventArgs);
+                oScannerUI.oScanEngine.oRegistryFoundEventArgs += new cScanEngine.delRegistryInfectionFound(ScannerFoundRegEvent);
+                oScannerUI.oScanEngine.oMemoryFoundEventArgs += new cScanEngine.delMemoryInfectionFound(oScannerUI_MemoryDetected_Event);
+                oScannerUI.oScanEngine.oFileFoundEventArgs += new cScanEngine.delFileInfectionFound(oScannerUI_FileDetected_Event);
+                oScannerUI.oScanEngine.oCookieFoundEventArgs += new cScanEngine.delCookieInfectionFound(oScannerUI_CookieDetected_Event);
+                oScannerUI.oScanEngine.oWinSettingsFoundEventArgs += new cScanEngine.delWinSettingInfectionFound(ScannerFoundWindowsSettingsEvent);
+                oScannerUI.oScanEngine.oFixFilePathFoundEventArgs += new cScanEngine.delFixFilePathInfectionFound(oScannerUI_MemoryDetectedRegister_Event);
 
-                oScannerUI.oScanEngine.oShowQuarantineProgressEvent += new cScanEngine.delShowQuarantineProgress(oScanEngine_oShowQuarantineProgressEvent);
-                oScannerUI.oScanEngine.oShowQuarantineProgressFinishedEvent += new cScanEngine.delShowQuarantineProgressFinished(oScanEngine_oShowQuarantineProgressFinishedEvent);
+                oScannerUI.oScanEngine.oShowQuarantineProgressEvent += new cScanEngine.delShowQuarantineProgress(UpdCleanProgress);
+                oScannerUI.oScanEngine.oShowQuarantineProgressFinishedEvent += new cScanEngine.delShowQuarantineProgressFinished(OnCleanCompleted);
                 oScannerUI.oScanEngine.oAskForCompressedDelConfirmationEvent += new cScanEngine.delAskForCompressedDelConfirmation(oScanEngine_oAskForConfirmationEvent);
 
                 // System.Timers.Timer raises Elapsed on a thread-pool thread, so these handlers
                 // run off the UI thread. An interval of zero or less throws ArgumentException,
                 // which the outer catch would log, skipping the rest of the setup.
-                yR5WgZnLBF.Interval = cGlobal.Hs1RJYfrBh;
-                yR5WgZnLBF.Elapsed += new ElapsedEventHandler(yR5WgZnLBF_Elapsed);
+                timerTask1.Interval = cGlobal.Hs1RJYfrBh;
+                timerTask1.Elapsed += new ElapsedEventHandler(OnTimerRunScanner_Tick);
 
-                rprWCYwa7o.Interval = cGlobal.IOYRO8NmAI;
-                rprWCYwa7o.Elapsed += new ElapsedEventHandler(rprWCYwa7o_Elapsed);
+                timerTask2.Interval = cGlobal.IOYRO8NmAI;
+                timerTask2.Elapsed += new ElapsedEventHandler(timerTask2_Elapsed);
 
-                LnjWM0h3Hf.Interval = cGlobal.jp8R0tSbDI;
-                LnjWM0h3Hf.Elapsed += new ElapsedEventHandler(oTimerPowerBundleSilentCheck_Elapsed);
+                timerTask3.Interval = cGlobal.jp8R0tSbDI;
+                timerTask3.Elapsed += new ElapsedEventHandler(oTimerPowerBundleSilentCheck_Elapsed);
 
-                pCIWeZw4lJ.Interval = cGlobal.RBRREi7Plj;
-                pCIWeZw4lJ.Elapsed += new ElapsedEventHandler(pCIWeZw4lJ_Elapsed);
+                timerTask4.Interval = cGlobal.RBRREi7Plj;
+                timerTask4.Elapsed += new ElapsedEventHandler(asynchronousTrayMenuUpdate);
 
                 // Settings are saved after all launch-option flags above have been changed.
                 cGlobal.uKEqhQakG7.SaveSettings();
-                MD1maF3F88();
+                CleanConfiguratorFolders();
                 if (cGlobal.oScanSettings.CurrentLangSettings != null)
                 {
                     if (cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToString() == "zh-CN")
@@ -431,7 +431,7 @@ namespace ASP
             }
             catch (System.Exception Ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
+                utils.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
             }
         }
 
@@ -464,7 +464,7 @@ namespace ASP
             }
             catch (Exception Ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
+                utils.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
             }
         }
         private void OnPowerModeChanged(Microsoft.Win32.PowerModeChangedEventArgs PowerStatus)
@@ -473,7 +473,7 @@ namespace ASP
             {
                 // On resume, the code waits 5 seconds and then resumes a running scan first. Only
                 // if no scan is running does it resume an update, and only if neither is active
-                // does it start tbcWXAAoQO. RunWorkerAsync throws if that worker is still busy,
+                // does it start bgWorker5. RunWorkerAsync throws if that worker is still busy,
                 // and the catch logs it.
                 switch (PowerStatus.Mode)
                 {
@@ -490,7 +490,7 @@ namespace ASP
                         }
                         else if (!cGlobal.UsNZG66igr())
                         {
-                            tbcWXAAoQO.RunWorkerAsync();
+                            bgWorker5.RunWorkerAsync();
                         }
                         break;
                     case Microsoft.Win32.PowerModes.Suspend:
@@ -509,7 +509,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}:{1}", this, ex.Message));
+                utils.WriteToFile(string.Format("{0}:{1}", this, ex.Message));
             }
         }
 
@@ -535,7 +535,7 @@ namespace ASP
             }
             catch (Exception Ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
+                utils.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
             }
         }
 
@@ -557,7 +557,7 @@ namespace ASP
             }
             catch (Exception Ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
+                utils.WriteToFile(string.Format("{0}:{1}", this, Ex.Message));
             }
         }
     }

@@ -43,7 +43,7 @@ namespace ASP
             }
             catch (Exception exc)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} - Something went wrong in the LoadUrlForTrackingSilently method. Error {1}", this, exc.Message));
+                utils.WriteToFile(string.Format("{0} - Something went wrong in the LoadUrlForTrackingSilently method. Error {1}", this, exc.Message));
             }
         }
         #endregion
@@ -74,12 +74,12 @@ namespace ASP
                 }
                 else if (orvalue < 0)
                 {
-                    qDRW1eYc59.WriteToFile(string.Format("{0} - Something went wrong in the CheckIfWebBrowserControlIsInstalled method . Error {1}", this, orvalue));
+                    utils.WriteToFile(string.Format("{0} - Something went wrong in the CheckIfWebBrowserControlIsInstalled method . Error {1}", this, orvalue));
                 }
             }
             catch (Exception exc)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} -  An error occured while checking whether the Web Browser control is installed . Error {1}", this, exc.Message));
+                utils.WriteToFile(string.Format("{0} -  An error occured while checking whether the Web Browser control is installed . Error {1}", this, exc.Message));
             }
         }
 
@@ -94,7 +94,7 @@ namespace ASP
             }
             catch (Exception exc)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} - Something went wrong in the webBrowser_DocumentCompleted method. Error {1}", this, exc.Message));
+                utils.WriteToFile(string.Format("{0} - Something went wrong in the webBrowser_DocumentCompleted method. Error {1}", this, exc.Message));
             }
         }
 
@@ -105,7 +105,7 @@ namespace ASP
         {
             try
             {
-                qDRW1eYc59.WriteToFile("is ok to show moox nag");
+                utils.WriteToFile("is ok to show moox nag");
 
                 if ((cGlobal.IsSelfProtectionOn() == false))
                 {
@@ -115,8 +115,8 @@ namespace ASP
                         {
                             if (f.Visible == true && f.Name == "frmResultToasterNormal")
                             {
-                                pCIWeZw4lJ.Stop();
-                                pCIWeZw4lJ.Enabled = false;
+                                timerTask4.Stop();
+                                timerTask4.Enabled = false;
                                 return;
                             }
 
@@ -149,12 +149,12 @@ namespace ASP
                             if (nScansRemaining > 0)
                             {
                                 //Pausing the timer until the current operations are completed
-                                qDRW1eYc59.WriteToFile("**Stop tray pop up");
+                                utils.WriteToFile("**Stop tray pop up");
 
                                 // The timer is stopped before any modal dialog opens, so the next
                                 // tick cannot stack a second nag on top of this one.
-                                pCIWeZw4lJ.Stop();
-                                pCIWeZw4lJ.Enabled = false;
+                                timerTask4.Stop();
+                                timerTask4.Enabled = false;
 
 
                                 // Registered, unexpired users always get the result roster. The
@@ -371,10 +371,10 @@ namespace ASP
                             else if (nScansRemaining == 0)
                             {
                                 //When there is no scan remaining , stop the pop up
-                                pCIWeZw4lJ.Stop();
-                                pCIWeZw4lJ.Enabled = false;
+                                timerTask4.Stop();
+                                timerTask4.Enabled = false;
 
-                                qDRW1eYc59.WriteToFile("frmMain - SCAN REMAINING COUNT = 0");
+                                utils.WriteToFile("frmMain - SCAN REMAINING COUNT = 0");
 
                                 #region  USER_IS_PREMIUM_OR_TRIAL_BUT_HASNT_SCANNED
 
@@ -451,7 +451,7 @@ namespace ASP
                                 }
                                 #endregion
 
-                                qDRW1eYc59.WriteToFile("state.OkToShowMooxNags : " + okToShowMooxNags.ToString());
+                                utils.WriteToFile("state.OkToShowMooxNags : " + okToShowMooxNags.ToString());
 
                                 #region NL_ONE_TIME_SILENT__NO_INFECTION_NAG
                                 // Shown only to unregistered or expired NL installs in English,
@@ -466,7 +466,7 @@ namespace ASP
                                     //Checking if time to show NagNo infection Nag;
                                     if (cGlobal.cUserExperienceSettings.IsShown_NLNoInfection_Tray_Nag)
                                     {
-                                        qDRW1eYc59.WriteToFile("IsShown_NLNoInfection_Tray_Nag : True");
+                                        utils.WriteToFile("IsShown_NLNoInfection_Tray_Nag : True");
                                         // The number selects which of four no-infection nags to
                                         // show; any other value shows nothing. Each case only runs
                                         // when marshalling is required, so on the UI thread no nag
@@ -534,15 +534,15 @@ namespace ASP
                         {
                             // A server switch other than 1 turns the timer off. Nothing in this
                             // method turns it back on.
-                            pCIWeZw4lJ.Stop();
-                            pCIWeZw4lJ.Enabled = false;
+                            timerTask4.Stop();
+                            timerTask4.Enabled = false;
                         }
                     }
                 }
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} - Something went wrong in the updateStatus method. Error {1}", this, ex.Message));
+                utils.WriteToFile(string.Format("{0} - Something went wrong in the updateStatus method. Error {1}", this, ex.Message));
             }
         }
 
@@ -566,14 +566,14 @@ namespace ASP
                         {
                             if (f.Visible == true && f.Name == "frmResultToasterNormal")
                             {
-                                pCIWeZw4lJ.Stop();
-                                pCIWeZw4lJ.Enabled = false;
+                                timerTask4.Stop();
+                                timerTask4.Enabled = false;
                                 return;
                             }
 
                         }
-                        pCIWeZw4lJ.Stop();
-                        pCIWeZw4lJ.Enabled = false;
+                        timerTask4.Stop();
+                        timerTask4.Enabled = false;
                         var oresultToaster = new ASP.Nags.frmResultToasterNormal();
                         oresultToaster.ShowDialog();
 
@@ -593,7 +593,7 @@ namespace ASP
             }
             catch (Exception exc)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} - Something went wrong in the updateStatus method. Error {1}", this, exc.Message));
+                utils.WriteToFile(string.Format("{0} - Something went wrong in the updateStatus method. Error {1}", this, exc.Message));
             }
 
         }
@@ -609,10 +609,10 @@ namespace ASP
             try
             {
                 //When cross promo appropriate
-                fdDW5f3KEF = otoCrossPromoToBeShown();
+                m_bState = otoCrossPromoToBeShown();
                 // The cross-promo path is taken only when the last scan found nothing and
                 // LangIdentifier is 0; every other case goes to updateStatus(true).
-                if (fdDW5f3KEF && (int)cGlobal.oScanSettings.CurrentLangSettings.LangIdentifier == 0)
+                if (m_bState && (int)cGlobal.oScanSettings.CurrentLangSettings.LangIdentifier == 0)
                 {
                     updateStatus_crosspromo();
                 }
@@ -623,7 +623,7 @@ namespace ASP
             }
             catch (Exception exc)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} - Something went wrong in the asynchronousTrayMenuUpdate method. Error {1}", this, exc.Message));
+                utils.WriteToFile(string.Format("{0} - Something went wrong in the asynchronousTrayMenuUpdate method. Error {1}", this, exc.Message));
             }
         }
         #endregion
@@ -682,12 +682,12 @@ namespace ASP
                     {
                         // This is written only on XP or older systems when the DoesASOExists check
                         // passes. The value stored comes from the previous tick, because
-                        // fdDW5f3KEF is assigned only after this method returns.
-                        if (qDRW1eYc59.DoesASOExists())
+                        // m_bState is assigned only after this method returns.
+                        if (utils.DoesASOExists())
                         {
                             Registry.SetValue(string.Format("{0}\\{1}", Registry.CurrentUser.Name, cGlobal.strREG_KEY_SDM),
                             CRYPT_DRIVE_EXE_FILENAME,
-                            Convert.ToInt32(fdDW5f3KEF),
+                            Convert.ToInt32(m_bState),
                             RegistryValueKind.DWord);
                         }
                     }
@@ -696,7 +696,7 @@ namespace ASP
             }
             catch (Exception exc)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} - Something went wrong in the otoCrossPromoToBeShown method. Error {1}", this, exc.Message));
+                utils.WriteToFile(string.Format("{0} - Something went wrong in the otoCrossPromoToBeShown method. Error {1}", this, exc.Message));
             }
             return isOKToShowMooxNags;
         }
@@ -728,7 +728,7 @@ namespace ASP
             }
             catch (Exception exc)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} - Something went wrong in the oTimerPowerBundleSilentCheck_Elapsed method. Error {1}", this, exc.Message));
+                utils.WriteToFile(string.Format("{0} - Something went wrong in the oTimerPowerBundleSilentCheck_Elapsed method. Error {1}", this, exc.Message));
             }
         }
 

@@ -31,7 +31,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				this.qDRW1eYc59.WriteToFile(string.Format(cLangSupport.Get("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
+				this.utils.WriteToFile(string.Format(cLangSupport.Get("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
 			}
 		}
 
@@ -95,7 +95,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				qDRW1eYc59.WriteToFile(string.Format(cLangSupport.Get("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
+				utils.WriteToFile(string.Format(cLangSupport.Get("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
 			}
 		}
 
@@ -183,7 +183,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				qDRW1eYc59.WriteToFile(string.Format(cLangSupport.Get("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
+				utils.WriteToFile(string.Format(cLangSupport.Get("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
 			}
 			return lstr.ToArray();
 		}

@@ -75,7 +75,7 @@ namespace ASP
                                 // triggered before the scanner screen opens.
                                 if (cGlobal.hasRASFile)
                                 {
-                                    LnjWM0h3Hf.Enabled = true;
+                                    timerTask3.Enabled = true;
                                     TriggerScanButtons();
                                 }
                                 oScannerUI.UseCustomScanSettings = true;
@@ -95,7 +95,7 @@ namespace ASP
                             case cEnums.RpcFuncIdentifier.estartcleanrpcfunc:
                                 // This starts the clean worker; its completion handler then starts
                                 // the next job in the chain.
-                                hPVWNrUK7g.RunWorkerAsync();
+                                bgWorker1.RunWorkerAsync();
                                 break;
                             case cEnums.RpcFuncIdentifier.estopcleanrpcfunc:
                                 // Cleaning is only asked to stop here; the scan engine is expected
@@ -228,7 +228,7 @@ namespace ASP
                         {
                             if (cGlobal.hasRASFile)
                             {
-                                LnjWM0h3Hf.Enabled = true;
+                                timerTask3.Enabled = true;
                                 TriggerScanButtons();
                             }
                             oScannerUI.UseCustomScanSettings = true;
@@ -251,7 +251,7 @@ namespace ASP
                     {
                         cGlobal.IsAutoStartCleaning = false;
                         cGlobal.hasRASFile = false;
-                        qDRW1eYc59.WriteToFile("arg[0] -- >  " + sParams[0]);
+                        utils.WriteToFile("arg[0] -- >  " + sParams[0]);
                         if (IsControlAtFront(this.oResultScreenUI))
                         {
                             ShowWindow();
@@ -270,7 +270,7 @@ namespace ASP
                     {
                         cGlobal.IsAutoStartCleaning = false;
                         cGlobal.hasRASFile = false;
-                        qDRW1eYc59.WriteToFile("arg[0] -- >  " + sParams[0]);
+                        utils.WriteToFile("arg[0] -- >  " + sParams[0]);
                         if (IsControlAtFront(this.oResultScreenUI))
                         {
                             ShowWindow();
@@ -321,15 +321,15 @@ namespace ASP
                     }
                     else if (sParams.Length > 0 && sParams[0].ToLower() == "/podfpsfm")
                     {
-                        qDRW1eYc59.WriteToFile(sParams[0]);
-                        qDRW1eYc59.WriteToFile(sParams[0] + " -- > will get executed");
+                        utils.WriteToFile(sParams[0]);
+                        utils.WriteToFile(sParams[0] + " -- > will get executed");
                         if (cGlobal.cRegDetails.IsRegistered && !cGlobal.cRegDetails.IsExpired)
                             oShieldsUI.StopRegistryMonitor(false);
                     }
                     else if (sParams.Length > 0 && sParams[0].ToLower() == "/podfpsiem")
                     {
-                        qDRW1eYc59.WriteToFile(sParams[0]);
-                        qDRW1eYc59.WriteToFile(sParams[0] + " -- > will get executed");
+                        utils.WriteToFile(sParams[0]);
+                        utils.WriteToFile(sParams[0] + " -- > will get executed");
                         if (cGlobal.cRegDetails.IsRegistered && !cGlobal.cRegDetails.IsExpired)                                
                             oShieldsUI.InitIEHomeMonitor();                            
                     }
@@ -350,7 +350,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}.{1} :: {2}", this, "SingleInstance_OnMessageReceivedEvent(string[] sParams)", ex.Message));
+                utils.WriteToFile(string.Format("{0}.{1} :: {2}", this, "SingleInstance_OnMessageReceivedEvent(string[] sParams)", ex.Message));
             }
             finally
             {
@@ -389,7 +389,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}.{1} :: {2}", this, "IsControlAtFront(Control control)", ex.Message));
+                utils.WriteToFile(string.Format("{0}.{1} :: {2}", this, "IsControlAtFront(Control control)", ex.Message));
             }
             // False is also returned for a control with no parent and after any exception.
             return false;
@@ -400,23 +400,23 @@ namespace ASP
 
         private void bWorker_3_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            qDRW1eYc59.WriteToFile("Clean completed");
+            utils.WriteToFile("Clean completed");
             cGlobal.IsProcInProgress = false;
             // Cleaning finishing starts the next background job in the chain.
-            LKPWw74VO0.RunWorkerAsync();
+            bgWorker6.RunWorkerAsync();
         }
 
         private void bWorker_1_DoWork(object sender, DoWorkEventArgs e)
         {
             try
             {
-                qDRW1eYc59.WriteToFile("Extraction and upgrade complete");
+                utils.WriteToFile("Extraction and upgrade complete");
                 // Passing e by reference lets StartScan set the worker's result or cancel state.
                 oScannerUI.StartScan(ref  e);
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}.{1} :: {2}", this.Name, "bWorker_1_DoWork(object sender, DoWorkEventArgs e)", ex.Message));
+                utils.WriteToFile(string.Format("{0}.{1} :: {2}", this.Name, "bWorker_1_DoWork(object sender, DoWorkEventArgs e)", ex.Message));
             }
         }
 
@@ -425,7 +425,7 @@ namespace ASP
             try
             {
                 cGlobal.IsProcInProgress = false;
-                qDRW1eYc59.WriteToFile("Scan Completed");
+                utils.WriteToFile("Scan Completed");
                 // Saved results are loaded here so the screen can be redrawn and cleaning can run
                 // on them.
                 oScannerUI.oScanEngine.LoadResults();
@@ -437,17 +437,17 @@ namespace ASP
                     // Registered users who launched with "/s" go straight on to cleaning, unless
                     // the scan was stopped.
                     if (!oScannerUI.BStop && COMMAND_LINE_PARAM.Count > 0 && COMMAND_LINE_PARAM.Contains("/s"))
-                        hPVWNrUK7g.RunWorkerAsync();
+                        bgWorker1.RunWorkerAsync();
                 }
                 else if (cGlobal.commandLineFromFile.Contains("/ras") || cGlobal.commandLineFromFile.Contains("/autoclean"))
                 {
-                    qDRW1eYc59.WriteToFile("Autoclean - Initialization called from CheckForUpdates()");
+                    utils.WriteToFile("Autoclean - Initialization called from CheckForUpdates()");
                     Initialization(false);
                 }
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}.{1} :: {2}", this.Name, "bWorker_2_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)", ex.Message));
+                utils.WriteToFile(string.Format("{0}.{1} :: {2}", this.Name, "bWorker_2_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)", ex.Message));
             }
         }
 

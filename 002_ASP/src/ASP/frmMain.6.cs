@@ -71,7 +71,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                qDRW1eYc59.WriteToFile(
+                utils.WriteToFile(
                 $"Class {Name} : ScannerFoundRegEvent()\r\nException  : Exception e Message: {exception.Message}");
             }
         }
@@ -107,7 +107,7 @@ namespace ASP
             }
             catch (Exception exception)
             {
-                qDRW1eYc59.WriteToFile(
+                utils.WriteToFile(
                 $"Class {Name} : ScannerFoundRegEvent()\r\nException  : Exception e Message: {exception.Message}");
             }
         }
@@ -132,14 +132,14 @@ namespace ASP
             try
             {
                 // Any failure to show the prompt counts as "No" and resets both flags below.
-                return cMessageBox.Show(sQuestion, qDRW1eYc59.GetProductName(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question) == DialogResult.Yes;
+                return cMessageBox.Show(sQuestion, utils.GetProductName(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question) == DialogResult.Yes;
             }
             catch (Exception ex)
             {
                 Console.WriteLine("Eview: Exception >> " + ex.Message);
-                vNTWoxjQQ6 = false;
-                if (h2ZWjxKebx)
-                    h2ZWjxKebx = false;
+                s_IsBusy = false;
+                if (s_IsPending)
+                    s_IsPending = false;
                 return false;
             }
         }
@@ -157,7 +157,7 @@ namespace ASP
             int iFoundCount = oScannerUI.oScanEngine.DFinalResultList.Count((KeyValuePair<string, List<cFoundItems>> q) => q.Value.Count > 0);
             if (cGlobal.V5BRur59Ed && iFoundCount > 0)
             {
-                SUZWz5btv9.RunWorkerAsync();
+                bgWorker2.RunWorkerAsync();
                 bCleanStarted = true;
             }
             return bCleanStarted;
@@ -197,7 +197,7 @@ namespace ASP
                         }
                         if (oBeforeCleanNag.DialogResult == DialogResult.Yes)
                         {
-                            hPVWNrUK7g.RunWorkerAsync();
+                            bgWorker1.RunWorkerAsync();
                             return;
                         }
                     }
@@ -222,7 +222,7 @@ namespace ASP
                             // cancelling the dialog ends with no clean.
                             if (cGlobal.Yf2RSKe6NC)
                             {
-                                hPVWNrUK7g.RunWorkerAsync();
+                                bgWorker1.RunWorkerAsync();
                                 return;
                             }
                         }
@@ -247,7 +247,7 @@ namespace ASP
                             Progress_Close(oOneTimeReg);
                             if (cGlobal.Yf2RSKe6NC)
                             {
-                                hPVWNrUK7g.RunWorkerAsync();
+                                bgWorker1.RunWorkerAsync();
                                 return;
                             }
                         }                        
@@ -256,7 +256,7 @@ namespace ASP
                     {
                         if (cGlobal.uKEqhQakG7.GetFreeAppRegistered() == 1 && cGlobal.uKEqhQakG7.IsFreeCleanDone == 0)
                         {
-                            hPVWNrUK7g.RunWorkerAsync();
+                            bgWorker1.RunWorkerAsync();
                         }
                         // This check runs even after the worker was started just above, so a paid
                         // free clean past 24 hours still shows the expired nag.
@@ -294,7 +294,7 @@ namespace ASP
                             // stamp gives about 0 hours and starts the clean.
                             if (ParseDateToTimeInHours() < 24.0)
                             {
-                                hPVWNrUK7g.RunWorkerAsync();
+                                bgWorker1.RunWorkerAsync();
                             }
                             else
                             {
@@ -308,12 +308,12 @@ namespace ASP
                 }
                 else
                 {
-                    hPVWNrUK7g.RunWorkerAsync();
+                    bgWorker1.RunWorkerAsync();
                 }
             }
             catch (Exception ex)
             {
-                this.qDRW1eYc59.WriteToFile(string.Format("Class {0} : CleanSpywares()\r\nException: {1}", this.Name, ex.Message));
+                this.utils.WriteToFile(string.Format("Class {0} : CleanSpywares()\r\nException: {1}", this.Name, ex.Message));
             }
         }
 
@@ -426,7 +426,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("Class {0} : ShowFinshScreen()\r\nException: {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("Class {0} : ShowFinshScreen()\r\nException: {1}", this.Name, ex.Message));
             }
         }
 
@@ -442,7 +442,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("Class {0} : ShowFinshCleanedScreen()\r\nException: {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("Class {0} : ShowFinshCleanedScreen()\r\nException: {1}", this.Name, ex.Message));
             }
         }
 
@@ -469,7 +469,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("Class {0} : CreateRestorePoint()\r\nException: {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("Class {0} : CreateRestorePoint()\r\nException: {1}", this.Name, ex.Message));
             }
         }
 
@@ -529,7 +529,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("Class {0} : frmMain_Shown()\r\nException: {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("Class {0} : frmMain_Shown()\r\nException: {1}", this.Name, ex.Message));
             }
         }
 
@@ -588,7 +588,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("Class {0} : cmdTakeAction_Click()\r\nException: {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("Class {0} : cmdTakeAction_Click()\r\nException: {1}", this.Name, ex.Message));
             }
         }
 
@@ -608,7 +608,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("Class {0} : cmdTakeAction_Click()\r\nException: {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("Class {0} : cmdTakeAction_Click()\r\nException: {1}", this.Name, ex.Message));
             }
         }
 
@@ -657,7 +657,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("Class {0} : cmdTakeAction_Click()\r\nException: {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("Class {0} : cmdTakeAction_Click()\r\nException: {1}", this.Name, ex.Message));
             }
         }
 

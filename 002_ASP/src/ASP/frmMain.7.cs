@@ -26,15 +26,7 @@ namespace ASP
             try
             {
                 int FixedCount = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count);
-                int CannotRepairCount = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count(i => i.Remediation == cConstants.FIX_ACTION_LIST_ONLY_NAME));
-
-                // The label is re-centred on the UI thread because this method may run on a worker
-                // thread.
-                this.UIThread(() =>
-                {
-                    Label lblCompletedWithActions = this.GetChild(cControlNames.SCANNERUI_LBLCMPLTWACTIONS) as Label;
-                    lblCompletedWithActions.Left = (this.Width / 2 - lblCompletedWithActions.DisplayRectangle.Width / 2);
-                });
+                int CannotRepairCount = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Count(i => i.ActionPerformed == cEnums.eActionType.Quarantine_Failed));
 
                 // Counts must be set before the log is saved, because TotalItemCount and
                 // TotalThreatLevel are read from them below.
@@ -43,13 +35,13 @@ namespace ASP
                 // The log name is created only once, so a later clean in the same session
                 // overwrites the same log.
                 if (string.IsNullOrEmpty(m_CurrentLogName))
-                    m_CurrentLogName = cConstants.LOG_FILE_EXTENSION + DateTime.Now.ToString(cUtilityConstants.DATE_TIME_FORMAT_STR);
+                    m_CurrentLogName = cGlobal.UTILITY_SCAN_RESULTS_DIR + "\\" + "ScanLogs" + DateTime.Now.ToString("ddMMMyyyyhhmmss");
                 cRegistrySettings.cleanDate = DateTime.Now.ToString("MM/dd/yyyy");
 
                 oSerializer.SerializeToXML(oScannerUI.oScanEngine.DFinalResultList, m_CurrentLogName);
                 // With no items found, the saved threat level is CLEAN rather than the UI's level.
                 cGlobal.oScanSettings.SaveLastScanLogDetails(m_CurrentLogName, oScannerUI.TotalItemCount, FixedCount, true,
-                    oScannerUI.TotalItemCount > 0 ? oScannerUI.TotalThreatLevel : (int)cConstants.ThreatLevel.CLEAN,
+                    oScannerUI.TotalItemCount > 0 ? oScannerUI.TotalThreatLevel : (int)cEnums.eThreatLevel.None,
                     oScannerUI.oScanEngine.FileScanCount, oScannerUI.TimeElapsed, cGlobal.GetApplicationVersion(),
                     cGlobal.appSettings.ScanType);
                 // The stored total is read back, then this run's fixed items are added, so the
@@ -70,7 +62,7 @@ namespace ASP
                         // fix-shutdown path, and the reboot prompt is not shown.
                         if (cGlobal.bAutoFix == true && cGlobal.bIsAutoFixReboot == false)
                         {
-                            this.UIThread(ExecOnFixShutdown);
+                            this.UIThread(RequestShutDown);
                         }
                         else if (cGlobal.isShutDownPrompt)
                         {
@@ -79,15 +71,14 @@ namespace ASP
                             DialogResult dlgResult = System.Windows.Forms.DialogResult.Cancel;
                             this.UIThread(() =>
                             {
-                                dlgResult = ASP.cMessageBox.Show(string.Format(cGlobal.getDescription(cStringTableKeyNames.COMPSYSREBOOTMSG), new object[] { CentreDialog.CentreComponentName(this) }), this.GetChild(cControlNames.MAINFORM_WHERETOSHOWDIALOGS),
-                               new string[] { cGlobal.getDescription(cStringTableKeyNames.YES), cGlobal.getDescription(cStringTableKeyNames.NO) }, MessageBoxIcon.Information);
+                                dlgResult = ASP.cMessageBox.Show(this, cResourceManager.LoadString("RebootRequired"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information);
                             });
                             // The restart flag is written before shutdown, so the next start can
                             // tell that the reboot came from a registry clean.
                             if (dlgResult == System.Windows.Forms.DialogResult.Yes)
                             {
-                                qDRW1eYc59.WriteToFile(RESTART_FLAG.RESTART_REGISTRY_SCAN_CLEAN);
-                                qDRW1eYc59.SystemShutDown(4);
+                                utils.WriteToFile("Shutting down the system");
+                                utils.SystemShutDown(4);
                             }
                             else
                             {
@@ -101,14 +92,14 @@ namespace ASP
                 {
                     // Failures in the reboot handling are only logged, so the screen below is
                     // still refreshed.
-                    qDRW1eYc59.WriteToFile(string.Format("{0} : {1}", Name, ex.Message));
+                    utils.WriteToFile(string.Format("{0} : {1}", Name, ex.Message));
                 }
 
-                UpdateUI(cControlNames.SCANNERUI_APP_COMPLETED, bShowResult);
+                UpdateUI(cResourceManager.LoadString("CleanCompleted"), bShowResult);
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} : {1}", Name, ex.Message));
+                utils.WriteToFile(string.Format("{0} : {1}", Name, ex.Message));
             }
         }
 
@@ -125,7 +116,7 @@ namespace ASP
                 // caller still adds to zero.
                 if (!uint.TryParse(KeyValidator.GetUserString(KeyValidator.USERSTRINGNUMBERS.USN_REG_ERR_COUNT), out iCount))
                 {
-                    qDRW1eYc59.WriteToFile(string.Format("{0} : {1}", this , KeyValidator.USERSTRINGNUMBERS.USN_REG_ERR_COUNT ));
+                    utils.WriteToFile(string.Format("{0} : {1}", this , KeyValidator.USERSTRINGNUMBERS.USN_REG_ERR_COUNT ));
                 }
                 // The global copy is refreshed on every read, including when the read falls back
                 // to zero.
@@ -133,7 +124,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} : {1}", this, ex.Message));
+                utils.WriteToFile(string.Format("{0} : {1}", this, ex.Message));
             }
             return iCount;
         }
@@ -142,20 +133,20 @@ namespace ASP
         {
             try
             {
-            	oScannerUI.oScanEngine.RegistryInfectionCount = oScannerUI.TotalRegistryFound = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_REGISTRY).Count());
-            	oScannerUI.oScanEngine.CookiesInfectionCount = oScannerUI.TotalCookiesFound = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_COOKIES).Count());
-            	oScannerUI.oScanEngine.FileInfectionCount = oScannerUI.TotalFilesFound = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_FILE).Count());
-            	oScannerUI.oScanEngine.MemoryInfectionCount = oScannerUI.TotalMemoryFound = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_MEMORY).Count());
-            	oScannerUI.oScanEngine.WindowsSettingInfectionCount = oScannerUI.TotalWindowsSettingsFound = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_WINDOWS_SETTINGS).Count());
+            	oScannerUI.oScanEngine.RegistryInfectionCount = oScannerUI.TotalRegistryFound = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.FoundArea == cEnums.eScanArea.Registry).Count());
+            	oScannerUI.oScanEngine.CookiesInfectionCount = oScannerUI.TotalCookiesFound = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.FoundArea == cEnums.eScanArea.Cookies).Count());
+            	oScannerUI.oScanEngine.FileInfectionCount = oScannerUI.TotalFilesFound = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.FoundArea == cEnums.eScanArea.FileSystem).Count());
+            	oScannerUI.oScanEngine.MemoryInfectionCount = oScannerUI.TotalMemoryFound = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.FoundArea == cEnums.eScanArea.Memory).Count());
+            	oScannerUI.oScanEngine.WindowsSettingInfectionCount = oScannerUI.TotalWindowsSettingsFound = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.FoundArea == cEnums.eScanArea.WindowsSettings).Count());
             	// The total counts every item whose threat level is not CLEAN, across all
             	// categories. It can differ from the sum of the per-category counts above.
-            	oScannerUI.oScanEngine.TotalItemsFound = oScannerUI.TotalItemCount = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.tType != ScanEngine.Core.cConstants.ThreatLevel.CLEAN).Count());
+            	oScannerUI.oScanEngine.TotalItemsFound = oScannerUI.TotalItemCount = oScannerUI.oScanEngine.DFinalResultList.Sum(x => x.Value.Where(p => p.ThreatLevel != (int)cEnums.eThreatLevel.None).Count());
 
             	// Cookies always get the MILD level when any are found, whatever their own threat
             	// level.
             	if (oScannerUI.oScanEngine.CookiesInfectionCount > 0)
             	{
-            		oScannerUI.CookieThreatLevel = (int)ScanEngine.Core.cConstants.ThreatLevel.MILD;
+            		oScannerUI.CookieThreatLevel = (int)cEnums.eThreatLevel.Low;
             	}
 
             	if (oScannerUI.oScanEngine.RegistryInfectionCount > 0)
@@ -163,13 +154,13 @@ namespace ASP
             		// This copy holds the same list references as the result list, so it filters
             		// only keys and never changes the stored results.
             		Dictionary<string, List<ScanEngine.Core.cFoundItems>> filterResult2 = oScannerUI.oScanEngine.DFinalResultList.ToDictionary(pair => pair.Key, pair => pair.Value);
-            		filterResult2 = filterResult2.Where(pair => pair.Value.Where(t => t.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_REGISTRY).Count() > 0).ToDictionary(pair => pair.Key, pair => pair.Value);
+            		filterResult2 = filterResult2.Where(pair => pair.Value.Where(t => t.FoundArea == cEnums.eScanArea.Registry).Count() > 0).ToDictionary(pair => pair.Key, pair => pair.Value);
 
             		// Each key that holds a registry item gives the threat level of its first
             		// registry item, and the smallest of those becomes the category level. The
             		// count check above ensures the filtered dictionary is not empty, so Min does
             		// not throw.
-            		oScannerUI.RegistryThreatLevel = filterResult2.Min(p => (short)p.Value.FirstOrDefault(t => t.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_REGISTRY).threatLevel);
+            		oScannerUI.RegistryThreatLevel = filterResult2.Min(p => (short)p.Value.FirstOrDefault(t => t.FoundArea == cEnums.eScanArea.Registry).ThreatLevel);
             		filterResult2.Clear();
             		filterResult2 = null;
             	}
@@ -177,18 +168,18 @@ namespace ASP
             	if (oScannerUI.oScanEngine.FileInfectionCount > 0)
             	{
             		Dictionary<string, List<ScanEngine.Core.cFoundItems>> filterResult1 = oScannerUI.oScanEngine.DFinalResultList.ToDictionary(pair => pair.Key, pair => pair.Value);
-            		filterResult1 = filterResult1.Where(pair => pair.Value.Where(t => t.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_FILE).Count() > 0).ToDictionary(pair => pair.Key, pair => pair.Value);
+            		filterResult1 = filterResult1.Where(pair => pair.Value.Where(t => t.FoundArea == cEnums.eScanArea.FileSystem).Count() > 0).ToDictionary(pair => pair.Key, pair => pair.Value);
 
-            		oScannerUI.FileThreatLevel = filterResult1.Min(p => (short)p.Value.FirstOrDefault(t => t.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_FILE).threatLevel);
+            		oScannerUI.FileThreatLevel = filterResult1.Min(p => (short)p.Value.FirstOrDefault(t => t.FoundArea == cEnums.eScanArea.FileSystem).ThreatLevel);
             		filterResult1.Clear();
             		filterResult1 = null;
             	}
             	if (oScannerUI.oScanEngine.MemoryInfectionCount > 0)
             	{
             		Dictionary<string, List<ScanEngine.Core.cFoundItems>> filterResult3 = oScannerUI.oScanEngine.DFinalResultList.ToDictionary(pair => pair.Key, pair => pair.Value);
-            		filterResult3 = filterResult3.Where(pair => pair.Value.Where(t => t.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_MEMORY).Count() > 0).ToDictionary(pair => pair.Key, pair => pair.Value);
+            		filterResult3 = filterResult3.Where(pair => pair.Value.Where(t => t.FoundArea == cEnums.eScanArea.Memory).Count() > 0).ToDictionary(pair => pair.Key, pair => pair.Value);
 
-            		oScannerUI.TotalMemoryFound = filterResult3.Min(p => (short)p.Value.FirstOrDefault(t => t.ridType == ScanEngine.Core.cConstants.scanTypeIndex.SCAN_TYPE_MEMORY).threatLevel);
+            		oScannerUI.TotalMemoryFound = filterResult3.Min(p => (short)p.Value.FirstOrDefault(t => t.FoundArea == cEnums.eScanArea.Memory).ThreatLevel);
             		filterResult3.Clear();
             		filterResult3 = null;
             	}
@@ -196,7 +187,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0} : {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0} : {1}", this.Name, ex.Message));
             }
         }
     }

@@ -70,7 +70,7 @@ namespace ASP
                         iTotalCleanedCounts.ToString());
                 // The worker is started only after m_CurrentLogName and the last-scan DB details
                 // have been set.
-                iLyWxjO0cv.RunWorkerAsync();
+                bgWorker3.RunWorkerAsync();
                 oScannerUI.webScaner.UIThread(delegate
                 {
                     oScannerUI.webScaner.DocumentText = cGlobal.StringsHandler.LoadAndExtractHTMLFile(cEnums.HTML_FILES.SP_FINISH);
@@ -96,7 +96,7 @@ namespace ASP
                 }
                 catch (Exception ex)
                 {
-                    qDRW1eYc59.WriteToFile(string.Format(@"{0} Compelted>> Error: {1}", this.Name, ex.Message));
+                    utils.WriteToFile(string.Format(@"{0} Compelted>> Error: {1}", this.Name, ex.Message));
                 }
 
                 // bScanThreatStatus is cleared only after UpdateUI has shown the final content.
@@ -107,7 +107,7 @@ namespace ASP
 
                 // This is true only when there is at least one result group and every group's
                 // first item already has an action taken. With no results it is false.
-                fdDW5f3KEF = (oScannerUI.oScanEngine.DFinalResultList.Count > 0) &&
+                m_bState = (oScannerUI.oScanEngine.DFinalResultList.Count > 0) &&
                                     (iShownCount == 0);
 
                 // The flag reaches the registry only when CanSaveThreatStatus allows it. It is
@@ -119,7 +119,7 @@ namespace ASP
                     Registry.SetValue(
                         string.Format("{0}{1}", Registry.CurrentUser.Name, cGlobal.SP_REGPATH),
                         cGlobal.THREATS_FOUND_KEYNAME,
-                        Convert.ToInt32(fdDW5f3KEF),
+                        Convert.ToInt32(m_bState),
                         RegistryValueKind.DWord);
                 }
 
@@ -137,9 +137,9 @@ namespace ASP
                     }
                     // The privacy threat form is used only for US English when the flag is set.
                     // Every other case falls back to ShowWindow(false).
-                    if (fdDW5f3KEF && cGlobal.oScanSettings.CurrentLangSettings.LangIdentifier == cEnums.eLanguages.ENGLISH_US)
+                    if (m_bState && cGlobal.oScanSettings.CurrentLangSettings.LangIdentifier == cEnums.eLanguages.ENGLISH_US)
                     {
-                        fdDW5f3KEF = true;
+                        m_bState = true;
                         ShowPrivacyThreatForm();
 
                     }
@@ -165,7 +165,7 @@ namespace ASP
             {
                 // Any failure in the steps above is logged and not rethrown, so the caller carries
                 // on.
-                qDRW1eYc59.WriteToFile(string.Format(@"{0} Completed>> Error: {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format(@"{0} Completed>> Error: {1}", this.Name, ex.Message));
             }
         }
 
@@ -202,7 +202,7 @@ namespace ASP
                         {
                             // Any earlier output is deleted first, so a netp.exe run that writes
                             // nothing leaves sVirusLogXml empty rather than holding stale text.
-                            string sscript = Path.Combine(qDRW1eYc59.getAppDataApplicationPath(), "Internetconnectivity.txt");
+                            string sscript = Path.Combine(utils.getAppDataApplicationPath(), "Internetconnectivity.txt");
                             if (System.IO.File.Exists(sscript))
                             {
                                 System.IO.File.Delete(sscript);
@@ -224,7 +224,7 @@ namespace ASP
                             }
                             catch (Exception Ex)
                             {
-                                qDRW1eYc59.WriteToFile(String.Format(@"{0}  {1}", this, Ex.Message));
+                                utils.WriteToFile(String.Format(@"{0}  {1}", this, Ex.Message));
                             }
                             finally
                             {
@@ -237,7 +237,7 @@ namespace ASP
                         }
                         catch (Exception ex)
                         {
-                            qDRW1eYc59.WriteToFile("Writing the internet connectivity log Content " + ex.Message);
+                            utils.WriteToFile("Writing the internet connectivity log Content " + ex.Message);
                         }
                     }
                     if (cGlobal.bSendStartupManagerLog)
@@ -262,7 +262,7 @@ namespace ASP
                         }
                         catch (Exception ex)
                         {
-                            qDRW1eYc59.WriteToFile("Getting installed products details" + ex.Message);
+                            utils.WriteToFile("Getting installed products details" + ex.Message);
                         }
                     }
 
@@ -285,7 +285,7 @@ namespace ASP
                         // when there is no extension.
                         string tempLogFilePath = sFullLogFilePath;
                         if (!tempLogFilePath.Contains("\\"))
-                            tempLogFilePath = Path.Combine(qDRW1eYc59.getUserAppDataLogPath(), sFullLogFilePath);
+                            tempLogFilePath = Path.Combine(utils.getUserAppDataLogPath(), sFullLogFilePath);
                         if (string.IsNullOrEmpty(Path.GetExtension(tempLogFilePath)))
                             tempLogFilePath = tempLogFilePath + ".xml";
                         if (File.Exists(tempLogFilePath))
@@ -293,7 +293,7 @@ namespace ASP
                     }
                     catch (Exception ex)
                     {
-                        qDRW1eYc59.WriteToFile(string.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: {1}", this.Name, ex.Message));
+                        utils.WriteToFile(string.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: {1}", this.Name, ex.Message));
                     }
 
                 }
@@ -319,19 +319,19 @@ namespace ASP
                     }
                     else
                     {
-                        qDRW1eYc59.WriteToFile(String.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: Could not read AV Data from DB", this.Name));
+                        utils.WriteToFile(String.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: Could not read AV Data from DB", this.Name));
                     }
                 }
                 else
                 {
-                    qDRW1eYc59.WriteToFile(String.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: Could not send Log Via WebService because no log file was found.", this.Name));
+                    utils.WriteToFile(String.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: Could not send Log Via WebService because no log file was found.", this.Name));
                 }
 
                 dFinalResultList_New = null;
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(String.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: {1}", this.Name, ex.Message));
+                utils.WriteToFile(String.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: {1}", this.Name, ex.Message));
             }
         }
 
@@ -444,7 +444,7 @@ namespace ASP
                         }
                         catch (Exception ex)
                         {
-                            qDRW1eYc59.WriteToFile(String.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: {1}", this.Name, ex.Message));
+                            utils.WriteToFile(String.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: {1}", this.Name, ex.Message));
                         }
                     }
                 }
@@ -495,7 +495,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(String.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: {1}", this.Name, ex.Message));
+                utils.WriteToFile(String.Format(@"{0} CompareCurrentLogWithOldLogs>> Error: {1}", this.Name, ex.Message));
             }
 
             return dFinalResultList_New;

@@ -152,7 +152,7 @@ namespace ASP
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = UpdateScanProgress; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = UpdateScanProgress; Message = {1}", this.Name, ex.Message));
             }
 
         }
@@ -201,7 +201,7 @@ namespace ASP
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = UpdateCleaningProgress; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = UpdateCleaningProgress; Message = {1}", this.Name, ex.Message));
             }
         }
 
@@ -264,7 +264,7 @@ namespace ASP
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = UpdateCleaningProgress; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = UpdateCleaningProgress; Message = {1}", this.Name, ex.Message));
             }
         }
 
@@ -326,10 +326,10 @@ namespace ASP
         /// </summary>
         public void InitializeTrayAnimation()
         {
-            this.aWfWVj43JJ.Icon = new Icon(ASP.Properties.Resources.ASP, new Size(16, 16));
-            YQJWYu3fY4 = 1;
-            Ai2WumAwHY.Interval = 300;  // 0.3 second
-            Ai2WumAwHY.Elapsed += new System.Timers.ElapsedEventHandler(tTimerImage_Tick);
+            this.notifyIcon.Icon = new Icon(ASP.Properties.Resources.ASP, new Size(16, 16));
+            m_Value1 = 1;
+            timerTask5.Interval = 300;  // 0.3 second
+            timerTask5.Elapsed += new System.Timers.ElapsedEventHandler(tTimerImage_Tick);
         }
 
         /// <summary>
@@ -338,20 +338,20 @@ namespace ASP
         /// </summary>
         private void tTimerImage_Tick(object sender, System.Timers.ElapsedEventArgs e)
         {
-            if (YQJWYu3fY4 == 1)
+            if (m_Value1 == 1)
             {
-                aWfWVj43JJ.Icon = ASP.Properties.Resources._2;
-                YQJWYu3fY4 = 2;
+                notifyIcon.Icon = ASP.Properties.Resources._2;
+                m_Value1 = 2;
             }
-            else if (YQJWYu3fY4 == 2)
+            else if (m_Value1 == 2)
             {
-                aWfWVj43JJ.Icon = ASP.Properties.Resources._3;
-                YQJWYu3fY4 = 3;
+                notifyIcon.Icon = ASP.Properties.Resources._3;
+                m_Value1 = 3;
             }
             else
             {
-                aWfWVj43JJ.Icon = ASP.Properties.Resources._1;
-                YQJWYu3fY4 = 1;
+                notifyIcon.Icon = ASP.Properties.Resources._1;
+                m_Value1 = 1;
             }
 
         }
@@ -376,16 +376,16 @@ namespace ASP
 
                     ShowNotifyIcon(3, ScanEngine.cGlobal.GetProductNameFromDesc(), sResString, System.Windows.Forms.ToolTipIcon.Info);
 
-                    YQJWYu3fY4 = 1;
-                    aWfWVj43JJ.Text = sResString;
-                    aWfWVj43JJ.Visible = true;
+                    m_Value1 = 1;
+                    notifyIcon.Text = sResString;
+                    notifyIcon.Visible = true;
 
-                    Ai2WumAwHY.Enabled = true;      //Enable Timer
+                    timerTask5.Enabled = true;      //Enable Timer
                 }
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = StartTrayAnimation; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = StartTrayAnimation; Message = {1}", this.Name, ex.Message));
             }
         }
 
@@ -397,14 +397,14 @@ namespace ASP
         {
             try
             {
-                Ai2WumAwHY.Enabled = false;
-                aWfWVj43JJ.Text = minimizedToTray == true ? cResourceManager.LoadString(cEnums.eResourceStrings.sAppSingleCaption) :
+                timerTask5.Enabled = false;
+                notifyIcon.Text = minimizedToTray == true ? cResourceManager.LoadString(cEnums.eResourceStrings.sAppSingleCaption) :
                     ScanEngine.cGlobal.GetProductNameFromDesc();
-                aWfWVj43JJ.Icon = new Icon(ASP.Properties.Resources.ASP, new Size(16, 16));
+                notifyIcon.Icon = new Icon(ASP.Properties.Resources.ASP, new Size(16, 16));
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = StopTrayAnimation; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = StopTrayAnimation; Message = {1}", this.Name, ex.Message));
             }
         }
         #endregion
@@ -474,14 +474,14 @@ namespace ASP
                     if (e.Cancel == false)
                     {
                         HomeClientExports.HomeClient.RpcSetStateInfo_(HomeClientExports.HomeClient.eStatuses.eStatusRpcStop, HomeClientExports.HomeClient.EXIT_CODES.EXIT_CODE_OK);
-                        if (aWfWVj43JJ.Visible == true)
-                            aWfWVj43JJ.Visible = false;
+                        if (notifyIcon.Visible == true)
+                            notifyIcon.Visible = false;
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = frmMain_FormClosing; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = frmMain_FormClosing; Message = {1}", this.Name, ex.Message));
             }
         }
 
@@ -498,7 +498,7 @@ namespace ASP
                 {
                     minimizedToTray = true;
                     this.Hide();
-                    aWfWVj43JJ.Visible = true;
+                    notifyIcon.Visible = true;
                     string sMsg = cResourceManager.LoadString(cEnums.eResourceStrings.sMinimizeToTrayMsg);
                     ShowNotifyIcon(3, ScanEngine.cGlobal.GetProductNameFromDesc(), sMsg, System.Windows.Forms.ToolTipIcon.Info);
                 }
@@ -515,22 +515,22 @@ namespace ASP
                         if (COMMAND_LINE_PARAM[0].ToLower() == cGlobal.ROUTECOMMAND.ToLower() &&
                             COMMAND_LINE_PARAM.Contains(cGlobal.ROUTECOMMAND_QUICK_REPAIR))
                         {
-                            aWfWVj43JJ.Visible = false;
+                            notifyIcon.Visible = false;
                         }
                         else if (COMMAND_LINE_PARAM[0].ToLower() == cGlobal.ROUTECOMMAND_ShowSilent.ToLower())
                         {
-                            aWfWVj43JJ.Visible = true;
+                            notifyIcon.Visible = true;
                         }
                     }
                     else
                     {
-                        aWfWVj43JJ.Visible = false;
+                        notifyIcon.Visible = false;
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = MinimizeAppToTray; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = MinimizeAppToTray; Message = {1}", this.Name, ex.Message));
             }
         }
 
@@ -581,9 +581,9 @@ namespace ASP
                 this.ShowInTaskbar = true;
                 if (minimizedToTray == true || WindowState == FormWindowState.Minimized)
                 {
-                    if (aWfWVj43JJ.Visible == false)
-                        aWfWVj43JJ.Visible = true;
-                    aWfWVj43JJ.Text = ScanEngine.cGlobal.GetProductNameFromDesc();
+                    if (notifyIcon.Visible == false)
+                        notifyIcon.Visible = true;
+                    notifyIcon.Text = ScanEngine.cGlobal.GetProductNameFromDesc();
                     // Toggling TopMost around Show brings the window above other apps without
                     // leaving it pinned on top.
                     this.TopMost = true;
@@ -604,18 +604,18 @@ namespace ASP
                     this.TopMost = true;
                     base.Show();
                     this.TopMost = false;
-                    if (aWfWVj43JJ.Visible == false)
-                        aWfWVj43JJ.Visible = true;
-                    aWfWVj43JJ.Text = ScanEngine.cGlobal.GetProductNameFromDesc();
+                    if (notifyIcon.Visible == false)
+                        notifyIcon.Visible = true;
+                    notifyIcon.Text = ScanEngine.cGlobal.GetProductNameFromDesc();
                     cWin32APIs.ShowToFront(this.Handle);
                 }
-                LnjWM0h3Hf.Enabled = false;
+                timerTask3.Enabled = false;
                 System.Windows.Forms.Application.DoEvents();
                 #endregion
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = ShowWindow; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = ShowWindow; Message = {1}", this.Name, ex.Message));
             }
         }
 
@@ -639,17 +639,17 @@ namespace ASP
                 // An empty tooltip argument keeps the current tray text.
                 if (!string.IsNullOrEmpty(sNotifyToolTopText))
                 {
-                    aWfWVj43JJ.Text = sNotifyToolTopText;
+                    notifyIcon.Text = sNotifyToolTopText;
                 }
-                aWfWVj43JJ.BalloonTipText = sText;
-                aWfWVj43JJ.BalloonTipTitle = sTitle;
-                aWfWVj43JJ.BalloonTipIcon = oIcon;
-                aWfWVj43JJ.ShowBalloonTip(timeout);
+                notifyIcon.BalloonTipText = sText;
+                notifyIcon.BalloonTipTitle = sTitle;
+                notifyIcon.BalloonTipIcon = oIcon;
+                notifyIcon.ShowBalloonTip(timeout);
                 #endregion
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = StartTrayAnimation; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = StartTrayAnimation; Message = {1}", this.Name, ex.Message));
             }
         }        
 
@@ -722,7 +722,7 @@ namespace ASP
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = BackgroundWorkerProgressUpd_DoWork; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = BackgroundWorkerProgressUpd_DoWork; Message = {1}", this.Name, ex.Message));
             }
         }
 
@@ -775,7 +775,7 @@ namespace ASP
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = BackgroundWorkerProgressUpd_RunWorkerCompleted; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = BackgroundWorkerProgressUpd_RunWorkerCompleted; Message = {1}", this.Name, ex.Message));
             }
         }
 
@@ -812,7 +812,7 @@ namespace ASP
         /// </summary>
         private void OnTimerRunScanner_Tick(object sender, System.Timers.ElapsedEventArgs e)
         {
-            VDbW4Zxkh5.RunWorkerAsync();
+            bgWorker4.RunWorkerAsync();
         }
         /// <summary>
         /// The counter lets only one scheduled scan run at a time. Later ticks return at once while
@@ -821,15 +821,13 @@ namespace ASP
         /// </summary>
         private void BackgroundWorkerTimerScanExecuter_DoWork(object sender, DoWorkEventArgs e)
         {
-            if (AltWAfgqCb > 0)
+            if (m_Counter > 0)
                 return;
-            Interlocked.Increment(ref AltWAfgqCb);
-            qDRW1eYc59.WriteToFile("Triggering Scheduled Backgroud Scan");
-            // The recursive call sees the counter at 1 and returns at once, so this line only
-            // brackets the two log entries.
-            BackgroundWorkerTimerScanExecuter_DoWork(sender, e);
-            qDRW1eYc59.WriteToFile("COMPLETED: Scheduled Backgroud Scan");
-            Interlocked.Decrement(ref AltWAfgqCb);
+            Interlocked.Increment(ref m_Counter);
+            utils.WriteToFile("Triggering Scheduled Backgroud Scan");
+            bWorker_1_DoWork(sender, e);
+            utils.WriteToFile("COMPLETED: Scheduled Backgroud Scan");
+            Interlocked.Decrement(ref m_Counter);
         }
 
 
@@ -860,25 +858,25 @@ namespace ASP
                     // A result of zero keeps the timer enabled. Otherwise, if the key has to
                     // expire, it is marked expired and the app restarts. The timer is then
                     // disabled.
-                    if (BfTWnIV1eu.ActivateOnline(ScanEngine.cGlobal.cRegDetails.Key, wnd, UseMode, ScanEngine.Core.cEnums.eVerificationTime.AppLaunch,
+                    if (armadilloHelper.ActivateOnline(ScanEngine.cGlobal.cRegDetails.Key, wnd, UseMode, ScanEngine.Core.cEnums.eVerificationTime.AppLaunch,
                         out enumResult, out lExpireDays, out DaysToExpiration) == 0)
                     {
-                        rprWCYwa7o.Enabled = true;
+                        timerTask2.Enabled = true;
                     }
                     else
                     {
-                        if (BfTWnIV1eu.IsKeyNeedToExpire(enumResult) == true)
+                        if (armadilloHelper.IsKeyNeedToExpire(enumResult) == true)
                         {
-                            BfTWnIV1eu.SetExpireKey(false);
+                            armadilloHelper.SetExpireKey(false);
                             RestartApplication();                            
                         }
-                        rprWCYwa7o.Enabled = false;
+                        timerTask2.Enabled = false;
                     }
                 }
             }
             catch (System.Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("{0}: Method = BackgroundWorkerManual_DoWork; Message = {1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("{0}: Method = BackgroundWorkerManual_DoWork; Message = {1}", this.Name, ex.Message));
             }
         }
     }

@@ -274,5 +274,13 @@ namespace ASP
         public BackgroundWorker oBgUpdater;
 
         private BackgroundWorker bgWorker10;
+
+        private ImageList imgLanguage;
+
+        private System.Timers.Timer tmrRestartUTM;
+
+        private BackgroundWorker bgWorkerOnLaunch;
+
+        private BackgroundWorker bgWorkerKitAndUpdateCheck;
     }
 }

@@ -41,7 +41,7 @@ namespace ASP
                         this.Progress_Show(cResourceManager.LoadString("RESULTS_LOADING_SCREEN"));
                 }
 
-                qDRW1eYc59.WriteToFile(string.Format("{0}\r\nLogFile_Exist:{1}", oLogDetails.LogPath, System.IO.File.Exists(oLogDetails.LogPath)));
+                utils.WriteToFile(string.Format("{0}\r\nLogFile_Exist:{1}", oLogDetails.LogPath, System.IO.File.Exists(oLogDetails.LogPath)));
                 // An empty log path or a recentStatus of -1 leaves bResult false, which leads to
                 // the scanner with default deep-scan settings, or to the finish screen.
                 if (!string.IsNullOrEmpty(oLogDetails.LogPath) && recentStatus != -1)
@@ -150,7 +150,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("FORM NAME:{0} :Exception:{1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("FORM NAME:{0} :Exception:{1}", this.Name, ex.Message));
             }
             finally
             {
@@ -168,27 +168,27 @@ namespace ASP
                 {
                     // The help form is created again after it is disposed. The close event is
                     // hooked only at creation, so reopening never adds a second handler.
-                    if (KVSWUSmDvL == null || KVSWUSmDvL.IsDisposed)
+                    if (helpForm == null || helpForm.IsDisposed)
                     {
-                        KVSWUSmDvL = new frmHelp();
-                        KVSWUSmDvL.oOpenForm_CloseMe_Event += ofrmHelp_oOpenForm_CloseMe_Event;
+                        helpForm = new frmHelp();
+                        helpForm.oOpenForm_CloseMe_Event += ofrmHelp_oOpenForm_CloseMe_Event;
 
-                        KVSWUSmDvL.Owner = this as Form;
+                        helpForm.Owner = this as Form;
                     }
-                    KVSWUSmDvL.Owner = this as Form;
+                    helpForm.Owner = this as Form;
 
                     // The help form is placed to the right of the main window: x = main X + help
                     // width + 660, y = main Y + 40.
-                    KVSWUSmDvL.Location = new Point(
-                                this.Location.X + KVSWUSmDvL.Size.Width + 660,
+                    helpForm.Location = new Point(
+                                this.Location.X + helpForm.Size.Width + 660,
                                 this.Location.Y + 40);
 
-                    KVSWUSmDvL.Show(this);
+                    helpForm.Show(this);
                 }
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("FORM_NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("FORM_NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
             }
         }
 
@@ -198,8 +198,8 @@ namespace ASP
             {
                 // The help form is closed before the chosen item is handled, including when this
                 // method re-enters itself from the About dialog.
-                if (KVSWUSmDvL != null && !KVSWUSmDvL.IsDisposed)
-                    KVSWUSmDvL.Close();
+                if (helpForm != null && !helpForm.IsDisposed)
+                    helpForm.Close();
 
                 switch (eFromNo)
                 {
@@ -272,10 +272,10 @@ namespace ASP
                         // A second update is not queued while the worker is busy.
                         // StartScanAfterUpdate is cleared so no scan starts once this update
                         // finishes.
-                        if (!tbcWXAAoQO.IsBusy)
+                        if (!bgWorker5.IsBusy)
                         {
                             oSettingsUI.StartScanAfterUpdate = false;
-                            tbcWXAAoQO.RunWorkerAsync(true);
+                            bgWorker5.RunWorkerAsync(true);
                         }
                         break;
                     case cEnums.eOpenHelpMenuItem.CompanyWebsite:
@@ -295,7 +295,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("FORM_NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("FORM_NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
             }
         }
 
@@ -306,7 +306,7 @@ namespace ASP
                 // Power bundle details are read only when the bundle has not been shown yet, the
                 // ASO check is false and the bundle is enabled. Otherwise the ASO offer may be
                 // shown instead.
-                if (!cGlobal.oScanSettings.IsPowerBundleShown() && !qDRW1eYc59.DoesASOExists() && cGlobal.IsPowerBundleEnabled)
+                if (!cGlobal.oScanSettings.IsPowerBundleShown() && !utils.DoesASOExists() && cGlobal.IsPowerBundleEnabled)
                 {
                     cEnums.PBInstalledState rcpState = cEnums.PBInstalledState.NotInstalled;
                     cEnums.PBInstalledState aduState = cEnums.PBInstalledState.NotInstalled;
@@ -315,14 +315,14 @@ namespace ASP
                     cGlobal.oScanSettings.GetRCPDetails(out rcpState, out rcpDays);
                     cGlobal.oScanSettings.GetADUDetails(out aduState, out aduDays);
                 }
-                else if (!qDRW1eYc59.DoesASOExists() && cGlobal.IsASOOfferEnabled)
+                else if (!utils.DoesASOExists() && cGlobal.IsASOOfferEnabled)
                 {
-                    qDRW1eYc59.ShowASOOffer();
+                    utils.ShowASOOffer();
                 }
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("FORM_NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("FORM_NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
             }
         }
 
@@ -359,7 +359,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("FORM NAME:{0} :Exception:{1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("FORM NAME:{0} :Exception:{1}", this.Name, ex.Message));
             }
         }
 
@@ -375,10 +375,10 @@ namespace ASP
         {
             try
             {
-                qDRW1eYc59.WriteToFile(string.Format(@"FORM:{0} - AfterUpdateAll_Event() ", this.Name));
+                utils.WriteToFile(string.Format(@"FORM:{0} - AfterUpdateAll_Event() ", this.Name));
                 // Every counter, threat level and stored result is reset before the update, so
                 // counts from the previous scan do not carry into the next one.
-                fdDW5f3KEF = false;
+                m_bState = false;
                 m_CurrentLogName = string.Empty;
                 
                 oScannerUI.RegistryThreatLevel = oScannerUI.FileThreatLevel = oScannerUI.CookieThreatLevel = oScannerUI.WindowsSettingsThreatLevel = oScannerUI.MemoryThreatLevel = 0;
@@ -396,7 +396,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("FORM NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("FORM NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
             }
         }
 
@@ -426,7 +426,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("FORM NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("FORM NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
             }
         }
 
@@ -499,7 +499,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("FORM NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("FORM NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
             }
         }
 
@@ -554,7 +554,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("FORM NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("FORM NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
             }
         }
 
@@ -597,7 +597,7 @@ namespace ASP
             }
             catch (Exception ex)
             {
-                qDRW1eYc59.WriteToFile(string.Format("FORM NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
+                utils.WriteToFile(string.Format("FORM NAME:{0} :EXCEPTION:{1}", this.Name, ex.Message));
             }
         }
         #endregion UiEvents

@@ -15,7 +15,7 @@ namespace ASP
         private void UpdateToolStripItemLanguages(ScanEngine.Core.cLanguageSettings oLangSettings_)
         {
             ToolStripMenuItem oToolStripMenuItemNew = new ToolStripMenuItem(oLangSettings_.DisplayName, oLangSettings_.ImageFlag);
-            s2oWSv7wn3.Items.Add(oToolStripMenuItemNew);     
+            cmsMain.Items.Add(oToolStripMenuItemNew);     
         }
 
 
@@ -329,7 +329,7 @@ namespace ASP
             {
                 // Failures are only logged with the form name, so a failed clean leaves the UI as
                 // it was.
-                this.qDRW1eYc59.WriteToFile(String.Format("{0}:{1}", this.Name, e.Message));
+                this.utils.WriteToFile(String.Format("{0}:{1}", this.Name, e.Message));
             }
         }
 
@@ -359,9 +359,9 @@ namespace ASP
                 // isEngineReset.
                 if (cMessageBox.Show(this, ScanEngine.Core.cResourceManager.LoadString("RebootRequired"), ScanEngine.cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information) == DialogResult.Yes)
                 {
-                    this.qDRW1eYc59.WriteToFile("Shutting down the system");
+                    this.utils.WriteToFile("Shutting down the system");
                     // The argument 6 is passed through to SystemShutDown unchanged.
-                    this.qDRW1eYc59.SystemShutDown(6);
+                    this.utils.SystemShutDown(6);
                 }
                 else
                 {
@@ -370,7 +370,7 @@ namespace ASP
             }
             catch (System.Exception e)
             {
-                this.qDRW1eYc59.WriteToFile(String.Format("{0}:{1}", this.Name, e.Message));
+                this.utils.WriteToFile(String.Format("{0}:{1}", this.Name, e.Message));
             }
         }
 

@@ -11,9 +11,9 @@ namespace ScanEngine
     public static partial class cGlobal
     {
         /// <summary>The main form (set by frmMain's constructor).</summary>
-        public static ASP.frmMain g_oUpdateWorker => n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.mOMHSPUVAS;
+        public static ASP.frmMain g_oUpdateWorker => ASP.Program.MainForm;
 
-        public static List<ScanEngine.Updator.cUpdateAvaiableDetails> oLstLastUpdateCheckedStatus = new List<ScanEngine.Updator.cUpdateAvaiableDetails>();
+        public static List<ScanEngine.Updator.cUpdator.cUpdateAvaiableDetails> oLstLastUpdateCheckedStatus = new List<ScanEngine.Updator.cUpdator.cUpdateAvaiableDetails>();
 
         /// <summary>HTML pages of the program by their cEnums.HTML_FILES name, from the resources.</summary>
         public static class StringsHandler

@@ -120,7 +120,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_CONSTRUCT : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_CONSTRUCT : {1}", this, ex.Message));
             }
         }
 
@@ -145,7 +145,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_DOCUMENT_COMPLETE : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_DOCUMENT_COMPLETE : {1}", this, ex.Message));
             }
 
         }
@@ -167,7 +167,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_REMOVE_SCRIPTS : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_REMOVE_SCRIPTS : {1}", this, ex.Message));
             }
         }
 
@@ -200,14 +200,14 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_GET_STRINGS : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_GET_STRINGS : {1}", this, ex.Message));
             }
             return list.ToArray();
         }
 
         /// <summary>
         /// The form is hidden, not closed, before the download starts; the download runs through
-        /// the shared ctrlMain and is skipped when it is null.
+        /// the main form and is skipped when it is null.
         /// </summary>
         public void InstallNow()
         {
@@ -218,19 +218,19 @@ namespace ASP.Nags
                 // DriverUpdater.
                 if (this.PbType == "i30IfJi`JxXHzJdvHjS")
                 {
-                    if (FormScanner.ctrlMain != null)
-                        FormScanner.ctrlMain.DownloadPowerBundleUpdates(cEnums.ePBProducts.RegCleanPro);
+                    if (Program.MainForm != null)
+                        Program.MainForm.DownloadPowerBundleUpdates(cEnums.ePBProducts.RegCleanPro);
                 }
                 else
                 {
-                    if (FormScanner.ctrlMain != null)
-                        FormScanner.ctrlMain.DownloadPowerBundleUpdates(cEnums.ePBProducts.DriverUpdater);
+                    if (Program.MainForm != null)
+                        Program.MainForm.DownloadPowerBundleUpdates(cEnums.ePBProducts.DriverUpdater);
                 }
 
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_INSTALL_NOW : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_INSTALL_NOW : {1}", this, ex.Message));
             }
         }
 
@@ -242,7 +242,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_CLOSE_NAG : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_CLOSE_NAG : {1}", this, ex.Message));
             }
 
         }
@@ -264,7 +264,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_RCPEULA : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_RCPEULA : {1}", this, ex.Message));
             }
         }
 
@@ -282,7 +282,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_RCPPP : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_RCPPP : {1}", this, ex.Message));
             }
         }
 
@@ -299,7 +299,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_ADUEULA : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_ADUEULA : {1}", this, ex.Message));
             }
         }
 
@@ -316,7 +316,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_ADUPP : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_ADUPP : {1}", this, ex.Message));
             }
         }
 
@@ -333,7 +333,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_RCPUI : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_RCPUI : {1}", this, ex.Message));
             }
         }
 
@@ -350,7 +350,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                int returnValue = this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_ADUUI : {1}", this, ex.Message));
+                this.clsUtils.WriteToFile(String.Format("Nag: {0} : ERROR_LOAD_ADUUI : {1}", this, ex.Message));
             }
         }
 

@@ -44,7 +44,7 @@ namespace ASP.Nags
             // NeverShowDialog changes only through chkDontAskAgain.
             NeverShowDialog = ShowResults = false;
             // The shown event is sent when the form is built, before the page finishes loading.
-            cGlobal.oAppManager.oTracking.FireEventTrackingPixelInThread(UrlTrackingKeys.UTM_EVENT,
+            Program.MainForm.FireEventTrackingPixelInThread(ScanEngine.cGlobal.UTM_TRACKING_ACTION,
                 new object[]
                 {
                     cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_SHOWN_fifteen.ToString(),
@@ -240,7 +240,7 @@ namespace ASP.Nags
         public void CloseFrm()
         {
             // The close event is sent before the close is queued on the UI thread.
-            cGlobal.oAppManager.oTracking.FireEventTrackingPixelInThread(UrlTrackingKeys.UTM_EVENT,
+            Program.MainForm.FireEventTrackingPixelInThread(ScanEngine.cGlobal.UTM_TRACKING_ACTION,
                 new object[]
                 {
                     cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_CLOSE_fifteen.ToString(),
@@ -257,7 +257,7 @@ namespace ASP.Nags
         public void CleanAll()
         {
             // The clean event is sent first, whether or not an offer link exists.
-            cGlobal.oAppManager.oTracking.FireEventTrackingPixelInThread(UrlTrackingKeys.UTM_EVENT,
+            Program.MainForm.FireEventTrackingPixelInThread(ScanEngine.cGlobal.UTM_TRACKING_ACTION,
                 new object[]
                 {
                     cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_CLEAN_fifteen.ToString(),
@@ -394,7 +394,7 @@ namespace ASP.Nags
             webBrowser1.DocumentCompleted += webBrowser1_DocumentCompleted;
             // Setting DocumentText starts the load. The handler above is already attached.
             webBrowser1.DocumentText = ASP.Properties.Resources.DLG_NAG_NL_NOINFECTION_TRAY_DAY3;
-            cGlobal.oAppManager.oTracking.FireEventTrackingPixelInThread(UrlTrackingKeys.UTM_EVENT,
+            Program.MainForm.FireEventTrackingPixelInThread(ScanEngine.cGlobal.UTM_TRACKING_ACTION,
                 new object[]
                 {
                     cEnums.eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_SHOW.ToString(),
@@ -483,7 +483,7 @@ namespace ASP.Nags
             {
                 // The close event and the close share one try block. A failure in either is logged
                 // rather than thrown into the page script.
-                cGlobal.oAppManager.oTracking.FireEventTrackingPixelInThread(UrlTrackingKeys.UTM_EVENT,
+                Program.MainForm.FireEventTrackingPixelInThread(ScanEngine.cGlobal.UTM_TRACKING_ACTION,
                     new object[]
                     {
                         cEnums.eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_CLOSE.ToString(),
@@ -505,7 +505,7 @@ namespace ASP.Nags
         {
             try
             {
-                cGlobal.oAppManager.oTracking.FireEventTrackingPixelInThread(UrlTrackingKeys.UTM_EVENT,
+                Program.MainForm.FireEventTrackingPixelInThread(ScanEngine.cGlobal.UTM_TRACKING_ACTION,
                     new object[]
                     {
                         cEnums.eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_PROTECT_NOW.ToString(),

@@ -23,7 +23,7 @@ namespace ASP.Nags
 
         public frmBeforeCleanNag()
         {
-            WrapperHandler.EnterCriticalSection();
+            QSWFnGOjBFrQjiIExa6l.wNX6XROjAHZToBA2Y9Ch.UPbOgXZSkUw();
 
             InitializeComponent();
             ShowRegistrationForm = false;
@@ -48,7 +48,7 @@ namespace ASP.Nags
         /// </summary>
         public frmBeforeCleanNag(int nInfectionCount, int imageThreatLevelCount) : this()
         {
-            WrapperHandler.EnterCriticalSection();
+            QSWFnGOjBFrQjiIExa6l.wNX6XROjAHZToBA2Y9Ch.UPbOgXZSkUw();
 
             mainInfectionCount = nInfectionCount;
             imageThreatLevel = imageThreatLevelCount;

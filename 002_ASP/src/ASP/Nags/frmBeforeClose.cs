@@ -28,7 +28,7 @@ namespace ASP.Nags
         /// </summary>
         public frmBeforeClose()
         {
-            WrapperHandler.EnterCriticalSection();
+            QSWFnGOjBFrQjiIExa6l.wNX6XROjAHZToBA2Y9Ch.UPbOgXZSkUw();
 
             oUtilsMain = new CUtils();
             LastScanDate = String.Empty;
@@ -42,7 +42,7 @@ namespace ASP.Nags
             browserMain.DocumentText = Resources.Dlg_NAG_EXIT_HTML_OFFER;
             // The "shown" tracking event fires when the form is constructed, even if it is never
             // displayed.
-            cUTMTracking.Instance.FireEventTrackingPixelInThread("nouu", new object[] { cEnums.eUTM_BTN_TYPE.TRAIL_EXIT_OFFER_SHOWN_fifteen.ToString(), String.Empty });
+            Program.MainForm.FireEventTrackingPixelInThread("nouu", new object[] { cEnums.eUTM_BTN_TYPE.TRAIL_EXIT_OFFER_SHOWN_fifteen.ToString(), String.Empty });
         }
         #endregion
 
@@ -139,7 +139,7 @@ namespace ASP.Nags
 
         public void BuyNow()
         {
-            cUTMTracking.Instance.FireEventTrackingPixelInThread("gemt", new object[] { cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_CLEAN_EXITNAG_fifteen.ToString(), String.Empty });
+            Program.MainForm.FireEventTrackingPixelInThread("gemt", new object[] { cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_CLEAN_EXITNAG_fifteen.ToString(), String.Empty });
             // The offer opens the tracking-built page URL in the default handler only when a URL
             // is configured. With no URL, a message box is shown instead.
             if (!string.IsNullOrEmpty(cGlobal.strPageUrl))

@@ -50,7 +50,7 @@ namespace ASP.Nags
             // Setting DocumentText starts an asynchronous load; the page is only scriptable once
             // DocumentCompleted fires, which is why all InvokeScript calls live in that handler.
             webBrowser.DocumentText = ASP.Properties.Resources.Dlg_NAG_EXIT_HTML;
-            n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.mOMHSPUVAS.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1068389989 ^ 1069217203), new object[]
+            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1068389989 ^ 1069217203), new object[]
             {
                 ScanEngine.Core.cEnums.eUTM_BTN_TYPE.EXIT_CLICK_THREE_TIME.ToString(),
                 string.Empty
@@ -148,7 +148,7 @@ namespace ASP.Nags
         public void BuyNow()
         {
             ScanEngine.Core.cEnums.eUTM_BTN_TYPE umtBtnType = ScanEngine.Core.cEnums.eUTM_BTN_TYPE.EXIT_CLICK_THREE_TIME;
-            n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.mOMHSPUVAS.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1678505463 ^ -1679775265), new object[]
+            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1678505463 ^ -1679775265), new object[]
             {
                 umtBtnType.ToString(),
                 string.Empty

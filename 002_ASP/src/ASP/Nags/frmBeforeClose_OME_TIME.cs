@@ -60,7 +60,7 @@ namespace ASP.Nags
             webBrowser.DocumentCompleted += WebBrowser_DocumentCompleted;
             webBrowser.DocumentText = ASP.Properties.Resources.Dlg_NAG_EXIT_HTML_OFFER_ONE_TIME;
             ScanEngine.Core.cEnums.eUTM_BTN_TYPE umtBtnType = ScanEngine.Core.cEnums.eUTM_BTN_TYPE.TRAIL_EXIT_OFFER_SHOWN_ONE_TIME_KEY_fifteen;
-            n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.mOMHSPUVAS.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(898870951 - 260848809) ^ 638833192), new object[]
+            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(898870951 - 260848809) ^ 638833192), new object[]
             {
                 umtBtnType.ToString(),
                 string.Empty

@@ -62,7 +62,7 @@ namespace ASP.Nags
             // load.
             wbContainer.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(wbContainer_DocumentCompleted);
             wbContainer.DocumentText = global::ASP.Properties.Resources.DLG_NAG_NL_NOINFECTION_TRAY_DAY1;
-            cUTMStats.FireEventTrackingPixelInThread(eUTM_EVENT_TYPE.NAG.ToString(), new object[] { eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_SHOW.ToString(), "VERSION= " + Application.ProductVersion });
+            Program.MainForm.FireEventTrackingPixelInThread(eUTM_EVENT_TYPE.NAG.ToString(), new object[] { eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_SHOW.ToString(), "VERSION= " + System.Windows.Forms.Application.ProductVersion });
         }
 
         protected override void OnLoad(EventArgs e)
@@ -157,7 +157,7 @@ namespace ASP.Nags
         {
             try
             {
-                cUTMStats.FireEventTrackingPixelInThread(eUTM_EVENT_TYPE.NAG.ToString(), new object[] { eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_CLOSE.ToString(), "VERSION= " + Application.ProductVersion });
+                Program.MainForm.FireEventTrackingPixelInThread(eUTM_EVENT_TYPE.NAG.ToString(), new object[] { eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_CLOSE.ToString(), "VERSION= " + System.Windows.Forms.Application.ProductVersion });
                 // Close is routed through UIThread because script callbacks may not arrive on the
                 // form's thread.
                 ControlExtensions.UIThread(this, delegate
@@ -180,7 +180,7 @@ namespace ASP.Nags
         {
             try
             {
-                cUTMStats.FireEventTrackingPixelInThread(eUTM_EVENT_TYPE.NAG.ToString(), new object[] { eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_PROTECT_NOW.ToString(), "VERSION= " + Application.ProductVersion });
+                Program.MainForm.FireEventTrackingPixelInThread(eUTM_EVENT_TYPE.NAG.ToString(), new object[] { eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_PROTECT_NOW.ToString(), "VERSION= " + System.Windows.Forms.Application.ProductVersion });
                 // The 2000 ms timer, which opens the main window, starts only when the service
                 // launch returns a non-empty value; otherwise the user sees a message box and no
                 // window is opened.

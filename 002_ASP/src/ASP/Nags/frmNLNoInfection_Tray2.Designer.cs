@@ -61,7 +61,7 @@ namespace ASP.Nags
             this.webBrowser.ScriptErrorsSuppressed = cGlobal.SuppressScriptErrors;
             this.webBrowser.DocumentCompleted += this.webBrowser_DocumentCompleted;
             this.webBrowser.DocumentText = Resources.DLG_NAG_NL_NOINFECTION_TRAY_DAY2;
-            cUSLoggerEx.Instance.FireEventTrackingPixelInThread("nags_shown_actions", new object[]
+            Program.MainForm.FireEventTrackingPixelInThread("nags_shown_actions", new object[]
                 {
                     cEnums.eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_SHOW.ToString(),
                     "NL_no_infections_tray_nag_show"
@@ -153,7 +153,7 @@ namespace ASP.Nags
         {
             try
             {
-                cUSLoggerEx.Instance.FireEventTrackingPixelInThread("nags_close_actions", new object[]
+                Program.MainForm.FireEventTrackingPixelInThread("nags_close_actions", new object[]
                     {
                         cEnums.eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_CLOSE.ToString(),
                         "NL_no_infections_tray_nag_close"
@@ -178,7 +178,7 @@ namespace ASP.Nags
         {
             try
             {
-                cUSLoggerEx.Instance.FireEventTrackingPixelInThread("nags_close_actions", new object[]
+                Program.MainForm.FireEventTrackingPixelInThread("nags_close_actions", new object[]
                     {
                         cEnums.eUTM_BTN_TYPE.NL_NO_INFECTIONS_NAG_TRAY_PROTECT_NOW.ToString(),
                         "NL_no_infections_tray_nag_protect_now_clicked"

@@ -73,7 +73,7 @@ namespace ASP.Nags
             webBrowser1.DocumentText = Properties.Resources.DLG_NAG_NL_WITH_INFECTION_TRAY;
             m_nInfectionsFound = nInfectionsFound;
             // Records a "shown" usage event on a background thread each time the pop-up is built.
-            ASPRequest.cAsp.oRequest.FireEventTrackingPixelInThread("NagTray", new object[] { cEnums.eUTM_BTN_TYPE.NL_WITH_INFECTIONS_NAG_TRAY_SHOW.ToString(), string.Empty });   
+            Program.MainForm.FireEventTrackingPixelInThread("NagTray", new object[] { cEnums.eUTM_BTN_TYPE.NL_WITH_INFECTIONS_NAG_TRAY_SHOW.ToString(), string.Empty });   
         }
         #endregion
 
@@ -200,7 +200,7 @@ namespace ASP.Nags
         {
             try
             {
-                ASPRequest.cAsp.oRequest.FireEventTrackingPixelInThread("NagTray", new object[] { cEnums.eUTM_BTN_TYPE.NL_WITH_INFECTIONS_NAG_TRAY_CLOSE.ToString(), string.Empty });
+                Program.MainForm.FireEventTrackingPixelInThread("NagTray", new object[] { cEnums.eUTM_BTN_TYPE.NL_WITH_INFECTIONS_NAG_TRAY_CLOSE.ToString(), string.Empty });
                 this.UIThread(new Action(CloseAfterChange));
             }
             catch (Exception ex)
@@ -227,7 +227,7 @@ namespace ASP.Nags
         {
             try
             {
-                ASPRequest.cAsp.oRequest.FireEventTrackingPixelInThread("NagTray", new object[] { cEnums.eUTM_BTN_TYPE.NL_WITH_INFECTIONS_NAG_TRAY_PROTECT_NOW.ToString(), string.Empty });
+                Program.MainForm.FireEventTrackingPixelInThread("NagTray", new object[] { cEnums.eUTM_BTN_TYPE.NL_WITH_INFECTIONS_NAG_TRAY_PROTECT_NOW.ToString(), string.Empty });
                 // An empty or null online status is treated as offline.
                 if (!string.IsNullOrEmpty(ScanEngine.cGlobal.GetOnlineStatus()))
                 {

@@ -237,7 +237,7 @@ namespace ASP.Nags
                                 cGlobal.oScanSettings.HostShieldEnabled = cGlobal.oScanSettings.IEHomeScanEnabled = true;
                                 cGlobal.oScanSettings.SetShieldSettings(cEnums.eShieldType.HostFileMonitor, true);
                                 cGlobal.oScanSettings.SetShieldSettings(cEnums.eShieldType.IEHomePageMonitor, true);
-                                cServiceManager.RestartProgram();
+                                Program.MainForm.UpdateBecky();
                                 // Set before the close so the owner sees RestartApplication as
                                 // true once the form is gone; every path that does not install
                                 // leaves it false, as set in InitializeVariable.
@@ -281,7 +281,7 @@ namespace ASP.Nags
                                 cGlobal.oScanSettings.HostShieldEnabled = cGlobal.oScanSettings.IEHomeScanEnabled = true;
                                 cGlobal.oScanSettings.SetShieldSettings(cEnums.eShieldType.HostFileMonitor, true);
                                 cGlobal.oScanSettings.SetShieldSettings(cEnums.eShieldType.IEHomePageMonitor, true);
-                                cServiceManager.RestartProgram();
+                                Program.MainForm.UpdateBecky();
                                 this.RestartApplication = true;
                                 cGlobal.oRegistry.SetAsoRegistrationDetails(sKey);
                                 this.UIThread(() => this.Close());

@@ -86,7 +86,7 @@ namespace ASP.Nags
             webBrowser1.DocumentText = Resources.Dlg_NAG_REMINDER_OFFER;
             this._NeverShow = this._ShowResults = false;
             this.InfectionsFound = nInfectionsFound;
-            AnalyticsTracking.OAnalyticsTrackingBase.FireEventTrackingPixelInThread("TRACKING_EVENT", new object[] { cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_SHOWN_FIFTY_PER.ToString(), string.Empty });
+            Program.MainForm.FireEventTrackingPixelInThread("TRACKING_EVENT", new object[] { cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_SHOWN_FIFTY_PER.ToString(), string.Empty });
         }
 
         protected void ShowMain()
@@ -272,7 +272,7 @@ namespace ASP.Nags
 
         public void CloseFrm()
         {
-            AnalyticsTracking.OAnalyticsTrackingBase.FireEventTrackingPixelInThread("TRACKING_EVENT", new object[] { cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_CLOSE_FIFTY_PER.ToString(), string.Empty });
+            Program.MainForm.FireEventTrackingPixelInThread("TRACKING_EVENT", new object[] { cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_CLOSE_FIFTY_PER.ToString(), string.Empty });
             this.UIThread(delegate
             {
                 this.Close();
@@ -288,7 +288,7 @@ namespace ASP.Nags
 
         public void CleanAll()
         {
-            AnalyticsTracking.OAnalyticsTrackingBase.FireEventTrackingPixelInThread("TRACKING_EVENT", new object[] { cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_CLAIMOFFER_FIFTY_PER.ToString(), string.Empty });
+            Program.MainForm.FireEventTrackingPixelInThread("TRACKING_EVENT", new object[] { cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_CLAIMOFFER_FIFTY_PER.ToString(), string.Empty });
             // Without a link value only a message box is shown; ShowResults is still set and the
             // form still closes.
             if (!string.IsNullOrEmpty(cGlobal.c_MP))

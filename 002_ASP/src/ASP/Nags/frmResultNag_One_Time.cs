@@ -53,7 +53,7 @@ namespace ASP.Nags
             infectionsFound = nInfectionsFound;
             // Reports that the offer was shown, once per form instance, on a background thread so
             // construction does not wait on the network.
-            ScanEngine.Core.ScanEngineApi.GetInstance().FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012637901), new object[2]
+            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012637901), new object[2]
                 {
                     ScanEngine.Core.cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_SHOWN_ONE_TIME_KEY_fifteen.ToString(),
                     string.Empty
@@ -214,7 +214,7 @@ namespace ASP.Nags
         {
             // The close event is reported before the close is queued, so it is sent even though
             // the form goes away.
-            ScanEngine.Core.ScanEngineApi.GetInstance().FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-721732112 ^ -722493914), new object[2]
+            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-721732112 ^ -722493914), new object[2]
                 {
                     ScanEngine.Core.cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_CLOSE_fifteen.ToString(),
                     string.Empty

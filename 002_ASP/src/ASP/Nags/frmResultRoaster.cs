@@ -110,7 +110,7 @@ namespace ASP.Nags
                 // The "ProductSecure" setting defaults to "0". Any value above zero selects the
                 // infection-count layout for unregistered users. A non-numeric value throws, is
                 // logged below, and leaves the designer text on screen.
-                int nOOS = System.Convert.ToInt32(cGlobal.oRegistrySettings.GetSetting("ProductSecure", "0"));
+                int nOOS = System.Convert.ToInt32(cGlobal.GetSettingValue("ProductSecure", "0"));
                 string sLangName = cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToLower();
 
                 // There are four outcomes. Unregistered with the setting set shows the infection

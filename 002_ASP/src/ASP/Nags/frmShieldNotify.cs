@@ -275,15 +275,15 @@ namespace ASP.Nags
             this.cbtnBlock.IconLeft = 0F;
             this.cbtnBlock.IconTop = 0F;
             this.cbtnBlock.ImageContainsDisableImage = true;
-            this.cbtnBlock.LeftImage = Resources.na_cta_left;
+            this.cbtnBlock.LeftImage = Properties.Resources.na_cta_left;
             this.cbtnBlock.Location = new Point(363, 330);
-            this.cbtnBlock.MiddleImage = Resources.na_cta_mid;
+            this.cbtnBlock.MiddleImage = Properties.Resources.na_cta_mid;
             this.cbtnBlock.MinimumFontSize = 7F;
             this.cbtnBlock.Name = "cbtnBlock";
             this.cbtnBlock.NormalFont = new Font("Segoe UI", 15F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
             this.cbtnBlock.NormalForeColor = Color.White;
             this.cbtnBlock.NormalIcon = null;
-            this.cbtnBlock.RightImage = Resources.na_cta_rigt;
+            this.cbtnBlock.RightImage = Properties.Resources.na_cta_rigt;
             this.cbtnBlock.Size = new Size(120, 38);
             this.cbtnBlock.TabIndex = 112;
             this.cbtnBlock.TabStop = false;
@@ -314,15 +314,15 @@ namespace ASP.Nags
             this.cbtnAllow.IconLeft = 0F;
             this.cbtnAllow.IconTop = 0F;
             this.cbtnAllow.ImageContainsDisableImage = true;
-            this.cbtnAllow.LeftImage = Resources.na_cta_left;
+            this.cbtnAllow.LeftImage = Properties.Resources.na_cta_left;
             this.cbtnAllow.Location = new Point(222, 330);
-            this.cbtnAllow.MiddleImage = Resources.na_cta_mid;
+            this.cbtnAllow.MiddleImage = Properties.Resources.na_cta_mid;
             this.cbtnAllow.MinimumFontSize = 7F;
             this.cbtnAllow.Name = "cbtnAllow";
             this.cbtnAllow.NormalFont = new Font("Segoe UI", 15F, FontStyle.Regular, GraphicsUnit.Pixel, ((byte)(0)));
             this.cbtnAllow.NormalForeColor = Color.White;
             this.cbtnAllow.NormalIcon = null;
-            this.cbtnAllow.RightImage = Resources.na_cta_rigt;
+            this.cbtnAllow.RightImage = Properties.Resources.na_cta_rigt;
             this.cbtnAllow.Size = new Size(120, 38);
             this.cbtnAllow.TabIndex = 111;
             this.cbtnAllow.TabStop = false;
@@ -457,7 +457,7 @@ namespace ASP.Nags
             // 
             this.picLogo.BackColor = Color.Transparent;
             this.picLogo.BackgroundImageLayout = ImageLayout.None;
-            this.picLogo.Image = Resources.MB_logo;
+            this.picLogo.Image = Properties.Resources.MB_logo;
             this.picLogo.ImeMode = ImeMode.NoControl;
             this.picLogo.Location = new Point(12, 13);
             this.picLogo.Name = "picLogo";

@@ -68,6 +68,15 @@ namespace ASP.Nags
         Form _frmPrevForm;
         private bool _bRestartApplication = false;
 
+        /// <summary>Script functions of the page.</summary>
+        private enum enumFunctions { SetStrings, FillString }
+
+        /// <summary>Resource names of the page's strings, in the order the page reads them.</summary>
+        private enum enumDialogStrings { RegisterNotes, RegOnlineReg, RegEmailAdd, RegLaterBtn, RegNowBtn, RegskypeLink, RegForumLink, RegEnterKey }
+
+        /// <summary>Resource names of the dialog's messages.</summary>
+        private enum enumErrorMessage { EnterEmailAddress, InvalidEmailAddress, EnterKey, InvalidLicense, InvalidKeyOrEmail, EnterRegistrationKey, WillLogoutDueToRegistration, ActivateFailedReinstall }
+
         #endregion
 
         #region Public Definations
@@ -100,7 +109,7 @@ namespace ASP.Nags
             _oUtils.GetOSVersion();
             this.RestartApplication = false;
 
-            cGlobal.g_oUpdateWorker.FireEventTrackingPixelInThread(cEnums.eUTM_BTN_TYPE.NLREGISTRATION_SHOW.ToString(), string.Empty);
+            Program.MainForm.FireEventTrackingPixelInThread(cEnums.eUTM_BTN_TYPE.NLREGISTRATION_SHOW.ToString(), string.Empty);
         }
 
         public frmTrailRegistration(ref Form ParentForm) : this()
@@ -168,7 +177,7 @@ namespace ASP.Nags
         {
             try
             {
-                cGlobal.g_oUpdateWorker.FireEventTrackingPixelInThread(cEnums.eUTM_BTN_TYPE.NLREGISTRATION_CLOSE.ToString(), string.Empty);
+                Program.MainForm.FireEventTrackingPixelInThread(cEnums.eUTM_BTN_TYPE.NLREGISTRATION_CLOSE.ToString(), string.Empty);
                 bool bIsSkype = false;
                 this.wbDialog.UIThread(delegate
                 {
@@ -258,13 +267,13 @@ namespace ASP.Nags
                     }
                     if (isRegSuccess)
                     {
-                        cGlobal.g_oUpdateWorker.FireEventTrackingPixelInThread(cEnums.eUTM_BTN_TYPE.NLREGISTRATION_SUCCESS.ToString(), string.Empty);
+                        Program.MainForm.FireEventTrackingPixelInThread(cEnums.eUTM_BTN_TYPE.NLREGISTRATION_SUCCESS.ToString(), string.Empty);
                         cGlobal.g_oRegistrationDetails.SetFreeAppRegistered(1);
                         this.Close();
                     }
                     else
                     {
-                        cGlobal.g_oUpdateWorker.FireEventTrackingPixelInThread(cEnums.eUTM_BTN_TYPE.NLREGISTRATION_FAILED.ToString(), string.Empty);
+                        Program.MainForm.FireEventTrackingPixelInThread(cEnums.eUTM_BTN_TYPE.NLREGISTRATION_FAILED.ToString(), string.Empty);
                     }
                 }
                 else
@@ -345,7 +354,7 @@ namespace ASP.Nags
                                 cGlobal.oScanSettings.HostShieldEnabled = cGlobal.oScanSettings.IEHomeScanEnabled = true;
                                 cGlobal.oScanSettings.SetShieldSettings(cEnums.eShieldType.HostFileMonitor, true);
                                 cGlobal.oScanSettings.SetShieldSettings(cEnums.eShieldType.IEHomePageMonitor, true);
-                                cGlobal.g_oUpdateWorker.UpdateBecky();
+                                Program.MainForm.UpdateBecky();
                                 this.RestartApplication = true;     // need to restart app, to register
                                 cGlobal.g_oRegistrationDetails.SetAsoRegistrationDetails(strKey);
 
@@ -380,7 +389,7 @@ namespace ASP.Nags
                                 cGlobal.oScanSettings.HostShieldEnabled = cGlobal.oScanSettings.IEHomeScanEnabled = true;
                                 cGlobal.oScanSettings.SetShieldSettings(cEnums.eShieldType.HostFileMonitor, true);
                                 cGlobal.oScanSettings.SetShieldSettings(cEnums.eShieldType.IEHomePageMonitor, true);
-                                cGlobal.g_oUpdateWorker.UpdateBecky();
+                                Program.MainForm.UpdateBecky();
                                 this.RestartApplication = true;     // need to restart app, to register
                                 cGlobal.g_oRegistrationDetails.SetAsoRegistrationDetails(strKey);
 

@@ -16,6 +16,7 @@ namespace ASP.UserControls
         public cLabel clblCleanTitle;
         private PictureBox pictureBox1;
         CustomPanel customPanel4;
+        public cAnimationBox pbAnimation;
 
         public ucCleaner()
         {
@@ -39,6 +40,16 @@ namespace ASP.UserControls
             clblCleanTitle.Text = ScanEngine.Core.cResourceManager.LoadString("CleanTitle");
         }
      
+        public void SetCleanHeader(string sHeader)
+        {
+            clblCleanTitle.Text = sHeader;
+        }
+
+        public void SetCleanItem(string sItem)
+        {
+            clblCleanItem.Text = sItem;
+        }
+
         /// <summary>
         /// Parent must be a frmMain. Any other parent throws InvalidCastException, and no parent
         /// throws NullReferenceException.
@@ -67,6 +78,7 @@ namespace ASP.UserControls
             this.clblCleanSpywareCaption = new System.Windows.Forms.cLabel();
             this.pictureBox1 = new System.Windows.Forms.PictureBox();
             this.customPanel4 = new CustomPanel();
+            this.pbAnimation = new cAnimationBox();
             this.customPanel1.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.SuspendLayout();
@@ -77,6 +89,7 @@ namespace ASP.UserControls
             this.customPanel1.Controls.Add(this.clblCleanItem);
             this.customPanel1.Controls.Add(this.prgBarClean);
             this.customPanel1.Controls.Add(this.clblCleanTitle);
+            this.customPanel1.Controls.Add(this.pbAnimation);
             this.customPanel1.Location = new System.Drawing.Point(40, 128);
             this.customPanel1.Name = "customPanel1";
             this.customPanel1.Size = new System.Drawing.Size(758, 323);
@@ -101,6 +114,16 @@ namespace ASP.UserControls
             this.prgBarClean.Name = "prgBarClean";
             this.prgBarClean.Size = new System.Drawing.Size(659, 20);
             this.prgBarClean.TabIndex = 1;
+            // 
+            // pbAnimation
+            // 
+            this.pbAnimation.Image = ((System.Drawing.Image)(resources.GetObject("pbAnimation.Image")));
+            this.pbAnimation.Location = new System.Drawing.Point(29, 91);
+            this.pbAnimation.Name = "pbAnimation";
+            this.pbAnimation.Size = new System.Drawing.Size(659, 20);
+            this.pbAnimation.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
+            this.pbAnimation.TabStop = false;
+            this.pbAnimation.Visible = false;
             // 
             // clblCleanTitle
             // 
@@ -163,6 +186,21 @@ namespace ASP.UserControls
             this.ResumeLayout(false);
             this.PerformLayout();
 
+        }
+    }
+
+    /// <summary>
+    /// The cleaner's wait animation (an animated image), shown while a restore point is made.
+    /// </summary>
+    public class cAnimationBox : PictureBox
+    {
+        /// <summary>
+        /// A picture box plays its animated image while it is enabled and visible.
+        /// </summary>
+        public void StartAnimation()
+        {
+            this.Enabled = true;
+            this.Invalidate();
         }
     }
 }

@@ -131,6 +131,28 @@ namespace ASP.UserControls
             IHTMLStyleSheet newstylesheet = (IHTMLStyleSheet)styleSheet.createStyleSheet("", 0);
             newstylesheet.cssText = Resources.RCP;
         }
+        /// <summary>
+        /// Shows this finish screen with the last scan's details.
+        /// </summary>
+        public void LoadFinishUC()
+        {
+            refreshDetails();
+            this.Visible = true;
+            this.BringToFront();
+        }
+
+        /// <summary>
+        /// Shows the finish screen of a completed clean (frmMain's oFinishCleanUI) in place of this one.
+        /// </summary>
+        public void LoadFinishCleanedUC()
+        {
+            ucFinishClean oFinishClean = ((frmMain)this.Parent).oFinishCleanUI;
+            oFinishClean.InitControl();
+            oFinishClean.refreshDetails();
+            oFinishClean.Visible = true;
+            oFinishClean.BringToFront();
+        }
+
         public void BuyNow()
         {
             ScanEngine.cGlobal.BuyNow("");

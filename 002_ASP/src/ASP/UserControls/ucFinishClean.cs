@@ -257,8 +257,8 @@ namespace ASP.UserControls
                 Process.Start(string.Format("{0}?{1}", _url, _params));
                 // Tracking runs only after Process.Start succeeds. If opening the page throws, no
                 // click is recorded and only the log entry is written.
-                cTracking.FireEventTrackingPixelInThread(StringDecoder.Decode(-1977774132 ^ -1979110374), new Object[] { cEnums.eUTM_BTN_TYPE.AfterCleanOffer_EULA_new_fifteen.ToString(), StringDecoder.Decode(132520241 ^ 133373569) });
-                cTracking.LoadUrlForTrackingSilently(cGlobal.AddTrackingParams(Convert.ToString(ConfigurationManager.AppSettings[StringDecoder.Decode(936430171 ^ 935710093)]), StringDecoder.Decode(-519730429 << 5 ^ 547645330)));
+                Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(-1977774132 ^ -1979110374), new Object[] { cEnums.eUTM_BTN_TYPE.AfterCleanOffer_EULA_new_fifteen.ToString(), StringDecoder.Decode(132520241 ^ 133373569) });
+                Program.MainForm.LoadUrlForTrackingSilently(cGlobal.AddTrackingParams(Convert.ToString(ConfigurationManager.AppSettings[StringDecoder.Decode(936430171 ^ 935710093)]), StringDecoder.Decode(-519730429 << 5 ^ 547645330)));
             }
             catch (Exception ex)
             {
@@ -272,8 +272,8 @@ namespace ASP.UserControls
                 // If the setting is missing, Convert.ToString gives null or an empty string.
                 // Process.Start then throws, and the catch below logs it.
                 Process.Start(Convert.ToString(ConfigurationManager.AppSettings["DPFPrivacyPolicyPath"]));
-                cTracking.FireEventTrackingPixelInThread(StringDecoder.Decode(259822052 ^ 258486834), new Object[] { cEnums.eUTM_BTN_TYPE.AfterCleanOffer_PrivacyPolicy_new_fifteen.ToString(), StringDecoder.Decode(-922477473 >> 1 ^ -459863649) });
-                cTracking.LoadUrlForTrackingSilently(cGlobal.AddTrackingParams(Convert.ToString(ConfigurationManager.AppSettings[StringDecoder.Decode(1085409886 ^ 1084689800)]), StringDecoder.Decode(350728350 >> 2 ^ 86828111)));
+                Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(259822052 ^ 258486834), new Object[] { cEnums.eUTM_BTN_TYPE.AfterCleanOffer_PrivacyPolicy_new_fifteen.ToString(), StringDecoder.Decode(-922477473 >> 1 ^ -459863649) });
+                Program.MainForm.LoadUrlForTrackingSilently(cGlobal.AddTrackingParams(Convert.ToString(ConfigurationManager.AppSettings[StringDecoder.Decode(1085409886 ^ 1084689800)]), StringDecoder.Decode(350728350 >> 2 ^ 86828111)));
             }
             catch (Exception ex)
             {

@@ -21,6 +21,7 @@ namespace ASP.UserControls {
 
     using ScanEngine.Updator;
     using ScanEngine.Utils;
+    using ASP.Classes;
     using System.Drawing.Drawing2D;
 
     using ASP.UserControls;
@@ -634,7 +635,7 @@ namespace ASP.UserControls {
 
 
             string path = Path.Combine(this.oUtility.getAppDataApplicationPath(), "StopSad.uz");
-            cGlobal.isSAD_IAPEnabled = AppHost.Instance.MainForm.oSettingsUI.oUpdator.IsShowNag(path, cEnums.eNag.STOP_ALL_ADS);
+            cGlobal.isSAD_IAPEnabled = Program.MainForm.oSettingsUI.oUpdator.IsShowNag(path, cEnums.eNag.STOP_ALL_ADS);
 
             // This passes IEStatus into the nFirefox parameter, so the first "status" sent to
             // BrowserReRun is the Firefox add-on result.
@@ -1012,7 +1013,7 @@ namespace ASP.UserControls {
         #region "SmartBrowserAndControl"
 
         public void ShowSADS() {
-            AppHost.Instance.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_TRACKING_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.STOPALL_ADS_TAB_CLICK_fifteen.ToString(), string.Empty });
+            Program.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_TRACKING_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.STOPALL_ADS_TAB_CLICK_fifteen.ToString(), string.Empty });
         }
 
         /// <summary>
@@ -1021,7 +1022,7 @@ namespace ASP.UserControls {
         /// watches for the scan to finish.
         /// </summary>
         public void ScanBrowserCleaner() {
-            AppHost.Instance.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_SCAN_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.BROWSERCLEANER_NEW_SCAN_fifteen.ToString(), string.Empty });
+            Program.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_SCAN_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.BROWSERCLEANER_NEW_SCAN_fifteen.ToString(), string.Empty });
             string param = string.Empty;
 
             // nParam is "PTR" (set in the constructor). The value written here is overwritten by
@@ -1111,7 +1112,7 @@ namespace ASP.UserControls {
         }
 
         public void ShowBrowserCleanerValues() {
-            AppHost.Instance.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_TRACKING_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.BROWSERCLEANER_NEW_TAB_CLICK_fifteen.ToString(), string.Empty });
+            Program.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_TRACKING_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.BROWSERCLEANER_NEW_TAB_CLICK_fifteen.ToString(), string.Empty });
             SetplugIn();
         }
 
@@ -1289,7 +1290,7 @@ namespace ASP.UserControls {
             try {
                 if (!IsFireFoxSADInstalled()) {
                     this.firefox_install();
-                    AppHost.Instance.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_TRACKING_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.STOPALL_ADS_FIREFOX_INSTALL_fifteen.ToString(), string.Empty });
+                    Program.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_TRACKING_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.STOPALL_ADS_FIREFOX_INSTALL_fifteen.ToString(), string.Empty });
                 }
             }
             catch (Exception ex) {
@@ -1301,7 +1302,7 @@ namespace ASP.UserControls {
             try {
                 if (!IsChromeSADInstalled()) {
                     this.chrome_install();
-                    AppHost.Instance.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_TRACKING_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.STOPALL_ADS_CHROME_INSTALL_fifteen.ToString(), string.Empty });
+                    Program.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_TRACKING_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.STOPALL_ADS_CHROME_INSTALL_fifteen.ToString(), string.Empty });
                 }
 
 
@@ -1316,7 +1317,7 @@ namespace ASP.UserControls {
                 if (!IsOperaSADInstalled()) {
 
                     this.opera_install();
-                    AppHost.Instance.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_TRACKING_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.STOPALL_ADS_OPERA_INSTALL_fifteen.ToString(), string.Empty });
+                    Program.MainForm.FireEventTrackingPixelInThread(cGlobal.UTM_TRACKING_ACTION, new object[] { cEnums.eUTM_BTN_TYPE.STOPALL_ADS_OPERA_INSTALL_fifteen.ToString(), string.Empty });
                 }
 
             }

@@ -302,7 +302,7 @@ namespace ASP.UserControls
             try
             {
                 cGlobal.oApFNr8VSt = true;
-                (base.Parent as ucUtilityKit).DiableEnableControls(isEnable: true, 11);
+                (base.Parent as ucUtilityKit).DiableEnableControls(isDisable: true, 11);
                 int del = 0;
                 string sLocalFile = Path.Combine(oUtils.getCommonAppDataApplicationPath(), Path.GetFileName(nDownloadURL));
                 ScanEngine.Core.cEnums.eDownloadStatus eDownloadStatus = DownloadFile(nDownloadURL, sLocalFile, ref del, "");
@@ -359,7 +359,7 @@ namespace ASP.UserControls
         {
             try
             {
-                (base.Parent as ucUtilityKit).DiableEnableControls(isEnable: false, 11);
+                (base.Parent as ucUtilityKit).DiableEnableControls(isDisable: false, 11);
                 cGlobal.oApFNr8VSt = false;
                 ControlExtensions.UIThread(pProgressbar, () => pProgressbar.Visible = false);
                 ControlExtensions.UIThread(cBtnInstall, () =>
@@ -367,8 +367,8 @@ namespace ASP.UserControls
                     cBtnInstall.Visible = true;
                     cBtnInstall.Text = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1745241456 ^ -1746104824));
                 });
-                (base.Parent as ucUtilityKit).RefreshDetails(isUpdateFile: true);
-                (base.Parent as ucUtilityKit).InitControl(isUpdateTab: true);
+                (base.Parent as ucUtilityKit).RefreshDetails(isRefreshNormal: true);
+                (base.Parent as ucUtilityKit).InitControl(bLoadCompletedLocal: true);
             }
             catch (Exception ex)
             {
@@ -462,7 +462,7 @@ namespace ASP.UserControls
                         try
                         {
                             Process.Start(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-470862722 ^ -470154042), nCompletePath);
-                            cModuleTrackingInfo.Instance.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1979110374), new object[2]
+                            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1979110374), new object[2]
 				{
 					ScanEngine.Core.cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
 					string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-483077367 ^ -484318243), fileNameWithoutExtension)
@@ -482,7 +482,7 @@ namespace ASP.UserControls
                             FileName = nCompletePath,
                             Arguments = nArgument
                         });
-                        cModuleTrackingInfo.Instance.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1068389989 ^ 1069217203), new object[2]
+                        Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1068389989 ^ 1069217203), new object[2]
 			{
 				ScanEngine.Core.cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
 				string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-7842864 ^ -6462716), fileNameWithoutExtension)
@@ -511,7 +511,7 @@ namespace ASP.UserControls
                         try
                         {
                             string arg = Path.GetFileNameWithoutExtension(nDownloadURL);
-                            cModuleTrackingInfo.Instance.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-168283138 ^ -169045976), new object[2]
+                            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-168283138 ^ -169045976), new object[2]
 				{
 					ScanEngine.Core.cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
 					string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(852102032 << 6 ^ -1298672328), arg)
@@ -541,7 +541,7 @@ namespace ASP.UserControls
         {
             Process.Start(nPrivacyPolicy);
             string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(nCompletePath);
-            cModuleTrackingInfo.Instance.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327570528), new object[2]
+            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327570528), new object[2]
 			{
 				ScanEngine.Core.cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
 				string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1558793891 ^ -1560051513), fileNameWithoutExtension)
@@ -553,7 +553,7 @@ namespace ASP.UserControls
             string arg = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1986195606 ^ -1987573524), cGlobal.oScanSettings.LanguageCode);
             Process.Start(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2103547359 ^ 2104833545), nEULAurl, arg));
             string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(nCompletePath);
-            cModuleTrackingInfo.Instance.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012637901), new object[2]
+            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012637901), new object[2]
 			{
 				ScanEngine.Core.cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
 				string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1773795165 ^ -1772930719), fileNameWithoutExtension)

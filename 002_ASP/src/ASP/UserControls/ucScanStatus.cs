@@ -241,6 +241,14 @@ namespace ASP.UserControls
             webLastScanInfo.UIThread(new Action(LoadCompletScan));
         }
 
+        /// <summary>
+        /// Shows the found count of the last scan on the page again (after the results are loaded).
+        /// </summary>
+        public void MaliciousCount()
+        {
+            LoadLastScanDetails();
+        }
+
         public void LoadBaseLastScanResults()
         {
             ((frmMain)this.Parent).LoadLastScanResults_24HourCHK();

@@ -85,6 +85,14 @@ namespace ASP.UserControls
             oScanEngine = new cScanEngine();
             imageList1 = new ImageList();
             this.InitializeComponent();
+            lblresultCookies = new cPageElement(webScaner, "lblresultCookies");
+            lblresultMemory = new cPageElement(webScaner, "lblresultMemory");
+            lblresultRegistry = new cPageElement(webScaner, "lblresultRegistry");
+            lblResultFiles = new cPageElement(webScaner, "lblResultFiles");
+            boxImgCookieScan = new cPageElement(webScaner, "boxImgCookieScan");
+            boxImgMemScan = new cPageElement(webScaner, "boxImgMemScan");
+            boxImgResultRegistry = new cPageElement(webScaner, "boxImgResultRegistry");
+            boxImgResultFilesScan = new cPageElement(webScaner, "boxImgResultFilesScan");
 
             System.GC.Collect();
             UseCustomScanSettings = false;
@@ -639,6 +647,160 @@ namespace ASP.UserControls
             var RCP = (IfacesEnumsStructsClasses.IHTMLStyleSheet)((IfacesEnumsStructsClasses.IHTMLDocument2)webScaner.Document.DomDocument).createStyleSheet("", 0);
             RCP.cssText = ASP.Properties.Resources.RCP;
         }
+
+        #region Scan page counts
+
+        /// <summary>
+        /// An element of the scan page, found by its id: an area's result label or its state image.
+        /// </summary>
+        public class cPageElement
+        {
+            private WebBrowser m_Browser;
+            public string Id;
+
+            public cPageElement(WebBrowser oBrowser, string sId)
+            {
+                m_Browser = oBrowser;
+                Id = sId;
+            }
+
+            /// <summary>
+            /// Null while the page is not loaded or has no element with this id.
+            /// </summary>
+            public HtmlElement Element
+            {
+                get { return m_Browser.Document == null ? null : m_Browser.Document.GetElementById(Id); }
+            }
+
+            /// <summary>
+            /// Shows the image file at sPath in the element.
+            /// </summary>
+            public void Load(string sPath)
+            {
+                if (Element != null)
+                    Element.SetAttribute("src", sPath);
+            }
+        }
+
+        public cPageElement lblresultCookies, lblresultMemory, lblresultRegistry, lblResultFiles;
+        public cPageElement boxImgCookieScan, boxImgMemScan, boxImgResultRegistry, boxImgResultFilesScan;
+
+        /// <summary>
+        /// The scanner is its own tab: UpdateThreatCount shows the total on the page.
+        /// </summary>
+        public ucScanner ScannerTab { get { return this; } }
+
+        /// <summary>
+        /// Shows an area's found count (or sText when given) in its result label; the threat level
+        /// becomes the label's class "threatlevelN" for the page's style.
+        /// </summary>
+        public void SetThreatLabelToUI(cPageElement lbl, int iFound, int iThreatLevel, string sText)
+        {
+            if (lbl.Element == null)
+                return;
+            lbl.Element.InnerText = string.IsNullOrEmpty(sText) ? iFound.ToString() : sText;
+            lbl.Element.SetAttribute("className", "threatlevel" + iThreatLevel);
+        }
+
+        /// <summary>
+        /// Overall progress: items scanned, items found, their threat level and the current message.
+        /// </summary>
+        public void SetScanResult(int iCurrentItemCount, int iTotalFound, int iThreatLevel, string sMessage)
+        {
+            CallPage("SetScanResult", iCurrentItemCount, iTotalFound, iThreatLevel, sMessage);
+        }
+
+        public void ShowFoundCookies()
+        {
+            CallPage("SetTxtCookies", TotalCookiesFound.ToString());
+        }
+
+        public void ShowFoundFiles()
+        {
+            CallPage("SetTxtFiles", TotalFilesFound.ToString());
+        }
+
+        public void ShowFoundMemory()
+        {
+            CallPage("SetTxtMemory", TotalMemoryFound.ToString());
+        }
+
+        public void UpdateThreatCount()
+        {
+            CallPage("SetTxtTotal", TotalItemCount.ToString());
+        }
+
+        /// <summary>
+        /// Shows every area's count and the total, e.g. after the last results are loaded.
+        /// </summary>
+        public void ShowFoundMalicious()
+        {
+            ShowFoundCookies();
+            ShowFoundFiles();
+            ShowFoundMemory();
+            CallPage("SetTxtRegistry", TotalRegistryFound.ToString());
+            CallPage("SetTxtWinSettings", TotalWindowsSettingsFound.ToString());
+            UpdateThreatCount();
+        }
+
+        /// <summary>
+        /// Resets the page to nothing found, before a new scan.
+        /// </summary>
+        public void ShowNoMalicious()
+        {
+            foreach (string sFunction in new string[] { "SetTxtCookies", "SetTxtFiles", "SetTxtMemory", "SetTxtRegistry", "SetTxtWinSettings", "SetTxtTotal" })
+                CallPage(sFunction, "0");
+        }
+
+        /// <summary>
+        /// Calls a function of the scan page; nothing happens while no page is loaded.
+        /// </summary>
+        private void CallPage(string sFunction, params object[] args)
+        {
+            if (webScaner.Document != null)
+                webScaner.Document.InvokeScript(sFunction, args);
+        }
+
+        #endregion
+
+        #region Clean
+
+        /// <summary>
+        /// Cleans (quarantines) every found item on the cleaner screen. frmMain's clean worker
+        /// calls it on the UI thread; the progress comes back through the engine's events.
+        /// </summary>
+        public void CleanStart()
+        {
+            ShowCleaner();
+            oScanEngine.AllowQuarantine = true;
+            oScanEngine.RemoveSpywares(true);
+        }
+
+        /// <summary>
+        /// Like CleanStart, but leaves out the optional items (Windows modifications and settings).
+        /// </summary>
+        public void CleinUn()
+        {
+            ShowCleaner();
+            oScanEngine.AllowQuarantine = true;
+            oScanEngine.RemoveOptionalSpywares();
+        }
+
+        /// <summary>
+        /// Empties the cleaner's labels, sets its bar to 0..100 and shows the cleaner screen.
+        /// </summary>
+        private void ShowCleaner()
+        {
+            frmMain oMain = (frmMain)this.Parent;
+            oMain.oCleanerUI.clblCleanItem.Text = string.Empty;
+            oMain.oCleanerUI.clblCleanTitle.Text = cResourceManager.LoadString("EnCleaning");
+            oMain.oCleanerUI.prgBarClean.Style = ProgressBarStyle.Marquee;
+            oMain.oCleanerUI.prgBarClean.Maximum = 100;
+            oMain.oCleanerUI.prgBarClean.Minimum = 0;
+            oMain.ShowScreen(10, 2, true);
+        }
+
+        #endregion
 
         public void BuyNow()
         {

@@ -24,22 +24,22 @@ namespace ASP.UserControls
                 GgXvJxUSbS.Text = cResourceManager.LoadString("lblCTScanTitle");
 
                 cTabCustomScan.Text = cResourceManager.LoadString("lblGenSetCTScan");
-                TmfiSjc41n.Text = cResourceManager.LoadString("lblGenSetCTScanZIP");
-                aSMiNn3P65.Text = cResourceManager.LoadString("lblGenSetCTScanQT");
-                FyAi4hajw7.Text = cResourceManager.LoadString("lblGenSetCTScanArc");
-                PTliwnrjpf.Text = cResourceManager.LoadString("lblGenSetCTScanReg");
+                cbArchEx.Text = cResourceManager.LoadString("lblGenSetCTScanZIP");
+                cbFolders.Text = cResourceManager.LoadString("lblGenSetCTScanQT");
+                cbMem.Text = cResourceManager.LoadString("lblGenSetCTScanArc");
+                cbReg.Text = cResourceManager.LoadString("lblGenSetCTScanReg");
                 Gy8LMA9uMY.Text = cResourceManager.LoadString("lblGenSetCTScanProcM");
-                vVbiXU5GdW.Text = cResourceManager.LoadString("lblGenSetCTScanAppD");
-                sZpiyUJlVN.Text = cResourceManager.LoadString("lblGenSetCTScanStart");
-                C6LLwvQ4C7.Text = cResourceManager.LoadString("lblGenSetsd");
+                rbAddCustomDrive.Text = cResourceManager.LoadString("lblGenSetCTScanAppD");
+                rbNonCustomDrives.Text = cResourceManager.LoadString("lblGenSetCTScanStart");
+                cbBootSec.Text = cResourceManager.LoadString("lblGenSetsd");
                 jLNLuGKARx.Text = cResourceManager.LoadString("lblCTScanStart");
-                actLAa4nRZ.Text = cResourceManager.LoadString("lblGenSetSave");
+                btnSaveScanSettings.Text = cResourceManager.LoadString("lblGenSetSave");
                 // The Save button takes over the other button's position, so both share one spot
                 // on the custom scan tab; this must run while that button is still placed where
                 // the design puts it.
-                actLAa4nRZ.Location = ee1L9A3wLq.Location;
+                btnSaveScanSettings.Location = ee1L9A3wLq.Location;
                 ee1L9A3wLq.Text = cResourceManager.LoadString("lblCTScanBtn");
-                RjuvIbk7xG.Text = cResourceManager.LoadString("lblCTScanDefault");
+                btnResetScanSettings.Text = cResourceManager.LoadString("lblCTScanDefault");
                 pFKLbwWWfe.Text = cResourceManager.LoadString("lblGenSetHint");
                 WTtv0OuR6p.Text = cResourceManager.LoadString("lblCTScanHint");
                 AyPv6T5hA7.Text = cResourceManager.LoadString("lblGenSetInfo");
@@ -158,7 +158,7 @@ namespace ASP.UserControls
             {
                 // Only the message is logged, prefixed with this control and the method name, so
                 // the stack trace is lost.
-                W5si2qaT8s.WriteToFile(string.Format("{0} :: LoadStrings() :: {1}", this, ex.Message));
+                oUtils.WriteToFile(string.Format("{0} :: LoadStrings() :: {1}", this, ex.Message));
             }
         }
 
@@ -184,7 +184,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("{0} :: checkRunOnceTaskStatus() :: {1}", this, ex.Message));
+                oUtils.WriteToFile(string.Format("{0} :: checkRunOnceTaskStatus() :: {1}", this, ex.Message));
             }
         }
     }

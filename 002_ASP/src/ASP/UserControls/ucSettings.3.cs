@@ -41,8 +41,8 @@ namespace ASP.UserControls
                         case "ja":
                             sWniVqx4UV.Location = new Point(190, 26);
                             DEOvMHZ3AT.Font = new Font(ScanEngine.cRes.GetString(196 ^ 201), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
-                            sZpiyUJlVN.Location = new Point(226, 19);
-                            vVbiXU5GdW.Location = new Point(419, 19);
+                            rbNonCustomDrives.Location = new Point(226, 19);
+                            rbAddCustomDrive.Location = new Point(419, 19);
                             R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(108 ^ 99), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
                             CLQiMAA7I7.Location = new Point(195, 88);
                             // Japanese and Korean use ScaleTabButton, which gives smaller tab
@@ -62,8 +62,8 @@ namespace ASP.UserControls
                             sWniVqx4UV.Location = new Point(205, 26);
                             FymiTXTtHy.Location = new Point(323, 26);
                             kmniqKyLSA.Location = new Point(470, 26);
-                            sZpiyUJlVN.Location = new Point(226, 19);
-                            vVbiXU5GdW.Location = new Point(419, 19);
+                            rbNonCustomDrives.Location = new Point(226, 19);
+                            rbAddCustomDrive.Location = new Point(419, 19);
                             R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(147 ^ 149), 10F, FontStyle.Regular, GraphicsUnit.Pixel);
                             CLQiMAA7I7.Location = new Point(195, 88);
                             FXiix7YCSh.Font = new Font(ScanEngine.cRes.GetString(19 ^ 24), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
@@ -114,7 +114,7 @@ namespace ASP.UserControls
             }
             catch (Exception oException)
             {
-                W5si2qaT8s.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
+                oUtils.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
             }
         }
 
@@ -130,7 +130,7 @@ namespace ASP.UserControls
             }
             catch (Exception oException)
             {
-                W5si2qaT8s.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
+                oUtils.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
             }
         }
 
@@ -147,7 +147,7 @@ namespace ASP.UserControls
             }
             catch (Exception oException)
             {
-                W5si2qaT8s.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
+                oUtils.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
             }
         }
 
@@ -175,7 +175,7 @@ namespace ASP.UserControls
             catch (Exception oException)
             {
 
-                W5si2qaT8s.WriteToFile("Gouping " + this.ToString() + " " + oException.Message);
+                oUtils.WriteToFile("Gouping " + this.ToString() + " " + oException.Message);
 
             }
         }
@@ -200,7 +200,7 @@ namespace ASP.UserControls
 
             // While the updater runs, any other tab click leaves the update tab button checked
             // instead of switching pages.
-            if (this.qHVi5RwVke.CheckForUpdaterRunning())
+            if (this.oFrmMain.CheckForUpdaterRunning())
             {
                 cTabUpdateSettings.Checked = true;
             }
@@ -225,7 +225,7 @@ namespace ASP.UserControls
 
         private void cTabIgnoreList_Click(object sender, EventArgs e)    // cTabIgnoreList_Click
         {
-            if (this.qHVi5RwVke.CheckForUpdaterRunning())
+            if (this.oFrmMain.CheckForUpdaterRunning())
             {
                 cTabUpdateSettings.Checked = true;
             }
@@ -237,7 +237,7 @@ namespace ASP.UserControls
 
         public void cTabSchedule_Click(object sender, EventArgs e)    // cTabSchedule_Click
         {
-            if (this.qHVi5RwVke.CheckForUpdaterRunning())
+            if (this.oFrmMain.CheckForUpdaterRunning())
             {
                 cTabUpdateSettings.Checked = true;
             }
@@ -256,14 +256,14 @@ namespace ASP.UserControls
 
                     // Schedule controls are set after the checkboxes are loaded from settings, so
                     // they reflect the saved AutoScan state.
-                    SetScheduleControls();
+                    LoadScheduleSettings();
 
                     this.cTabSchedule.Checked = true;
                     this.cTabMainSettings.SelectedIndex = (int)SettingTabs.ScheduleScan;
                 }
                 catch (Exception oException)
                 {
-                    W5si2qaT8s.WriteToFile("Grupping " + oException.Message);
+                    oUtils.WriteToFile("Grupping " + oException.Message);
                 }
             }
         }
@@ -272,7 +272,7 @@ namespace ASP.UserControls
         {
             try
             {
-                if (this.qHVi5RwVke.CheckForUpdaterRunning())
+                if (this.oFrmMain.CheckForUpdaterRunning())
                 {
                     cTabUpdateSettings.Checked = true;
                 }
@@ -303,7 +303,7 @@ namespace ASP.UserControls
             }
             catch (Exception oException)
             {
-                W5si2qaT8s.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
+                oUtils.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
             }
         }
 
@@ -324,7 +324,7 @@ namespace ASP.UserControls
 
         public void cTabLangSettings_Click(object sender, EventArgs e) //regional
         {
-            if (this.qHVi5RwVke.CheckForUpdaterRunning())
+            if (this.oFrmMain.CheckForUpdaterRunning())
             {
                 cTabUpdateSettings.Checked = true;
             }
@@ -346,28 +346,28 @@ namespace ASP.UserControls
 
                 cGlobal.oScanSettings.GetCustomScanSettings();
 
-                this.aSMiNn3P65.Checked = cGlobal.CustomScanSettings.ScanFileSystem;
-                this.FyAi4hajw7.Checked = cGlobal.CustomScanSettings.ScanMemory;
-                this.PTliwnrjpf.Checked = cGlobal.CustomScanSettings.ScanRegistry;
-                this.TmfiSjc41n.Checked = cGlobal.CustomScanSettings.ScanCookies;
-                this.C6LLwvQ4C7.Checked = cGlobal.CustomScanSettings.ScanWindowsSettings;
+                this.cbFolders.Checked = cGlobal.CustomScanSettings.ScanFileSystem;
+                this.cbMem.Checked = cGlobal.CustomScanSettings.ScanMemory;
+                this.cbReg.Checked = cGlobal.CustomScanSettings.ScanRegistry;
+                this.cbArchEx.Checked = cGlobal.CustomScanSettings.ScanCookies;
+                this.cbBootSec.Checked = cGlobal.CustomScanSettings.ScanWindowsSettings;
 
                 // The list is cleared before it is refilled for the selected scan type, so items
                 // from an earlier load are not duplicated.
-                IZCLYLgm6M.Items.Clear();
+                clbDrives.Items.Clear();
                 switch (cGlobal.CustomScanSettings.ScanType)
                 {
                     case cEnums.eScanType.CustomScan:
-                        this.vVbiXU5GdW.Checked = true;
+                        this.rbAddCustomDrive.Checked = true;
                         if (cGlobal.CustomScanSettings.CustomScanItems.Count() > 0)
                         {
-                            cGlobal.CustomScanSettings.CustomScanItems.ForEach(x => AddItemToCustomScanList(x));
+                            cGlobal.CustomScanSettings.CustomScanItems.ForEach(x => AddFilterItem(x));
                         }
                         else
                         {
                             // With no saved custom items, the list falls back to the user profile
                             // folder, checked, with a trailing backslash added to the path.
-                            this.IZCLYLgm6M.Items.Add(Environment.GetEnvironmentVariable("UserProfile") + "\\",true);
+                            this.clbDrives.Items.Add(Environment.GetEnvironmentVariable("UserProfile") + "\\",true);
                         }
                         // The radio-button handler runs after the list is filled, so the controls
                         // it updates see the final item set.
@@ -375,23 +375,23 @@ namespace ASP.UserControls
                         break;
 
                     case cEnums.eScanType.DeepScan:
-                        this.sZpiyUJlVN.Checked = true;
+                        this.rbNonCustomDrives.Checked = true;
 
-                        // System drives are loaded only when nnbiiGYTSo is still empty, so
+                        // System drives are loaded only when SysDriveItems is still empty, so
                         // repeated visits to a deep scan do not add each drive again. Each drive
                         // is stored with the value 1.
-                        if (nnbiiGYTSo.Count == 0)
+                        if (SysDriveItems.Count == 0)
                         {
                             // All() is used only to walk the drive list; the lambda always returns
                             // true, so every drive is visited.
-                            W5si2qaT8s.GetSystemDrives().All(x =>
+                            oUtils.GetSystemDrives().All(x =>
                             {
-                                nnbiiGYTSo.Add(new KeyValuePair<string, int>(x, 1));
+                                SysDriveItems.Add(new KeyValuePair<string, int>(x, 1));
                                 return true;
                             });
                         }
 
-                        nnbiiGYTSo.ForEach(x => AddItemToCustomScanList(x));
+                        SysDriveItems.ForEach(x => AddFilterItem(x));
 
                         this.rbDeepScan_Click(this, null);
                         break;
@@ -407,7 +407,7 @@ namespace ASP.UserControls
             }
             catch (Exception oException)
             {
-                W5si2qaT8s.WriteToFile(" Engine Integration - Issues Log: " + this.ToString() + " " + oException.Message);
+                oUtils.WriteToFile(" Engine Integration - Issues Log: " + this.ToString() + " " + oException.Message);
             }
         }
 
@@ -427,9 +427,9 @@ namespace ASP.UserControls
                     // the two checks (false for the scan list, true for the ignore list). Both
                     // checks cast Parent to frmMain, so this control must be hosted directly on
                     // that form.
-                    if (!((frmMain)this.Parent).CheckForExistingParentPath(sFolderPath, IZCLYLgm6M.Items.Cast<string>().ToList(), false) && !((frmMain)this.Parent).CheckForExistingParentPath(sFolderPath, ((frmMain)this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder), true))
+                    if (!((frmMain)this.Parent).CheckForExistingParentPath(sFolderPath, clbDrives.Items.Cast<string>().ToList(), false) && !((frmMain)this.Parent).CheckForExistingParentPath(sFolderPath, ((frmMain)this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder), true))
                     {
-                        IZCLYLgm6M.Items.Add(sFolderPath,true );
+                        clbDrives.Items.Add(sFolderPath,true );
                         // Settings are saved right after each add, so the stored custom scan list
                         // tracks the checked list box without a separate save step.
                         SaveScanSettings();
@@ -438,7 +438,7 @@ namespace ASP.UserControls
             }
             catch (Exception oException)
             {
-                W5si2qaT8s.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
+                oUtils.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
             }
         }
 
@@ -446,14 +446,14 @@ namespace ASP.UserControls
         {
             try
             {
-                if (IZCLYLgm6M.CheckedItems.Count > 0)
+                if (clbDrives.CheckedItems.Count > 0)
                 {
                     // Always removing index 0 of the live checked collection, rather than
                     // iterating it, avoids modifying a collection while enumerating it; each
                     // Remove shrinks CheckedItems until the count reaches zero.
-                    while (IZCLYLgm6M.CheckedItems.Count > 0)
+                    while (clbDrives.CheckedItems.Count > 0)
                     {
-                        IZCLYLgm6M.Items.Remove(IZCLYLgm6M.CheckedItems[0]);
+                        clbDrives.Items.Remove(clbDrives.CheckedItems[0]);
                     }
                     // Settings are saved only when at least one item was removed; an empty
                     // selection shows a message instead and changes nothing.
@@ -462,12 +462,12 @@ namespace ASP.UserControls
                 else
                 {
 
-                    cMessageBox.Show(qHVi5RwVke, cResourceManager.LoadString("lblSelectedItemsForRemove"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                    cMessageBox.Show(oFrmMain, cResourceManager.LoadString("lblSelectedItemsForRemove"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                 }
             }
             catch (Exception oException)
             {
-                W5si2qaT8s.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
+                oUtils.WriteToFile("Grupping " + this.ToString() + " " + oException.Message);
             }
         }
         #endregion
@@ -478,7 +478,7 @@ namespace ASP.UserControls
         /// </summary>
         public void StartCustomScan()
         {
-            btnRunScan_Click(this, null);
+            btnScanNow_Click(this, null);
         }
     }
 }

@@ -21,16 +21,16 @@ namespace ASP.UserControls
     {
       try
       {
-        cGlobal.DataManager.ScanFileSystem = this.aSMiNn3P65.Checked;
-        cGlobal.DataManager.ScanMemory = this.FyAi4hajw7.Checked;
-        cGlobal.DataManager.ScanRegistry = this.PTliwnrjpf.Checked;
-        cGlobal.DataManager.ScanCookies = this.TmfiSjc41n.Checked;
-        cGlobal.DataManager.ScanWindowsSettings = this.C6LLwvQ4C7.Checked;
+        cGlobal.DataManager.ScanFileSystem = this.cbFolders.Checked;
+        cGlobal.DataManager.ScanMemory = this.cbMem.Checked;
+        cGlobal.DataManager.ScanRegistry = this.cbReg.Checked;
+        cGlobal.DataManager.ScanCookies = this.cbArchEx.Checked;
+        cGlobal.DataManager.ScanWindowsSettings = this.cbBootSec.Checked;
         // The radio buttons are checked in a fixed order: custom, then deep, then quick. If none
         // is checked, the scan type falls back to DeepScan.
-        if (this.vVbiXU5GdW.Checked)
+        if (this.rbAddCustomDrive.Checked)
           cGlobal.DataManager.ScanType = cEnums.eScanType.CustomScan;
-        else if (this.sZpiyUJlVN.Checked)
+        else if (this.rbNonCustomDrives.Checked)
           cGlobal.DataManager.ScanType = cEnums.eScanType.DeepScan;
         else if (this.Gy8LMA9uMY.Checked)
           cGlobal.DataManager.ScanType = cEnums.eScanType.QuickScan;
@@ -41,20 +41,20 @@ namespace ASP.UserControls
         // give 0, 1, 0.
         cGlobal.DataManager.CustomScanItems.Clear();
         int index1 = 0;
-        while (index1 < this.IZCLYLgm6M.Items.Count)
+        while (index1 < this.clbDrives.Items.Count)
         {
-          cGlobal.DataManager.CustomScanItems.Add(new KeyValuePair<string, int>(this.IZCLYLgm6M.Items[index1].ToString(), Convert.ToInt32(this.IZCLYLgm6M.GetItemChecked(index1))));
+          cGlobal.DataManager.CustomScanItems.Add(new KeyValuePair<string, int>(this.clbDrives.Items[index1].ToString(), Convert.ToInt32(this.clbDrives.GetItemChecked(index1))));
           checked { ++index1; }
         }
         // This local copy is refreshed only when the resulting type is DeepScan. For other types
         // it keeps whatever it held before.
         if (cGlobal.DataManager.ScanType == cEnums.eScanType.DeepScan)
         {
-          this.nnbiiGYTSo.Clear();
+          this.SysDriveItems.Clear();
           int index2 = 0;
-          while (index2 < this.IZCLYLgm6M.Items.Count)
+          while (index2 < this.clbDrives.Items.Count)
           {
-            this.nnbiiGYTSo.Add(new KeyValuePair<string, int>(this.IZCLYLgm6M.Items[index2].ToString(), Convert.ToInt32(this.IZCLYLgm6M.GetItemChecked(index2))));
+            this.SysDriveItems.Add(new KeyValuePair<string, int>(this.clbDrives.Items[index2].ToString(), Convert.ToInt32(this.clbDrives.GetItemChecked(index2))));
             checked { ++index2; }
           }
         }
@@ -62,7 +62,7 @@ namespace ASP.UserControls
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.SaveScanSettings::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.SaveScanSettings::{1}", (object) this, (object) ex.Message));
       }
     }
 
@@ -75,18 +75,18 @@ namespace ASP.UserControls
     {
       try
       {
-        this.aSMiNn3P65.Checked = true;
-        this.FyAi4hajw7.Checked = true;
-        this.PTliwnrjpf.Checked = true;
-        this.C6LLwvQ4C7.Checked = true;
-        this.TmfiSjc41n.Checked = false;
-        cGlobal.DataManager.ScanFileSystem = this.aSMiNn3P65.Checked;
-        cGlobal.DataManager.ScanMemory = this.FyAi4hajw7.Checked;
-        cGlobal.DataManager.ScanRegistry = this.PTliwnrjpf.Checked;
-        cGlobal.DataManager.ScanCookies = this.TmfiSjc41n.Checked;
-        cGlobal.DataManager.ScanWindowsSettings = this.C6LLwvQ4C7.Checked;
-        this.vVbiXU5GdW.Checked = false;
-        this.sZpiyUJlVN.Checked = false;
+        this.cbFolders.Checked = true;
+        this.cbMem.Checked = true;
+        this.cbReg.Checked = true;
+        this.cbBootSec.Checked = true;
+        this.cbArchEx.Checked = false;
+        cGlobal.DataManager.ScanFileSystem = this.cbFolders.Checked;
+        cGlobal.DataManager.ScanMemory = this.cbMem.Checked;
+        cGlobal.DataManager.ScanRegistry = this.cbReg.Checked;
+        cGlobal.DataManager.ScanCookies = this.cbArchEx.Checked;
+        cGlobal.DataManager.ScanWindowsSettings = this.cbBootSec.Checked;
+        this.rbAddCustomDrive.Checked = false;
+        this.rbNonCustomDrives.Checked = false;
         this.Gy8LMA9uMY.Checked = true;
         cGlobal.DataManager.ScanType = cEnums.eScanType.QuickScan;
         cGlobal.DataManager.CustomScanItems.Clear();
@@ -94,7 +94,7 @@ namespace ASP.UserControls
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.SaveQuickScanSettings::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.SaveQuickScanSettings::{1}", (object) this, (object) ex.Message));
       }
     }
 
@@ -104,14 +104,14 @@ namespace ASP.UserControls
       {
         // Apply is refused with a message when no checklist item is checked, and nothing is saved
         // in that case.
-        if (this.IZCLYLgm6M.CheckedItems.Count == 0)
-          cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSelectinValidScanType"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+        if (this.clbDrives.CheckedItems.Count == 0)
+          cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString("strSelectinValidScanType"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
         else
           this.SaveScanSettings();
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.btnApply_Click::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.btnApply_Click::{1}", (object) this, (object) ex.Message));
       }
     }
 
@@ -123,16 +123,16 @@ namespace ASP.UserControls
         // already been written.
         this.SaveScanSettings();
         // A custom scan with every area unchecked is rejected.
-        if (this.vVbiXU5GdW.Checked && !this.TmfiSjc41n.Checked && !this.aSMiNn3P65.Checked && !this.PTliwnrjpf.Checked && !this.FyAi4hajw7.Checked && !this.C6LLwvQ4C7.Checked)
+        if (this.rbAddCustomDrive.Checked && !this.cbArchEx.Checked && !this.cbFolders.Checked && !this.cbReg.Checked && !this.cbMem.Checked && !this.cbBootSec.Checked)
         {
-          cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSelectinValidScanType"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+          cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString("strSelectinValidScanType"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
         }
         else
         {
           // A custom or deep scan that includes the file system needs at least one checked item in
           // the checklist.
-          if ((this.vVbiXU5GdW.Checked || this.sZpiyUJlVN.Checked) && (this.aSMiNn3P65.Checked && (this.IZCLYLgm6M.Items.Count == 0 || this.IZCLYLgm6M.CheckedItems.Count == 0)))
-            cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSelectinValidScanType"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+          if ((this.rbAddCustomDrive.Checked || this.rbNonCustomDrives.Checked) && (this.cbFolders.Checked && (this.clbDrives.Items.Count == 0 || this.clbDrives.CheckedItems.Count == 0)))
+            cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString("strSelectinValidScanType"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
           else
           {
             ((frmMain) this.Parent).oScannerUI.UseCustomScanSettings = true;
@@ -142,7 +142,7 @@ namespace ASP.UserControls
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.btnApply_Click::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.btnApply_Click::{1}", (object) this, (object) ex.Message));
       }
     }
 
@@ -150,9 +150,9 @@ namespace ASP.UserControls
     {
       // Unchecking any area option switches the form to custom scan, unless the sender's text is
       // "OptionText" or custom is already selected. The settings are saved on every change.
-      if (!(sender as CheckBox).Checked && ((ButtonBase) sender).Text != "OptionText" && !this.vVbiXU5GdW.Checked)
+      if (!(sender as CheckBox).Checked && ((ButtonBase) sender).Text != "OptionText" && !this.rbAddCustomDrive.Checked)
       {
-        this.vVbiXU5GdW.Checked = true;
+        this.rbAddCustomDrive.Checked = true;
         this.rbCustomScan_Click(sender, e);
       }
       this.SaveScanSettings();
@@ -167,7 +167,7 @@ namespace ASP.UserControls
         // The folder is added only if it is not already covered by an ignored folder and does not
         // clash with a path in the scan checklist. The two CheckForExistingParentPath calls differ
         // only in their trailing flags.
-        if (folderBrowserDialog.ShowDialog() == DialogResult.OK && !((frmMain) this.Parent).CheckForExistingParentPath(folderBrowserDialog.SelectedPath, ((frmMain) this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder), false) && !((frmMain) this.Parent).CheckForExistingParentPath(folderBrowserDialog.SelectedPath, this.IZCLYLgm6M.Items.Cast<string>().ToList<string>(), true, true))
+        if (folderBrowserDialog.ShowDialog() == DialogResult.OK && !((frmMain) this.Parent).CheckForExistingParentPath(folderBrowserDialog.SelectedPath, ((frmMain) this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder), false) && !((frmMain) this.Parent).CheckForExistingParentPath(folderBrowserDialog.SelectedPath, this.clbDrives.Items.Cast<string>().ToList<string>(), true, true))
         {
           ((frmMain) this.Parent).oScannerUI.oScanEngine.AddToIgnoreList(folderBrowserDialog.SelectedPath, cEnums.eIgnoreListType.Folder, true, out flag);
           // A true flag means the engine did not add the entry. The list is refilled only on
@@ -178,13 +178,13 @@ namespace ASP.UserControls
           }
           else
           {
-            cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSingleFolderForScan"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+            cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString("strSingleFolderForScan"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
           }
         }
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.btnAddFolder_Click::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.btnAddFolder_Click::{1}", (object) this, (object) ex.Message));
       }
     }
 
@@ -203,7 +203,7 @@ namespace ASP.UserControls
           }
           else
           {
-            cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSingleFolderForScan"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+            cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString("strSingleFolderForScan"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
           }
         }
         // Disposed only when no exception occurs before this line.
@@ -211,7 +211,7 @@ namespace ASP.UserControls
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.btnAddFile_Click::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.btnAddFile_Click::{1}", (object) this, (object) ex.Message));
       }
     }
 
@@ -225,24 +225,24 @@ namespace ASP.UserControls
         // Removal needs at least one checked item and a Yes answer.
         if (this.aUCL0v3KB6.CheckedItems.Count > 0)
         {
-          if (DialogResult.Yes == cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strClearIgnoreList"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question))
+          if (DialogResult.Yes == cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString("strClearIgnoreList"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question))
           {
             ((frmMain) this.Parent).oScannerUI.oScanEngine.RemoveFromIgnoreList(this.aUCL0v3KB6.CheckedItems.Cast<string>().ToArray<string>(), cEnums.eIgnoreListType.Any);
             // Removed exclusions are also dropped from the scan checklist, so the two lists stay
             // consistent.
             foreach (string str in this.aUCL0v3KB6.CheckedItems)
-              this.IZCLYLgm6M.Items.Remove((object) str);
+              this.clbDrives.Items.Remove((object) str);
             this.RefillExclusionList();
           }
         }
         else
         {
-          cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString("strSelectItemFromIgnoreList"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+          cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString("strSelectItemFromIgnoreList"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
         }
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.btnRemove_Click::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.btnRemove_Click::{1}", (object) this, (object) ex.Message));
       }
     }
 
@@ -263,7 +263,7 @@ namespace ASP.UserControls
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.fillExclusionList::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.fillExclusionList::{1}", (object) this, (object) ex.Message));
       }
     }
 
@@ -271,7 +271,7 @@ namespace ASP.UserControls
     {
       try
       {
-        this.cCTinBTVqi.CreateConnection(this.W5si2qaT8s.getAppDataApplicationPath(), "DBSP_Config", false, true);
+        this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), "DBSP_Config", false, true);
         // Reads the first checked schedule option and maps it to a value from 0 to 4. A value of 0
         // stores no schedule row.
         int num1 = this.kmniqKyLSA.Checked ? 0 : (this.JqwitsfkXy.Checked ? 1 : (this.sWniVqx4UV.Checked ? 2 : (this.FymiTXTtHy.Checked ? 3 : 4)));
@@ -284,22 +284,22 @@ namespace ASP.UserControls
         int num8 = this.o8PidgsEge.Checked ? 1 : 0;
         // Stored as 1 or 2 depending on which option is checked, and 0 when neither is.
         int num9 = this.fhwieQqafd.Checked ? 1 : (this.KS9LSd2R8Y.Checked ? 2 : 0);
-        if (!this.cCTinBTVqi.doesTableExist("Defender_Settings"))
+        if (!this.oSQL.doesTableExist("Defender_Settings"))
         {
           string tableName = "DBSP_Config";
-          this.cCTinBTVqi.deleteData(tableName);
+          this.oSQL.deleteData(tableName);
         }
-        if (this.cCTinBTVqi.doesTableExist("DBSP_Config"))
+        if (this.oSQL.doesTableExist("DBSP_Config"))
         {
           // The table is emptied before any insert, so it holds at most one schedule row.
-          this.cCTinBTVqi.deleteData("DELETE FROM 'DBSP_Config'");
+          this.oSQL.deleteData("DELETE FROM 'DBSP_Config'");
           if (num1 != 0)
-            this.cCTinBTVqi.deleteData("INSERT INTO 'DBSP_Config' (ScheduleType, Monday, Tuesday, Wednessday, Thusday, Friday, Saturday, Sunday, ScanTime, ScanType, ScheduleTime) VALUES (" + num1.ToString() + ", " + num2.ToString() + ", " + num3.ToString() + ", " + num4.ToString() + ", " + num5.ToString() + ", " + num6.ToString() + ", " + num7.ToString() + ", " + num8.ToString() + ", " + iDayOfWeek.ToString() + ", " + num9.ToString() + ", '" + oTime.ToString("HH:mm") + "')");
+            this.oSQL.deleteData("INSERT INTO 'DBSP_Config' (ScheduleType, Monday, Tuesday, Wednessday, Thusday, Friday, Saturday, Sunday, ScanTime, ScanType, ScheduleTime) VALUES (" + num1.ToString() + ", " + num2.ToString() + ", " + num3.ToString() + ", " + num4.ToString() + ", " + num5.ToString() + ", " + num6.ToString() + ", " + num7.ToString() + ", " + num8.ToString() + ", " + iDayOfWeek.ToString() + ", " + num9.ToString() + ", '" + oTime.ToString("HH:mm") + "')");
         }
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.saveScheduleToDB::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.saveScheduleToDB::{1}", (object) this, (object) ex.Message));
       }
     }
 
@@ -318,7 +318,7 @@ namespace ASP.UserControls
         Trigger obj = this.DisplayPresentSchedules(ref oScanType);
         if (obj != null)
         {
-          this.cCTinBTVqi.CreateConnection(this.W5si2qaT8s.getAppDataApplicationPath(), "DBSP_Config", false, true);
+          this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), "DBSP_Config", false, true);
           int num1 = 0;
           int num2 = 0;
           int num3 = 0;
@@ -397,29 +397,29 @@ namespace ASP.UserControls
           }
           // ScanType is 1 only for a deep scan. Custom and quick scans both store 0.
           int num8 = Convert.ToInt32(oScanType == cEnums.eScanType.DeepScan);
-          if (!this.cCTinBTVqi.doesTableExist("Defender_Settings"))
+          if (!this.oSQL.doesTableExist("Defender_Settings"))
           {
             string tableName = "DBSP_Config";
-            this.cCTinBTVqi.deleteData(tableName);
+            this.oSQL.deleteData(tableName);
           }
-          if (this.cCTinBTVqi.doesTableExist("DBSP_Config"))
+          if (this.oSQL.doesTableExist("DBSP_Config"))
           {
-            this.cCTinBTVqi.deleteData("DELETE FROM 'DBSP_Config'");
+            this.oSQL.deleteData("DELETE FROM 'DBSP_Config'");
             if (scheduleType != 0)
-              this.cCTinBTVqi.deleteData("INSERT INTO 'DBSP_Config' (ScheduleType, Monday, Tuesday, Wednessday, Thusday, Friday, Saturday, Sunday, ScanTime, ScanType, ScheduleTime) VALUES (" + scheduleType.ToString() + ", " + num1.ToString() + ", " + num2.ToString() + ", " + num3.ToString() + ", " + num4.ToString() + ", " + num5.ToString() + ", " + num6.ToString() + ", " + num7.ToString() + ", " + iDayOfWeek.ToString() + ", " + num8.ToString() + ", '" + oTime.ToString("HH:mm") + "')");
+              this.oSQL.deleteData("INSERT INTO 'DBSP_Config' (ScheduleType, Monday, Tuesday, Wednessday, Thusday, Friday, Saturday, Sunday, ScanTime, ScanType, ScheduleTime) VALUES (" + scheduleType.ToString() + ", " + num1.ToString() + ", " + num2.ToString() + ", " + num3.ToString() + ", " + num4.ToString() + ", " + num5.ToString() + ", " + num6.ToString() + ", " + num7.ToString() + ", " + iDayOfWeek.ToString() + ", " + num8.ToString() + ", '" + oTime.ToString("HH:mm") + "')");
           }
         }
         else
         {
-          this.cCTinBTVqi.CreateConnection(this.W5si2qaT8s.getAppDataApplicationPath(), "DBSP_Config", false, true);
-          if (this.cCTinBTVqi.doesTableExist("DBSP_Config"))
-            this.cCTinBTVqi.deleteData("DELETE FROM 'DBSP_Config'");
+          this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), "DBSP_Config", false, true);
+          if (this.oSQL.doesTableExist("DBSP_Config"))
+            this.oSQL.deleteData("DELETE FROM 'DBSP_Config'");
         }
-        this.fillScheduleDate();
+        this.LoadScheduleSettings();
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.saveScheduleToDB::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.saveScheduleToDB::{1}", (object) this, (object) ex.Message));
       }
     }
 
@@ -469,7 +469,7 @@ namespace ASP.UserControls
       }
       catch (Exception ex)
       {
-        this.W5si2qaT8s.WriteToFile(string.Format("{0}.DisplayPresentSchedules::{1}", (object) this, (object) ex.Message));
+        this.oUtils.WriteToFile(string.Format("{0}.DisplayPresentSchedules::{1}", (object) this, (object) ex.Message));
       }
       // Null when no task matches or when the lookup throws.
       return trigger;

@@ -54,11 +54,11 @@ namespace ASP.UserControls
             DateTime time = DateTime.Now;
             try
             {
-                this.cCTinBTVqi.CreateConnection(this.W5si2qaT8s.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-610458122)) ^ 611824942), false, true);
-                if (this.cCTinBTVqi.doesTableExist(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1181088091 ^ 1181783652)))
+                this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-610458122)) ^ 611824942), false, true);
+                if (this.oSQL.doesTableExist(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1181088091 ^ 1181783652)))
                 {
                     string sql = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1367986671 - -1195638321) ^ -173057846);
-                    SQLiteDataReader reader = this.cCTinBTVqi.SelectDataReader(sql);
+                    SQLiteDataReader reader = this.oSQL.SelectDataReader(sql);
                     // Each row overwrites the controls, so if several rows exist, the last one
                     // read wins.
                     while (reader.Read())
@@ -151,7 +151,7 @@ namespace ASP.UserControls
                         }
                         this.i32iYQnZBu.Text = this.GetScheduleDescription(scheduleType, scheduleDays, time) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 445499093);
                     }
-                    this.cCTinBTVqi.oConnection.Close();
+                    this.oSQL.oConnection.Close();
                     // A run-once schedule whose time has already passed cannot fire again. So the
                     // task is deleted, the stored type is reset to none, and the settings are
                     // reloaded so that the controls and label show the reset state.
@@ -163,17 +163,17 @@ namespace ASP.UserControls
                             {
                                 new ScanEngine.Core.cTaskScheduler().DeleteSchedule(cGlobal.DGMZuPTGSI());
                                 this.kmniqKyLSA.Checked = true;
-                                this.OYwUl20lcf(0, time);
+                                this.Create_TaskScheduler_Object(0, time);
                                 this.LoadScheduleSettings();
                                 // The return skips the rest of this call, because the nested
                                 // reload has already set the controls and the label.
-                                this.cCTinBTVqi.oConnection.Close();
+                                this.oSQL.oConnection.Close();
                                 return;
                             }
                         }
                         catch (Exception exception)
                         {
-                            this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732396578), exception.Message));
+                            this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732396578), exception.Message));
                         }
                     }
                 }
@@ -187,7 +187,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception2)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269749252), exception2.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269749252), exception2.Message));
             }
         }
 
@@ -249,7 +249,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-598337110 ^ -599561152), exception.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-598337110 ^ -599561152), exception.Message));
             }
             return description;
         }
@@ -354,25 +354,25 @@ namespace ASP.UserControls
                 }
                 else
                 {
-                    ucSettings.cWA0FyOrFnILoh5I8Lqt dayNames = new ucSettings.cWA0FyOrFnILoh5I8Lqt();
-                    dayNames.RE4Orqq3E11 = new List<string>();
+                    ucSettings.DayNameCollector dayNames = new ucSettings.DayNameCollector();
+                    dayNames.finalDays = new List<string>();
                     // For a flags value, ToString gives names joined by ", ", so after the split
                     // every piece but the first keeps a leading space. Enumerable.All stops at the
                     // first piece for which the callback returns false.
                     Enumerable.All<string>(input.Split(new char[]
                     {
                         ','
-                    }), new Func<string, bool>(dayNames.lW3OrRc4VuH));
+                    }), new Func<string, bool>(dayNames.daysOfWeekExtractor));
                     // If nothing was collected, the raw ToString text is kept.
-                    if (dayNames.RE4Orqq3E11.Count > 0)
+                    if (dayNames.finalDays.Count > 0)
                     {
-                        input = string.Join(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1906651211 + -890961319) ^ 1495966846), dayNames.RE4Orqq3E11.ToArray());
+                        input = string.Join(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1906651211 + -890961319) ^ 1495966846), dayNames.finalDays.ToArray());
                     }
                 }
             }
             catch (Exception ex)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1593695726), this, ex.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1593695726), this, ex.Message));
             }
             return input;
         }
@@ -390,7 +390,7 @@ namespace ASP.UserControls
                     // external process is run first to change its start mode.
                     if (Convert.ToInt32(registryKey.GetValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1572039277 ^ -1571167595))) == 4)
                     {
-                        this.W5si2qaT8s.ExecuteProcess(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1883532264 ^ -1884364020), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(1888403455)) ^ -1889257699) + serviceName + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732396466), false, true, true);
+                        this.oUtils.ExecuteProcess(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1883532264 ^ -1884364020), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(1888403455)) ^ -1889257699) + serviceName + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732396466), false, true, true);
                     }
                     registryKey.Close();
                 }
@@ -405,7 +405,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-410084309 ^ -409212063), this, ex.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-410084309 ^ -409212063), this, ex.Message));
             }
             return result;
         }
@@ -417,14 +417,14 @@ namespace ASP.UserControls
             // is created, so nothing is changed or saved.
             if (ScanEngine.Core.cTaskScheduler.GetSchedulerServiceStatus() != ServiceControllerStatus.Running)
             {
-                if (DialogResult.Yes == cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2096884639 ^ -2096012313)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information))
+                if (DialogResult.Yes == cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2096884639 ^ -2096012313)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information))
                 {
                     // The 500 ms value is the most StartService waits for the Running state. A
                     // slower start counts as a failure here, even if the service reaches Running
                     // later.
                     if (!this.StartService(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123703988), 500))
                     {
-                        cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(852102032 << 6 ^ -1298689090)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
+                        cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(852102032 << 6 ^ -1298689090)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
                         return;
                     }
                 }
@@ -523,18 +523,18 @@ namespace ASP.UserControls
                         objTaskScheduler.DeleteSchedule(szTaskName);
                         bScheduleTask = false;
                         BgjiU9vcoU = false;
-                        this.OYwUl20lcf(nWeekCount, scheduleTime);
+                        this.Create_TaskScheduler_Object(nWeekCount, scheduleTime);
                         cGlobal.uKEqhQakG7.PbScheduleTime = DateTime.MinValue;
-                        cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127386213 ^ -126006677)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                        cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127386213 ^ -126006677)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                     }
                 }
-                else if (IFHUyDQCa9(scheduleTime)) // make sure something has been configured
+                else if (Get_UpdateTime(scheduleTime)) // make sure something has been configured
                 {
                     // Weekly with no day ticked leaves the mask at 0. The user is told about it
                     // and nothing is scheduled or saved.
                     if (nWeekCount.Equals(0) && oSettings.b_Weekly)
                     {
-                        cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1413628343 ^ -1415002536)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                        cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1413628343 ^ -1415002536)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                         return;
                     }
                     if (BgjiU9vcoU)
@@ -576,20 +576,20 @@ namespace ASP.UserControls
                             // another.
                             taskService.RootFolder.RegisterTaskDefinition(szTaskUUID, oTaskDefinition);
                             BgjiU9vcoU = true;
-                            this.OYwUl20lcf(nWeekCount, scheduleTime);
+                            this.Create_TaskScheduler_Object(nWeekCount, scheduleTime);
 
 
                             // The task is looked up again by name after registration, so that
                             // NextRunTime reflects what the scheduler actually computed.
                             var oTask = taskService.RootFolder.Tasks[szTaskName];
                             cGlobal.uKEqhQakG7.PbScheduleTime = oTask.NextRunTime;
-                            cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311042806)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                            cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311042806)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                         }
                     }
                 }
                 else if (JqwitsfkXy.Checked)
                 {
-                    cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-936430171)) ^ 935703081)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
+                    cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-936430171)) ^ 935703081)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
                     return;
                 }
                 cGlobal.oScanSettings.AutoScan = R2ULOUVNwu.Checked;
@@ -609,14 +609,14 @@ namespace ASP.UserControls
                 // schedule was just created or removed, its own message has already been shown.
                 if (!BgjiU9vcoU & bSaveSettingsStatus)
                 {
-                    cMessageBox.Show(this.qHVi5RwVke, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1842335722)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                    cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1842335722)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                 }
-                this.AriUXNsDH9();
+                this.showScheduleTime();
                 return;
             }
             catch (Exception ex)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(845942179 >> 2 ^ 210664398), this, ex.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(845942179 >> 2 ^ 210664398), this, ex.Message));
                 return;
             }
             finally {

@@ -146,7 +146,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(653430021 ^ 652735593), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(653430021 ^ 652735593), this, exception.Message));
             }
             finally
             {
@@ -164,7 +164,7 @@ namespace ASP.UserControls
             try
             {
                 // The connection must be open before the table checks and writes below.
-                this.cCTinBTVqi.CreateConnection(this.W5si2qaT8s.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-333013728 ^ -332140028), false, true);
+                this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-333013728 ^ -332140028), false, true);
                 int number = 3;
                 // At most one of these seven flags is 1, the one for the weekday of oSchTime. If
                 // no name matches, all stay 0.
@@ -178,27 +178,27 @@ namespace ASP.UserControls
                 int status = 2;
                 // The statement runs only when the table is missing, so the second check below can
                 // then find it.
-                if (!this.cCTinBTVqi.doesTableExist(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1765146112)))
+                if (!this.oSQL.doesTableExist(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1765146112)))
                 {
                     string sqlQuery = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2103547359 ^ 2104818311);
-                    this.cCTinBTVqi.deleteData(sqlQuery);
+                    this.oSQL.deleteData(sqlQuery);
                 }
-                if (this.cCTinBTVqi.doesTableExist(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1383952478 >> 5 ^ -42370237)))
+                if (this.oSQL.doesTableExist(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1383952478 >> 5 ^ -42370237)))
                 {
                     // The old rows are cleared before the new one is written, so the table holds a
                     // single schedule.
-                    this.cCTinBTVqi.deleteData(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815702022));
+                    this.oSQL.deleteData(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815702022));
                     if (number != 0)
                     {
                         // The row is built by string concatenation of integers and the formatted
                         // time. Reordering the pieces changes which column gets which value.
-                        this.cCTinBTVqi.deleteData((h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815702216) + number + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 706426215) + monday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1592303970) + tuesday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1181498797 ^ -1181497177) + wednesday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(671882308 ^ 671880880) + thursday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-(1558793891) ^ -1558791255) + friday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1057532355 ^ -1057530679) + saturday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-(1503152969) ^ -1503150525) + sunday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1763743798) + taskDayCount + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1160610222 + 343204730 ^ -817403080) + status + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1678505463 ^ -1679722063) + oSchTime.ToString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(500094941 ^ 500933661)) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1397735473 + -1405578337 ^ -6479830)));
+                        this.oSQL.deleteData((h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815702216) + number + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 706426215) + monday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1592303970) + tuesday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1181498797 ^ -1181497177) + wednesday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(671882308 ^ 671880880) + thursday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-(1558793891) ^ -1558791255) + friday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1057532355 ^ -1057530679) + saturday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-(1503152969) ^ -1503150525) + sunday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1763743798) + taskDayCount + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1160610222 + 343204730 ^ -817403080) + status + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1678505463 ^ -1679722063) + oSchTime.ToString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(500094941 ^ 500933661)) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1397735473 + -1405578337 ^ -6479830)));
                     }
                 }
             }
             catch (Exception ex)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1485153344 ^ -99951926 ^ 1566962952), ex.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1485153344 ^ -99951926 ^ 1566962952), ex.Message));
             }
         }
 
@@ -252,17 +252,17 @@ namespace ASP.UserControls
         private void showScheduleTime()
         {
             // The return value is discarded, and the service created below is not used by
-            // LoadScheduleTime.
+            // LoadScheduleSettings.
             cGlobal.GetScanSchedularID();
             TaskService service = new TaskService();
             try
             {
-                this.LoadScheduleTime();
+                this.LoadScheduleSettings();
             }
             catch (Exception exception)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 705581473), this, exception.Message));
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080692808), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 705581473), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080692808), this, exception.Message));
             }
             finally
             {
@@ -366,7 +366,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1597011679 ^ -1596263457), this.Name, exception.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1597011679 ^ -1596263457), this.Name, exception.Message));
             }
         }
 
@@ -374,7 +374,7 @@ namespace ASP.UserControls
         {
             try
             {
-                this.qHVi5RwVke.mItem_Automatic_Update.Enabled = cGlobal.oScanSettings.AutoUpdate = this.booikDTFPs.Checked;
+                this.oFrmMain.mItem_Automatic_Update.Enabled = cGlobal.oScanSettings.AutoUpdate = this.booikDTFPs.Checked;
                 // The selection index 0 or 1 becomes false or true for both the global exit flag
                 // and the saved setting.
                 cGlobal.blnPCCLExit = cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(this.FXiix7YCSh.SelectedIndex);
@@ -386,9 +386,9 @@ namespace ASP.UserControls
                     cGlobal.oScanSettings.LanguagePref = Convert.ToInt32(this.d33izMH8ve.SelectedValue);
                     // First throws if no entry has this identifier. The exception is caught and
                     // logged below.
-                    cGlobal.oScanSettings.CurrentLangSettings = cGlobal.oScanSettings.LanguageDetails.Where(lang => (lang.LangIdentifier == cGlobal.oScanSettings.LanguagePref)).First();
+                    cGlobal.oScanSettings.CurrentLangSettings = cGlobal.oScanSettings.LanguageDetails.Where(lang => ((int)lang.LangIdentifier == cGlobal.oScanSettings.LanguagePref)).First();
                     cGlobal.oScanSettings.LanguageCode = cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToLower();
-                    DialogResult result = cMessageBox.Show(this.qHVi5RwVke, ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1517749292 ^ -1516486762)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question);
+                    DialogResult result = cMessageBox.Show(this.oFrmMain, ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1517749292 ^ -1516486762)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question);
                     if (result == DialogResult.Yes)
                     {
                         // Error reporting and the settings are saved before the restart, because
@@ -413,13 +413,13 @@ namespace ASP.UserControls
                     cGlobal.blnErrorReporting = this.M0xL4rvfwM.Checked;
                     if (cGlobal.oScanSettings.SaveGeneralSettings())
                     {
-                        cMessageBox.Show(this.qHVi5RwVke, ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547625002)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                        cMessageBox.Show(this.oFrmMain, ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547625002)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                     }
                 }
             }
             catch (Exception exception)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1678354426 ^ 1679613106), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1678354426 ^ 1679613106), this, exception.Message));
             }
         }
 
@@ -434,7 +434,7 @@ namespace ASP.UserControls
                 {
                     cGlobal.blnStopScanBtn = true;
                     this.rRFiPuO2nt = true;
-                    this.qHVi5RwVke.DiableEnableControls(true, 5);
+                    this.oFrmMain.DiableEnableControls(true, 5);
                 }
                 // The button is disabled while the worker runs, and no scan follows this update.
                 if (sender is cMultiResButton)
@@ -443,11 +443,11 @@ namespace ASP.UserControls
                 }
                 // RunWorkerAsync throws if the worker is already busy. That exception is caught
                 // and logged.
-                this.uLrLsDRuQY.RunWorkerAsync(sender);
+                this.backgroundWorker1.RunWorkerAsync(sender);
             }
             catch (Exception exception)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(344880603 ^ 345706053), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(344880603 ^ 345706053), this, exception.Message));
             }
         }
 
@@ -488,22 +488,22 @@ namespace ASP.UserControls
                     {
                         cGlobal.blnStopScanBtn = true;
                         this.rRFiPuO2nt = false;
-                        this.qHVi5RwVke.DiableEnableControls(true, 5);
+                        this.oFrmMain.DiableEnableControls(true, 5);
                     }
                     this.UpdateSignatures(e);
                 }
-                if (cGlobal.blnOfferUpdate && (UpdateForm.lsUpdatingVendors != null))
+                if (cGlobal.blnOfferUpdate && (UpdFrmMain.lsUpdatingVendors != null))
                 {
                     // This runs on the worker thread, so the list box is cleared through the UI
                     // thread.
-                    ControlExtensions.UIThread(UpdateForm.lsUpdatingVendors, () => UpdateForm.lsUpdatingVendors.Items.Clear());
+                    ControlExtensions.UIThread(UpdFrmMain.lsUpdatingVendors, () => UpdFrmMain.lsUpdatingVendors.Items.Clear());
                 }
                 // Cleared on every completed run so the next update does not repeat the offer.
                 cGlobal.blnOfferUpdate = false;
             }
             catch (Exception exception)
             {
-                this.W5si2qaT8s.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1151103840 >> 2 ^ -288515888), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1151103840 >> 2 ^ -288515888), this, exception.Message));
             }
         }
     }

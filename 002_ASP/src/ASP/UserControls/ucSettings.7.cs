@@ -12,6 +12,7 @@ using SystemProtector;
 using ScanEngine.Updator;
 using ScanEngine.Utils;
 using HomeClientExports;
+using ASP.Properties;
 
 namespace ASP.UserControls
 {
@@ -34,15 +35,15 @@ namespace ASP.UserControls
                 // The progress circle and idle timer are reset only when this flag is off, when no
                 // signature database is loaded (version 0), or when the main window is minimized
                 // to the tray, and even then only while the XDjvpNC6jA control is still enabled.
-                if (!rRFiPuO2nt || cGlobal.DATABASE_VERSION == 0 || qHVi5RwVke.minimizedToTray)
+                if (!rRFiPuO2nt || cGlobal.DATABASE_VERSION == 0 || oFrmMain.minimizedToTray)
                 {
                     if (XDjvpNC6jA.Enabled)
                     {
-                        qHVi5RwVke.webMainWindow.UIThread(delegate()
+                        oFrmMain.webMainWindow.UIThread(delegate()
                         {
-                            qHVi5RwVke.pbCircle.Value = 0;
-                            qHVi5RwVke.pbCircle.Visible = false;
-                            qHVi5RwVke.AppIdleTimer.Enabled = false;
+                            oFrmMain.pbCircle.Value = 0;
+                            oFrmMain.pbCircle.Visible = false;
+                            oFrmMain.AppIdleTimer.Enabled = false;
                         }
                         );
 
@@ -69,9 +70,9 @@ namespace ASP.UserControls
                 }
                 );
 
-                qHVi5RwVke.webMainWindow.UIThread(delegate()
+                oFrmMain.webMainWindow.UIThread(delegate()
                 {
-                    qHVi5RwVke.SetUpdateBox();
+                    oFrmMain.SetUpdateBox();
                 }
                 );
 
@@ -82,7 +83,7 @@ namespace ASP.UserControls
                     // Both branches report the same scanning state to the host client. Only the
                     // first one also opens the scanner.
                     HomeClient.RpcSetStateInfo_(HomeClient.eStatuses.eStatusScanning, HomeClient.EXIT_CODES.EXIT_CODE_OK);
-                    qHVi5RwVke.ShowScanner(false);
+                    oFrmMain.ShowScanner(false);
                 }
                 else
                 {
@@ -91,7 +92,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Event Name :bw_RunWorkerCompleted \nObject:{0} \n Error Message : {1}", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Event Name :bw_RunWorkerCompleted \nObject:{0} \n Error Message : {1}", this, ex.Message));
             }
         }
 
@@ -138,7 +139,7 @@ namespace ASP.UserControls
             );
             jrMvyqCQ3I.UIThread(delegate()
             {
-                jrMvyqCQ3I.Text = d.Status;
+                jrMvyqCQ3I.Text = d.CustomMessage;
             }
             );
             yC9LcFxMtO.UIThread(delegate()
@@ -225,7 +226,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Method Name :UpdatesDownLoadSch \nObject:{0} \n Error Message : {1}", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Method Name :UpdatesDownLoadSch \nObject:{0} \n Error Message : {1}", this, ex.Message));
             }
         }
 
@@ -339,7 +340,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Method Name :ProcessProgress \nObject:{0} \n Error Message : {1}", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Method Name :ProcessProgress \nObject:{0} \n Error Message : {1}", this, ex.Message));
             }
         }
 
@@ -453,7 +454,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Method Name :UpdatesScanSch \nObject:{0} \n Error Message : {1}", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Method Name :UpdatesScanSch \nObject:{0} \n Error Message : {1}", this, ex.Message));
             }
         }
 
@@ -476,7 +477,7 @@ namespace ASP.UserControls
                     System.Threading.Thread.Sleep(200);
                 }
                 cGlobal.bM4FpZesQy = false;
-                qHVi5RwVke.StopTrayAnimation();
+                oFrmMain.StopTrayAnimation();
 
                 cTabUpdateSettings.UIThread(delegate()
                 {
@@ -487,7 +488,7 @@ namespace ASP.UserControls
                 // Drops the progress class so that later runs don't report to a finished session.
                 oUpdator.oUpdateProgressClass = null;
 
-                if (!bSilent && !qHVi5RwVke.minimizedToTray)
+                if (!bSilent && !oFrmMain.minimizedToTray)
                 {
                     // The message box appears only when AywRXGxqhe is off, no follow-up scan will
                     // run, and the user has not stopped the update. The host report below is sent
@@ -496,23 +497,23 @@ namespace ASP.UserControls
                     {
                         this.UIThread(delegate()
                         {
-                            cMessageBox.Show(qHVi5RwVke, strMessage, objRes.strAppName, cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                            cMessageBox.Show(oFrmMain, strMessage, objRes.strAppName, cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                         }
                         );
                     }
                     HomeClient.RpcSetProgress_(HomeClient.eStatuses.eStatusErrNotAbleToScan, strMessage, 0, 1, HomeClient.EXIT_CODES.EXIT_CODE_OK, 1, 1, HomeClient.OptCompleteStatuses.eNoneNeeded);
                 }
 
-                if (qHVi5RwVke.DiableControlsForUpdate || rRFiPuO2nt)
+                if (oFrmMain.DiableControlsForUpdate || rRFiPuO2nt)
                 {
-                    qHVi5RwVke.DiableEnableControls(false, 5);
+                    oFrmMain.DiableEnableControls(false, 5);
                 }
                 // Set on every completion, including silent ones.
                 ShowUpateMSG = true;
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Method Name :SignaturesUpdateComplete \nObject:{0} \n Error Message : {1}", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Method Name :SignaturesUpdateComplete \nObject:{0} \n Error Message : {1}", this, ex.Message));
             }
         }
 
@@ -567,10 +568,10 @@ namespace ASP.UserControls
                     // download goes ahead without asking.
                     if (cGlobal.ScXRkCnFpX)
                     {
-                        qHVi5RwVke.ShowWindow();
+                        oFrmMain.ShowWindow();
                         this.UIThread(delegate()
                         {
-                            Results = cMessageBox.Show(this, objRes.strNewAppAvailableMsg, objRes.strAppName, cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information);
+                            Results = cMessageBox.Show(oFrmMain, objRes.strNewAppAvailableMsg, objRes.strAppName, cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information);
                         }
                         );
                     }
@@ -581,7 +582,7 @@ namespace ASP.UserControls
 
                     if (Results == DialogResult.Yes)
                     {
-                        qHVi5RwVke.StartTrayAnimation();
+                        oFrmMain.StartTrayAnimation();
                         SetWizardState(eWizardState.DownloadUpdates);
                         oUpdator.StartDownloadUpdates();
                     }
@@ -596,7 +597,7 @@ namespace ASP.UserControls
                         eStatus == cEnums.eUpdateStatus.NewAppUpdateAvailable ||
                         eStatus == cEnums.eUpdateStatus.NewAppUpdateAvailableMandatory)
                 {
-                    qHVi5RwVke.StartTrayAnimation();
+                    oFrmMain.StartTrayAnimation();
                     SetWizardState(eWizardState.DownloadUpdates);
                     oUpdator.StartDownloadUpdates();
                 }
@@ -606,7 +607,7 @@ namespace ASP.UserControls
                     {
                         this.UIThread(delegate()
                         {
-                            cMessageBox.Show(this, "ucSettings -" + objRes.UIC_DET, objRes.strAppName, cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                            cMessageBox.Show(oFrmMain, "ucSettings -" + objRes.UIC_DET, objRes.strAppName, cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                         }
                         );
                     }
@@ -615,7 +616,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Method Name :UpdateSignatures \nObject:{0} \n Error Message : {1}", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Method Name :UpdateSignatures \nObject:{0} \n Error Message : {1}", this, ex.Message));
                 retValue = false;
             }
             return retValue;
@@ -653,7 +654,7 @@ namespace ASP.UserControls
                 // The file name is the text after the last '/'. A URL with no '/' gives the whole
                 // string, and one ending in '/' gives an empty name.
                 string sRetVal = oCUpDet.UpdateUrl.Substring(oCUpDet.UpdateUrl.LastIndexOf('/') + 1);
-                string strUpdatePath = W5si2qaT8s.GetUpdatePath();
+                string strUpdatePath = oUtils.GetUpdatePath();
 
                 if (!Directory.Exists(strUpdatePath))
                     Directory.CreateDirectory(strUpdatePath);
@@ -666,14 +667,14 @@ namespace ASP.UserControls
                 oUpdator.LsUpdates.Add(oCUpDet);
                 oCUpDet = null;
           
-                qHVi5RwVke.StartTrayAnimation();
+                oFrmMain.StartTrayAnimation();
                 SetWizardState(eWizardState.DownloadUpdates);
                 oDLStatus = oUpdator.Download_Install_Offer(false);
                 
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Method Name :{0} \nObject:{1} \n Error Message : {2}","Download_Install_DPFOffer", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Method Name :{0} \nObject:{1} \n Error Message : {2}","Download_Install_DPFOffer", this, ex.Message));
             }
             return oDLStatus;
         }
@@ -705,7 +706,7 @@ namespace ASP.UserControls
                 oCUpDet.UpdateUrl = Convert.ToString(ConfigurationManager.AppSettings["PROfferUrl"]);
                 oCUpDet.Secquence = 1;
                 string sRetVal = oCUpDet.UpdateUrl.Substring(oCUpDet.UpdateUrl.LastIndexOf('/') + 1);
-                string strUpdatePath = W5si2qaT8s.GetUpdatePath();
+                string strUpdatePath = oUtils.GetUpdatePath();
 
                 if (!Directory.Exists(strUpdatePath))
                     Directory.CreateDirectory(strUpdatePath);
@@ -720,13 +721,13 @@ namespace ASP.UserControls
                 oUpdator.LsUpdates.Add(oCUpDet);
                 oCUpDet = null;
              
-                qHVi5RwVke.StartTrayAnimation();
+                oFrmMain.StartTrayAnimation();
                 SetWizardState(eWizardState.DownloadUpdates);
                 oDLStatus = oUpdator.Download_Install_Offer(true);
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Method Name :{0} \nObject:{1} \n Error Message : {2}", "Download_Install_PROffer", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Method Name :{0} \nObject:{1} \n Error Message : {2}", "Download_Install_PROffer", this, ex.Message));
             }
             return oDLStatus;
         }
@@ -758,7 +759,7 @@ namespace ASP.UserControls
                 oCUpDet.UpdateUrl = CUtils.oTryNowOffers.TryNowOffer1;
                 oCUpDet.Secquence = 1;
                 string sRetVal = oCUpDet.UpdateUrl.Substring(oCUpDet.UpdateUrl.LastIndexOf('/') + 1);
-                string strUpdatePath = W5si2qaT8s.GetUpdatePath();
+                string strUpdatePath = oUtils.GetUpdatePath();
 
                 if (!Directory.Exists(strUpdatePath))
                     Directory.CreateDirectory(strUpdatePath);
@@ -769,14 +770,14 @@ namespace ASP.UserControls
                 oUpdator.LsUpdates.Add(oCUpDet);
                 oCUpDet = null;
 
-                qHVi5RwVke.StartTrayAnimation();
+                oFrmMain.StartTrayAnimation();
                 SetWizardState(eWizardState.DownloadUpdates);
                 oDLStatus = oUpdator.Download_Install_Offer(true);
             }
             catch (Exception ex)
             {
                 // This log entry names the PR offer method, not this one.
-                W5si2qaT8s.WriteToFile(string.Format("Method Name :{0} \nObject:{1} \n Error Message : {2}", "Download_Install_PROffer", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Method Name :{0} \nObject:{1} \n Error Message : {2}", "Download_Install_PROffer", this, ex.Message));
             }
             return oDLStatus;
         }      
@@ -819,7 +820,7 @@ namespace ASP.UserControls
                         //Update Pause
                         oUpdator.Pause = true;
                         //Select any of item scanning
-                        if (DialogResult.Yes == cMessageBox.Show(qHVi5RwVke, objRes.strStopAllThingsAndCloseMsg, cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question))
+                        if (DialogResult.Yes == cMessageBox.Show(oFrmMain, objRes.strStopAllThingsAndCloseMsg, cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question))
                         {
                             HomeClient.RpcSetStateInfo_(HomeClient.eStatuses.eStatusScanned, HomeClient.EXIT_CODES.EXIT_CODE_OK);
                             //Click yes then Update Stop
@@ -840,7 +841,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Event Name :cBtnUpdateStop_Click \nObject:{0} \n Error Message : {1}", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Event Name :cBtnUpdateStop_Click \nObject:{0} \n Error Message : {1}", this, ex.Message));
             }
         }
 
@@ -1033,7 +1034,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Method Name :SetWizardState \nObject:{0} \n Error Message : {1}", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Method Name :SetWizardState \nObject:{0} \n Error Message : {1}", this, ex.Message));
             }
         }
 
@@ -1053,14 +1054,14 @@ namespace ASP.UserControls
                 // cleared.
                 if (cGlobal.oScanSettings.AutoUpdate)
                 {
-                    qHVi5RwVke.tmrAutoup.Enabled = true;
+                    oFrmMain.tmrAutoup.Enabled = true;
                 }
                                             
                 ApplyInternetSettings();
             }
             catch (Exception ex)
             {
-                W5si2qaT8s.WriteToFile(string.Format("Method Name :{0} \nObject:{1} \n Error Message : {2}", "chkRealTime_CheckedChanged", this, ex.Message));
+                oUtils.WriteToFile(string.Format("Method Name :{0} \nObject:{1} \n Error Message : {2}", "chkRealTime_CheckedChanged", this, ex.Message));
             }
         }
     }

@@ -42,7 +42,7 @@ namespace ASP.UserControls
                     string[] sTokens = ipAddr.Split(new char[] { '.' });
                     if (sTokens.Length != 4)
                     {
-                        cMessageBox.Show((Form)oMainW, cResourceManager.LoadString("BlankIP"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
+                        cMessageBox.Show((Form)oFrmMain, cResourceManager.LoadString("BlankIP"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
                         return;
                     }
                     else
@@ -51,14 +51,14 @@ namespace ASP.UserControls
                         {
                             if (!isNumeric(item))
                             {
-                                cMessageBox.Show((Form)oMainW, cResourceManager.LoadString("BlankIP"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
+                                cMessageBox.Show((Form)oFrmMain, cResourceManager.LoadString("BlankIP"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
                                 return;
                             }
                         }
                     }
                     if (Port == 0)
                     {
-                        cMessageBox.Show((Form)oMainW, cResourceManager.LoadString("BlankPort"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
+                        cMessageBox.Show((Form)oFrmMain, cResourceManager.LoadString("BlankPort"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
                         return;
                     }
                     if (UseAuth == true)
@@ -74,7 +74,7 @@ namespace ASP.UserControls
                 }
                 // A false result is reported as an encryption failure, not a validation failure.
                 if (cGlobal.oScanSettings.SetInternetSettings(UseProxy, DetectProxy, ipAddr, Port, UseAuth, Username, Password))
-                    cMessageBox.Show((Form)oMainW, cResourceManager.LoadString("InetSettingsSavedMsg"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                    cMessageBox.Show((Form)oFrmMain, cResourceManager.LoadString("InetSettingsSavedMsg"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                 else
                     cMessageBox.Show(cResourceManager.LoadString("EncryptError"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
             }
@@ -376,16 +376,16 @@ namespace ASP.UserControls
             bool exists = false;
             try
             {
-                // FileAttributes carries the task path that the isRunAtStartup predicate matches
-                // against. The path is cleared once counting is done.
-                FileAttributes fileAttrib = new FileAttributes();
+                // TaskNameMatcher carries the task name that its IsMatch predicate matches
+                // against. The name is cleared once counting is done.
+                TaskNameMatcher fileAttrib = new TaskNameMatcher();
                 Microsoft.Win32.TaskScheduler.TaskService ts = new Microsoft.Win32.TaskScheduler.TaskService();
-                fileAttrib.TaskPath = ScanEngine.cGlobal.DGMZuPTGSI() + "EmGP107triKrXbzpDmdUEQ==";
+                fileAttrib.taskName = ScanEngine.cGlobal.DGMZuPTGSI() + "EmGP107triKrXbzpDmdUEQ==";
                 // Only tasks in the scheduler's root folder are counted.
-                int appCountRunOnce = ts.RootFolder.Tasks.Count(fileAttrib.isRunAtStartup);
+                int appCountRunOnce = ts.RootFolder.Tasks.Count(fileAttrib.IsMatch);
                 if (appCountRunOnce > 0)
                     exists = true;
-                fileAttrib.TaskPath = null;
+                fileAttrib.taskName = null;
             }
             catch (Exception ex)
             {
@@ -405,11 +405,11 @@ namespace ASP.UserControls
                 // one. CurrentLangSettings is checked for null before NameAbbv is read.
                 if (cGlobal.oScanSettings.CurrentLangSettings != null && cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToString() == "fr-FR")
                 {
-                    result = cMessageBox.Show((Form)oMainW, cResourceManager.LoadString("RemoveStartupExclusionFR"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question);
+                    result = cMessageBox.Show((Form)oFrmMain, cResourceManager.LoadString("RemoveStartupExclusionFR"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question);
                 }
                 else
                 {
-                    result = cMessageBox.Show((Form)oMainW, cResourceManager.LoadString("RemoveStartupExclusion"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question);
+                    result = cMessageBox.Show((Form)oFrmMain, cResourceManager.LoadString("RemoveStartupExclusion"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question);
                 }
                 if (result == DialogResult.Yes)
                 {

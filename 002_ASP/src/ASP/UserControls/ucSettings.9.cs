@@ -31,14 +31,14 @@ namespace ASP.UserControls
         private void AddFilterItem(KeyValuePair<string, int> d)
         {
             // Convert.ToBoolean maps any nonzero value to checked and 0 to unchecked.
-            IZCLYLgm6M.Items.Add(d.Key, Convert.ToBoolean(d.Value));
+            clbDrives.Items.Add(d.Key, Convert.ToBoolean(d.Value));
         }
 
         private bool AddDefaultFilter(string d)
         {
             // Default filters always enter with value 1, so they show as checked. Duplicates are
             // not checked, and the method always returns true.
-            nnbiiGYTSo.Add(new KeyValuePair<string, int>(d, 1));
+            SysDriveItems.Add(new KeyValuePair<string, int>(d, 1));
             return true;
         }
 
@@ -47,19 +47,19 @@ namespace ASP.UserControls
             // The item goes both into the saved settings and into the list, so both stay in step.
             // A repeated key is added twice.
             cGlobal.dbSettings.CustomScanItems.Add(new KeyValuePair<string, int>(d.Key, d.Value));
-            IZCLYLgm6M.Items.Add(d.Key, Convert.ToBoolean(d.Value));
+            clbDrives.Items.Add(d.Key, Convert.ToBoolean(d.Value));
         }
 
         private bool WriteItemToFile(string d)
         {
             // Always reports true, whatever WriteToFile does.
-            W5si2qaT8s.WriteToFile(d);
+            oUtils.WriteToFile(d);
             return true;
         }
 
         private void ShowDefaultScreen()
         {
-            qHVi5RwVke.ShowScreen(1,1, true);
+            oFrmMain.ShowScreen(1,1, true);
         }
 
         private void EnableEventViewerButton()
@@ -71,8 +71,8 @@ namespace ASP.UserControls
         {
             // The script function name must match the one defined in the page loaded into
             // webMainWindow. InvokeScript needs a loaded Document.
-            qHVi5RwVke.webMainWindow.Document.InvokeScript("JaVisExecuteFunction",
-                                                            qHVi5RwVke.GetJSPasser());
+            oFrmMain.webMainWindow.Document.InvokeScript("JaVisExecuteFunction",
+                                                            oFrmMain.GetJSPasser());
         }
 
         private void ClearSpaceLabel()
@@ -221,7 +221,7 @@ namespace ASP.UserControls
         [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Reliability", "CA2000:Dispose objects before losing scope", Justification = "MessageBox will be disposed by method")]
         private void ShowNoLatestUpdates()
         {
-            cMessageBox.Show(qHVi5RwVke, cResourceManager.LoadString("NoLatestUpdates"),
+            cMessageBox.Show(oFrmMain, cResourceManager.LoadString("NoLatestUpdates"),
                              cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
         }
 
@@ -324,32 +324,32 @@ namespace ASP.UserControls
 
         private void AddFilterItemFromSettings(KeyValuePair<string, int> d)
         {
-            IZCLYLgm6M.Items.Add(d.Key, Convert.ToBoolean(d.Value));
+            clbDrives.Items.Add(d.Key, Convert.ToBoolean(d.Value));
         }
 
         private void AddPrevFilterItem(KeyValuePair<string, int> d)
         {
             // A new pair is built with the same key and value, so the stored checked state is kept
             // as is.
-            nnbiiGYTSo.Add(new KeyValuePair<string, int>(d.Key, d.Value));
+            SysDriveItems.Add(new KeyValuePair<string, int>(d.Key, d.Value));
         }
 
         private bool AddDefaultPrevFilter(string d)
         {
             // Same rule as AddDefaultFilter: value 1 means checked, and the method always returns
             // true.
-            nnbiiGYTSo.Add(new KeyValuePair<string, int>(d, 1));
+            SysDriveItems.Add(new KeyValuePair<string, int>(d, 1));
             return true;
         }
 
         private void AddFilterItemFromPrevious(KeyValuePair<string, int> d)
         {
-            IZCLYLgm6M.Items.Add(d.Key, Convert.ToBoolean(d.Value));
+            clbDrives.Items.Add(d.Key, Convert.ToBoolean(d.Value));
         }
 
         private void AddFilterItemAfterReset(KeyValuePair<string, int> d)
         {
-            IZCLYLgm6M.Items.Add(d.Key, Convert.ToBoolean(d.Value));
+            clbDrives.Items.Add(d.Key, Convert.ToBoolean(d.Value));
         }
 
         #endregion
@@ -430,7 +430,7 @@ namespace ASP.UserControls
 
             internal void ShowDefaultScreen()
             {
-                Program.Globals.MainForm.ShowScreen(1, 1, true);
+                Program.MainForm.ShowScreen(1, 1, true);
             }
         }
 
@@ -564,7 +564,7 @@ namespace ASP.UserControls
 
             internal void ShowMessage()
             {
-                cMessageBox.Show(oThis.qHVi5RwVke, Message,
+                cMessageBox.Show(oThis.oFrmMain, Message,
                                  cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
             }
         }
@@ -585,7 +585,7 @@ namespace ASP.UserControls
             {
                 // Any status other than NewUpdateAvailable shows the license-update text, not only
                 // a license-specific status. The caller reads Result after this runs.
-                Result = cMessageBox.Show(Scope.oThis.qHVi5RwVke,
+                Result = cMessageBox.Show(Scope.oThis.oFrmMain,
                                           cResourceManager.LoadString(Scope.UpdateStatus == cEnums.eUpdateStatus.NewUpdateAvailable?"NewUpdates":"NewLicenseUpdates"),
                                           cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo,
                                           cMessageBox.CMIcon.Information);

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
 using System.Security.Permissions;
 using System.Windows.Forms;
 using System.ServiceProcess;
@@ -15,6 +16,7 @@ using ScanEngine.Data;
 using System.Xml.Serialization;
 using System.IO.Compression;
 using ScanEngine;
+using ScanEngine.Core;
 using System.Diagnostics.Eventing.Reader;
 using System.Runtime.InteropServices;
 
@@ -290,6 +292,333 @@ namespace ASP.UserControls
             catch (Exception ex)
             {
                 oUtils.WriteToFile(string.Format("ucSettings: InitControl: Exception: {0}", this, ex.Message));
+            }
+        }
+
+        /// <summary>
+        /// Page order of cTabMainSettings.
+        /// </summary>
+        public enum SettingTabs
+        {
+            CustomScanTab = 0,
+            IgnoreList = 1,
+            ScheduleScan = 2,
+            GeneralSettings = 3,
+            RegionalSettings = 4,
+            UpdateSettings = 5
+        }
+
+        /// <summary>
+        /// True while a schedule task is known to be registered (set from the stored schedule or
+        /// after registering one).
+        /// </summary>
+        private bool BgjiU9vcoU = false;
+        /// <summary>
+        /// True while this update run has locked the main window's controls.
+        /// </summary>
+        private bool rRFiPuO2nt = false;
+        /// <summary>
+        /// The database status text, loaded once per download.
+        /// </summary>
+        private String N38io3eZWZ = String.Empty;
+        /// <summary>
+        /// The deep-scan drive list with each drive's checked state (1 checked, 0 not).
+        /// </summary>
+        private List<KeyValuePair<string, int>> SysDriveItems = new List<KeyValuePair<string, int>>();
+        /// <summary>
+        /// Set by the main form before a forced update: a scan follows the update.
+        /// </summary>
+        public bool boolIsConstUpdate = false;
+        private readonly cUpdateTabResources objRes = new cUpdateTabResources();
+
+        /// <summary>
+        /// The settings tab button; clicking it shows the general page.
+        /// </summary>
+        public cMultiResTabButton SettingsTab
+        {
+            get { return cTabGenSettings; }
+        }
+
+        /// <summary>
+        /// The update tab button.
+        /// </summary>
+        public cMultiResTabButton updateSubtab
+        {
+            get { return cTabUpdateSettings; }
+        }
+
+        /// <summary>
+        /// Shows the date of the last scan on the general page; empty when none was logged.
+        /// </summary>
+        public void ShowLastScan()
+        {
+            cLastScanLogDetails oLastScan = cGlobal.oScanSettings.ShowLastScanLogDetails();
+            lblLastScan.Text = (oLastScan == null) ? String.Empty : oLastScan.LastScanDate;
+        }
+
+        /// <summary>
+        /// Shows the program version and the signature database version on the update page.
+        /// </summary>
+        public void RenderUpdateVersion()
+        {
+            lblUpdateVersion.Text = String.Format("{0} / {1}", Application.ProductVersion, cGlobal.DATABASE_VERSION);
+        }
+
+        /// <summary>
+        /// Loads the saved custom scan settings whenever their page is shown.
+        /// </summary>
+        private void cTabMainSettings_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            if (cTabMainSettings.SelectedIndex == (int)SettingTabs.CustomScanTab)
+            {
+                ShowCustomScanSettings();
+            }
+        }
+
+        /// <summary>
+        /// Any change on the schedule or general page makes its Save button available again; the
+        /// day boxes count only for a weekly schedule.
+        /// </summary>
+        private void UpdateButtons_CheckedChanged(object sender, EventArgs e)
+        {
+            sCivvix8Re.Enabled = xcMv3G1fjp.Enabled = true;
+            foreach (CheckBox oDay in new CheckBox[] { rn5iZIU4M3, rD2i3u9Q0r, Angi7TW4Rg, R3SiBu6oO2, kIPiAx386X, t49iunBxF6, o8PidgsEge })
+            {
+                oDay.Enabled = FymiTXTtHy.Checked;
+            }
+        }
+
+        /// <summary>
+        /// Looks at one ignore-list entry before removal; an empty entry ends the walk.
+        /// </summary>
+        private bool CheckExcludeItem(string sItem)
+        {
+            return !String.IsNullOrEmpty(sItem);
+        }
+
+        /// <summary>
+        /// The update-on-startup mark is the link that removes the run-once task: shown while the
+        /// task exists.
+        /// </summary>
+        public void SetUpdateOnStartupChecked(bool bChecked)
+        {
+            getStartupExclusionStatus(bChecked);
+        }
+
+        private void getStartupExclusionStatus(bool bTaskExists)
+        {
+            SetLinkVisibility(bTaskExists);
+        }
+
+        /// <summary>
+        /// Forced update: opens the update page and starts checking and downloading; a scan follows
+        /// when the main form asked for one.
+        /// </summary>
+        public void StartOrDownloadUpdate(object sender, EventArgs e)
+        {
+            OpenUpdateTab();
+            StartScanAfterUpdate = boolIsConstUpdate;
+            cBtnDownloadUpdateNow_Click(sender, e);
+        }
+
+        /// <summary>
+        /// A regular check (timer or request): logs who asked and runs the update worker.
+        /// </summary>
+        public void CheckForUpdates(string sCaller, object sender, EventArgs e)
+        {
+            oUtils.WriteToFile(string.Format("{0} :: CheckForUpdates() :: {1}", this, sCaller));
+            cBtnDownloadUpdateNow_Click(sender, e);
+        }
+
+        #region Updater events
+
+        private void ShowUpdateInitialized(string sMessage, bool bPrintInNewLine)
+        {
+            this.UIThread(CheckUpdateTabButtonOnCheck);
+            this.UIThread(ShowUpdateTabPageOnCheck);
+            UpdatesScanSch(sMessage, bPrintInNewLine);
+        }
+
+        private void ShowUpdateProgress(cProgressArgs oProgress)
+        {
+            ScanProgressUpdater oUpdater = new ScanProgressUpdater();
+            oUpdater.argreport = oProgress;
+            oUpdater.oThis = this;
+            XwWL6n8JM5.UIThread(oUpdater.UpdateProgressBar);
+            yC9LcFxMtO.UIThread(oUpdater.UpdateMessage);
+        }
+
+        private void ShowUpdateTotalInitialized(cProgressArgs oProgress, bool bPrintInNewLine)
+        {
+            this.UIThread(CheckUpdateTabButtonOnDownload);
+            this.UIThread(ShowUpdateTabPageOnDownload);
+            PercentageSch(oProgress, bPrintInNewLine);
+        }
+
+        private void ShowUpdateTotalProgress(cProgressArgs oProgress)
+        {
+            DownloadProgressUpdater oUpdater = new DownloadProgressUpdater();
+            oUpdater.argreport = oProgress;
+            oUpdater.oThis = this;
+            OQMvbfap3F.UIThread(oUpdater.UpdateMessage);
+            zkxLIVcWN6.UIThread(oUpdater.UpdateProgressBar);
+        }
+
+        private void ShowUpdateInstallStatus(string sMessage, bool bPrintInNewLine)
+        {
+            this.UIThread(CheckUpdateTabButtonOnInstall);
+            this.UIThread(ShowUpdateTabPageOnInstall);
+            ProcessProgress(sMessage, bPrintInNewLine);
+        }
+
+        /// <summary>
+        /// The run is over: the pages are usable again, the outcome is reported (a message unless
+        /// stopped) and the shown version refreshed.
+        /// </summary>
+        private void ShowUpdateFinished(string sMessage, bool bPrintInNewLine, bool bSuccess)
+        {
+            this.UIThread(CheckUpdateTabButtonOnFinish);
+            this.UIThread(ShowUpdateTabPageOnFinish);
+            this.UIThread(DisableCancelUpdateOnFinish);
+            cTabMainSettings.UIThread(delegate { cTabMainSettings.Enabled = true; });
+            SignaturesUpdateComplete(sMessage, bSuccess, false);
+            this.UIThread(RenderUpdateVersion);
+        }
+
+        #endregion
+
+        /// <summary>
+        /// The update page's images and texts by name: images from the program's resources, texts
+        /// from the language strings.
+        /// </summary>
+        private sealed class cUpdateTabResources
+        {
+            private static Bitmap GetImage(string sName)
+            {
+                return (Bitmap)global::ASP.Properties.Resources.ResourceManager.GetObject(sName);
+            }
+
+            public Bitmap Nugget { get { return GetImage("Nugget"); } }
+            public Bitmap NuggetReversed { get { return GetImage("NuggetReversed"); } }
+            public Bitmap ArrowRed { get { return GetImage("ArrowRed"); } }
+            public Bitmap ArrowGrey { get { return GetImage("ArrowGrey"); } }
+            public string strApplyingUpdatesW { get { return cResourceManager.LoadString("strApplyingUpdatesW"); } }
+            public string strStopAllThingsAndCloseMsg { get { return cResourceManager.LoadString("strStopAllThingsAndCloseMsg"); } }
+            public string strAppName { get { return cGlobal.GetProductNameFromDesc(); } }
+            public string strNewAppAvailableMsg { get { return cResourceManager.LoadString("strNewAppAvailableMsg"); } }
+            public string UIC_DET { get { return cResourceManager.LoadString("UIC_DET"); } }
+        }
+
+        /// <summary>
+        /// A bar with a message and an optional icon (the label's Image); it raises Click only
+        /// while clickable.
+        /// </summary>
+        public class cInfobar : Label
+        {
+            private bool bShowIcon = true;
+            private bool bShowText = true;
+            private bool bCanClick = false;
+
+            public bool ShowIcon
+            {
+                get { return bShowIcon; }
+                set { bShowIcon = value; Invalidate(); }
+            }
+
+            public bool ShowText
+            {
+                get { return bShowText; }
+                set { bShowText = value; Invalidate(); }
+            }
+
+            public bool CanClick
+            {
+                get { return bCanClick; }
+                set { bCanClick = value; Cursor = value ? Cursors.Hand : Cursors.Default; }
+            }
+
+            protected override void OnClick(EventArgs e)
+            {
+                if (bCanClick)
+                {
+                    base.OnClick(e);
+                }
+            }
+
+            protected override void OnPaint(PaintEventArgs e)
+            {
+                int nTextLeft = 0;
+                if (bShowIcon && Image != null)
+                {
+                    e.Graphics.DrawImage(Image, 0, (Height - Image.Height) / 2);
+                    nTextLeft = Image.Width + 4;
+                }
+                if (bShowText)
+                {
+                    TextRenderer.DrawText(e.Graphics, Text, Font, new Rectangle(nTextLeft, 0, Width - nTextLeft, Height), ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The download pop-up: a panel with the bar that tells of a failed or pending download.
+        /// </summary>
+        public class cDownloadPopup : Panel
+        {
+            public cInfobar InfobarException = new cInfobar();
+
+            public cDownloadPopup()
+            {
+                InfobarException.Dock = DockStyle.Fill;
+                Controls.Add(InfobarException);
+            }
+        }
+
+        /// <summary>
+        /// The update frame on the update page: a bar per kind of update, the download pop-up
+        /// and progress, the bundle products' pictures and the list of vendors being updated.
+        /// </summary>
+        public class cUpdateFrame : Panel
+        {
+            private readonly ucSettings oSettings;
+            public cInfobar infobarException = new cInfobar();
+            public cInfobar infobarAppUpdate = new cInfobar();
+            public cInfobar infobarAppUpdateMandatory = new cInfobar();
+            public cInfobar infobarSignatureUpdate = new cInfobar();
+            public cDownloadPopup downloadPUp = new cDownloadPopup();
+            public ProgressBar downloadProgress14 = new ProgressBar();
+            public PictureBox PB_CDCores = new PictureBox();
+            public PictureBox PB_VPNSpeed = new PictureBox();
+            public PictureBox PB_WasteCleaner = new PictureBox();
+            public PictureBox PB_SystemShield = new PictureBox();
+            public ListBox lsUpdatingVendors = new ListBox();
+
+            public cUpdateFrame(ucSettings oOwner)
+            {
+                oSettings = oOwner;
+                Control[] oRows = new Control[] { infobarException, infobarAppUpdate, infobarAppUpdateMandatory, infobarSignatureUpdate, downloadPUp, downloadProgress14 };
+                for (int i = 0; i < oRows.Length; i++)
+                {
+                    oRows[i].Bounds = new Rectangle(0, i * 20, 260, 18);
+                }
+                PictureBox[] oProducts = new PictureBox[] { PB_CDCores, PB_VPNSpeed, PB_WasteCleaner, PB_SystemShield };
+                for (int i = 0; i < oProducts.Length; i++)
+                {
+                    oProducts[i].Bounds = new Rectangle(i * 36, 122, 32, 32);
+                }
+                lsUpdatingVendors.Bounds = new Rectangle(150, 122, 110, 44);
+                Controls.AddRange(oRows);
+                Controls.AddRange(oProducts);
+                Controls.Add(lsUpdatingVendors);
+            }
+
+            /// <summary>
+            /// Checks for and downloads the given bundle product's update through the settings'
+            /// update worker.
+            /// </summary>
+            public void DownloadPowerBundleUpdates(cEnums.ePBProducts oProduct)
+            {
+                oSettings.cBtnDownloadUpdateNow_Click(oProduct, EventArgs.Empty);
             }
         }
     }

@@ -1,3 +1,4 @@
+using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
 namespace ASP.UserControls

@@ -151,7 +151,7 @@ namespace ASP.UserControls
             // first change would be compared against an empty list.
             ParseHostsFile(ref lvhostsFileContent, true);
 
-            hostsFileWatcher.Path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.System), @"drivers\etc");
+            hostsFileWatcher.Path = Path.GetDirectoryName(hostsFile);
             hostsFileWatcher.IncludeSubdirectories = false;
             hostsFileWatcher.NotifyFilter = NotifyFilters.LastWrite;
             hostsFileWatcher.Filter = "hosts";
@@ -254,7 +254,7 @@ namespace ASP.UserControls
             frmShieldNotify oFrm = null;
             try
             {
-                oFrm = ((frmShieldNotify)((Button)sender).FindForm());
+                oFrm = ((frmShieldNotify)((cMultiResButton)sender).FindForm());
                 // The "don't ask again" checkbox decides whether the Allow is saved as a
                 // remembered decision.
                 DetermineShieldActionToTakeBeforeAllow(oFrm.chkDontAskAgain.Checked, oFrm.ShieldType, oFrm.ShieldActualDetail);
@@ -344,7 +344,7 @@ namespace ASP.UserControls
             frmShieldNotify oFrm = null;
             try
             {
-                oFrm = ((frmShieldNotify)((Button)sender).FindForm());
+                oFrm = ((frmShieldNotify)((cMultiResButton)sender).FindForm());
                 BlockShield(oFrm.chkDontAskAgain.Checked, oFrm.ShieldType, oFrm.ShieldActualDetail);
             }
             catch (Exception ex)
@@ -422,7 +422,7 @@ namespace ASP.UserControls
         {
             // This takes the baseline of the values under the "main" subkey.
             // CompareValuesInRegMonitorPaths compares new readings against it.
-            dRegMonValue = oCUtils.GetRegistryExtWithValue(@"HKEY_CURRENT_USER\" + "Software\\Microsoft\\Internet Explorer\\Main\\Start Page", Registry.CurrentUser, ScanEngine.cGlobal.GmGFdnQnVi, IEHOME_SUBKEYTOWATCH, String.Empty);
+            dRegMonValue = oCUtils.GetRegistryExtWithValue(IEHOME_SUBKEYTOWATCH, Registry.CurrentUser, ScanEngine.cGlobal.GmGFdnQnVi, IEHOME_VALUETOWATCH, String.Empty);
             // Any earlier monitor is stopped and its handlers are detached first, so calling this
             // again never leaves two monitors raising events.
             if (oregMon != null)
@@ -477,7 +477,7 @@ namespace ASP.UserControls
                 }
                 // The baseline is refreshed after every event, whether or not a notification was
                 // raised. Each later event is then compared against the latest reading.
-                dRegMonValue = oCUtils.GetRegistryExtWithValue(@"HKEY_CURRENT_USER\" + "Software\\Microsoft\\Internet Explorer\\Main\\Start Page", Registry.CurrentUser, ScanEngine.cGlobal.GmGFdnQnVi, IEHOME_SUBKEYTOWATCH, String.Empty);
+                dRegMonValue = oCUtils.GetRegistryExtWithValue(IEHOME_SUBKEYTOWATCH, Registry.CurrentUser, ScanEngine.cGlobal.GmGFdnQnVi, IEHOME_VALUETOWATCH, String.Empty);
 
             }
             catch (Exception ex)
@@ -581,7 +581,7 @@ namespace ASP.UserControls
                 // changed value is returned.
                 Dictionary<string, string> dHasMatch = null;
                 //compare keys
-                dHasMatch = oCUtils.GetRegistryExtWithValue(@"HKEY_CURRENT_USER\" + "Software\\Microsoft\\Internet Explorer\\Main\\Start Page", Registry.CurrentUser, ScanEngine.cGlobal.GmGFdnQnVi, IEHOME_SUBKEYTOWATCH, String.Empty);
+                dHasMatch = oCUtils.GetRegistryExtWithValue(IEHOME_SUBKEYTOWATCH, Registry.CurrentUser, ScanEngine.cGlobal.GmGFdnQnVi, IEHOME_VALUETOWATCH, String.Empty);
                 if (dHasMatch != null && dHasMatch.Keys.Count == dRegMonValue.Count)
                 {
 
@@ -1226,7 +1226,7 @@ namespace ASP.UserControls
         {
             try
             {
-                Asp.Browser.BrowserAPIs.mOMHSPUVAS.FireEventTrackingPixelInThread("btnBrowserCleaner", new object[] { ScanEngine.Core.cEnums.eUTM_BTN_TYPE.BROWSERCLEANER_NEW_TAB_CLICK_fifteen.ToString(), String.Empty });
+                Program.MainForm.FireEventTrackingPixelInThread("btnBrowserCleaner", new object[] { ScanEngine.Core.cEnums.eUTM_BTN_TYPE.BROWSERCLEANER_NEW_TAB_CLICK_fifteen.ToString(), String.Empty });
                 string sUrl = string.Format("http://browser.daldario.example/{0}/bc/bc.html", ScanEngine.cGlobal.DATABASE_DIR_APP_NAME);
                 // This starts aspbc.exe from the application folder and passes the page address as
                 // its argument.

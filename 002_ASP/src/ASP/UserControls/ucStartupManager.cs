@@ -592,7 +592,7 @@ namespace ASP.UserControls
                                 oStartupItem.Status = cSMGlobal.eCurrentStatus.Disabled;
                                 //enable the item
                                 cSMGlobal.eResult result = oStartupManager.EnableItem(oStartupItem);
-                                if (result == cSMGlobal.eResult.FAILURE)
+                                if (result == cSMGlobal.eResult.FAIL)
                                     cMessageBox.Show((frmMain)this.Parent, cResourceManager.LoadString("alSomethingwrongEnablestartup"),
                                         cSMGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                                 else if (result == cSMGlobal.eResult.ITEMEXISTS)
@@ -627,7 +627,7 @@ namespace ASP.UserControls
                                     // reports that the program is running.
                                     oStartupManager.ItemRunning += new cStartupManager.delItemRunning(_OnItemRunning);
                                     cSMGlobal.eResult result1 = oStartupManager.DisableItem(oStartupItem);
-                                    if (result1 == cSMGlobal.eResult.FAILURE)
+                                    if (result1 == cSMGlobal.eResult.FAIL)
                                         cMessageBox.Show((frmMain)this.Parent, cResourceManager.LoadString("alSomethingwrongEnablestartup"),
                                             cSMGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                                     else if (result1 == cSMGlobal.eResult.ITEMEXISTS)
@@ -867,7 +867,7 @@ namespace ASP.UserControls
             cStartupManager oStartupManager = new cStartupManager();
             m_oStartupInfo = new List<cSMGlobal.STARTUP_PROGRAM>(oStartupManager.GetStatupInfo());
             // The grid rows are filled in this order, so rows appear sorted by item name.
-            m_oStartupInfo.Sort(x => x.Item);
+            m_oStartupInfo = m_oStartupInfo.OrderBy(x => x.Item).ToList();
             ScanStartUpItems(ref m_oStartupInfo, blnLoadedFromScan);
             oStartupManager.Dispose();
             oStartupManager = null;
@@ -908,10 +908,10 @@ namespace ASP.UserControls
                 foreach (cSMGlobal.STARTUP_PROGRAM oProgram in m_oStartupInfo)
                 {
                     cell = (DataGridViewStartupButtonCell)this.dgvStartupItems.Rows[i].Cells[7];
-                    // Unchanged entries are shown with a disabled button and Enabled entries with
+                    // Disabled entries are shown with a disabled button and Enabled entries with
                     // an enabled one. _OnColumnClick reads this Enabled flag to decide whether a
                     // click enables or disables the item.
-                    if (oProgram.Status == cSMGlobal.eCurrentStatus.Unchanged)
+                    if (oProgram.Status == cSMGlobal.eCurrentStatus.Disabled)
                     {
                         dgvStartupItems.Rows[i].Cells[7].Value = cResourceManager.LoadString("alUnchanged");
                         cell.ButtonState = System.Windows.Forms.VisualStyles.PushButtonState.Normal;
@@ -937,7 +937,7 @@ namespace ASP.UserControls
                         this.dgvStartupItems.Rows[i].Cells[6].Value = cResourceManager.LoadString("alInfectedIt");
                         this.dgvStartupItems.Rows[i].Cells[6].Tag = ASP.Properties.Resources.infacted;
                     }
-                    else if (oProgram.IsInfected == cSMGlobal.eScanStatus.Unchanged)
+                    else if (oProgram.IsInfected == cSMGlobal.eScanStatus.NotScanned)
                     {
                         this.dgvStartupItems.Rows[i].Cells[6].Value = cResourceManager.LoadString("alNotScan");
                         this.dgvStartupItems.Rows[i].Cells[6].Tag = ASP.Properties.Resources.notscanned;

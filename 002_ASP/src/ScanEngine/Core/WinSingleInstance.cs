@@ -20,7 +20,7 @@ namespace ScanEngine.Core
             {
                 // Format with no arguments leaves the name unchanged; the mutex is opened and
                 // closed at once, only to learn whether another process already created it.
-                string mutexName = string.Format("mOgg23mb{0}mgb23o9mBogMMm", new object[] { });
+                string mutexName = string.Format("TELVERIX_CU_SP_{0}", new object[] { });
                 mSWSI = new Mutex(false, mutexName, out createdNew);
                 mSWSI.Close();
             }

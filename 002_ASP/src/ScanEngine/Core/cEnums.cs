@@ -231,63 +231,64 @@ namespace ScanEngine.Core
         }
 
         /// <summary>
-        /// Signature categories; each member names its table, and its database file in cGlobal.DatabasePath.
+        /// Signature categories; each member names its table. All tables share one database file in
+        /// cGlobal.DatabasePath: the updater commits every table into it and the engine reuses one connection.
         /// </summary>
         public enum eDbType
         {
-            [DBFileName("None.db")]
+            [DBFileName("Signatures.db")]
             None,
-            [DBFileName("FilePaths.db")]
+            [DBFileName("Signatures.db")]
             FilePaths,
-            [DBFileName("YARARuleSet.db")]
+            [DBFileName("Signatures.db")]
             YARARuleSet,
-            [DBFileName("Registry.db")]
+            [DBFileName("Signatures.db")]
             Registry,
-            [DBFileName("Md5.db")]
+            [DBFileName("Signatures.db")]
             Md5,
-            [DBFileName("FileSignature.db")]
+            [DBFileName("Signatures.db")]
             FileSignature,
-            [DBFileName("Cookies.db")]
+            [DBFileName("Signatures.db")]
             Cookies,
-            [DBFileName("FilePathFIX.db")]
+            [DBFileName("Signatures.db")]
             FilePathFIX,
-            [DBFileName("Folders.db")]
+            [DBFileName("Signatures.db")]
             Folders,
-            [DBFileName("Spyware.db")]
+            [DBFileName("Signatures.db")]
             Spyware,
-            [DBFileName("DigSign.db")]
+            [DBFileName("Signatures.db")]
             DigSign,
-            [DBFileName("SetupSign.db")]
+            [DBFileName("Signatures.db")]
             SetupSign,
-            [DBFileName("StrSetupSign.db")]
+            [DBFileName("Signatures.db")]
             StrSetupSign,
-            [DBFileName("MD5.db")]
+            [DBFileName("Signatures.db")]
             MD5,
-            [DBFileName("Strings.db")]
+            [DBFileName("Signatures.db")]
             Strings,
-            [DBFileName("DatabaseDetail.db")]
+            [DBFileName("Signatures.db")]
             DatabaseDetail,
-            [DBFileName("AddonSafelist.db")]
+            [DBFileName("Signatures.db")]
             AddonSafelist,
-            [DBFileName("SafeCookies.db")]
+            [DBFileName("Signatures.db")]
             SafeCookies,
-            [DBFileName("SafeReg.db")]
+            [DBFileName("Signatures.db")]
             SafeReg,
-            [DBFileName("SafeMd5.db")]
+            [DBFileName("Signatures.db")]
             SafeMd5,
-            [DBFileName("SafeSign.db")]
+            [DBFileName("Signatures.db")]
             SafeSign,
-            [DBFileName("SafeFilePaths.db")]
+            [DBFileName("Signatures.db")]
             SafeFilePaths,
-            [DBFileName("SafeFolders.db")]
+            [DBFileName("Signatures.db")]
             SafeFolders,
-            [DBFileName("SafeDigSign.db")]
+            [DBFileName("Signatures.db")]
             SafeDigSign,
-            [DBFileName("SafeSetupSign.db")]
+            [DBFileName("Signatures.db")]
             SafeSetupSign,
-            [DBFileName("SafeStrSetupSign.db")]
+            [DBFileName("Signatures.db")]
             SafeStrSetupSign,
-            [DBFileName("SpywareMaster.db")]
+            [DBFileName("Signatures.db")]
             SpywareMaster,
         }
 

@@ -3,9 +3,9 @@ using System;
 namespace ScanEngine.Core
 {
     /// <summary>
-    /// Reports one step of a scan to listeners. Nothing here ties Progress to MaxCount or
-    /// TimeElapsed to StartTime. The sender must set each field consistently, because the receiver
-    /// sees only what was assigned.
+    /// Reports one step of a scan to listeners. Only ProgressPercentage ties Progress to MaxCount;
+    /// nothing ties TimeElapsed to StartTime. The sender must set each field consistently,
+    /// because the receiver sees only what was assigned.
     /// </summary>
     public class cProgressArgs : EventArgs
     {
@@ -27,8 +27,7 @@ namespace ScanEngine.Core
         /// </summary>
         private bool m_bPrintOnNewLine;
         /// <summary>
-        /// Progress and MaxCount start at zero, so a receiver dividing one by the other must handle
-        /// a MaxCount of zero.
+        /// Progress and MaxCount start at zero; ProgressPercentage gives 0 for a MaxCount of zero.
         /// </summary>
         private int m_iScanProg;
         public int m_MaxCount;
@@ -119,6 +118,16 @@ namespace ScanEngine.Core
             set
             {
                 m_MaxCount = value;
+            }
+        }
+        /// <summary>
+        /// Progress as a whole percentage of MaxCount; 0 while MaxCount is 0.
+        /// </summary>
+        public int ProgressPercentage
+        {
+            get
+            {
+                return m_MaxCount == 0 ? 0 : (int)((long)m_iScanProg * 100 / m_MaxCount);
             }
         }
     }

@@ -217,9 +217,11 @@ namespace ScanEngine.Core
                 {
                     this.m_sqliteClass.DatabaseConnection.Open();
                 }
+                // One qItemMaster schema serves both sides: InsertQItemInDB writes the q*Path columns
+                // and the list, restore and delete readers read the qItem* columns.
                 if (this.m_sqliteClass.DatabaseConnection.GetSchema("tables").Select("TABLE_NAME='qItemMaster'").Length == 0)
                 {
-                    this.m_sqliteClass.deleteData("qItemMaster");
+                    this.m_sqliteClass.deleteData("CREATE TABLE qItemMaster (qItemMasterId INTEGER PRIMARY KEY AUTOINCREMENT, qSpywareMasterId INTEGER, qOldPath TEXT, qNewPath TEXT, qOrigPath TEXT, qItemFoundInArea TEXT, qItemSpywareMasterId INTEGER, qItemNewPath TEXT, qItemOrigPath TEXT, qItemActualLocation TEXT, qItemSpywareName TEXT, qItemName TEXT, qItemDiscoveredOn TEXT)");
                 }
                 if (this.m_sqliteClass.DatabaseConnection.State == ConnectionState.Closed)
                 {
@@ -227,7 +229,7 @@ namespace ScanEngine.Core
                 }
                 if (this.m_sqliteClass.DatabaseConnection.GetSchema("tables").Select("TABLE_NAME='qSpyWareMaster'").Length == 0)
                 {
-                    this.m_sqliteClass.deleteData("qSpyWareMaster");
+                    this.m_sqliteClass.deleteData("CREATE TABLE qSpywareMaster (qSpywareMasterId INTEGER PRIMARY KEY AUTOINCREMENT, qSpywareName TEXT, dateTime TEXT, qSpywareCount INTEGER)");
                 }
                 if (this.m_sqliteClass.DatabaseConnection.State == ConnectionState.Open)
                 {
@@ -585,13 +587,13 @@ namespace ScanEngine.Core
                                             try
                                             {
                                                 //Fix for #105: Ransomware files not deleting. ERROR: Logon failure: unknown user name or bad password
-                                                objSD.SetObjectDacl(3, 0x10000000, @"WORLD\ANONYMOUS LOGON");
+                                                objSD.AddAccessAllowedAce(3, 0x10000000, @"WORLD\ANONYMOUS LOGON");
                                             }
                                             catch
                                             {
                                                 this.m_clsUtilities.WriteToFile(@"Error: Logon failure: unknown user name or bad password." + deleteEx.Message);
                                             }
-                                            objSD.SetGroupForObject(f, 2);
+                                            objSD.ApplyDacl(f, 2);
 
                                             //reset
                                             objSD = null;

@@ -587,12 +587,12 @@ namespace ScanEngine.Core
 				oFoldersFoundItems.Clear();
 				oFileSignatureFoundItems.Clear();
 				oRegistryFoundItems.Clear();
-				// Threats with at least one hit outside the registry are gathered here and then
-				// removed, leaving only threats whose hits are all registry items. For example, a
-				// key with [Registry, FileSystem] hits is dropped, while a key with [Registry]
-				// alone is kept. Except compares the key and list reference, which match because
-				// both come from the same dictionary.
-				Dictionary<string, List<cFoundItems>> rhs = System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Where(oFinalResultList, (KeyValuePair<string, List<cFoundItems>> entry) => entry.Value.Count((cFoundItems item) => item.FoundArea != cEnums.eScanArea.Registry) > 0), (KeyValuePair<string, List<cFoundItems>> keyItem) => keyItem.Key, (KeyValuePair<string, List<cFoundItems>> valueItem) => valueItem.Value);
+				// Threats whose hits are all registry items are gathered here and then removed,
+				// leaving threats with at least one hit outside the registry. For example, a key
+				// with [Registry, FileSystem] hits is kept, while a key with [Registry] alone is
+				// dropped. Except compares the key and list reference, which match because both
+				// come from the same dictionary.
+				Dictionary<string, List<cFoundItems>> rhs = System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Where(oFinalResultList, (KeyValuePair<string, List<cFoundItems>> entry) => entry.Value.Count((cFoundItems item) => item.FoundArea != cEnums.eScanArea.Registry) == 0), (KeyValuePair<string, List<cFoundItems>> keyItem) => keyItem.Key, (KeyValuePair<string, List<cFoundItems>> valueItem) => valueItem.Value);
 				oFinalResultList = System.Linq.Enumerable.ToDictionary(System.Linq.Enumerable.Except(oFinalResultList, rhs), (KeyValuePair<string, List<cFoundItems>> keyItem) => keyItem.Key, (KeyValuePair<string, List<cFoundItems>> valueItem) => valueItem.Value);
 				rhs = null;
 				GC.Collect();

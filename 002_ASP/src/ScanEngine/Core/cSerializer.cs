@@ -76,6 +76,35 @@ namespace ScanEngine.Core
         }
 
         /// <summary>
+        /// The flat form the updater merges into: every value of every group, in one collection.
+        /// </summary>
+        public bool DeserializeData<T>(ref ICollection<T> oCollection, cEnums.eDbType eDbType, bool isNewDb)
+        {
+            ICollection<cMalwareInfo<T>> oGroups = null;
+            if (!DeserializeData(ref oGroups, eDbType, isNewDb))
+            {
+                return false;
+            }
+            foreach (cMalwareInfo<T> oGroup in oGroups)
+            {
+                foreach (T value in oGroup.NSpyware)
+                {
+                    oCollection.Add(value);
+                }
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Writes a flat collection as one group with id 0.
+        /// </summary>
+        public bool SerializeData<T>(ref ICollection<T> oCollection, cEnums.eDbType eDbType)
+        {
+            ICollection<cMalwareInfo<T>> oGroups = new List<cMalwareInfo<T>> { new cMalwareInfo<T>(0, oCollection.ToList()) };
+            return SerializeData(ref oGroups, eDbType);
+        }
+
+        /// <summary>
         /// Rebuilds the cache of one type from its database.
         /// </summary>
         public bool SerializeDataFromDB<T>(cEnums.eDbType eDbType)

@@ -50,19 +50,19 @@ namespace ScanEngine.Core
                 // The shared proxy and its completed handler are created together, only on first
                 // use. If another method created the proxy first, this handler is not attached by
                 // this path.
-                if (n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J == null)
+                if (Program.oAspManager == null)
                 {
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J = new
+                    Program.oAspManager = new
                             ASP.AspManager.cAspManager();
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.GetLogXmlIP_SLCompleted
+                    Program.oAspManager.GetLogXmlIP_SLCompleted
                         += new ASP.AspManager.GetLogXmlIP_SLCompletedEventHandler(GetLogXmlIP_SLCompleted);
 
                 }
 
                 // Proxy and timeout are reapplied on every call, so settings changed since the
                 // proxy was created take effect.
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.Timeout = cGlobal.vFmqLOqYL2;
+                Program.oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
+                Program.oAspManager.Timeout = cGlobal.vFmqLOqYL2;
 
                 string UncompressedXML = string.Empty;
                 string sIP = string.Empty;
@@ -171,7 +171,7 @@ namespace ScanEngine.Core
                     // with an empty error.
                     if (cWin32APIs.IsInternetConnected())
                     {
-                        n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.GetLogXmlIP_SLAsync(
+                        Program.oAspManager.GetLogXmlIP_SLAsync(
                             ScanEngine.Utils.cStringCompression.Compress(CompressedXML),
                             sLicenseKey, !cGlobal.cRegDetails.IsRegistered, sIP,
                             cGlobal.FOyRAXHNDu, sErrors);
@@ -261,16 +261,16 @@ namespace ScanEngine.Core
             try
             {
 
-                if (n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J == null)
+                if (Program.oAspManager == null)
                 {
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J = new ASP.AspManager.cAspManager();
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.GetActivationDetailsCompleted +=
+                    Program.oAspManager = new ASP.AspManager.cAspManager();
+                    Program.oAspManager.GetActivationDetailsCompleted +=
                         new ASP.AspManager.GetActivationDetailsCompletedEventHandler(GetActivationDetailsCompleted);
 
                 }
 
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.Timeout = cGlobal.vFmqLOqYL2;
+                Program.oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
+                Program.oAspManager.Timeout = cGlobal.vFmqLOqYL2;
 
                 string HardwareHash = string.Empty; ;
                 HardwareHash = m_ScanEngineUtils.GetSystemInfo;
@@ -285,7 +285,7 @@ namespace ScanEngine.Core
 
                 if (cWin32APIs.IsInternetConnected())
                 {
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.GetActivationDetailsAsync(
+                    Program.oAspManager.GetActivationDetailsAsync(
                         ScanEngine.Utils.cStringCompression.Compress(UncompressedXML),
                         LicenseKey, cGlobal.FOyRAXHNDu, sErrors);
                 }
@@ -347,16 +347,16 @@ namespace ScanEngine.Core
             try
             {
 
-                if (n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J == null)
+                if (Program.oAspManager == null)
                 {
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J = new ASP.AspManager.cAspManager();
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.ReportFalsePostiveCompleted
+                    Program.oAspManager = new ASP.AspManager.cAspManager();
+                    Program.oAspManager.ReportFalsePostiveCompleted
                         += new ASP.AspManager.ReportFalsePostiveCompletedEventHandler(ReportFalsePostiveCompleted);
 
                 }
 
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.Timeout = cGlobal.vFmqLOqYL2;
+                Program.oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
+                Program.oAspManager.Timeout = cGlobal.vFmqLOqYL2;
 
                 string HardwareHash = string.Empty;
                 string IPAddress = string.Empty;
@@ -371,7 +371,7 @@ namespace ScanEngine.Core
 
                 if (cWin32APIs.IsInternetConnected())
                 {
-                    bResult = n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.ReportFalsePostive(
+                    bResult = Program.oAspManager.ReportFalsePostive(
                         ScanEngine.Utils.cStringCompression.Compress(CompressedXML),
                         sLicenseKey, cGlobal.FOyRAXHNDu, out sErrors);
                 }
@@ -434,16 +434,16 @@ namespace ScanEngine.Core
             try
             {
 
-                if (n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J == null)
+                if (Program.oAspManager == null)
                 {
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J = new ASP.AspManager.cAspManager();
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.SubmitSamplesCompleted
+                    Program.oAspManager = new ASP.AspManager.cAspManager();
+                    Program.oAspManager.SubmitSamplesCompleted
                         += new ASP.AspManager.SubmitSamplesCompletedEventHandler(SubmitSamplesCompleted);
 
                 }
 
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.Timeout = cGlobal.vFmqLOqYL2;
+                Program.oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
+                Program.oAspManager.Timeout = cGlobal.vFmqLOqYL2;
 
                 string HardwareHash = string.Empty;
                 string IPAddress = string.Empty;
@@ -462,7 +462,7 @@ namespace ScanEngine.Core
 
                 if (cWin32APIs.IsInternetConnected())
                 {
-                    bResult = n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.SubmitSamples(
+                    bResult = Program.oAspManager.SubmitSamples(
                         ScanEngine.Utils.cStringCompression.Compress(CompressedXML),
                         sLicenseKey, FileInBytes, sFileName, cGlobal.FOyRAXHNDu, out sErrors);
                 }
@@ -510,16 +510,16 @@ namespace ScanEngine.Core
 
                 cGlobal.XCnFKpQD2h = true;
 
-                if (n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J == null)
+                if (Program.oAspManager == null)
                 {
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J = new ASP.AspManager.cAspManager();
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.GetLogAV_SLCompleted
+                    Program.oAspManager = new ASP.AspManager.cAspManager();
+                    Program.oAspManager.GetLogAV_SLCompleted
                         += new ASP.AspManager.GetLogAV_SLCompletedEventHandler(GetLogAV_SLCompleted);
 
                 }
 
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.Timeout = cGlobal.vFmqLOqYL2;
+                Program.oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
+                Program.oAspManager.Timeout = cGlobal.vFmqLOqYL2;
 
                 string UncompressedXML = string.Empty;
                 string sIP = string.Empty;
@@ -530,7 +530,7 @@ namespace ScanEngine.Core
 
                 if (cWin32APIs.IsInternetConnected())
                 {
-                    n3tcm1HCs5bdInVW6xb.r4HJBMHgTW7s6Il3ql2.FdFHyhyr7J.GetLogAV_SLAsync(
+                    Program.oAspManager.GetLogAV_SLAsync(
                         ScanEngine.Utils.cStringCompression.Compress(CompressedXML),
                         sLicenseKey, !cGlobal.cRegDetails.IsRegistered, sIP,
                         cGlobal.FOyRAXHNDu, sErrors);

@@ -717,14 +717,14 @@ namespace ScanEngine.Data
                     for (byte i = 0; i < sFieldValue.Length; i++)
                     {
                         // for data type string
-                        if (System.Convert.ToString(sFieldType[i]) == "String")
+                        if (sFieldType[i] == (byte)cSQliteFunction.DataType.String)
                         {
                             m_dataCommandSelect.Parameters.Add("@" + System.Convert.ToString(sFieldName[i]),
                                 System.Data.DbType.AnsiStringFixedLength, 5000).Value =
                                 System.Convert.ToString(sFieldValue[i]);
                         }
                         // for data type integer
-                        else if (System.Convert.ToString(sFieldType[i]) == "Integer")
+                        else if (sFieldType[i] == (byte)cSQliteFunction.DataType.Number)
                         {
                             if (sFieldValue[i].ToString() != String.Empty)
                             {
@@ -757,7 +757,7 @@ namespace ScanEngine.Data
                             }
                         }
                         // for data type datetime
-                        else if (System.Convert.ToString(sFieldType[i]) == "DateTime")
+                        else if (sFieldType[i] == (byte)cSQliteFunction.DataType.DateTime)
                         {
                             m_dataCommandSelect.Parameters.Add("@" + System.Convert.ToString(sFieldName[i]),
                                            System.Data.DbType.Currency).Value =
@@ -824,7 +824,7 @@ namespace ScanEngine.Data
                     fmd.CommandText = @"SELECT name FROM sqlite_master WHERE type='table' AND name=@tableName;";
                     // The table name is bound as a parameter, not concatenated, so it cannot
                     // change the query text.
-                    fmd.Parameters.AddWithValue("@tableName", tableName.ToLower());
+                    fmd.Parameters.AddWithValue("@tableName", tableName);
                     SQLiteDataReader dr = fmd.ExecuteReader();
                     if (dr.HasRows)
                     {

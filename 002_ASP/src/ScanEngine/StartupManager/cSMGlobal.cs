@@ -99,6 +99,13 @@ namespace ScanEngine.StartupManager
         public static string sBackupsStartupFilesPath;
 
         /// <summary>
+        /// Splits a command line: group 1 is an optional opening quote, group 2 the program path
+        /// up to its executable extension, which must be followed by the closing quote, a space,
+        /// a comma or the end.
+        /// </summary>
+        public static string strRegExpCommandLine = @"^\s*(""?)(.+?\.(?:exe|com|bat|cmd|scr|pif|dll|vbs|js|lnk))\1(?:\s|,|$)";
+
+        /// <summary>
         /// Static setup runs once, on first use of any member. The order matters because LogPath,
         /// sRegistryPath and sBackupsStartupFilesPath all call GetProductNameFromDesc, which throws
         /// if the assembly has no product attribute.

@@ -13,6 +13,8 @@ namespace ScanEngine.StartupManager
     using Microsoft.Win32;
     using Microsoft.Win32.TaskScheduler;
     using System.Diagnostics.CodeAnalysis;
+    using ScanEngine.Core;
+    using ScanEngine.Utils;
 
 
     /// <summary>
@@ -2254,13 +2256,11 @@ namespace ScanEngine.StartupManager
                 {
                     if (nStartType == cSMGlobal.eStartType.Run)
                     {
-                        // This path begins with "\Registry\" and is used as-is, relative to the
-                        // hive root.
-                        strPath = @"\Registry\Software\Microsoft\Windows\CurrentVersion\Run";
+                        strPath = @"Software\Microsoft\Windows\CurrentVersion\Run";
                     }
                     else if (nStartType == cSMGlobal.eStartType.RunOnce)
                     {
-                        strPath = @"\Registry\Software\Microsoft\Windows\CurrentVersion\RunOnce";
+                        strPath = @"Software\Microsoft\Windows\CurrentVersion\RunOnce";
                     }
 
                     if (nUserType == cSMGlobal.eUserType.AllUsers)

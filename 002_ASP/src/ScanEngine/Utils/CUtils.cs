@@ -963,7 +963,7 @@ namespace ScanEngine.Utils
         public static string GetApplicationExecutablePath()
         {
             string appPath = Assembly.GetExecutingAssembly().Location;
-            appPath = appPath.Substring(0, appPath.LastIndexOf("\\"));
+            appPath = appPath.Substring(0, appPath.LastIndexOf(Path.DirectorySeparatorChar));
             return appPath;
         }
 

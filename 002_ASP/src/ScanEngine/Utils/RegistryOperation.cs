@@ -64,6 +64,10 @@ namespace ScanEngine.Utils
         [DllImport("advapi32.dll", EntryPoint = "RegQueryValueEx")] public static extern int RegQueryValueEx_DllImport(UIntPtr hKey, string lpValueName, int lpReserved, out uint lpType, StringBuilder lpData, ref int lpcbData);
 
         [DllImport("Advapi32.dll", CharSet = CharSet.Auto)] public static extern int RegOpenKeyEx(IntPtr hKey, string subKey, int ulOptions, int samDesired, out int phkResult);
+
+        [DllImport("advapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RegSetValueExW")] public static extern int RegSetValueEx(UIntPtr hKey, string lpValueName, int Reserved, int dwType, string lpData, int cbData);
+
+        [DllImport("advapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RegDeleteValueW")] public static extern int RegDeleteValue(IntPtr hKey, string lpValueName);
         #endregion
 
         private UIntPtr GetRootKey(String rootName)
@@ -142,7 +146,7 @@ namespace ScanEngine.Utils
         #endregion
 
         #region << ----- GetRegValue Method ----->
-        public string GetRegValue(UIntPtr RegistryHandle, string ValueName)
+        public static string GetRegValue(UIntPtr RegistryHandle, string ValueName)
         {
             uint lpType;
             StringBuilder strRegValueBuffer = new StringBuilder(100);
@@ -151,6 +155,14 @@ namespace ScanEngine.Utils
             return strRegValueBuffer.ToString();
         }
         #endregion
+
+        /// <summary>
+        /// Writes a string (REG_SZ, 1) value under an open key handle; true when the call succeeds.
+        /// </summary>
+        public static bool SetRegValue(UIntPtr RegistryHandle, string ValueName, string Data)
+        {
+            return RegSetValueEx(RegistryHandle, ValueName, 0, 1, Data, (Data.Length + 1) * 2) == Success;
+        }
 
 
         #region << ----- SubKeys Method ----->
@@ -208,25 +220,24 @@ namespace ScanEngine.Utils
         {
             try
             {
-                if (parentKey == null || _getRegistryKeyHandle(parentKey) == IntPtr.Zero)
+                if (parentKey == null)
                     return null;
 
-                // ReadKey and WriteKey are the combined access masks; writable replaces read
-                // access with write access rather than adding to it.
-                int rights = (int)RegistryRights.ReadKey;
-                if (writable)
-                    rights = (int)RegistryRights.WriteKey;
+                // The parent's full name gives its hive and path; the subkey is opened from that
+                // hive's base key in the view the options ask for.
+                int nPos = parentKey.Name.IndexOf('\\');
+                string sHive = nPos < 0 ? parentKey.Name : parentKey.Name.Remove(nPos);
+                string sPath = nPos < 0 ? subKeyName : parentKey.Name.Substring(nPos + 1) + "\\" + subKeyName;
+                RegistryView oView = options == RegWow64Options.KEY_WOW64_64KEY ? RegistryView.Registry64 :
+                    (options == RegWow64Options.KEY_WOW64_32KEY ? RegistryView.Registry32 : RegistryView.Default);
 
-                int subKeyHandle;
-                // The handle is taken as a 32-bit int, so it is widened back to IntPtr when
-                // wrapped below.
-                if (RegOpenKeyEx(_getRegistryKeyHandle(parentKey), subKeyName, 0,
-                    KEY_QUERY_VALUE | rights | (int)options, out subKeyHandle) != 0)
-                    return null;
+                foreach (RegistryHive oHive in Enum.GetValues(typeof(RegistryHive)))
+                {
+                    if (RegistryKey.OpenBaseKey(oHive, RegistryView.Default).Name == sHive)
+                        return RegistryKey.OpenBaseKey(oHive, oView).OpenSubKey(sPath, writable);
+                }
 
-                // ownsHandle is false, so disposing the returned RegistryKey does not close the
-                // native handle.
-                return _pointerToRegistryKey((IntPtr)subKeyHandle, writable, false);
+                return null;
             }
             catch (System.Exception)
             {

@@ -131,7 +131,7 @@ namespace ScanEngine.Utils
 			this.envUserStartup = Utils.PathEx.AddBackSlash(cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_STARTUP));
 			this.envCommonStartup = Utils.PathEx.AddBackSlash(cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_COMMON_STARTUP));
 			this.envCommonDesktopDirectory = Utils.PathEx.AddBackSlash(cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_COMMON_DESKTOPDIRECTORY));
-			this.envUserProfile = Utils.PathEx.AddBackSlash(Environment.GetEnvironmentVariable("USERPROFILE"));
+			this.envUserProfile = Utils.PathEx.AddBackSlash(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
 			this.envSystem = Utils.PathEx.AddBackSlash(cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM));
 			// The value is lowercased before "\system32" is cut, so "C:\Windows\System32\" becomes
 			// "c:\windows\". The ordinal matches against envSystemRoot then only hit lowercase
@@ -141,7 +141,7 @@ namespace ScanEngine.Utils
 			this.envProfile = Utils.PathEx.AddBackSlash(cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_PROFILE));
 			this.envWindows = Utils.PathEx.AddBackSlash(cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_WINDOWS));
 			this.envCookies = Utils.PathEx.AddBackSlash(cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_COOKIES));
-			environmentTempFolder = Utils.PathEx.AddBackSlash(Environment.GetEnvironmentVariable("TEMP"));
+			environmentTempFolder = Utils.PathEx.AddBackSlash(Path.GetTempPath());
 			StringBuilder stringBuilder = new StringBuilder(255);
 			// Windows writes the 8.3 form of the temp folder into a 255-character buffer.
 			// shortTemp keeps that short form and envTemp keeps its expanded full form, because an

@@ -13,5 +13,21 @@ namespace System.Windows.Forms
             else
                 code();
         }
+
+        /// <summary>
+        /// Shows the image as the control's background.
+        /// </summary>
+        public static void SetBackgroundImage(this Control control, Drawing.Image image)
+        {
+            control.BackgroundImage = image;
+        }
+
+        /// <summary>
+        /// Shows the image in the picture box.
+        /// </summary>
+        public static void SetImage(this PictureBox pictureBox, Drawing.Image image)
+        {
+            pictureBox.Image = image;
+        }
     }
 }
