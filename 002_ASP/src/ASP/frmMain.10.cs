@@ -192,7 +192,7 @@ namespace ASP
         {
             if (SizeInMb == 0)
             {
-                SizeInMb = cGlobal.MinimumHardDiskSpaceRequired;
+                SizeInMb = (ulong)cGlobal.MinimumHardDiskSpaceRequired;
             }
             if (!ScanEngine.Core.cWin32APIs.IsMinDiskAvalaible(Directory.GetDirectoryRoot(this.utils.getAppDataApplicationPath()), SizeInMb))
             {
@@ -454,8 +454,7 @@ namespace ASP
 
                                 this.UIThread(delegate
                                 {
-                                    this.oSettingsUI.oUpdator.SetUIAfterUpdateAvailable();
-                                    sAnswer = ScanEngine.cGlobal.NewProductIsAvailableStatus;
+                                    sAnswer = this.oSettingsUI.oUpdator.SetUIAfterUpdateAvailable();
 
                                     // First everything is hidden, then only what fits the answer
                                     // and the status is shown again.
@@ -482,7 +481,7 @@ namespace ASP
                                             {
                                                 case cEnums.eUpdateStatus.NewAppUpdateAvailable:
                                                 case cEnums.eUpdateStatus.NewAppUpdateAvailableMandatory:
-                                                    if (cGlobal.oScanSettings.AutoUpdate == 1)
+                                                    if (cGlobal.oScanSettings.AutoUpdate == true)
                                                     {
                                                         oSettingsUI.UpdFrmMain.infobarAppUpdate.Visible = false;
                                                         oSettingsUI.UpdFrmMain.infobarAppUpdateMandatory.Visible = false;
@@ -500,7 +499,7 @@ namespace ASP
                                                         oSettingsUI.UpdFrmMain.infobarException.CanClick = true;
 
                                                         oSettingsUI.UpdFrmMain.infobarException.Text = cResourceManager.LoadString("PreparingUpdatesDownload");
-                                                        this.utils.WriteToDebugLogFile(this.Name + " : preparing for update");
+                                                        this.utils.WriteToFile(this.Name + " : preparing for update");
                                                     }
                                                     else
                                                     {
@@ -532,7 +531,7 @@ namespace ASP
                                                     oSettingsUI.UpdFrmMain.infobarException.CanClick = true;
 
                                                     oSettingsUI.UpdFrmMain.infobarException.Text = cResourceManager.LoadString("PreparingUpdatesDownload");
-                                                    this.utils.WriteToDebugLogFile(this.Name + " : preparing for update");
+                                                    this.utils.WriteToFile(this.Name + " : preparing for update");
                                                     
                                                     break;
                                                 default:

@@ -57,7 +57,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> Exception in Clean : {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in Clean : {1}", Name, ex.Message));
 			}
 		}
 
@@ -69,12 +69,12 @@ namespace ASP
 				// thread.
 				if (cGlobal.qMDRdl8yNO)
 				{
-					webMainWindow.UIThread(new Action(ShowShowcaseOnUI));
+					webMainWindow.UIThread(new Action(ShowPowerBundleTab));
 				}
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> ResetToShowcase : {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> ResetToShowcase : {1}", Name, ex.Message));
 			}
 		}
 
@@ -91,7 +91,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> Exception in DoWork_venyUes5 : {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in DoWork_venyUes5 : {1}", Name, ex.Message));
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> Exception in RunWorkerCompleted_eMYHXcfZm5 : {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in RunWorkerCompleted_eMYHXcfZm5 : {1}", Name, ex.Message));
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> Exception in FireEventTrackingPixelInThread : {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in FireEventTrackingPixelInThread : {1}", Name, ex.Message));
 			}
 		}
 
@@ -131,7 +131,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> Exception in startScanningProcessAfterRegistration {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in startScanningProcessAfterRegistration {1}", Name, ex.Message));
 			}
 		}
 
@@ -145,7 +145,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> Exception in URLTracker : {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in URLTracker : {1}", Name, ex.Message));
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> Exception in RestartUTMApp : {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in RestartUTMApp : {1}", Name, ex.Message));
 			}
 		}
 
@@ -231,7 +231,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> Exception in StartupProtection : {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in StartupProtection : {1}", Name, ex.Message));
 			}
 		}
 
@@ -241,8 +241,8 @@ namespace ASP
 			{
 				// UI changes go through webMainWindow.UIThread because this method runs on a
 				// worker thread.
-				webMainWindow.UIThread(new Action(ShowUtilityLoader));
-				string utilityDBPath = Path.Combine(CLogFile.getAppDataApplicationPath(), UConstants.KIT_DB);
+				webMainWindow.UIThread(new Action(ShowUtilityKitUiControl));
+				string utilityDBPath = Path.Combine(cGlobal.r14FPDib8a.getAppDataApplicationPath(), "UtilitiesDetails.ini");
 				bool kitexists = true;
 				// The kit is downloaded only when its database file is missing. An existing file
 				// is trusted as present without any check.
@@ -254,7 +254,7 @@ namespace ASP
 				// A null or empty list shows the error view instead.
 				if (kitexists && cGlobal.WGKF57QcIq != null && cGlobal.WGKF57QcIq.Count > 0)
 				{
-					webMainWindow.UIThread(new Action(ShowUtilityTab));
+					webMainWindow.UIThread(new Action(CallFakeAntivirusORProtectPC));
 					Program.MainForm.FireEventTrackingPixelInThread("https://www.google-analytics.com/collect?v=1&a=1877561718&t=event&ec=btnclick&ea={0}&el=utility tab loaded&ep=user_id&ev=1&_u={1}&z=utility tab loaded&tid=UA-00000000-0&cn=peldavex&cs=peldavex&cm=pc&cid=1877561718", new object[]
 					{
 						cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
@@ -263,12 +263,12 @@ namespace ASP
 				}
 				else
 				{
-					webMainWindow.UIThread(new Action(ShowUtilityKitError));
+					webMainWindow.UIThread(new Action(HideUtilityKitUiControl));
 				}
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> Exception in bgWorker1_DoWork : {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in bgWorker1_DoWork : {1}", Name, ex.Message));
 			}
 		}
 
@@ -279,7 +279,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				CLogFile.WriteToFile(string.Format("{0} -> Exception in bgWorker1_RunWorkerCompleted : {1}", Name, ex.Message));
+				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in bgWorker1_RunWorkerCompleted : {1}", Name, ex.Message));
 			}
 		}
 
@@ -291,7 +291,6 @@ namespace ASP
 				// afterwards so the install page is not opened again.
 				if (!bItemsPopulated)
 				{
-					oWsHandler = new wsHandler();
 					cGlobal.sRam = cGlobal.GetRam();
 					cGlobal.sModelNo = cGlobal.GetModelNo();
 					cGlobal.sProcessorName = cGlobal.GetProcessorName();

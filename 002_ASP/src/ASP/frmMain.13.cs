@@ -21,6 +21,12 @@ namespace ASP
 	{
 		private sealed partial class OZRjtpOchUBgmYetSsKH
 		{
+			public frmMain gIpOcHOPdbg;
+
+			public int mK8OcWoG9L8;
+
+			public int Y2eOcGYeaVo;
+
 			/// <summary>
 			/// Reports per-area infection counts, then the sum of mK8OcWoG9L8 and Y2eOcGYeaVo, then
 			/// both on their own. With 3 and 4 the sum sent is 7. Argument order must match the
@@ -504,7 +510,7 @@ namespace ASP
 			/// </summary>
 			internal void CallScript(object state)
 			{
-				Owner.nogmUC7XHu(ScriptName, Arguments);
+				Owner.webMainWindow.Document.InvokeScript(ScriptName, Arguments);
 			}
 		}
 
@@ -536,7 +542,7 @@ namespace ASP
 				{
 					string url = ReturnFormattedPixelURL(Part1, Part2, Part3, Count);
 					WebBrowser browser = new WebBrowser();
-					browser.DocumentCompleted += Owner.LGgh8osRBr;
+					browser.DocumentCompleted += Owner.webBrowser_DocumentCompleted;
 					browser.ScriptErrorsSuppressed = true;
 					browser.Navigate(url);
 				}

@@ -16,6 +16,8 @@ namespace ASP
         private void frmMain_Load(object sender, EventArgs e)
         {
             // The page calls back into the form through window.external.
+            tmrAutoup.Interval = cGlobal.IOYRO8NmAI;
+            tmrAutoup.Elapsed += _RITPTimer_Elapsed;
             webMainWindow.ObjectForScripting = this;
             webMainWindow.DocumentText = Properties.Resources.main_frame;
             ShowScreen(1, 1, true);
@@ -140,6 +142,7 @@ namespace ASP
         private void checkPrevsInstance()
         {
             PopulateItems(false);
+            bItemsPopulated = true;
         }
 
         /// <summary>
@@ -220,6 +223,254 @@ namespace ASP
                 if (owner.WindowState == FormWindowState.Minimized || owner.minimizedToTray)
                     visible = false;
             }
+        }
+    }
+
+    /// <summary>
+    /// Members the other frmMain parts, the user controls and the nags call.
+    /// </summary>
+    public partial class frmMain
+    {
+        /// <summary>Set once PopulateItems has run in this process.</summary>
+        private static bool bItemsPopulated;
+
+        /// <summary>Registry value (in the SDM key) holding the cross-promo state on XP.</summary>
+        private const string CRYPT_DRIVE_EXE_FILENAME = "CryptDrive.exe";
+
+        /// <summary>Progress circle of an update running from the tray.</summary>
+        internal ProgressBar pbCircle = new ProgressBar();
+
+        /// <summary>Idle timer that runs while an update is in progress.</summary>
+        internal System.Windows.Forms.Timer AppIdleTimer = new System.Windows.Forms.Timer();
+
+        /// <summary>Automatic update timer (elapses into _RITPTimer_Elapsed).</summary>
+        internal System.Timers.Timer tmrAutoup = new System.Timers.Timer();
+
+        /// <summary>Tray menu entry that mirrors the automatic update setting.</summary>
+        internal ToolStripMenuItem mItem_Automatic_Update = new ToolStripMenuItem();
+
+        /// <summary>
+        /// After an update: the settings' update box is shown again on the settings screen.
+        /// </summary>
+        public void SetUpdateBox()
+        {
+            mItem_Automatic_Update.Enabled = cGlobal.oScanSettings.AutoUpdate;
+            ShowScreen(0, 5, false);
+        }
+
+        /// <summary>
+        /// Arguments of the page's JaVisExecuteFunction: the product name and the version.
+        /// </summary>
+        public object[] GetJSPasser()
+        {
+            return new object[] { cGlobal.GetProductNameFromDesc(), cGlobal.GetApplicationVersion() };
+        }
+
+        /// <summary>
+        /// Strings the page's LocalizeIndex puts in place: product name, then version.
+        /// </summary>
+        private object[] Strings()
+        {
+            return GetJSPasser();
+        }
+
+        /// <summary>
+        /// After registration the shields were switched on: they are started again.
+        /// </summary>
+        public void UpdateBecky()
+        {
+            this.UIThread(() =>
+            {
+                oShieldsUI.InitFileMon();
+                oShieldsUI.InitIEHomeMonitor();
+            });
+        }
+
+        /// <summary>
+        /// Runs the command the program was launched with.
+        /// </summary>
+        private void AASLaunch_Command()
+        {
+            if (COMMAND_LINE_PARAM.Count > 0)
+                SingleInstance_OnMessageReceivedEvent(COMMAND_LINE_PARAM.ToArray());
+        }
+
+        /// <summary>
+        /// The last-results dialog was closed: the home screen comes back.
+        /// </summary>
+        private void AfterResultsDialogClosed()
+        {
+            ShowScreen(1, 1, true);
+        }
+
+        /// <summary>
+        /// Shows the threats found on the results screen.
+        /// </summary>
+        private void ShowPrivacyThreatForm()
+        {
+            ShowWindow();
+            ShowScreen(9, 2, true);
+        }
+
+        /// <summary>
+        /// Starts the work the launch asked for (an automatic clean scans first); with bShowUI
+        /// the window is shown.
+        /// </summary>
+        private void Initialization(bool bShowUI)
+        {
+            if (bShowUI)
+                ShowWindow();
+            ShowScanner(false);
+        }
+
+        /// <summary>
+        /// The tray timer's nags marshalled to the UI thread: updateStatus runs again there and
+        /// shows them inline.
+        /// </summary>
+        private void Show_threeTimeTrayMenu_NagMessage(int nScansRemaining)
+        {
+            updateStatus(true);
+        }
+
+        private void oCrosspromo_To_FreeClean(int nScansRemaining)
+        {
+            updateStatus(true);
+        }
+
+        private void display_Nag_For_OneTime_MetroTrialUser_EXIT_TRAY(int nScansRemaining)
+        {
+            updateStatus(true);
+        }
+
+        /// <summary>
+        /// The tray menu's nag: the before-close dialog.
+        /// </summary>
+        private void Show_TrayMenu_NagMessage()
+        {
+            ASP.Nags.frmBeforeClose oNag = new ASP.Nags.frmBeforeClose();
+            oNag.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// Sends one tracking event through a pixel browser on the UI thread.
+        /// </summary>
+        private void TrackUrlEvent(string eventLabel, string eventCategory, string eventAction, int eventValue)
+        {
+            PixelState oPixel = new PixelState();
+            oPixel.Part1 = eventLabel;
+            oPixel.Part2 = eventCategory;
+            oPixel.Part3 = eventAction;
+            oPixel.Count = eventValue;
+            oPixel.Owner = this;
+            oPixel.LoadPixel();
+        }
+
+        /// <summary>
+        /// Loads the tracking URL made from format and args, silently, on the UI thread.
+        /// </summary>
+        private void FireEventTrackingPixel(string format, object[] args)
+        {
+            string sUrl = string.Format(format, args);
+            BeginInvoke(new Action(() => LoadUrlForTrackingSilently(sUrl)));
+        }
+
+        /// <summary>
+        /// Checks for a copy of this program running in another Windows session.
+        /// </summary>
+        private static class localCls
+        {
+            public static bool IsAppRunningInSecondSession(bool bSameName)
+            {
+                System.Diagnostics.Process oCurrent = System.Diagnostics.Process.GetCurrentProcess();
+                return System.Diagnostics.Process.GetProcessesByName(oCurrent.ProcessName).Any(p => p.SessionId != oCurrent.SessionId);
+            }
+        }
+    }
+
+    /// <summary>
+    /// State of the main page's menu.
+    /// </summary>
+    public static class cUiSettings
+    {
+        /// <summary>True while the page's home menu entry is the default one.</summary>
+        public static bool MenuHomeDef = true;
+    }
+
+    /// <summary>
+    /// Folders of the program's images on disk.
+    /// </summary>
+    public static class cImageConverter
+    {
+        public static string DecodeResourceImagePath(cEnums.eAppDlgImagePath ePath)
+        {
+            return System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Application.ExecutablePath), "Images");
+        }
+    }
+
+    /// <summary>
+    /// Texts and script calls of the scanner page.
+    /// </summary>
+    public static class ScanUIExtensions
+    {
+        public static string TranslateLocalisedScanArea(cEnums.eScanArea eArea)
+        {
+            return cGlobal.LanguageSupport.GetTranslation(eArea.ToString());
+        }
+
+        public static string TranslateScanActionToStatus(cEnums.eActionType eAction)
+        {
+            return cGlobal.LanguageSupport.GetTranslation(eAction.ToString());
+        }
+
+        public static string TranslateDangerLevel(int nThreatLevel)
+        {
+            return cGlobal.LanguageSupport.GetTranslation(((cEnums.eThreatLevel)nThreatLevel).ToString());
+        }
+
+        /// <summary>
+        /// Calls a script of the page: a plain function name gets args as arguments; a call
+        /// text with {n} places gets args filled in and is evaluated.
+        /// </summary>
+        public static object CallJScript(this WebBrowser oBrowser, string sScript, params object[] args)
+        {
+            if (sScript.IndexOf('(') < 0)
+                return oBrowser.Document.InvokeScript(sScript, args);
+            return oBrowser.Document.InvokeScript("eval", new object[] { string.Format(sScript, args) });
+        }
+    }
+
+    /// <summary>
+    /// The "unknown file type" entry of Explorer that offers to scan a file of unknown type.
+    /// </summary>
+    public class cFileHelper
+    {
+        /// <summary>Name of the program's settings kept for the entry.</summary>
+        public const string FILE_HELPER_KEY = "FileHelper";
+
+        private string ShellKey => @"Unknown\shell\" + cGlobal.GetProductNameFromDesc();
+
+        public bool CheckIfFileHelperExists()
+        {
+            using (Microsoft.Win32.RegistryKey oKey = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(ShellKey))
+                return oKey != null;
+        }
+
+        /// <summary>The entry exists only on Windows NT systems.</summary>
+        public bool CheckCompatibilty()
+        {
+            return Environment.OSVersion.Platform == PlatformID.Win32NT;
+        }
+
+        /// <summary>Adds the entry; it runs the program's right-click file scan (/f).</summary>
+        public void AddUnknownFileExtEntry()
+        {
+            using (Microsoft.Win32.RegistryKey oKey = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(ShellKey + @"\command"))
+                oKey.SetValue(string.Empty, string.Format("\"{0}\" /f \"%1\"", Application.ExecutablePath));
+        }
+
+        public void RemoveUnknownFileExtEntry()
+        {
+            Microsoft.Win32.Registry.ClassesRoot.DeleteSubKeyTree(ShellKey, false);
         }
     }
 

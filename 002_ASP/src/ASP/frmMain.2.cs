@@ -363,6 +363,10 @@ namespace ASP
                 oWebProtection.Size = oHomeUI.Size;
                 this.Controls.Add(oWebProtection);
 
+                oShieldsUI.Location = oHomeUI.Location;
+                oShieldsUI.Size = oHomeUI.Size;
+                this.Controls.Add(oShieldsUI);
+
                 oFinishCleanUI.Location = oHomeUI.Location;
                 oFinishCleanUI.Size = oHomeUI.Size;
                 this.Controls.Add(oFinishCleanUI);
@@ -450,7 +454,7 @@ namespace ASP
                     {
                         oFileHelper.AddUnknownFileExtEntry();
                     }
-                    cGlobal.xOdZqxcuPl(somepath + "//Status", 1, RegistryValueKind.DWord);
+                    cGlobal.xOdZqxcuPl(cFileHelper.FILE_HELPER_KEY + "//Status", 1, RegistryValueKind.DWord);
                 }
                 else
                 {
@@ -458,7 +462,7 @@ namespace ASP
                     {
                         oFileHelper.RemoveUnknownFileExtEntry();
                     }
-                    cGlobal.xOdZqxcuPl(somepath + "//Status", 0, RegistryValueKind.DWord);
+                    cGlobal.xOdZqxcuPl(cFileHelper.FILE_HELPER_KEY + "//Status", 0, RegistryValueKind.DWord);
                 }
                 oFileHelper = null;
             }

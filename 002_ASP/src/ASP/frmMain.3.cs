@@ -140,7 +140,7 @@ namespace ASP
                         // exactly 1. Any other value stops the timer at the outer else.
                         if (isOKToShowMooxNags == 1)
                         {
-                            int nScansRemaining = Convert.ToInt32(cGlobal.GetPayLoad(ScanEngine.cRegistrySettingsKeyNames.SCANSREMAINING, 0));//Reading the scan resting count 
+                            int nScansRemaining = Convert.ToInt32(cGlobal.GetPayLoad(cRegistrySettingsKeyNames.SCANSREMAINING, 0));//Reading the scan resting count 
                             int lastSilentNag_UnixDt = Convert.ToInt32(cGlobal.GetPayLoad(cRegistrySettingsKeyNames.LastSilentNagShowDate, 0));
 
                             // Three cases follow. More than zero remaining shows a results nag.
@@ -477,7 +477,7 @@ namespace ASP
                                                 if (this.InvokeRequired)
                                                 {
 
-                                                    this.Invoke(new MethodInvoker(display_First_Nag_For_OneTime_MetroTrialUser_WithNoInfection_Form_EXIT_TRAY));
+                                                    this.Invoke(new MethodInvoker(ShowNotInfectedNagOneTray));
 
                                                 }
                                                 break;
@@ -486,7 +486,7 @@ namespace ASP
                                                 if (this.InvokeRequired)
                                                 {
 
-                                                    this.Invoke(new MethodInvoker(display_Second_Nag_For_OneTime_MetroTrialUser_WithNoInfection_Form_EXIT_TRAY));
+                                                    this.Invoke(new MethodInvoker(ShowNotInfectedNagTwoTray));
 
                                                 }
                                                 break;
@@ -495,7 +495,7 @@ namespace ASP
                                                 if (this.InvokeRequired)
                                                 {
 
-                                                    this.Invoke(new MethodInvoker(display_Third_Nag_For_OneTime_MetroTrialUser_WithNoInfection_Form_EXIT_TRAY));
+                                                    this.Invoke(new MethodInvoker(ShowNotInfectedNagThreeTray));
 
                                                 }
                                                 break;
@@ -504,10 +504,7 @@ namespace ASP
                                                 if (this.InvokeRequired)
                                                 {
 
-                                                    // Unlike cases 0 to 2, the fourth nag receives the
-                                                    // server switch value so it can apply the banner
-                                                    // setting itself.
-                                                    this.Invoke(new MethodInvoker(() => display_Forth_Nag_For_OneTime_MetroTrialUser_WithInfection_Form_EXIT_TRAY(isOKToShowMooxNags)));
+                                                    this.Invoke(new MethodInvoker(ShowNotInfectedNagOnPercTray));
                                                 }
                                                 break;
                                         }
@@ -574,7 +571,7 @@ namespace ASP
                         }
                         timerTask4.Stop();
                         timerTask4.Enabled = false;
-                        var oresultToaster = new ASP.Nags.frmResultToasterNormal();
+                        var oresultToaster = new ASP.Nags.frmResultRoaster();
                         oresultToaster.ShowDialog();
 
                         #region USER_WANTS_TO_RESUME_PROTECTION , JUST CALL SCAN

@@ -26,12 +26,12 @@ namespace ASP
 			{
 				// The total is divided by 1024 twice; on failure the exception is logged and the
 				// load configuration keeps its previous value.
-				ulong memory = Core.cWin32APIs.GetSystemMemory() / 1024UL / 1024UL;
+				ulong memory = cWin32APIs.GetSystemMemory() / 1024UL / 1024UL;
 				cGlobal.SelectedLoadConfiguration = cEnums.eLoadConfiguration.BEST_SYSTEM_PERFORMANCE;
 			}
 			catch (Exception ex)
 			{
-				this.utils.WriteToFile(string.Format(cLangSupport.Get("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
+				this.utils.WriteToFile(string.Format(cResourceManager.LoadString("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
 			}
 		}
 
@@ -95,7 +95,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				utils.WriteToFile(string.Format(cLangSupport.Get("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
+				utils.WriteToFile(string.Format(cResourceManager.LoadString("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
 			}
 		}
 
@@ -121,7 +121,7 @@ namespace ASP
 				lstr.Add(cResourceManager.LoadString("LBL_RN_REVAMP_DAT_PROT"));
 				// This is set by DateInStringFormat through its out parameter.
 				bool bConversionSuceess = false;
-				lstr.Add(string.Format(cResourceManager.LoadString("LBL_RN_UPD_SRV_MIG"), oHomeUI.DateInStringFormat(cGlobal.dServiceMigrationDate, true, out bConversionSuceess)));
+				lstr.Add(string.Format(cResourceManager.LoadString("LBL_RN_UPD_SRV_MIG"), oHomeUI.DateInStringFormat(cGlobal.dServiceMigrationDate.ToString(), true, out bConversionSuceess)));
 				// The note is shown only when the date conversion failed, but the slot is always
 				// filled to keep later indices fixed.
 				lstr.Add(bConversionSuceess ? string.Empty : cResourceManager.LoadString("LBL_RN_HIDS"));
@@ -183,7 +183,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				utils.WriteToFile(string.Format(cLangSupport.Get("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
+				utils.WriteToFile(string.Format(cResourceManager.LoadString("SYSTEM_TRACE_ERROR_FORM_OCCURRED"), this, ex.Message));
 			}
 			return lstr.ToArray();
 		}

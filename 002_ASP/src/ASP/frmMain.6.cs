@@ -51,7 +51,7 @@ namespace ASP
                 }
 
                 // display text
-                string sArea = oItem.FoundArea;
+                cEnums.eScanArea sArea = oItem.FoundArea;
                 // Value-data hits are shown under the plain Registry area label.
                 if (sArea == cEnums.eScanArea.RegistryValueData)
                 {
@@ -665,7 +665,7 @@ namespace ASP
 
         private void RpcSetProgress(ScanEngine.Core.cProgressArgs args)
         {
-            this.wr8hxmZ0gk(args);
+            this.UpdRstScanProgress(args);
         }
 
         #endregion

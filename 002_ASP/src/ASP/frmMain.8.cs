@@ -103,7 +103,7 @@ namespace ASP
                 UpdateUI(p_retScan, true);
                 cGlobal.bScanThreatStatus = false;
                 // Count the shown items to tell us whether we have actionable entries
-                int iShownCount = oScannerUI.oScanEngine.DFinalResultList.Count(p => p.Value[0].bActionTaken == false);
+                int iShownCount = oScannerUI.oScanEngine.DFinalResultList.Count(p => p.Value[0].ActionPerformed == cEnums.eActionType.Detected);
 
                 // This is true only when there is at least one result group and every group's
                 // first item already has an action taken. With no results it is false.
@@ -145,12 +145,12 @@ namespace ASP
                     }
                     else if (cGlobal.eCurrentSetupType == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER && cGlobal.oScanSettings.CurrentLangSettings.NameAbbv == "en-US")
                     {
-                        ShowWindow(false);
+                        ShowWindow();
                     }
 
                     else
                     {
-                        ShowWindow(false);
+                        ShowWindow();
                     }
                 }
                 else if (oScannerUI.BStop == true)
@@ -380,7 +380,7 @@ namespace ASP
                                 // Ids are built as key, underscore, logging name. For example, key
                                 // "A" with name "x" gives "A_x". Both sides get their ids before
                                 // the Except below.
-                                o.sUniqueID = p.Key + "_" + o.sVirusLoggingFullName;
+                                o.sUniqueID = p.Key + "_" + o.SpywareName;
                                 return true;
                             });
                             return true;
@@ -407,7 +407,7 @@ namespace ASP
                             {
                                 p.Value.All(o =>
                                 {
-                                    o.sUniqueID = p.Key + "_" + o.sVirusLoggingFullName;
+                                    o.sUniqueID = p.Key + "_" + o.SpywareName;
                                     return true;
                                 });
                                 return true;

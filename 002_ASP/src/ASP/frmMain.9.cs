@@ -33,7 +33,7 @@ namespace ASP
                 Int32 ThreatLevel = 0;
                 // Reports whose message is the localized N/A text skip the per-area label updates.
                 // They still reach the overall result update below, with a threat level of zero.
-                if (d.CustomMessage != ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sNA_Text))
+                if (d.CustomMessage != ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sNA_Text.ToString()))
                 {
                     switch (d.ScanArea)
                     {
@@ -43,7 +43,7 @@ namespace ASP
                             // A "start scanning location" message shows the area's current totals.
                             // Any other message for the area resets its label to 0/0 and loads the
                             // tick image to mark the area done.
-                            if (d.CustomMessage == ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sStart_Scanning_Location))
+                            if (d.CustomMessage == ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sStart_Scanning_Location.ToString()))
                             {
                                 // The total and threat level are copied into locals first, so the
                                 // lambda shows the values read when the report arrived.
@@ -58,14 +58,14 @@ namespace ASP
                                 {
                                     oScannerUI.SetThreatLabelToUI(oScannerUI.lblresultCookies, 0, 0, string.Empty);
 
-                                    oScannerUI.boxImgCookieScan.Load(Path.Combine(cImageConverter.DecodeResourceImagePath(cEnums.eAppDlgImagePath.eScannerControlImagePath), ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sTick1_image)));
+                                    oScannerUI.boxImgCookieScan.Load(Path.Combine(cImageConverter.DecodeResourceImagePath(cEnums.eAppDlgImagePath.eScannerControlImagePath), ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sTick1_image.ToString())));
                                 });
                             }
                             break;
                         case ScanEngine.Core.cEnums.eScanArea.Memory:
                             int TotalMemoryFound = oScannerUI.TotalMemoryFound;
                             ThreatLevel = oScannerUI.MemoryThreatLevel;
-                            if (d.CustomMessage == ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sStart_Scanning_Location))
+                            if (d.CustomMessage == ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sStart_Scanning_Location.ToString()))
                             {
                                 oScannerUI.webScaner.UIThread(() =>
                                 {
@@ -78,14 +78,14 @@ namespace ASP
                                 {
                                     oScannerUI.SetThreatLabelToUI(oScannerUI.lblresultMemory, 0, 0, string.Empty);
 
-                                    oScannerUI.boxImgMemScan.Load(Path.Combine(cImageConverter.DecodeResourceImagePath(cEnums.eAppDlgImagePath.eScannerControlImagePath), ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sTick1_image)));
+                                    oScannerUI.boxImgMemScan.Load(Path.Combine(cImageConverter.DecodeResourceImagePath(cEnums.eAppDlgImagePath.eScannerControlImagePath), ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sTick1_image.ToString())));
                                 });
                             }
                             break;
                         case ScanEngine.Core.cEnums.eScanArea.Registry:
                             int TotalRegistryFound = oScannerUI.TotalRegistryFound;
                             ThreatLevel = oScannerUI.RegistryThreatLevel;
-                            if (d.CustomMessage == ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sStart_Scanning_Location))
+                            if (d.CustomMessage == ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sStart_Scanning_Location.ToString()))
                             {
                                 oScannerUI.webScaner.UIThread(() =>
                                 {
@@ -98,14 +98,14 @@ namespace ASP
                                 {
                                     oScannerUI.SetThreatLabelToUI(oScannerUI.lblresultRegistry, 0, 0, string.Empty);
 
-                                    oScannerUI.boxImgResultRegistry.Load(Path.Combine(cImageConverter.DecodeResourceImagePath(cEnums.eAppDlgImagePath.eScannerControlImagePath), ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sTick1_image)));
+                                    oScannerUI.boxImgResultRegistry.Load(Path.Combine(cImageConverter.DecodeResourceImagePath(cEnums.eAppDlgImagePath.eScannerControlImagePath), ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sTick1_image.ToString())));
                                 });
                             }
                             break;
                         case ScanEngine.Core.cEnums.eScanArea.FileSystem:
                             int TotalFilesFound = oScannerUI.TotalFilesFound;
                             ThreatLevel = oScannerUI.FileThreatLevel;
-                            if (d.CustomMessage == ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sStart_Scanning_Location))
+                            if (d.CustomMessage == ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sStart_Scanning_Location.ToString()))
                             {
                                 oScannerUI.webScaner.UIThread(() =>
                                 {
@@ -118,7 +118,7 @@ namespace ASP
                                 {
                                     oScannerUI.SetThreatLabelToUI(oScannerUI.lblResultFiles, 0, 0, string.Empty);
 
-                                    oScannerUI.boxImgResultFilesScan.Load(Path.Combine(cImageConverter.DecodeResourceImagePath(cEnums.eAppDlgImagePath.eScannerControlImagePath), ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sTick1_image)));
+                                    oScannerUI.boxImgResultFilesScan.Load(Path.Combine(cImageConverter.DecodeResourceImagePath(cEnums.eAppDlgImagePath.eScannerControlImagePath), ScanEngine.Core.cResourceManager.LoadString(cEnums.eResourceStrings.sTick1_image.ToString())));
                                 });
                             }
                             break;
@@ -140,7 +140,7 @@ namespace ASP
                 {
                     oScannerUI.webScaner.UIThread(() =>
                     {
-                        oScannerUI.SetScanResult(d.CurrentItemCount, oScannerUI.TotalItemCount, ThreatLevel, d.CustomMessage);
+                        oScannerUI.SetScanResult(d.Progress, oScannerUI.TotalItemCount, ThreatLevel, d.CustomMessage);
                     });
                     // When the flag is set, the same message and total item count are also sent to
                     // the home client over RPC with a scanning status.
@@ -175,7 +175,7 @@ namespace ASP
                 {
                     oCleanerUI.prgBarClean.UIThread(() =>
                     {
-                        oCleanerUI.prgBarClean.Value = d.ProcessedPercentage;
+                        oCleanerUI.prgBarClean.Value = d.ProgressPercentage;
                     });
 
                     oCleanerUI.clblCleanItem.UIThread(() =>
@@ -187,8 +187,8 @@ namespace ASP
                     {
                         // The header percentage is clamped to 1..100, so 0 shows as 1% and 130
                         // shows as 100%. The bar above gets the raw value.
-                        oCleanerUI.SetCleanHeader(cResourceManager.LoadString(cEnums.eResourceStrings.sCleanHeader) +
-                            " " + (d.ProcessedPercentage > 100 ? 100 : d.ProcessedPercentage == 0 ? 1 : d.ProcessedPercentage) + "%");
+                        oCleanerUI.SetCleanHeader(cResourceManager.LoadString(cEnums.eResourceStrings.sCleanHeader.ToString()) +
+                            " " + (d.ProgressPercentage > 100 ? 100 : d.ProgressPercentage == 0 ? 1 : d.ProgressPercentage) + "%");
                     });
                 }
                 // DoEvents pumps messages only when the cleaner UI is in use. This keeps the
@@ -365,7 +365,7 @@ namespace ASP
             {
                 if (cGlobal.AywRXGxqhe == false)
                 {
-                    string sResString = cResourceManager.LoadString(cEnums.eResourceStrings.sResString);
+                    string sResString = cResourceManager.LoadString(cEnums.eResourceStrings.sResString.ToString());
                     // Texts longer than 64 characters are cut to 61 plus "..." so they stay within
                     // the 64-character limit. For example, 80 characters become 64. The same text
                     // is used for the tray tooltip.
@@ -398,7 +398,7 @@ namespace ASP
             try
             {
                 timerTask5.Enabled = false;
-                notifyIcon.Text = minimizedToTray == true ? cResourceManager.LoadString(cEnums.eResourceStrings.sAppSingleCaption) :
+                notifyIcon.Text = minimizedToTray == true ? cResourceManager.LoadString(cEnums.eResourceStrings.sAppSingleCaption.ToString()) :
                     ScanEngine.cGlobal.GetProductNameFromDesc();
                 notifyIcon.Icon = new Icon(ASP.Properties.Resources.ASP, new Size(16, 16));
             }
@@ -447,11 +447,11 @@ namespace ASP
                         // cannot start a second exit.
                         if(NotifyIconContextMenu.Items.Count > 2)
                             NotifyIconContextMenu.Items[2].Enabled = false;
-                        string sMessage = cResourceManager.eResourceStrings.sAppShutDownIssueDesc;
+                        string sMessage = cEnums.eResourceStrings.sAppShutDownIssueDesc.ToString();
                         if (cGlobal.XCnFKpQD2h == true)
-                            sMessage = cResourceManager.eResourceStrings.sAppShutDownHomeClientIssueDesc;
+                            sMessage = cEnums.eResourceStrings.sAppShutDownHomeClientIssueDesc.ToString();
                         else if (cGlobal.bM4FpZesQy == true)
-                            sMessage = cResourceManager.eResourceStrings.sAppUpdateInprogressMessage;
+                            sMessage = cEnums.eResourceStrings.sAppUpdateInprogressMessage.ToString();
                         cMessageBox.Show(this, cResourceManager.LoadString(sMessage), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                         if (NotifyIconContextMenu.Items.Count > 2)
                             NotifyIconContextMenu.Items[2].Enabled = true;
@@ -499,7 +499,7 @@ namespace ASP
                     minimizedToTray = true;
                     this.Hide();
                     notifyIcon.Visible = true;
-                    string sMsg = cResourceManager.LoadString(cEnums.eResourceStrings.sMinimizeToTrayMsg);
+                    string sMsg = cResourceManager.LoadString(cEnums.eResourceStrings.sMinimizeToTrayMsg.ToString());
                     ShowNotifyIcon(3, ScanEngine.cGlobal.GetProductNameFromDesc(), sMsg, System.Windows.Forms.ToolTipIcon.Info);
                 }
                 else
@@ -684,8 +684,8 @@ namespace ASP
                     NotifyIconContextMenu.Items[2].Enabled = false;
                 ShowWindow();
                 cMessageBox.Show(this, cResourceManager.LoadString(cGlobal.XCnFKpQD2h ? 
-                    cResourceManager.eResourceStrings.sAppShutDownHomeClientIssueDesc :
-                    cResourceManager.eResourceStrings.sAppUpdateInprogressMessage), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                    cEnums.eResourceStrings.sAppShutDownHomeClientIssueDesc.ToString() :
+                    cEnums.eResourceStrings.sAppUpdateInprogressMessage.ToString()), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                 if (NotifyIconContextMenu.Items.Count > 2)
                     NotifyIconContextMenu.Items[2].Enabled = true;
             }

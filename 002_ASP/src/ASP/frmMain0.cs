@@ -63,7 +63,7 @@ namespace ASP
                     // null, so the Max, All and Count lambdas below never dereference a null list.
                     oScannerUI.oScanEngine.DFinalResultList = foundItems.ToDictionary(output => output.Key, output => output.Value)
                         .Where(f => f.Value != null).ToDictionary(r => r.Key, r => r.Value);
-                    oScannerUI.oScanEngine.DFinalResultList.All(val => val.Value.All(r => r.IsYaraRule == true));
+                    oScannerUI.oScanEngine.DFinalResultList.All(val => val.Value.All(r => r.FoundType == cEnums.eDbType.YARARuleSet));
                     // Entries are ordered by their highest ThreatLevel, ascending. An empty item
                     // list makes Max throw, which ends up in the catch block with the window left
                     // as it was.
@@ -141,7 +141,7 @@ namespace ASP
                     if (!bShowFinishScreen)
                     {
                         oScannerUI.UseCustomScanSettings = false;
-                        cGlobal.oScanSettings.ScanType = cEnums.eScanType.DeepScan;
+                        cGlobal.mScan.ScanType = cEnums.eScanType.DeepScan;
                         ShowScanner(false);
                     }
                     else

@@ -18,9 +18,9 @@ namespace ScanEngine.Core
             bool createdNew = false;
             try
             {
-                // Format with no arguments leaves the name unchanged; the mutex is opened and
+                // The same name Start claims; the mutex is opened and
                 // closed at once, only to learn whether another process already created it.
-                string mutexName = string.Format("TELVERIX_CU_SP_{0}", new object[] { });
+                string mutexName = string.Format("TELVERIX_CU_SP_{0}", new object[] { string.Empty });
                 mSWSI = new Mutex(false, mutexName, out createdNew);
                 mSWSI.Close();
             }
@@ -37,7 +37,7 @@ namespace ScanEngine.Core
         public static bool Start() // Check if exists other instance
         {
             bool createdNew = false;
-            string mutexName = string.Format("TELVERIX_CU_SP_{0}", new object[]{});
+            string mutexName = string.Format("TELVERIX_CU_SP_{0}", new object[] { string.Empty });
             // Requests initial ownership; the handle is kept in a static field so the mutex stays
             // alive until Stop.
             mSWSI = new Mutex(true, mutexName, out createdNew);

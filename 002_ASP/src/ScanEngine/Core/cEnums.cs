@@ -171,6 +171,7 @@ namespace ScanEngine.Core
 
         public enum THREAT_TYPE
         {
+            NONE,
             DELETE_TRACE,
         }
 
@@ -301,6 +302,9 @@ namespace ScanEngine.Core
             sResString,
             sAppSingleCaption,
             sMinimizeToTrayMsg,
+            sAppShutDownIssueDesc,
+            sAppShutDownHomeClientIssueDesc,
+            sAppUpdateInprogressMessage,
         }
 
         public enum eScanArea

@@ -29,6 +29,10 @@ namespace ScanEngine.Core
         public cEnums.ePackedType PackedType { get; set; }
         public cEnums.eWindowsSettingSection WindowsSettingSection { get; set; }
         public cEnums.eRestartType RebootType { get; set; }
+        /// <summary>Kind of threat; the results are ordered by it and traces are not uploaded.</summary>
+        public cEnums.THREAT_TYPE eThreatType { get; set; }
+        /// <summary>Result key and name of the hit, set while a log is compared with older logs.</summary>
+        public string sUniqueID { get; set; }
 
         /// <summary>
         /// A new hit counts as detected and not packed until the scan says otherwise.

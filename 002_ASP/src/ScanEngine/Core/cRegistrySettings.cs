@@ -1040,7 +1040,7 @@ namespace ScanEngine.Core
         {
             get
             {
-                string sResult = Convert.ToString(cGlobal.GetCommonAppdataRegistryValue(StringTable.Get(1211126853 ^ 1210580343), ""));
+                string sResult = Convert.ToString(cGlobal.GetUserAppdataRegistryValue(StringTable.Get(1211126853 ^ 1210580343), ""));
                 if (string.IsNullOrEmpty(sResult))
                 {
                     return "";

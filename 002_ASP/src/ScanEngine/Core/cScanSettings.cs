@@ -247,6 +247,14 @@ namespace ScanEngine.Core
         /// for the same path updates that row instead of adding a new one. After saving, the table
         /// is trimmed to the 20 newest entries.
         /// </summary>
+        /// <summary>
+        /// True once the PowerBundle tab has been shown (value PowerBundleShown in the program's key).
+        /// </summary>
+        public bool IsPowerBundleShown()
+        {
+            return Convert.ToInt32(cGlobal.GetUserAppdataRegistryValue("PowerBundleShown", 0)) == 1;
+        }
+
         public void SaveLastScanLogDetails(string LogPath, int TotalProblemFound, int TotalFixedCount, bool bResetFixedCount, int nThreatLevel, int uObjectsScanned, string sTimeElapsed, string sAppVersion, cEnums.eScanType sScanType)
         {
             cSQliteFunction function = null;
@@ -283,8 +291,8 @@ namespace ScanEngine.Core
                     str2 = str2 + ".log";
                 }
                 // The lookup uses the same lowercased path that is stored below, so matching does
-                // not depend on letter case.
-                uint scalar = function.getScalar(string.Format("select LogPath From ScanLogDetails where LogPath = '{0}' limit 1", EscapeSqlValue(str2.ToLower())));
+                // not depend on letter case. It gives the row's rowid, which the update below uses.
+                uint scalar = function.getScalar(string.Format("select rowid From ScanLogDetails where LogPath = '{0}' limit 1", EscapeSqlValue(str2.ToLower())));
                 if (scalar == 0)
                 {
                     function.insertData("ScanLogDetails", new string[] { "ScanDate", "FoundItem", "FixedCount", "LogPath", "DBVersion", "MaxSeverityLevel", "ObjectScanned", "TimeElapsed", "ScanEngineVersion", "ScanType" }, new byte[] { 1, 2, 2, 1, 2, 2, 2, 1, 1, 1 }, new string[] { 

@@ -14,6 +14,7 @@ using System.Globalization;
 using ScanEngine.Utils;
 using static ScanEngine.Utils.OSInfo;
 using ScanEngine;
+using ASP;
 
 namespace ScanEngine.Core   
 {

@@ -620,8 +620,8 @@ namespace ScanEngine.Data
         }
 
         /// <summary>
-        /// Unlike the two-argument overload, nothing is caught here. A DBNull maximum, for example
-        /// when the where clause matches no row, throws to the caller.
+        /// Unlike the two-argument overload, nothing is caught here. A where clause matching no row
+        /// gives 0, as for an empty table.
         /// </summary>
         public uint getMax(string sTableName, string sFieldName, string sWhere)
         {
@@ -637,7 +637,8 @@ namespace ScanEngine.Data
                 m_dataConnection.Close();
             }
             m_dataConnection.Open();
-            uint iMax = Convert.ToUInt32(m_dataCommandSelect.ExecuteScalar());
+            object oMax = m_dataCommandSelect.ExecuteScalar();
+            uint iMax = oMax == DBNull.Value ? 0 : Convert.ToUInt32(oMax);
             m_dataConnection.Close();
             return iMax;
         }
@@ -806,7 +807,7 @@ namespace ScanEngine.Data
                 
                 if (dbPath.IndexOf("data source") != -1)
                 {
-                    dbPath = dbPath.Substring(dbPath.IndexOf("data source") + "data source=".Length);
+                    dbPath = m_dataConnection.ConnectionString.Substring(dbPath.IndexOf("data source") + "data source=".Length);
                     dbPath = dbPath.Substring(0, dbPath.IndexOf(";"));
 
                     // If db does not exist, just return false.

@@ -160,9 +160,9 @@ namespace ScanEngine.StartupManager
                                     CLSID.strStartupManager);
 
             // This path is relative and has no drive or root. Callers must combine it with a base
-            // folder.
+            // folder. Its separators are the system's, as in the folder names read back from disk.
             sBackupsStartupFilesPath = Path.Combine(Path.Combine(GetCompanyName(), GetProductNameFromDesc()),
-                                        @"SM\Backups");
+                                        Path.Combine("SM", "Backups"));
         }
 
         /// <summary>

@@ -480,7 +480,7 @@ namespace ScanEngine.Updator
                             if (!CheckDownloadedUpdate(LsUpdates[index]))
                             {
                                 eUpdateStatus = cEnums.eDownloadStatus.PartialDownload;
-                                break;
+                                return eUpdateStatus;
                             }
                             else
                             {

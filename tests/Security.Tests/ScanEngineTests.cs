@@ -1,0 +1,282 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using ScanEngine.Core;
+using ScanEngine.Data;
+using ScanEngine.Utils;
+using Xunit;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The scan engine driven as ucScanner, frmMain and ucStartupManager drive it, on files the test
+    /// makes and a signature database it fills through the engine's own tables.
+    /// </summary>
+    public class ScanEngineTests : IDisposable
+    {
+        private const string SETUP_MARKER = "Test Setup Marker";
+        private readonly string m_Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sec-scan-" + Guid.NewGuid().ToString("N"))).FullName;
+        private readonly string m_DbDir = new CUtils().GetDatabasePath();
+        private readonly string m_DbFile;
+        private readonly string m_QuarantineDb = Path.Combine(new CUtils().getAppDataApplicationPath(), "Quarantine.db");
+        private readonly bool m_bHadQuarantineDb;
+        private cSQliteFunction m_Db;
+
+        public ScanEngineTests()
+        {
+            m_DbFile = Path.Combine(m_DbDir, EnumUtils.DBFileNameValueOf(cEnums.eDbType.Md5));
+            m_bHadQuarantineDb = File.Exists(m_QuarantineDb);
+            if (File.Exists(m_DbFile))
+                File.Move(m_DbFile, m_DbFile + ".keep");
+            DropCaches();
+            // The database as ExtractDatabase leaves it: one file with a table per signature type.
+            m_Db = new cSQliteFunction();
+            m_Db.CreateConnection(m_DbDir, Path.GetFileName(m_DbFile), false, true);
+            foreach (cEnums.eDbType eType in new[] { cEnums.eDbType.Md5, cEnums.eDbType.FilePaths, cEnums.eDbType.FileSignature,
+                cEnums.eDbType.Folders, cEnums.eDbType.Cookies, cEnums.eDbType.Registry, cEnums.eDbType.FilePathFIX,
+                cEnums.eDbType.DigSign, cEnums.eDbType.SetupSign, cEnums.eDbType.StrSetupSign })
+                m_Db.deleteData("CREATE TABLE [" + eType + "] (spyware_Id INTEGER, value_1)");
+            AddSignature(cEnums.eDbType.StrSetupSign, 0, SETUP_MARKER);
+            AddSignature(cEnums.eDbType.DigSign, 0, 1);
+            AddSignature(cEnums.eDbType.SetupSign, 0, 1);
+        }
+
+        public void Dispose()
+        {
+            DropCaches();
+            File.Delete(m_DbFile);
+            if (File.Exists(m_DbFile + ".keep"))
+                File.Move(m_DbFile + ".keep", m_DbFile);
+            if (!m_bHadQuarantineDb && File.Exists(m_QuarantineDb))
+                File.Delete(m_QuarantineDb);
+            Directory.Delete(m_Dir, true);
+        }
+
+        private void DropCaches()
+        {
+            foreach (string sCache in Directory.GetFiles(m_DbDir, "*.cache"))
+                File.Delete(sCache);
+        }
+
+        private void AddSignature(cEnums.eDbType eType, int nId, object oValue)
+        {
+            using (System.Data.SQLite.SQLiteCommand oCmd = new System.Data.SQLite.SQLiteCommand("INSERT INTO [" + eType + "] (spyware_Id, value_1) VALUES (@id, @value)", m_Db.DatabaseConnection))
+            {
+                oCmd.Parameters.AddWithValue("@id", nId);
+                oCmd.Parameters.AddWithValue("@value", oValue is ulong ? (object)unchecked((long)(ulong)oValue) : oValue);
+                if (m_Db.DatabaseConnection.State != System.Data.ConnectionState.Open)
+                    m_Db.DatabaseConnection.Open();
+                oCmd.ExecuteNonQuery();
+            }
+        }
+
+        // A PE32 with one .text section whose entry point block holds sCode (as ScanDllTests builds it).
+        private static byte[] MakePe(string sCode)
+        {
+            byte[] arPe = new byte[0x400];
+            arPe[0] = (byte)'M';
+            arPe[1] = (byte)'Z';
+            arPe[0x3C] = 0x40;
+            Encoding.ASCII.GetBytes("PE\0\0").CopyTo(arPe, 0x40);
+            BitConverter.GetBytes((ushort)0x14C).CopyTo(arPe, 0x44);
+            BitConverter.GetBytes((ushort)1).CopyTo(arPe, 0x46);
+            BitConverter.GetBytes((ushort)0xE0).CopyTo(arPe, 0x54);
+            BitConverter.GetBytes((ushort)0x10B).CopyTo(arPe, 0x58);
+            BitConverter.GetBytes(0x1000).CopyTo(arPe, 0x58 + 16);
+            BitConverter.GetBytes(0x200).CopyTo(arPe, 0x58 + 60);
+            BitConverter.GetBytes(16).CopyTo(arPe, 0x58 + 92);
+            Encoding.ASCII.GetBytes(".text").CopyTo(arPe, 0x138);
+            BitConverter.GetBytes(0x200).CopyTo(arPe, 0x138 + 8);
+            BitConverter.GetBytes(0x1000).CopyTo(arPe, 0x138 + 12);
+            BitConverter.GetBytes(0x200).CopyTo(arPe, 0x138 + 16);
+            BitConverter.GetBytes(0x200).CopyTo(arPe, 0x138 + 20);
+            BitConverter.GetBytes(0x60000020).CopyTo(arPe, 0x138 + 36);
+            Encoding.ASCII.GetBytes(sCode).CopyTo(arPe, 0x200);
+            return arPe;
+        }
+
+        private static ulong PathSignature(string sPath)
+        {
+            string sText = sPath.ToLower();
+            new cFileCacheManager().ValidateFilePath(ref sText);
+            return Crc64New.Compute(0, Encoding.Default.GetBytes(sText));
+        }
+
+        /// <summary>
+        /// Three infected files, one per lookup (MD5 of a setup file, PE signature, path), and a clean
+        /// one; their signatures go into the database under spyware ids 1, 2 and 3.
+        /// </summary>
+        private string[] MakeInfectedFolder(string sFolder)
+        {
+            Directory.CreateDirectory(sFolder);
+            string sSetup = Path.Combine(sFolder, "setup.exe"), sPe = Path.Combine(sFolder, "tool.exe");
+            string sByPath = Path.Combine(sFolder, "dropper.txt"), sClean = Path.Combine(sFolder, "clean.txt");
+            byte[] arSetup = MakePe("xx " + SETUP_MARKER + " xx"), arPe = MakePe(new string('\x55', 300) + "entry");
+            File.WriteAllBytes(sSetup, arSetup);
+            File.WriteAllBytes(sPe, arPe);
+            File.WriteAllText(sByPath, "dropped");
+            File.WriteAllText(sClean, "clean");
+            AddSignature(cEnums.eDbType.Md5, 1, ScanDll.Crc64.Compute(0, MD5.Create().ComputeHash(arSetup)));
+            AddSignature(cEnums.eDbType.FileSignature, 2, ScanDll.Crc64.Compute(0, arPe.Skip(0x200).Take(256).ToArray()));
+            AddSignature(cEnums.eDbType.FilePaths, 3, PathSignature(sByPath));
+            return new[] { sSetup, sPe, sByPath, sClean };
+        }
+
+        /// <summary>
+        /// What ucScanner.StartScan does for a custom scan of one folder: the flags and paths
+        /// InitializeScanParams sets, then ExtractDatabase, LoadPrerequisites and InitializeScan.
+        /// </summary>
+        private static void Scan(cScanEngine oEngine, params string[] arPaths)
+        {
+            oEngine.ScanType = cEnums.eScanType.CustomScan;
+            oEngine.AllowScanFileSystem = true;
+            oEngine.AllowScanRegistry = false;
+            oEngine.AllowScanMemory = false;
+            oEngine.AllowScanCookies = false;
+            oEngine.AllowScanWindowsSettings = false;
+            oEngine.AllowScanFileFix = false;
+            oEngine.CustomFilePathList = arPaths;
+            oEngine.AllowScanCompressedFiles = true;
+            Assert.True(oEngine.ExtractDatabase());
+            Assert.True(oEngine.LoadPrerequisites());
+            Assert.True(oEngine.InitializeScan());
+        }
+
+        [Fact]
+        public void ScanOfFolderFindsFilesByMd5PathAndPeSignature()
+        {
+            string[] arFiles = MakeInfectedFolder(Path.Combine(m_Dir, "scan"));
+            cScanEngine oEngine = new cScanEngine();
+            List<cFoundItems> lsFound = new List<cFoundItems>();
+            int nProgress = 0;
+            bool bFinished = false;
+            oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
+            oEngine.oShowScanProgressEvent += oArgs => nProgress++;
+            oEngine.oShowScanFinishedEvent += b => bFinished = b;
+
+            Scan(oEngine, Path.Combine(m_Dir, "scan"));
+
+            Assert.True(bFinished);
+            Assert.True(nProgress > 0);
+            Assert.Equal(3, oEngine.FileInfectionCount);
+            Assert.Equal(cEnums.eDbType.Md5, lsFound.Single(x => x.Value_1 == arFiles[0].ToLower()).FoundType);
+            Assert.Equal(cEnums.eDbType.FileSignature, lsFound.Single(x => x.Value_1 == arFiles[1].ToLower()).FoundType);
+            Assert.Equal(cEnums.eDbType.FilePaths, lsFound.Single(x => x.Value_1 == arFiles[2].ToLower()).FoundType);
+            Assert.DoesNotContain(lsFound, x => x.Value_1 == arFiles[3].ToLower());
+        }
+
+        [Fact]
+        public void LoadResultsGroupsFoundItemsBySpywareName()
+        {
+            string[] arFiles = MakeInfectedFolder(Path.Combine(m_Dir, "scan"));
+            cScanEngine oEngine = new cScanEngine();
+            string sLoaded = null;
+            oEngine.oScanResultLoadCompleteEvent += s => sLoaded = s;
+            Scan(oEngine, Path.Combine(m_Dir, "scan"));
+
+            oEngine.LoadResults();
+
+            Assert.NotNull(sLoaded);
+            // The spyware names come from the Spyware table through a hidden SELECT, so every item
+            // lands in the group of the empty name.
+            List<cFoundItems> lsGroup = Assert.Single(oEngine.DFinalResultList).Value;
+            Assert.Equal(arFiles.Take(3).Select(x => x.ToLower()).OrderBy(x => x), lsGroup.Select(x => x.Value_1).OrderBy(x => x));
+        }
+
+        [Fact]
+        public void CleanWithoutQuarantineDeletesTheFiles()
+        {
+            string[] arFiles = MakeInfectedFolder(Path.Combine(m_Dir, "scan"));
+            cScanEngine oEngine = new cScanEngine();
+            oEngine.oAskForConfirmationEvent += q => true;
+            Scan(oEngine, Path.Combine(m_Dir, "scan"));
+            oEngine.LoadResults();
+
+            oEngine.AllowQuarantine = false;
+            oEngine.AllowDelete = true;
+            oEngine.RemoveSpywares(false);
+
+            Assert.False(arFiles.Take(3).Any(File.Exists));
+            Assert.True(File.Exists(arFiles[3]));
+        }
+
+        [Fact]
+        public void ScanFileOfOneStartupItem()
+        {
+            string[] arFiles = MakeInfectedFolder(Path.Combine(m_Dir, "scan"));
+            // As ucStartupManager.ScanStartUpItems drives a new engine for each startup item.
+            cScanEngine oScan = new cScanEngine();
+            oScan.LoadPrerequisites();
+            oScan.InitializeSpywareDetails();
+            oScan.InitializeFileSystemDB();
+            oScan.ScanFile(new FileInfo(arFiles[1]), string.Empty, false);
+            oScan.ScanFile(new FileInfo(arFiles[3]), string.Empty, false);
+            oScan.LoadResults();
+
+            cFoundItems oFound = Assert.Single(oScan.DFinalResultList.SelectMany(x => x.Value));
+            Assert.Equal(arFiles[1].ToLower(), oFound.Value_1);
+        }
+
+        [Fact]
+        public void ArchiveInScannedFolderIsReportedByItsOwnPath()
+        {
+            string[] arFiles = MakeInfectedFolder(Path.Combine(m_Dir, "src"));
+            Directory.CreateDirectory(Path.Combine(m_Dir, "zip"));
+            File.Copy(arFiles[1], Path.Combine(m_Dir, "zip", "tool.exe"));
+            Directory.CreateDirectory(Path.Combine(m_Dir, "scan"));
+            string sZip = Path.Combine(m_Dir, "scan", "bundle.zip");
+            Type.GetType("System.IO.Compression.ZipFile, System.IO.Compression.FileSystem, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089")
+                .GetMethod("CreateFromDirectory", new[] { typeof(string), typeof(string) }).Invoke(null, new object[] { Path.Combine(m_Dir, "zip"), sZip });
+            cScanEngine oEngine = new cScanEngine();
+            List<cFoundItems> lsFound = new List<cFoundItems>();
+            oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
+
+            Scan(oEngine, Path.Combine(m_Dir, "scan"));
+
+            cFoundItems oFound = Assert.Single(lsFound);
+            Assert.Equal(sZip.ToLower(), oFound.Value_1);
+            Assert.Equal(cEnums.ePackedType.CompressedZip, oFound.PackedType);
+        }
+
+        [Fact]
+        public void SetupMarkerBeyondTheSizeLimitIsNotRead()
+        {
+            string[] arFiles = MakeInfectedFolder(Path.Combine(m_Dir, "scan"));
+            long nLimit = ScanEngine.cGlobal.nMaxFileSizeToScan;
+            ScanEngine.cGlobal.nMaxFileSizeToScan = 0x100;
+            try
+            {
+                cScanEngine oEngine = new cScanEngine();
+                List<cFoundItems> lsFound = new List<cFoundItems>();
+                oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
+                Scan(oEngine, Path.Combine(m_Dir, "scan"));
+
+                // The limit goes to ScanDll, which reads no further for setup strings: the setup file
+                // is no longer identified by its MD5, while the signature and path lookups still run.
+                Assert.Equal(new[] { arFiles[2], arFiles[1] }.Select(x => x.ToLower()), lsFound.Select(x => x.Value_1).OrderBy(x => x));
+            }
+            finally
+            {
+                ScanEngine.cGlobal.nMaxFileSizeToScan = nLimit;
+            }
+        }
+
+        [Fact]
+        public void StopRequestedWhenTheFileScanStartsEndsTheScan()
+        {
+            MakeInfectedFolder(Path.Combine(m_Dir, "scan"));
+            cScanEngine oEngine = new cScanEngine();
+            bool bFinished = false;
+            oEngine.oShowScanProgressEvent += oArgs => { if (oArgs.ScanArea == cEnums.eScanArea.FileSystem) oEngine.AbortScan = true; };
+            oEngine.oShowScanFinishedEvent += b => bFinished = b;
+
+            Scan(oEngine, Path.Combine(m_Dir, "scan"));
+
+            Assert.True(bFinished);
+            Assert.Equal(0, oEngine.FileInfectionCount);
+        }
+    }
+}
