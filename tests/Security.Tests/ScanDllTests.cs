@@ -12,6 +12,16 @@ namespace Security.Tests
     {
         private readonly string m_sFolder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "scandll-" + Guid.NewGuid().ToString("N"))).FullName;
 
+        public ScanDllTests()
+        {
+            // A scan by the engine replaces these process-wide settings (and nulls the lists when
+            // it ends): start from ScanDll's own defaults.
+            cGlobal.lsSetupSignatures = new System.Collections.Generic.List<ulong>();
+            cGlobal.lsSetupStrings = new System.Collections.Generic.List<string>();
+            cGlobal.nMaxFileSize = 52428800;
+            cGlobal.UnpackerExePath = string.Empty;
+        }
+
         public void Dispose()
         {
             Directory.Delete(m_sFolder, true);

@@ -81,6 +81,8 @@ namespace ASP
                 CheckIfWebBrowserControlIsInstalled();
 
                 cGlobal.oScanSettings.ShowGeneralSettings();
+                // The languages the lookup below and the language menu choose from.
+                SetLanguageDetails();
 
                 // The language must be read from the registry before the lookup below. A
                 // LanguageID of 0 falls back to the "en" entry.

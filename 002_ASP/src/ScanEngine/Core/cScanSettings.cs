@@ -243,11 +243,6 @@ namespace ScanEngine.Core
         }
 
         /// <summary>
-        /// Records one scan in ScanLogDetails, keyed by its lowercased full log path. A repeat save
-        /// for the same path updates that row instead of adding a new one. After saving, the table
-        /// is trimmed to the 20 newest entries.
-        /// </summary>
-        /// <summary>
         /// True once the PowerBundle tab has been shown (value PowerBundleShown in the program's key).
         /// </summary>
         public bool IsPowerBundleShown()
@@ -255,6 +250,11 @@ namespace ScanEngine.Core
             return Convert.ToInt32(cGlobal.GetUserAppdataRegistryValue("PowerBundleShown", 0)) == 1;
         }
 
+        /// <summary>
+        /// Records one scan in ScanLogDetails, keyed by its lowercased full log path. A repeat save
+        /// for the same path updates that row instead of adding a new one. After saving, the table
+        /// is trimmed to the 20 newest entries.
+        /// </summary>
         public void SaveLastScanLogDetails(string LogPath, int TotalProblemFound, int TotalFixedCount, bool bResetFixedCount, int nThreatLevel, int uObjectsScanned, string sTimeElapsed, string sAppVersion, cEnums.eScanType sScanType)
         {
             cSQliteFunction function = null;
