@@ -39,3 +39,6 @@ intptr_t CreateFile(const char *lpFileName, uint32_t dwDesiredAccess, uint32_t d
     MonoObject *result = mono_runtime_invoke(open_method, 0, args, &exc);
     return (exc || !result) ? INVALID_HANDLE_VALUE : *(intptr_t *)mono_object_unbox(result);
 }
+
+/* Handles here are Mono's own or pointers the caller owns: there is nothing to close. */
+int CloseHandle(void *h) { return 1; }

@@ -27,11 +27,12 @@ namespace Security.Tests
 
         public StartupManagerTests()
         {
-            // Commands are kept lower case, so the target lives on a lower-case path.
+            // Commands are kept lower case, so the target lives on a lower-case path. It is a copy of
+            // ASP.exe, whose version resource gives the publisher.
             m_Dir = Path.Combine(Path.GetTempPath(), m_Id);
             m_Exe = Path.Combine(m_Dir, "app.exe");
             Directory.CreateDirectory(m_Dir);
-            File.WriteAllText(m_Exe, "MZ");
+            File.Copy(typeof(cStartupManager).Assembly.Location, m_Exe);
 
             // The all-users startup folder (CSIDL 24 from the shell stand-in) and its backup folder.
             m_AllStartup = Path.Combine(Environment.GetEnvironmentVariable("HOME"), ".wine/drive_c/ProgramData/Microsoft/Windows/Start Menu/Programs/StartUp");
@@ -93,6 +94,7 @@ namespace Security.Tests
             Assert.Equal(cSMGlobal.HKEY_CURRENT_USER, oRun.RegistryHive);
             Assert.Equal(cSMGlobal.eCurrentStatus.Enabled, oRun.Status);
             Assert.False(oRun.InvalidPath);
+            Assert.Equal("Security", oRun.Publisher);
 
             var oLink = lstItems.Single(x => x.Item == m_Id + ".lnk");
             Assert.Equal(cSMGlobal.eScheduleLocation.Path, oLink.ScheduleLocation);

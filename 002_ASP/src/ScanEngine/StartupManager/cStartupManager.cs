@@ -1957,9 +1957,9 @@ namespace ScanEngine.StartupManager
                 ////http://msdn.microsoft.com/en-us/library/aa381058.aspx#multiple_languages_and_code_pages
                 IntPtr pvProduct;
                 uint iProductSize = 0;
-                if (VerQueryValue(buffer, @"\", out pvProduct, out iProductSize))
+                if (VerQueryValue(buffer, @"\VarFileInfo\Translation", out pvProduct, out iProductSize))
                 {
-                    // The root block is read as two 16-bit words. Their hex digits form the
+                    // The translation value is read as two 16-bit words. Their hex digits form the
                     // language and code page key, for example 0409 and 04B0 give "040904B0".
                     Int16 codepage = Marshal.ReadInt16(pvProduct);
                     Int16 hiword = Marshal.ReadInt16((IntPtr)(pvProduct.ToInt64() + Marshal.SizeOf(typeof(Int16))));
