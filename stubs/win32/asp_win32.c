@@ -8,6 +8,8 @@
 #include <string.h>
 #include <strings.h>
 #include <unistd.h>
+#include <stddef.h>
+#include <sys/utsname.h>
 
 typedef uint16_t wchar16;
 
@@ -303,6 +305,33 @@ int GlobalMemoryStatusEx(MEMORYSTATUSEX *m)
     m->dwMemoryLoad = m->ullTotalPhys ? (uint32_t)(100 - m->ullAvailPhys * 100 / m->ullTotalPhys) : 0;
     return 1;
 }
+
+/* OSVERSIONINFO(EX), ANSI: what Environment.OSVersion reports under Mono, i.e. the kernel release
+   from uname as major.minor.build and platform 4 (Unix); no service pack, suite or product type. */
+typedef struct { uint32_t size, major, minor, build, platform; char csd[128];
+    uint16_t spMajor, spMinor, suite; uint8_t productType, reserved; } OSVERSIONINFOEX;
+
+int GetVersionEx(OSVERSIONINFOEX *v)
+{
+    struct utsname u;
+    uint32_t n[3] = { 0, 0, 0 };
+    int i = 0;
+    const char *p;
+    if (v->size < offsetof(OSVERSIONINFOEX, spMajor) || uname(&u) != 0) return 0;
+    for (p = u.release; *p && i < 3; i++)
+    {
+        while (*p && (*p < '0' || *p > '9')) p++;
+        for (; *p >= '0' && *p <= '9'; p++) n[i] = n[i] * 10 + (*p - '0');
+    }
+    v->major = n[0]; v->minor = n[1]; v->build = n[2]; v->platform = 4;
+    memset(v->csd, 0, sizeof v->csd);
+    if (v->size >= sizeof(OSVERSIONINFOEX))
+        v->spMajor = v->spMinor = v->suite = v->productType = v->reserved = 0;
+    return 1;
+}
+
+/* Windows DLLs (the resource libraries) are not loaded here: no module. */
+void *LoadLibraryEx(const char *file, void *reserved, uint32_t flags) { return NULL; }
 
 /* ---- sfc: no Windows File Protection here, no file is protected ---- */
 int SfcIsFileProtected(void *rpc, const wchar16 *path) { return 0; }

@@ -30,7 +30,10 @@ namespace Security.Tests
             m_DbFile = Path.Combine(m_DbDir, EnumUtils.DBFileNameValueOf(cEnums.eDbType.Md5));
             m_bHadQuarantineDb = File.Exists(m_QuarantineDb);
             if (File.Exists(m_DbFile))
-                File.Move(m_DbFile, m_DbFile + ".keep");
+            {
+                File.Copy(m_DbFile, m_DbFile + ".keep", true);
+                File.Delete(m_DbFile);
+            }
             DropCaches();
             // The database as ExtractDatabase leaves it: one file with a table per signature type.
             m_Db = new cSQliteFunction();

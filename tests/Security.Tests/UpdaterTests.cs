@@ -41,7 +41,10 @@ namespace Security.Tests
         public UpdaterTests()
         {
             if (File.Exists(m_DbFile))
-                File.Move(m_DbFile, m_DbFile + ".keep");
+            {
+                File.Copy(m_DbFile, m_DbFile + ".keep", true);
+                File.Delete(m_DbFile);
+            }
             // The signature database before the update: version 1, one file signature under key 7.
             MakeDb(m_DbFile, 1, 0x11);
             cGlobal.UPDATE_URL_TRY_COUNT = 1;

@@ -491,7 +491,11 @@ namespace ASP
             oTimer.Tick += (s, e) =>
             {
                 if (Program.MainForm != null && Program.MainForm.Visible)
+                {
+                    // The tray menu was disabled while the splash was up.
+                    Program.MainForm.NotifyIconContextMenu.UIThread(() => Program.MainForm.NotifyIconContextMenu.Enabled = true);
                     oSplash.Close();
+                }
             };
             oTimer.Start();
             Application.Run(oSplash);

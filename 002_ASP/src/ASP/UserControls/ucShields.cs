@@ -512,10 +512,9 @@ namespace ASP.UserControls
                         title = ScanEngine.Core.cResourceManager.LoadString("strHostsFileMonitor");
                         desc = ScanEngine.Core.cResourceManager.LoadString("strRHostUpdateNotification");
                         detail = String.Format(ScanEngine.Core.cResourceManager.LoadString("strHostUpdateNotification"), sUpdatedVal.Key, sUpdatedVal.Value);
-                        // Format is given a literal with no placeholders, so the saved detail is
-                        // always that same text for every hosts change. The lookup in the shield
-                        // event list and the saved event both use it.
-                        sActualDetail = String.Format("strHostUpdateNotification_Save", sUpdatedVal.Key, sUpdatedVal.Value);
+                        // The saved detail names the entry; the lookup in the shield event list
+                        // and the saved event both use it.
+                        sActualDetail = String.Format(ScanEngine.Core.cResourceManager.LoadString("strHostUpdateNotification_Save"), sUpdatedVal.Key, sUpdatedVal.Value);
                         break;
                     case ScanEngine.Core.cEnums.eShieldType.IEHomePageMonitor:
                         title = ScanEngine.Core.cResourceManager.LoadString("strIEHomepageProtectionHeading");

@@ -341,8 +341,8 @@ namespace ScanEngine.Core
         #endregion
 
         /// <summary>
-        /// Creates the helpers, the locks, empty ignore and exclusion lists and the Windows-settings
-        /// scanner, and hands the quarantine helper's and scanner's events on to this engine's events.
+        /// Creates the helpers, the locks, empty ignore and exclusion lists, the default quick-scan
+        /// folders and the Windows-settings scanner, and hands the quarantine helper's and scanner's events on to this engine's events.
         /// </summary>
         public cScanEngine()
         {
@@ -362,6 +362,8 @@ namespace ScanEngine.Core
             lsIgnoreFolderList = new List<string>();
             lsExcludedFolderList = new List<string>();
             lsExcludedPathList = new List<string>();
+            // The scanner screen reads the quick-scan folders before InitializeScan runs.
+            oUtil.FillDefaultQuickScanDirectoryList(ref lsQuickScanDirectoryList);
 
             oRegistrySettingsScanner = new RegistryCleanup.RegistrySettingsScanner();
             oRegistrySettingsScanner.AddRegistryFound(OnWinSettingInfectionFound);
