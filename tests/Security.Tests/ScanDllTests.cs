@@ -29,7 +29,7 @@ namespace Security.Tests
 
         // A PE32 with one .text section (raw 0x200 bytes at 0x200, RVA 0x1000) and the entry point
         // at its start; the section holds sCode.
-        private static byte[] MakePe(string sCode)
+        internal static byte[] MakePe(string sCode)
         {
             byte[] arPe = new byte[0x400];
             arPe[0] = (byte)'M';

@@ -76,31 +76,6 @@ namespace Security.Tests
             }
         }
 
-        // A PE32 with one .text section whose entry point block holds sCode (as ScanDllTests builds it).
-        private static byte[] MakePe(string sCode)
-        {
-            byte[] arPe = new byte[0x400];
-            arPe[0] = (byte)'M';
-            arPe[1] = (byte)'Z';
-            arPe[0x3C] = 0x40;
-            Encoding.ASCII.GetBytes("PE\0\0").CopyTo(arPe, 0x40);
-            BitConverter.GetBytes((ushort)0x14C).CopyTo(arPe, 0x44);
-            BitConverter.GetBytes((ushort)1).CopyTo(arPe, 0x46);
-            BitConverter.GetBytes((ushort)0xE0).CopyTo(arPe, 0x54);
-            BitConverter.GetBytes((ushort)0x10B).CopyTo(arPe, 0x58);
-            BitConverter.GetBytes(0x1000).CopyTo(arPe, 0x58 + 16);
-            BitConverter.GetBytes(0x200).CopyTo(arPe, 0x58 + 60);
-            BitConverter.GetBytes(16).CopyTo(arPe, 0x58 + 92);
-            Encoding.ASCII.GetBytes(".text").CopyTo(arPe, 0x138);
-            BitConverter.GetBytes(0x200).CopyTo(arPe, 0x138 + 8);
-            BitConverter.GetBytes(0x1000).CopyTo(arPe, 0x138 + 12);
-            BitConverter.GetBytes(0x200).CopyTo(arPe, 0x138 + 16);
-            BitConverter.GetBytes(0x200).CopyTo(arPe, 0x138 + 20);
-            BitConverter.GetBytes(0x60000020).CopyTo(arPe, 0x138 + 36);
-            Encoding.ASCII.GetBytes(sCode).CopyTo(arPe, 0x200);
-            return arPe;
-        }
-
         private static ulong PathSignature(string sPath)
         {
             string sText = sPath.ToLower();
@@ -117,7 +92,7 @@ namespace Security.Tests
             Directory.CreateDirectory(sFolder);
             string sSetup = Path.Combine(sFolder, "setup.exe"), sPe = Path.Combine(sFolder, "tool.exe");
             string sByPath = Path.Combine(sFolder, "dropper.txt"), sClean = Path.Combine(sFolder, "clean.txt");
-            byte[] arSetup = MakePe("xx " + SETUP_MARKER + " xx"), arPe = MakePe(new string('\x55', 300) + "entry");
+            byte[] arSetup = ScanDllTests.MakePe("xx " + SETUP_MARKER + " xx"), arPe = ScanDllTests.MakePe(new string('\x55', 300) + "entry");
             File.WriteAllBytes(sSetup, arSetup);
             File.WriteAllBytes(sPe, arPe);
             File.WriteAllText(sByPath, "dropped");
