@@ -482,10 +482,24 @@ namespace ASP
     {
         public static void ShowSplashScreen()
         {
-            Form oSplash = new Form();
+            // Making a form measures its font, which libgdiplus under Mono can't do on two threads
+            // at once: the form is made on the main window's thread once that is free, and as it has
+            // no text to scale, showing it here measures nothing. No main window, no splash.
+            Form oSplash;
+            try
+            {
+                oSplash = (Form)Program.MainForm.Invoke(new Func<Form>(() => new Form()));
+            }
+            catch (Exception)
+            {
+                return;
+            }
             oSplash.FormBorderStyle = FormBorderStyle.None;
             oSplash.StartPosition = FormStartPosition.CenterScreen;
             oSplash.Text = cGlobal.GetProductNameFromDesc();
+#pragma warning disable 618
+            oSplash.AutoScale = false;
+#pragma warning restore 618
             System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer();
             oTimer.Interval = 200;
             oTimer.Tick += (s, e) =>

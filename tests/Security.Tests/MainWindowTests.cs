@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using ASP;
+using Microsoft.Win32;
+using ScanEngine;
+using ScanEngine.Core;
+using Xunit;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The main window built as Program.Main builds it (argument list in cGlobal first), driven through
+    /// its own handlers on the tests' UI thread. The page's scripts never run (no IE engine under Mono).
+    /// </summary>
+    public class MainWindowTests : IDisposable
+    {
+        // The nag counters the installer leaves in the user key; their default text is hidden, so an
+        // empty key stops the constructor at its first line.
+        private static readonly string[] NAG_COUNTERS = { HiddenStrings.Get(-2049222392 ^ -2050166372), HiddenStrings.Get(-470862722 ^ -470246186) };
+        private readonly Dictionary<string, object> m_OldValues = new Dictionary<string, object>();
+
+        public MainWindowTests()
+        {
+            foreach (string sName in NAG_COUNTERS)
+            {
+                m_OldValues[sName] = cGlobal.ReadUserAppdataRegistryValue(sName);
+                cGlobal.SetUserAppdataRegistryValue(sName, "0", RegistryValueKind.String);
+            }
+        }
+
+        public void Dispose()
+        {
+            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(cGlobal.GetAppRegKeyPath()))
+                foreach (KeyValuePair<string, object> oOld in m_OldValues)
+                    if (oOld.Value == null)
+                        oKey.DeleteValue(oOld.Key, false);
+                    else
+                        oKey.SetValue(oOld.Key, oOld.Value);
+            cGlobal.tlKFZrfkQE = false;
+            cGlobal.AywRXGxqhe = false;
+            cGlobal.IsScanInProgress = false;
+        }
+
+        private static void RunSta(Action oBody)
+        {
+            Exception oError = null;
+            UiThread.Run(() =>
+            {
+                try { oBody(); }
+                catch (Exception ex) { oError = ex; }
+            });
+            if (oError != null)
+                throw new Exception("STA body failed", oError);
+        }
+
+        private static frmMain NewMainForm(params string[] args)
+        {
+            cGlobal.LHFq60wRAj = new List<string>(args);
+            return new frmMain(args, args.Length > 0);
+        }
+
+        private static object Call(frmMain oForm, string sMethod, params object[] args)
+        {
+            return typeof(frmMain).GetMethod(sMethod, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(oForm, args);
+        }
+
+        private static T Field<T>(frmMain oForm, string sField)
+        {
+            return (T)typeof(frmMain).GetField(sField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(oForm);
+        }
+
+        private static void WaitWorker(BackgroundWorker oWorker)
+        {
+            DateTime dtEnd = DateTime.Now.AddSeconds(60);
+            while (oWorker.IsBusy && DateTime.Now < dtEnd)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            Assert.False(oWorker.IsBusy, string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text)));
+        }
+
+        // Closes every open message box (shown on any thread) with eAnswer.
+        private static System.Windows.Forms.Timer AnswerMessageBoxes(DialogResult eAnswer)
+        {
+            System.Windows.Forms.Timer oAnswer = new System.Windows.Forms.Timer { Interval = 300 };
+            oAnswer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.OfType<cMessageBox>().ToList())
+                    f.BeginInvoke(new Action(() => f.DialogResult = eAnswer));
+            };
+            oAnswer.Start();
+            return oAnswer;
+        }
+
+        [Fact]
+        public void StartWithoutArguments_BuildsEveryScreen_AndEndsThroughExit()
+        {
+            RunSta(() =>
+            {
+                frmMain oForm = NewMainForm();
+                Assert.Same(oForm, Program.MainForm);
+                Control[] arScreens = { oForm.oHomeUI, oForm.oScanStatus, oForm.oScannerUI, oForm.oSettingsUI, oForm.oResultScreenUI,
+                    oForm.oQuarantineUI, oForm.oFinishUI, oForm.oCleanerUI, oForm.oShieldsUI, oForm.oFinishCleanUI, oForm.oStartupManagerUI,
+                    oForm.oProtectionUI, oForm.oWindowShieldUI, oForm.oInternetShieldI, oForm.oWebProtection, oForm.oUtilityKit };
+                Assert.All(arScreens, c => Assert.True(c != null && oForm.Controls.Contains(c)));
+                cGlobal.oScanSettings.ExitOnClose = false;
+                // The window starts hidden (tray bubble mode): it loads, then leaves through pbExit_Click.
+                Call(oForm, "frmMain_Load", oForm, EventArgs.Empty);
+                Assert.True(oForm.IsControlAtFront(oForm.oHomeUI));
+                Call(oForm, "pbExit_Click", oForm, EventArgs.Empty);
+                Assert.True(cGlobal.tlKFZrfkQE);
+                Assert.True(oForm.IsDisposed);
+            });
+        }
+
+        [Fact]
+        public void ShowLastResultsSwitch_LoadsTheLastScanLog()
+        {
+            RunSta(() =>
+            {
+                frmMain oForm = NewMainForm();
+                string sLog = Path.Combine(Path.GetTempPath(), "scanlogs" + Guid.NewGuid().ToString("N") + ".log");
+                oForm.oSerializer.SerializeToXML<string, List<cFoundItems>>(new Dictionary<string, List<cFoundItems>>(), sLog);
+                cGlobal.oScanSettings.SaveLastScanLogDetails(sLog, 0, 0, false, 0, 5, "00:00:01", cGlobal.GetApplicationVersion(), cEnums.eScanType.QuickScan);
+                cRegistrySettings.scanDate = DateTime.Now.ToString("MMMM dd, yyyy hh:mm tt");
+                oForm.SingleInstance_OnMessageReceivedEvent(new[] { "/pc" });
+                Assert.Equal(sLog, oForm.m_CurrentLogName);
+                File.Delete(sLog);
+                oForm.Dispose();
+            });
+        }
+
+        [Fact]
+        public void ClosingGoesToTray_AndTrayStopEntryStopsTheScan()
+        {
+            RunSta(() =>
+            {
+                frmMain oForm = NewMainForm();
+                oForm.Close();
+                Assert.False(oForm.IsDisposed);
+                Assert.True(oForm.minimizedToTray);
+                // The tray menu stays disabled while the splash is up, i.e. until the window shows.
+                Assert.False(oForm.NotifyIconContextMenu.Enabled);
+                // Its show entry ends at the page check (no IE engine): the window stays in the tray.
+                Call(oForm, "ShowOfflineUIMenu_Click", oForm, EventArgs.Empty);
+                Assert.True(oForm.minimizedToTray);
+                // Its stop entry sends /qc; in silent mode the scan stops without asking.
+                cGlobal.IsScanInProgress = true;
+                cGlobal.AywRXGxqhe = true;
+                Call(oForm, "remScanProcessNotifyicon_Click", oForm, EventArgs.Empty);
+                Assert.True(oForm.oScannerUI.BStop);
+                cGlobal.IsScanInProgress = false;
+                cGlobal.tlKFZrfkQE = true;
+                oForm.Close();
+            });
+        }
+
+        [Fact]
+        public void LanguageMenu_ListsEveryLanguage_AndSavesNothingWhenDeclined()
+        {
+            RunSta(() =>
+            {
+                frmMain oForm = NewMainForm();
+                ContextMenuStrip oMenu = Field<ContextMenuStrip>(oForm, "cmsMain");
+                Assert.Contains(oMenu.Items.Cast<ToolStripItem>(), i => i.Text == cGlobal.oScanSettings.CurrentLangSettings.DisplayName);
+                ToolStripItem oOther = oMenu.Items.Cast<ToolStripItem>().First(i => i.Text != cGlobal.oScanSettings.CurrentLangSettings.DisplayName);
+                int nPref = cGlobal.oScanSettings.LanguagePref;
+                // The restart question is answered No: the new language is not saved.
+                System.Windows.Forms.Timer oAnswer = AnswerMessageBoxes(DialogResult.No);
+                Call(oForm, "ChangeUILanguage", oMenu, new ToolStripItemClickedEventArgs(oOther));
+                oAnswer.Stop();
+                Assert.Equal(nPref, cGlobal.oScanSettings.LanguagePref);
+                cGlobal.oScanSettings.ShowGeneralSettings();
+                Assert.Equal(nPref, cGlobal.oScanSettings.LanguagePref);
+                oForm.Dispose();
+            });
+        }
+
+        [Fact]
+        public void LicenceRecheckTimer_LeavesTheProgramUnregistered()
+        {
+            RunSta(() =>
+            {
+                frmMain oForm = NewMainForm();
+                Call(oForm, "timerTask2_Elapsed", null, null);
+                Assert.False(cGlobal.cRegDetails.IsRegistered);
+                oForm.Dispose();
+            });
+        }
+    }
+}

@@ -1,0 +1,310 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data.SQLite;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using ASP;
+using ScanEngine;
+using ScanEngine.Core;
+using ScanEngine.Utils;
+using Xunit;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The scan screens as frmMain holds them (built as Program.Main builds it, on the tests' UI thread):
+    /// home, scanner, results, clean, quarantine and the single-page results form. The pages have
+    /// no engine under Mono (Document null), so the tests call the controls' public methods as the
+    /// pages would; a modal form the code shows is noted and closed as a user would.
+    /// </summary>
+    [Collection("AppData")]
+    public class ScanScreensTests
+    {
+        private readonly string m_Id = "sst" + Guid.NewGuid().ToString("N").Substring(0, 10);
+
+        /// <summary>Runs a test body on the tests' UI thread with a new main form.</summary>
+        private static void WithMain(Action<frmMain> oBody)
+        {
+            Exception oError = null;
+            UiThread.Run(() =>
+            {
+                try
+                {
+                    cGlobal.LHFq60wRAj = new List<string>();
+                    // frmMain.4's SetLanguageDetails has no caller yet: the English entry it adds.
+                    if (!cGlobal.oScanSettings.LanguageDetails.Any(l => l.NameAbbv == "en"))
+                        cGlobal.oScanSettings.LanguageDetails.Add(new cLanguageSettings("English", "ENGLISH", "EN - English (United States)", "English (United States)", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, new System.Drawing.Bitmap(16, 11), "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH));
+                    frmMain oMain = new frmMain(new string[0], false);
+                    try { oBody(oMain); }
+                    finally { oMain.Dispose(); }
+                }
+                catch (Exception ex) { oError = ex; }
+            });
+            if (oError != null)
+                throw new Exception(oError.ToString());
+        }
+
+        /// <summary>
+        /// Runs oAction; a form of type T shown meanwhile (modal) is handed to oSeen and closed.
+        /// </summary>
+        private static List<T> CloseWhenShown<T>(Action oAction, Action<T> oSeen = null) where T : Form
+        {
+            List<T> lsSeen = new List<T>();
+            System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer { Interval = 100 };
+            oTimer.Tick += (s, e) =>
+            {
+                foreach (T oForm in Application.OpenForms.OfType<T>().Where(f => f.Visible && f.Modal && !lsSeen.Contains(f)).ToList())
+                {
+                    lsSeen.Add(oForm);
+                    oSeen?.Invoke(oForm);
+                    oForm.DialogResult = DialogResult.Cancel;
+                    oForm.Close();
+                }
+            };
+            oTimer.Start();
+            try { oAction(); }
+            finally { oTimer.Stop(); oTimer.Dispose(); }
+            return lsSeen;
+        }
+
+        private static bool IsFront(frmMain oMain, Control oScreen)
+        {
+            // The main form itself is not shown, so the screens' Visible stays false.
+            return oMain.Controls.GetChildIndex(oScreen) == 0;
+        }
+
+        private cFoundItems NewItem(string sName, cEnums.eScanArea eArea, string sPath)
+        {
+            return new cFoundItems { SpywareName = sName, FoundArea = eArea, Value_1 = sPath, DisplayValue = sPath, ThreatLevel = 3, Category = 1, ActionPerformed = cEnums.eActionType.NoActionTaken };
+        }
+
+        [Fact]
+        public void HomeStartsQuickScanAndOpensCustomScanAndSchedulerSettings()
+        {
+            WithMain(oMain =>
+            {
+                oMain.oHomeUI.ShowCustomScanner();
+                Assert.True(IsFront(oMain, oMain.oSettingsUI));
+
+                oMain.oHomeUI.ShowReScanner();
+                oMain.oHomeUI.LoadBaseScanner(false);
+                Assert.Equal(cEnums.eScanType.QuickScan, cGlobal.oInfectedExpress.ScanType);
+                Assert.True(IsFront(oMain, oMain.oScannerUI));
+
+                oMain.oHomeUI.OpenScheduler();
+                Assert.True(IsFront(oMain, oMain.oSettingsUI));
+            });
+        }
+
+        [Fact]
+        public void HomeSwitchesSaveStartupAndWebProtection()
+        {
+            WithMain(oMain =>
+            {
+                bool bAutoLaunch = cGlobal.oScanSettings.AutoLaunch;
+                int nWeb = cGlobal.oProtectionSettings.WebProtectionSetting;
+                try
+                {
+                    // The page's toggle is not there (Document null), but the setting is saved first.
+                    oMain.oHomeUI.StartupProtectionSetting();
+                    cGlobal.oScanSettings.ShowGeneralSettings();
+                    Assert.Equal(!bAutoLaunch, cGlobal.oScanSettings.AutoLaunch);
+
+                    oMain.oHomeUI.WebProtectionSetting();
+                    Assert.Equal(nWeb == 1 ? 0 : 1, cGlobal.oProtectionSettings.WebProtectionSetting);
+                    Assert.True(cGlobal.IsWebProtectionChanged);
+                }
+                finally
+                {
+                    if (cGlobal.oScanSettings.AutoLaunch != bAutoLaunch)
+                        oMain.oHomeUI.StartupProtectionSetting();
+                    cGlobal.oProtectionSettings.WebProtectionSetting = nWeb;
+                }
+            });
+        }
+
+        [Fact]
+        public void ScannerStopsOnRequestAndAStoppedScanIsCancelled()
+        {
+            WithMain(oMain =>
+            {
+                // A scan started from the command line stops without asking.
+                cGlobal.LHFq60wRAj = new List<string> { "/STARTSCAN" };
+                oMain.oScannerUI.StopScan();
+                Assert.True(oMain.oScannerUI.BStop);
+                Assert.True(oMain.oScannerUI.oScanEngine.AbortScan);
+                Assert.Empty(cGlobal.LHFq60wRAj);
+
+                DoWorkEventArgs oArgs = new DoWorkEventArgs(null);
+                oMain.oScannerUI.StartScan(ref oArgs);
+                Assert.True(oArgs.Cancel);
+            });
+        }
+
+        [Fact]
+        public void ScannerAsksBeforeStoppingAndGoesOnWhenTheUserSaysNo()
+        {
+            WithMain(oMain =>
+            {
+                List<cMessageBox> lsBoxes = CloseWhenShown<cMessageBox>(() => oMain.oScannerUI.StopScan());
+                Assert.Single(lsBoxes);
+                Assert.False(oMain.oScannerUI.BStop);
+                Assert.False(oMain.oScannerUI.oScanEngine.PauseScan);
+            });
+        }
+
+        [Fact]
+        public void ResultScreenIgnoreEndsAtTheIgnoreListAndTheCleanAtThePage()
+        {
+            WithMain(oMain =>
+            {
+                Dictionary<string, List<cFoundItems>> dResults = oMain.oScannerUI.oScanEngine.DFinalResultList;
+                dResults.Clear();
+                dResults[m_Id] = new List<cFoundItems> { NewItem(m_Id, cEnums.eScanArea.FileSystem, "/tmp/" + m_Id) };
+                oMain.oScannerUI.TotalItemCount = 1;
+                oMain.ShowScreen(9, 2, true);
+                // The list is filled through the page: LoadScreen ends at its first script call.
+                Assert.Throws<NullReferenceException>(() => oMain.oResultScreenUI.LoadScreen());
+
+                // The engine's ignore-list SQL is hidden: the add fails and the user is told so.
+                List<cMessageBox> lsBoxes = CloseWhenShown<cMessageBox>(() => oMain.oResultScreenUI.loadAddToIgnoreList(m_Id, "Adware"));
+                Assert.Single(lsBoxes);
+                Assert.Equal(cEnums.eActionType.NoActionTaken, dResults[m_Id][0].ActionPerformed);
+                Assert.Equal(1, oMain.oScannerUI.TotalItemCount);
+
+                // The rows' checkboxes live in the page; without it the clean leaves every state.
+                dResults[m_Id][0].ActionPerformed = cEnums.eActionType.Skipped;
+                oMain.oResultScreenUI.CleanSpywares();
+                Assert.Equal(cEnums.eActionType.Skipped, dResults[m_Id][0].ActionPerformed);
+            });
+        }
+
+        [Fact]
+        public void CleanByAnUnregisteredUserShowsTheBeforeCleanNag()
+        {
+            WithMain(oMain =>
+            {
+                Assert.False(cGlobal.cRegDetails.IsRegistered);
+                oMain.oScannerUI.oScanEngine.DFinalResultList[m_Id] = new List<cFoundItems> { NewItem(m_Id, cEnums.eScanArea.FileSystem, "/tmp/" + m_Id) };
+                oMain.oScannerUI.TotalItemCount = 1;
+
+                List<Form> lsShown = CloseWhenShown<Form>(() => oMain.CleanSpywares(), null);
+                Assert.Contains(lsShown, f => f.GetType().Namespace == "ASP.Nags");
+                Assert.False(IsFront(oMain, oMain.oCleanerUI));
+            });
+        }
+
+        [Fact]
+        public void CleanerShowsTheProgressOfTheClean()
+        {
+            WithMain(oMain =>
+            {
+                string sFile = Path.Combine(Path.GetTempPath(), m_Id + ".exe");
+                File.WriteAllText(sFile, "MZ");
+                try
+                {
+                    oMain.oScannerUI.oScanEngine.DFinalResultList[m_Id] = new List<cFoundItems> { NewItem(m_Id, cEnums.eScanArea.FileSystem, sFile) };
+                    oMain.oScannerUI.TotalItemCount = 1;
+                    oMain.oScannerUI.CleanStart();
+                    Assert.True(IsFront(oMain, oMain.oCleanerUI));
+                    Assert.True(oMain.oCleanerUI.prgBarClean.Value > 0);
+                    Assert.NotEqual(string.Empty, oMain.oCleanerUI.clblCleanItem.Text);
+                }
+                finally
+                {
+                    File.Delete(sFile);
+                }
+            });
+        }
+
+        [Fact]
+        public void QuarantineListsRestoresAndDeletesTheChosenItem()
+        {
+            string sDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), m_Id)).FullName;
+            try
+            {
+                WithMain(oMain =>
+                {
+                    CUtils oUtils = new CUtils();
+                    string sFile = Path.Combine(sDir, "found.exe");
+                    string sZip = Path.Combine(sDir, "q.zip");
+                    using (ZipArchive oZip = ZipFile.Open(sZip, ZipArchiveMode.Create))
+                    {
+                        using (StreamWriter oWriter = new StreamWriter(oZip.CreateEntry("q1.bin").Open()))
+                            oWriter.Write("MZ");
+                        using (StreamWriter oWriter = new StreamWriter(oZip.CreateEntry("q2.bin").Open()))
+                            oWriter.Write("MZ");
+                    }
+                    // Rows as the engine writes them: every text through EncryptString.
+                    string sDb = Path.Combine(oUtils.getAppDataApplicationPath(), "Quarantine.db");
+                    using (SQLiteConnection oConnection = new SQLiteConnection("Data Source=" + sDb))
+                    {
+                        oConnection.Open();
+                        for (int i = 1; i <= 2; i++)
+                        {
+                            SQLiteCommand oCommand = new SQLiteCommand("INSERT INTO qItemMaster (qSpywareMasterId, qItemSpywareMasterId, qItemSpywareName, qItemActualLocation, qItemOrigPath, qItemNewPath, qItemFoundInArea, qItemDiscoveredOn) VALUES (@id, @id, @name, @actual, @zip, @entry, @area, @on)", oConnection);
+                            oCommand.Parameters.AddWithValue("@id", 900000 + i + new Random().Next(90000) * 3);
+                            oCommand.Parameters.AddWithValue("@name", oUtils.EncryptString(m_Id + i));
+                            oCommand.Parameters.AddWithValue("@actual", oUtils.EncryptString((sFile + i).Replace('/', '\\')));
+                            oCommand.Parameters.AddWithValue("@zip", oUtils.EncryptString(sZip));
+                            oCommand.Parameters.AddWithValue("@entry", oUtils.EncryptString("q" + i + ".bin"));
+                            oCommand.Parameters.AddWithValue("@area", oUtils.EncryptString(cEnums.eDbType.FilePaths.ToString()));
+                            oCommand.Parameters.AddWithValue("@on", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
+                            oCommand.ExecuteNonQuery();
+                        }
+                    }
+
+                    oMain.ShowScreen(3, 3, true);
+                    oMain.oQuarantineUI.LoadQuarantineList();
+                    ListView lvList = oMain.oQuarantineUI.Controls.OfType<ListView>().Single();
+                    Assert.Contains(lvList.Items.Cast<ListViewItem>(), x => x.Text == m_Id + 1);
+
+                    lvList.Items.Cast<ListViewItem>().Single(x => x.Text == m_Id + 1).Checked = true;
+                    oMain.oQuarantineUI.RestoreChecked();
+                    Assert.Equal("MZ", File.ReadAllText(sFile + 1));
+                    Assert.DoesNotContain(lvList.Items.Cast<ListViewItem>(), x => x.Text == m_Id + 1);
+
+                    lvList.Items.Cast<ListViewItem>().Single(x => x.Text == m_Id + 2).Checked = true;
+                    oMain.oQuarantineUI.DeleteChecked();
+                    Assert.DoesNotContain(lvList.Items.Cast<ListViewItem>(), x => x.Text == m_Id + 2);
+                    Assert.False(File.Exists(sFile + 2));
+                });
+            }
+            finally
+            {
+                // Rows a failed run leaves behind.
+                CUtils oUtils = new CUtils();
+                using (SQLiteConnection oConnection = new SQLiteConnection("Data Source=" + Path.Combine(oUtils.getAppDataApplicationPath(), "Quarantine.db")))
+                {
+                    oConnection.Open();
+                    SQLiteCommand oCommand = new SQLiteCommand("DELETE FROM qItemMaster WHERE qItemSpywareName IN (@n1, @n2)", oConnection);
+                    oCommand.Parameters.AddWithValue("@n1", oUtils.EncryptString(m_Id + 1));
+                    oCommand.Parameters.AddWithValue("@n2", oUtils.EncryptString(m_Id + 2));
+                    oCommand.ExecuteNonQuery();
+                }
+                Directory.Delete(sDir, true);
+            }
+        }
+
+        [Fact]
+        public void SpcResultsOpensTheDetailsOfAnItem()
+        {
+            WithMain(oMain =>
+            {
+                oMain.oScannerUI.oScanEngine.DFinalResultList[m_Id] = new List<cFoundItems> { NewItem(m_Id, cEnums.eScanArea.FileSystem, "/tmp/a" + m_Id), NewItem(m_Id, cEnums.eScanArea.FileSystem, "/tmp/b" + m_Id) };
+                Form oParent = oMain;
+                frmSpcResults oResults = new frmSpcResults(ref oParent);
+                int nRows = -1;
+                List<frmViewDetails> lsShown = CloseWhenShown<frmViewDetails>(() => oResults.viewDetails(m_Id), f => nRows = f.Controls.OfType<ListView>().Single().Items.Count);
+                Assert.Single(lsShown);
+                Assert.Equal(m_Id, lsShown[0].Text);
+                Assert.Equal(2, nRows);
+                oResults.Dispose();
+            });
+        }
+    }
+}

@@ -1,0 +1,133 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace Security.Tests
+{
+    /// <summary>
+    /// The tests' one UI thread, as the program has one: every WinForms test body runs on it in turn.
+    /// Mono's X11 driver and libgdiplus break (crash or hang natively) with many UI threads.
+    /// </summary>
+    internal static class UiThread
+    {
+        private static readonly BlockingCollection<Action> m_Queue = new BlockingCollection<Action>();
+        private static readonly Thread m_Thread = Start();
+
+        private static Thread Start()
+        {
+            Thread oThread = new Thread(() =>
+            {
+                // Mono's WindowsFormsSynchronizationContext posts (a worker's RunWorkerCompleted)
+                // through one control made on the first UI thread: make it here.
+                Control oPoster = new Control();
+                oPoster.CreateControl();
+                RuntimeHelpers.RunClassConstructor(typeof(WindowsFormsSynchronizationContext).TypeHandle);
+                typeof(WindowsFormsSynchronizationContext).GetField("invoke_control", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, oPoster);
+                foreach (Action oBody in m_Queue.GetConsumingEnumerable())
+                    oBody();
+            });
+            oThread.IsBackground = true;
+            oThread.SetApartmentState(ApartmentState.STA);
+            oThread.Start();
+            return oThread;
+        }
+
+        /// <summary>
+        /// Ends what a main form left running before it is disposed: a scan is stopped as the
+        /// scanner's stop does it and its workers are waited for; the timers that fire on pool
+        /// threads (tray animation, tasks) are stopped. The program has one main form for its life.
+        /// </summary>
+        private static void Release(ASP.frmMain oMain)
+        {
+            oMain.oScannerUI.BStop = true;
+            oMain.oScannerUI.oScanEngine.AbortScan = true;
+            // The form's fields and those of its screens (disposed or not).
+            List<object> lsParts = new List<object> { oMain };
+            for (int i = 0; i < lsParts.Count; i++)
+                for (Type t = lsParts[i].GetType(); t.Assembly == typeof(ASP.frmMain).Assembly; t = t.BaseType)
+                    foreach (FieldInfo oField in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        object oValue = oField.GetValue(lsParts[i]);
+                        if (oValue is System.Timers.Timer oTimer)
+                            oTimer.Stop();
+                        else if (oValue is BackgroundWorker oWorker)
+                            for (int n = 0; n < 1000 && oWorker.IsBusy; n++)
+                            {
+                                // A worker may wait on a message box of its own thread.
+                                CloseOtherThreadsForms();
+                                Application.DoEvents();
+                                Thread.Sleep(20);
+                            }
+                        else if (oValue is Control && oValue.GetType().Assembly == t.Assembly && !lsParts.Contains(oValue))
+                            lsParts.Add(oValue);
+                    }
+        }
+
+        private static readonly HashSet<Form> m_Closed = new HashSet<Form>();
+
+        /// <summary>
+        /// Closes the forms of other threads: frmMain's splash, shown on a thread of its own until the
+        /// main window shows (which it never does here), and a worker's message box. Returns whether
+        /// any is still open.
+        /// </summary>
+        private static bool CloseOtherThreadsForms()
+        {
+            List<Form> lsOther = Application.OpenForms.Cast<Form>().Where(f => f.IsHandleCreated && f.InvokeRequired).ToList();
+            foreach (Form oForm in lsOther.Where(m_Closed.Add))
+                oForm.BeginInvoke(new Action(oForm.Close));
+            return lsOther.Count > 0;
+        }
+
+        /// <summary>Runs oBody on the UI thread and throws what it threw.</summary>
+        public static void Run(Action oBody)
+        {
+            Exception oError = null;
+            ManualResetEventSlim oDone = new ManualResetEventSlim();
+            m_Queue.Add(() =>
+            {
+                try { oBody(); }
+                catch (Exception ex) { oError = ex; }
+                finally
+                {
+                    // What a test left behind is ended before the next one; what fails here is no
+                    // finding of the test.
+                    try
+                    {
+                        // The test's main form (its constructor makes itself Program.MainForm).
+                        if (ASP.Program.MainForm != null)
+                            Release(ASP.Program.MainForm);
+                        // Each test's forms of other threads are closed, as Mono's X11 driver and
+                        // libgdiplus break with many UI threads.
+                        Application.DoEvents();
+                        for (int i = 0; i < 100 && CloseOtherThreadsForms(); i++)
+                        {
+                            Application.DoEvents();
+                            Thread.Sleep(50);
+                        }
+                        ASP.Program.MainForm = null;
+                        // Forms the test left open.
+                        foreach (Form oForm in Application.OpenForms.Cast<Form>().Where(f => f.IsHandleCreated && !f.InvokeRequired).ToList())
+                            oForm.Dispose();
+                        // libgdiplus (pango) is not safe when the finalizer thread frees a test's fonts
+                        // and images while this thread draws: free them here, while nothing draws.
+                        GC.Collect();
+                        GC.WaitForPendingFinalizers();
+                    }
+                    catch (Exception) { }
+                    finally { oDone.Set(); }
+                }
+            });
+            if (!oDone.Wait(TimeSpan.FromMinutes(3)))
+                throw new TimeoutException("UI thread hung");
+            if (oError != null)
+                ExceptionDispatchInfo.Capture(oError).Throw();
+        }
+    }
+}
