@@ -105,7 +105,7 @@ namespace Security.Tests
             Sta(() =>
             {
                 cGlobal.LHFq60wRAj = new List<string>();
-                frmMain oMain = new frmMain(new string[0], false);
+                frmMain oMain = UiThread.NewMainForm();
                 Program.MainForm = oMain;
                 try { oBody(oMain); }
                 finally { oMain.Dispose(); }

@@ -62,7 +62,7 @@ namespace Security.Tests
         private static frmMain NewMainForm(params string[] args)
         {
             cGlobal.LHFq60wRAj = new List<string>(args);
-            return new frmMain(args, args.Length > 0);
+            return UiThread.NewMainForm(args);
         }
 
         private static object Call(frmMain oForm, string sMethod, params object[] args)

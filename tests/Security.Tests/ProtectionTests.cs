@@ -104,7 +104,7 @@ namespace Security.Tests
                 try
                 {
                     cGlobal.LHFq60wRAj = new List<string>();
-                    oMain = Program.MainForm = new frmMain(new string[0], false);
+                    oMain = Program.MainForm = UiThread.NewMainForm();
                     // The test host's folder is not the program's: the strings are loaded from the
                     // INI folder the build copies beside the tests.
                     cGlobal.lRCDic1 = new Dictionary<string, string>();

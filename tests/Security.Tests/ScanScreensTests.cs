@@ -38,7 +38,7 @@ namespace Security.Tests
                     // frmMain.4's SetLanguageDetails has no caller yet: the English entry it adds.
                     if (!cGlobal.oScanSettings.LanguageDetails.Any(l => l.NameAbbv == "en"))
                         cGlobal.oScanSettings.LanguageDetails.Add(new cLanguageSettings("English", "ENGLISH", "EN - English (United States)", "English (United States)", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, new System.Drawing.Bitmap(16, 11), "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH));
-                    frmMain oMain = new frmMain(new string[0], false);
+                    frmMain oMain = UiThread.NewMainForm();
                     try { oBody(oMain); }
                     finally { oMain.Dispose(); }
                 }

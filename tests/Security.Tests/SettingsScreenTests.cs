@@ -67,7 +67,7 @@ namespace Security.Tests
                 try
                 {
                     cGlobal.LHFq60wRAj = new List<string>();
-                    m_Main = new frmMain(new string[0], false);
+                    m_Main = UiThread.NewMainForm();
                     // The first show only makes the window's handle; frmMain.SetVisibleCore then throws
                     // under Mono (logged), so the form is shown through Form.SetVisibleCore (to the lead).
                     m_Main.Show();

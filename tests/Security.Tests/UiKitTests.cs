@@ -132,7 +132,7 @@ namespace Security.Tests
             RunSta(() =>
             {
                 cGlobal.LHFq60wRAj = new List<string>();
-                frmMain oMain = new frmMain(new string[0], false);
+                frmMain oMain = UiThread.NewMainForm();
                 Form oHost = null;
                 int iWidth = 0;
                 frmShowTransDialog oOverlay = null;

@@ -85,6 +85,24 @@ namespace Security.Tests
             return lsOther.Count > 0;
         }
 
+        /// <summary>
+        /// Makes the main form as Program.Main does. Its splash (made on this thread once it is free,
+        /// shown on a thread of its own) is closed at once: Xlib and libgdiplus break when two
+        /// threads draw at once.
+        /// </summary>
+        public static ASP.frmMain NewMainForm(params string[] args)
+        {
+            ASP.frmMain oMain = new ASP.frmMain(args, args.Length > 0);
+            bool bSeen = false;
+            for (int i = 0; i < 150 && !(bSeen && !CloseOtherThreadsForms()); i++)
+            {
+                bSeen |= CloseOtherThreadsForms();
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+            return oMain;
+        }
+
         /// <summary>Runs oBody on the UI thread and throws what it threw.</summary>
         public static void Run(Action oBody)
         {
