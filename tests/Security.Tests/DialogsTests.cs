@@ -83,26 +83,10 @@ namespace Security.Tests
             Directory.Delete(m_Root, true);
         }
 
-        /// <summary>Runs a test body on the tests' UI thread.</summary>
-        private static void Sta(Action oBody)
-        {
-            Exception oError = null;
-            UiThread.Run(() =>
-            {
-                try
-                {
-                    oBody();
-                }
-                catch (Exception ex) { oError = ex; }
-            });
-            if (oError != null)
-                throw new Exception(oError.ToString());
-        }
-
         /// <summary>Runs a test body on the tests' UI thread with a main form built as Program.Main builds it.</summary>
         private static void WithMain(Action<frmMain> oBody)
         {
-            Sta(() =>
+            UiThread.Run(() =>
             {
                 cGlobal.LHFq60wRAj = new List<string>();
                 frmMain oMain = UiThread.NewMainForm();
@@ -252,7 +236,7 @@ namespace Security.Tests
         [Fact]
         public void BeforeCleanNagCleanAndCloseButtonsSetTheAnswerTheCallerReads()
         {
-            Sta(() =>
+            UiThread.Run(() =>
             {
                 frmBeforeCleanNag oClean = new frmBeforeCleanNag(3, 2);
                 oClean.Show();
@@ -317,7 +301,7 @@ namespace Security.Tests
         {
             string sFile = Path.Combine(m_Root, "sample.bin");
             File.WriteAllBytes(sFile, new byte[] { 0x4D, 0x5A, 1, 2, 3 });
-            Sta(() =>
+            UiThread.Run(() =>
             {
                 // As the help menu's SendFeedback opens it.
                 frmSubmitFeedback oForm = new frmSubmitFeedback((cFoundItems)null, cEnums.eFeedbackType.SubmitSample);
@@ -347,7 +331,7 @@ namespace Security.Tests
         [Fact]
         public void SubmitSampleRefusesAMissingFile()
         {
-            Sta(() =>
+            UiThread.Run(() =>
             {
                 frmSubmitFeedback oForm = new frmSubmitFeedback((cFoundItems)null, cEnums.eFeedbackType.SubmitSample);
                 oForm.Show();
@@ -364,7 +348,7 @@ namespace Security.Tests
         public void ReportFalsePositiveSendsTheItemAndMessage()
         {
             cFoundItems oItem = new cFoundItems { SpywareName = "Spy.Test", FoundArea = cEnums.eScanArea.FileSystem, Value_1 = "/tmp/x.exe" };
-            Sta(() =>
+            UiThread.Run(() =>
             {
                 // As the result screen opens it for a found item.
                 frmSubmitFeedback oForm = new frmSubmitFeedback(oItem, cEnums.eFeedbackType.ReportFalsePositive);
@@ -415,7 +399,7 @@ namespace Security.Tests
             {
                 Assert.True(new cUpdator().Check_Utility_kit());
                 cUtilitiesDetails oTool = Assert.Single(cGlobal.dicUtilities).Value;
-                Sta(() =>
+                UiThread.Run(() =>
                 {
                     ucUtilityKit oKit = new ucUtilityKit();
                     // The page's Install button for a tool not installed: the user declines the

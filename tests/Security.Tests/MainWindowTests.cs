@@ -47,18 +47,6 @@ namespace Security.Tests
             cGlobal.IsScanInProgress = false;
         }
 
-        private static void RunSta(Action oBody)
-        {
-            Exception oError = null;
-            UiThread.Run(() =>
-            {
-                try { oBody(); }
-                catch (Exception ex) { oError = ex; }
-            });
-            if (oError != null)
-                throw new Exception("STA body failed", oError);
-        }
-
         private static frmMain NewMainForm(params string[] args)
         {
             cGlobal.LHFq60wRAj = new List<string>(args);
@@ -102,7 +90,7 @@ namespace Security.Tests
         [Fact]
         public void StartWithoutArguments_BuildsEveryScreen_AndEndsThroughExit()
         {
-            RunSta(() =>
+            UiThread.Run(() =>
             {
                 frmMain oForm = NewMainForm();
                 Assert.Same(oForm, Program.MainForm);
@@ -123,7 +111,7 @@ namespace Security.Tests
         [Fact]
         public void ShowLastResultsSwitch_LoadsTheLastScanLog()
         {
-            RunSta(() =>
+            UiThread.Run(() =>
             {
                 frmMain oForm = NewMainForm();
                 string sLog = Path.Combine(Path.GetTempPath(), "scanlogs" + Guid.NewGuid().ToString("N") + ".log");
@@ -140,7 +128,7 @@ namespace Security.Tests
         [Fact]
         public void ClosingGoesToTray_AndTrayStopEntryStopsTheScan()
         {
-            RunSta(() =>
+            UiThread.Run(() =>
             {
                 frmMain oForm = NewMainForm();
                 oForm.Close();
@@ -165,7 +153,7 @@ namespace Security.Tests
         [Fact]
         public void LanguageMenu_ListsEveryLanguage_AndSavesNothingWhenDeclined()
         {
-            RunSta(() =>
+            UiThread.Run(() =>
             {
                 frmMain oForm = NewMainForm();
                 ContextMenuStrip oMenu = Field<ContextMenuStrip>(oForm, "cmsMain");
@@ -186,7 +174,7 @@ namespace Security.Tests
         [Fact]
         public void LicenceRecheckTimer_LeavesTheProgramUnregistered()
         {
-            RunSta(() =>
+            UiThread.Run(() =>
             {
                 frmMain oForm = NewMainForm();
                 Call(oForm, "timerTask2_Elapsed", null, null);

@@ -97,7 +97,6 @@ namespace Security.Tests
         /// <summary>Makes frmMain as Program.Main does and runs the body on the tests' UI thread.</summary>
         private static void OnMainForm(Action<frmMain> oBody)
         {
-            Exception oError = null;
             UiThread.Run(() =>
             {
                 frmMain oMain = null;
@@ -112,10 +111,6 @@ namespace Security.Tests
                     new cResourceManager(new cLanguageSettings("English", sIni, "EN - English", "English", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, null, "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH)).LoadStringsFromIni();
                     oBody(oMain);
                 }
-                catch (Exception ex)
-                {
-                    oError = ex;
-                }
                 finally
                 {
                     if (oMain != null)
@@ -126,8 +121,6 @@ namespace Security.Tests
                     }
                 }
             });
-            if (oError != null)
-                throw new Exception(oError.Message, oError);
         }
 
         private static void Pump(int nMilliseconds)

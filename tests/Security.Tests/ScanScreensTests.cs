@@ -29,23 +29,16 @@ namespace Security.Tests
         /// <summary>Runs a test body on the tests' UI thread with a new main form.</summary>
         private static void WithMain(Action<frmMain> oBody)
         {
-            Exception oError = null;
             UiThread.Run(() =>
             {
-                try
-                {
-                    cGlobal.LHFq60wRAj = new List<string>();
-                    // frmMain.4's SetLanguageDetails has no caller yet: the English entry it adds.
-                    if (!cGlobal.oScanSettings.LanguageDetails.Any(l => l.NameAbbv == "en"))
-                        cGlobal.oScanSettings.LanguageDetails.Add(new cLanguageSettings("English", "ENGLISH", "EN - English (United States)", "English (United States)", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, new System.Drawing.Bitmap(16, 11), "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH));
-                    frmMain oMain = UiThread.NewMainForm();
-                    try { oBody(oMain); }
-                    finally { oMain.Dispose(); }
-                }
-                catch (Exception ex) { oError = ex; }
+                cGlobal.LHFq60wRAj = new List<string>();
+                // frmMain.4's SetLanguageDetails has no caller yet: the English entry it adds.
+                if (!cGlobal.oScanSettings.LanguageDetails.Any(l => l.NameAbbv == "en"))
+                    cGlobal.oScanSettings.LanguageDetails.Add(new cLanguageSettings("English", "ENGLISH", "EN - English (United States)", "English (United States)", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, new System.Drawing.Bitmap(16, 11), "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH));
+                frmMain oMain = UiThread.NewMainForm();
+                try { oBody(oMain); }
+                finally { oMain.Dispose(); }
             });
-            if (oError != null)
-                throw new Exception(oError.ToString());
         }
 
         /// <summary>

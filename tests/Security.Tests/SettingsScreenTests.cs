@@ -61,42 +61,26 @@ namespace Security.Tests
         /// <summary>Builds frmMain as Program.Main does and runs the steps on the tests' UI thread.</summary>
         private void OnScreen(Action<ucSettings> aSteps)
         {
-            Exception oError = null;
             UiThread.Run(() =>
             {
-                try
-                {
-                    cGlobal.LHFq60wRAj = new List<string>();
-                    m_Main = UiThread.NewMainForm();
-                    // The first show only makes the window's handle; frmMain.SetVisibleCore then throws
-                    // under Mono (logged), so the form is shown through Form.SetVisibleCore (to the lead).
-                    m_Main.Show();
-                    System.Reflection.Emit.DynamicMethod oShow = new System.Reflection.Emit.DynamicMethod("Show", null, new[] { typeof(Form), typeof(bool) }, typeof(SettingsScreenTests).Module, true);
-                    System.Reflection.Emit.ILGenerator oIL = oShow.GetILGenerator();
-                    oIL.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
-                    oIL.Emit(System.Reflection.Emit.OpCodes.Ldarg_1);
-                    oIL.Emit(System.Reflection.Emit.OpCodes.Call, typeof(Form).GetMethod("SetVisibleCore", BindingFlags.NonPublic | BindingFlags.Instance));
-                    oIL.Emit(System.Reflection.Emit.OpCodes.Ret);
-                    oShow.Invoke(null, new object[] { m_Main, true });
-                    Application.DoEvents();
-                    m_Settings = m_Main.oSettingsUI;
-                    m_Main.ShowScreen(0, 0, true);
-                    Wait(() => m_Settings.Created, 5);
-                    aSteps(m_Settings);
-                }
-                catch (Exception ex)
-                {
-                    oError = ex;
-                }
-                finally
-                {
-                    // Dialog overlays left open would outlive this thread.
-                    foreach (Form oForm in Application.OpenForms.Cast<Form>().ToList())
-                        oForm.Dispose();
-                }
+                cGlobal.LHFq60wRAj = new List<string>();
+                m_Main = UiThread.NewMainForm();
+                // The first show only makes the window's handle; frmMain.SetVisibleCore then throws
+                // under Mono (logged), so the form is shown through Form.SetVisibleCore (to the lead).
+                m_Main.Show();
+                System.Reflection.Emit.DynamicMethod oShow = new System.Reflection.Emit.DynamicMethod("Show", null, new[] { typeof(Form), typeof(bool) }, typeof(SettingsScreenTests).Module, true);
+                System.Reflection.Emit.ILGenerator oIL = oShow.GetILGenerator();
+                oIL.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
+                oIL.Emit(System.Reflection.Emit.OpCodes.Ldarg_1);
+                oIL.Emit(System.Reflection.Emit.OpCodes.Call, typeof(Form).GetMethod("SetVisibleCore", BindingFlags.NonPublic | BindingFlags.Instance));
+                oIL.Emit(System.Reflection.Emit.OpCodes.Ret);
+                oShow.Invoke(null, new object[] { m_Main, true });
+                Application.DoEvents();
+                m_Settings = m_Main.oSettingsUI;
+                m_Main.ShowScreen(0, 0, true);
+                Wait(() => m_Settings.Created, 5);
+                aSteps(m_Settings);
             });
-            if (oError != null)
-                throw new Exception("On screen", oError);
         }
 
         private T Field<T>(string sName)

@@ -36,18 +36,6 @@ namespace Security.Tests
             Program.MainForm = m_OldMain;
         }
 
-        private static void RunSta(Action oBody)
-        {
-            Exception oError = null;
-            UiThread.Run(() =>
-            {
-                try { oBody(); }
-                catch (Exception ex) { oError = ex; }
-            });
-            if (oError != null)
-                throw new Exception("STA body failed", oError);
-        }
-
         private static IEnumerable<Control> AllControls(Control oParent)
         {
             foreach (Control oChild in oParent.Controls)
@@ -99,7 +87,7 @@ namespace Security.Tests
         [InlineData(cMessageBox.CMButtons.SkipContinue, "Skip", DialogResult.No, "Skip Continue")]
         public void MessageBox_ReturnsTheButtonPressed_WithItsTextAndIcon(cMessageBox.CMButtons eButtons, string sPress, DialogResult eExpected, string sButtons)
         {
-            RunSta(() =>
+            UiThread.Run(() =>
             {
                 Program.MainForm = null;
                 string sSeen = null, sText = null, sTitle = null;
@@ -129,7 +117,7 @@ namespace Security.Tests
         [Fact]
         public void MessageBoxMultilang_OverMainWindow_IsHostedByTheOverlay()
         {
-            RunSta(() =>
+            UiThread.Run(() =>
             {
                 cGlobal.LHFq60wRAj = new List<string>();
                 frmMain oMain = UiThread.NewMainForm();
@@ -159,7 +147,7 @@ namespace Security.Tests
         [Fact]
         public void MessageBoxWithIcon_StillAnswers_WhenTheGlyphCannotBeDecoded()
         {
-            RunSta(() =>
+            UiThread.Run(() =>
             {
                 Program.MainForm = null;
                 Assert.Equal(DialogResult.OK, ShowAndPress(() => cMessageBox.Show("With icon", "T", cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error), "OK", b => { }));
@@ -170,7 +158,7 @@ namespace Security.Tests
         [Fact]
         public void ProgressOverlay_OpensOverItsOwner_UpdatesAndCloses()
         {
-            RunSta(() =>
+            UiThread.Run(() =>
             {
                 using (Form oOwner = new Form { Width = 800, Height = 600 })
                 using (frmShowTransDialog oOverlay = new frmShowTransDialog())
@@ -218,7 +206,7 @@ namespace Security.Tests
         [Fact]
         public void GridCells_PaintTheirStates()
         {
-            RunSta(() =>
+            UiThread.Run(() =>
             {
                 using (Form oForm = new Form { Width = 500, Height = 300 })
                 {
