@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Configuration;
 using System.IO;
 using System.IO.Compression;
@@ -40,11 +41,16 @@ namespace Security.Tests
         private readonly string m_Root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sec-dlg-" + Guid.NewGuid().ToString("N"))).FullName;
         private readonly cStandInServer m_Server;
         /// <summary>
-        /// The one-time nag counters (exit/tray nags shown, one-time nag shown) are numbers in the
-        /// registry; unset, their getters fall back to a hidden default that is no number, and frmMain's
-        /// constructor and the before-clean nag's strings stop there. They start at 0 and are put back.
+        /// The one-time nag counters (exit/tray nags shown, one-time nag shown, three-time tray nags,
+        /// no-infection tray pop-up number) are numbers in the registry; unset, their getters fall back
+        /// to a hidden default that is no number, and frmMain's constructor and the before-clean nag's
+        /// strings stop there. They and the scans remaining start at 0 and are put back.
         /// </summary>
-        private static readonly string[] NAG_COUNTERS = { HiddenStrings.Get(-2049222392 ^ -2050166372), HiddenStrings.Get(-470862722 ^ -470246186) };
+        private static readonly string[] NAG_COUNTERS = { HiddenStrings.Get(-2049222392 ^ -2050166372), HiddenStrings.Get(-470862722 ^ -470246186),
+            HiddenStrings.Get(-1558793891 ^ -1560209137), HiddenStrings.Get(909299100 ^ 908420444), cRegistrySettingsKeyNames.SCANSREMAINING };
+        /// <summary>The tray nags' show-again choices: unset (shown) at the start and put back.</summary>
+        private static readonly string[] NAG_CHOICES = { HiddenStrings.Get(1678354426 ^ 1679691564), HiddenStrings.Get(-2096884639 ^ -2095858333),
+            "ShowNLNagOne50PercTray", cRegistrySettingsKeyNames.StopResultRosterNag };
         private readonly Dictionary<string, object> m_OldValues = new Dictionary<string, object>();
 
         /// <summary>
@@ -64,11 +70,13 @@ namespace Security.Tests
         {
             m_Server = new cStandInServer(m_Root, 8731);
             m_Server.Start();
-            foreach (string sName in NAG_COUNTERS)
-            {
+            foreach (string sName in NAG_COUNTERS.Concat(NAG_CHOICES))
                 m_OldValues[sName] = cGlobal.ReadUserAppdataRegistryValue(sName);
+            foreach (string sName in NAG_COUNTERS)
                 cGlobal.SetUserAppdataRegistryValue(sName, "0", RegistryValueKind.String);
-            }
+            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(cGlobal.GetAppRegKeyPath()))
+                foreach (string sName in NAG_CHOICES)
+                    oKey.DeleteValue(sName, false);
         }
 
         public void Dispose()
@@ -119,6 +127,41 @@ namespace Security.Tests
             try { oAction(); }
             finally { oTimer.Stop(); oTimer.Dispose(); }
             return lsSeen;
+        }
+
+        /// <summary>
+        /// A main form closed to the tray (which starts its tray-nag timer) of an install of type
+        /// eSetup, put back after.
+        /// </summary>
+        private static void InTray(frmMain oMain, cEnums.eSetupType eSetup, Action oBody)
+        {
+            cEnums.eSetupType eOld = cGlobal.setupType;
+            cGlobal.setupType = eSetup;
+            try
+            {
+                oMain.Close();
+                Assert.True(oMain.minimizedToTray && Field<System.Timers.Timer>(oMain, "timerTask4").Enabled);
+                oBody();
+            }
+            finally { cGlobal.setupType = eOld; }
+        }
+
+        /// <summary>
+        /// One tick of the tray-nag timer: its Elapsed handler on a pool thread, as System.Timers.Timer
+        /// raises it. The nags it shows are handed to oSeen as Answer does.
+        /// </summary>
+        private static List<Form> TrayTimerTick(frmMain oMain, Action<Form> oSeen = null)
+        {
+            return Answer(() =>
+            {
+                bool bDone = false;
+                ThreadPool.QueueUserWorkItem(o =>
+                {
+                    typeof(frmMain).GetMethod("asynchronousTrayMenuUpdate", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oMain, new object[] { null, null });
+                    bDone = true;
+                });
+                PumpUntil(() => bDone);
+            }, oSeen);
         }
 
         private static T Field<T>(object oOwner, string sName)
@@ -422,6 +465,108 @@ namespace Security.Tests
             {
                 cGlobal.dicUtilities = dicKeep;
             }
+        }
+
+        [Fact]
+        public void TrayTimerShowsTheNoInfectionPopUpsInTurnAndTheirButtonsAct()
+        {
+            WithMain(oMain => InTray(oMain, cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER, () =>
+            {
+                // Unregistered, launched from a silent nag, no scans remaining: each tick shows the
+                // next no-infection pop-up.
+                oMain.COMMAND_LINE_PARAM = new List<string> { "/scanfromsilentnag" };
+                Assert.IsType<frmNLNoInfection_Tray1>(Assert.Single(TrayTimerTick(oMain, f => ((frmNLNoInfection_Tray1)f).CloseFrm())));
+                // Protect now opens the main window as a second launch with "Ui" does.
+                Assert.IsType<frmNLNoInfection_Tray2>(Assert.Single(TrayTimerTick(oMain, f => ((frmNLNoInfection_Tray2)f).ProtectNow())));
+                Assert.Equal(new[] { "Ui" }, oMain.COMMAND_LINE_PARAM);
+                Assert.IsType<frmNLNoInfection_Tray3>(Assert.Single(TrayTimerTick(oMain, f => ((frmNLNoInfection_Tray3)f).CloseFrm())));
+                Assert.True(cGlobal.cUserExperienceSettings.IsShown_NLNoInfection_Tray_Nag);
+
+                // The fourth, the offer: never show again is stored; its close timer's Elapsed (a
+                // pool thread) closes it.
+                Assert.IsType<frmNLNoInfection50Per_Tray4>(Assert.Single(TrayTimerTick(oMain, f =>
+                {
+                    ((frmNLNoInfection50Per_Tray4)f).chkDontAskAgain(true);
+                    bool bClosed = false;
+                    f.FormClosed += (s, e) => bClosed = true;
+                    ThreadPool.QueueUserWorkItem(o => ((frmNLNoInfection50Per_Tray4)f).CloseApp());
+                    PumpUntil(() => bClosed);
+                    Assert.True(bClosed);
+                })));
+                Assert.Equal(0, cGlobal.ReadUserAppdataRegistryValue("ShowNLNagOne50PercTray"));
+                Assert.False(cGlobal.cRegDetails.IsRegistered);
+            }));
+        }
+
+        [Fact]
+        public void NeverShowOnATrayPopUpTurnsTheTrayTimerToTheExitNagWhoseCloseButtonExits()
+        {
+            WithMain(oMain => InTray(oMain, cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER, () =>
+            {
+                oMain.COMMAND_LINE_PARAM = new List<string> { "/scanfromsilentnag" };
+                TrayTimerTick(oMain, f =>
+                {
+                    ((frmNLNoInfection_Tray1)f).chkDontAskAgain(true);
+                    ((frmNLNoInfection_Tray1)f).CloseFrm();
+                });
+                Assert.False(cGlobal.cUserExperienceSettings.IsShown_NLNoInfection_Tray_Nag);
+
+                // The next tick: the exit nag. Buy opens the order page (this host has no opener
+                // for a web page: Process.Start throws); its dismiss keeps the program in the tray.
+                string[] arStrings = null;
+                Exception oBuy = null;
+                frmBeforeClose oNag = Assert.IsType<frmBeforeClose>(Assert.Single(TrayTimerTick(oMain, f =>
+                {
+                    arStrings = ((frmBeforeClose)f).GetStrings();
+                    oBuy = Record.Exception(() => ((frmBeforeClose)f).BuyNow());
+                    ((frmBeforeClose)f).frmClose();
+                })));
+                Assert.Equal(21, arStrings.Length);
+                Assert.IsType<Win32Exception>(oBuy);
+                Assert.Equal(DialogResult.No, oNag.DialogResult);
+                Assert.False(oMain.IsDisposed);
+
+                // Its close button exits the program as the tray's exit does.
+                cGlobal.oScanSettings.ExitOnClose = false;
+                try
+                {
+                    Assert.IsType<frmBeforeClose>(Assert.Single(TrayTimerTick(oMain, f => ((frmBeforeClose)f).MainClose())));
+                    Assert.True(oMain.IsDisposed);
+                }
+                finally { cGlobal.tlKFZrfkQE = false; }
+            }));
+        }
+
+        [Fact]
+        public void TrayTimerShowsTheTrialNagsWhileScansRemain()
+        {
+            WithMain(oMain =>
+            {
+                cGlobal.SetUserAppdataRegistryValue(cRegistrySettingsKeyNames.SCANSREMAINING, "2", RegistryValueKind.String);
+                // A regular install: the result roaster while the three-time counter is below 3
+                // (this tick makes it 3), then the reminder offer.
+                cGlobal.SetUserAppdataRegistryValue(NAG_COUNTERS[2], "2", RegistryValueKind.String);
+                InTray(oMain, cEnums.eSetupType.REGULAR_INSTALL, () =>
+                {
+                    Assert.IsType<frmResultRoaster>(Assert.Single(TrayTimerTick(oMain, f => ((frmResultRoaster)f).chkDontAskAgain.Checked = true)));
+                    Assert.Equal(0, cGlobal.ReadUserAppdataRegistryValue(cRegistrySettingsKeyNames.StopResultRosterNag));
+                    Assert.IsType<frmResultNag>(Assert.Single(TrayTimerTick(oMain)));
+                });
+
+                // An NL install: the with-infection pop-up, until never show again.
+                cGlobal.SetUserAppdataRegistryValue(NAG_COUNTERS[2], "0", RegistryValueKind.String);
+                InTray(oMain, cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER, () =>
+                {
+                    frmNLWithInfection_Tray oPopUp = Assert.IsType<frmNLWithInfection_Tray>(Assert.Single(TrayTimerTick(oMain, f =>
+                    {
+                        ((frmNLWithInfection_Tray)f).chkDontAskAgain(true);
+                        ((frmNLWithInfection_Tray)f).CloseFrm();
+                    })));
+                    Assert.False(oPopUp.ShowResults);
+                    Assert.False(cGlobal.cUserExperienceSettings.IsShown_NLInfection_Tray_Nag);
+                });
+                Assert.False(cGlobal.cRegDetails.IsRegistered);
+            });
         }
     }
 }

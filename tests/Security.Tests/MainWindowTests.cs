@@ -20,18 +20,14 @@ namespace Security.Tests
     /// </summary>
     public class MainWindowTests : IDisposable
     {
-        // The nag counters the installer leaves in the user key; their default text is hidden, so an
-        // empty key stops the constructor at its first line.
-        private static readonly string[] NAG_COUNTERS = { HiddenStrings.Get(-2049222392 ^ -2050166372), HiddenStrings.Get(-470862722 ^ -470246186) };
+        // Registry values a test sets, put back after it.
         private readonly Dictionary<string, object> m_OldValues = new Dictionary<string, object>();
 
-        public MainWindowTests()
+        // The send-log worker's SOAP client starts Mono's System.Web, which would swap the reading of
+        // appSettings for the test host's .config: DialogsTests' type initializer puts it back.
+        static MainWindowTests()
         {
-            foreach (string sName in NAG_COUNTERS)
-            {
-                m_OldValues[sName] = cGlobal.ReadUserAppdataRegistryValue(sName);
-                cGlobal.SetUserAppdataRegistryValue(sName, "0", RegistryValueKind.String);
-            }
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(DialogsTests).TypeHandle);
         }
 
         public void Dispose()
@@ -123,6 +119,57 @@ namespace Security.Tests
                 File.Delete(sLog);
                 oForm.Dispose();
             });
+        }
+
+        [Fact]
+        public void QuickScanSwitch_EndsAtTheScannerPage_ThenSavesAndSendsTheLog()
+        {
+            string sRoot = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sec-main-" + Guid.NewGuid().ToString("N"))).FullName;
+            Stubs.StandInServer.cStandInServer oServer = new Stubs.StandInServer.cStandInServer(sRoot, 8731);
+            oServer.Start();
+            bool bAutoSend = cGlobal.oScanSettings.AutoSendLogs;
+            try
+            {
+                UiThread.Run(() =>
+                {
+                    frmMain oForm = NewMainForm("/c");
+                    // Logs are sent automatically and none was sent yet.
+                    cGlobal.oScanSettings.AutoSendLogs = true;
+                    cGlobal.oScanSettings.SaveLogSendDetails(DateTime.Now, false);
+                    // The welcome question is asked first and answered Yes, as is every message box.
+                    m_OldValues["ShowWelcomeScreen"] = cGlobal.ReadUserAppdataRegistryValue("ShowWelcomeScreen");
+                    cGlobal.SetUserAppdataRegistryValue("ShowWelcomeScreen", "1", RegistryValueKind.String);
+                    System.Windows.Forms.Timer oAnswer = AnswerMessageBoxes(DialogResult.Yes);
+                    Call(oForm, "frmMain_Load", oForm, EventArgs.Empty);
+                    WaitWorker(Field<BackgroundWorker>(oForm, "bgWorker7"));
+                    WaitWorker(Field<BackgroundWorker>(oForm, "bgWorker6"));
+                    WaitWorker(Field<BackgroundWorker>(oForm, "bgWorker3"));
+                    oAnswer.Stop();
+                    Assert.Equal(cEnums.eScanType.QuickScan, cGlobal.UserDefinedScanTypeValues.ScanType);
+                    // The scan itself ends at InitializeScanParams' first page call (no page under Mono):
+                    // the user is told and the scan is aborted.
+                    Assert.True(oForm.oScannerUI.oScanEngine.AbortScan);
+                    // Its completion still saves the (empty) results: the XML log and the history row
+                    // (which keeps the path in lower case).
+                    Assert.True(File.Exists(oForm.m_CurrentLogName + ".log"));
+                    Assert.Equal((oForm.m_CurrentLogName + ".log").ToLower(), cGlobal.oScanSettings.ShowLastScanLogDetails().LogPath);
+                    // The send-log worker posts the log to the stand-in server.
+                    DateTime dtEnd = DateTime.Now.AddSeconds(20);
+                    while (Directory.GetFiles(oServer.PostedFolder, "*_GetLogXmlIP_SL.xml").Length == 0 && DateTime.Now < dtEnd)
+                        Thread.Sleep(50);
+                    Assert.Single(Directory.GetFiles(oServer.PostedFolder, "*_GetLogXmlIP_SL.xml"));
+                    // and records the send, so the next log waits for the send interval.
+                    cGlobal.oScanSettings.GetLogSendDetails();
+                    Assert.True(cGlobal.oScanSettings.LogSend);
+                    oForm.Dispose();
+                });
+            }
+            finally
+            {
+                cGlobal.oScanSettings.AutoSendLogs = bAutoSend;
+                oServer.Stop();
+                Directory.Delete(sRoot, true);
+            }
         }
 
         [Fact]

@@ -4,7 +4,6 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using ASP;
 using ASP.Nags;
@@ -17,64 +16,113 @@ using Xunit;
 namespace Security.Tests
 {
     /// <summary>
-    /// The protection screens as frmMain holds them: the hosts-file and start-page shields of
-    /// ucShields with their notification, the protection page's links and web protection. frmMain
-    /// is made as Program.Main makes it, on the tests' UI thread; user.db lives in a temp app-data folder.
-    /// The licence stand-in never registers, so GetShieldSettings reads both shields as off: the
-    /// tests set them on as a registration does (frmRegisterNag) and start them as frmMain's
-    /// UpdateBecky does after it.
+    /// The protection screens as frmMain holds them, on the tests' UI thread; user.db lives in a temp
+    /// app-data folder. The licence stand-in never registers: every shield switch and shield link
+    /// ends at the licence check with the shield trial page (closed as the page's close does).
     /// </summary>
     [Collection("AppData")]
     public class ProtectionTests : IDisposable
     {
-        private const string IE_MAIN = @"Software\Microsoft\Internet Explorer\Main";
+        private const string CHROME_KEY = @"Software\Google\Chrome";
         private readonly string m_Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sec-prot-" + Guid.NewGuid().ToString("N"))).FullName;
         private readonly string m_OldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
-        private readonly string m_Hosts = Path.Combine(Path.GetPathRoot(Path.GetTempPath()), "drivers", "etc", "hosts");
-        private readonly string m_OldHosts;
-        private readonly object m_OldStartPage;
+        private readonly string m_OldData = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+        private readonly List<Form> m_Nags = new List<Form>();
+        // The machine key the web protection test makes (with its parent when that is new too).
+        private readonly string m_NewKey = Registry.LocalMachine.OpenSubKey(@"Software\Google") == null ? @"Software\Google" : CHROME_KEY;
 
         public ProtectionTests()
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(m_Hosts));
-            m_OldHosts = File.Exists(m_Hosts) ? File.ReadAllText(m_Hosts) : null;
-            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(IE_MAIN))
-                m_OldStartPage = oKey.GetValue(ucShields.IEHOME_VALUETOWATCH);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_Dir);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_Dir);
             cGlobal.oScanSettings = null;
         }
 
         public void Dispose()
         {
-            if (m_OldHosts != null)
-                File.WriteAllText(m_Hosts, m_OldHosts);
-            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(IE_MAIN))
-            {
-                if (m_OldStartPage != null)
-                    oKey.SetValue(ucShields.IEHOME_VALUETOWATCH, m_OldStartPage);
-                else
-                    oKey.DeleteValue(ucShields.IEHOME_VALUETOWATCH, false);
-            }
+            Registry.LocalMachine.DeleteSubKeyTree(m_NewKey, false);
             cGlobal.oScanSettings = null;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_OldConfig);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", m_OldData);
+            SQLiteConnection.ClearAllPools();
+            Directory.Delete(m_Dir, true);
         }
 
         [Fact]
-        public void ShieldState_IsSavedInUserDb_ButReadAsOffWhileUnregistered()
+        public void ShieldSwitches_ShowTrialPage_ShieldsStayOff_SavedStateReadAsOff()
         {
             OnMainForm(oMain =>
             {
+                oMain.ShowScreen(4, 4, true);
+                Assert.Same(oMain.oShieldsUI, Front(oMain));
+                Invoke(oMain.oShieldsUI, "pnlbtnHostShield_Click", null, EventArgs.Empty);
+                Invoke(oMain.oShieldsUI, "pnlbtnIEHomepageShield_Click", null, EventArgs.Empty);
+                Assert.Equal(2, m_Nags.OfType<frmShieldTrial>().Count());
+                Assert.False(cGlobal.oScanSettings.HostShieldEnabled || cGlobal.oScanSettings.IEHomeScanEnabled);
+                // Neither monitor was started: the watcher has no folder, the registry monitor is not made.
+                Assert.Equal("", Field<FileSystemWatcher>(oMain.oShieldsUI, "hostsFileWatcher").Path);
+                Assert.Null(Field<object>(oMain.oShieldsUI, "oregMon"));
+                // A state saved in user.db is still read as off.
                 Assert.True(cGlobal.oScanSettings.SetShieldSettings(cEnums.eShieldType.IEHomePageMonitor, true));
-                // The licence check stays in force: the saved state is read as off.
                 Assert.False(cGlobal.oScanSettings.IEHomeScanEnabled);
             });
             string sDb = Path.Combine(m_Dir, cGlobal.GetCompanyName(), cGlobal.DATABASE_DIR_APP_NAME, "user.db");
             using (SQLiteConnection oConn = new SQLiteConnection("Data Source=" + sDb))
-            using (SQLiteCommand oCmd = new SQLiteCommand("SELECT ShieldState FROM ShieldList WHERE ShieldName = " + (int)cEnums.eShieldType.IEHomePageMonitor, oConn))
+            using (SQLiteCommand oCmd = new SQLiteCommand("SELECT ShieldState FROM ShieldList WHERE ShieldName = @n", oConn))
             {
+                oCmd.Parameters.AddWithValue("@n", (int)cEnums.eShieldType.IEHomePageMonitor);
                 oConn.Open();
                 Assert.True(Convert.ToBoolean(oCmd.ExecuteScalar()));
             }
+        }
+
+        [Fact]
+        public void ProtectionLinks_ShieldLinksShowTrialPageAndReturn_WebProtectionOpens()
+        {
+            OnMainForm(oMain =>
+            {
+                oMain.oProtectionUI.InitControl();
+                Invoke(oMain.oProtectionUI, "label5_Click", null, EventArgs.Empty);
+                Assert.IsType<frmShieldTrial>(Assert.Single(m_Nags));
+                Assert.Same(oMain.oProtectionUI, Front(oMain));
+                Invoke(oMain.oProtectionUI, "label6_Click", null, EventArgs.Empty);
+                Assert.Equal(2, m_Nags.OfType<frmShieldTrial>().Count());
+                Assert.Same(oMain.oProtectionUI, Front(oMain));
+                Invoke(oMain.oProtectionUI, "pictureBox1_Click", null, EventArgs.Empty);
+                Assert.Same(oMain.oWebProtection, Front(oMain));
+            });
+        }
+
+        [Fact]
+        public void WebProtection_ListsAddOnStateFromProfile_RefreshReadsItAgain()
+        {
+            string sChrome = Directory.CreateDirectory(Path.Combine(m_Dir, "chrome")).FullName;
+            File.WriteAllText(Path.Combine(sChrome, "chrome.exe"), "");
+            using (RegistryKey oKey = Registry.LocalMachine.CreateSubKey(CHROME_KEY))
+                oKey.SetValue("InstallLocation", sChrome);
+            string sPrefs = Path.Combine(Directory.CreateDirectory(Path.Combine(m_Dir, "Google", "Chrome", "User Data", "Default", "Extensions", "ext")).FullName, "Preferences");
+            const string PREFS = "{\"extensions\":{\"proxy\":{\"hosts\":[\"<all_urls>\"]},\"manifest_version\":{\"version\":{\"state\":STATE}}}}";
+            File.WriteAllText(sPrefs, PREFS.Replace("STATE", "1"));
+            OnMainForm(oMain =>
+            {
+                ucWebProtection oWeb = oMain.oWebProtection;
+                // The screen lists the add-ons as it loads (its Load handler; the window is not shown here).
+                oWeb.InitControl();
+                Assert.Equal(new[] { "Enable", "Not Installed" }, States(oWeb));
+                File.WriteAllText(sPrefs, PREFS.Replace("STATE", "0"));
+                Click(Field<Control>(oWeb, "btnRefresh"));
+                Assert.Equal(new[] { "Disable", "Not Installed" }, States(oWeb));
+                Assert.Equal(1, cGlobal.nExtensionsNeeded);
+                // The permission link shows the steps that turn the add-on on.
+                DataGridView oGrid = Field<DataGridView>(oWeb, "DGVextensionList");
+                oGrid.GetType().GetMethod("OnCellContentClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oGrid, new object[] { new DataGridViewCellEventArgs(oGrid.Rows[0].Cells["wpPermission"].ColumnIndex, 0) });
+                Assert.IsType<cMessageBox>(Assert.Single(m_Nags));
+            });
+        }
+
+        private static string[] States(ucWebProtection oWeb)
+        {
+            return Field<DataGridView>(oWeb, "DGVextensionList").Rows.Cast<DataGridViewRow>().Select(r => ((ucWebProtection.cWPItem)r.DataBoundItem).wpstatusEng).ToArray();
         }
 
         private static Control Front(frmMain oMain)
@@ -82,92 +130,41 @@ namespace Security.Tests
             return oMain.Controls.Cast<Control>().First(c => c is UserControl);
         }
 
-        private static void SetStartPage(string sUrl)
-        {
-            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(IE_MAIN))
-                oKey.SetValue(ucShields.IEHOME_VALUETOWATCH, sUrl);
-        }
-
-        private static string GetStartPage()
-        {
-            using (RegistryKey oKey = Registry.CurrentUser.OpenSubKey(IE_MAIN))
-                return Convert.ToString(oKey.GetValue(ucShields.IEHOME_VALUETOWATCH));
-        }
-
         /// <summary>Makes frmMain as Program.Main does and runs the body on the tests' UI thread.</summary>
-        private static void OnMainForm(Action<frmMain> oBody)
+        private void OnMainForm(Action<frmMain> oBody)
         {
             UiThread.Run(() =>
             {
-                frmMain oMain = null;
-                try
+                cGlobal.LHFq60wRAj = new List<string>();
+                frmMain oMain = Program.MainForm = UiThread.NewMainForm();
+                // The test host's folder is not the program's: the strings are loaded from the
+                // INI folder the build copies beside the tests.
+                cGlobal.lRCDic1 = new Dictionary<string, string>();
+                string sIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "INI", cGlobal.oScanSettings.CurrentLangSettings.LanguageName);
+                new cResourceManager(new cLanguageSettings("English", sIni, "EN - English", "English", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, null, "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH)).LoadStringsFromIni();
+                // The shield trial page is closed as its close link does, a message box with its button.
+                Timer oTimer = new Timer { Interval = 100 };
+                oTimer.Tick += (s, e) =>
                 {
-                    cGlobal.LHFq60wRAj = new List<string>();
-                    oMain = Program.MainForm = UiThread.NewMainForm();
-                    // The test host's folder is not the program's: the strings are loaded from the
-                    // INI folder the build copies beside the tests.
-                    cGlobal.lRCDic1 = new Dictionary<string, string>();
-                    string sIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "INI", cGlobal.oScanSettings.CurrentLangSettings.LanguageName);
-                    new cResourceManager(new cLanguageSettings("English", sIni, "EN - English", "English", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, null, "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH)).LoadStringsFromIni();
-                    oBody(oMain);
-                }
-                finally
-                {
-                    if (oMain != null)
+                    Form oNag = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && !m_Nags.Contains(f));
+                    if (oNag != null)
                     {
-                        oMain.oShieldsUI.StopFileMon();
-                        oMain.oShieldsUI.StopRegistryMonitor(true);
-                        oMain.Dispose();
+                        m_Nags.Add(oNag);
+                        if (oNag is frmShieldTrial oTrial)
+                            oTrial.frmClose();
+                        else
+                            oNag.DialogResult = DialogResult.OK;
                     }
-                }
+                };
+                oTimer.Start();
+                try { oBody(oMain); }
+                finally { oTimer.Dispose(); }
             });
         }
 
-        private static void Pump(int nMilliseconds)
-        {
-            DateTime dtEnd = DateTime.Now.AddMilliseconds(nMilliseconds);
-            while (DateTime.Now < dtEnd)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-        }
-
-        private static frmShieldNotify WaitForNotify()
-        {
-            DateTime dtEnd = DateTime.Now.AddSeconds(15);
-            while (DateTime.Now < dtEnd)
-            {
-                Application.DoEvents();
-                frmShieldNotify oForm = Application.OpenForms.OfType<frmShieldNotify>().FirstOrDefault(f => !f.IsDisposed);
-                if (oForm != null)
-                    return oForm;
-                Thread.Sleep(20);
-            }
-            throw new TimeoutException("no frmShieldNotify");
-        }
-
-        /// <summary>The notification stays hidden (AnimateWindow stand-in), so its button's handlers are raised.</summary>
         private static void Click(Control oButton)
         {
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oButton, new object[] { EventArgs.Empty });
-            Application.DoEvents();
-        }
-
-        /// <summary>Answers Yes to the next message box.</summary>
-        private static void AnswerYes()
-        {
-            System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer { Interval = 200 };
-            oTimer.Tick += (s, e) =>
-            {
-                Form oBox = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name.Contains("MessageBox"));
-                if (oBox != null)
-                {
-                    oTimer.Stop();
-                    oBox.DialogResult = DialogResult.Yes;
-                }
-            };
-            oTimer.Start();
         }
 
         private static T Field<T>(object oTarget, string sName)

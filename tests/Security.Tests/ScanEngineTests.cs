@@ -64,7 +64,7 @@ namespace Security.Tests
                 File.Delete(sCache);
         }
 
-        private void AddSignature(cEnums.eDbType eType, int nId, object oValue)
+        internal void AddSignature(cEnums.eDbType eType, int nId, object oValue)
         {
             using (System.Data.SQLite.SQLiteCommand oCmd = new System.Data.SQLite.SQLiteCommand("INSERT INTO [" + eType + "] (spyware_Id, value_1) VALUES (@id, @value)", m_Db.DatabaseConnection))
             {
@@ -76,7 +76,7 @@ namespace Security.Tests
             }
         }
 
-        private static ulong PathSignature(string sPath)
+        internal static ulong PathSignature(string sPath)
         {
             string sText = sPath.ToLower();
             new cFileCacheManager().ValidateFilePath(ref sText);

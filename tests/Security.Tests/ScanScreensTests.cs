@@ -17,7 +17,7 @@ namespace Security.Tests
 {
     /// <summary>
     /// The scan screens as frmMain holds them (built as Program.Main builds it, on the tests' UI thread):
-    /// home, scanner, results, clean, quarantine and the single-page results form. The pages have
+    /// home, scanner, results, clean, finish, quarantine and the single-page results form. The pages have
     /// no engine under Mono (Document null), so the tests call the controls' public methods as the
     /// pages would; a modal form the code shows is noted and closed as a user would.
     /// </summary>
@@ -177,6 +177,123 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void ResultScreenChecksLiveInThePageAndExportTransformsTheLastScanLog()
+        {
+            string sDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), m_Id)).FullName;
+            // The stylesheet the installer leaves in the common data folder.
+            string sXslt = Path.Combine(new CUtils().getCommonAppDataApplicationPath(), "SPYWARE_EXPORTLOG.xslt");
+            bool bOwnXslt = !File.Exists(sXslt);
+            if (bOwnXslt)
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SPYWARE_EXPORTLOG.xslt"), sXslt);
+            try
+            {
+                WithMain(oMain =>
+                {
+                    Dictionary<string, List<cFoundItems>> dResults = oMain.oScannerUI.oScanEngine.DFinalResultList;
+                    dResults[m_Id] = new List<cFoundItems> { NewItem(m_Id, cEnums.eScanArea.FileSystem, "/tmp/" + m_Id) };
+                    string sLog = Path.Combine(sDir, "last.log");
+                    oMain.oSerializer.SerializeToXML(dResults, sLog);
+                    cGlobal.oScanSettings.SaveLastScanLogDetails(sLog, 1, 0, false, 3, 5, "00:00:01", cGlobal.GetApplicationVersion(), cEnums.eScanType.QuickScan);
+                    oMain.ShowScreen(9, 2, true);
+                    Assert.Throws<NullReferenceException>(() => oMain.oResultScreenUI.LoadScreen());
+
+                    // A row's box and the header box are read from the page (no engine): the checked
+                    // set the clean takes lives there.
+                    Assert.Throws<NullReferenceException>(() => oMain.oResultScreenUI.ResultCheckChange(m_Id));
+                    Assert.Throws<NullReferenceException>(() => oMain.oResultScreenUI.CheckAll());
+                    Assert.Equal(cEnums.eActionType.NoActionTaken, dResults[m_Id][0].ActionPerformed);
+
+                    // Export: the user names the file in the save dialog (Mono's own form) and saves.
+                    string sOut = Path.Combine(sDir, "export.txt");
+                    System.Windows.Forms.Timer oSave = new System.Windows.Forms.Timer { Interval = 100 };
+                    oSave.Tick += (s, e) =>
+                    {
+                        ComboBox oName = Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal).SelectMany(f => f.Controls.OfType<ComboBox>()).FirstOrDefault(c => c.Text == "SPYWARE_EXPORTLOG");
+                        if (oName == null)
+                            return;
+                        oSave.Stop();
+                        oName.Text = sOut;
+                        oName.Parent.Controls.OfType<Button>().Single(c => c.Text == "Save").PerformClick();
+                    };
+                    oSave.Start();
+                    Assert.Single(CloseWhenShown<cMessageBox>(() => oMain.oResultScreenUI.LoadExportLog()));
+                    oSave.Dispose();
+                    string sText = File.ReadAllText(sOut);
+                    Assert.Contains("<lsfoundobj>1</lsfoundobj>", sText);
+                    Assert.Contains(m_Id, sText);
+                });
+            }
+            finally
+            {
+                if (bOwnXslt)
+                    File.Delete(sXslt);
+                Directory.Delete(sDir, true);
+            }
+        }
+
+        [Fact]
+        public void FoundItemsOfAScanEndAtTheHiddenSpywareDetails()
+        {
+            // The scanner's StartScan ends at its first page call (InitializeScanParams): the engine
+            // steps after it run here on the scanner's engine, over a signature database made as in
+            // ScanEngineTests with the path of one file.
+            string sDbFile = Path.Combine(new CUtils().GetDatabasePath(), EnumUtils.DBFileNameValueOf(cEnums.eDbType.Md5));
+            string sDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), m_Id)).FullName;
+            string sFound = Path.Combine(sDir, "dropper.txt");
+            File.WriteAllText(sFound, "dropped");
+            if (File.Exists(sDbFile))
+                File.Move(sDbFile, sDbFile + ".keep");
+            Array.ForEach(Directory.GetFiles(Path.GetDirectoryName(sDbFile), "*.cache"), File.Delete);
+            try
+            {
+                using (SQLiteConnection oDb = new SQLiteConnection("Data Source=" + sDbFile))
+                {
+                    oDb.Open();
+                    string sPath = sFound.ToLower();
+                    new cFileCacheManager().ValidateFilePath(ref sPath);
+                    foreach (cEnums.eDbType eType in new[] { cEnums.eDbType.Md5, cEnums.eDbType.FilePaths, cEnums.eDbType.FileSignature, cEnums.eDbType.Folders, cEnums.eDbType.Cookies,
+                        cEnums.eDbType.Registry, cEnums.eDbType.FilePathFIX, cEnums.eDbType.DigSign, cEnums.eDbType.SetupSign, cEnums.eDbType.StrSetupSign })
+                        new SQLiteCommand("CREATE TABLE [" + eType + "] (spyware_Id INTEGER, value_1)", oDb).ExecuteNonQuery();
+                    SQLiteCommand oAdd = new SQLiteCommand("INSERT INTO [FilePaths] VALUES (3, @v); INSERT INTO [StrSetupSign] VALUES (0, 'marker'); INSERT INTO [DigSign] VALUES (0, 1); INSERT INTO [SetupSign] VALUES (0, 1)", oDb);
+                    oAdd.Parameters.AddWithValue("@v", unchecked((long)Crc64New.Compute(0, System.Text.Encoding.Default.GetBytes(sPath))));
+                    oAdd.ExecuteNonQuery();
+                }
+                WithMain(oMain =>
+                {
+                    cScanEngine oEngine = oMain.oScannerUI.oScanEngine;
+                    oEngine.ScanType = cEnums.eScanType.CustomScan;
+                    oEngine.AllowScanFileSystem = true;
+                    oEngine.AllowScanRegistry = oEngine.AllowScanMemory = oEngine.AllowScanCookies = oEngine.AllowScanWindowsSettings = oEngine.AllowScanFileFix = false;
+                    oEngine.CustomFilePathList = new[] { sDir };
+                    Assert.True(oEngine.ExtractDatabase() && oEngine.LoadPrerequisites() && oEngine.InitializeScan());
+
+                    // The worker the scan worker's end starts loads the results and picks the screen.
+                    BackgroundWorker oAfterScan = (BackgroundWorker)typeof(frmMain).GetField("bgWorker6", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(oMain);
+                    oAfterScan.RunWorkerAsync();
+                    for (int i = 0; i < 1500 && oAfterScan.IsBusy; i++)
+                    {
+                        Application.DoEvents();
+                        Thread.Sleep(20);
+                    }
+                    // The item's name and threat level come from the spyware table through a hidden
+                    // SELECT (cScanEngine.4.cs): it stays at level None, is not counted, and the
+                    // finish screen is chosen instead, which ends at its page's first script call.
+                    cFoundItems oItem = Assert.Single(oEngine.DFinalResultList.SelectMany(x => x.Value));
+                    Assert.Equal(new object[] { sFound.ToLower(), 0, 0 }, new object[] { oItem.Value_1, oItem.ThreatLevel, oMain.oScannerUI.TotalItemCount });
+                    Assert.False(IsFront(oMain, oMain.oResultScreenUI));
+                });
+            }
+            finally
+            {
+                SQLiteConnection.ClearAllPools();
+                File.Delete(sDbFile);
+                if (File.Exists(sDbFile + ".keep"))
+                    File.Move(sDbFile + ".keep", sDbFile);
+                Directory.Delete(sDir, true);
+            }
+        }
+
+        [Fact]
         public void CleanByAnUnregisteredUserShowsTheBeforeCleanNag()
         {
             WithMain(oMain =>
@@ -192,7 +309,7 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void CleanerShowsTheProgressOfTheClean()
+        public void CleanerShowsTheProgressAndTheCleanedScreenFollows()
         {
             WithMain(oMain =>
             {
@@ -206,6 +323,17 @@ namespace Security.Tests
                     Assert.True(IsFront(oMain, oMain.oCleanerUI));
                     Assert.True(oMain.oCleanerUI.prgBarClean.Value > 0);
                     Assert.NotEqual(string.Empty, oMain.oCleanerUI.clblCleanItem.Text);
+
+                    // The finish screens read what the clean saved as the last scan.
+                    cLastScanLogDetails oLast = cGlobal.oScanSettings.ShowLastScanLogDetails();
+                    Assert.Equal(new[] { 1, 1, 3 }, new[] { oLast.FoundItem, oLast.CurrentFixedCount, oLast.MaxDamageLevel });
+                    Assert.False(File.Exists(sFile));
+                    // The cleaner's finish ends at the finish page's first script call; the cleaned
+                    // screen comes to the front (its page's strings are sent under a catch).
+                    oMain.oCleanerUI.LoadFinishScreenAfterClean();
+                    Assert.True(IsFront(oMain, oMain.oCleanerUI));
+                    oMain.ShowFinshCleanedScreen();
+                    Assert.True(IsFront(oMain, oMain.oFinishCleanUI));
                 }
                 finally
                 {

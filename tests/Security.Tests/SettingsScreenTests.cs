@@ -31,14 +31,8 @@ namespace Security.Tests
         private frmMain m_Main;
         private ucSettings m_Settings;
 
-        // The nag counters the installer leaves (see MainWindowTests): without them the constructor stops.
-        private static readonly string[] NAG_COUNTERS = { HiddenStrings.Get(-2049222392 ^ -2050166372), HiddenStrings.Get(-470862722 ^ -470246186) };
-        private readonly object[] m_OldCounters = NAG_COUNTERS.Select(n => cGlobal.ReadUserAppdataRegistryValue(n)).ToArray();
-
         public SettingsScreenTests()
         {
-            foreach (string sName in NAG_COUNTERS)
-                cGlobal.SetUserAppdataRegistryValue(sName, "0", Microsoft.Win32.RegistryValueKind.String);
             cGlobal.oScanSettings = null;
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Directory.CreateDirectory(Path.Combine(m_Dir, "config")).FullName);
         }
@@ -48,12 +42,6 @@ namespace Security.Tests
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_OldConfig);
             cGlobal.oScanSettings = null;
             cGlobal.blnPCCLExit = m_bExitOnClose;
-            using (Microsoft.Win32.RegistryKey oKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(cGlobal.GetAppRegKeyPath()))
-                for (int i = 0; i < NAG_COUNTERS.Length; i++)
-                    if (m_OldCounters[i] == null)
-                        oKey.DeleteValue(NAG_COUNTERS[i], false);
-                    else
-                        oKey.SetValue(NAG_COUNTERS[i], m_OldCounters[i]);
             System.Data.SQLite.SQLiteConnection.ClearAllPools();
             Directory.Delete(m_Dir, true);
         }

@@ -19,9 +19,9 @@ namespace Security.Tests
         private const string RunKey = @"Software\Microsoft\Windows\CurrentVersion\Run";
         private const string RunOnceKey = @"Software\Microsoft\Windows\CurrentVersion\RunOnce";
 
-        private readonly string m_Id = "smt" + Guid.NewGuid().ToString("N").Substring(0, 10);
-        private readonly string m_Dir;
-        private readonly string m_Exe;
+        internal readonly string m_Id = "smt" + Guid.NewGuid().ToString("N").Substring(0, 10);
+        internal readonly string m_Dir;
+        internal readonly string m_Exe;
         private readonly string m_AllStartup;
         private readonly string m_AllBackups;
 
@@ -238,7 +238,7 @@ namespace Security.Tests
             return oManager.GetStatupInfo().SingleOrDefault(x => x.Item.StartsWith(m_Id) && x.ScheduleLocation == eLocation);
         }
 
-        private void SetRunValue(string sCommand)
+        internal void SetRunValue(string sCommand)
         {
             using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(RunKey))
             {
@@ -246,7 +246,7 @@ namespace Security.Tests
             }
         }
 
-        private string GetRunValue()
+        internal string GetRunValue()
         {
             using (RegistryKey oKey = Registry.CurrentUser.OpenSubKey(RunKey))
             {
@@ -254,7 +254,7 @@ namespace Security.Tests
             }
         }
 
-        private void MakeLogonTask()
+        internal void MakeLogonTask()
         {
             using (TaskService oService = new TaskService())
             {
@@ -268,7 +268,7 @@ namespace Security.Tests
         /// <summary>
         /// A shell link whose link info holds the target as its local base path.
         /// </summary>
-        private string MakeShortcut()
+        internal string MakeShortcut()
         {
             string sLink = Path.Combine(m_AllStartup, m_Id + ".lnk");
             byte[] aTarget = Encoding.Default.GetBytes(m_Exe + "\0\0");

@@ -92,6 +92,11 @@ namespace Security.Tests
         /// </summary>
         public static ASP.frmMain NewMainForm(params string[] args)
         {
+            // The nag counters the installer leaves in the user key: their default text is hidden, so
+            // without them the constructor stops at its first line.
+            foreach (string sName in new[] { HiddenStrings.Get(-2049222392 ^ -2050166372), HiddenStrings.Get(-470862722 ^ -470246186) })
+                if (ScanEngine.cGlobal.ReadUserAppdataRegistryValue(sName) == null)
+                    ScanEngine.cGlobal.SetUserAppdataRegistryValue(sName, "0", Microsoft.Win32.RegistryValueKind.String);
             ASP.frmMain oMain = new ASP.frmMain(args, args.Length > 0);
             bool bSeen = false;
             for (int i = 0; i < 150 && !(bSeen && !CloseOtherThreadsForms()); i++)

@@ -27,6 +27,8 @@ namespace ASP
                 return;
             }
             MainForm = new frmMain(args, args.Length > 0);
+            // The window starts hidden (SetVisibleCore), so its Load doesn't come: it runs with the first message.
+            MainForm.BeginInvoke(new EventHandler(MainForm.frmMain_Load), MainForm, EventArgs.Empty);
             Application.Run(MainForm);
         }
     }

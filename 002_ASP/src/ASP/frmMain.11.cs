@@ -427,6 +427,7 @@ namespace ASP
 			this.bgWorker5.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.Worker_RunWorkerCompleted);
 			this.bgWorker6.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bWorker_2_DoWork);
 			this.bgWorker7.DoWork += new System.ComponentModel.DoWorkEventHandler(this.bWorker_1_DoWork);
+			this.bgWorker7.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.bWorker_3_RunWorkerCompleted);
 			this.cmsMain.ImageList = this.imgLanguage;
 			this.cmsMain.Name = "cmsMain";
 			this.cmsMain.ItemClicked += new System.Windows.Forms.ToolStripItemClickedEventHandler(this.ChangeUILanguage);

@@ -13,8 +13,18 @@ namespace ASP
     /// </summary>
     public partial class frmMain : Form
     {
-        private void frmMain_Load(object sender, EventArgs e)
+        /// <summary>Set once frmMain_Load has run.</summary>
+        private bool m_bLoaded;
+
+        /// <summary>
+        /// Runs once: at the start, from Program.Main, as the window starts hidden in the tray
+        /// (SetVisibleCore), or else when the window first shows.
+        /// </summary>
+        internal void frmMain_Load(object sender, EventArgs e)
         {
+            if (m_bLoaded)
+                return;
+            m_bLoaded = true;
             // The page calls back into the form through window.external.
             tmrAutoup.Interval = cGlobal.IOYRO8NmAI;
             tmrAutoup.Elapsed += _RITPTimer_Elapsed;
@@ -343,12 +353,13 @@ namespace ASP
         }
 
         /// <summary>
-        /// The tray menu's nag: the before-close dialog.
+        /// The tray menu's nag: the before-close dialog. Yes (its close button) exits.
         /// </summary>
         private void Show_TrayMenu_NagMessage()
         {
             ASP.Nags.frmBeforeClose oNag = new ASP.Nags.frmBeforeClose();
-            oNag.ShowDialog(this);
+            if (oNag.ShowDialog(this) == DialogResult.Yes)
+                pbExit_Click(this, EventArgs.Empty);
         }
 
         /// <summary>

@@ -395,7 +395,7 @@ namespace ASP
                 oScannerUI.oScanEngine.oShowScanFinishedEvent += new cScanEngine.delScanFinished(oScannerUI_AfterUpdateAll_Event);
                 oScannerUI.oScanEngine.oShowUpdateProgress += new cScanEngine.delUpdateProgress(ProgressChangedCallBack);
                 oScannerUI.oScanEngine.oInitializeScanResultEvent += new cScanEngine.delScanInitializeResultLoad(ScannerStatusEvent);
-                oScannerUI.oScanEngine.oScanResultLoadCompleteEvent += new cScanEngine.delScanResultLoadComplete(ScannerMessageEvent);
+                oScannerUI.oScanEngine.oScanResultLoadCompleteEvent += new cScanEngine.delScanResultLoadComplete(UpdateThreatsUIElements);
 
                 oScannerUI.oScanEngine.oRegistryFoundEventArgs += new cScanEngine.delRegistryInfectionFound(ScannerFoundRegEvent);
                 oScannerUI.oScanEngine.oMemoryFoundEventArgs += new cScanEngine.delMemoryInfectionFound(oScannerUI_MemoryDetected_Event);

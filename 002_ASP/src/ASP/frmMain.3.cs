@@ -214,7 +214,7 @@ namespace ASP
                                         // NL setups get the infection nag only for the English
                                         // language setting. NL setups in any other language show
                                         // nothing in this branch.
-                                        if (cGlobal.setupType == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER && cGlobal.oScanSettings.CurrentLangSettings.NameAbbv == "EN")
+                                        if (cGlobal.setupType == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER && cGlobal.oScanSettings.CurrentLangSettings.NameAbbv == "en")
                                         {
                                             //Nag reads as registration oriented if any threat is there or else availablity of other product is highlighted
                                             if (cGlobal.cUserExperienceSettings.IsShown_NLInfection_Tray_Nag == true)
@@ -458,7 +458,7 @@ namespace ASP
                                 // and only when the flag was cleared above or passed in as false.
                                 if (
                                     (!cGlobal.cRegDetails.IsRegistered || (cGlobal.cRegDetails.IsExpired == true)) && //Expired or not registered
-                                    (cGlobal.setupType == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER && cGlobal.oScanSettings.CurrentLangSettings.NameAbbv == "EN") && //with language constraints
+                                    (cGlobal.setupType == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER && cGlobal.oScanSettings.CurrentLangSettings.NameAbbv == "en") && //with language constraints
                                     okToShowMooxNags == false
                                     )
                                 {

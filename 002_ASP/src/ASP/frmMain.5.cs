@@ -402,7 +402,7 @@ namespace ASP
         {
             utils.WriteToFile("Clean completed");
             cGlobal.IsProcInProgress = false;
-            // Cleaning finishing starts the next background job in the chain.
+            // The scan worker finishing starts the worker that loads and saves the results.
             bgWorker6.RunWorkerAsync();
         }
 

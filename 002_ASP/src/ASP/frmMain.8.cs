@@ -367,7 +367,7 @@ namespace ASP
                 if (dsLogDetails.Tables[0].Rows.Count > 0)
                 {
                     string sCurrentLog =
-                        dsLogDetails.Tables[0].Rows[0]["LogName"].ToString();
+                        dsLogDetails.Tables[0].Rows[0]["LogPath"].ToString();
                     dReadList =
                         new Dictionary<string, List<cFoundItems>>();
 
@@ -396,7 +396,7 @@ namespace ASP
                         try
                         {
                             string sArchiveLog =
-                                dsLogDetails.Tables[0].Rows[i]["LogName"].ToString();
+                                dsLogDetails.Tables[0].Rows[i]["LogPath"].ToString();
 
                             dReadList =
                                 new Dictionary<string, List<cFoundItems>>();

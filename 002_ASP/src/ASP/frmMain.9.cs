@@ -497,6 +497,8 @@ namespace ASP
                 if (ScanEngine.cGlobal.AywRXGxqhe == false)
                 {
                     minimizedToTray = true;
+                    // The tray-nag timer runs while the window is in the tray.
+                    timerTask4.Enabled = true;
                     this.Hide();
                     notifyIcon.Visible = true;
                     string sMsg = cResourceManager.LoadString(cEnums.eResourceStrings.sMinimizeToTrayMsg.ToString());

@@ -120,7 +120,7 @@ namespace ScanEngine
         public static string YARA_INI_PATH => sYaraScanPathsIniPath;
         public static string SPYWARE_PARAMETERS_SQL_LOCAL_FOLDER => Path.Combine(AppDataPath, "Parameters");
         public static string QVhFoRfE9O => SPYWARE_PARAMETERS_SQL_LOCAL_FOLDER;
-        public static string UTILITY_SCAN_RESULTS_DIR => Path.Combine(AppDataPath, "ScanLogs");
+        public static string UTILITY_SCAN_RESULTS_DIR => new CUtils().getUserAppDataLogPath();
         public static string DB_UPDATE_FILE_PATH => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DatabaseUpdate.exe");
 
         public static string GetAppPath() => Application.ExecutablePath;
@@ -179,7 +179,8 @@ namespace ScanEngine
         {
             using (RegistryKey oKey = oRoot.CreateSubKey(GetAppRegKeyPath()))
             {
-                oKey.SetValue(sName, oValue, eKind);
+                // As on Windows, a String value is stored as the value's text (Mono refuses other types).
+                oKey.SetValue(sName, eKind == RegistryValueKind.String ? oValue?.ToString() : oValue, eKind);
             }
         }
 

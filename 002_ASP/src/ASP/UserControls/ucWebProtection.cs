@@ -335,13 +335,14 @@ namespace ASP.UserControls
 				dataGridViewLinkColumn.Width = 140;
 				dataGridViewLinkColumn.Name = "wpPermission";
 				dataGridViewLinkColumn.HeaderText = ScanEngine.Core.cResourceManager.LoadString("Lang_WebProtection_DGV_Permission");
+				// The column is added before its link settings: Mono's link column reads its grid when they are set.
+				DGVextensionList.Columns.Add(dataGridViewLinkColumn);
 				dataGridViewLinkColumn.Text = ScanEngine.Core.cResourceManager.LoadString("Lang_WebProtection_DGV_Status_Enable");
 				dataGridViewLinkColumn.UseColumnTextForLinkValue = true;
 				dataGridViewLinkColumn.DataPropertyName = "wpPermission";
 				dataGridViewLinkColumn.TrackVisitedState = false;
 				dataGridViewLinkColumn.LinkColor = System.Drawing.Color.FromArgb(132, 205, 252);
 				dataGridViewLinkColumn.ActiveLinkColor = System.Drawing.Color.FromArgb(132, 205, 252);
-				DGVextensionList.Columns.Add(dataGridViewLinkColumn);
 				dataGridViewTextBoxColumn = new System.Windows.Forms.DataGridViewTextBoxColumn();
 				dataGridViewTextBoxColumn.Name = dataGridViewTextBoxColumn.DataPropertyName = "wpTag";
 				dataGridViewTextBoxColumn.Visible = false;

@@ -1962,14 +1962,14 @@ namespace ScanEngine.Core
             {
                 if (this.oSQLiteFunc.doesTableExist("Setting"))
                 {
-                    uint max = this.oSQLiteFunc.getMax("Setting", "rowid");
+                    uint max = this.oSQLiteFunc.getMax("LogSendDetails", "rowid");
                     if (max > 0)
                     {
                         this.oSQLiteFunc.deleteData(string.Format("update LogSendDetails SET LogSendDate = '{0}', IsLogSend = {1} where rowid = '{2}'", sLogSendDate.ToString(), Convert.ToInt32(sIslogsend), max));
                     }
                     else
                     {
-                        this.oSQLiteFunc.insertData("Setting", new string[] { "LogSendDate", "IsLogSend" }, new byte[] { 1, 2, 2, 2, 2, 2, 2 }, new string[] { sLogSendDate.ToString(), sIslogsend.ToString() });
+                        this.oSQLiteFunc.insertData("LogSendDetails", new string[] { "LogSendDate", "IsLogSend" }, new byte[] { 1, 2, 2, 2, 2, 2, 2 }, new string[] { sLogSendDate.ToString(), sIslogsend.ToString() });
                     }
                     flag = true;
                 }

@@ -117,8 +117,14 @@ namespace ScanEngine.Core
             return SerializeData(ref oCollection, eDbType);
         }
 
+        /// <summary>
+        /// Writes a result list as an XML log; a name without extension gets ".log", the name the
+        /// scan-log history (cScanSettings.SaveLastScanLogDetails) records for it.
+        /// </summary>
         public bool SerializeToXML<TKey, TValue>(Dictionary<TKey, TValue> dData, string sFilePath)
         {
+            if (string.IsNullOrEmpty(Path.GetExtension(sFilePath)))
+                sFilePath += ".log";
             try
             {
                 List<cXmlEntry<TKey, TValue>> lsEntries = dData.Select(x => new cXmlEntry<TKey, TValue>() { Key = x.Key, Value = x.Value }).ToList();
