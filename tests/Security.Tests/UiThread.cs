@@ -19,6 +19,7 @@ namespace Security.Tests
     {
         private static readonly BlockingCollection<Action> m_Queue = new BlockingCollection<Action>();
         private static readonly Thread m_Thread = Start();
+        private static bool m_bHung;
 
         private static Thread Start()
         {
@@ -147,8 +148,12 @@ namespace Security.Tests
                     finally { oDone.Set(); }
                 }
             });
-            if (!oDone.Wait(TimeSpan.FromMinutes(3)))
+            // Once the thread hung, the later tests can't run on it: they fail at once.
+            if (m_bHung || !oDone.Wait(TimeSpan.FromMinutes(3)))
+            {
+                m_bHung = true;
                 throw new TimeoutException("UI thread hung");
+            }
             if (oError != null)
                 ExceptionDispatchInfo.Capture(oError).Throw();
         }
