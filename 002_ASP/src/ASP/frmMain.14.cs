@@ -31,7 +31,8 @@ namespace ASP
             webMainWindow.ObjectForScripting = this;
             webMainWindow.DocumentText = Properties.Resources.main_frame;
             ShowScreen(1, 1, true);
-            // Launch options are served like the ones a second instance hands on.
+            // Launch options are served like the ones a second instance hands on ("/f" scans the paths after it).
+            cGlobal.commandLineFromFile = new System.Collections.Generic.List<string>(COMMAND_LINE_PARAM);
             if (HAS_CMD_PARAM && COMMAND_LINE_PARAM.Count > 0)
                 SingleInstance_OnMessageReceivedEvent(COMMAND_LINE_PARAM.ToArray());
         }
@@ -44,6 +45,7 @@ namespace ASP
             if (m.Msg == cWin32APIs.WM_SHOWFIRSTINSTANCE)
             {
                 string sArgs = Convert.ToString(cGlobal.GetUserAppdataRegistryValue("STARTUP_ARGS", string.Empty));
+                cGlobal.commandLineFromFile = new System.Collections.Generic.List<string>(sArgs.Split(' '));
                 SingleInstance_OnMessageReceivedEvent(sArgs.Split(' '));
             }
             base.WndProc(ref m);
