@@ -81,12 +81,7 @@ namespace Security.Tests
 
         public void Dispose()
         {
-            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(cGlobal.GetAppRegKeyPath()))
-                foreach (KeyValuePair<string, object> oOld in m_OldValues)
-                    if (oOld.Value == null)
-                        oKey.DeleteValue(oOld.Key, false);
-                    else
-                        oKey.SetValue(oOld.Key, oOld.Value);
+            UiThread.PutBackUserValues(m_OldValues);
             m_Server.Stop();
             Directory.Delete(m_Root, true);
         }
@@ -102,31 +97,6 @@ namespace Security.Tests
                 try { oBody(oMain); }
                 finally { oMain.Dispose(); }
             });
-        }
-
-        /// <summary>
-        /// Runs oAction; every modal form shown meanwhile is handed to oSeen (which may answer it) and
-        /// then closed with the answer oSeen set, Cancel if none.
-        /// </summary>
-        private static List<Form> Answer(Action oAction, Action<Form> oSeen = null)
-        {
-            List<Form> lsSeen = new List<Form>();
-            System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer { Interval = 100 };
-            oTimer.Tick += (s, e) =>
-            {
-                foreach (Form oForm in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && !lsSeen.Contains(f)).ToList())
-                {
-                    lsSeen.Add(oForm);
-                    oSeen?.Invoke(oForm);
-                    if (oForm.DialogResult == DialogResult.None)
-                        oForm.DialogResult = DialogResult.Cancel;
-                    oForm.Close();
-                }
-            };
-            oTimer.Start();
-            try { oAction(); }
-            finally { oTimer.Stop(); oTimer.Dispose(); }
-            return lsSeen;
         }
 
         /// <summary>
@@ -152,7 +122,7 @@ namespace Security.Tests
         /// </summary>
         private static List<Form> TrayTimerTick(frmMain oMain, Action<Form> oSeen = null)
         {
-            return Answer(() =>
+            return UiThread.CloseModals<Form>(() =>
             {
                 bool bDone = false;
                 ThreadPool.QueueUserWorkItem(o =>
@@ -213,7 +183,7 @@ namespace Security.Tests
             {
                 string sClipboard = Clipboard.GetText();
                 bool bKeyFound = true;
-                List<Form> lsSeen = Answer(() => oMain.ofrmHelp_oOpenForm_CloseMe_Event(cEnums.eOpenHelpMenuItem.RegistrationDialog), oForm =>
+                List<Form> lsSeen = UiThread.CloseModals<Form>(() => oMain.ofrmHelp_oOpenForm_CloseMe_Event(cEnums.eOpenHelpMenuItem.RegistrationDialog), oForm =>
                 {
                     frmRegisterNag oNag = (frmRegisterNag)oForm;
                     // A key of the form the dialog looks for (five groups of five) is offered through
@@ -263,7 +233,7 @@ namespace Security.Tests
                 // A regular install, no free clean yet: the trial item count (never filled from the
                 // licence, so 0) allows no trial clean, so the free-clean nag comes.
                 oMain.oScannerUI.TotalItemCount = 3;
-                List<Form> lsSeen = Answer(() => oMain.CleanSpywares(), oForm =>
+                List<Form> lsSeen = UiThread.CloseModals<Form>(() => oMain.CleanSpywares(), oForm =>
                 {
                     if (oForm is Free24HoursCleanNag)
                         ((Free24HoursCleanNag)oForm).ShowRegistration();
@@ -323,7 +293,7 @@ namespace Security.Tests
             WithMain(oMain =>
             {
                 string[] arStrings = null;
-                List<Form> lsSeen = Answer(() => oMain.ofrmHelp_oOpenForm_CloseMe_Event(cEnums.eOpenHelpMenuItem.AboutDialog), oForm =>
+                List<Form> lsSeen = UiThread.CloseModals<Form>(() => oMain.ofrmHelp_oOpenForm_CloseMe_Event(cEnums.eOpenHelpMenuItem.AboutDialog), oForm =>
                 {
                     if (oForm is frmAboutUs)
                     {
@@ -351,7 +321,7 @@ namespace Security.Tests
                 oForm.Show();
                 Field<TextBox>(oForm, "txtPath").Text = sFile;
                 Field<TextBox>(oForm, "txtInfo").Text = "found by me";
-                List<Form> lsSeen = Answer(() =>
+                List<Form> lsSeen = UiThread.CloseModals<Form>(() =>
                 {
                     Click(Field<Control>(oForm, "imgBtnGo"));
                     PumpUntil(() => oForm.IsDisposed);
@@ -379,7 +349,7 @@ namespace Security.Tests
                 frmSubmitFeedback oForm = new frmSubmitFeedback((cFoundItems)null, cEnums.eFeedbackType.SubmitSample);
                 oForm.Show();
                 Field<TextBox>(oForm, "txtPath").Text = Path.Combine(m_Root, "missing.bin");
-                List<Form> lsSeen = Answer(() => Click(Field<Control>(oForm, "imgBtnGo")));
+                List<Form> lsSeen = UiThread.CloseModals<Form>(() => Click(Field<Control>(oForm, "imgBtnGo")));
                 Assert.Equal(cResourceManager.LoadString("frmSampPathNotExist"), MessageOf(Assert.Single(lsSeen)));
                 Assert.False(oForm.IsDisposed);
                 oForm.Close();
@@ -398,7 +368,7 @@ namespace Security.Tests
                 oForm.Show();
                 Assert.Equal("/tmp/x.exe", Field<TextBox>(oForm, "txtPath").Text);
                 Field<TextBox>(oForm, "txtInfo").Text = "not a spy";
-                List<Form> lsSeen = Answer(() =>
+                List<Form> lsSeen = UiThread.CloseModals<Form>(() =>
                 {
                     Click(Field<Control>(oForm, "imgBtnGo"));
                     PumpUntil(() => oForm.IsDisposed);
@@ -447,7 +417,7 @@ namespace Security.Tests
                     ucUtilityKit oKit = new ucUtilityKit();
                     // The page's Install button for a tool not installed: the user declines the
                     // download, so nothing starts.
-                    List<Form> lsSeen = Answer(() => oKit.cBtnInstall_Click(oTool.DownloadURL, oTool.ProductName, "false", "", ""));
+                    List<Form> lsSeen = UiThread.CloseModals<Form>(() => oKit.cBtnInstall_Click(oTool.DownloadURL, oTool.ProductName, "false", "", ""));
                     Assert.Equal(string.Format(cResourceManager.LoadString("STR_WARN_DOWNLOAD_UTIL"), "Tool"), MessageOf(Assert.Single(lsSeen)));
                     Assert.False(Field<System.ComponentModel.BackgroundWorker>(oKit, "backgroundDownloadWorker").IsBusy);
 

@@ -32,12 +32,7 @@ namespace Security.Tests
 
         public void Dispose()
         {
-            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(cGlobal.GetAppRegKeyPath()))
-                foreach (KeyValuePair<string, object> oOld in m_OldValues)
-                    if (oOld.Value == null)
-                        oKey.DeleteValue(oOld.Key, false);
-                    else
-                        oKey.SetValue(oOld.Key, oOld.Value);
+            UiThread.PutBackUserValues(m_OldValues);
             cGlobal.tlKFZrfkQE = false;
             cGlobal.AywRXGxqhe = false;
             cGlobal.IsScanInProgress = false;

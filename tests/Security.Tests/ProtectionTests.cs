@@ -140,8 +140,7 @@ namespace Security.Tests
                 // The test host's folder is not the program's: the strings are loaded from the
                 // INI folder the build copies beside the tests.
                 cGlobal.lRCDic1 = new Dictionary<string, string>();
-                string sIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "INI", cGlobal.oScanSettings.CurrentLangSettings.LanguageName);
-                new cResourceManager(new cLanguageSettings("English", sIni, "EN - English", "English", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, null, "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH)).LoadStringsFromIni();
+                SettingsTests.LoadEnglishStrings(cGlobal.oScanSettings.CurrentLangSettings.LanguageName);
                 // The shield trial page is closed as its close link does, a message box with its button.
                 Timer oTimer = new Timer { Interval = 100 };
                 oTimer.Tick += (s, e) =>

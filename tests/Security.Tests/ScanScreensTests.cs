@@ -41,29 +41,6 @@ namespace Security.Tests
             });
         }
 
-        /// <summary>
-        /// Runs oAction; a form of type T shown meanwhile (modal) is handed to oSeen and closed.
-        /// </summary>
-        private static List<T> CloseWhenShown<T>(Action oAction, Action<T> oSeen = null) where T : Form
-        {
-            List<T> lsSeen = new List<T>();
-            System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer { Interval = 100 };
-            oTimer.Tick += (s, e) =>
-            {
-                foreach (T oForm in Application.OpenForms.OfType<T>().Where(f => f.Visible && f.Modal && !lsSeen.Contains(f)).ToList())
-                {
-                    lsSeen.Add(oForm);
-                    oSeen?.Invoke(oForm);
-                    oForm.DialogResult = DialogResult.Cancel;
-                    oForm.Close();
-                }
-            };
-            oTimer.Start();
-            try { oAction(); }
-            finally { oTimer.Stop(); oTimer.Dispose(); }
-            return lsSeen;
-        }
-
         private static bool IsFront(frmMain oMain, Control oScreen)
         {
             // The main form itself is not shown, so the screens' Visible stays false.
@@ -143,7 +120,7 @@ namespace Security.Tests
         {
             WithMain(oMain =>
             {
-                List<cMessageBox> lsBoxes = CloseWhenShown<cMessageBox>(() => oMain.oScannerUI.StopScan());
+                List<cMessageBox> lsBoxes = UiThread.CloseModals<cMessageBox>(() => oMain.oScannerUI.StopScan());
                 Assert.Single(lsBoxes);
                 Assert.False(oMain.oScannerUI.BStop);
                 Assert.False(oMain.oScannerUI.oScanEngine.PauseScan);
@@ -164,7 +141,7 @@ namespace Security.Tests
                 Assert.Throws<NullReferenceException>(() => oMain.oResultScreenUI.LoadScreen());
 
                 // The engine's ignore-list SQL is hidden: the add fails and the user is told so.
-                List<cMessageBox> lsBoxes = CloseWhenShown<cMessageBox>(() => oMain.oResultScreenUI.loadAddToIgnoreList(m_Id, "Adware"));
+                List<cMessageBox> lsBoxes = UiThread.CloseModals<cMessageBox>(() => oMain.oResultScreenUI.loadAddToIgnoreList(m_Id, "Adware"));
                 Assert.Single(lsBoxes);
                 Assert.Equal(cEnums.eActionType.NoActionTaken, dResults[m_Id][0].ActionPerformed);
                 Assert.Equal(1, oMain.oScannerUI.TotalItemCount);
@@ -216,7 +193,7 @@ namespace Security.Tests
                         oName.Parent.Controls.OfType<Button>().Single(c => c.Text == "Save").PerformClick();
                     };
                     oSave.Start();
-                    Assert.Single(CloseWhenShown<cMessageBox>(() => oMain.oResultScreenUI.LoadExportLog()));
+                    Assert.Single(UiThread.CloseModals<cMessageBox>(() => oMain.oResultScreenUI.LoadExportLog()));
                     oSave.Dispose();
                     string sText = File.ReadAllText(sOut);
                     Assert.Contains("<lsfoundobj>1</lsfoundobj>", sText);
@@ -302,7 +279,7 @@ namespace Security.Tests
                 oMain.oScannerUI.oScanEngine.DFinalResultList[m_Id] = new List<cFoundItems> { NewItem(m_Id, cEnums.eScanArea.FileSystem, "/tmp/" + m_Id) };
                 oMain.oScannerUI.TotalItemCount = 1;
 
-                List<Form> lsShown = CloseWhenShown<Form>(() => oMain.CleanSpywares(), null);
+                List<Form> lsShown = UiThread.CloseModals<Form>(() => oMain.CleanSpywares(), null);
                 Assert.Contains(lsShown, f => f.GetType().Namespace == "ASP.Nags");
                 Assert.False(IsFront(oMain, oMain.oCleanerUI));
             });
@@ -420,7 +397,7 @@ namespace Security.Tests
                 Form oParent = oMain;
                 frmSpcResults oResults = new frmSpcResults(ref oParent);
                 int nRows = -1;
-                List<frmViewDetails> lsShown = CloseWhenShown<frmViewDetails>(() => oResults.viewDetails(m_Id), f => nRows = f.Controls.OfType<ListView>().Single().Items.Count);
+                List<frmViewDetails> lsShown = UiThread.CloseModals<frmViewDetails>(() => oResults.viewDetails(m_Id), f => nRows = f.Controls.OfType<ListView>().Single().Items.Count);
                 Assert.Single(lsShown);
                 Assert.Equal(m_Id, lsShown[0].Text);
                 Assert.Equal(2, nRows);

@@ -77,9 +77,9 @@ namespace Security.Tests
         /// The strings as frmMain loads them. The test host's folder is not the program's, so the
         /// language's INI name is given rooted at the test's output, where the build copies INI/.
         /// </summary>
-        private void LoadEnglishStrings()
+        internal static void LoadEnglishStrings(string sLanguageName)
         {
-            string sIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "INI", m_Settings.CurrentLangSettings.LanguageName);
+            string sIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "INI", sLanguageName);
             new cResourceManager(new cLanguageSettings("English", sIni, "EN - English", "English", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, null, "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH)).LoadStringsFromIni();
         }
 
@@ -134,7 +134,7 @@ namespace Security.Tests
         [Fact]
         public void ShieldEventsAreListedByTheColumnsTheStringsNameAndDeletedById()
         {
-            LoadEnglishStrings();
+            LoadEnglishStrings(m_Settings.CurrentLangSettings.LanguageName);
             m_Settings.AddShieldEvent(cEnums.eShieldType.HostFileMonitor, 0, "/etc/hosts");
             m_Settings.AddShieldEvent(cEnums.eShieldType.IEHomePageMonitor, 1, "http://a.test/");
             DataTable oEvents = m_Settings.GetShieldEvents(cEnums.eShieldType.HostFileMonitor).Tables[0];
@@ -149,7 +149,7 @@ namespace Security.Tests
         [Fact]
         public void ScanLogHistoryKeepsTheLast20AndDeletesOlderLogFiles()
         {
-            LoadEnglishStrings();
+            LoadEnglishStrings(m_Settings.CurrentLangSettings.LanguageName);
             CultureInfo oCulture = Thread.CurrentThread.CurrentCulture;
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             try
@@ -201,7 +201,7 @@ namespace Security.Tests
         [Fact]
         public void LoadStringReturnsTheIniTextOrErrorInRcp()
         {
-            LoadEnglishStrings();
+            LoadEnglishStrings(m_Settings.CurrentLangSettings.LanguageName);
             Assert.Equal("Quick scan", cResourceManager.LoadString("lblQuick"));
             Assert.Equal("Deep scan", cResourceManager.LoadString("LBLDEEP"));
             Assert.Equal("Error_In_RCP", cResourceManager.LoadString("NoSuchKey"));

@@ -43,8 +43,7 @@ namespace Security.Tests
                 try
                 {
                     // The test host's folder is not the program's: the strings come from the INI folder beside the tests.
-                    string sIni = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "INI", cGlobal.oScanSettings.CurrentLangSettings.LanguageName);
-                    new cResourceManager(new cLanguageSettings("English", sIni, "EN - English", "English", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, null, "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH)).LoadStringsFromIni();
+                    SettingsTests.LoadEnglishStrings(cGlobal.oScanSettings.CurrentLangSettings.LanguageName);
                     oBeforeOpen?.Invoke(oMain.oStartupManagerUI);
                     Drive(oMain.oStartupManagerUI, () => Call(oMain.oProtectionUI, "StartupManager_Click", oMain.oProtectionUI, EventArgs.Empty));
                     // Its Load comes when it first shows; the main window never shows here (ShowWindow ends at

@@ -109,6 +109,42 @@ namespace Security.Tests
             return oMain;
         }
 
+        /// <summary>
+        /// Runs oAction; every modal form of type T shown meanwhile is handed to oSeen (which may
+        /// answer it) and then closed with the answer oSeen set, Cancel if none.
+        /// </summary>
+        public static List<T> CloseModals<T>(Action oAction, Action<T> oSeen = null) where T : Form
+        {
+            List<T> lsSeen = new List<T>();
+            System.Windows.Forms.Timer oTimer = new System.Windows.Forms.Timer { Interval = 100 };
+            oTimer.Tick += (s, e) =>
+            {
+                foreach (T oForm in Application.OpenForms.OfType<T>().Where(f => f.Visible && f.Modal && !lsSeen.Contains(f)).ToList())
+                {
+                    lsSeen.Add(oForm);
+                    oSeen?.Invoke(oForm);
+                    if (oForm.DialogResult == DialogResult.None)
+                        oForm.DialogResult = DialogResult.Cancel;
+                    oForm.Close();
+                }
+            };
+            oTimer.Start();
+            try { oAction(); }
+            finally { oTimer.Stop(); oTimer.Dispose(); }
+            return lsSeen;
+        }
+
+        /// <summary>Puts the user key's values back as dOld holds them (null: the value was not there).</summary>
+        public static void PutBackUserValues(Dictionary<string, object> dOld)
+        {
+            using (Microsoft.Win32.RegistryKey oKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(ScanEngine.cGlobal.GetAppRegKeyPath()))
+                foreach (KeyValuePair<string, object> oOld in dOld)
+                    if (oOld.Value == null)
+                        oKey.DeleteValue(oOld.Key, false);
+                    else
+                        oKey.SetValue(oOld.Key, oOld.Value);
+        }
+
         /// <summary>Runs oBody on the UI thread and throws what it threw.</summary>
         public static void Run(Action oBody)
         {

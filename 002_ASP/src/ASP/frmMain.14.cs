@@ -44,9 +44,9 @@ namespace ASP
         {
             if (m.Msg == cWin32APIs.WM_SHOWFIRSTINSTANCE)
             {
-                string sArgs = Convert.ToString(cGlobal.GetUserAppdataRegistryValue("STARTUP_ARGS", string.Empty));
-                cGlobal.commandLineFromFile = new System.Collections.Generic.List<string>(sArgs.Split(' '));
-                SingleInstance_OnMessageReceivedEvent(sArgs.Split(' '));
+                string[] arArgs = Convert.ToString(cGlobal.GetUserAppdataRegistryValue("STARTUP_ARGS", string.Empty)).Split(' ');
+                cGlobal.commandLineFromFile = new System.Collections.Generic.List<string>(arArgs);
+                SingleInstance_OnMessageReceivedEvent(arArgs);
             }
             base.WndProc(ref m);
         }
