@@ -247,6 +247,42 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void PartialCleanNagFollowsTheOptionalCleanOfTheLastResultsAndItsRegisterButtonOpensRegistration()
+        {
+            WithMain(oMain =>
+            {
+                // Today's last scan found one item; the installer's optional-clean setting is on.
+                Dictionary<string, List<cFoundItems>> dResults = oMain.oScannerUI.oScanEngine.DFinalResultList;
+                dResults["Spy.Test"] = new List<cFoundItems> { new cFoundItems { SpywareName = "Spy.Test", FoundArea = cEnums.eScanArea.FileSystem, Value_1 = Path.Combine(m_Root, "x.exe"), ThreatLevel = 3, Category = 1 } };
+                string sLog = Path.Combine(m_Root, "last.log");
+                oMain.oSerializer.SerializeToXML(dResults, sLog);
+                cGlobal.oScanSettings.SaveLastScanLogDetails(sLog, 1, 0, false, 3, 5, "00:00:01", cGlobal.GetApplicationVersion(), cEnums.eScanType.QuickScan);
+                cRegistrySettings.scanDate = DateTime.Now.ToString("MMMM dd, yyyy hh:mm tt");
+                cGlobal.ScanOptional = true;
+                try
+                {
+                    // As "/pi" starts the optional clean once the results are loaded (its loading ends
+                    // at its first page call here, no IE engine). The item's file is not there, so the
+                    // item remains and the nag follows.
+                    bool bDone = false;
+                    List<Form> lsSeen = UiThread.CloseModals<Form>(() =>
+                    {
+                        Assert.True(oMain.CleanIfOptionalItemsDetected());
+                        PumpUntil(() => bDone);
+                    }, f =>
+                    {
+                        (f as frmTrailNagPartialClean)?.ShowRegistration();
+                        bDone |= f is frmRegisterNag;
+                    });
+                    Assert.True(Assert.Single(lsSeen.OfType<frmTrailNagPartialClean>()).ShowRegistrationForm);
+                    Assert.IsType<frmRegisterNag>(lsSeen.Last());
+                    Assert.False(cGlobal.cRegDetails.IsRegistered);
+                }
+                finally { cGlobal.ScanOptional = false; }
+            });
+        }
+
+        [Fact]
         public void BeforeCleanNagCleanAndCloseButtonsSetTheAnswerTheCallerReads()
         {
             UiThread.Run(() =>
@@ -503,7 +539,7 @@ namespace Security.Tests
                     Assert.IsType<frmBeforeClose>(Assert.Single(TrayTimerTick(oMain, f => ((frmBeforeClose)f).MainClose())));
                     Assert.True(oMain.IsDisposed);
                 }
-                finally { cGlobal.tlKFZrfkQE = false; }
+                finally { cGlobal.bExitOnClose = false; }
             }));
         }
 

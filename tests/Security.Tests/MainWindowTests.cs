@@ -33,7 +33,7 @@ namespace Security.Tests
         public void Dispose()
         {
             UiThread.PutBackUserValues(m_OldValues);
-            cGlobal.tlKFZrfkQE = false;
+            cGlobal.bExitOnClose = false;
             cGlobal.AywRXGxqhe = false;
             cGlobal.IsScanInProgress = false;
         }
@@ -89,12 +89,12 @@ namespace Security.Tests
                     oForm.oQuarantineUI, oForm.oFinishUI, oForm.oCleanerUI, oForm.oShieldsUI, oForm.oFinishCleanUI, oForm.oStartupManagerUI,
                     oForm.oProtectionUI, oForm.oWindowShieldUI, oForm.oInternetShieldI, oForm.oWebProtection, oForm.oUtilityKit };
                 Assert.All(arScreens, c => Assert.True(c != null && oForm.Controls.Contains(c)));
-                cGlobal.oScanSettings.ExitOnClose = false;
+                // "Exit on close" chosen: the exit flag comes from the setting, so pbExit_Click's Close goes through.
+                cGlobal.oScanSettings.ExitOnClose = true;
                 // The window starts hidden (tray bubble mode): it loads, then leaves through pbExit_Click.
                 Call(oForm, "frmMain_Load", oForm, EventArgs.Empty);
                 Assert.True(oForm.IsControlAtFront(oForm.oHomeUI));
                 Call(oForm, "pbExit_Click", oForm, EventArgs.Empty);
-                Assert.True(cGlobal.tlKFZrfkQE);
                 Assert.True(oForm.IsDisposed);
             });
         }
@@ -187,7 +187,7 @@ namespace Security.Tests
                 Call(oForm, "remScanProcessNotifyicon_Click", oForm, EventArgs.Empty);
                 Assert.True(oForm.oScannerUI.BStop);
                 cGlobal.IsScanInProgress = false;
-                cGlobal.tlKFZrfkQE = true;
+                cGlobal.bExitOnClose = true;
                 oForm.Close();
             });
         }

@@ -27,7 +27,7 @@ namespace Security.Tests
         private readonly string m_Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sec-ucs-" + Guid.NewGuid().ToString("N"))).FullName;
         private readonly string m_OldConfig = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
         private readonly List<string> m_Answered = new List<string>();
-        private readonly bool m_bExitOnClose = cGlobal.blnPCCLExit;
+        private readonly bool m_bExitOnClose = cGlobal.bExitOnClose;
         private frmMain m_Main;
         private ucSettings m_Settings;
 
@@ -41,7 +41,7 @@ namespace Security.Tests
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", m_OldConfig);
             cGlobal.oScanSettings = null;
-            cGlobal.blnPCCLExit = m_bExitOnClose;
+            cGlobal.bExitOnClose = m_bExitOnClose;
             System.Data.SQLite.SQLiteConnection.ClearAllPools();
             Directory.Delete(m_Dir, true);
         }

@@ -137,9 +137,8 @@ namespace Security.Tests
                     Assert.Equal(m_Items.m_Exe, oLink.Cells[5].Value);
                     Assert.EndsWith("StartUp", (string)oLink.Cells[8].Value);
                     Assert.All(new[] { oRun, oTask, oLink }, r => Assert.True(ButtonEnabled(r) && "Enabled" == (string)r.Cells[7].Value));
-                    // The screen's own scan shows its progress through frmMain.Progress_Show, which ends at the
-                    // web view (Mono's WebBrowser can't be disabled): the items stay not scanned.
-                    Assert.All(new[] { oRun, oTask, oLink }, r => Assert.Equal("Not scan", r.Cells[6].Value));
+                    // The screen's own scan (progress through frmMain.Progress_Show) flags each item.
+                    Assert.All(new[] { oRun, oTask, oLink }, r => Assert.Equal("Infected it", r.Cells[6].Value));
                 }, oScreen =>
                 {
                     // The main form read this database's version (none): as after an update.

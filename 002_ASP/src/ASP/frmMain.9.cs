@@ -232,7 +232,7 @@ namespace ASP
             // Every call here must be paired with a close, or they stay disabled.
             NotifyIconContextMenu.UIThread(() =>
             {
-                webMainWindow.Enabled = false;
+                ((Control)webMainWindow).Enabled = false;
                 NotifyIconContextMenu.Items[2].Enabled = false;
             });
         }
@@ -299,7 +299,7 @@ namespace ASP
                         oShowProgressTrans.Close();
                         oShowProgressTrans = null;
                     }
-                    webMainWindow.Enabled = true;
+                    ((Control)webMainWindow).Enabled = true;
                 });
             NotifyIconContextMenu.UIThread(() =>
             {
@@ -430,7 +430,7 @@ namespace ASP
         {
             try
             {
-                if (ScanEngine.cGlobal.tlKFZrfkQE == false &&
+                if (ScanEngine.cGlobal.bExitOnClose == false &&
                     e.CloseReason != CloseReason.WindowsShutDown && e.CloseReason != CloseReason.TaskManagerClosing)
                 {
                     e.Cancel = true;
@@ -676,7 +676,7 @@ namespace ASP
                 // close go through instead of hiding to the tray.
                 if (!cGlobal.oScanSettings.ExitOnClose)
                 {
-                    cGlobal.tlKFZrfkQE = true;
+                    cGlobal.bExitOnClose = true;
                 }
                 this.Close();
             }

@@ -377,7 +377,7 @@ namespace ASP.UserControls
                 this.oFrmMain.mItem_Automatic_Update.Enabled = cGlobal.oScanSettings.AutoUpdate = this.booikDTFPs.Checked;
                 // The selection index 0 or 1 becomes false or true for both the global exit flag
                 // and the saved setting.
-                cGlobal.blnPCCLExit = cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(this.FXiix7YCSh.SelectedIndex);
+                cGlobal.bExitOnClose = cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(this.FXiix7YCSh.SelectedIndex);
                 cGlobal.oScanSettings.ScanCompressedFile = this.h5bLJtWr2F.Checked;
                 // A language change takes a separate path that needs a restart. Otherwise the
                 // settings are just saved.
@@ -396,7 +396,7 @@ namespace ASP.UserControls
                         cGlobal.blnErrorReporting = this.M0xL4rvfwM.Checked;
                         cGlobal.oScanSettings.SaveGeneralSettings();
                         cGlobal.oScanSettings.SetLanguageInRegistry();
-                        cGlobal.blnPCCLExit = true;
+                        cGlobal.bExitOnClose = true;
                         cGlobal.blnScanInProgress = false;
                         cGlobal.cVendorErrors.Clear();
                         cGlobal.SetValueInRegistry(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-610458122)) ^ 611720824), 1, RegistryValueKind.DWord);
