@@ -485,12 +485,10 @@ namespace ScanEngine
         public static bool bShowErrcAndErrd => SuppressScriptErrors;
 
         public static bool bExitOnClose;
-        public static bool blnPCCLExit;
         public static bool AywRXGxqhe;
         public static bool wrnRbR4Blm;
         public static bool JjuRZw6Fjm;
         public static bool tSHRy86mDE;
-        public static bool tlKFZrfkQE;
         public static bool V5BRur59Ed;
         public static bool ScanOptional { get => V5BRur59Ed; set => V5BRur59Ed = value; }
         public static bool SilentUser;
