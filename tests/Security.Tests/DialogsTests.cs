@@ -24,6 +24,7 @@ using ScanEngine.Updator;
 using ScanEngine.Utils;
 using Stubs.StandInServer;
 using Xunit;
+using static Security.Tests.UiThread;
 
 namespace Security.Tests
 {
@@ -134,30 +135,9 @@ namespace Security.Tests
             }, oSeen);
         }
 
-        private static T Field<T>(object oOwner, string sName)
-        {
-            return (T)oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(oOwner);
-        }
-
         private static string MessageOf(Form oBox)
         {
             return Field<Label>(oBox, "lbl_MsgBoxText").Text;
-        }
-
-        /// <summary>A user's click on a control (raises its Click event).</summary>
-        private static void Click(Control oControl)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oControl, new object[] { EventArgs.Empty });
-        }
-
-        private static void PumpUntil(Func<bool> fDone, int nSeconds = 20)
-        {
-            DateTime dtEnd = DateTime.Now.AddSeconds(nSeconds);
-            while (!fDone() && DateTime.Now < dtEnd)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
         }
 
         private string[] Posted(string sMethod)

@@ -11,6 +11,7 @@ using Microsoft.Win32;
 using ScanEngine;
 using ScanEngine.Core;
 using Xunit;
+using static Security.Tests.UiThread;
 
 namespace Security.Tests
 {
@@ -44,24 +45,9 @@ namespace Security.Tests
             return UiThread.NewMainForm(args);
         }
 
-        private static object Call(frmMain oForm, string sMethod, params object[] args)
-        {
-            return typeof(frmMain).GetMethod(sMethod, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(oForm, args);
-        }
-
-        private static T Field<T>(frmMain oForm, string sField)
-        {
-            return (T)typeof(frmMain).GetField(sField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(oForm);
-        }
-
         private static void WaitWorker(BackgroundWorker oWorker)
         {
-            DateTime dtEnd = DateTime.Now.AddSeconds(60);
-            while (oWorker.IsBusy && DateTime.Now < dtEnd)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
+            PumpUntil(() => !oWorker.IsBusy, 60);
             Assert.False(oWorker.IsBusy, string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text)));
         }
 

@@ -12,6 +12,7 @@ using Microsoft.Win32;
 using ScanEngine;
 using ScanEngine.Core;
 using Xunit;
+using static Security.Tests.UiThread;
 
 namespace Security.Tests
 {
@@ -55,8 +56,8 @@ namespace Security.Tests
             {
                 oMain.ShowScreen(4, 4, true);
                 Assert.Same(oMain.oShieldsUI, Front(oMain));
-                Invoke(oMain.oShieldsUI, "pnlbtnHostShield_Click", null, EventArgs.Empty);
-                Invoke(oMain.oShieldsUI, "pnlbtnIEHomepageShield_Click", null, EventArgs.Empty);
+                Call(oMain.oShieldsUI, "pnlbtnHostShield_Click", null, EventArgs.Empty);
+                Call(oMain.oShieldsUI, "pnlbtnIEHomepageShield_Click", null, EventArgs.Empty);
                 Assert.Equal(2, m_Nags.OfType<frmShieldTrial>().Count());
                 Assert.False(cGlobal.oScanSettings.HostShieldEnabled || cGlobal.oScanSettings.IEHomeScanEnabled);
                 // Neither monitor was started: the watcher has no folder, the registry monitor is not made.
@@ -82,13 +83,13 @@ namespace Security.Tests
             OnMainForm(oMain =>
             {
                 oMain.oProtectionUI.InitControl();
-                Invoke(oMain.oProtectionUI, "label5_Click", null, EventArgs.Empty);
+                Call(oMain.oProtectionUI, "label5_Click", null, EventArgs.Empty);
                 Assert.IsType<frmShieldTrial>(Assert.Single(m_Nags));
                 Assert.Same(oMain.oProtectionUI, Front(oMain));
-                Invoke(oMain.oProtectionUI, "label6_Click", null, EventArgs.Empty);
+                Call(oMain.oProtectionUI, "label6_Click", null, EventArgs.Empty);
                 Assert.Equal(2, m_Nags.OfType<frmShieldTrial>().Count());
                 Assert.Same(oMain.oProtectionUI, Front(oMain));
-                Invoke(oMain.oProtectionUI, "pictureBox1_Click", null, EventArgs.Empty);
+                Call(oMain.oProtectionUI, "pictureBox1_Click", null, EventArgs.Empty);
                 Assert.Same(oMain.oWebProtection, Front(oMain));
             });
         }
@@ -159,21 +160,6 @@ namespace Security.Tests
                 try { oBody(oMain); }
                 finally { oTimer.Dispose(); }
             });
-        }
-
-        private static void Click(Control oButton)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oButton, new object[] { EventArgs.Empty });
-        }
-
-        private static T Field<T>(object oTarget, string sName)
-        {
-            return (T)oTarget.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oTarget);
-        }
-
-        private static void Invoke(object oTarget, string sMethod, params object[] aArgs)
-        {
-            oTarget.GetType().GetMethod(sMethod, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(oTarget, aArgs);
         }
     }
 }

@@ -13,6 +13,7 @@ using ScanEngine.Core;
 using ScanEngine.Data;
 using ScanEngine.Utils;
 using Xunit;
+using static Security.Tests.UiThread;
 
 namespace Security.Tests
 {
@@ -66,19 +67,14 @@ namespace Security.Tests
                 Application.DoEvents();
                 m_Settings = m_Main.oSettingsUI;
                 m_Main.ShowScreen(0, 0, true);
-                Wait(() => m_Settings.Created, 5);
+                PumpUntil(() => m_Settings.Created, 5);
                 aSteps(m_Settings);
             });
         }
 
         private T Field<T>(string sName)
         {
-            return (T)typeof(ucSettings).GetField(sName, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(m_Settings);
-        }
-
-        private static void Click(Control oControl)
-        {
-            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oControl, new object[] { EventArgs.Empty });
+            return UiThread.Field<T>(m_Settings, sName);
         }
 
         /// <summary>Answers the next modal dialogs in turn, each answer taking the open dialog.</summary>
@@ -109,11 +105,6 @@ namespace Security.Tests
             };
         }
 
-        private static IEnumerable<Control> All(Control oParent)
-        {
-            return oParent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
-        }
-
         /// <summary>Picks sPath in the folder dialog (its tree) and presses OK.</summary>
         private static Func<Form, bool> PickFolder(string sPath)
         {
@@ -141,16 +132,6 @@ namespace Security.Tests
                 All(f).OfType<Button>().First(b => b.Text.Contains("Open")).PerformClick();
                 return true;
             };
-        }
-
-        private static void Wait(Func<bool> bDone, int nSeconds = 60)
-        {
-            DateTime dtEnd = DateTime.Now.AddSeconds(nSeconds);
-            while (!bDone() && DateTime.Now < dtEnd)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
         }
 
         [Fact]
@@ -189,7 +170,7 @@ namespace Security.Tests
                 Assert.True(oWorker.IsBusy);
                 // The scan is started; stopped as the scanner's stop does it.
                 m_Main.oScannerUI.BStop = true;
-                Wait(() => !oWorker.IsBusy);
+                PumpUntil(() => !oWorker.IsBusy, 60);
             });
         }
 
@@ -284,7 +265,7 @@ namespace Security.Tests
                     };
                     Click(Field<Control>("XDjvpNC6jA"));
                     // The pages are locked during the run and unlocked when the updater reports its end.
-                    Wait(() => nShown > 0 && s.cTabMainSettings.Enabled);
+                    PumpUntil(() => nShown > 0 && s.cTabMainSettings.Enabled, 60);
                     Assert.True(s.cTabMainSettings.Enabled);
                     Assert.Equal(new[] { "Yes" }, m_Answered);
                     Assert.True(oProgress.Value > 0 && oProgress.Value < oProgress.Maximum);

@@ -14,6 +14,7 @@ using ScanEngine.Core;
 using ScanEngine.StartupManager;
 using ScanEngine.Utils;
 using Xunit;
+using static Security.Tests.UiThread;
 
 namespace Security.Tests
 {
@@ -53,16 +54,6 @@ namespace Security.Tests
                 }
                 finally { oMain.Dispose(); }
             });
-        }
-
-        private static T Field<T>(object oOwner, string sName)
-        {
-            return (T)oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(oOwner);
-        }
-
-        private static void Call(object oOwner, string sMethod, params object[] args)
-        {
-            oOwner.GetType().GetMethod(sMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oOwner, args);
         }
 
         /// <summary>

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using ASP;
 using ScanEngine;
 using Xunit;
+using static Security.Tests.UiThread;
 
 namespace Security.Tests
 {
@@ -36,16 +37,6 @@ namespace Security.Tests
             Program.MainForm = m_OldMain;
         }
 
-        private static IEnumerable<Control> AllControls(Control oParent)
-        {
-            foreach (Control oChild in oParent.Controls)
-            {
-                yield return oChild;
-                foreach (Control oInner in AllControls(oChild))
-                    yield return oInner;
-            }
-        }
-
         /// <summary>
         /// Runs oShow; once its box is up, hands it to oSeen, then clicks the button captioned sPress
         /// (a missing button closes the box) and returns what oShow returned.
@@ -60,7 +51,7 @@ namespace Security.Tests
                     return;
                 oTimer.Stop();
                 oSeen(oBox);
-                cMultiResButton oButton = AllControls(oBox).OfType<cMultiResButton>().FirstOrDefault(b => b.Text == sPress);
+                cMultiResButton oButton = All(oBox).OfType<cMultiResButton>().FirstOrDefault(b => b.Text == sPress);
                 if (oButton != null)
                     oButton.PerformClick();
                 else
@@ -97,7 +88,7 @@ namespace Security.Tests
                     oOwner.Show();
                     Assert.Equal(eExpected, ShowAndPress(() => cMessageBox.Show(oOwner, "Message " + sPress, "T", eButtons, cMessageBox.CMIcon.Question), sPress, b =>
                     {
-                        sSeen = string.Join(" ", AllControls(b).OfType<cMultiResButton>().Select(c => c.Text));
+                        sSeen = string.Join(" ", All(b).OfType<cMultiResButton>().Select(c => c.Text));
                         sText = TextOf(b, "lbl_MsgBoxText");
                         sTitle = TextOf(b, "lbl_MsgBoxTitle");
                         oIcon = b.Controls.Find("pnl_MsgBoxIcon", true).OfType<PictureBox>().Select(c => c.Image).FirstOrDefault();

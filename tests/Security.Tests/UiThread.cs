@@ -145,6 +145,41 @@ namespace Security.Tests
                         oKey.SetValue(oOld.Key, oOld.Value);
         }
 
+        /// <summary>A field of oOwner, public or not.</summary>
+        public static T Field<T>(object oOwner, string sName)
+        {
+            return (T)oOwner.GetType().GetField(sName, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(oOwner);
+        }
+
+        /// <summary>Calls a method of oOwner, public or not, as its event or caller would.</summary>
+        public static object Call(object oOwner, string sMethod, params object[] args)
+        {
+            return oOwner.GetType().GetMethod(sMethod, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(oOwner, args);
+        }
+
+        /// <summary>Clicks a control as the user's click does.</summary>
+        public static void Click(Control oControl)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(oControl, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>Every control inside oParent, at any depth.</summary>
+        public static IEnumerable<Control> All(Control oParent)
+        {
+            return oParent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>Runs the message loop until fDone or nSeconds have passed.</summary>
+        public static void PumpUntil(Func<bool> fDone, int nSeconds = 20)
+        {
+            DateTime dtEnd = DateTime.Now.AddSeconds(nSeconds);
+            while (!fDone() && DateTime.Now < dtEnd)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
         /// <summary>Runs oBody on the UI thread and throws what it threw.</summary>
         public static void Run(Action oBody)
         {
