@@ -87,19 +87,6 @@ namespace Security.Tests
             Directory.Delete(m_Root, true);
         }
 
-        /// <summary>Runs a test body on the tests' UI thread with a main form built as Program.Main builds it.</summary>
-        private static void WithMain(Action<frmMain> oBody)
-        {
-            UiThread.Run(() =>
-            {
-                cGlobal.LHFq60wRAj = new List<string>();
-                frmMain oMain = UiThread.NewMainForm();
-                Program.MainForm = oMain;
-                try { oBody(oMain); }
-                finally { oMain.Dispose(); }
-            });
-        }
-
         /// <summary>
         /// A main form closed to the tray (which starts its tray-nag timer) of an install of type
         /// eSetup, put back after.

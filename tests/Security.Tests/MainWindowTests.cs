@@ -39,12 +39,6 @@ namespace Security.Tests
             cGlobal.IsScanInProgress = false;
         }
 
-        private static frmMain NewMainForm(params string[] args)
-        {
-            cGlobal.LHFq60wRAj = new List<string>(args);
-            return UiThread.NewMainForm(args);
-        }
-
         private static void WaitWorker(BackgroundWorker oWorker)
         {
             PumpUntil(() => !oWorker.IsBusy, 60);

@@ -136,8 +136,7 @@ namespace Security.Tests
         {
             UiThread.Run(() =>
             {
-                cGlobal.LHFq60wRAj = new List<string>();
-                frmMain oMain = Program.MainForm = UiThread.NewMainForm();
+                frmMain oMain = UiThread.NewMainForm();
                 // The test host's folder is not the program's: the strings are loaded from the
                 // INI folder the build copies beside the tests.
                 cGlobal.lRCDic1 = new Dictionary<string, string>();

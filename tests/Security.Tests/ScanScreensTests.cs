@@ -12,6 +12,7 @@ using ScanEngine;
 using ScanEngine.Core;
 using ScanEngine.Utils;
 using Xunit;
+using static Security.Tests.UiThread;
 
 namespace Security.Tests
 {
@@ -25,21 +26,6 @@ namespace Security.Tests
     public class ScanScreensTests
     {
         private readonly string m_Id = "sst" + Guid.NewGuid().ToString("N").Substring(0, 10);
-
-        /// <summary>Runs a test body on the tests' UI thread with a new main form.</summary>
-        private static void WithMain(Action<frmMain> oBody)
-        {
-            UiThread.Run(() =>
-            {
-                cGlobal.LHFq60wRAj = new List<string>();
-                // frmMain.4's SetLanguageDetails has no caller yet: the English entry it adds.
-                if (!cGlobal.oScanSettings.LanguageDetails.Any(l => l.NameAbbv == "en"))
-                    cGlobal.oScanSettings.LanguageDetails.Add(new cLanguageSettings("English", "ENGLISH", "EN - English (United States)", "English (United States)", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, new System.Drawing.Bitmap(16, 11), "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH));
-                frmMain oMain = UiThread.NewMainForm();
-                try { oBody(oMain); }
-                finally { oMain.Dispose(); }
-            });
-        }
 
         private static bool IsFront(frmMain oMain, Control oScreen)
         {

@@ -52,7 +52,6 @@ namespace Security.Tests
         {
             UiThread.Run(() =>
             {
-                cGlobal.LHFq60wRAj = new List<string>();
                 m_Main = UiThread.NewMainForm();
                 // The first show only makes the window's handle; frmMain.SetVisibleCore then throws
                 // under Mono (logged), so the form is shown through Form.SetVisibleCore (to the lead).

@@ -39,7 +39,6 @@ namespace Security.Tests
         {
             UiThread.Run(() =>
             {
-                cGlobal.LHFq60wRAj = new List<string>();
                 frmMain oMain = UiThread.NewMainForm();
                 try
                 {

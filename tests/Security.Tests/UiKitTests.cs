@@ -110,7 +110,6 @@ namespace Security.Tests
         {
             UiThread.Run(() =>
             {
-                cGlobal.LHFq60wRAj = new List<string>();
                 frmMain oMain = UiThread.NewMainForm();
                 Form oHost = null;
                 int iWidth = 0;

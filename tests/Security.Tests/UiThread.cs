@@ -93,6 +93,8 @@ namespace Security.Tests
         /// </summary>
         public static ASP.frmMain NewMainForm(params string[] args)
         {
+            // frmMain's parameterless constructor reads the argument list, so it is set first.
+            ScanEngine.cGlobal.LHFq60wRAj = new List<string>(args);
             // The nag counters the installer leaves in the user key: their default text is hidden, so
             // without them the constructor stops at its first line.
             foreach (string sName in new[] { HiddenStrings.Get(-2049222392 ^ -2050166372), HiddenStrings.Get(-470862722 ^ -470246186) })
@@ -143,6 +145,17 @@ namespace Security.Tests
                         oKey.DeleteValue(oOld.Key, false);
                     else
                         oKey.SetValue(oOld.Key, oOld.Value);
+        }
+
+        /// <summary>Runs oBody on the UI thread with a new main form, disposed after.</summary>
+        public static void WithMain(Action<ASP.frmMain> oBody)
+        {
+            Run(() =>
+            {
+                ASP.frmMain oMain = NewMainForm();
+                try { oBody(oMain); }
+                finally { oMain.Dispose(); }
+            });
         }
 
         /// <summary>A field of oOwner, public or not.</summary>
