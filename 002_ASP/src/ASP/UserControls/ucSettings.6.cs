@@ -376,8 +376,8 @@ namespace ASP.UserControls
             {
                 this.oFrmMain.mItem_Automatic_Update.Enabled = cGlobal.oScanSettings.AutoUpdate = this.booikDTFPs.Checked;
                 // The selection index 0 or 1 becomes false or true for both the global exit flag
-                // and the saved setting.
-                cGlobal.bExitOnClose = cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(this.FXiix7YCSh.SelectedIndex);
+                // (the setting's setter copies it) and the saved setting.
+                cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(this.FXiix7YCSh.SelectedIndex);
                 cGlobal.oScanSettings.ScanCompressedFile = this.h5bLJtWr2F.Checked;
                 // A language change takes a separate path that needs a restart. Otherwise the
                 // settings are just saved.
