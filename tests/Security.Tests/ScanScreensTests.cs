@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.SQLite;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -306,70 +305,43 @@ namespace Security.Tests
         }
 
         [Fact]
-        public void QuarantineListsRestoresAndDeletesTheChosenItem()
+        public void CleanedFilesAreListedInQuarantineRestoredAndDeleted()
         {
             string sDir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), m_Id)).FullName;
+            // Paths as a scan on Windows finds them: the restore splits the folder at the last backslash.
+            string[] arFiles = { (sDir + "/a.exe").Replace('/', '\\'), (sDir + "/b.exe").Replace('/', '\\') };
             try
             {
                 WithMain(oMain =>
                 {
-                    CUtils oUtils = new CUtils();
-                    string sFile = Path.Combine(sDir, "found.exe");
-                    string sZip = Path.Combine(sDir, "q.zip");
-                    using (ZipArchive oZip = ZipFile.Open(sZip, ZipArchiveMode.Create))
+                    for (int i = 0; i < 2; i++)
                     {
-                        using (StreamWriter oWriter = new StreamWriter(oZip.CreateEntry("q1.bin").Open()))
-                            oWriter.Write("MZ");
-                        using (StreamWriter oWriter = new StreamWriter(oZip.CreateEntry("q2.bin").Open()))
-                            oWriter.Write("MZ");
+                        File.WriteAllText(arFiles[i], "MZ" + i);
+                        oMain.oScannerUI.oScanEngine.DFinalResultList[m_Id + i] = new List<cFoundItems> { NewItem(m_Id + i, cEnums.eScanArea.FileSystem, arFiles[i]) };
                     }
-                    // Rows as the engine writes them: every text through EncryptString.
-                    string sDb = Path.Combine(oUtils.getAppDataApplicationPath(), "Quarantine.db");
-                    using (SQLiteConnection oConnection = new SQLiteConnection("Data Source=" + sDb))
-                    {
-                        oConnection.Open();
-                        for (int i = 1; i <= 2; i++)
-                        {
-                            SQLiteCommand oCommand = new SQLiteCommand("INSERT INTO qItemMaster (qSpywareMasterId, qItemSpywareMasterId, qItemSpywareName, qItemActualLocation, qItemOrigPath, qItemNewPath, qItemFoundInArea, qItemDiscoveredOn) VALUES (@id, @id, @name, @actual, @zip, @entry, @area, @on)", oConnection);
-                            oCommand.Parameters.AddWithValue("@id", 900000 + i + new Random().Next(90000) * 3);
-                            oCommand.Parameters.AddWithValue("@name", oUtils.EncryptString(m_Id + i));
-                            oCommand.Parameters.AddWithValue("@actual", oUtils.EncryptString((sFile + i).Replace('/', '\\')));
-                            oCommand.Parameters.AddWithValue("@zip", oUtils.EncryptString(sZip));
-                            oCommand.Parameters.AddWithValue("@entry", oUtils.EncryptString("q" + i + ".bin"));
-                            oCommand.Parameters.AddWithValue("@area", oUtils.EncryptString(cEnums.eDbType.FilePaths.ToString()));
-                            oCommand.Parameters.AddWithValue("@on", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
-                            oCommand.ExecuteNonQuery();
-                        }
-                    }
+                    oMain.oScannerUI.TotalItemCount = 2;
+                    oMain.oScannerUI.CleanStart();
+                    Assert.DoesNotContain(arFiles, File.Exists);
 
                     oMain.ShowScreen(3, 3, true);
                     oMain.oQuarantineUI.LoadQuarantineList();
                     ListView lvList = oMain.oQuarantineUI.Controls.OfType<ListView>().Single();
-                    Assert.Contains(lvList.Items.Cast<ListViewItem>(), x => x.Text == m_Id + 1);
+                    Assert.Equal(2, lvList.Items.Cast<ListViewItem>().Count(x => x.Text.StartsWith(m_Id)));
+
+                    lvList.Items.Cast<ListViewItem>().Single(x => x.Text == m_Id + 0).Checked = true;
+                    oMain.oQuarantineUI.RestoreChecked();
+                    Assert.Equal("MZ0", File.ReadAllText(arFiles[0]));
 
                     lvList.Items.Cast<ListViewItem>().Single(x => x.Text == m_Id + 1).Checked = true;
-                    oMain.oQuarantineUI.RestoreChecked();
-                    Assert.Equal("MZ", File.ReadAllText(sFile + 1));
-                    Assert.DoesNotContain(lvList.Items.Cast<ListViewItem>(), x => x.Text == m_Id + 1);
-
-                    lvList.Items.Cast<ListViewItem>().Single(x => x.Text == m_Id + 2).Checked = true;
                     oMain.oQuarantineUI.DeleteChecked();
-                    Assert.DoesNotContain(lvList.Items.Cast<ListViewItem>(), x => x.Text == m_Id + 2);
-                    Assert.False(File.Exists(sFile + 2));
+                    Assert.DoesNotContain(lvList.Items.Cast<ListViewItem>(), x => x.Text.StartsWith(m_Id));
+                    Assert.False(File.Exists(arFiles[1]));
                 });
             }
             finally
             {
-                // Rows a failed run leaves behind.
-                CUtils oUtils = new CUtils();
-                using (SQLiteConnection oConnection = new SQLiteConnection("Data Source=" + Path.Combine(oUtils.getAppDataApplicationPath(), "Quarantine.db")))
-                {
-                    oConnection.Open();
-                    SQLiteCommand oCommand = new SQLiteCommand("DELETE FROM qItemMaster WHERE qItemSpywareName IN (@n1, @n2)", oConnection);
-                    oCommand.Parameters.AddWithValue("@n1", oUtils.EncryptString(m_Id + 1));
-                    oCommand.Parameters.AddWithValue("@n2", oUtils.EncryptString(m_Id + 2));
-                    oCommand.ExecuteNonQuery();
-                }
+                // The deleted item's archive stays in the quarantine folder.
+                Array.ForEach(Directory.CreateDirectory(cGlobal.LOCQUARANTINEFOLDERPATH).GetFiles(m_Id + "*"), f => f.Delete());
                 Directory.Delete(sDir, true);
             }
         }

@@ -217,11 +217,9 @@ namespace ScanEngine.Core
                 {
                     this.m_sqliteClass.DatabaseConnection.Open();
                 }
-                // One qItemMaster schema serves both sides: InsertQItemInDB writes the q*Path columns
-                // and the list, restore and delete readers read the qItem* columns.
                 if (this.m_sqliteClass.DatabaseConnection.GetSchema("tables").Select("TABLE_NAME='qItemMaster'").Length == 0)
                 {
-                    this.m_sqliteClass.deleteData("CREATE TABLE qItemMaster (qItemMasterId INTEGER PRIMARY KEY AUTOINCREMENT, qSpywareMasterId INTEGER, qOldPath TEXT, qNewPath TEXT, qOrigPath TEXT, qItemFoundInArea TEXT, qItemSpywareMasterId INTEGER, qItemNewPath TEXT, qItemOrigPath TEXT, qItemActualLocation TEXT, qItemSpywareName TEXT, qItemName TEXT, qItemDiscoveredOn TEXT)");
+                    this.m_sqliteClass.deleteData("CREATE TABLE qItemMaster (qItemMasterId INTEGER PRIMARY KEY AUTOINCREMENT, qItemSpywareMasterId INTEGER, qItemSpywareName TEXT, qItemName TEXT, qItemActualLocation TEXT, qItemOrigPath TEXT, qItemNewPath TEXT, qItemFoundInArea TEXT, qItemDiscoveredOn TEXT)");
                 }
                 if (this.m_sqliteClass.DatabaseConnection.State == ConnectionState.Closed)
                 {
@@ -358,7 +356,7 @@ namespace ScanEngine.Core
                     this.m_InsertQuarantineMasterSQL();
 
                     //fill blank dataset
-                    this.m_sqliteClass.FillBlankDataSet("qItemMaster");
+                    this.m_sqliteClass.FillBlankDataSet("SELECT * FROM qItemMaster");
 
                     foreach (KeyValuePair<T, List<cFoundItems>> item in oDictInfectedItems)
                     {
@@ -936,7 +934,7 @@ namespace ScanEngine.Core
                 this.m_QSpywareQItemMasterDs = new Dictionary<string, int>();
                 // Loads every master row; names are stored through EncryptString and turned back
                 // here to key the dictionary.
-                DataSet ds = this.m_sqliteClass.SelectData("qSpywareMasterId,qSpywareName");
+                DataSet ds = this.m_sqliteClass.SelectData("SELECT qSpywareMasterId,qSpywareName FROM qSpywareMaster");
                 for (int i = 0; i < ds.Tables[0].Rows.Count; i++)
                 {
                     // A repeated name in qSpywareMaster makes Add throw; the catch logs it, and
@@ -988,7 +986,7 @@ namespace ScanEngine.Core
                 {
                     // Registry items share one backup file per spyware, so a second row with the
                     // same original path and area is not added and the call still returns true.
-                    if (this.m_sqliteClass.oDsUpdate.Tables[0].Select("qOrigPath='" + this.m_clsUtilities.EncryptString(m_QRestorePath) + "' AND qItemFoundInArea='Registry'").Count() > 0)
+                    if (this.m_sqliteClass.oDsUpdate.Tables[0].Select("qItemActualLocation='" + this.m_clsUtilities.EncryptString(m_QRestorePath) + "' AND qItemFoundInArea='Registry'").Count() > 0)
                     {
                         return true;
                     }
@@ -997,15 +995,17 @@ namespace ScanEngine.Core
                 // Rows are only staged in oDsUpdate. Nothing reaches the database until
                 // UpdateViaDataSet runs at the end of QuarantineItem.
                 DataRow newRow = this.m_sqliteClass.oDsUpdate.Tables[0].NewRow();
-                newRow["qSpywareMasterId"] = masterId;
+                newRow["qItemSpywareMasterId"] = masterId;
+                newRow["qItemSpywareName"] = this.m_clsUtilities.EncryptString(m_Spywarename);
                 // Every stored path is passed through EncryptString, and every reader in this
                 // class calls EncryptString again on read, so the same routine turns a value in
                 // both directions.
-                newRow["qOldPath"] = this.m_clsUtilities.EncryptString(m_quarantineZipPath);
+                newRow["qItemOrigPath"] = this.m_clsUtilities.EncryptString(m_quarantineZipPath);
 
-                newRow["qNewPath"] = this.m_clsUtilities.EncryptString(m_QItemNewName);
-                newRow["qOrigPath"] = this.m_clsUtilities.EncryptString(m_QRestorePath);
+                newRow["qItemNewPath"] = this.m_clsUtilities.EncryptString(m_QItemNewName);
+                newRow["qItemActualLocation"] = this.m_clsUtilities.EncryptString(m_QRestorePath);
                 newRow["qItemFoundInArea"] = this.m_clsUtilities.EncryptString(m_FoundType.ToString());
+                newRow["qItemDiscoveredOn"] = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                 this.m_sqliteClass.oDsUpdate.Tables[0].Rows.Add(newRow);
 
                 success = true;
@@ -2294,7 +2294,7 @@ namespace ScanEngine.Core
             try
             {
                 //get row id from qspywaremaster table
-                int rid = Convert.ToInt32(row["qSpywareMasterId"]);
+                int rid = Convert.ToInt32(row["qItemSpywareMasterId"]);
                 //get master file name path
                 string actualFileLocation = Path.Combine(this.QuarantineLocation, spywareName + cGlobal.QUARANTINECOMPRESSEDARCHIEVE).ToLower();
 
@@ -2568,7 +2568,7 @@ namespace ScanEngine.Core
                         this.m_sqliteClass.deleteData("DELETE FROM qItemMaster WHERE qItemMasterId=" + ds.Tables[0].Rows[i]["qItemMasterId"]);
 
                         //delete from qspywareMaster if doesnt have more entries to be shown
-                        this.DeleteSpywareFromQMasterIfBlank(Convert.ToInt32(ds.Tables[0].Rows[i]["qSpywareMasterId"]), spywareName);
+                        this.DeleteSpywareFromQMasterIfBlank(Convert.ToInt32(ds.Tables[0].Rows[i]["qItemSpywareMasterId"]), spywareName);
                     }
 
                     //now valid for all delegates
