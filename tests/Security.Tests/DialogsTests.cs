@@ -52,6 +52,8 @@ namespace Security.Tests
         /// <summary>The tray nags' show-again choices: unset (shown) at the start and put back.</summary>
         private static readonly string[] NAG_CHOICES = { HiddenStrings.Get(1678354426 ^ 1679691564), HiddenStrings.Get(-2096884639 ^ -2095858333),
             "ShowNLNagOne50PercTray", cRegistrySettingsKeyNames.StopResultRosterNag };
+        /// <summary>The install type the installer leaves in the user key: 0 (a regular install) at the start, put back.</summary>
+        private static readonly string SETUP_TYPE = HiddenStrings.Get(1068389989 ^ 1069150337);
         private readonly Dictionary<string, object> m_OldValues = new Dictionary<string, object>();
 
         /// <summary>
@@ -71,9 +73,9 @@ namespace Security.Tests
         {
             m_Server = new cStandInServer(m_Root, 8731);
             m_Server.Start();
-            foreach (string sName in NAG_COUNTERS.Concat(NAG_CHOICES))
+            foreach (string sName in NAG_COUNTERS.Concat(NAG_CHOICES).Append(SETUP_TYPE))
                 m_OldValues[sName] = cGlobal.ReadUserAppdataRegistryValue(sName);
-            foreach (string sName in NAG_COUNTERS)
+            foreach (string sName in NAG_COUNTERS.Append(SETUP_TYPE))
                 cGlobal.SetUserAppdataRegistryValue(sName, "0", RegistryValueKind.String);
             using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(cGlobal.GetAppRegKeyPath()))
                 foreach (string sName in NAG_CHOICES)
@@ -88,20 +90,18 @@ namespace Security.Tests
         }
 
         /// <summary>
-        /// A main form closed to the tray (which starts its tray-nag timer) of an install of type
-        /// eSetup, put back after.
+        /// A main form started as Program.Main starts it on an install of the type nSetupType the
+        /// installer left in the user key, closed to the tray (which starts its tray-nag timer).
         /// </summary>
-        private static void InTray(frmMain oMain, cEnums.eSetupType eSetup, Action oBody)
+        private static void InTray(int nSetupType, Action<frmMain> oBody)
         {
-            cEnums.eSetupType eOld = cGlobal.setupType;
-            cGlobal.setupType = eSetup;
-            try
+            cGlobal.SetUserAppdataRegistryValue(SETUP_TYPE, nSetupType.ToString(), RegistryValueKind.String);
+            WithMain(oMain =>
             {
                 oMain.Close();
                 Assert.True(oMain.minimizedToTray && Field<System.Timers.Timer>(oMain, "timerTask4").Enabled);
-                oBody();
-            }
-            finally { cGlobal.setupType = eOld; }
+                oBody(oMain);
+            });
         }
 
         /// <summary>
@@ -443,7 +443,7 @@ namespace Security.Tests
         [Fact]
         public void TrayTimerShowsTheNoInfectionPopUpsInTurnAndTheirButtonsAct()
         {
-            WithMain(oMain => InTray(oMain, cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER, () =>
+            InTray(6, oMain =>
             {
                 // Unregistered, launched from a silent nag, no scans remaining: each tick shows the
                 // next no-infection pop-up.
@@ -468,13 +468,13 @@ namespace Security.Tests
                 })));
                 Assert.Equal(0, cGlobal.ReadUserAppdataRegistryValue("ShowNLNagOne50PercTray"));
                 Assert.False(cGlobal.cRegDetails.IsRegistered);
-            }));
+            });
         }
 
         [Fact]
         public void NeverShowOnATrayPopUpTurnsTheTrayTimerToTheExitNagWhoseCloseButtonExits()
         {
-            WithMain(oMain => InTray(oMain, cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER, () =>
+            InTray(6, oMain =>
             {
                 oMain.COMMAND_LINE_PARAM = new List<string> { "/scanfromsilentnag" };
                 TrayTimerTick(oMain, f =>
@@ -507,37 +507,34 @@ namespace Security.Tests
                     Assert.True(oMain.IsDisposed);
                 }
                 finally { cGlobal.bExitOnClose = false; }
-            }));
+            });
         }
 
         [Fact]
         public void TrayTimerShowsTheTrialNagsWhileScansRemain()
         {
-            WithMain(oMain =>
+            cGlobal.SetUserAppdataRegistryValue(cRegistrySettingsKeyNames.SCANSREMAINING, "2", RegistryValueKind.String);
+            // A regular install: the result roaster while the three-time counter is below 3
+            // (this tick makes it 3), then the reminder offer.
+            cGlobal.SetUserAppdataRegistryValue(NAG_COUNTERS[2], "2", RegistryValueKind.String);
+            InTray(0, oMain =>
             {
-                cGlobal.SetUserAppdataRegistryValue(cRegistrySettingsKeyNames.SCANSREMAINING, "2", RegistryValueKind.String);
-                // A regular install: the result roaster while the three-time counter is below 3
-                // (this tick makes it 3), then the reminder offer.
-                cGlobal.SetUserAppdataRegistryValue(NAG_COUNTERS[2], "2", RegistryValueKind.String);
-                InTray(oMain, cEnums.eSetupType.REGULAR_INSTALL, () =>
-                {
-                    Assert.IsType<frmResultRoaster>(Assert.Single(TrayTimerTick(oMain, f => ((frmResultRoaster)f).chkDontAskAgain.Checked = true)));
-                    Assert.Equal(0, cGlobal.ReadUserAppdataRegistryValue(cRegistrySettingsKeyNames.StopResultRosterNag));
-                    Assert.IsType<frmResultNag>(Assert.Single(TrayTimerTick(oMain)));
-                });
+                Assert.IsType<frmResultRoaster>(Assert.Single(TrayTimerTick(oMain, f => ((frmResultRoaster)f).chkDontAskAgain.Checked = true)));
+                Assert.Equal(0, cGlobal.ReadUserAppdataRegistryValue(cRegistrySettingsKeyNames.StopResultRosterNag));
+                Assert.IsType<frmResultNag>(Assert.Single(TrayTimerTick(oMain)));
+            });
 
-                // An NL install: the with-infection pop-up, until never show again.
-                cGlobal.SetUserAppdataRegistryValue(NAG_COUNTERS[2], "0", RegistryValueKind.String);
-                InTray(oMain, cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER, () =>
+            // An NL install: the with-infection pop-up, until never show again.
+            cGlobal.SetUserAppdataRegistryValue(NAG_COUNTERS[2], "0", RegistryValueKind.String);
+            InTray(6, oMain =>
+            {
+                frmNLWithInfection_Tray oPopUp = Assert.IsType<frmNLWithInfection_Tray>(Assert.Single(TrayTimerTick(oMain, f =>
                 {
-                    frmNLWithInfection_Tray oPopUp = Assert.IsType<frmNLWithInfection_Tray>(Assert.Single(TrayTimerTick(oMain, f =>
-                    {
-                        ((frmNLWithInfection_Tray)f).chkDontAskAgain(true);
-                        ((frmNLWithInfection_Tray)f).CloseFrm();
-                    })));
-                    Assert.False(oPopUp.ShowResults);
-                    Assert.False(cGlobal.cUserExperienceSettings.IsShown_NLInfection_Tray_Nag);
-                });
+                    ((frmNLWithInfection_Tray)f).chkDontAskAgain(true);
+                    ((frmNLWithInfection_Tray)f).CloseFrm();
+                })));
+                Assert.False(oPopUp.ShowResults);
+                Assert.False(cGlobal.cUserExperienceSettings.IsShown_NLInfection_Tray_Nag);
                 Assert.False(cGlobal.cRegDetails.IsRegistered);
             });
         }

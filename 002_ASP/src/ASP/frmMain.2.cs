@@ -50,6 +50,7 @@ namespace ASP
             try
             {
                 InitializeComponent();
+                cGlobal.uKEqhQakG7.GetSetupType();
 
                 // Both nag flags are reset together only when they hold exactly 7 and 1. Any other
                 // combination is left as it is.
