@@ -104,15 +104,20 @@ namespace Security.Tests
             string sPrefs = Path.Combine(Directory.CreateDirectory(Path.Combine(m_Dir, "Google", "Chrome", "User Data", "Default", "Extensions", "ext")).FullName, "Preferences");
             const string PREFS = "{\"extensions\":{\"proxy\":{\"hosts\":[\"<all_urls>\"]},\"manifest_version\":{\"version\":{\"state\":STATE}}}}";
             File.WriteAllText(sPrefs, PREFS.Replace("STATE", "1"));
+            // Opera installed for the user (its launcher under the local application data), its add-on on.
+            const string OPERA_ADDON = "cjpalhdlnbpafiamejdnhcphjbkeiagm";
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(m_Dir, "Programs", "Opera")).FullName, "launcher.exe"), "");
+            string sOpera = Directory.CreateDirectory(Path.Combine(m_Dir, "Opera Software", "Opera Stable", "Extensions", OPERA_ADDON)).Parent.Parent.FullName;
+            File.WriteAllText(Path.Combine(sOpera, "Preferences"), "{\"extensions\":{\"settings\":{\"" + OPERA_ADDON + "\":{\"state\":1}}}}");
             OnMainForm(oMain =>
             {
                 ucWebProtection oWeb = oMain.oWebProtection;
                 // The screen lists the add-ons as it loads (its Load handler; the window is not shown here).
                 oWeb.InitControl();
-                Assert.Equal(new[] { "Enable", "Not Installed" }, States(oWeb));
+                Assert.Equal(new[] { "Enable", "Enable" }, States(oWeb));
                 File.WriteAllText(sPrefs, PREFS.Replace("STATE", "0"));
                 Click(Field<Control>(oWeb, "btnRefresh"));
-                Assert.Equal(new[] { "Disable", "Not Installed" }, States(oWeb));
+                Assert.Equal(new[] { "Disable", "Enable" }, States(oWeb));
                 Assert.Equal(1, cGlobal.nExtensionsNeeded);
                 // The permission link shows the steps that turn the add-on on.
                 DataGridView oGrid = Field<DataGridView>(oWeb, "DGVextensionList");

@@ -826,7 +826,7 @@ namespace ASP.UserControls
 				}
 				if (!flag)
 				{
-					OperaEXEPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "\\Programs\\Opera\\launcher.exe");
+					OperaEXEPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData), "Programs\\Opera\\launcher.exe");
 					if (System.IO.File.Exists(OperaEXEPath))
 					{
 						flag = true;
