@@ -20,10 +20,9 @@ namespace Security.Tests
         private const string SETUP_MARKER = "Test Setup Marker";
         private readonly string m_Dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sec-scan-" + Guid.NewGuid().ToString("N"))).FullName;
         private readonly string m_DbDir = new CUtils().GetDatabasePath();
-        private readonly string m_DbFile;
+        internal readonly string m_DbFile;
         private readonly string m_QuarantineDb = Path.Combine(new CUtils().getAppDataApplicationPath(), "Quarantine.db");
         private readonly bool m_bHadQuarantineDb;
-        private cSQliteFunction m_Db;
 
         public ScanEngineTests()
         {
@@ -35,16 +34,12 @@ namespace Security.Tests
                 File.Delete(m_DbFile);
             }
             DropCaches();
-            // The database as ExtractDatabase leaves it: one file with a table per signature type.
-            m_Db = new cSQliteFunction();
-            m_Db.CreateConnection(m_DbDir, Path.GetFileName(m_DbFile), false, true);
-            foreach (cEnums.eDbType eType in new[] { cEnums.eDbType.Md5, cEnums.eDbType.FilePaths, cEnums.eDbType.FileSignature,
-                cEnums.eDbType.Folders, cEnums.eDbType.Cookies, cEnums.eDbType.Registry, cEnums.eDbType.FilePathFIX,
-                cEnums.eDbType.DigSign, cEnums.eDbType.SetupSign, cEnums.eDbType.StrSetupSign })
-                m_Db.deleteData("CREATE TABLE [" + eType + "] (spyware_Id INTEGER, value_1)");
-            AddSignature(cEnums.eDbType.StrSetupSign, 0, SETUP_MARKER);
-            AddSignature(cEnums.eDbType.DigSign, 0, 1);
-            AddSignature(cEnums.eDbType.SetupSign, 0, 1);
+            // The database as ExtractDatabase leaves it: one file with a table per signature type the file scan reads.
+            foreach (cEnums.eDbType eType in new[] { cEnums.eDbType.Md5, cEnums.eDbType.FilePaths, cEnums.eDbType.FileSignature, cEnums.eDbType.Folders })
+                AddSignature(m_DbFile, eType, 0);
+            AddSignature(m_DbFile, cEnums.eDbType.StrSetupSign, 0, SETUP_MARKER);
+            AddSignature(m_DbFile, cEnums.eDbType.DigSign, 0, 1);
+            AddSignature(m_DbFile, cEnums.eDbType.SetupSign, 0, 1);
         }
 
         public void Dispose()
@@ -64,14 +59,22 @@ namespace Security.Tests
                 File.Delete(sCache);
         }
 
-        internal void AddSignature(cEnums.eDbType eType, int nId, object oValue)
+        /// <summary>
+        /// Adds spyware id nId and its values to table eType of sDbFile (made when missing) in the form
+        /// cUpdateInstall merges and the scan reads: KEYVALUE, and VALUE holding 64-bit values as one blob of
+        /// 8 bytes each, or strings through EncryptString joined by commas.
+        /// </summary>
+        internal static void AddSignature(string sDbFile, cEnums.eDbType eType, int nId, params object[] arValues)
         {
-            using (System.Data.SQLite.SQLiteCommand oCmd = new System.Data.SQLite.SQLiteCommand("INSERT INTO [" + eType + "] (spyware_Id, value_1) VALUES (@id, @value)", m_Db.DatabaseConnection))
+            bool bText = arValues.FirstOrDefault() is string;
+            using (System.Data.SQLite.SQLiteConnection oDb = new System.Data.SQLite.SQLiteConnection("Data Source=" + sDbFile))
+            using (System.Data.SQLite.SQLiteCommand oCmd = new System.Data.SQLite.SQLiteCommand("CREATE TABLE IF NOT EXISTS [" + eType + "] (KEYVALUE INTEGER PRIMARY KEY, VALUE "
+                + (bText ? "TEXT" : "BLOB") + "); INSERT INTO [" + eType + "] VALUES (@id, @value)", oDb))
             {
                 oCmd.Parameters.AddWithValue("@id", nId);
-                oCmd.Parameters.AddWithValue("@value", oValue is ulong ? (object)unchecked((long)(ulong)oValue) : oValue);
-                if (m_Db.DatabaseConnection.State != System.Data.ConnectionState.Open)
-                    m_Db.DatabaseConnection.Open();
+                oCmd.Parameters.AddWithValue("@value", bText ? (object)string.Join(",", arValues.Select(x => new CUtils().EncryptString((string)x)))
+                    : arValues.SelectMany(x => BitConverter.GetBytes(Convert.ToUInt64(x))).ToArray());
+                oDb.Open();
                 oCmd.ExecuteNonQuery();
             }
         }
@@ -97,9 +100,9 @@ namespace Security.Tests
             File.WriteAllBytes(sPe, arPe);
             File.WriteAllText(sByPath, "dropped");
             File.WriteAllText(sClean, "clean");
-            AddSignature(cEnums.eDbType.Md5, 1, ScanDll.Crc64.Compute(0, MD5.Create().ComputeHash(arSetup)));
-            AddSignature(cEnums.eDbType.FileSignature, 2, ScanDll.Crc64.Compute(0, arPe.Skip(0x200).Take(256).ToArray()));
-            AddSignature(cEnums.eDbType.FilePaths, 3, PathSignature(sByPath));
+            AddSignature(m_DbFile, cEnums.eDbType.Md5, 1, ScanDll.Crc64.Compute(0, MD5.Create().ComputeHash(arSetup)));
+            AddSignature(m_DbFile, cEnums.eDbType.FileSignature, 2, ScanDll.Crc64.Compute(0, arPe.Skip(0x200).Take(256).ToArray()));
+            AddSignature(m_DbFile, cEnums.eDbType.FilePaths, 3, PathSignature(sByPath));
             return new[] { sSetup, sPe, sByPath, sClean };
         }
 
@@ -107,7 +110,7 @@ namespace Security.Tests
         /// What ucScanner.StartScan does for a custom scan of one folder: the flags and paths
         /// InitializeScanParams sets, then ExtractDatabase, LoadPrerequisites and InitializeScan.
         /// </summary>
-        private static void Scan(cScanEngine oEngine, params string[] arPaths)
+        internal static void Scan(cScanEngine oEngine, params string[] arPaths)
         {
             oEngine.ScanType = cEnums.eScanType.CustomScan;
             oEngine.AllowScanFileSystem = true;

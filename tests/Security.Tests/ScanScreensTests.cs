@@ -208,18 +208,12 @@ namespace Security.Tests
             Array.ForEach(Directory.GetFiles(Path.GetDirectoryName(sDbFile), "*.cache"), File.Delete);
             try
             {
-                using (SQLiteConnection oDb = new SQLiteConnection("Data Source=" + sDbFile))
-                {
-                    oDb.Open();
-                    string sPath = sFound.ToLower();
-                    new cFileCacheManager().ValidateFilePath(ref sPath);
-                    foreach (cEnums.eDbType eType in new[] { cEnums.eDbType.Md5, cEnums.eDbType.FilePaths, cEnums.eDbType.FileSignature, cEnums.eDbType.Folders, cEnums.eDbType.Cookies,
-                        cEnums.eDbType.Registry, cEnums.eDbType.FilePathFIX, cEnums.eDbType.DigSign, cEnums.eDbType.SetupSign, cEnums.eDbType.StrSetupSign })
-                        new SQLiteCommand("CREATE TABLE [" + eType + "] (spyware_Id INTEGER, value_1)", oDb).ExecuteNonQuery();
-                    SQLiteCommand oAdd = new SQLiteCommand("INSERT INTO [FilePaths] VALUES (3, @v); INSERT INTO [StrSetupSign] VALUES (0, 'marker'); INSERT INTO [DigSign] VALUES (0, 1); INSERT INTO [SetupSign] VALUES (0, 1)", oDb);
-                    oAdd.Parameters.AddWithValue("@v", unchecked((long)Crc64New.Compute(0, System.Text.Encoding.Default.GetBytes(sPath))));
-                    oAdd.ExecuteNonQuery();
-                }
+                foreach (cEnums.eDbType eType in new[] { cEnums.eDbType.Md5, cEnums.eDbType.FileSignature, cEnums.eDbType.Folders })
+                    ScanEngineTests.AddSignature(sDbFile, eType, 0);
+                ScanEngineTests.AddSignature(sDbFile, cEnums.eDbType.FilePaths, 3, ScanEngineTests.PathSignature(sFound));
+                ScanEngineTests.AddSignature(sDbFile, cEnums.eDbType.StrSetupSign, 0, "marker");
+                ScanEngineTests.AddSignature(sDbFile, cEnums.eDbType.DigSign, 0, 1);
+                ScanEngineTests.AddSignature(sDbFile, cEnums.eDbType.SetupSign, 0, 1);
                 WithMain(oMain =>
                 {
                     cScanEngine oEngine = oMain.oScannerUI.oScanEngine;

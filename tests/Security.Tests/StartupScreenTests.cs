@@ -110,7 +110,7 @@ namespace Security.Tests
             m_Items.MakeLogonTask();
             // A signature database (ScanEngineTests' own) that knows the items' file by its path.
             ScanEngineTests oDb = new ScanEngineTests();
-            oDb.AddSignature(cEnums.eDbType.FilePaths, 3, ScanEngineTests.PathSignature(m_Items.m_Exe));
+            ScanEngineTests.AddSignature(oDb.m_DbFile, cEnums.eDbType.FilePaths, 3, ScanEngineTests.PathSignature(m_Items.m_Exe));
             uint nDbVersion = cGlobal.DATABASE_VERSION;
             string sLog = Path.Combine(new CUtils().getUserAppDataLogPath(), cSMGlobal.XMLLogFileName);
             bool bHadLog = File.Exists(sLog);

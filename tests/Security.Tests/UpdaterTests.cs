@@ -93,9 +93,8 @@ namespace Security.Tests
             cSQliteFunction oDb = new cSQliteFunction();
             oDb.CreateConnection(Path.GetDirectoryName(sFile), Path.GetFileName(sFile), false, true);
             oDb.deleteData("CREATE TABLE SpywareMaster (ID INTEGER PRIMARY KEY, DBVERSION INTEGER, TYPE INTEGER, KEYVALUE INTEGER, VALUE TEXT)");
-            oDb.deleteData("CREATE TABLE FileSignature (KEYVALUE INTEGER PRIMARY KEY, VALUE BLOB)");
             oDb.deleteData("CREATE TABLE tblDbVersion (dbVersion INTEGER, dbDate TEXT)");
-            Run(oDb, "INSERT INTO FileSignature (KEYVALUE, VALUE) VALUES (7, @p0)", BitConverter.GetBytes(nHash));
+            ScanEngineTests.AddSignature(sFile, cEnums.eDbType.FileSignature, 7, nHash);
             Run(oDb, "INSERT INTO SpywareMaster VALUES (@p0, @p0, 1, @p1, @p2)", nVersion, 100 + nVersion, "spy" + nVersion);
             Run(oDb, "INSERT INTO tblDbVersion VALUES (@p0, @p1)", nVersion, "2024-01-0" + nVersion);
             return oDb;

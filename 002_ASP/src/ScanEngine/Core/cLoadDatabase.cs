@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using ScanEngine.Data;
+using ScanEngine.Updator;
 using ScanEngine.Utils;
 
 namespace ScanEngine.Core
@@ -37,7 +38,8 @@ namespace ScanEngine.Core
         }
 
         /// <summary>
-        /// Reads table [eDbType] (spyware_Id, value_1) and groups the values by spyware id.
+        /// Reads table [eDbType] in the updater's form (KEYVALUE, VALUE; see cUpdateInstall) and groups
+        /// each row's values, decoded as the updater decodes them, by spyware id.
         /// Returns false when the table cannot be read.
         /// </summary>
         public bool LoadData<T>(ref ICollection<cMalwareInfo<T>> oCollection, cEnums.eDbType eDbType)
@@ -45,7 +47,7 @@ namespace ScanEngine.Core
             try
             {
                 oSQliteFunction.CreateConnection(DatabasePath, EnumUtils.DBFileNameValueOf(eDbType), true, false);
-                DataSet dsData = oSQliteFunction.SelectData("select spyware_Id, value_1 from [" + eDbType.ToString() + "]");
+                DataSet dsData = oSQliteFunction.SelectData("select KEYVALUE, VALUE from [" + eDbType.ToString() + "]");
                 if (dsData.Tables.Count == 0)
                 {
                     return false;
@@ -58,7 +60,7 @@ namespace ScanEngine.Core
                     {
                         dGroups.Add(nId, new HashSet<T>());
                     }
-                    dGroups[nId].Add(ToValue<T>(oRow[1]));
+                    dGroups[nId].UnionWith(typeof(T) == typeof(string) ? cUpdateInstall.StringToList<T>(Convert.ToString(oRow[1])) : cUpdateInstall.GenByteArrayToList<T>((byte[])oRow[1]));
                 }
                 dsData.Dispose();
                 oCollection = dGroups.Select(x => new cMalwareInfo<T>(x.Key, x.Value)).ToList();
@@ -69,18 +71,6 @@ namespace ScanEngine.Core
                 oUtil.WriteToFile(string.Format("LoadData({0}) : {1}", eDbType, ex.Message));
                 return false;
             }
-        }
-
-        /// <summary>
-        /// 64-bit signatures are stored as signed integers by SQLite, so they are read back bit for bit.
-        /// </summary>
-        private static T ToValue<T>(object oValue)
-        {
-            if (typeof(T) == typeof(ulong))
-            {
-                return (T)(object)unchecked((ulong)Convert.ToInt64(oValue));
-            }
-            return (T)Convert.ChangeType(oValue, typeof(T));
         }
 
         /// <summary>

@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using ScanEngine.Core;
 using ScanEngine.Data;
+using ScanEngine.Updator;
 
 namespace ScanEngine.WhiteList
 {
@@ -20,21 +22,21 @@ namespace ScanEngine.WhiteList
             cSQliteFunction oSQliteFunction = new cSQliteFunction();
             oSQliteFunction.CreateConnection(cGlobal.sWhiteListDBFilePath);
             HashSet<ulong> oKeys = new HashSet<ulong>();
-            DataSet dsKeys = oSQliteFunction.SelectData("select value_1 from [" + cEnums.eDbType.SafeDigSign.ToString() + "]");
+            DataSet dsKeys = oSQliteFunction.SelectData("select VALUE from [" + cEnums.eDbType.SafeDigSign.ToString() + "]");
             if (dsKeys.Tables.Count > 0)
             {
                 foreach (DataRow oRow in dsKeys.Tables[0].Rows)
                 {
-                    oKeys.Add(unchecked((ulong)Convert.ToInt64(oRow[0])));
+                    oKeys.UnionWith(cUpdateInstall.ByteArrayToList((byte[])oRow[0]));
                 }
             }
             List<string> lsSafe = new List<string>();
-            DataSet dsSafe = oSQliteFunction.SelectData("select value_1 from [" + cEnums.eDbType.AddonSafelist.ToString() + "]");
+            DataSet dsSafe = oSQliteFunction.SelectData("select VALUE from [" + cEnums.eDbType.AddonSafelist.ToString() + "]");
             if (dsSafe.Tables.Count > 0)
             {
                 foreach (DataRow oRow in dsSafe.Tables[0].Rows)
                 {
-                    lsSafe.Add(Convert.ToString(oRow[0]).ToLower());
+                    lsSafe.AddRange(cUpdateInstall.StringToList<string>(Convert.ToString(oRow[0])).Select(x => x.ToLower()));
                 }
             }
             oProductWhiteList = oKeys;
