@@ -45,7 +45,8 @@ namespace Security.Tests
                 File.Copy(m_DbFile, m_DbFile + ".keep", true);
                 File.Delete(m_DbFile);
             }
-            // The signature database before the update: version 1, one file signature under key 7.
+            // The signature database before the update (no scan has cached it): version 1, one file signature under key 7.
+            Array.ForEach(Directory.GetFiles(cGlobal.DatabasePath, "*.cache"), File.Delete);
             MakeDb(m_DbFile, 1, 0x11);
             cGlobal.UPDATE_URL_TRY_COUNT = 1;
             cGlobal.INI_REFETCH_INTERVAL = 0;
@@ -59,6 +60,7 @@ namespace Security.Tests
             m_Server.Stop();
             SQLiteConnection.ClearAllPools();
             File.Delete(m_DbFile);
+            Array.ForEach(Directory.GetFiles(cGlobal.DatabasePath, "*.cache"), File.Delete);
             if (File.Exists(m_DbFile + ".keep"))
                 File.Move(m_DbFile + ".keep", m_DbFile);
             cGlobal.UPDATE_URL_TRY_COUNT = m_nTryCount;
@@ -194,6 +196,37 @@ namespace Security.Tests
             Assert.Equal(new ulong[] { 0x11, 0xAABB }, cUpdateInstall.ByteArrayToList(arHashes));
             // The archive and what it held are removed with the download folder.
             Assert.False(File.Exists(oUpdator.LsUpdates[0].LocalDownloadPath));
+        }
+
+        [Fact]
+        public void UpdateAddsAPeSignatureThatTheNextScanReports()
+        {
+            // A PE file in a folder; the database also holds the other tables the file scan reads.
+            string sDir = Directory.CreateDirectory(Path.Combine(m_Root, "scan")).FullName, sPe = Path.Combine(sDir, "tool.exe");
+            byte[] arPe = ScanDllTests.MakePe(new string('\x55', 300) + "entry");
+            File.WriteAllBytes(sPe, arPe);
+            foreach (cEnums.eDbType eType in new[] { cEnums.eDbType.Md5, cEnums.eDbType.FilePaths, cEnums.eDbType.Folders })
+                ScanEngineTests.AddSignature(m_DbFile, eType, 0);
+            List<cFoundItems> Scan()
+            {
+                cScanEngine oEngine = new cScanEngine();
+                List<cFoundItems> lsFound = new List<cFoundItems>();
+                oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
+                ScanEngineTests.Scan(oEngine, sDir);
+                return lsFound;
+            }
+            Assert.Empty(Scan());
+            // The update lists the file's PE signature under a new spyware id.
+            string sDbf = Path.Combine(Directory.CreateDirectory(Path.Combine(m_Root, "build")).FullName, "inc2.dbf");
+            MakeDb(sDbf, 2, 0xAABB);
+            ScanEngineTests.AddSignature(sDbf, cEnums.eDbType.FileSignature, 8, ScanDll.Crc64.Compute(0, arPe.Skip(0x200).Take(256).ToArray()));
+            WriteIni("2", "inc2.zip", Publish(sDbf, "inc2.zip"));
+            m_Server.Start();
+            cUpdator oUpdator = new cUpdator();
+            Assert.Equal(cEnums.eUpdateStatus.NewUpdateAvailable, oUpdator.CheckForUpdate());
+            Assert.True(oUpdator.StartDownloadUpdates());
+
+            Assert.Equal(sPe.ToLower(), Assert.Single(Scan()).Value_1);
         }
 
         [Fact]
