@@ -118,7 +118,8 @@ namespace ScanEngine
         public static string sWhiteListDBFilePath => Path.Combine(DatabasePath, "SafeDB.db");
         public static string sYaraScanPathsIniPath => Path.Combine(AppDataPath, "YaraScanPaths.ini");
         public static string YARA_INI_PATH => sYaraScanPathsIniPath;
-        public static string SPYWARE_PARAMETERS_SQL_LOCAL_FOLDER => Path.Combine(AppDataPath, "Parameters");
+        /// <summary>Folder of the serialized signature files (cSerializer keeps them beside the databases).</summary>
+        public static string SPYWARE_PARAMETERS_SQL_LOCAL_FOLDER => DatabasePath;
         public static string QVhFoRfE9O => SPYWARE_PARAMETERS_SQL_LOCAL_FOLDER;
         public static string UTILITY_SCAN_RESULTS_DIR => new CUtils().getUserAppDataLogPath();
         public static string DB_UPDATE_FILE_PATH => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DatabaseUpdate.exe");

@@ -591,17 +591,14 @@ namespace ScanEngine.Updator
 
         /// <summary>
         /// Records the installed database's date and makes the next update check ask from the new version.
-        /// The scan's signature caches are made again from the installed tables, so the next scan reads
-        /// them (a cache whose table can't be read is kept as it was).
+        /// The scan's signature caches are made again from the installed tables (SerializeAllDatabases),
+        /// so the next scan reads them.
         /// </summary>
         private bool UpdateDatabaseInfo()
         {
             cGlobal.DATABASE_DATE = dbVersionDate;
             updateParams = oUtils.GetUpdateParamsBasic(applicationId, productName, currentUpdateVersion);
-            foreach (cEnums.eDbType eDbType in new[] { cEnums.eDbType.Md5, cEnums.eDbType.FilePaths, cEnums.eDbType.FileSignature, cEnums.eDbType.Folders, cEnums.eDbType.DigSign, cEnums.eDbType.SetupSign })
-                oSerializer.SerializeDataFromDB<ulong>(eDbType);
-            foreach (cEnums.eDbType eDbType in new[] { cEnums.eDbType.Cookies, cEnums.eDbType.Registry, cEnums.eDbType.StrSetupSign, cEnums.eDbType.FilePathFIX })
-                oSerializer.SerializeDataFromDB<string>(eDbType);
+            SerializeAllDatabases();
             return true;
         }
 
