@@ -150,6 +150,35 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void CustomScanOfFilesFindsOneByATaggedYaraRule()
+        {
+            string sHit = Path.Combine(m_Dir, "hit.txt"), sOther = Path.Combine(m_Dir, "other.txt");
+            File.WriteAllText(sHit, "xx yara test marker xx");
+            File.WriteAllText(sOther, "clean");
+            // The rules file as LoadYaraRulesFromBlob reads it: Base64 of the rules encrypted with AES
+            // (the key in cGlobal reversed, a zero IV).
+            byte[] arRules = Encoding.UTF8.GetBytes("rule marker_rule : adware demo { strings: $a = \"yara test marker\" condition: $a }");
+            using (ICryptoTransform oAes = Aes.Create().CreateEncryptor(Encoding.UTF8.GetBytes(new cScanEngine().Reverse(ScanEngine.cGlobal.sYaraDecryptionKey)), new byte[16]))
+                File.WriteAllText(ScanEngine.cGlobal.sYaraRulesFilePath, Convert.ToBase64String(oAes.TransformFinalBlock(arRules, 0, arRules.Length)));
+            cScanEngine oEngine = new cScanEngine();
+            List<cFoundItems> lsFound = new List<cFoundItems>();
+            oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
+            try
+            {
+                Scan(oEngine, sHit, sOther);
+            }
+            finally
+            {
+                File.Delete(ScanEngine.cGlobal.sYaraRulesFilePath);
+            }
+
+            cFoundItems oFound = Assert.Single(lsFound);
+            Assert.Equal(sHit.ToLower(), oFound.Value_1);
+            Assert.Equal(cEnums.eDbType.YARARuleSet, oFound.FoundType);
+            Assert.StartsWith("adware", oFound.SpywareName);
+        }
+
+        [Fact]
         public void LoadResultsGroupsFoundItemsBySpywareName()
         {
             string[] arFiles = MakeInfectedFolder(Path.Combine(m_Dir, "scan"));

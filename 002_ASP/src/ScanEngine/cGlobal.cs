@@ -560,7 +560,8 @@ namespace ScanEngine
         public static bool bIsProgressOn;
         public static bool bIsUpdateAutomaticlly;
         public static bool bIsWindows7SP1OrAbove = Environment.OSVersion.Platform != PlatformID.Win32NT || Environment.OSVersion.Version >= new Version(6, 1, 7601);
-        public static bool bIsYARADLLLoaded;
+        // The YARA binding (libyaraNET in Stubs.dll, over libyara9) ships with the program, so scans take the YARA path.
+        public static bool bIsYARADLLLoaded = true;
         public static bool bNewLanguageDetected;
         public static bool bPowerSaving;
         public static bool bShowPowerSaving;
