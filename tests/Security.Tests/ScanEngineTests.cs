@@ -53,9 +53,10 @@ namespace Security.Tests
             Directory.Delete(m_Dir, true);
         }
 
-        private void DropCaches()
+        /// <summary>The scan's signature caches, so that the next scan reads the database.</summary>
+        internal static void DropCaches()
         {
-            foreach (string sCache in Directory.GetFiles(m_DbDir, "*.cache"))
+            foreach (string sCache in Directory.GetFiles(new CUtils().GetDatabasePath(), "*.cache"))
                 File.Delete(sCache);
         }
 
@@ -108,10 +109,13 @@ namespace Security.Tests
 
         /// <summary>
         /// What ucScanner.StartScan does for a custom scan of one folder: the flags and paths
-        /// InitializeScanParams sets, then ExtractDatabase, LoadPrerequisites and InitializeScan.
+        /// InitializeScanParams sets, then ExtractDatabase, LoadPrerequisites and InitializeScan; returns the
+        /// items the engine reports found.
         /// </summary>
-        internal static void Scan(cScanEngine oEngine, params string[] arPaths)
+        internal static List<cFoundItems> Scan(cScanEngine oEngine, params string[] arPaths)
         {
+            List<cFoundItems> lsFound = new List<cFoundItems>();
+            oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
             oEngine.ScanType = cEnums.eScanType.CustomScan;
             oEngine.AllowScanFileSystem = true;
             oEngine.AllowScanRegistry = false;
@@ -124,6 +128,7 @@ namespace Security.Tests
             Assert.True(oEngine.ExtractDatabase());
             Assert.True(oEngine.LoadPrerequisites());
             Assert.True(oEngine.InitializeScan());
+            return lsFound;
         }
 
         [Fact]
@@ -131,14 +136,12 @@ namespace Security.Tests
         {
             string[] arFiles = MakeInfectedFolder(Path.Combine(m_Dir, "scan"));
             cScanEngine oEngine = new cScanEngine();
-            List<cFoundItems> lsFound = new List<cFoundItems>();
             int nProgress = 0;
             bool bFinished = false;
-            oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
             oEngine.oShowScanProgressEvent += oArgs => nProgress++;
             oEngine.oShowScanFinishedEvent += b => bFinished = b;
 
-            Scan(oEngine, Path.Combine(m_Dir, "scan"));
+            List<cFoundItems> lsFound = Scan(oEngine, Path.Combine(m_Dir, "scan"));
 
             Assert.True(bFinished);
             Assert.True(nProgress > 0);
@@ -160,12 +163,10 @@ namespace Security.Tests
             byte[] arRules = Encoding.UTF8.GetBytes("rule marker_rule : adware demo { strings: $a = \"yara test marker\" condition: $a }");
             using (ICryptoTransform oAes = Aes.Create().CreateEncryptor(Encoding.UTF8.GetBytes(new cScanEngine().Reverse(ScanEngine.cGlobal.sYaraDecryptionKey)), new byte[16]))
                 File.WriteAllText(ScanEngine.cGlobal.sYaraRulesFilePath, Convert.ToBase64String(oAes.TransformFinalBlock(arRules, 0, arRules.Length)));
-            cScanEngine oEngine = new cScanEngine();
-            List<cFoundItems> lsFound = new List<cFoundItems>();
-            oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
+            List<cFoundItems> lsFound;
             try
             {
-                Scan(oEngine, sHit, sOther);
+                lsFound = Scan(new cScanEngine(), sHit, sOther);
             }
             finally
             {
@@ -240,11 +241,7 @@ namespace Security.Tests
             string sZip = Path.Combine(m_Dir, "scan", "bundle.zip");
             Type.GetType("System.IO.Compression.ZipFile, System.IO.Compression.FileSystem, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b77a5c561934e089")
                 .GetMethod("CreateFromDirectory", new[] { typeof(string), typeof(string) }).Invoke(null, new object[] { Path.Combine(m_Dir, "zip"), sZip });
-            cScanEngine oEngine = new cScanEngine();
-            List<cFoundItems> lsFound = new List<cFoundItems>();
-            oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
-
-            Scan(oEngine, Path.Combine(m_Dir, "scan"));
+            List<cFoundItems> lsFound = Scan(new cScanEngine(), Path.Combine(m_Dir, "scan"));
 
             cFoundItems oFound = Assert.Single(lsFound);
             Assert.Equal(sZip.ToLower(), oFound.Value_1);
@@ -259,10 +256,7 @@ namespace Security.Tests
             ScanEngine.cGlobal.nMaxFileSizeToScan = 0x100;
             try
             {
-                cScanEngine oEngine = new cScanEngine();
-                List<cFoundItems> lsFound = new List<cFoundItems>();
-                oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
-                Scan(oEngine, Path.Combine(m_Dir, "scan"));
+                List<cFoundItems> lsFound = Scan(new cScanEngine(), Path.Combine(m_Dir, "scan"));
 
                 // The limit goes to ScanDll, which reads no further for setup strings: the setup file
                 // is no longer identified by its MD5, while the signature and path lookups still run.

@@ -205,7 +205,7 @@ namespace Security.Tests
             File.WriteAllText(sFound, "dropped");
             if (File.Exists(sDbFile))
                 File.Move(sDbFile, sDbFile + ".keep");
-            Array.ForEach(Directory.GetFiles(Path.GetDirectoryName(sDbFile), "*.cache"), File.Delete);
+            ScanEngineTests.DropCaches();
             try
             {
                 foreach (cEnums.eDbType eType in new[] { cEnums.eDbType.Md5, cEnums.eDbType.FileSignature, cEnums.eDbType.Folders })

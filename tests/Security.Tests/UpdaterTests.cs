@@ -46,7 +46,7 @@ namespace Security.Tests
                 File.Delete(m_DbFile);
             }
             // The signature database before the update (no scan has cached it): version 1, one file signature under key 7.
-            Array.ForEach(Directory.GetFiles(cGlobal.DatabasePath, "*.cache"), File.Delete);
+            ScanEngineTests.DropCaches();
             MakeDb(m_DbFile, 1, 0x11);
             cGlobal.UPDATE_URL_TRY_COUNT = 1;
             cGlobal.INI_REFETCH_INTERVAL = 0;
@@ -60,7 +60,7 @@ namespace Security.Tests
             m_Server.Stop();
             SQLiteConnection.ClearAllPools();
             File.Delete(m_DbFile);
-            Array.ForEach(Directory.GetFiles(cGlobal.DatabasePath, "*.cache"), File.Delete);
+            ScanEngineTests.DropCaches();
             if (File.Exists(m_DbFile + ".keep"))
                 File.Move(m_DbFile + ".keep", m_DbFile);
             cGlobal.UPDATE_URL_TRY_COUNT = m_nTryCount;
@@ -207,15 +207,7 @@ namespace Security.Tests
             File.WriteAllBytes(sPe, arPe);
             foreach (cEnums.eDbType eType in new[] { cEnums.eDbType.Md5, cEnums.eDbType.FilePaths, cEnums.eDbType.Folders })
                 ScanEngineTests.AddSignature(m_DbFile, eType, 0);
-            List<cFoundItems> Scan()
-            {
-                cScanEngine oEngine = new cScanEngine();
-                List<cFoundItems> lsFound = new List<cFoundItems>();
-                oEngine.oFileFoundEventArgs += (int n, ref cFoundItems oItem, ulong key) => lsFound.Add(oItem);
-                ScanEngineTests.Scan(oEngine, sDir);
-                return lsFound;
-            }
-            Assert.Empty(Scan());
+            Assert.Empty(ScanEngineTests.Scan(new cScanEngine(), sDir));
             // The update lists the file's PE signature under a new spyware id.
             string sDbf = Path.Combine(Directory.CreateDirectory(Path.Combine(m_Root, "build")).FullName, "inc2.dbf");
             MakeDb(sDbf, 2, 0xAABB);
@@ -226,7 +218,7 @@ namespace Security.Tests
             Assert.Equal(cEnums.eUpdateStatus.NewUpdateAvailable, oUpdator.CheckForUpdate());
             Assert.True(oUpdator.StartDownloadUpdates());
 
-            Assert.Equal(sPe.ToLower(), Assert.Single(Scan()).Value_1);
+            Assert.Equal(sPe.ToLower(), Assert.Single(ScanEngineTests.Scan(new cScanEngine(), sDir)).Value_1);
         }
 
         [Fact]
