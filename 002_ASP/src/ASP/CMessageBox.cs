@@ -1080,8 +1080,10 @@ namespace ASP
                         btnOK_Click(oOkButton, e);
                         break;
                     case CMButtons.AbortRetryIgnore:
-                    case CMButtons.RetryCancel:
                         btnIgnore_Click(oIgnoreButton, e);
+                        break;
+                    case CMButtons.RetryCancel:
+                        btnRetry_Click(oRetryButton, e);
                         break;
                     default:
                         break;
