@@ -237,13 +237,17 @@ namespace Security.Tests
                     oAddCell.Enabled = false;
                     Assert.Equal(Color.Blue.ToArgb(), Centre(Draw(oGrid), oAdd).ToArgb());
 
-                    // A click on the header flips its select-all box, which the painter then draws checked.
+                    // A click beside the header's select-all box (as to sort) leaves it; a click on the box flips
+                    // it, and the painter then draws it checked.
                     MethodInfo oClick = typeof(DataGridViewColumnHeaderCell).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
-                    oClick.Invoke(oHeader, new object[] { new DataGridViewCellMouseEventArgs(0, -1, 3, 3, new MouseEventArgs(MouseButtons.Left, 1, 3, 3, 0)) });
-                    Assert.True((bool)oChecked.GetValue(oHeader));
-                    Bitmap oAfter = Draw(oGrid);
                     Rectangle oHeaderRect = oGrid.GetCellDisplayRectangle(0, -1, false);
                     Rectangle oBox = new Rectangle(oHeaderRect.X + (oHeaderRect.Width - 15) / 2, oHeaderRect.Y + (oHeaderRect.Height - 15) / 2, 15, 15);
+                    oClick.Invoke(oHeader, new object[] { new DataGridViewCellMouseEventArgs(0, -1, 3, 3, new MouseEventArgs(MouseButtons.Left, 1, 3, 3, 0)) });
+                    Assert.False((bool)oChecked.GetValue(oHeader));
+                    int nBoxX = oBox.X - oHeaderRect.X + 7, nBoxY = oBox.Y - oHeaderRect.Y + 7;
+                    oClick.Invoke(oHeader, new object[] { new DataGridViewCellMouseEventArgs(0, -1, nBoxX, nBoxY, new MouseEventArgs(MouseButtons.Left, 1, nBoxX, nBoxY, 0)) });
+                    Assert.True((bool)oChecked.GetValue(oHeader));
+                    Bitmap oAfter = Draw(oGrid);
                     Assert.Contains(Enumerable.Range(oBox.X, 15).SelectMany(x => Enumerable.Range(oBox.Y, 15).Select(y => new Point(x, y))),
                         p => oBefore.GetPixel(p.X, p.Y) != oAfter.GetPixel(p.X, p.Y));
                 }

@@ -165,14 +165,16 @@ public class DataGridViewCustomHeaderPainter {
 
         protected override void OnMouseClick(DataGridViewCellMouseEventArgs e)
         {
-            // The hit box starts at (0, 0) because e.Location is relative to the cell, so only the
-            // checkbox's size matters here.
-            Rectangle selectRect = new Rectangle(new Point(0, 0), _checkBoxLocation.Size);
-            // The checked state flips on every click anywhere in the header. The grid is repainted
-            // only when the click lands inside the box.
-            i_Checked = !i_Checked;
+            // e.Location is relative to the cell, so the hit box is the checkbox centred in the
+            // header cell's bounds (the column's width, the headers' height), matching where the
+            // painter draws it.
+            _checkBoxLocation = new Rectangle(new Point((this.OwningColumn.Width - 15) / 2, (this.DataGridView.ColumnHeadersHeight - 15) / 2), new Size(15, 15));
+            Rectangle selectRect = new Rectangle(_checkBoxLocation.Location, _checkBoxLocation.Size);
+            // The checked state flips and the grid is repainted only when the click lands inside
+            // the box.
             if (selectRect.Contains(e.Location))
             {
+                i_Checked = !i_Checked;
                 this.DataGridView.Invalidate();
             }
             base.OnMouseClick(e);
