@@ -253,5 +253,50 @@ namespace Security.Tests
                 }
             });
         }
+
+        /// <summary>The startup button with 30x20 strips: black caps, middle frames red | lime | blue.</summary>
+        private class StripedCell : DataGridViewStartupImageButtonCell
+        {
+            public override void LoadImages()
+            {
+                m_LeftImagetEnable = m_LeftImageDisable = m_RightImage = Strip(Color.Black, Color.Black, Color.Black);
+                m_MiddleImage = Strip(Color.Red, Color.Lime, Color.Blue);
+            }
+
+            private static Bitmap Strip(params Color[] arFrames)
+            {
+                Bitmap oBitmap = new Bitmap(30, 20);
+                using (Graphics g = Graphics.FromImage(oBitmap))
+                    for (int i = 0; i < 3; i++)
+                        using (SolidBrush oBrush = new SolidBrush(arFrames[i]))
+                            g.FillRectangle(oBrush, i * 10, 0, 10, 20);
+                return oBitmap;
+            }
+        }
+
+        [Fact]
+        public void StartupButtonCell_DrawsTheMiddleFrameOfItsState()
+        {
+            UiThread.Run(() =>
+            {
+                using (Form oForm = new Form { Width = 300, Height = 200 })
+                {
+                    // The grid of the startup manager, with its button column.
+                    DataGridView oGrid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, RowHeadersVisible = false };
+                    oGrid.Columns.Add(new DataGridViewButtonColumn { CellTemplate = new StripedCell(), Width = 150 });
+                    oGrid.RowTemplate.Height = 60;
+                    oGrid.Rows.Add();
+                    oForm.Controls.Add(oGrid);
+                    oForm.Show();
+                    StripedCell oCell = (StripedCell)oGrid[0, 0];
+                    oCell.Enabled = true;
+                    Rectangle oRect = oGrid.GetCellDisplayRectangle(0, 0, false);
+                    oCell.ButtonState = System.Windows.Forms.VisualStyles.PushButtonState.Hot;
+                    Assert.Equal(Color.Blue.ToArgb(), Draw(oGrid).GetPixel(oRect.X + 40, oRect.Y + oRect.Height / 2).ToArgb());
+                    oCell.ButtonState = System.Windows.Forms.VisualStyles.PushButtonState.Pressed;
+                    Assert.Equal(Color.Lime.ToArgb(), Draw(oGrid).GetPixel(oRect.X + 40, oRect.Y + oRect.Height / 2).ToArgb());
+                }
+            });
+        }
     }
 }

@@ -200,9 +200,9 @@ namespace ASP {
                 Rectangle MidRect = new Rectangle(rectButton.X + iLeftW, rectButton.Y + 0, tmpWidth, m_MiddleImage.Height);
                 Rectangle RightRect = new Rectangle(rectButton.X + (iLeftW + tmpWidth), rectButton.Y + 0, iRightW, m_RightImage.Height);
                 graphics.DrawImage(_buttonImage, leftRect, tmpOffset, 0, iLeftW, _buttonImage.Height, GraphicsUnit.Pixel);
-                // The source offset tmpOffset2 is applied again to the bitmap that is already
-                // cropped; when iCurrState is not 0 the source rectangle lies outside that bitmap.
-                graphics.DrawImage(bitmapMid, MidRect, tmpOffset2, 0, iMiddleW, m_MiddleImage.Height, GraphicsUnit.Pixel, imageAttr);
+                // The bitmap is already cropped to the current frame, so its source starts at 0.
+                graphics.DrawImage(bitmapMid, MidRect, 0, 0, iMiddleW, m_MiddleImage.Height, GraphicsUnit.Pixel, imageAttr);
+                bitmapMid.Dispose();
                 graphics.DrawImage(m_RightImage, RightRect, tmpOffset3, 0, iRightW, m_RightImage.Height, GraphicsUnit.Pixel);
 
 
@@ -243,9 +243,10 @@ namespace ASP {
         }
 
         private static Image cCrop(Image oImage, Rectangle oCropRect) {
-            Bitmap oBitTmp = new Bitmap(oImage);
-            // Clone throws OutOfMemoryException if the crop rectangle extends past the bitmap.
-            return oBitTmp.Clone(oCropRect, oBitTmp.PixelFormat);
+            using (Bitmap oBitTmp = new Bitmap(oImage)) {
+                // Clone throws OutOfMemoryException if the crop rectangle extends past the bitmap.
+                return oBitTmp.Clone(oCropRect, oBitTmp.PixelFormat);
+            }
         }
         #endregion Overriden Methods
     }
