@@ -184,7 +184,7 @@ namespace ASP.Nags
 				bool flag = sId.IndexOf("chkbx") != -1;
 				if (flag)
 				{
-					sId = sId.Substring(sId.IndexOf("_") + 4);
+					sId = sId.Substring(sId.IndexOf("_") + 1);
 				}
 				string value = EnumUtils.URLValueOf((ScanEngine.Core.cEnums.eWindowsSettingSection)Enum.Parse(typeof(ScanEngine.Core.cEnums.eWindowsSettingSection), sId));
 				bool flag2 = !string.IsNullOrEmpty(value);
