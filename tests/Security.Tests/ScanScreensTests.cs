@@ -83,6 +83,29 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void HomeShowsTheFoundTextsAfterAScanThatFoundThree()
+        {
+            Dictionary<string, string> dOldStrings = cGlobal.lRCDic1;
+            try
+            {
+                WithMain(oMain =>
+                {
+                    // The INI texts differ: "Found 0 suggested" / "Found 0 none", "Found sd sugg" / "Not found".
+                    cGlobal.lRCDic1 = new Dictionary<string, string>();
+                    SettingsTests.LoadEnglishStrings(cGlobal.oScanSettings.CurrentLangSettings.LanguageName);
+                    cGlobal.oScanSettings.SaveLastScanLogDetails(Path.Combine(Path.GetTempPath(), m_Id + ".log"), 3, 0, false, 3, 5, "00:00:01", cGlobal.GetApplicationVersion(), cEnums.eScanType.QuickScan);
+                    string[] ar = oMain.oHomeUI.GetStringsHome();
+                    Assert.Equal(cResourceManager.LoadString("BullFound_0_Suggested_D"), ar[3]);
+                    Assert.Equal(cResourceManager.LoadString("Found_SD_Sugg_H") + " ", ar[25]);
+                });
+            }
+            finally
+            {
+                cGlobal.lRCDic1 = dOldStrings;
+            }
+        }
+
+        [Fact]
         public void ScannerStopsOnRequestAndAStoppedScanIsCancelled()
         {
             WithMain(oMain =>

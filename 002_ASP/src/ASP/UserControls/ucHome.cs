@@ -126,9 +126,9 @@ namespace ASP.UserControls {
 
                 cLastScanLogDetails oCurrentScanLogDetails = cGlobal.oScanSettings.ShowLastScanLogDetails();
 
-                // FoundItem equal to 1 is treated as "items found". Any other count, including 2
-                // or more, picks the "none" text.
-                if (Convert.ToInt32(oCurrentScanLogDetails.FoundItem) == 1) {
+                // FoundItem of 1 or more is treated as "items found". A count of 0 picks the
+                // "none" text.
+                if (Convert.ToInt32(oCurrentScanLogDetails.FoundItem) >= 1) {
                     strTextList.Add(cResourceManager.LoadString("BullFound_0_Suggested_D"));
                 }
                 else {
@@ -180,7 +180,7 @@ namespace ASP.UserControls {
 
                 strTextList.Add(cResourceManager.LoadString("Buy_Btn"));
 
-                if (Convert.ToInt32(oCurrentScanLogDetails.FoundItem) == 1) {
+                if (Convert.ToInt32(oCurrentScanLogDetails.FoundItem) >= 1) {
                     strTextList.Add(cResourceManager.LoadString("Found_SD_Sugg_H") + " ");
                 }
                 else {
