@@ -128,9 +128,9 @@ namespace ASP.UserControls
             try
             {
                 lblTitle.Text = cResourceManager.LoadString("strAdvancedProtection");
-                lblStartupManagerTitle.Text = cResourceManager.LoadString("strMonitorSystem");
-                lblStartupManagerText.Text = cResourceManager.LoadString("strWindowsShield2");
-                lblWindowsShieldTitle.Text = cResourceManager.LoadString("strStartupManager2");
+                lblStartupManagerTitle.Text = cResourceManager.LoadString("strStartupManager2");
+                lblStartupManagerText.Text = cResourceManager.LoadString("strMonitorSystem");
+                lblWindowsShieldTitle.Text = cResourceManager.LoadString("strWindowsShield2");
                 lblWindowsShieldText.Text = cResourceManager.LoadString("strInternetShield");
                 lblInternetShieldTitle.Text = cResourceManager.LoadString("strOpenNetConnection");
                 lblInternetShieldText.Text = cResourceManager.LoadString("strInternet");
