@@ -179,7 +179,8 @@ namespace ASP.UserControls
             }
             // Passes the language first, then the strings, so the page knows the language before
             // it places the text.
-            webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123781466), new string[] { cGlobal.oScanSettings.CurrentLangSettings.NameAbbv });
+            if (cGlobal.oScanSettings.CurrentLangSettings != null)
+                webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123781466), new string[] { cGlobal.oScanSettings.CurrentLangSettings.NameAbbv });
             webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(343762099)) ^ -342386245), GetStrings());
         }
 
@@ -237,7 +238,7 @@ namespace ASP.UserControls
 
         /// <summary>
         /// Sets up the engine for the current scan type: what to scan, which paths, and whether
-        /// fixes are allowed. Returns false if any step throws.
+        /// fixes are allowed. Returns false if a path list is invalid or any step throws.
         /// </summary>
         public bool InitializeScanParams()
         {
@@ -286,7 +287,7 @@ namespace ASP.UserControls
                             if (oUtils.ValidatePath(ref customFilePath))
                                 oScanEngine.CustomFilePathList = customFilePath;
                             else
-                                bValid = false;
+                                return false;
                         }
                         else if (cGlobal.yQVqr6DJaJ.ScanType == ScanEngine.Core.cEnums.eScanType.ContextMenuScan)
                         {
@@ -306,7 +307,7 @@ namespace ASP.UserControls
                             if (oUtils.ValidatePath(ref customFilePath))
                                 oScanEngine.CustomFilePathList = customFilePath;
                             else
-                                bValid = false;
+                                return false;
                         }
                         else
                         {
@@ -318,7 +319,7 @@ namespace ASP.UserControls
                                     if (oUtils.ValidatePath(ref customFilePath))
                                         oScanEngine.CustomFilePathList = customFilePath;
                                     else
-                                        bValid = false;
+                                        return false;
                                 }
                                 else
                                     oScanEngine.CustomFilePathList = oUtils.GetSystemDrives();
