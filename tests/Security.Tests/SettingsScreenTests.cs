@@ -304,6 +304,38 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void AllDaysWeeklyTaskIsStoredWithEveryDay()
+        {
+            string sName = cGlobal.GetProductNameFromDesc();
+            Microsoft.Win32.TaskScheduler.TaskDefinition oDefinition = new Microsoft.Win32.TaskScheduler.TaskService().NewTask();
+            oDefinition.Triggers.Add(new Microsoft.Win32.TaskScheduler.WeeklyTrigger { DaysOfWeek = Microsoft.Win32.TaskScheduler.DaysOfTheWeek.AllDays });
+            oDefinition.Actions.Add(new Microsoft.Win32.TaskScheduler.ExecAction(cGlobal.xpRdkwecut(), "/quick_scan", null));
+            new Microsoft.Win32.TaskScheduler.TaskService().RootFolder.RegisterTaskDefinition(sName, oDefinition);
+            try
+            {
+                OnScreen(s =>
+                {
+                    // The schedule database as an install has it (no code here makes it).
+                    cSQliteFunction oSQL = Field<cSQliteFunction>("oSQL");
+                    oSQL.CreateConnection(new CUtils().getAppDataApplicationPath(), "DBSP_Config", false, true);
+                    oSQL.deleteData("CREATE TABLE Defender_Settings (ID INTEGER)");
+                    oSQL.deleteData("CREATE TABLE DBSP_Config (ID INTEGER PRIMARY KEY, ScheduleType INTEGER, Monday INTEGER, Tuesday INTEGER, Wednessday INTEGER, Thusday INTEGER, Friday INTEGER, Saturday INTEGER, Sunday INTEGER, ScanTime INTEGER, ScanType INTEGER, ScheduleTime TEXT)");
+                    s.SaveScheduleFromTaskScheduler();
+                    // The reload (LoadScheduleSettings) reads through hidden names and leaves the day
+                    // boxes unchecked here, so the stored row is read back.
+                    oSQL.CreateConnection(new CUtils().getAppDataApplicationPath(), "DBSP_Config", false, true);
+                    DataRow oRow = oSQL.SelectData("SELECT ScheduleType, Monday, Tuesday, Wednessday, Thusday, Friday, Saturday, Sunday, ScanTime FROM DBSP_Config").Tables[0].Rows[0];
+                    oSQL.oConnection.Close();
+                    Assert.Equal(new long[] { 3, 1, 1, 1, 1, 1, 1, 1, 127 }, oRow.ItemArray.Select(Convert.ToInt64));
+                });
+            }
+            finally
+            {
+                new Microsoft.Win32.TaskScheduler.TaskService().RootFolder.DeleteTask(sName);
+            }
+        }
+
+        [Fact]
         public void IgnoreListAddEndsAtTheDuplicateQueryAndTheListStaysEmpty()
         {
             string sFolder = Directory.CreateDirectory(Path.Combine(m_Dir, "ignoreme")).FullName;

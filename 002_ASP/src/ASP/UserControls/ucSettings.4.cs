@@ -360,13 +360,14 @@ namespace ASP.UserControls
           }
           else
           {
-            // Every other trigger type is read as weekly. If the cast yields null, the exception
-            // is caught and logged.
-            string fullName = (obj as WeeklyTrigger).DaysOfWeek.ToString();
-            if (fullName.Equals("Everyday"))
+            // Every other trigger type is read as weekly; a trigger that is not a WeeklyTrigger
+            // sets no days.
+            string fullName = obj is WeeklyTrigger ? (obj as WeeklyTrigger).DaysOfWeek.ToString() : string.Empty;
+            if (fullName.Equals(DaysOfTheWeek.AllDays.ToString()))
             {
-              // For "Everyday", all seven day flags and the bitmask are set to 1.
-              num7 = num6 = num5 = num4 = num3 = num2 = num1 = checked (iDayOfWeek = 1);
+              // For all days, all seven day flags are set to 1 and the bitmask holds every day.
+              num7 = num6 = num5 = num4 = num3 = num2 = num1 = 1;
+              iDayOfWeek = (int) DaysOfTheWeek.AllDays;
             }
             else
             {
