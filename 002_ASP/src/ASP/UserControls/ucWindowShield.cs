@@ -192,11 +192,11 @@ namespace ASP.UserControls
                 // file.
                 if (IsFirstLoad)
                 {
-                    // Rewinding the FileStream alone leaves the StreamReader's buffered data and
-                    // end-of-stream state in place, so what ReadToEnd returns here is not
-                    // necessarily the whole file. Whatever it returns becomes the only content
+                    // The FileStream is rewound and the StreamReader's buffered data is discarded,
+                    // so ReadToEnd returns the whole file. This becomes the only content
                     // BlockShield writes back.
                     fs.Position = 0;
+                    sr.DiscardBufferedData();
                     sbHostPrefix.Remove(0, sbHostPrefix.Length);
                     sbHostPrefix.Append(sr.ReadToEnd());
                 }
@@ -212,10 +212,10 @@ namespace ASP.UserControls
             {
                 JBLoadHostFile(ref HostFileCurrent, false);
 
-                // Entries are only reported when the file did not shrink. If the current list is
-                // shorter, the new state is silently taken as the baseline and its revert snapshot
-                // is refreshed without a prompt.
-                if (HostFileCurrent.Count >= HostFileStore.Count)
+                // Entries are reported whenever the current list holds pairs not in the baseline.
+                // Otherwise the new state is silently taken as the baseline and its revert
+                // snapshot is refreshed without a prompt.
+                if (HostFileCurrent.Except(HostFileStore).Any())
                 {
                     // Except compares whole (host, address) pairs and drops duplicates. A host
                     // re-pointed to a new address therefore counts as new, and the same pair
@@ -235,8 +235,8 @@ namespace ASP.UserControls
                 }
                 else
                 {
-                    // Shrinking is never prompted for. The stored list and the revert snapshot
-                    // both move to the current file.
+                    // Changes without new entries are never prompted for. The stored list and the
+                    // revert snapshot both move to the current file.
                     JBLoadHostFile(ref HostFileStore, true);
                 }
             }
