@@ -114,9 +114,10 @@ namespace ASP
             /* Clsoe current socket */
             try
             {
-                // Only the reference is dropped here; an earlier UdpClient bound to a port stays
-                // open until it is collected or closed elsewhere, so rebinding the same port can
-                // throw.
+                // An earlier UdpClient is closed so its port is released before the reference is
+                // dropped.
+                if (commonSocket != null)
+                    commonSocket.Close();
                 commonSocket = null;
             }
             catch (Exception ex)
@@ -125,10 +126,17 @@ namespace ASP
             } 
 
             /* Create new socket */
-            commonSocket = new System.Net.Sockets.UdpClient(portNo, System.Net.Sockets.AddressFamily.InterNetwork);
+            try
+            {
+                commonSocket = new System.Net.Sockets.UdpClient(portNo, System.Net.Sockets.AddressFamily.InterNetwork);
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+                return false;
+            }
             
-            // Reports true whenever the bind above succeeds; a port already in use surfaces as an
-            // exception from the UdpClient constructor rather than a false result.
+            // Reports true whenever the bind above succeeds; a port already in use is reported as
+            // a false result.
             return true;            
         }
 
