@@ -25,6 +25,7 @@ namespace ASP
 
         public void SingleInstance_OnMessageReceivedEvent(string[] sParams)
         {
+            bool posted = false;
             try
             {
                 // Requests can arrive on a non-UI thread; the call is re-posted to the form's
@@ -32,6 +33,7 @@ namespace ASP
                 if (this.InvokeRequired)
                 {
                     this.BeginInvoke(new Action<string[]>(SingleInstance_OnMessageReceivedEvent), new object[] { sParams });
+                    posted = true;
                 }
                 else
                 {
@@ -354,9 +356,10 @@ namespace ASP
             }
             finally
             {
-                // The file-supplied command line is always cleared, even after an exception, so
-                // its values do not carry over to the next request.
-                cGlobal.commandLineFromFile.Clear();
+                // The file-supplied command line is cleared by the call that does the work, even
+                // after an exception, so its values do not carry over to the next request.
+                if (!posted)
+                    cGlobal.commandLineFromFile.Clear();
             }
         }
 
