@@ -158,7 +158,7 @@ namespace ASP
                     }
 
                     // show clean button enabled
-                    foreach (KeyValuePair<string, List<cFoundItems>> keyVal in finalDict)
+                    foreach (KeyValuePair<string, List<cFoundItems>> keyVal in this.oMainForm.oScannerUI.oScanEngine.DFinalResultList)
                     {
                         if (keyVal.Value[0].ActionPerformed == cEnums.eActionType.Skipped)
                         {
