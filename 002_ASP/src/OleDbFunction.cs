@@ -169,11 +169,18 @@ public class OleDbFunction
                     cmd.Parameters.Add("@0", OleDbType.Date).Value = Convert.ToDateTime(sFieldValue[i]);
                 }
             }
-            // The connection is opened only around the execute; if ExecuteNonQuery throws, Close
-            // is skipped and the connection stays open.
+            // The connection is opened only around the execute and is closed even if
+            // ExecuteNonQuery throws.
             conn.Open();
-            int temp = cmd.ExecuteNonQuery();
-            conn.Close();
+            int temp;
+            try
+            {
+                temp = cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
             // The affected-row count is never negative for an insert, so the cast to uint keeps
             // its value.
             return (uint)temp;
@@ -242,8 +249,15 @@ public class OleDbFunction
         if (sTableName != "")
         {
             conn.Open();
-            int temp = cmd.ExecuteNonQuery();
-            conn.Close();
+            int temp;
+            try
+            {
+                temp = cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
             return (uint)temp;
         }
         return 0;
@@ -258,8 +272,15 @@ public class OleDbFunction
             cmd = conn.CreateCommand();
             cmd.CommandText = sQuery;
             conn.Open();
-            int temp = cmd.ExecuteNonQuery();
-            conn.Close();
+            int temp;
+            try
+            {
+                temp = cmd.ExecuteNonQuery();
+            }
+            finally
+            {
+                conn.Close();
+            }
             return (uint)temp;
         }
         return 0;
@@ -299,9 +320,8 @@ public class OleDbFunction
                 }
                 else if (byFieldType[i] == 2)
                 {
-                    // Unlike insert and update, type 2 is parsed with Convert.ToInt32 here, so
-                    // "1.5" throws FormatException.
-                    cmd.Parameters.Add("@0", OleDbType.Double).Value = Convert.ToInt32(sFieldValue[i]);
+                    // As in insert and update, type 2 is parsed with Convert.ToDouble here.
+                    cmd.Parameters.Add("@0", OleDbType.Double).Value = Convert.ToDouble(sFieldValue[i]);
                 }
                 else if (byFieldType[i] == 3)
                 {
@@ -331,11 +351,11 @@ public class OleDbFunction
                 // giving one spelling for later comparisons.
                 s_pppath = Regex.Replace(s_pppath, MyUserProfile18, MyUserProfile18.ToUpper(), RegexOptions.IgnoreCase);
                 s_pppath = Regex.Replace(s_pppath, MyUserProfile19, MyUserProfile19.ToUpper(), RegexOptions.IgnoreCase);
-                s_pppath = Regex.Replace(s_pppath, MyUserProfile15, MyUserProfile15.ToUpper(), RegexOptions.IgnoreCase);
+                s_pppath = Regex.Replace(s_pppath, Regex.Escape(MyUserProfile15), MyUserProfile15.ToUpper(), RegexOptions.IgnoreCase);
                 s_pppath = Regex.Replace(s_pppath, MyUserProfile14, MyUserProfile14.ToUpper(), RegexOptions.IgnoreCase);
                 s_pppath = Regex.Replace(s_pppath, MyUserProfile6, MyUserProfile6, RegexOptions.IgnoreCase);
                 s_pppath = Regex.Replace(s_pppath, MyUserProfile1, MyUserProfile1, RegexOptions.IgnoreCase);
-                s_pppath = Regex.Replace(s_pppath, MyUserProfileX64, MyUserProfileX64, RegexOptions.IgnoreCase);
+                s_pppath = Regex.Replace(s_pppath, Regex.Escape(MyUserProfileX64), MyUserProfileX64, RegexOptions.IgnoreCase);
                 s_pppath = Regex.Replace(s_pppath, MyUserProfile16, MyUserProfile16, RegexOptions.IgnoreCase);
                 s_pppath = Regex.Replace(s_pppath, MyUserProfile20, MyUserProfile20, RegexOptions.IgnoreCase);
                 s_pppath = Regex.Replace(s_pppath, MyUserProfile32, MyUserProfile32, RegexOptions.IgnoreCase);
@@ -522,19 +542,19 @@ public class OleDbFunction
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile16.ToLower(), sFileManageConstant.MyUsers.ToLower());
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile30.ToLower(), sFileManageConstant.MyUsers.ToLower());
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile4.ToLower(), sFileManageConstant.MyUsers.ToLower());
-            s_pppath = s_pppath.ToLower().Replace(@"%Documents".ToLower(), sFileManageConstant.MyUsers.ToLower());
+            s_pppath = Regex.Replace(s_pppath.ToLower(), @"%Documents( and Settings)?%?".ToLower(), sFileManageConstant.MyUsers.ToLower(), RegexOptions.IgnoreCase);
             // "%user" is a prefix match, so "%userprofile%" and "%username%" already hit earlier
-            // lines; what remains of them after the prefix stays in the path.
-            s_pppath = Regex.Replace(s_pppath.ToLower(), @"%user".ToLower(), sFileManageConstant.MyUsers.ToLower(), RegexOptions.IgnoreCase);
+            // lines; "%userdomain%", "%users%" and "%user%" are consumed whole.
+            s_pppath = Regex.Replace(s_pppath.ToLower(), @"%user(domain%|s%|%)?".ToLower(), sFileManageConstant.MyUsers.ToLower(), RegexOptions.IgnoreCase);
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile22.ToLower(), sFileManageConstant.MyUsers.ToLower());
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile26.ToLower(), sFileManageConstant.MyUsers.ToLower());
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile13.ToLower(), sFileManageConstant.MyUsers.ToLower());
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile20.ToLower(), sFileManageConstant.MyUsers.ToLower());
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile11.ToLower(), sFileManageConstant.MyUsers.ToLower());
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile12.ToLower(), sFileManageConstant.MyUsers.ToLower());
-            s_pppath = Regex.Replace(s_pppath.ToLower(), @"%temp".ToLower(), sFileManageConstant.MyUsers.ToLower(), RegexOptions.IgnoreCase);
+            s_pppath = Regex.Replace(s_pppath.ToLower(), @"%temp%?".ToLower(), sFileManageConstant.MyUsers.ToLower(), RegexOptions.IgnoreCase);
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile7.ToLower(), sFileManageConstant.MyUsers.ToLower());
-            s_pppath = s_pppath.ToLower().Replace(@"%tmp".ToLower(), sFileManageConstant.MyUsers.ToLower());
+            s_pppath = Regex.Replace(s_pppath.ToLower(), @"%tmp%?".ToLower(), sFileManageConstant.MyUsers.ToLower(), RegexOptions.IgnoreCase);
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile26.ToLower(), sFileManageConstant.MyUsers.ToLower());
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile5.ToLower(), sFileManageConstant.MyUsers.ToLower());
             s_pppath = s_pppath.ToLower().Replace(MyUserProfile9.ToLower(), sFileManageConstant.MyUsers.ToLower());
