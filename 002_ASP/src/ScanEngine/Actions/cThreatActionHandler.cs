@@ -37,6 +37,8 @@ namespace ScanEngine.Actions
         {
             // Uses the default case-sensitive string comparison. A path seen before returns
             // without deleting again.
+            if (lsDeletedItems == null)
+            { lsDeletedItems = new List<string>(); }
             if (!lsDeletedItems.Contains(filePath))
             { lsDeletedItems.Add(filePath); }
             else
