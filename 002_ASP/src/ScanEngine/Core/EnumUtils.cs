@@ -39,15 +39,15 @@ namespace ScanEngine.Core
             }
         }
         /// <summary>
-        /// The cast to DBFileNameAttribute[] only succeeds when T is DBFileNameAttribute. Any other
-        /// marker type throws here.
+        /// Reads the Value property of the first marker of type T found on the member, whatever
+        /// the marker type.
         /// </summary>
         public static string TValueOf<T>(Enum value)
         {
-            DBFileNameAttribute[] attributes = (DBFileNameAttribute[])value.GetType().GetField(value.ToString()).GetCustomAttributes(typeof(T), false);
+            object[] attributes = value.GetType().GetField(value.ToString()).GetCustomAttributes(typeof(T), false);
             if (attributes.Length > 0)
             {
-                return attributes[0].Value;
+                return (string)attributes[0].GetType().GetProperty("Value").GetValue(attributes[0], null);
             }
             else
             {
