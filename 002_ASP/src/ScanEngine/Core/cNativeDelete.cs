@@ -200,7 +200,7 @@ namespace ScanEngine.Core
                     oUtils.WriteToFile(String.Format("Scan Engine - Class :{0} :  MethodName : SetNativeAppManaged:  Msg :{1} :", this, "Failed To Create Registry Linkage"));
                     return;
                 }
-                string name = "PendingFileRenameOperations";
+                string name = "BootExecute";
                 string val2 = "\\??\\c:\\windows\\nsis\\VirusMS\\FLF.nsi";
                 RegistryKey tKey = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Control\\Session Manager", true);
                 if (tKey != null)
@@ -411,7 +411,7 @@ namespace ScanEngine.Core
                     {
                         if (filepath.EndsWith(@"\"))
                         {
-                            filepath = filepath.Remove(filepath.Length - 2);
+                            filepath = filepath.TrimEnd('\\');
                         }
                         if (!filepath.EndsWith(@"\\"))
                         {
