@@ -240,6 +240,15 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void StringsOfEverySectionLoadAndARepeatedKeyKeepsItsFirstValue()
+        {
+            File.WriteAllText(Path.Combine(m_Dir, "two.INI"), "[A]\r\nstrX=first\r\nstrY=y\r\n[B]\r\nSTRX=second\r\nstrZ=z\r\n");
+            new cResourceManager(new cLanguageSettings("English", Path.Combine(m_Dir, "two"), "EN - English", "English", "", 12, cEnums.LanguageIdentifier.ASO_LANG_ENGLISH, null, "UK", cEnums.LanguageIdentifierMain.ASO_LANG_ENGLISH)).LoadStringsFromIni();
+            Assert.Equal("z", cGlobal.lRCDic1["STRZ"]);
+            Assert.Equal("first", cGlobal.lRCDic1["STRX"]);
+        }
+
+        [Fact]
         public void AKeyIsRefusedAndTheTrialStays()
         {
             cArmadilloHelper oHelper = new cArmadilloHelper();

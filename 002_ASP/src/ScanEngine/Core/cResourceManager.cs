@@ -67,10 +67,9 @@ namespace ScanEngine.Core
 
             foreach (string section in sectionList)
             {
-                // The first value wins for keys repeated within a section. A key already in
-                // xordiclist with a different value makes Union keep both pairs, and ToDictionary
-                // then throws, with nothing catching the exception.
-                xordiclist = xordiclist.Union(iniFile.GetSectionValuesAsList(section).Select(x => x).GroupBy(x => x.Key).Select(y => y.First()).ToDictionary(item => item.Key, item => item.Value)).ToDictionary(item => item.Key, item => item.Value);
+                // The first value wins for keys repeated within a section, and a key already
+                // in xordiclist keeps its earlier value.
+                xordiclist = xordiclist.Union(iniFile.GetSectionValuesAsList(section).Select(x => x).GroupBy(x => x.Key).Select(y => y.First()).ToDictionary(item => item.Key, item => item.Value)).GroupBy(x => x.Key).ToDictionary(y => y.Key, y => y.First().Value);
 
             }
         }
@@ -94,16 +93,13 @@ namespace ScanEngine.Core
 
                     try
                     {
-                        // Merges this section into lRCDic1, keeping the first value seen for each
-                        // key within the section. The final ToDictionary upper-cases keys, so a
-                        // key already present in a different case, or repeated in a later section,
-                        // throws a duplicate-key exception. That exception is caught per section,
-                        // so the whole section is skipped and lRCDic1 keeps its earlier contents.
+                        // Merges this section into lRCDic1 with keys upper-cased. A key seen
+                        // before in any case, in an earlier section or earlier in this one, keeps
+                        // its first value.
                         cGlobal.lRCDic1 = cGlobal.lRCDic1
-                        .Select(x => x).GroupBy(x => x.Key).
-                        Select(y => y.First()).ToDictionary(item => item.Key, item => item.Value).
-                        Union(iniFile.GetSectionValuesAsList(section).Select(x => x).GroupBy(x => x.Key).Select(y => y.First()).ToDictionary(item => item.Key, item => item.Value))
-                        .ToDictionary(item => item.Key.ToUpper(), item => item.Value);
+                        .Concat(iniFile.GetSectionValuesAsList(section))
+                        .GroupBy(x => x.Key.ToUpper())
+                        .ToDictionary(y => y.Key, y => y.First().Value);
 
                     }
                     catch (Exception e1)
@@ -221,12 +217,12 @@ namespace ScanEngine.Core
                 foreach (string section in sectionList)
                 {
 
-                    // Distinct on key/value pairs does not remove duplicate keys. A key that
-                    // appears in two sections with different values makes ToDictionary throw.
+                    // Distinct on key/value pairs does not remove duplicate keys, so pairs are
+                    // grouped by key and the value from the earlier section is kept.
                     dic1 = dic1.Select(x => x).Distinct().
 
                     Union(iniFile1.GetSectionValuesAsList(section).Select(x => x).GroupBy(x => x.Key).Select(y => y.First()).ToDictionary(item => item.Key, item => item.Value))
-                     .ToDictionary(item => item.Key, item => item.Value);
+                     .GroupBy(x => x.Key).ToDictionary(y => y.Key, y => y.First().Value);
 
                 }
 
@@ -309,7 +305,7 @@ namespace ScanEngine.Core
 
                     Union(iniFile1.GetSectionValuesAsList(section).
                     Select(x => x).GroupBy(x => x.Key).Select(y => y.First()).ToDictionary(item => item.Key, item => item.Value))
-                     .ToDictionary(item => item.Key, item => item.Value);
+                     .GroupBy(x => x.Key).ToDictionary(y => y.Key, y => y.First().Value);
 
                 }
 
@@ -379,7 +375,7 @@ namespace ScanEngine.Core
                     dic1 = dic1.Select(x => x).Distinct().
 
                     Union(iniFile1.GetSectionValuesAsList(section).Select(x => x).GroupBy(x => x.Key).Select(y => y.First()).ToDictionary(item => item.Key, item => item.Value))
-                     .ToDictionary(item => item.Key, item => item.Value);
+                     .GroupBy(x => x.Key).ToDictionary(y => y.Key, y => y.First().Value);
 
                 }
 
@@ -470,7 +466,7 @@ namespace ScanEngine.Core
                     dic1 = dic1.Select(x => x).Distinct().
 
                         Union(iniFile1.GetSectionValuesAsList(section).Select(x => x).GroupBy(x => x.Key).Select(y => y.First()).ToDictionary(item => item.Key, item => item.Value))
-                         .ToDictionary(item => item.Key, item => item.Value);
+                         .GroupBy(x => x.Key).ToDictionary(y => y.Key, y => y.First().Value);
 
                 }
 
