@@ -430,6 +430,9 @@ namespace ScanEngine.Core
             [System.Runtime.InteropServices.DllImportAttribute("advapi32.dll", EntryPoint = "RegOpenKeyEx")]
             public static extern uint RegOpenKeyEx(UIntPtr hKey, string lpSubKey, uint ulOptions, int samDesired, out int phkResult);
 
+            [DllImport("advapi32.dll", EntryPoint = "RegOpenKeyEx")]
+            public static extern uint RegOpenKeyEx(UIntPtr hKey, string lpSubKey, uint ulOptions, int samDesired, out UIntPtr phkResult);
+
             [DllImport("advapi32.dll", EntryPoint = "RegDeleteKeyEx")]
             public static extern uint RegDeleteKeyEx(UIntPtr hKey, string lpSubKey, int samDesired, int Reserved);
 
@@ -437,10 +440,13 @@ namespace ScanEngine.Core
             public static extern uint RegDeleteTree(UIntPtr hKey, string lpSubKey);
 
             [DllImport("advapi32.dll", EntryPoint = "RegCloseKey")]
-            private static extern uint RegCloseKey(int hKey);
+            private static extern uint RegCloseKey(UIntPtr hKey);
 
             [DllImport("advapi32.dll", EntryPoint = "RegQueryValueEx")]
             public static extern int RegQueryValueEx(int hKey, string lpValueName, int lpReserved, ref uint lpType, System.Text.StringBuilder lpData, ref uint lpcbData);
+
+            [DllImport("advapi32.dll", EntryPoint = "RegQueryValueEx")]
+            private static extern int RegQueryValueEx(UIntPtr hKey, string lpValueName, int lpReserved, ref uint lpType, System.Text.StringBuilder lpData, ref uint lpcbData);
 
             public static string GetRegKey64(UIntPtr inHive, string inKeyName, string inPropertyName)
             {
@@ -457,7 +463,7 @@ namespace ScanEngine.Core
 
             public static string GetRegKey64(UIntPtr inHive, string inKeyName, RegSAM in32or64key, string inPropertyName)
             {
-                int hkResult = 0;
+                UIntPtr hkResult = UIntPtr.Zero;
                 try
                 {
 
@@ -487,7 +493,7 @@ namespace ScanEngine.Core
                 {
                     // The finally runs on every path, including the early null return. The close
                     // is guarded because a failed open leaves the handle at zero.
-                    if (hkResult != 0)
+                    if (hkResult != UIntPtr.Zero)
                         RegCloseKey(hkResult);
                 }
             }
