@@ -21,9 +21,10 @@ namespace ScanEngine.Core
             {
                 int valueIndex;
                 string switchValue;
+                string argumentAsGiven = _argument;
 
                 // Switches are matched without regard to case, so any value taken from after the
-                // separator (paths, process lists, passwords) is lower-cased as well.
+                // separator (paths, process lists) is lower-cased as well. Passwords keep their case.
                 _argument = _argument.ToLower();
 
                 // A leading prefix is swapped for another one so that both switch styles reach the
@@ -496,7 +497,7 @@ namespace ScanEngine.Core
 
                     this.CreateLogInFile = this.LoadDatabase.AllowStoreLogInFile = true;
                     // AppendDetails false means an existing log is cut to zero length below. The
-                    // append form sets it to true but truncates an existing file the same way.
+                    // append form sets it to true and keeps the content of an existing file.
                     this.AppendDetails = false;
 
                     if (valueIndxs != -1)
@@ -555,7 +556,7 @@ namespace ScanEngine.Core
                             {
                                 try
                                 {
-                                    new FileStream(this.CustomLogFilePath, FileMode.Truncate, FileAccess.ReadWrite, FileShare.ReadWrite).Close();
+                                    new FileStream(this.CustomLogFilePath, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite).Close();
                                 }
                                 catch (Exception ex)
                                 {
@@ -591,7 +592,7 @@ namespace ScanEngine.Core
 
                         if (valueIndex != -1)
                         {
-                            string password = _argument.Substring(valueIndex + 1);
+                            string password = argumentAsGiven.Substring(argumentAsGiven.IndexOf(StringDecoder.Decode(-1096277310 ^ -1094907926)) + 1);
                             // The password value is turned into a regex pattern rather than stored
                             // as typed. An empty value after the separator still counts as given.
                             this._ZipFilePassword = cHelper.ConvertListToRegexPattern(password);
@@ -618,7 +619,7 @@ namespace ScanEngine.Core
 
                         if (valueIndex != -1)
                         {
-                            string zpassword = _argument.Substring(valueIndex + 1);
+                            string zpassword = argumentAsGiven.Substring(argumentAsGiven.IndexOf(StringDecoder.Decode(-1678505463 ^ -1679741151)) + 1);
                             this._ZipArchivePasswords = cHelper.ConvertListToRegexPattern(zpassword);
 
                             return true;
