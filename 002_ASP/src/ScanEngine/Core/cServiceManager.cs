@@ -650,7 +650,7 @@ namespace ScanEngine.Core
 
                     // Read only after the writer's using block ends, because disposing the writer
                     // flushes its buffered output into the stream.
-                    XMLString = Encoding.Default.GetString(memoryStream.ToArray());
+                    XMLString = utf8EncodingNoBOM.GetString(memoryStream.ToArray());
                 }
                 return XMLString;
             }
@@ -752,7 +752,7 @@ namespace ScanEngine.Core
                     // the bytes are read.
                     writer.Close();
 
-                    XMLString = Encoding.Default.GetString(memoryStream.ToArray());
+                    XMLString = utf8EncodingNoBOM.GetString(memoryStream.ToArray());
                 }
 
                 return XMLString;
@@ -800,7 +800,7 @@ namespace ScanEngine.Core
                     // the writer.
                     writer.Close();
 
-                    XMLString = Encoding.Default.GetString(memoryStream.ToArray());
+                    XMLString = utf8EncodingNoBOM.GetString(memoryStream.ToArray());
                 }
 
                 return XMLString;
