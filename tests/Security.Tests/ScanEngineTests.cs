@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
+using Microsoft.Win32;
 using ScanEngine.Core;
 using ScanEngine.Data;
+using ScanEngine.RegistryUtils;
 using ScanEngine.Utils;
 using Xunit;
 
@@ -281,6 +283,30 @@ namespace Security.Tests
 
             Assert.True(bFinished);
             Assert.Equal(0, oEngine.FileInfectionCount);
+        }
+
+        [Fact]
+        public void WindowsSettingsAreAlsoCheckedForTheDefaultUser()
+        {
+            var lsOld = cRegistrySections.lstRegDetails;
+            bool bOldLoad = cRegistrySections.bLoadWindowsSettings;
+            cRegistrySections.lstRegDetails = new List<cRegistryDetails>();
+            cRegistrySections.bLoadWindowsSettings = true;
+            try
+            {
+                cRegistrySections.FillRegistryDetails();
+                var lsAll = cRegistrySections.lstRegDetails;
+                var lsUser = lsAll.Where(x => x.RootKey == Registry.CurrentUser.ToString()).ToList();
+                var lsDefault = lsAll.Where(x => x.RootKey == Registry.Users.ToString()).ToList();
+                Assert.NotEmpty(lsUser);
+                Assert.Equal(lsUser.Count, lsDefault.Count);
+                Assert.All(lsUser, x => Assert.Contains(lsDefault, d => d.RegKey == @".DEFAULT\" + x.RegKey));
+            }
+            finally
+            {
+                cRegistrySections.lstRegDetails = lsOld;
+                cRegistrySections.bLoadWindowsSettings = bOldLoad;
+            }
         }
     }
 }

@@ -398,7 +398,7 @@ namespace ScanEngine.RegistryUtils
                 {
                     // Only entries whose RootKey matches this text are copied. Both sides are
                     // lowercased, so the match ignores case.
-                    if (item.RootKey.ToLower() == "HKCU".ToLower())
+                    if (item.RootKey.ToLower() == Microsoft.Win32.Registry.CurrentUser.ToString().ToLower())
                     {
                         // The copy points at the .DEFAULT subkey under HKEY_USERS with the same
                         // relative path, so the setting is also checked for the default user
