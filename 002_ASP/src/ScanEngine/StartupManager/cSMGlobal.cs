@@ -21,7 +21,7 @@ namespace ScanEngine.StartupManager
             FAIL,
             SUCCESS,
             ITEMEXISTS,
-            ITEMNOTEXISTS = 2
+            ITEMNOTEXISTS
         }
 
         public enum eCurrentStatus
