@@ -199,6 +199,25 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void TwoIncrementalUpdatesAreBothMerged()
+        {
+            // Both archives are downloaded into one folder; the first install must not delete the second.
+            string sDir2 = Directory.CreateDirectory(Path.Combine(m_Root, "build2")).FullName, sDir3 = Directory.CreateDirectory(Path.Combine(m_Root, "build3")).FullName;
+            MakeDb(Path.Combine(sDir2, "inc2.dbf"), 2, 0xAABB);
+            MakeDb(Path.Combine(sDir3, "inc3.dbf"), 3, 0xCCDD);
+            WriteIni("2", "inc2.zip", Publish(Path.Combine(sDir2, "inc2.dbf"), "inc2.zip"), "3", "inc3.zip", Publish(Path.Combine(sDir3, "inc3.dbf"), "inc3.zip"));
+            m_Server.Start();
+            cUpdator oUpdator = new cUpdator();
+            Assert.Equal(cEnums.eUpdateStatus.NewUpdateAvailable, oUpdator.CheckForUpdate());
+
+            Assert.True(oUpdator.StartDownloadUpdates());
+
+            cSQliteFunction oDb = new cSQliteFunction();
+            oDb.CreateConnection(cGlobal.DatabasePath, Path.GetFileName(m_DbFile), false, false);
+            Assert.Equal(new[] { "spy1", "spy2", "spy3" }, oDb.SelectData("SELECT VALUE FROM SpywareMaster ORDER BY ID").Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()));
+        }
+
+        [Fact]
         public void UpdateAddsAPeSignatureThatTheNextScanReports()
         {
             // A PE file in a folder; the database also holds the other tables the file scan reads.

@@ -59,6 +59,8 @@ namespace ScanEngine.Updator
             }            
 
             saveFileStream.Close();
+            resStream.Close();
+            httpRes.Close();
         }
         /// <summary>
         /// This function gets the static HTML of the URL specifed 
@@ -229,7 +231,7 @@ namespace ScanEngine.Updator
                     oUpdateInstall.InsertStringIncUpdateSafe(cEnums.eDbType.SafeStrSetupSign, out sError, ref _ldicRespKeysMetaPriv);
 
                     oUpdateInstall.InsertDatabaseDetail(out sError);
-                    if (Directory.Exists(sExtractionpath))
+                    if (Directory.Exists(sExtractionpath) && sUpdateDetails == this.LsUpdates[this.LsUpdates.Count - 1])
                     {
                         Directory.Delete(sExtractionpath, true);
                     }
@@ -574,7 +576,7 @@ namespace ScanEngine.Updator
 
                 oUpdateInstall.CommitDataInMainDbString(cEnums.eDbType.FilePathFIX, ref _ldicStartUpPaths);
 
-                if (Directory.Exists(sExtractionpath))
+                if (Directory.Exists(sExtractionpath) && sUpdateDetails == this.LsUpdates[this.LsUpdates.Count - 1])
                 {
                     Directory.Delete(sExtractionpath, true);
                 }
