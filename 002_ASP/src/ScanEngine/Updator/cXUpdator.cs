@@ -468,7 +468,7 @@ namespace ScanEngine.Updator
                     {
                         if (CheckDownloadedUpdate(updatesList[i]))
                         {
-                            updatesList[i].DownloadedSize = sctiteration;
+                            updatesList[i].DownloadedSize = updatesList[i].TotalSize;
                         }
                         else
                         {
@@ -603,7 +603,7 @@ namespace ScanEngine.Updator
                         }
                         else
                         {
-                            UpdateProgress(string.Format(cResourceManager.LoadString("UPDATE_PROGRESS_UPDATES_PERCENTAGE"), percentage), false);
+                            UpdateProgress(string.Format(cResourceManager.LoadString("UPDATE_PROGRESS_UPDATES_PERCENTAGE"), nTotalUpdate, percentage), false);
                         }
                     }
 
@@ -749,7 +749,7 @@ namespace ScanEngine.Updator
                             }
 
                             //Done with the sql update database refrest now
-                            if (Directory.Exists(strLocalFolder))
+                            if (Directory.Exists(strLocalFolder) && appDetails == updatesList[updatesList.Count - 1])
                             {
                                 Directory.Delete(strLocalFolder, true);
                             }
@@ -1067,7 +1067,7 @@ namespace ScanEngine.Updator
                 oUpdateProgressClass.Progress = nProgress;
                 oUpdateProgressClass.ScanItem = sItem;
                 oUpdateProgressClass.StartTime = DateTime.Now;
-                oShowUpdateTotalProgress(oUpdateProgressClass);
+                oShowUpdateTotalInitializedEvent(oUpdateProgressClass, PrintInNewLine);
             }
         }
 
