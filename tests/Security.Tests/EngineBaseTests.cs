@@ -88,6 +88,17 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void ReadFromFileAsBinarySkipsTheHeaderWithoutTrailingZeros()
+        {
+            string sFile = Path.Combine(m_Dir, "b.reg");
+            File.WriteAllBytes(sFile, Enumerable.Range(1, 100).Select(i => (byte)i).ToArray());
+            byte[] arData = new CUtils().ReadFromFileAsBinary(sFile, true);
+            Assert.Equal(22, arData.Length);
+            Assert.Equal(79, arData[0]);
+            Assert.Equal(100, arData[21]);
+        }
+
+        [Fact]
         public void FileCacheManagerReplacesTheTempFolderWithItsToken()
         {
             string sPath = Path.Combine(Path.GetFullPath(Path.GetTempPath()), "x.exe");

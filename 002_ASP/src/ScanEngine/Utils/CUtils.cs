@@ -317,7 +317,7 @@ namespace ScanEngine.Utils
             catch (Exception exc)
             {
                 WriteToFile(string.Format("[ERR] Error Calculating Checksunm for:{0} :{1}", sFilepath, exc.Message));
-                return exc.ToString();
+                return string.Empty;
             }
         }
 
@@ -673,8 +673,8 @@ namespace ScanEngine.Utils
                 {
                     fs.Position = 78;
                 }
-                r_str = new byte[fs.Length];
-                br.Read(r_str, 0, (int)fs.Length);
+                r_str = new byte[Math.Max(0, fs.Length - fs.Position)];
+                br.Read(r_str, 0, r_str.Length);
 
                 br.Close();
                 fs.Close();
@@ -740,7 +740,7 @@ namespace ScanEngine.Utils
                 }
 
                 BinaryWriter bWriter = new BinaryWriter(fsRef);
-                bWriter.Write(Convert.ToString(msg));
+                bWriter.Write(Encoding.UTF8.GetBytes(Convert.ToString(msg)));
                 bWriter.Close();
                 fsRef.Close();
             }
@@ -1303,11 +1303,11 @@ namespace ScanEngine.Utils
             {
                 if (sSplitCommaList[index].StartsWith(@"*."))
                 {
-                    sRetList = sRetList + @"|\b" + sSplitCommaList[index] + @"$";
+                    sRetList = sRetList + @"\b" + sSplitCommaList[index] + @"$|";
                 }
                 else
                 {
-                    sRetList = sRetList + @"|\b" + @"*." + sSplitCommaList[index] + @"$";
+                    sRetList = sRetList + @"\b" + @"*." + sSplitCommaList[index] + @"$|";
                 }
             }
             if (sRetList.EndsWith(@"|"))
