@@ -159,7 +159,7 @@ namespace ScanEngine.Utils
                                 null,
                                 null,
                                 pReturnedString,
-                                Convert.ToUInt32(MaxSectionSize - 1),
+                                Convert.ToUInt32(MaxSectionSize / 2 - 1),
                                 path);
                     }
                     else
@@ -171,7 +171,7 @@ namespace ScanEngine.Utils
                                 null,
                                 null,
                                 pReturnedString,
-                                Convert.ToUInt32(MaxSectionSize - 1),
+                                Convert.ToUInt32(MaxSectionSize / 2 - 1),
                                 path);
                     }
 
@@ -220,9 +220,9 @@ namespace ScanEngine.Utils
             IntPtr pReturnedString = Marshal.AllocCoTaskMem(MaxSectionSize);
             try
             {
-                // The size is given in characters, but the buffer holds MaxSectionSize bytes,
-                // which is room for only half that many Unicode characters.
-                bytesReturned = GetPrivateProfileSectionNames(pReturnedString, MaxSectionSize, path);
+                // The size is given in characters; the buffer holds MaxSectionSize bytes,
+                // which is room for half that many Unicode characters.
+                bytesReturned = GetPrivateProfileSectionNames(pReturnedString, MaxSectionSize / 2, path);
 
                 sections = ConvertNullSeparatedStringToStringArray(pReturnedString, bytesReturned);
             }
@@ -261,7 +261,7 @@ namespace ScanEngine.Utils
                         // given in characters, as in GetSectionNames.
                         int bytesReturned = GetPrivateProfileSection(sectionName,
                             pReturnedString,
-                            MaxSectionSize,
+                            MaxSectionSize / 2,
                             this.path);
 
                         values = ConvertNullSeparatedStringToStringArray(pReturnedString, bytesReturned);
@@ -639,7 +639,7 @@ namespace ScanEngine.Utils
 
 
         /// <summary>
-        /// hMod is not reset after it is freed, so calling this twice frees the same handle twice.
+        /// hMod is reset after it is freed, so calling this twice frees the handle only once.
         /// </summary>
         public void FreeResourceDll()
         {
@@ -648,6 +648,7 @@ namespace ScanEngine.Utils
                 if (hMod != IntPtr.Zero)
                 {
                     cWin32APIs.FreeLibrary(hMod);
+                    hMod = IntPtr.Zero;
                 }
             }
             catch (Exception ex)
@@ -679,10 +680,13 @@ namespace ScanEngine.Utils
                     Marshal.Copy(stBMP, imgBytes, 0, (int)sizeResBMP);
 
                     // Image.FromStream normally needs its stream kept open for the image's whole
-                    // life, yet this stream is disposed here.
+                    // life, so a copy that does not depend on the stream is returned.
                     using (MemoryStream ms = new MemoryStream(imgBytes))
                     {
-                        bmp = (Bitmap)Bitmap.FromStream(ms);
+                        using (Image tmp = Bitmap.FromStream(ms))
+                        {
+                            bmp = new Bitmap(tmp);
+                        }
                     }
 
                 }
@@ -742,7 +746,10 @@ namespace ScanEngine.Utils
 
                     using (MemoryStream ms = new MemoryStream(imgBytes))
                     {
-                        img = Image.FromStream(ms);
+                        using (Image tmp = Image.FromStream(ms))
+                        {
+                            img = new Bitmap(tmp);
+                        }
                     }
 
                 }
