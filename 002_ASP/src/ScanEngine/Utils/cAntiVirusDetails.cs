@@ -81,10 +81,10 @@ namespace ScanEngine.Utils
                 oOptions.Impersonation = System.Management.ImpersonationLevel.Impersonate;
 
                 string sFormat = "\\\\{0}\\root\\SecurityCenter";
-                // On OS major versions above 5 the namespace path is built with a trailing
-                // separator.
+                // On OS major versions above 5 the products are registered in the SecurityCenter2
+                // namespace.
                 if (Environment.OSVersion.Version.Major > 5)
-                    sFormat = "\\\\{0}\\root\\SecurityCenter\\";
+                    sFormat = "\\\\{0}\\root\\SecurityCenter2";
 
                 //  Connect to system using ConnectionOptions object
                 ManagementScope oScope = new ManagementScope(
@@ -324,10 +324,10 @@ namespace ScanEngine.Utils
             }
             catch (Exception e)
             {
-                // The error is logged and not rethrown. details keeps whatever state it had when
-                // the failure happened: null if the failure came before creation, otherwise lists
-                // that may be partly filled or not yet normalised.
+                // The error is logged and not rethrown. details is set to null so that lists
+                // that may be partly filled or not yet normalised are not returned.
                 m_oUtils.WriteToFile(String.Format("Exception:{0}, {1}", this, e.Message));
+                details = null;
             }
 
             return details;
