@@ -374,7 +374,10 @@ namespace ScanEngine.Utils
 								}
 								// The trailing backslash makes an entry match whole folder names
 								// only. For example, "X\" does not match "XY\".
-								this.ignoreNamedPath.Add(item + "\\");
+								if (!string.IsNullOrEmpty(item))
+								{
+									this.ignoreNamedPath.Add(item + "\\");
+								}
 							}
 						}
 					}
@@ -402,7 +405,7 @@ namespace ScanEngine.Utils
 		/// </summary>
 		public void ValidateRegPath(ref string sFilePath)
 		{
-			if (cWin32APIs.Replace(sFilePath, "%USERPROFILE%", this.envUserProfile, ref sFilePath, StringComparison.Ordinal) != 1)
+			if (sFilePath.Contains("%USERPROFILE%\\Start Menu") || sFilePath.Contains("%USERPROFILE%\\Cookies") || sFilePath.Contains("%USERPROFILE%\\Favorites") || cWin32APIs.Replace(sFilePath, "%USERPROFILE%", this.envUserProfile, ref sFilePath, StringComparison.Ordinal) != 1)
 			{
 				if (cWin32APIs.Replace(sFilePath, "%ALLUSERSPROFILE%\\Desktop", this.envCommonDesktopDirectory, ref sFilePath, StringComparison.Ordinal) != 1)
 				{
