@@ -75,13 +75,13 @@ namespace ScanEngine.Utils
 					// Runs first, so later rules see "c:\program files (x86)" in its canonical
 					// form.
 					tempname = rProgramFilesX86Repl.Replace(tempname, PROGRAMFILES);
-					tempname = rUserProfileRepl.Replace(tempname, USERPROFILE);
-					// %systemdrive% and %systemroot% both become c:\windows, so the checks for
+					tempname = rUserProfileRepl.Replace(tempname, USERPROFILE + @"\");
+					// %systemdrive% becomes c: and %systemroot% becomes c:\windows, so the checks for
 					// explorer.exe and odbcconf.exe that follow also see the expanded form.
-					tempname = rSysPath.Replace(tempname, SYSTEMROOT);
+					tempname = rSysPath.Replace(tempname, @"c:");
 					tempname = rSysPathExp.Replace(tempname, SYSTEMROOT);
 					tempname = rWinExplorer.Replace(tempname, WIN_EXPLORER);
-					tempname = rIExplore.Replace(tempname, IEXPLOREPATH);
+					tempname = rIExplore.Replace(tempname, IEXPLOREPATH + @"\internet explorer\iexplore.exe");
 					tempname = rInternetExplorerNRepl.Replace(tempname, IEXPLOREPATH);
 					tempname = rInternetExplorerN1Repl.Replace(tempname, IEXPLOREPATH);
 					// Matches the mixed-slash spelling explicitly, because slashes are only
@@ -133,7 +133,7 @@ namespace ScanEngine.Utils
 			private Regex rAppDataLocalExpanded_XP = new Regex(@"%localapplication_data%", RegexOptions.IgnoreCase);
 			private Regex rProgramFilesX86Expanded_XP = new Regex(@"%programfilesx86%|%program_files_x86%", RegexOptions.IgnoreCase);
 			private Regex rProgramFilesX86Expanded = new Regex(@"%programfilesx86%|%program_files_x86%", RegexOptions.IgnoreCase);
-			private Regex rProgramFilesX86 = new Regex(@"%programfiles(x86)%|%programf~1%", RegexOptions.IgnoreCase);
+			private Regex rProgramFilesX86 = new Regex(@"%programfiles\(x86\)%|%programf~1%", RegexOptions.IgnoreCase);
 			private Regex rUserProfileExpanded_XP = new Regex(@"<user_profile>|%user_profile%", RegexOptions.IgnoreCase);
 			private Regex rProgramDataExpanded = new Regex(@"%allusersapplicationdata%", RegexOptions.IgnoreCase);
 			private Regex rXPVar2_XP = new Regex(string.Empty, RegexOptions.IgnoreCase);
@@ -151,7 +151,7 @@ namespace ScanEngine.Utils
 			private Regex rUserProfileRepl = new Regex(@"c:\\users\\.*?\\", RegexOptions.IgnoreCase);
 			private Regex rSysPath = new Regex(@"%systemdrive%", RegexOptions.IgnoreCase);
 			private Regex rSysPathExp = new Regex(@"%systemroot%", RegexOptions.IgnoreCase);
-			private Regex rIExplore = new Regex(@"\\iexplore\.exe", RegexOptions.IgnoreCase);
+			private Regex rIExplore = new Regex(@"(?:c:\\program files(?: \(x86\))?|%programfiles%)\\internet explorer\\iexplore\.exe", RegexOptions.IgnoreCase);
 			private Regex rInternetExplorerNRepl = new Regex(@"%programfiles%\\internet explorer\\", RegexOptions.IgnoreCase);
 			private Regex rInternetExplorerN1Repl = new Regex(@"%programfiles%/internet explorer/", RegexOptions.IgnoreCase);
 			private Regex rodbcconfRepl = new Regex(@"c:\\windows\\odbcconf\.exe", RegexOptions.IgnoreCase);
@@ -169,7 +169,7 @@ namespace ScanEngine.Utils
 			private Regex rPathRepl7 = new Regex(string.Empty, RegexOptions.IgnoreCase);
 			private Regex rPathRepl8 = new Regex(string.Empty, RegexOptions.IgnoreCase);
 			private Regex rPathRepl9 = new Regex(string.Empty, RegexOptions.IgnoreCase);
-			private Regex rWinExplorer = new Regex(@"\\explorer\.exe", RegexOptions.IgnoreCase);
+			private Regex rWinExplorer = new Regex(@"^(?:c:\\windows)?\\explorer\.exe", RegexOptions.IgnoreCase);
 			/// <summary>
 			/// Lists both slash styles, with and without a trailing separator. The first
 			/// alternative that matches at a position wins.
@@ -192,7 +192,7 @@ namespace ScanEngine.Utils
 			string XPVAR1 = string.Empty;
 			string LOCALAPPDATA = @"c:\users\%user%\appdata\local";
 			string WINDIREXPANDED_XP = @"c:\windows";
-			string LOCALAPPDATAEXPANDED = @"c:\users\%user%";
+			string LOCALAPPDATAEXPANDED = @"c:\users\%user%\appdata\local";
 			string PROGRAMFILESX86 = @"c:\program files (x86)";
 			string PROGRAMFILES = @"c:\program files (x86)";
 			string USERPROFILEEXPANDED_XP = @"c:\users\%user%";
