@@ -88,6 +88,14 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void XceedZipExtractOfANonZipFileFails()
+        {
+            string sZip = Path.Combine(m_Dir, "bad.zip"), sDest = Directory.CreateDirectory(Path.Combine(m_Dir, "dest")).FullName;
+            File.WriteAllText(sZip, "this is not a zip archive");
+            Assert.False(new cXceedZip().ExtractArchive(sZip, sDest, string.Empty, string.Empty));
+        }
+
+        [Fact]
         public void ReadFromFileAsBinarySkipsTheHeaderWithoutTrailingZeros()
         {
             string sFile = Path.Combine(m_Dir, "b.reg");

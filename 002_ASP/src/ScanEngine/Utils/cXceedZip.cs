@@ -259,9 +259,13 @@ namespace ScanEngine.Utils
 					tempFolder = null;
 				}
 
-				// path is the containing directory when the source was a single file, so that
-				// whole directory is removed, not just the archived file.
-				if ((_DeleteAfterCompression == true) && (System.IO.Directory.Exists(path) == true))
+				// path is the containing directory when the source was a single file, so in that
+				// case only the archived file is removed, not the whole directory.
+				if ((_DeleteAfterCompression == true) && (File.Exists(sSourceFileName) == true))
+				{
+					File.Delete(sSourceFileName);
+				}
+				else if ((_DeleteAfterCompression == true) && (System.IO.Directory.Exists(path) == true))
 				{
 					// delete the source directory
 					try
@@ -347,7 +351,7 @@ namespace ScanEngine.Utils
                 catch (Exception ex)
                 {
                     oUtils.WriteToFile(string.Format("Error in extracting file :{0}. {1}", zipFilename, ex.Message));
-                    bReturn = false;
+                    return false;
                 }
 
 				//clean up
@@ -371,9 +375,6 @@ namespace ScanEngine.Utils
 					evnts = null;
 				}
 
-                ///ZipStatus::Failed, this indicate the extraction is partially done.
-                ///we set this to true, possible problem with interop.
-                ///BUT its odd that zip info file is not read properly.
                 bReturn = true;
             }
             catch (Exception ex)
@@ -458,6 +459,11 @@ namespace ScanEngine.Utils
                         file.Delete();
                     }
                 }
+                else
+                {
+                    oUtils.WriteToFile(string.Format("Error in extracting file :{0}. {1} is not in the root folder", zipFilename, FileToExtract));
+                    return false;
+                }
 
 				//clean up
 				if(file != null)
@@ -507,6 +513,7 @@ namespace ScanEngine.Utils
 					oProgressEventArgs.ScanArea = cEnums.eScanArea.FileSystem;
 					oProgressEventArgs.ScanItem = e.CurrentItem.Name;
                     oProgressEventArgs.CustomMessage = string.Format(cResourceManager.LoadString("Extracting_Mesg"), e.CurrentItem.HostedFullName, e.AllFilesBytes.Percent);
+					ZipProgress(this, oProgressEventArgs);
 				}
 			}
 			catch(Exception ex)
