@@ -402,6 +402,10 @@ namespace ScanEngine.WhiteList
                  IntPtr trustDataPtr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WINTRUST_DATA)));
                 Marshal.StructureToPtr(trustData, trustDataPtr, false);
                  int result = WinVerifyTrust(new IntPtr(-1), actionIdPtr, trustDataPtr);
+                Marshal.DestroyStructure(trustData.pInfoStruct, typeof(WINTRUST_FILE_INFO));
+                Marshal.FreeHGlobal(trustData.pInfoStruct);
+                Marshal.FreeHGlobal(actionIdPtr);
+                Marshal.FreeHGlobal(trustDataPtr);
                 IsDigitallySigned = false;
                 IsExpired = false;
                 string message = string.Empty;
