@@ -111,7 +111,7 @@ namespace System.Windows.Forms
                 startY = 1;
 
             // Renderitzat de les columnes
-            if (Columns.Count > 0)
+            if (Columns.Count > 0 && FirstDisplayedScrollingColumnIndex >= 0)
             {
                 // Both values refer to the first displayed scrolling column, and the column loops
                 // below step forward from that index, so columns scrolled fully out of view are
