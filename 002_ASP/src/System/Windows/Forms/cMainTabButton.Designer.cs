@@ -45,6 +45,7 @@ namespace System.Windows.Forms
     private bool useIconTop;
     private Font alternateFont;
     private Font mainFont;
+    private Font fallbackFont;
     public event cMainTabButton.delRightClick RightClick;
 
     public cMainTabButton()
@@ -436,7 +437,8 @@ namespace System.Windows.Forms
       set
       {
         base.Font = value;
-        this.NormalFont = this.Font;
+        if (value != this.hoverFont && value != this.downFont && value != this.disabledFont)
+          this.NormalFont = this.Font;
         this.Refresh();
       }
     }
@@ -789,7 +791,7 @@ namespace System.Windows.Forms
 
     public void PerformClick()
     {
-      base.OnClick(EventArgs.Empty);
+      this.OnClick(EventArgs.Empty);
     }
 
     protected override void OnClick(EventArgs e)
@@ -890,7 +892,6 @@ namespace System.Windows.Forms
         if (this.downIcon != null)
           this.currentIcon = this.downIcon;
         this.Focus();
-        this.OnMouseUp((MouseEventArgs) null);
         this.isDown = true;
         this.Refresh();
       }
@@ -954,6 +955,8 @@ namespace System.Windows.Forms
             this.OnMouseUp((MouseEventArgs) null);
           }
         }
+        if ((int) msg.WParam != 32)
+          return base.PreProcessMessage(ref msg);
         return true;
       }
       if (msg.Msg != 256)
@@ -965,6 +968,8 @@ namespace System.Windows.Forms
       }
       else if ((int) msg.WParam == 13)
         this.PerformClick();
+      else
+        return base.PreProcessMessage(ref msg);
       return true;
     }
 
@@ -990,8 +995,16 @@ namespace System.Windows.Forms
         }
         else
         {
-          Font font2 = new Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(898870951 - 260848809 ^ 638016674), font1.Size, font1.Style);
-          base.Font = font2;
+          if (this.fallbackFont == null || this.fallbackFont.Size != font1.Size || this.fallbackFont.Style != font1.Style)
+          {
+            Font font2 = new Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(898870951 - 260848809 ^ 638016674), font1.Size, font1.Style);
+            base.Font = font2;
+            if (this.fallbackFont != null)
+              this.fallbackFont.Dispose();
+            this.fallbackFont = font2;
+          }
+          else
+            base.Font = this.fallbackFont;
         }
       }
       else if (this.mainFont != null)
@@ -1000,8 +1013,16 @@ namespace System.Windows.Forms
       }
       else
       {
-        Font font3 = new Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-502446338 - 1737064397) ^ 2055465565), font1.Size, font1.Style);
-        base.Font = font3;
+        if (this.fallbackFont == null || this.fallbackFont.Size != font1.Size || this.fallbackFont.Style != font1.Style)
+        {
+          Font font3 = new Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-502446338 - 1737064397) ^ 2055465565), font1.Size, font1.Style);
+          base.Font = font3;
+          if (this.fallbackFont != null)
+            this.fallbackFont.Dispose();
+          this.fallbackFont = font3;
+        }
+        else
+          base.Font = this.fallbackFont;
       }
       base.OnPaint(pe);
       if (!string.IsNullOrEmpty(this.Text) && pe != null && this.Font != null)
@@ -1051,7 +1072,7 @@ namespace System.Windows.Forms
           if (control is cMainTabButton)
           {
             cMainTabButton button = (cMainTabButton) control;
-            if (button.Checked && button.GroupName == this.GroupName && button.Name != this.Name)
+            if (button.Checked && button.GroupName == this.GroupName && button != this)
               button.Checked = false;
           }
         }
