@@ -380,7 +380,17 @@ namespace System.Windows.Forms
         /// </summary>
         public void PerformClick()
         {
+            ApplyDialogResult();
             base.OnClick(EventArgs.Empty);
+        }
+
+        private void ApplyDialogResult()
+        {
+            Form form = FindForm();
+            if (form != null && dialogResult != DialogResult.None)
+            {
+                form.DialogResult = dialogResult;
+            }
         }
 
         /// <summary>
@@ -517,7 +527,10 @@ namespace System.Windows.Forms
                     currentIcon = downIcon;
                 }
             }
-            base.OnMouseDown(e);
+            if (e != null)
+            {
+                base.OnMouseDown(e);
+            }
         }
 
         /// <summary>
@@ -616,13 +629,15 @@ namespace System.Windows.Forms
                     currentIcon = normalIcon;
                 }
             }
-            base.OnMouseUp(e);
+            if (e != null)
+            {
+                base.OnMouseUp(e);
+            }
         }
 
         /// <summary>
-        /// Handles keys before normal dispatch. Returning true marks every key-down (0x100) and
-        /// key-up (0x101) message as handled, so no key reaches the base handling while this button
-        /// has focus.
+        /// Handles keys before normal dispatch. Only the Space and Enter messages handled here
+        /// return true; other keys, including Tab and arrow keys, go to the base handling.
         /// </summary>
         public override bool PreProcessMessage(ref Message msg)
         {
@@ -636,6 +651,7 @@ namespace System.Windows.Forms
                     {
                         OnMouseUp(null);
                         this.PerformClick();
+                        return true;
                     }
                     else if ((int)msg.WParam == 0x1b || (int)msg.WParam == 9)
                     {
@@ -643,7 +659,7 @@ namespace System.Windows.Forms
                         OnMouseUp(null);
                     }
                 }
-                return true;
+                return base.PreProcessMessage(ref msg);
             }
             if (msg.Msg == 0x100)
             {
@@ -653,12 +669,13 @@ namespace System.Windows.Forms
                 {
                     isSpaceDown = true;
                     OnMouseDown(null);
+                    return true;
                 }
                 else if ((int)msg.WParam == 13)
                 {
                     this.PerformClick();
+                    return true;
                 }
-                return true;
             }
 
             return base.PreProcessMessage(ref msg);
@@ -696,8 +713,10 @@ namespace System.Windows.Forms
         /// </summary>
         private static Image CropImage(Image d, Rectangle e)
         {
-            Bitmap g = new Bitmap(d);
-            return g.Clone(e, g.PixelFormat);
+            using (Bitmap g = new Bitmap(d))
+            {
+                return g.Clone(e, g.PixelFormat);
+            }
         }
         /// <summary>
         /// Paints the state background, then the text, then the icon on top, so an icon that
@@ -753,18 +772,16 @@ namespace System.Windows.Forms
                     var x = CropImage(middleImage, new Rectangle(d, 0, l, middleImage.Height));
 
                     pe.Graphics.DrawImage(leftImage, new Rectangle(0, 0, w, leftImage.Height), q, 0, w, leftImage.Height, GraphicsUnit.Pixel);
-                    pe.Graphics.DrawImage(x, new Rectangle(w, 0, r, middleImage.Height), d, 0, l, middleImage.Height, GraphicsUnit.Pixel, s);
+                    pe.Graphics.DrawImage(x, new Rectangle(w, 0, r, middleImage.Height), 0, 0, l, middleImage.Height, GraphicsUnit.Pixel, s);
                     pe.Graphics.DrawImage(rightImage, new Rectangle(w + r, 0, m, rightImage.Height), h, 0, m, rightImage.Height, GraphicsUnit.Pixel);
+                    x.Dispose();
+                    s.Dispose();
                 }
             }
             else
             {
                 if (middleImage != null)
                 {
-                    // This fills the whole control with red before the single middle frame is
-                    // drawn. Any area the frame does not cover, such as below its height, stays
-                    // red.
-                    pe.Graphics.Clear(Color.Red);
                     var s = new ImageAttributes();
                     s.SetWrapMode(System.Drawing.Drawing2D.WrapMode.Tile);
                     int z = 3;
@@ -781,7 +798,9 @@ namespace System.Windows.Forms
                     }
                     var d = p * l;
                     var x = CropImage(middleImage, new Rectangle(d, 0, l, middleImage.Height));
-                    pe.Graphics.DrawImage(x, new Rectangle(0, 0, t, middleImage.Height), d, 0, l, middleImage.Height, GraphicsUnit.Pixel, s);
+                    pe.Graphics.DrawImage(x, new Rectangle(0, 0, t, middleImage.Height), 0, 0, l, middleImage.Height, GraphicsUnit.Pixel, s);
+                    x.Dispose();
+                    s.Dispose();
                 }
 
             }
@@ -927,6 +946,7 @@ namespace System.Windows.Forms
         {
             if (!isNonLeftClick)
             {
+                ApplyDialogResult();
                 base.OnClick(e);
             }
             else
