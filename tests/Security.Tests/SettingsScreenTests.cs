@@ -206,6 +206,18 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void ASettingsTabUnchecksTheOtherTabs()
+        {
+            OnScreen(s =>
+            {
+                Click(s.cTabCustomScan);
+                Click(s.cTabGenSettings);
+                Assert.True(s.cTabGenSettings.Checked);
+                Assert.False(s.cTabCustomScan.Checked);
+            });
+        }
+
+        [Fact]
         public void ProxySettingsAreSavedByTheUpdatePageAndLoaded()
         {
             OnScreen(s =>

@@ -900,12 +900,12 @@ namespace System.Windows.Forms
 		}
 
 		/// <summary>
-		/// This calls base.OnClick directly, so a programmatic click raises Click without selecting
-		/// the tab.
+		/// This goes through OnClick, so a programmatic click selects the tab like a left click and
+		/// raises Click.
 		/// </summary>
 		public void PerformClick()
 		{
-			base.OnClick(EventArgs.Empty);
+			OnClick(EventArgs.Empty);
 		}
 
 		/// <summary>
@@ -1157,14 +1157,13 @@ namespace System.Windows.Forms
 					}
 					ApplySubHeading(subHeadingDownFont, subHeadingDownForeColor);
 					Focus();
-					// This clears isPressed and isRightClick before isPressed is set again.
-					// Because OnMouseUp also calls ApplyReleasedLook, the down look applied just
-					// above can be replaced by the hover or normal look, depending on isHovered.
-					OnMouseUp(null);
 					isPressed = true;
 					Refresh();
 				}
-				base.OnMouseDown(e);
+				if (e != null)
+				{
+					base.OnMouseDown(e);
+				}
 			}
 		}
 
@@ -1184,14 +1183,17 @@ namespace System.Windows.Forms
 				}
 				ApplyReleasedLook();
 				Refresh();
-				base.OnMouseUp(e);
+				if (e != null)
+				{
+					base.OnMouseUp(e);
+				}
 			}
 		}
 
 		/// <summary>
-		/// Every key-down and key-up message returns true, so no key, including Tab and arrow keys,
-		/// reaches the base processing while this control has focus. Space presses on key-down and
-		/// clicks on key-up; Enter clicks on key-down.
+		/// Only the Space and Enter messages handled here return true; other keys, including Tab
+		/// and arrow keys, go to the base processing. Space presses on key-down and clicks on
+		/// key-up; Enter clicks on key-down.
 		/// </summary>
 		public override bool PreProcessMessage(ref Message msg)
 		{
@@ -1207,6 +1209,7 @@ namespace System.Windows.Forms
 					{
 						OnMouseUp(null);
 						PerformClick();
+						return true;
 					}
 					else if (key == (int)Keys.Escape || key == (int)Keys.Tab)
 					{
@@ -1214,7 +1217,7 @@ namespace System.Windows.Forms
 						OnMouseUp(null);
 					}
 				}
-				return true;
+				return base.PreProcessMessage(ref msg);
 			}
 			if (msg.Msg == WM_KEYDOWN)
 			{
@@ -1223,12 +1226,13 @@ namespace System.Windows.Forms
 				{
 					spaceKeyDown = true;
 					OnMouseDown(null);
+					return true;
 				}
 				else if (key == (int)Keys.Enter)
 				{
 					PerformClick();
+					return true;
 				}
-				return true;
 			}
 			return base.PreProcessMessage(ref msg);
 		}
@@ -1249,8 +1253,10 @@ namespace System.Windows.Forms
 
 		private static Image CropImage(Image source, Rectangle area)
 		{
-			Bitmap bitmap = new Bitmap(source);
-			return bitmap.Clone(area, bitmap.PixelFormat);
+			using (Bitmap bitmap = new Bitmap(source))
+			{
+				return bitmap.Clone(area, bitmap.PixelFormat);
+			}
 		}
 
 		protected override void OnPaint(PaintEventArgs pe)
@@ -1303,15 +1309,15 @@ namespace System.Windows.Forms
 					// and not its neighbours. Each call makes a new bitmap.
 					Image middlePart = CropImage(middleImage, new Rectangle(middleX, 0, middleWidth, middleImage.Height));
 					pe.Graphics.DrawImage(leftImage, new Rectangle(0, 0, leftWidth, leftImage.Height), leftX, 0, leftWidth, leftImage.Height, GraphicsUnit.Pixel);
-					// The source rectangle is still offset by middleX inside the already-cropped
-					// part; this is drawn with the tiling attributes.
-					pe.Graphics.DrawImage(middlePart, new Rectangle(leftWidth, 0, stretchWidth, middleImage.Height), middleX, 0, middleWidth, middleImage.Height, GraphicsUnit.Pixel, attributes);
+					// The part is already cropped to the frame, so its source starts at 0.
+					pe.Graphics.DrawImage(middlePart, new Rectangle(leftWidth, 0, stretchWidth, middleImage.Height), 0, 0, middleWidth, middleImage.Height, GraphicsUnit.Pixel, attributes);
 					pe.Graphics.DrawImage(rightImage, new Rectangle(leftWidth + stretchWidth, 0, rightWidth, rightImage.Height), rightX, 0, rightWidth, rightImage.Height, GraphicsUnit.Pixel);
+					middlePart.Dispose();
+					attributes.Dispose();
 				}
 			}
 			else if (middleImage != null)
 			{
-				pe.Graphics.Clear(Color.Red);
 				ImageAttributes attributes = new ImageAttributes();
 				attributes.SetWrapMode(WrapMode.Tile);
 				int frameCount = imageContainsDisableImage ? 4 : 3;
@@ -1324,7 +1330,9 @@ namespace System.Windows.Forms
 				}
 				int frameX = frame * frameWidth;
 				Image framePart = CropImage(middleImage, new Rectangle(frameX, 0, frameWidth, middleImage.Height));
-				pe.Graphics.DrawImage(framePart, new Rectangle(0, 0, targetWidth, middleImage.Height), frameX, 0, frameWidth, middleImage.Height, GraphicsUnit.Pixel, attributes);
+				pe.Graphics.DrawImage(framePart, new Rectangle(0, 0, targetWidth, middleImage.Height), 0, 0, frameWidth, middleImage.Height, GraphicsUnit.Pixel, attributes);
+				framePart.Dispose();
+				attributes.Dispose();
 			}
 
 			if (!string.IsNullOrEmpty(Text) && pe != null && base.Font != null)
@@ -1363,7 +1371,7 @@ namespace System.Windows.Forms
 			if (subHeadingDisplay && !string.IsNullOrEmpty(subHeading) && pe != null)
 			{
 				// If no state has set a subheading font or colour yet, the normal ones are used
-				// and stored. A null subHeadingNormalFont reaches MeasureString.
+				// and stored. If that font is null too, the control font is used for drawing.
 				if (currentSubHeadingFont == null)
 				{
 					currentSubHeadingFont = subHeadingNormalFont;
@@ -1372,9 +1380,10 @@ namespace System.Windows.Forms
 				{
 					currentSubHeadingForeColor = subHeadingNormalForeColor;
 				}
+				Font subHeadingFont = currentSubHeadingFont ?? base.Font;
 				using (SolidBrush brush = new SolidBrush(currentSubHeadingForeColor))
 				{
-					SizeF size = pe.Graphics.MeasureString(subHeading, currentSubHeadingFont);
+					SizeF size = pe.Graphics.MeasureString(subHeading, subHeadingFont);
 					PointF position = default(PointF);
 					if (subHeadingUseTextTop)
 					{
@@ -1396,7 +1405,7 @@ namespace System.Windows.Forms
 					{
 						position.X = Width / 2 - size.Width / 2f;
 					}
-					pe.Graphics.DrawString(subHeading, currentSubHeadingFont, brush, position);
+					pe.Graphics.DrawString(subHeading, subHeadingFont, brush, position);
 				}
 			}
 
@@ -1433,7 +1442,7 @@ namespace System.Windows.Forms
 
 		/// <summary>
 		/// Makes this tab the checked one: unchecks every other checked sibling in the same parent
-		/// with an equal GroupName (and a different Name), then applies the down look and raises
+		/// with an equal GroupName (other than this tab), then applies the down look and raises
 		/// the tab once. With no Parent nothing happens, not even isChecked being set, so a tab
 		/// checked before it is added to a form stays visually unchecked.
 		/// </summary>
@@ -1451,11 +1460,10 @@ namespace System.Windows.Forms
 					foreach (object control in Parent.Controls)
 					{
 						cMultiResTabButton other = control as cMultiResTabButton;
-						// Sibling tabs are matched by Name, so two tabs with the same Name
-						// (including two empty names) never uncheck each other. A null GroupName
-						// equals another null GroupName, so ungrouped tabs in one parent form a
-						// single group.
-						if (other != null && other.Checked && other.GroupName == GroupName && other.Name != Name)
+						// Sibling tabs are matched by identity, so only this tab itself is
+						// skipped. A null GroupName equals another null GroupName, so ungrouped
+						// tabs in one parent form a single group.
+						if (other != null && other.Checked && other.GroupName == GroupName && other != this)
 						{
 							other.Checked = false;
 						}
