@@ -213,6 +213,18 @@ namespace System.Windows.Forms
 						hasClicked = false;
 					}
 				}
+				else if (selected)
+				{
+					base.ForeColor = selectedForeColor;
+					if (selectedFont != null)
+					{
+						base.Font = selectedFont;
+					}
+					if (selectedImage != null)
+					{
+						base.Image = selectedImage;
+					}
+				}
 				else if (isButtonClicked)
 				{
 					base.ForeColor = downForeColor;
@@ -689,9 +701,9 @@ namespace System.Windows.Forms
 					if (control is cNavigateButton)
 					{
 						cNavigateButton cNavigateButton = (cNavigateButton)control;
-						// Siblings are told apart by Text, so another button in the same group
-						// with the same caption is neither cleared nor treated as this one.
-						if (cNavigateButton.GroupName == GroupName && cNavigateButton.Text != Text)
+						// Every other button in the same group is cleared; this one is skipped
+						// by reference.
+						if (cNavigateButton.GroupName == GroupName && cNavigateButton != this)
 						{
 							cNavigateButton.iconImage = cNavigateButton.normalIconImage;
 							cNavigateButton.Image = cNavigateButton.normalImage;
@@ -729,12 +741,13 @@ namespace System.Windows.Forms
 
 		public void PerformClick()
 		{
-			base.OnClick(EventArgs.Empty);
+			OnClick(EventArgs.Empty);
 		}
 
 		protected override void OnLostFocus(EventArgs e)
 		{
 			base.OnLostFocus(e);
+			this.LostFocus?.Invoke(this, e);
 		}
 
 		protected override void OnMouseMove(MouseEventArgs e)
