@@ -232,9 +232,12 @@ namespace System.Windows.Forms
 			set
 			{
 				base.Font = value;
-				// Any assignment to Font, including the down, hover and disabled fonts applied on
+				// Any assignment to Font, other than the down, hover and disabled fonts applied on
 				// state changes, also replaces NormalFont.
-				NormalFont = Font;
+				if (value != downFont && value != hoverFont && value != disabledFont)
+				{
+					NormalFont = Font;
+				}
 				Refresh();
 			}
 		}
@@ -562,9 +565,8 @@ namespace System.Windows.Forms
 
 		public void PerformClick()
 		{
-			// Calls the base handler directly, so keyboard clicks raise Click without checking the
-			// button or raising RightClick.
-			base.OnClick(EventArgs.Empty);
+			// Goes through OnClick, so keyboard clicks check the button before raising Click.
+			OnClick(EventArgs.Empty);
 		}
 
 		protected override void OnClick(EventArgs e)
@@ -685,7 +687,6 @@ namespace System.Windows.Forms
 						base.Image = downImage;
 					}
 					Focus();
-					OnMouseUp(null);
 					isDown = true;
 					Refresh();
 				}
@@ -754,6 +755,7 @@ namespace System.Windows.Forms
 					{
 						OnMouseUp(null);
 						PerformClick();
+						return true;
 					}
 					else if ((int)msg.WParam == 27 || (int)msg.WParam == 9)
 					{
@@ -761,9 +763,7 @@ namespace System.Windows.Forms
 						OnMouseUp(null);
 					}
 				}
-				// Every key down and key up returns true, so no keystroke is passed on while this
-				// control has focus.
-				return true;
+				// Only the keys handled here return true; other keystrokes are passed on.
 			}
 			// 256 is WM_KEYDOWN. Space shows the pressed look, and Enter clicks at once.
 			if (msg.Msg == 256)
@@ -772,12 +772,13 @@ namespace System.Windows.Forms
 				{
 					isSpaceDown = true;
 					OnMouseDown(null);
+					return true;
 				}
 				else if ((int)msg.WParam == 13)
 				{
 					PerformClick();
+					return true;
 				}
-				return true;
 			}
 			return base.PreProcessMessage(ref msg);
 		}
@@ -813,6 +814,15 @@ namespace System.Windows.Forms
 			// Needed because the text is drawn in OnPaint, not by the picture box.
 			Refresh();
 			base.OnTextChanged(e);
+		}
+
+		protected override void OnParentChanged(EventArgs e)
+		{
+			base.OnParentChanged(e);
+			if (isChecked && base.Parent != null)
+			{
+				SelectInGroup();
+			}
 		}
 
 		/// <summary>
