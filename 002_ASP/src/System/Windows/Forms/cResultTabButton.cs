@@ -1253,10 +1253,13 @@ namespace System.Windows.Forms
                     _currentSubHeadingForeColor = _SubHeadingNormalForeColor;
                 }
                 // This undoes CheckInGroup's growth. For example, with NormalHeight 40 and
-                // IncreaseTop 4, Height goes back to 40 and Top moves down 4. The Top shift runs
-                // whether or not _isExpanded was set.
-                Height = _normalHeight;
-                Top += _increaseTop;
+                // IncreaseTop 4, Height goes back to 40 and Top moves down 4. Both changes run
+                // only when _isExpanded was set.
+                if (_isExpanded)
+                {
+                    Height = _normalHeight;
+                    Top += _increaseTop;
+                }
                 _isExpanded = false;
                 return true;
             }
@@ -1311,12 +1314,12 @@ namespace System.Windows.Forms
         }
 
         /// <summary>
-        /// This calls the base OnClick directly. A programmatic click therefore raises Click but
-        /// skips the right-click diversion and the group check done in this class's OnClick.
+        /// This goes through OnClick, so a programmatic click checks the tab in its group like a
+        /// left click and raises Click.
         /// </summary>
         public void PerformClick()
         {
-            base.OnClick(EventArgs.Empty);
+            OnClick(EventArgs.Empty);
         }
 
         protected override void OnClick(EventArgs e)
@@ -1495,9 +1498,6 @@ namespace System.Windows.Forms
                     _currentSubHeadingForeColor = _SubHeadingDownForeColor;
                     // Focus lets PreProcessMessage receive key messages for this tab.
                     Focus();
-                    // OnMouseUp(null) clears _isRightClick and resets the visual state. _isDown is
-                    // set only afterwards, so that reset cannot clear it.
-                    OnMouseUp(null);
                     _isDown = true;
                     Refresh();
                 }
@@ -1596,6 +1596,7 @@ namespace System.Windows.Forms
                     {
                         OnMouseUp(null);
                         PerformClick();
+                        return true;
                     }
                     else if ((int)msg.WParam == 27 || (int)msg.WParam == 9)
                     {
@@ -1603,9 +1604,8 @@ namespace System.Windows.Forms
                         OnMouseUp(null);
                     }
                 }
-                // Every key-up is reported as handled, so no key-up reaches the base processing or
-                // other handlers.
-                return true;
+                // Other key-ups are passed on to the base processing.
+                return base.PreProcessMessage(ref msg);
             }
             if (msg.Msg == 256)
             {
@@ -1614,13 +1614,15 @@ namespace System.Windows.Forms
                     _isSpacePressed = true;
                     // Space starts a press as if by the left mouse button. Enter clicks at once.
                     OnMouseDown(null);
+                    return true;
                 }
                 else if ((int)msg.WParam == 13)
                 {
                     PerformClick();
+                    return true;
                 }
-                // Every key-down is reported as handled as well, including Tab and arrow keys.
-                return true;
+                // Other key-downs, including Tab and arrow keys, are passed on to the base.
+                return base.PreProcessMessage(ref msg);
             }
             return base.PreProcessMessage(ref msg);
         }
@@ -1643,8 +1645,10 @@ namespace System.Windows.Forms
         /// </summary>
         private static Image removeBorder(Image d, Rectangle e)
         {
-            Bitmap bitmap = new Bitmap(d);
-            return bitmap.Clone(e, bitmap.PixelFormat);
+            using (Bitmap bitmap = new Bitmap(d))
+            {
+                return bitmap.Clone(e, bitmap.PixelFormat);
+            }
         }
 
         protected override void OnPaint(PaintEventArgs pe)
@@ -1701,7 +1705,13 @@ namespace System.Windows.Forms
                     // smearing its edge.
                     pe.Graphics.DrawImage(image5, new Rectangle(num, 0, num2, image2.Height), num, 0, num2, image2.Height, GraphicsUnit.Pixel, imageAttributes2);
                     pe.Graphics.DrawImage(image6, new Rectangle(num2 + num - 2, 0, num3, image3.Height));
+                    image4.Dispose();
+                    image5.Dispose();
+                    image6.Dispose();
                 }
+                image.Dispose();
+                image2.Dispose();
+                image3.Dispose();
             }
             if (_isChecked && !_drawSinglePixelImage && base.Image != null)
             {
@@ -1833,10 +1843,9 @@ namespace System.Windows.Forms
                         if (control is cResultTabButton)
                         {
                             cResultTabButton cResultTabButton = (cResultTabButton)control;
-                            // Buttons whose Name equals this one's are skipped, so two same-named
-                            // buttons in a group can both stay checked. Buttons under other
+                            // Only this button itself is skipped. Buttons under other
                             // parents are not reached.
-                            if (cResultTabButton.Checked && cResultTabButton.GroupName == GroupName && cResultTabButton.Name != Name)
+                            if (cResultTabButton.Checked && cResultTabButton.GroupName == GroupName && cResultTabButton != this)
                             {
                                 // Unchecking the sibling runs its ApplyUncheckedState, which
                                 // shrinks it back.
