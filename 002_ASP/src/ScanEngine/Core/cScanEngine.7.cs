@@ -440,6 +440,7 @@ namespace ScanEngine.Core
                 {
                     oXceedZipObj.ZipProgress += new ScanEngine.Utils.cXceedZip.delZipProgress(oZip_ZipProgress);
                     bool bExtracted = oXceedZipObj.ExtractArchive(sFilePath, szTempTocachePath, String.Empty, String.Empty);
+                    oXceedZipObj.ZipProgress -= new ScanEngine.Utils.cXceedZip.delZipProgress(oZip_ZipProgress);
 
                     if (bExtracted)
                     {
@@ -1009,7 +1010,7 @@ namespace ScanEngine.Core
                 }
 
                 #region Get IntPtr value for key. intSubKeyWO == 0 if key does not exist.
-                int intSubKeyWO = 0;
+                UIntPtr intSubKeyWO = UIntPtr.Zero;
                 try
                 {
                     // Only HKLM entries are checked here; the normal view is already covered by
@@ -1030,7 +1031,7 @@ namespace ScanEngine.Core
 
 
                 //Key Exist in the regdsitry ..... to check for the deletion of Valuelist and Value data
-                if (intSubKeyWO != 0)
+                if (intSubKeyWO != UIntPtr.Zero)
                 {
                     if (String.IsNullOrEmpty(sSubKeyWthOutParentHive))
                     {
