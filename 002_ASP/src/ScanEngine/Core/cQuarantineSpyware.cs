@@ -1500,15 +1500,15 @@ namespace ScanEngine.Core
                                     //try again in the 64 bit view of the local machine hive
                                     if (hiveId == "HKEY_LOCAL_MACHINE")
                                     {
-                                        int keyHandle = 0;
+                                        UIntPtr keyHandle = UIntPtr.Zero;
                                         // The access value 260 and the 256 flag are passed to the
                                         // native calls as they stand.
                                         cScanEngine.RegistryWOW6432.RegOpenKeyEx(cScanEngine.RegHive.HKEY_LOCAL_MACHINE, parentKey, 0u, 260, out keyHandle);
                                         // A zero handle means the parent did not open, and the key
                                         // is deleted by its full path instead.
-                                        if (keyHandle != 0)
+                                        if (keyHandle != UIntPtr.Zero)
                                         {
-                                            cScanEngine.RegistryWOW6432.RegDeleteTree(new UIntPtr((ulong)keyHandle), childKey);
+                                            cScanEngine.RegistryWOW6432.RegDeleteTree(keyHandle, childKey);
                                         }
                                         else
                                         {
