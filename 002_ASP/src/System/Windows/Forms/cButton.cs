@@ -853,7 +853,10 @@ namespace System.Windows.Forms
                     this._currentImage = this._DownIcon;
                 }
             }
-            base.OnMouseDown(e);
+            if (e != null)
+            {
+                base.OnMouseDown(e);
+            }
         }
 
         /// <summary>
@@ -930,12 +933,15 @@ namespace System.Windows.Forms
                     this._currentImage = this._NormalIcon;
                 }
             }
-            base.OnMouseUp(e);
+            if (e != null)
+            {
+                base.OnMouseUp(e);
+            }
         }
 
         /// <summary>
-        /// Key messages reach this control here. 256 is key down and 257 is key up; both return
-        /// true, so the default key handling never sees them.
+        /// Key messages reach this control here. 256 is key down and 257 is key up; only the Space
+        /// and Enter messages handled here return true, other keys go to the default handling.
         /// </summary>
         public override bool PreProcessMessage(ref Message msg)
         {
@@ -948,6 +954,7 @@ namespace System.Windows.Forms
                     {
                         this.OnMouseUp(null);
                         this.PerformClick();
+                        return true;
                     }
                     else if ((int)msg.WParam == 27 || (int)msg.WParam == 9)
                     {
@@ -955,7 +962,7 @@ namespace System.Windows.Forms
                         this.OnMouseUp(null);
                     }
                 }
-                return true;
+                return base.PreProcessMessage(ref msg);
             }
             if (msg.Msg == 256)
             {
@@ -963,12 +970,13 @@ namespace System.Windows.Forms
                 {
                     this.hasHotFocus = true;
                     this.OnMouseDown(null);
+                    return true;
                 }
                 else if ((int)msg.WParam == 13)
                 {
                     this.PerformClick();
+                    return true;
                 }
-                return true;
             }
             return base.PreProcessMessage(ref msg);
         }
