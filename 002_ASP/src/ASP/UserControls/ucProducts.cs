@@ -533,7 +533,10 @@ namespace ASP.UserControls
         {
             using (MemoryStream stream = new MemoryStream(Convert.FromBase64String(sBaseString)))
             {
-                return Image.FromStream(stream);
+                using (Image oImage = Image.FromStream(stream))
+                {
+                    return new Bitmap(oImage);
+                }
             }
         }
 
