@@ -29,7 +29,7 @@ namespace ASP.UserControls
 
         /// <summary>
         /// This is the baseline of parsed entries. A new scan is compared against it, and it is
-        /// only replaced after an Allow or when entries were removed.
+        /// only replaced after an Allow or when the file holds no new pair.
         /// </summary>
         private List<KeyValuePair<string, string>> lvhostsFileContent = new List<KeyValuePair<string, string>>();
         /// <summary>
@@ -202,6 +202,7 @@ namespace ASP.UserControls
                 if (keepPrevSourceLoaded)
                 {
                     fs.Position = 0;
+                    sr.DiscardBufferedData();
                     sbPreviousHostsFileContent.Remove(0, sbPreviousHostsFileContent.Length);
                     sbPreviousHostsFileContent.Append(sr.ReadToEnd());
                 }
@@ -211,7 +212,7 @@ namespace ASP.UserControls
         }
 
         /// <summary>
-        /// New or changed entries raise one notification each. If the file now has fewer entries,
+        /// New or changed entries raise one notification each. If the file holds no new pair,
         /// the baseline is silently reloaded from it and no notification is raised.
         /// </summary>
         public void CompareHostFiles()
@@ -219,7 +220,7 @@ namespace ASP.UserControls
             try
             {
                 ParseHostsFile(ref lvCurrHostsFileContent, false);
-                if (lvCurrHostsFileContent.Count >= lvhostsFileContent.Count)
+                if (lvCurrHostsFileContent.Except(lvhostsFileContent).Any())
                 {
                     // Except keeps the pairs that are not in the baseline. A changed value for an
                     // existing key counts as a new pair.
