@@ -158,6 +158,7 @@ namespace ASP.UserControls
                 if (bCaptureContents == true)
                 {
                     stream.Position = 0;
+                    reader.DiscardBufferedData();
                     LastReadHostFile.Remove(0, LastReadHostFile.Length);
                     LastReadHostFile.Append(reader.ReadToEnd());
                 }
@@ -176,10 +177,10 @@ namespace ASP.UserControls
             try
             {
                 this.GetHostsFileData(ref this.kvpNowHostFile, false);
-                // Entries that did not exist in the baseline are shown only when the file has as
-                // many entries as before or more. If entries were removed, the baseline and the
-                // snapshot are quietly re-read and no nag appears.
-                if (kvpNowHostFile.Count >= kvpListHostFile.Count)
+                // Entries that did not exist in the baseline are shown whenever there are any. If
+                // there are none, the baseline and the snapshot are quietly re-read and no nag
+                // appears.
+                if (kvpNowHostFile.Except(kvpListHostFile).Any())
                 {
                     // Only non identical items are shown in a notification
                     var kvpDiff = this.kvpNowHostFile.Except(this.kvpListHostFile).ToList<KeyValuePair<string, string>>();
