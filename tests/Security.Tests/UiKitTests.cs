@@ -237,15 +237,64 @@ namespace Security.Tests
                     oAddCell.Enabled = false;
                     Assert.Equal(Color.Blue.ToArgb(), Centre(Draw(oGrid), oAdd).ToArgb());
 
-                    // A click on the header flips its select-all box, which the painter then draws checked.
+                    // A click beside the header's select-all box (as to sort) leaves it; a click on the box flips
+                    // it, and the painter then draws it checked.
                     MethodInfo oClick = typeof(DataGridViewColumnHeaderCell).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
-                    oClick.Invoke(oHeader, new object[] { new DataGridViewCellMouseEventArgs(0, -1, 3, 3, new MouseEventArgs(MouseButtons.Left, 1, 3, 3, 0)) });
-                    Assert.True((bool)oChecked.GetValue(oHeader));
-                    Bitmap oAfter = Draw(oGrid);
                     Rectangle oHeaderRect = oGrid.GetCellDisplayRectangle(0, -1, false);
                     Rectangle oBox = new Rectangle(oHeaderRect.X + (oHeaderRect.Width - 15) / 2, oHeaderRect.Y + (oHeaderRect.Height - 15) / 2, 15, 15);
+                    oClick.Invoke(oHeader, new object[] { new DataGridViewCellMouseEventArgs(0, -1, 3, 3, new MouseEventArgs(MouseButtons.Left, 1, 3, 3, 0)) });
+                    Assert.False((bool)oChecked.GetValue(oHeader));
+                    int nBoxX = oBox.X - oHeaderRect.X + 7, nBoxY = oBox.Y - oHeaderRect.Y + 7;
+                    oClick.Invoke(oHeader, new object[] { new DataGridViewCellMouseEventArgs(0, -1, nBoxX, nBoxY, new MouseEventArgs(MouseButtons.Left, 1, nBoxX, nBoxY, 0)) });
+                    Assert.True((bool)oChecked.GetValue(oHeader));
+                    Bitmap oAfter = Draw(oGrid);
                     Assert.Contains(Enumerable.Range(oBox.X, 15).SelectMany(x => Enumerable.Range(oBox.Y, 15).Select(y => new Point(x, y))),
                         p => oBefore.GetPixel(p.X, p.Y) != oAfter.GetPixel(p.X, p.Y));
+                }
+            });
+        }
+
+        /// <summary>The startup button with 30x20 strips: black caps, middle frames red | lime | blue.</summary>
+        private class StripedCell : DataGridViewStartupImageButtonCell
+        {
+            public override void LoadImages()
+            {
+                m_LeftImagetEnable = m_LeftImageDisable = m_RightImage = Strip(Color.Black, Color.Black, Color.Black);
+                m_MiddleImage = Strip(Color.Red, Color.Lime, Color.Blue);
+            }
+
+            private static Bitmap Strip(params Color[] arFrames)
+            {
+                Bitmap oBitmap = new Bitmap(30, 20);
+                using (Graphics g = Graphics.FromImage(oBitmap))
+                    for (int i = 0; i < 3; i++)
+                        using (SolidBrush oBrush = new SolidBrush(arFrames[i]))
+                            g.FillRectangle(oBrush, i * 10, 0, 10, 20);
+                return oBitmap;
+            }
+        }
+
+        [Fact]
+        public void StartupButtonCell_DrawsTheMiddleFrameOfItsState()
+        {
+            UiThread.Run(() =>
+            {
+                using (Form oForm = new Form { Width = 300, Height = 200 })
+                {
+                    // The grid of the startup manager, with its button column.
+                    DataGridView oGrid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, RowHeadersVisible = false };
+                    oGrid.Columns.Add(new DataGridViewButtonColumn { CellTemplate = new StripedCell(), Width = 150 });
+                    oGrid.RowTemplate.Height = 60;
+                    oGrid.Rows.Add();
+                    oForm.Controls.Add(oGrid);
+                    oForm.Show();
+                    StripedCell oCell = (StripedCell)oGrid[0, 0];
+                    oCell.Enabled = true;
+                    Rectangle oRect = oGrid.GetCellDisplayRectangle(0, 0, false);
+                    oCell.ButtonState = System.Windows.Forms.VisualStyles.PushButtonState.Hot;
+                    Assert.Equal(Color.Blue.ToArgb(), Draw(oGrid).GetPixel(oRect.X + 40, oRect.Y + oRect.Height / 2).ToArgb());
+                    oCell.ButtonState = System.Windows.Forms.VisualStyles.PushButtonState.Pressed;
+                    Assert.Equal(Color.Lime.ToArgb(), Draw(oGrid).GetPixel(oRect.X + 40, oRect.Y + oRect.Height / 2).ToArgb());
                 }
             });
         }
