@@ -162,7 +162,7 @@ namespace Security.Tests
                 Assert.Equal(cEnums.eScanType.CustomScan, cGlobal.CustomScanSettings.ScanType);
                 Assert.Equal(new[] { new KeyValuePair<string, int>(sFile.ToLower(), 1) }, cGlobal.CustomScanSettings.CustomScanItems);
 
-                Click(Field<Control>("ee1L9A3wLq"));
+                Click(Field<Control>("btnScanNow"));
                 Assert.True(m_Main.oScannerUI.UseCustomScanSettings);
                 Assert.True(m_Main.oScannerUI.Visible);
                 System.ComponentModel.BackgroundWorker oWorker = (System.ComponentModel.BackgroundWorker)typeof(frmMain).GetField("bgWorker7", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(m_Main);
@@ -186,7 +186,7 @@ namespace Security.Tests
                     return oStored.ScanCompressedFile + "," + oStored.ExitOnClose;
                 };
                 string sStored = Stored();
-                cCheckBox oArchives = Field<cCheckBox>("h5bLJtWr2F");
+                cCheckBox oArchives = Field<cCheckBox>("cbScanCompressedFiles");
                 ComboBox oExit = Field<ComboBox>("FXiix7YCSh");
                 bool bStored = oArchives.Checked;
                 int nStoredExit = oExit.SelectedIndex;
@@ -194,7 +194,7 @@ namespace Security.Tests
                 oExit.SelectedIndex = 1 - nStoredExit;
                 // The language list's value member is a hidden name: the save stops at comparing
                 // the selected language, after the choices were taken in memory, before storing.
-                Click(Field<Control>("xcMv3G1fjp"));
+                Click(Field<Control>("btnSaveGeneralSettings"));
                 Assert.Empty(m_Answered);
                 Assert.Equal(sStored, Stored());
                 // Reopening reads the stored row over the settings in memory where there is one.
@@ -231,7 +231,7 @@ namespace Security.Tests
                 Field<TextBox>("txtAuthUN").Text = "user";
                 Field<TextBox>("txtAuthPW").Text = "pass";
                 Answer(Message(DialogResult.OK));
-                Click(Field<Control>("HfOvKpD5Ur"));
+                Click(Field<Control>("btnSaveUpdateSettings"));
                 foreach (string sBox in new[] { "txtPAddress", "txtPPort", "txtAuthUN", "txtAuthPW" })
                     Field<TextBox>(sBox).Text = "";
                 s.SetInternetSettingsTab();
@@ -262,7 +262,7 @@ namespace Security.Tests
                     File.WriteAllLines(Path.Combine(sRoot, "update", "toolupdtdetails.ini"), new[] { "[FullApplication]", "Version=1.0.0.0", "[STIncSequenceUpdta]", "CehckNewSafeDB=1",
                         "SP_str_VirusDBVersion1=" + (nVersion + 1), "SP_str_UselUpdateURL1=http://127.0.0.1:8731/update/inc2.zip", "SP_str_UpdateFilesize1=" + arData.Length, "SP_str_UselUpdateSHA1=00" });
                     Click(s.cTabUpdateSettings);
-                    ProgressBar oProgress = Field<ProgressBar>("XwWL6n8JM5");
+                    ProgressBar oProgress = Field<ProgressBar>("prgUpdateProgress");
                     int nShown = 0;
                     // Stop is pressed in the middle of the download, once a part has been shown.
                     s.oUpdator.oShowUpdateProgress += p =>
@@ -271,10 +271,10 @@ namespace Security.Tests
                             s.Invoke(new Action(() =>
                             {
                                 Answer(Message(DialogResult.Yes));
-                                Click(Field<Control>("SyZvl758X2"));
+                                Click(Field<Control>("cBtnUpdateStop"));
                             }));
                     };
-                    Click(Field<Control>("XDjvpNC6jA"));
+                    Click(Field<Control>("cBtnDownloadUpdateNow"));
                     // The pages are locked during the run and unlocked when the updater reports its end.
                     PumpUntil(() => nShown > 0 && s.cTabMainSettings.Enabled, 60);
                     Assert.True(s.cTabMainSettings.Enabled);
@@ -303,7 +303,7 @@ namespace Security.Tests
             {
                 Click(s.cTabSchedule);
                 bool bAutoLaunch = cGlobal.oScanSettings.AutoLaunch;
-                Field<RadioButton>("sWniVqx4UV").Checked = true;
+                Field<RadioButton>("rbScheduleDaily").Checked = true;
                 Click(Field<CheckBox>("ameilbxoSp"));
                 // The service is not running: starting it is offered (Yes), fails, and an error is shown.
                 Answer(Message(DialogResult.Yes), Message(DialogResult.OK));
@@ -356,8 +356,8 @@ namespace Security.Tests
                 Click(s.cTabIgnorelist);
                 Answer(PickFolder(sFolder));
                 Click(Field<Control>("anovmFhaTq"));
-                Assert.Empty(Field<CheckedListBox>("aUCL0v3KB6").Items);
-                Assert.False(Field<Control>("EuTvWC1D2U").Enabled);
+                Assert.Empty(Field<CheckedListBox>("clbIgnoreList").Items);
+                Assert.False(Field<Control>("btnRemoveIgnoreItem").Enabled);
                 Assert.Empty(m_Main.oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder));
             });
         }
@@ -368,10 +368,10 @@ namespace Security.Tests
             OnScreen(s =>
             {
                 Click(s.cTabGenSettings);
-                Click(Field<Control>("BY8vgJPjh2"));
+                Click(Field<Control>("lblLanguageLink"));
                 Assert.Equal(4, s.cTabMainSettings.SelectedIndex);
                 int nPref = cGlobal.oScanSettings.LanguagePref;
-                ComboBox oLanguages = Field<ComboBox>("d33izMH8ve");
+                ComboBox oLanguages = Field<ComboBox>("cmbLanguages");
                 oLanguages.SelectedIndex = (oLanguages.SelectedIndex + 1) % oLanguages.Items.Count;
                 // Same stop as the general save: no restart question, nothing stored.
                 typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(oLanguages, new object[] { EventArgs.Empty });

@@ -183,7 +183,7 @@ namespace Security.Tests
         [Fact]
         public void RegistrationSettingsAreWrittenAndReadInTheRegistry()
         {
-            cRegistrySettings oSettings = cGlobal.uKEqhQakG7;
+            cRegistrySettings oSettings = cGlobal.oRegistrySettings;
             oSettings.Set_AppRegisterDate("01/02/2024");
             cRegistrySettings.Set_AppInstallDate("03/04/2024");
             oSettings.FirstInstallDate = "05/06/2024";

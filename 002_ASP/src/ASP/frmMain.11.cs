@@ -303,7 +303,7 @@ namespace ASP
 						// The install date is stored as a day/month/year string, while the
 						// registry keeps UtcNow ticks. For example, 638400000000000000 is a tick
 						// count and not a formatted date.
-						cGlobal.uKEqhQakG7.FirstInstallDate = DateTime.Now.ToString("dd/MM/yyyy");
+						cGlobal.oRegistrySettings.FirstInstallDate = DateTime.Now.ToString("dd/MM/yyyy");
 						cRegistrySettings.utmInstalledDate = DateTime.UtcNow.Ticks.ToString();
 						FireAfterInstallURL(Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["AfterInstallAddress"]));
 					}

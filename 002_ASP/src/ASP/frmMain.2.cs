@@ -50,14 +50,14 @@ namespace ASP
             try
             {
                 InitializeComponent();
-                cGlobal.uKEqhQakG7.GetSetupType();
+                cGlobal.oRegistrySettings.GetSetupType();
 
                 // Both nag flags are reset together only when they hold exactly 7 and 1. Any other
                 // combination is left as it is.
-                if (cGlobal.uKEqhQakG7.IsShowOneTimeCleanNag_EXIT_TRAY == 7 && cGlobal.uKEqhQakG7.IsShownedOneTimeNag == 1)
+                if (cGlobal.oRegistrySettings.IsShowOneTimeCleanNag_EXIT_TRAY == 7 && cGlobal.oRegistrySettings.IsShownedOneTimeNag == 1)
                 {
-                    cGlobal.uKEqhQakG7.IsShowOneTimeCleanNag_EXIT_TRAY = 0;
-                    cGlobal.uKEqhQakG7.IsShownedOneTimeNag = 0;
+                    cGlobal.oRegistrySettings.IsShowOneTimeCleanNag_EXIT_TRAY = 0;
+                    cGlobal.oRegistrySettings.IsShownedOneTimeNag = 0;
                 }
 
                 // Reading Handle forces the window handle to be created here. On a 64-bit process
@@ -122,13 +122,13 @@ namespace ASP
                     // The scan date uses the invariant culture, so the stored text is always
                     // "yyyy-MM-dd HH:mm:ss" with ASCII digits, for example "2000-01-31 13:05:09".
                     string MyScanDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
-                    if (string.IsNullOrEmpty(cGlobal.uKEqhQakG7.Get_AppInstallDate()))
+                    if (string.IsNullOrEmpty(cGlobal.oRegistrySettings.Get_AppInstallDate()))
                     {
                         cRegistrySettings.Set_AppInstallDate(DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                     }
                     // The first install date is written only while it is empty, so later launches
                     // never overwrite it.
-                    if (string.IsNullOrEmpty(cGlobal.uKEqhQakG7.Get_FirstAppInstallDate()))
+                    if (string.IsNullOrEmpty(cGlobal.oRegistrySettings.Get_FirstAppInstallDate()))
                     {
                         cRegistrySettings.Set_FirstAppInstallDate(MyScanDate);
                     }
@@ -425,7 +425,7 @@ namespace ASP
                 timerTask4.Elapsed += new ElapsedEventHandler(asynchronousTrayMenuUpdate);
 
                 // Settings are saved after all launch-option flags above have been changed.
-                cGlobal.uKEqhQakG7.SaveSettings();
+                cGlobal.oRegistrySettings.SaveSettings();
                 CleanConfiguratorFolders();
                 if (cGlobal.oScanSettings.CurrentLangSettings != null)
                 {
@@ -491,7 +491,7 @@ namespace ASP
                         {
                             oScannerUI.oScanEngine.PauseScan = false;
                         }
-                        else if (cGlobal.bM4FpZesQy)
+                        else if (cGlobal.IsUpdateRunning)
                         {
                             oSettingsUI.oUpdator.Pause = false;
                         }
@@ -507,7 +507,7 @@ namespace ASP
                         {
                             oScannerUI.oScanEngine.PauseScan = true;
                         }
-                        if (cGlobal.bM4FpZesQy)
+                        if (cGlobal.IsUpdateRunning)
                         {
                             oSettingsUI.oUpdator.Pause = true;
                         }

@@ -201,7 +201,7 @@ namespace ASP
                             return;
                         }
                     }
-                    else if (cGlobal.s9YFkJTpRS == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER && oLastScanLog.TotalFixedCount <= cGlobal.cRegDetails.TrialCleanItemCount && cGlobal.uKEqhQakG7.GetFreeAppRegistered() == 0)
+                    else if (cGlobal.s9YFkJTpRS == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER && oLastScanLog.TotalFixedCount <= cGlobal.cRegDetails.TrialCleanItemCount && cGlobal.oRegistrySettings.GetFreeAppRegistered() == 0)
                     {
                         frmBeforeCleanNag oTrialBeforeCleanNag = new frmBeforeCleanNag(this.oScannerUI.TotalItemCount, oLastScanLog.MaxDamageLevel);
                         oTrialBeforeCleanNag.ShowRegistrationForm = false;
@@ -227,8 +227,8 @@ namespace ASP
                             }
                         }
                     }
-                    else if ((cGlobal.s9YFkJTpRS == cEnums.eSetupType.ONE_TIME_EMAIL_REGISTER || cGlobal.uKEqhQakG7.IsShowOneTimeCleanNag_EXIT_TRAY >= 7) && 
-                        cGlobal.uKEqhQakG7.IsFreeCleanDone == 0 && cGlobal.uKEqhQakG7.GetFreeAppRegistered() == 0)
+                    else if ((cGlobal.s9YFkJTpRS == cEnums.eSetupType.ONE_TIME_EMAIL_REGISTER || cGlobal.oRegistrySettings.IsShowOneTimeCleanNag_EXIT_TRAY >= 7) && 
+                        cGlobal.oRegistrySettings.IsFreeCleanDone == 0 && cGlobal.oRegistrySettings.GetFreeAppRegistered() == 0)
                     {
                         frmBeforeCleanNag oOneTimeBeforeCleanNag = new frmBeforeCleanNag(this.oScannerUI.TotalItemCount, oLastScanLog.MaxDamageLevel);
                         oOneTimeBeforeCleanNag.ShowRegistrationForm = false;
@@ -254,7 +254,7 @@ namespace ASP
                     }
                     else
                     {
-                        if (cGlobal.uKEqhQakG7.GetFreeAppRegistered() == 1 && cGlobal.uKEqhQakG7.IsFreeCleanDone == 0)
+                        if (cGlobal.oRegistrySettings.GetFreeAppRegistered() == 1 && cGlobal.oRegistrySettings.IsFreeCleanDone == 0)
                         {
                             bgWorker1.RunWorkerAsync();
                         }
@@ -281,14 +281,14 @@ namespace ASP
                         {
                             // The clean timestamp is set only once, on the first accepted free
                             // clean, so later runs measure the 24 hours from that first start.
-                            if (cGlobal.uKEqhQakG7.OneTimeCleanDateTime == null || cGlobal.uKEqhQakG7.OneTimeCleanDateTime == "")
+                            if (cGlobal.oRegistrySettings.OneTimeCleanDateTime == null || cGlobal.oRegistrySettings.OneTimeCleanDateTime == "")
                             {
                                 // This format must match the one ParseDateToTimeInHours parses
                                 // with; changing one side pushes every read into the loose
                                 // fallback parser.
                                 string format = "MM/dd/yyyy HH:mm:ss";
                                 string value = DateTime.Now.ToString(format);
-                                cGlobal.uKEqhQakG7.OneTimeCleanDateTime = value;
+                                cGlobal.oRegistrySettings.OneTimeCleanDateTime = value;
                             }
                             // Start is re-checked after the stamp is written; a newly written
                             // stamp gives about 0 hours and starts the clean.
@@ -325,7 +325,7 @@ namespace ASP
             {
                 // An empty or null stored date returns 0 hours, so the free-clean window counts as
                 // not yet started rather than expired.
-                if (cGlobal.uKEqhQakG7.OneTimeCleanDateTime == "" || cGlobal.uKEqhQakG7.OneTimeCleanDateTime == null)
+                if (cGlobal.oRegistrySettings.OneTimeCleanDateTime == "" || cGlobal.oRegistrySettings.OneTimeCleanDateTime == null)
                 {
                     result = dHours;
                 }
@@ -336,7 +336,7 @@ namespace ASP
                     // other shape throws and falls through to the string overload.
                     CultureInfo cultureInfo = new CultureInfo("en-US");
                     string sFormat = "MM/dd/yyyy HH:mm:ss";
-                    DateTime dtCleanDate = DateTime.ParseExact(cGlobal.uKEqhQakG7.OneTimeCleanDateTime, sFormat, cultureInfo.DateTimeFormat);
+                    DateTime dtCleanDate = DateTime.ParseExact(cGlobal.oRegistrySettings.OneTimeCleanDateTime, sFormat, cultureInfo.DateTimeFormat);
                     // Now is printed and re-parsed with the same seconds-precision format, so both
                     // sides of the subtraction drop sub-second parts. Example: stored "03/15/2024
                     // 10:00:00" and now 03/16/2024 12:30:00 gives 26.5 hours.
@@ -351,7 +351,7 @@ namespace ASP
                 // callers read as "inside the 24-hour window".
                 try
                 {
-                    dHours = ParseDateToTimeInHours(cGlobal.uKEqhQakG7.OneTimeCleanDateTime);
+                    dHours = ParseDateToTimeInHours(cGlobal.oRegistrySettings.OneTimeCleanDateTime);
                 }
                 catch (Exception)
                 {
@@ -502,26 +502,26 @@ namespace ASP
                     {
                         if (cGlobal.s9YFkJTpRS == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER)
                         {
-                            cGlobal.uKEqhQakG7.IsFreeCleanDone = 1;
+                            cGlobal.oRegistrySettings.IsFreeCleanDone = 1;
                             // The server result is stored as 1 or 0 so the report state is kept in
                             // settings.
-                            cGlobal.uKEqhQakG7.IsServerInformedForFreeCleaning = (FreeAppTrialProtection.UpdateCleanStatus(
-                                                                                cGlobal.uKEqhQakG7.GetEmailAddress(),
-                                                                                cGlobal.uKEqhQakG7.FreeAppTrialKey,
+                            cGlobal.oRegistrySettings.IsServerInformedForFreeCleaning = (FreeAppTrialProtection.UpdateCleanStatus(
+                                                                                cGlobal.oRegistrySettings.GetEmailAddress(),
+                                                                                cGlobal.oRegistrySettings.FreeAppTrialKey,
                                                                                 Convert.ToInt32(GetTotalCleanItemsCountARM()))) ? 1 : 0;
-                            cGlobal.uKEqhQakG7.SetFreeAppRegistered(0);
+                            cGlobal.oRegistrySettings.SetFreeAppRegistered(0);
 
                         }
                         else
                         {
-                            cGlobal.uKEqhQakG7.IsFreeCleanDone = 1;
-                            cGlobal.uKEqhQakG7.IsShowOneTimeCleanNag_EXIT_TRAY = 0;
-                            cGlobal.uKEqhQakG7.IsShownedOneTimeNag = 0;
-                            cGlobal.uKEqhQakG7.IsServerInformedForFreeCleaning = (FreeAppTrialProtection.UpdateCleanStatus(
-                                                                                cGlobal.uKEqhQakG7.GetEmailAddress(),
-                                                                                cGlobal.uKEqhQakG7.FreeAppTrialKey,
+                            cGlobal.oRegistrySettings.IsFreeCleanDone = 1;
+                            cGlobal.oRegistrySettings.IsShowOneTimeCleanNag_EXIT_TRAY = 0;
+                            cGlobal.oRegistrySettings.IsShownedOneTimeNag = 0;
+                            cGlobal.oRegistrySettings.IsServerInformedForFreeCleaning = (FreeAppTrialProtection.UpdateCleanStatus(
+                                                                                cGlobal.oRegistrySettings.GetEmailAddress(),
+                                                                                cGlobal.oRegistrySettings.FreeAppTrialKey,
                                                                                 Convert.ToInt32(GetTotalCleanItemsCountARM()))) ? 1 : 0;
-                            cGlobal.uKEqhQakG7.SetFreeAppRegistered(0);
+                            cGlobal.oRegistrySettings.SetFreeAppRegistered(0);
 
                         }
                     }
@@ -561,7 +561,7 @@ namespace ASP
                 }
 
                 // Saved after the free-clean flags set in DoWork so they outlast a restart.
-                cGlobal.uKEqhQakG7.SaveSettings();
+                cGlobal.oRegistrySettings.SaveSettings();
 
                 // send response back to Agent if it's installed
                 if (cGlobal.JjuRZw6Fjm == true)

@@ -450,7 +450,7 @@ namespace ASP
                         string sMessage = cEnums.eResourceStrings.sAppShutDownIssueDesc.ToString();
                         if (cGlobal.XCnFKpQD2h == true)
                             sMessage = cEnums.eResourceStrings.sAppShutDownHomeClientIssueDesc.ToString();
-                        else if (cGlobal.bM4FpZesQy == true)
+                        else if (cGlobal.IsUpdateRunning == true)
                             sMessage = cEnums.eResourceStrings.sAppUpdateInprogressMessage.ToString();
                         cMessageBox.Show(this, cResourceManager.LoadString(sMessage), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                         if (NotifyIconContextMenu.Items.Count > 2)
@@ -669,7 +669,7 @@ namespace ASP
             // Exit is refused while the home client or an update is active. The window is shown
             // first, so the message box has a visible owner.
             if (cGlobal.XCnFKpQD2h == false &&
-                    cGlobal.bM4FpZesQy == false)
+                    cGlobal.IsUpdateRunning == false)
             {
                 CloseIfOtherWindowsOpen(null);
                 // The exit flag is set only when ExitOnClose is off, so that FormClosing lets this
@@ -791,7 +791,7 @@ namespace ASP
         private void pbDatabaseUpdate_Click(object sender, EventArgs e)
         {            
             ShowWindow();
-            if (cGlobal.bM4FpZesQy == true)
+            if (cGlobal.IsUpdateRunning == true)
             {
                 oSettingsUI.BringToFront();
             }
@@ -800,7 +800,7 @@ namespace ASP
         private void pbProductActivate_Click(object sender, EventArgs e)
         {
             ShowWindow();
-            if (cGlobal.bM4FpZesQy == true)
+            if (cGlobal.IsUpdateRunning == true)
             {
                 DiableEnableControls(true, 5);
                 oSettingsUI.BringToFront();

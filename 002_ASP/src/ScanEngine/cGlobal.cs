@@ -252,25 +252,24 @@ namespace ScanEngine
 
         private static cRegistrySettings m_oRegistrySettings;
         /// <summary>The registry-backed settings and registration record.</summary>
-        public static cRegistrySettings uKEqhQakG7
+        public static cRegistrySettings oRegistrySettings
         {
             get { return m_oRegistrySettings ?? (m_oRegistrySettings = new cRegistrySettings()); }
             set { m_oRegistrySettings = value; }
         }
-        public static cRegistrySettings oSettingsManager => uKEqhQakG7;
-        public static cRegistrySettings cUserExperienceSettings => uKEqhQakG7;
-        public static cRegistrySettings oAppSettings => uKEqhQakG7;
-        public static cRegistrySettings oRegistrationInfo => uKEqhQakG7;
-        public static cRegistrySettings oRegistry => uKEqhQakG7;
-        public static cRegistrySettings oRegistrySettings => uKEqhQakG7;
-        public static cRegistrySettings g_oRegistrationDetails => uKEqhQakG7;
-        public static cRegistrySettings TCK783CRdm => uKEqhQakG7;
-        public static cRegistrySettings oScheduleSettings => uKEqhQakG7;
-        public static cRegistrySettings ScheduleManager => uKEqhQakG7;
-        public static cRegistrySettings oConfig => uKEqhQakG7;
-        public static cRegistrySettings oIniFile => uKEqhQakG7;
-        public static cRegistrySettings oProtectionSettings => uKEqhQakG7;
-        public static cRegistrySettings SettingsINI => uKEqhQakG7;
+        public static cRegistrySettings oSettingsManager => oRegistrySettings;
+        public static cRegistrySettings cUserExperienceSettings => oRegistrySettings;
+        public static cRegistrySettings oAppSettings => oRegistrySettings;
+        public static cRegistrySettings oRegistrationInfo => oRegistrySettings;
+        public static cRegistrySettings oRegistry => oRegistrySettings;
+        public static cRegistrySettings g_oRegistrationDetails => oRegistrySettings;
+        public static cRegistrySettings TCK783CRdm => oRegistrySettings;
+        public static cRegistrySettings oScheduleSettings => oRegistrySettings;
+        public static cRegistrySettings ScheduleManager => oRegistrySettings;
+        public static cRegistrySettings oConfig => oRegistrySettings;
+        public static cRegistrySettings oIniFile => oRegistrySettings;
+        public static cRegistrySettings oProtectionSettings => oRegistrySettings;
+        public static cRegistrySettings SettingsINI => oRegistrySettings;
 
         private static cScanSettings m_oScanSettings;
         /// <summary>The user.db settings; made on first use.</summary>
@@ -283,7 +282,6 @@ namespace ScanEngine
 
         /// <summary>Options of the current scan: type, areas and extra items.</summary>
         public static cScanParams oScanOptions = new cScanParams();
-        public static cScanParams yQVqr6DJaJ => oScanOptions;
         public static cScanParams oAssetManager => oScanOptions;
         public static cScanParams DataManager => oScanOptions;
         public static cScanParams CustomScanSettings => oScanOptions;
@@ -459,7 +457,6 @@ namespace ScanEngine
         public static bool IsScanRunning;
         public static bool IsScanInProgress { get => IsScanRunning; set => IsScanRunning = value; }
         public static bool IsUpdateRunning;
-        public static bool bM4FpZesQy { get => IsUpdateRunning; set => IsUpdateRunning = value; }
         public static bool IsUpdateInProgress { get => IsUpdateRunning; set => IsUpdateRunning = value; }
         public static bool IsCleanRunning;
         /// <summary>A service call of the home client is running.</summary>
@@ -603,8 +600,6 @@ namespace ScanEngine
         public static string GetModelNo() => Environment.MachineName;
         public static string GetProcessorName() => Environment.ProcessorCount + " x " + (Environment.Is64BitOperatingSystem ? "x64" : "x86");
         public static string GetRam() => (Environment.WorkingSet / (1024 * 1024)).ToString();
-        public static string ckXdL3gFsg() => GetModelNo();
-        public static string UlIdU029Sq() => GetProcessorName();
         public static string VQDdoZ1qs1() => GetRam();
         public static string x4Fd1ZsRAZ() => Environment.OSVersion.VersionString;
         public static string A7XdCyYw7M() => Environment.Is64BitOperatingSystem ? "64" : "32";

@@ -86,9 +86,9 @@ namespace ASP.Nags
                 });
                 // The stored address is only prefilled while the free clean has not been done;
                 // after that the field stays as the page sets it.
-                if (ScanEngine.cGlobal.uKEqhQakG7.IsFreeCleanDone == 0)
+                if (ScanEngine.cGlobal.oRegistrySettings.IsFreeCleanDone == 0)
                 {
-                    string freeEmailAddress = ScanEngine.cGlobal.uKEqhQakG7.GetFreeEmailAddress();
+                    string freeEmailAddress = ScanEngine.cGlobal.oRegistrySettings.GetFreeEmailAddress();
                     // Trimmed so the same address compares equal later in GetFreeKey, where the
                     // typed text is also trimmed.
                     freeEmailAddress = freeEmailAddress.Trim();
@@ -207,7 +207,7 @@ namespace ASP.Nags
                 }
                 // A case-insensitive match with the address the server already knows closes
                 // without a second request.
-                if (ScanEngine.cGlobal.uKEqhQakG7.IsServerInformedForFreeCleaning == 1 && string.Compare(cGlobal.uKEqhQakG7.GetFreeEmailAddress().Trim(), text, true) == 0)
+                if (ScanEngine.cGlobal.oRegistrySettings.IsServerInformedForFreeCleaning == 1 && string.Compare(cGlobal.oRegistrySettings.GetFreeEmailAddress().Trim(), text, true) == 0)
                 {
                     email = text;
                     ControlExtensions.UIThread(this, CloseAfterExistingKey);

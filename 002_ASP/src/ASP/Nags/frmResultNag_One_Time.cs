@@ -70,10 +70,10 @@ namespace ASP.Nags
             webBrowser.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-394994952 + 234105553) ^ -159643841), GetStrings());
             // The e-mail box is prefilled only when the flag is exactly 1 and a stored address
             // remains after trimming. Email is updated even when the trimmed address is empty.
-            if (ScanEngine.cGlobal.uKEqhQakG7.IsServerInformedForFreeCleaning == 1)
+            if (ScanEngine.cGlobal.oRegistrySettings.IsServerInformedForFreeCleaning == 1)
             {
                 string g = string.Empty;
-                g = ScanEngine.cGlobal.uKEqhQakG7.GetFreeEmailAddress().Trim();
+                g = ScanEngine.cGlobal.oRegistrySettings.GetFreeEmailAddress().Trim();
                 Email = g;
                 if (!string.IsNullOrEmpty(g))
                 {
@@ -173,8 +173,8 @@ namespace ASP.Nags
                 }
                 // The comparison ignores case. If the address matches the one already registered
                 // for free cleaning, the form closes with no new key request.
-                if (ScanEngine.cGlobal.uKEqhQakG7.IsServerInformedForFreeCleaning == 1 &&
-                    string.Compare(ScanEngine.cGlobal.uKEqhQakG7.GetFreeEmailAddress().Trim(), e, true) == 0)
+                if (ScanEngine.cGlobal.oRegistrySettings.IsServerInformedForFreeCleaning == 1 &&
+                    string.Compare(ScanEngine.cGlobal.oRegistrySettings.GetFreeEmailAddress().Trim(), e, true) == 0)
                 {
                     // Email is set only on the two success paths, so callers can treat a non-empty
                     // Email as a success.

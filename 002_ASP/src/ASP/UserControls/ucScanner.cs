@@ -218,7 +218,7 @@ namespace ASP.UserControls
         public string GetScanTypeStr()
         {
             string ss = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1765131672));
-            switch (cGlobal.yQVqr6DJaJ.ScanType)
+            switch (cGlobal.oScanOptions.ScanType)
             {
                 case ScanEngine.Core.cEnums.eScanType.CustomScan:
                     ss = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-767649685 ^ -768895867));
@@ -254,29 +254,29 @@ namespace ASP.UserControls
                     if (cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1979120840)) || cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-598337110 ^ -599616172)) || cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269868472)))
                     {
                         if (cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1428534436 >> 4 ^ -88528831)))
-                            cGlobal.yQVqr6DJaJ.ScanType = ScanEngine.Core.cEnums.eScanType.DeepScan;
+                            cGlobal.oScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.DeepScan;
                         else if (cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1181088091 ^ 1181840804)))
-                            cGlobal.yQVqr6DJaJ.ScanType = ScanEngine.Core.cEnums.eScanType.CustomScan;
+                            cGlobal.oScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.CustomScan;
                         else if (cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2103547359 ^ 2104832351)))
-                            cGlobal.yQVqr6DJaJ.ScanType = ScanEngine.Core.cEnums.eScanType.QuickScan;
+                            cGlobal.oScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.QuickScan;
                     }
 
                     
                         // A context menu scan keeps its own settings, so the stored custom
                         // settings are reloaded for every other type only.
-                        if (cGlobal.yQVqr6DJaJ.ScanType != ScanEngine.Core.cEnums.eScanType.ContextMenuScan)
+                        if (cGlobal.oScanOptions.ScanType != ScanEngine.Core.cEnums.eScanType.ContextMenuScan)
                             cGlobal.oScanSettings.GetCustomScanSettings();
 
-                        oScanEngine.ScanType = cGlobal.yQVqr6DJaJ.ScanType;
-                        if (cGlobal.yQVqr6DJaJ.ScanType == ScanEngine.Core.cEnums.eScanType.CustomScan)
+                        oScanEngine.ScanType = cGlobal.oScanOptions.ScanType;
+                        if (cGlobal.oScanOptions.ScanType == ScanEngine.Core.cEnums.eScanType.CustomScan)
                         {
-                            oScanEngine.AllowScanMemory = cGlobal.yQVqr6DJaJ.ScanMemory;
-                            oScanEngine.AllowScanFileSystem = cGlobal.yQVqr6DJaJ.ScanFileSystem;
-                            oScanEngine.AllowScanRegistry = cGlobal.yQVqr6DJaJ.ScanRegistry;
-                            oScanEngine.AllowScanCookies = cGlobal.yQVqr6DJaJ.ScanCookies;
-                            oScanEngine.AllowScanWindowsSettings = cGlobal.yQVqr6DJaJ.ScanWindowsSettings;
+                            oScanEngine.AllowScanMemory = cGlobal.oScanOptions.ScanMemory;
+                            oScanEngine.AllowScanFileSystem = cGlobal.oScanOptions.ScanFileSystem;
+                            oScanEngine.AllowScanRegistry = cGlobal.oScanOptions.ScanRegistry;
+                            oScanEngine.AllowScanCookies = cGlobal.oScanOptions.ScanCookies;
+                            oScanEngine.AllowScanWindowsSettings = cGlobal.oScanOptions.ScanWindowsSettings;
                             // Only entries whose value is 1 are scanned.
-                            string[] customFilePath = cGlobal.yQVqr6DJaJ.CustomScanItems.Where(x => x.Value == 1).Select(x => x.Key).ToArray();
+                            string[] customFilePath = cGlobal.oScanOptions.CustomScanItems.Where(x => x.Value == 1).Select(x => x.Key).ToArray();
                             // This check returns true when the system drive root is absent from
                             // the list. So fixing follows the global setting only when the system
                             // drive is one of the scanned paths.
@@ -289,14 +289,14 @@ namespace ASP.UserControls
                             else
                                 return false;
                         }
-                        else if (cGlobal.yQVqr6DJaJ.ScanType == ScanEngine.Core.cEnums.eScanType.ContextMenuScan)
+                        else if (cGlobal.oScanOptions.ScanType == ScanEngine.Core.cEnums.eScanType.ContextMenuScan)
                         {
                             oScanEngine.AllowScanFileFix = false;
-                            oScanEngine.AllowScanMemory = cGlobal.yQVqr6DJaJ.ScanMemory;
-                            oScanEngine.AllowScanFileSystem = cGlobal.yQVqr6DJaJ.ScanFileSystem;
-                            oScanEngine.AllowScanRegistry = cGlobal.yQVqr6DJaJ.ScanRegistry;
-                            oScanEngine.AllowScanCookies = cGlobal.yQVqr6DJaJ.ScanCookies;
-                            oScanEngine.AllowScanWindowsSettings = cGlobal.yQVqr6DJaJ.ScanWindowsSettings;
+                            oScanEngine.AllowScanMemory = cGlobal.oScanOptions.ScanMemory;
+                            oScanEngine.AllowScanFileSystem = cGlobal.oScanOptions.ScanFileSystem;
+                            oScanEngine.AllowScanRegistry = cGlobal.oScanOptions.ScanRegistry;
+                            oScanEngine.AllowScanCookies = cGlobal.oScanOptions.ScanCookies;
+                            oScanEngine.AllowScanWindowsSettings = cGlobal.oScanOptions.ScanWindowsSettings;
                             // The first entry of the context menu list is skipped. The remaining
                             // entries are the paths to scan.
                             string[] customFilePath = cGlobal.ASP_CONTEXTMENU_PATH.Skip(1).ToArray();
@@ -311,11 +311,11 @@ namespace ASP.UserControls
                         }
                         else
                         {
-                            if (cGlobal.yQVqr6DJaJ.ScanType == ScanEngine.Core.cEnums.eScanType.DeepScan)
+                            if (cGlobal.oScanOptions.ScanType == ScanEngine.Core.cEnums.eScanType.DeepScan)
                             {
                                 if (this.UseCustomScanSettings)
                                 {
-                                    string[] customFilePath = cGlobal.yQVqr6DJaJ.CustomScanItems.Where(x => x.Value == 1).Select(x => x.Key).ToArray();
+                                    string[] customFilePath = cGlobal.oScanOptions.CustomScanItems.Where(x => x.Value == 1).Select(x => x.Key).ToArray();
                                     if (oUtils.ValidatePath(ref customFilePath))
                                         oScanEngine.CustomFilePathList = customFilePath;
                                     else
@@ -326,11 +326,11 @@ namespace ASP.UserControls
 
                                 oScanEngine.AllowScanFileSystem = true;
                                 oScanEngine.AllowScanRegistry = true;
-                                oScanEngine.AllowScanCookies = cGlobal.yQVqr6DJaJ.ScanCookies;
+                                oScanEngine.AllowScanCookies = cGlobal.oScanOptions.ScanCookies;
                                 oScanEngine.AllowScanMemory = true;
                                 oScanEngine.AllowScanWindowsSettings = true;
                             }
-                            else if (cGlobal.yQVqr6DJaJ.ScanType == ScanEngine.Core.cEnums.eScanType.QuickScan)
+                            else if (cGlobal.oScanOptions.ScanType == ScanEngine.Core.cEnums.eScanType.QuickScan)
                             {
                                 // A quick scan always uses the engine's fixed directory list, even
                                 // under custom settings.
@@ -338,7 +338,7 @@ namespace ASP.UserControls
 
                                 oScanEngine.AllowScanFileSystem = true;
                                 oScanEngine.AllowScanRegistry = true;
-                                oScanEngine.AllowScanCookies = cGlobal.yQVqr6DJaJ.ScanCookies;
+                                oScanEngine.AllowScanCookies = cGlobal.oScanOptions.ScanCookies;
                                 oScanEngine.AllowScanMemory = true;
                                 oScanEngine.AllowScanWindowsSettings = true;
                             }
@@ -346,11 +346,11 @@ namespace ASP.UserControls
                             {
                                 // Other types leave CustomFilePathList as it was and take each
                                 // area flag from the stored settings.
-                                oScanEngine.AllowScanMemory = cGlobal.yQVqr6DJaJ.ScanMemory;
-                                oScanEngine.AllowScanFileSystem = cGlobal.yQVqr6DJaJ.ScanFileSystem;
-                                oScanEngine.AllowScanRegistry = cGlobal.yQVqr6DJaJ.ScanRegistry;
-                                oScanEngine.AllowScanCookies = cGlobal.yQVqr6DJaJ.ScanCookies;
-                                oScanEngine.AllowScanWindowsSettings = cGlobal.yQVqr6DJaJ.ScanWindowsSettings;
+                                oScanEngine.AllowScanMemory = cGlobal.oScanOptions.ScanMemory;
+                                oScanEngine.AllowScanFileSystem = cGlobal.oScanOptions.ScanFileSystem;
+                                oScanEngine.AllowScanRegistry = cGlobal.oScanOptions.ScanRegistry;
+                                oScanEngine.AllowScanCookies = cGlobal.oScanOptions.ScanCookies;
+                                oScanEngine.AllowScanWindowsSettings = cGlobal.oScanOptions.ScanWindowsSettings;
 
                             }
                             // Here the check runs on the engine's current path list, so that list
@@ -367,9 +367,9 @@ namespace ASP.UserControls
                 {
                     // Without custom settings, only deep and quick scans set a path list. Cookies
                     // are always off.
-                    if (cGlobal.yQVqr6DJaJ.ScanType == ScanEngine.Core.cEnums.eScanType.DeepScan)
+                    if (cGlobal.oScanOptions.ScanType == ScanEngine.Core.cEnums.eScanType.DeepScan)
                         oScanEngine.CustomFilePathList = oUtils.GetSystemDrives();
-                    else if (cGlobal.yQVqr6DJaJ.ScanType == ScanEngine.Core.cEnums.eScanType.QuickScan)
+                    else if (cGlobal.oScanOptions.ScanType == ScanEngine.Core.cEnums.eScanType.QuickScan)
                         oScanEngine.CustomFilePathList = oScanEngine.QuickScanDirectoryList.ToArray();
 
                     oScanEngine.AllowScanFileSystem = true;
@@ -381,8 +381,8 @@ namespace ASP.UserControls
                     oScanEngine.AllowScanFileFix = cGlobal.V5BRur59Ed;
                 }
                 // Compressed files are never scanned in a quick scan, whatever the setting says.
-                this.oScanEngine.AllowScanCompressedFiles = (cGlobal.yQVqr6DJaJ.ScanType != ScanEngine.Core.cEnums.eScanType.QuickScan) && cGlobal.oScanSettings.ScanCompressedFile;
-                cGlobal.pV0FTfbQMD = cGlobal.yQVqr6DJaJ.ScanType;
+                this.oScanEngine.AllowScanCompressedFiles = (cGlobal.oScanOptions.ScanType != ScanEngine.Core.cEnums.eScanType.QuickScan) && cGlobal.oScanSettings.ScanCompressedFile;
+                cGlobal.pV0FTfbQMD = cGlobal.oScanOptions.ScanType;
                 // This may run on a worker thread, so the page calls are sent to the browser's UI
                 // thread. The last call passes each area flag as 1 or 0 in the order cookies,
                 // memory, registry, file system, Windows settings.

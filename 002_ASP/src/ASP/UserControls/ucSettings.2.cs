@@ -28,7 +28,7 @@ namespace ASP.UserControls
                 cbFolders.Text = cResourceManager.LoadString("lblGenSetCTScanQT");
                 cbMem.Text = cResourceManager.LoadString("lblGenSetCTScanArc");
                 cbReg.Text = cResourceManager.LoadString("lblGenSetCTScanReg");
-                Gy8LMA9uMY.Text = cResourceManager.LoadString("lblGenSetCTScanProcM");
+                rbQuickScan.Text = cResourceManager.LoadString("lblGenSetCTScanProcM");
                 rbAddCustomDrive.Text = cResourceManager.LoadString("lblGenSetCTScanAppD");
                 rbNonCustomDrives.Text = cResourceManager.LoadString("lblGenSetCTScanStart");
                 cbBootSec.Text = cResourceManager.LoadString("lblGenSetsd");
@@ -37,30 +37,30 @@ namespace ASP.UserControls
                 // The Save button takes over the other button's position, so both share one spot
                 // on the custom scan tab; this must run while that button is still placed where
                 // the design puts it.
-                btnSaveScanSettings.Location = ee1L9A3wLq.Location;
-                ee1L9A3wLq.Text = cResourceManager.LoadString("lblCTScanBtn");
+                btnSaveScanSettings.Location = btnScanNow.Location;
+                btnScanNow.Text = cResourceManager.LoadString("lblCTScanBtn");
                 btnResetScanSettings.Text = cResourceManager.LoadString("lblCTScanDefault");
                 pFKLbwWWfe.Text = cResourceManager.LoadString("lblGenSetHint");
-                WTtv0OuR6p.Text = cResourceManager.LoadString("lblCTScanHint");
-                AyPv6T5hA7.Text = cResourceManager.LoadString("lblGenSetInfo");
-                bMsvo1feSK.Text = cResourceManager.LoadString("lblGenSettings");
+                lblCustomScanHint.Text = cResourceManager.LoadString("lblCTScanHint");
+                lblCustomScanInfo.Text = cResourceManager.LoadString("lblGenSetInfo");
+                lblGenSettingsTitle.Text = cResourceManager.LoadString("lblGenSettings");
 
                 cTabGenSettings.Text = cResourceManager.LoadString("lblGenSettings");
 
-                BY8vgJPjh2.Text = cResourceManager.LoadString("lblGenSetLang");
-                eH4vugJKLP.Text = cResourceManager.LoadString("lblGenSetUpdInfo");
+                lblLanguageLink.Text = cResourceManager.LoadString("lblGenSetLang");
+                lblUpdateInfo.Text = cResourceManager.LoadString("lblGenSetUpdInfo");
                 // Shares the hint key with the custom scan tab, so editing that resource changes
                 // both tabs.
-                qhJv7Xy24N.Text = cResourceManager.LoadString("lblGenSetHint");
+                lblGeneralHint.Text = cResourceManager.LoadString("lblGenSetHint");
                 DEOvMHZ3AT.Text = cResourceManager.LoadString("lblGenSetResetInfo");
-                DD6vYNVnBG.Text = cResourceManager.LoadString("lblGenSetAboutInfo");
-                xcMv3G1fjp.Text = cResourceManager.LoadString("lblGenSetSave");
+                lblAboutInfo.Text = cResourceManager.LoadString("lblGenSetAboutInfo");
+                btnSaveGeneralSettings.Text = cResourceManager.LoadString("lblGenSetSave");
 
                 R2ULOUVNwu.Text = cResourceManager.LoadString("lblGenSetASPIcon");
                 ameilbxoSp.Text = cResourceManager.LoadString("lblGenSetCheckup");
-                h5bLJtWr2F.Text = cResourceManager.LoadString("lblGenSetAV");
+                cbScanCompressedFiles.Text = cResourceManager.LoadString("lblGenSetAV");
                 M0xL4rvfwM.Text = cResourceManager.LoadString("lblGenSetGr");
-                y1XLzyJNjV.Text = cResourceManager.LoadString("lblGenSetLangAut");
+                lblLanguageCaption.Text = cResourceManager.LoadString("lblGenSetLangAut");
                 #endregion
 
                 //Ignorelist
@@ -70,10 +70,10 @@ namespace ASP.UserControls
 
                 // This button already received this caption in the general section, so setting it
                 // again changes nothing and can be removed without effect.
-                xcMv3G1fjp.Text = cResourceManager.LoadString("lblGenSetSave");
-                EyqvGb4LwP.Text = cResourceManager.LoadString("lblIlFiles");
+                btnSaveGeneralSettings.Text = cResourceManager.LoadString("lblGenSetSave");
+                btnAddIgnoreFile.Text = cResourceManager.LoadString("lblIlFiles");
                 anovmFhaTq.Text = cResourceManager.LoadString("lblIlQuarantine");
-                EuTvWC1D2U.Text = cResourceManager.LoadString("lblIlRemove");
+                btnRemoveIgnoreItem.Text = cResourceManager.LoadString("lblIlRemove");
                 wouvfPqt9U.Text = cResourceManager.LoadString("lblIlInfo");
                 // Two controls show the same ignore list info text.
                 kBNvrHZArD.Text = cResourceManager.LoadString("lblIlInfo");
@@ -84,29 +84,29 @@ namespace ASP.UserControls
 
                 cTabSchedule.Text = cResourceManager.LoadString("lblGenSetSchedule");
 
-                orhvQ5P9VS.Text = cResourceManager.LoadString("lblSchedTitle");
-                U01v1YQbVV.Text = cResourceManager.LoadString("lblSchedFrequency");
+                lblScheduleTitle.Text = cResourceManager.LoadString("lblSchedTitle");
+                lblScheduleFrequency.Text = cResourceManager.LoadString("lblSchedFrequency");
                 JqwitsfkXy.Text = cResourceManager.LoadString("lblSchedActive");
                 FymiTXTtHy.Text = cResourceManager.LoadString("lblSchedInterval");
-                sWniVqx4UV.Text = cResourceManager.LoadString("lblSchedDaily");
+                rbScheduleDaily.Text = cResourceManager.LoadString("lblSchedDaily");
                 kmniqKyLSA.Text = cResourceManager.LoadString("lblSchedWeekly");
-                HndvU5uhHe.Text = cResourceManager.LoadString("lblSchedScanType");
+                lblScheduleScanType.Text = cResourceManager.LoadString("lblSchedScanType");
                 // These scan options reuse the custom scan captions, so the schedule and custom
                 // scan tabs change together.
                 fhwieQqafd.Text = cResourceManager.LoadString("lblGenSetCTScanStart");
-                CLQiMAA7I7.Text = cResourceManager.LoadString("lblGenSetCTScanAppD");
-                KS9LSd2R8Y.Text = cResourceManager.LoadString("lblGenSetCTScanProcM");
-                e0hvL1Ur4v.Text = cResourceManager.LoadString("lblSchedDays");
+                rbScheduleCustomScan.Text = cResourceManager.LoadString("lblGenSetCTScanAppD");
+                rbScheduleQuickScan.Text = cResourceManager.LoadString("lblGenSetCTScanProcM");
+                lblScheduleDays.Text = cResourceManager.LoadString("lblSchedDays");
 
-                rn5iZIU4M3.Text = cResourceManager.LoadString("lblDayMon");
-                rD2i3u9Q0r.Text = cResourceManager.LoadString("lblDayTue");
+                cbMonday.Text = cResourceManager.LoadString("lblDayMon");
+                cbTuesday.Text = cResourceManager.LoadString("lblDayTue");
                 Angi7TW4Rg.Text = cResourceManager.LoadString("lblDayWed");
-                R3SiBu6oO2.Text = cResourceManager.LoadString("lblDayThu");
-                kIPiAx386X.Text = cResourceManager.LoadString("lblDayFri");
-                t49iunBxF6.Text = cResourceManager.LoadString("lblDaySat");
+                cbThursday.Text = cResourceManager.LoadString("lblDayThu");
+                cbFriday.Text = cResourceManager.LoadString("lblDayFri");
+                cbSaturday.Text = cResourceManager.LoadString("lblDaySat");
                 o8PidgsEge.Text = cResourceManager.LoadString("lblDaySun");
 
-                rF5i9aoqKl.Text = cResourceManager.LoadString("lblSchedTime");
+                lblScheduleTime.Text = cResourceManager.LoadString("lblSchedTime");
                 i32iYQnZBu.Text = cResourceManager.LoadString("lblSchedNextRun");
                 sCivvix8Re.Text = cResourceManager.LoadString("lblGenSetSave");
                 DiGviTICgD.Text = cResourceManager.LoadString("lblGenSetInfo");
@@ -118,36 +118,36 @@ namespace ASP.UserControls
                 cTabUpdateSettings.Text = cResourceManager.LoadString("lblGenSetUpd");
                 YFWvqbS3rH.Text = cResourceManager.LoadString("lblUpdTitle");
                 booikDTFPs.Text = cResourceManager.LoadString("lblGenSetUpd2");
-                XDjvpNC6jA.Text = cResourceManager.LoadString("lblUpdNow");
+                cBtnDownloadUpdateNow.Text = cResourceManager.LoadString("lblUpdNow");
                 hggvVJM4Vc.Text = cResourceManager.LoadString("lblUpdWeekly");
                 // The title key is used for two controls on the update tab.
-                sWHvdHa7sb.Text = cResourceManager.LoadString("lblUpdTitle");
+                lblUpdateSubTitle.Text = cResourceManager.LoadString("lblUpdTitle");
 
                 L8ILUtt4Mw.Text = cResourceManager.LoadString("lblUpdHigh");
-                c99LnqSFc8.Text = cResourceManager.LoadString("lblUpdLow");
+                lblPriorityLow.Text = cResourceManager.LoadString("lblUpdLow");
 
-                uS3Lv5MBAl.Text = cResourceManager.LoadString("lblUpdDayly");
-                bB2LLog8KM.Text = cResourceManager.LoadString("lblUpdSep");
+                lblUpdateDaily.Text = cResourceManager.LoadString("lblUpdDayly");
+                lblUpdateSeparator.Text = cResourceManager.LoadString("lblUpdSep");
                 eYTLCWmvyC.Text = cResourceManager.LoadString("lblUpdInterval");
-                kOhLiK29Zs.Text = cResourceManager.LoadString("lblUpdPriority");
-                xCJL5g3OUi.Text = cResourceManager.LoadString("lblUpdLast");
-                HfOvKpD5Ur.Text = cResourceManager.LoadString("lblGenSetSave");
+                lblUpdatePriority.Text = cResourceManager.LoadString("lblUpdPriority");
+                lblLastUpdate.Text = cResourceManager.LoadString("lblUpdLast");
+                btnSaveUpdateSettings.Text = cResourceManager.LoadString("lblGenSetSave");
                 #endregion
 
                 //About
                 #region About
 
-                w5tLr2JB0U.Text = cResourceManager.LoadString("lblGenSetAbout");
+                lblAboutTitle.Text = cResourceManager.LoadString("lblGenSetAbout");
                 #endregion
                 // The step numbers are fixed outside the localized text, so translations of the
                 // reset steps must not carry their own numbering.
-                Mg0L2QXupT.Text = string.Format("{0} {1}", "1.", cResourceManager.LoadString("lblGenSetResetStep1"));
+                lblCheckUpdatesStep.Text = string.Format("{0} {1}", "1.", cResourceManager.LoadString("lblGenSetResetStep1"));
                 zBaLQfrdDv.Text = string.Format("{0} {1}", "2.", cResourceManager.LoadString("lblGenSetResetStep2"));
                 NYtLHRgOOh.Text = string.Format("{0} {1}", "3.", cResourceManager.LoadString("lblGenSetResetStep3"));
-                saZLDp6W4Q.Text = cResourceManager.LoadString("lblGenSetReset");
-                SyZvl758X2.Text = cResourceManager.LoadString("lblGenSetResetNow");
-                UyBLkm1OuD.Text = cResourceManager.LoadString("lblGenSetHelp");
-                xWOLxYLE4l.Text = cResourceManager.LoadString("lblGenSetHelpInfo");
+                lblResetTitle.Text = cResourceManager.LoadString("lblGenSetReset");
+                cBtnUpdateStop.Text = cResourceManager.LoadString("lblGenSetResetNow");
+                lblHelpTitle.Text = cResourceManager.LoadString("lblGenSetHelp");
+                lblRemoveStartupExclusion.Text = cResourceManager.LoadString("lblGenSetHelpInfo");
 
                 // Runs last so the startup-update mark is refreshed every time the captions are
                 // reloaded; if it throws here, its own catch logs it and LoadStrings still

@@ -29,7 +29,7 @@ namespace ASP.UserControls
                     switch (cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToLower())
                     {
                         case "br":
-                            sWniVqx4UV.Location = new Point(200, 26);
+                            rbScheduleDaily.Location = new Point(200, 26);
                             FymiTXTtHy.Location = new Point(323, 26);
                             kmniqKyLSA.Location = new Point(480, 26);
                             // Each case sets only the positions and fonts that language needs; the
@@ -39,12 +39,12 @@ namespace ASP.UserControls
                             SetCommonVisualevents();
                             break;
                         case "ja":
-                            sWniVqx4UV.Location = new Point(190, 26);
+                            rbScheduleDaily.Location = new Point(190, 26);
                             DEOvMHZ3AT.Font = new Font(ScanEngine.cRes.GetString(196 ^ 201), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
                             rbNonCustomDrives.Location = new Point(226, 19);
                             rbAddCustomDrive.Location = new Point(419, 19);
                             R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(108 ^ 99), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
-                            CLQiMAA7I7.Location = new Point(195, 88);
+                            rbScheduleCustomScan.Location = new Point(195, 88);
                             // Japanese and Korean use ScaleTabButton, which gives smaller tab
                             // fonts (10 and 11 px) than SetCommonVisualevents (12 and 13 px).
                             ScaleTabButton();
@@ -55,17 +55,17 @@ namespace ASP.UserControls
                             // For Korean, the custom scan tab font is set after ScaleTabButton, so
                             // this 11 px font replaces the 10 px one that call sets.
                             cTabCustomScan.HoverFont = cTabCustomScan.DownFont = cTabCustomScan.NormalFont = cTabCustomScan.Font = new Font(ScanEngine.cRes.GetString(55 ^ 48), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
-                            CLQiMAA7I7.Location = new Point(195, 88);
+                            rbScheduleCustomScan.Location = new Point(195, 88);
                             FXiix7YCSh.Font = new Font(ScanEngine.cRes.GetString(182 ^ 187), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
                             break;
                         case "es":
-                            sWniVqx4UV.Location = new Point(205, 26);
+                            rbScheduleDaily.Location = new Point(205, 26);
                             FymiTXTtHy.Location = new Point(323, 26);
                             kmniqKyLSA.Location = new Point(470, 26);
                             rbNonCustomDrives.Location = new Point(226, 19);
                             rbAddCustomDrive.Location = new Point(419, 19);
                             R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(147 ^ 149), 10F, FontStyle.Regular, GraphicsUnit.Pixel);
-                            CLQiMAA7I7.Location = new Point(195, 88);
+                            rbScheduleCustomScan.Location = new Point(195, 88);
                             FXiix7YCSh.Font = new Font(ScanEngine.cRes.GetString(19 ^ 24), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
                             // Spanish uses UpdateTabButtons, which sets all five tabs to 12 px.
                             UpdateTabButtons();
@@ -77,7 +77,7 @@ namespace ASP.UserControls
                             // For Dutch, the common tab fonts are set first and then one location
                             // and one font are changed.
                             SetCommonVisualevents();
-                            sWniVqx4UV.Location = new Point(165, 26);
+                            rbScheduleDaily.Location = new Point(165, 26);
                             R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(255 ^ 252), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
                             break;
                         case "de":
@@ -159,17 +159,17 @@ namespace ASP.UserControls
                 // it and greys it, so it cannot be clicked while hidden.
                 if (bShowLink)
                 {
-                    xWOLxYLE4l.Visible = true;
-                    xWOLxYLE4l.Enabled = true;
-                    xWOLxYLE4l.ForeColor = Color.FromArgb(16, 173, 234);
-                    xWOLxYLE4l.Cursor = Cursors.Hand;
+                    lblRemoveStartupExclusion.Visible = true;
+                    lblRemoveStartupExclusion.Enabled = true;
+                    lblRemoveStartupExclusion.ForeColor = Color.FromArgb(16, 173, 234);
+                    lblRemoveStartupExclusion.Cursor = Cursors.Hand;
                 }
                 else
                 {
-                    xWOLxYLE4l.Visible = false;
-                    xWOLxYLE4l.Enabled = false;
-                    xWOLxYLE4l.ForeColor = Color.FromArgb(199, 199, 202);
-                    xWOLxYLE4l.Cursor = Cursors.Default;
+                    lblRemoveStartupExclusion.Visible = false;
+                    lblRemoveStartupExclusion.Enabled = false;
+                    lblRemoveStartupExclusion.ForeColor = Color.FromArgb(199, 199, 202);
+                    lblRemoveStartupExclusion.Cursor = Cursors.Default;
                 }
             }
             catch (Exception oException)
@@ -252,7 +252,7 @@ namespace ASP.UserControls
                     this.R2ULOUVNwu.Checked = cGlobal.oScanSettings.AutoScan;
                     this.ameilbxoSp.Checked = cGlobal.oScanSettings.AutoLaunch;
                     // The picker always starts at the current time rather than at a stored value.
-                    this.j0siFb8W6j.Value = DateTime.Now;
+                    this.dtpScheduleTime.Value = DateTime.Now;
 
                     // Schedule controls are set after the checkboxes are loaded from settings, so
                     // they reflect the saved AutoScan state.
@@ -281,7 +281,7 @@ namespace ASP.UserControls
                     cGlobal.oScanSettings.ShowGeneralSettings();
 
                     this.booikDTFPs.Checked = cGlobal.oScanSettings.AutoUpdate;
-                    this.h5bLJtWr2F.Checked = cGlobal.oScanSettings.ScanCompressedFile;
+                    this.cbScanCompressedFiles.Checked = cGlobal.oScanSettings.ScanCompressedFile;
 
                     // The power-saving checkbox is loaded only when that option is shown;
                     // otherwise its state is left unchanged.
@@ -295,7 +295,7 @@ namespace ASP.UserControls
                     // order must match that conversion, for example false gives 0 and true gives
                     // 1.
                     this.FXiix7YCSh.SelectedIndex = Convert.ToInt32(cGlobal.oScanSettings.ExitOnClose);
-                    this.xcMv3G1fjp.Enabled = false;
+                    this.btnSaveGeneralSettings.Enabled = false;
 
                     this.cTabMainSettings.SelectedIndex = (int)SettingTabs.GeneralSettings;
                     this.cTabGenSettings.Checked = true;
@@ -397,7 +397,7 @@ namespace ASP.UserControls
                         break;
 
                     case cEnums.eScanType.QuickScan:
-                        this.Gy8LMA9uMY.Checked = true;
+                        this.rbQuickScan.Checked = true;
                         this.rbQuickScan_Click(this, null);
                         break;
                 }

@@ -32,7 +32,7 @@ namespace ASP.UserControls
           cGlobal.DataManager.ScanType = cEnums.eScanType.CustomScan;
         else if (this.rbNonCustomDrives.Checked)
           cGlobal.DataManager.ScanType = cEnums.eScanType.DeepScan;
-        else if (this.Gy8LMA9uMY.Checked)
+        else if (this.rbQuickScan.Checked)
           cGlobal.DataManager.ScanType = cEnums.eScanType.QuickScan;
         else
           cGlobal.DataManager.ScanType = cEnums.eScanType.DeepScan;
@@ -87,7 +87,7 @@ namespace ASP.UserControls
         cGlobal.DataManager.ScanWindowsSettings = this.cbBootSec.Checked;
         this.rbAddCustomDrive.Checked = false;
         this.rbNonCustomDrives.Checked = false;
-        this.Gy8LMA9uMY.Checked = true;
+        this.rbQuickScan.Checked = true;
         cGlobal.DataManager.ScanType = cEnums.eScanType.QuickScan;
         cGlobal.DataManager.CustomScanItems.Clear();
         cGlobal.oScanSettings.SaveCustomScanSettings();
@@ -221,16 +221,16 @@ namespace ASP.UserControls
       {
         // All stops at the first item for which CheckExcludeItem returns false, so later items are
         // not visited.
-        this.aUCL0v3KB6.Items.Cast<string>().ToArray<string>().All<string>(new Func<string, bool>(this.CheckExcludeItem));
+        this.clbIgnoreList.Items.Cast<string>().ToArray<string>().All<string>(new Func<string, bool>(this.CheckExcludeItem));
         // Removal needs at least one checked item and a Yes answer.
-        if (this.aUCL0v3KB6.CheckedItems.Count > 0)
+        if (this.clbIgnoreList.CheckedItems.Count > 0)
         {
           if (DialogResult.Yes == cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString("strClearIgnoreList"), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question))
           {
-            ((frmMain) this.Parent).oScannerUI.oScanEngine.RemoveFromIgnoreList(this.aUCL0v3KB6.CheckedItems.Cast<string>().ToArray<string>(), cEnums.eIgnoreListType.Any);
+            ((frmMain) this.Parent).oScannerUI.oScanEngine.RemoveFromIgnoreList(this.clbIgnoreList.CheckedItems.Cast<string>().ToArray<string>(), cEnums.eIgnoreListType.Any);
             // Removed exclusions are also dropped from the scan checklist, so the two lists stay
             // consistent.
-            foreach (string str in this.aUCL0v3KB6.CheckedItems)
+            foreach (string str in this.clbIgnoreList.CheckedItems)
               this.clbDrives.Items.Remove((object) str);
             this.RefillExclusionList();
           }
@@ -254,12 +254,12 @@ namespace ASP.UserControls
     {
       try
       {
-        this.aUCL0v3KB6.Items.Clear();
-        this.aUCL0v3KB6.Items.AddRange((object[]) ((frmMain) this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder).ToArray());
-        this.aUCL0v3KB6.Items.AddRange((object[]) ((frmMain) this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Files).ToArray());
-        for (int index = 0; index < this.aUCL0v3KB6.Items.Count; ++index)
-          this.aUCL0v3KB6.SetItemChecked(index, true);
-        this.EuTvWC1D2U.Enabled = this.aUCL0v3KB6.Items.Count > 0;
+        this.clbIgnoreList.Items.Clear();
+        this.clbIgnoreList.Items.AddRange((object[]) ((frmMain) this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder).ToArray());
+        this.clbIgnoreList.Items.AddRange((object[]) ((frmMain) this.Parent).oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Files).ToArray());
+        for (int index = 0; index < this.clbIgnoreList.Items.Count; ++index)
+          this.clbIgnoreList.SetItemChecked(index, true);
+        this.btnRemoveIgnoreItem.Enabled = this.clbIgnoreList.Items.Count > 0;
       }
       catch (Exception ex)
       {
@@ -274,16 +274,16 @@ namespace ASP.UserControls
         this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), "DBSP_Config", false, true);
         // Reads the first checked schedule option and maps it to a value from 0 to 4. A value of 0
         // stores no schedule row.
-        int num1 = this.kmniqKyLSA.Checked ? 0 : (this.JqwitsfkXy.Checked ? 1 : (this.sWniVqx4UV.Checked ? 2 : (this.FymiTXTtHy.Checked ? 3 : 4)));
-        int num2 = this.rn5iZIU4M3.Checked ? 1 : 0;
-        int num3 = this.rD2i3u9Q0r.Checked ? 1 : 0;
+        int num1 = this.kmniqKyLSA.Checked ? 0 : (this.JqwitsfkXy.Checked ? 1 : (this.rbScheduleDaily.Checked ? 2 : (this.FymiTXTtHy.Checked ? 3 : 4)));
+        int num2 = this.cbMonday.Checked ? 1 : 0;
+        int num3 = this.cbTuesday.Checked ? 1 : 0;
         int num4 = this.Angi7TW4Rg.Checked ? 1 : 0;
-        int num5 = this.R3SiBu6oO2.Checked ? 1 : 0;
-        int num6 = this.kIPiAx386X.Checked ? 1 : 0;
-        int num7 = this.t49iunBxF6.Checked ? 1 : 0;
+        int num5 = this.cbThursday.Checked ? 1 : 0;
+        int num6 = this.cbFriday.Checked ? 1 : 0;
+        int num7 = this.cbSaturday.Checked ? 1 : 0;
         int num8 = this.o8PidgsEge.Checked ? 1 : 0;
         // Stored as 1 or 2 depending on which option is checked, and 0 when neither is.
-        int num9 = this.fhwieQqafd.Checked ? 1 : (this.KS9LSd2R8Y.Checked ? 2 : 0);
+        int num9 = this.fhwieQqafd.Checked ? 1 : (this.rbScheduleQuickScan.Checked ? 2 : 0);
         if (!this.oSQL.doesTableExist("Defender_Settings"))
         {
           string tableName = "DBSP_Config";

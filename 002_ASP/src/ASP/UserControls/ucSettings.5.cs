@@ -71,7 +71,7 @@ namespace ASP.UserControls
                             // be deleted.
                             if (scheduleType > 0)
                             {
-                                this.BgjiU9vcoU = true;
+                                this.bScheduleTaskExists = true;
                             }
                             // Stored types are 1 = run once, 2 = daily and 3 = weekly. Any other
                             // value selects "none".
@@ -82,7 +82,7 @@ namespace ASP.UserControls
                                     break;
 
                                 case 2:
-                                    this.sWniVqx4UV.Checked = true;
+                                    this.rbScheduleDaily.Checked = true;
                                     break;
 
                                 case 3:
@@ -101,11 +101,11 @@ namespace ASP.UserControls
                         {
                             if (reader[2] != null)
                             {
-                                this.rn5iZIU4M3.Checked = Convert.ToInt32(reader[2]) == 1;
+                                this.cbMonday.Checked = Convert.ToInt32(reader[2]) == 1;
                             }
                             if (reader[3] != null)
                             {
-                                this.rD2i3u9Q0r.Checked = Convert.ToInt32(reader[3]) == 1;
+                                this.cbTuesday.Checked = Convert.ToInt32(reader[3]) == 1;
                             }
                             if (reader[4] != null)
                             {
@@ -113,15 +113,15 @@ namespace ASP.UserControls
                             }
                             if (reader[5] != null)
                             {
-                                this.R3SiBu6oO2.Checked = Convert.ToInt32(reader[5]) == 1;
+                                this.cbThursday.Checked = Convert.ToInt32(reader[5]) == 1;
                             }
                             if (reader[6] != null)
                             {
-                                this.kIPiAx386X.Checked = Convert.ToInt32(reader[6]) == 1;
+                                this.cbFriday.Checked = Convert.ToInt32(reader[6]) == 1;
                             }
                             if (reader[7] != null)
                             {
-                                this.t49iunBxF6.Checked = Convert.ToInt32(reader[7]) == 1;
+                                this.cbSaturday.Checked = Convert.ToInt32(reader[7]) == 1;
                             }
                             if (reader[8] != null)
                             {
@@ -136,18 +136,18 @@ namespace ASP.UserControls
                             // leaves whatever was already checked.
                             if (Convert.ToInt32(reader[10]) == 2)
                             {
-                                this.KS9LSd2R8Y.Checked = true;
+                                this.rbScheduleQuickScan.Checked = true;
                             }
                             else
                             {
-                                this.CLQiMAA7I7.Checked = Convert.ToInt32(reader[10]) != 1;
+                                this.rbScheduleCustomScan.Checked = Convert.ToInt32(reader[10]) != 1;
                             }
                         }
                         if (reader[11] != null)
                         {
                             time = Convert.ToDateTime(reader[11]);
-                            this.TediRdY1Br.Value = time;
-                            this.j0siFb8W6j.Value = time;
+                            this.dtpScheduleDate.Value = time;
+                            this.dtpScheduleTime.Value = time;
                         }
                         this.i32iYQnZBu.Text = this.GetScheduleDescription(scheduleType, scheduleDays, time) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 445499093);
                     }
@@ -207,13 +207,13 @@ namespace ASP.UserControls
                 {
                     case 2:
                         description = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1470400210 ^ 1471280054), cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1742265733 ^ -309494344 ^ 1975462587)), dtScheduleTime.ToShortTimeString());
-                        cGlobal.uKEqhQakG7.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_DAILY;
+                        cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_DAILY;
                         break;
 
                     case 1:
                         string shortDatePattern = CultureInfo.CurrentCulture.DateTimeFormat.FullDateTimePattern;
                         description = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-443967993 ^ -442703005), cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-438769567 - -989188028) ^ 551275913)), dtScheduleTime.ToString(shortDatePattern));
-                        cGlobal.uKEqhQakG7.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_RUNONCE;
+                        cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_RUNONCE;
                         break;
 
                     case 3:
@@ -226,12 +226,12 @@ namespace ASP.UserControls
                         trigger.DaysOfWeek = (DaysOfTheWeek)((short)iScheduleDays);
                         weekDaysString = this.GetWeekDaysString(trigger.DaysOfWeek);
                         description = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(259822052 ^ 258597962), cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-370716931 ^ -1930687403 ^ 1696479076)), dtScheduleTime.ToShortTimeString(), weekDaysString);
-                        cGlobal.uKEqhQakG7.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_WEEKLY;
+                        cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_WEEKLY;
                         break;
                     }
 
                     default:
-                        cGlobal.uKEqhQakG7.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_NEVER;
+                        cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_NEVER;
                         break;
                 }
                 // The integer is reinterpreted as a TaskTriggerType by its numeric value.
@@ -239,9 +239,9 @@ namespace ASP.UserControls
                 // set in the switch above is then replaced by the result of these two conversions.
                 triggerType = (TaskTriggerType)Enum.Parse(typeof(TaskTriggerType), iScheduleType.ToString());
                 taskTriggerType = this.ConvertCHashEnumToCppScheduleType(triggerType);
-                cGlobal.uKEqhQakG7.ScheduleType = this.ConvertTaskTypeToComboIndex((int)taskTriggerType);
-                cGlobal.uKEqhQakG7.TOOLHWND = Convert.ToUInt32(this.Handle.ToInt32());
-                cGlobal.uKEqhQakG7.SaveScheduleSettings();
+                cGlobal.oRegistrySettings.ScheduleType = this.ConvertTaskTypeToComboIndex((int)taskTriggerType);
+                cGlobal.oRegistrySettings.TOOLHWND = Convert.ToUInt32(this.Handle.ToInt32());
+                cGlobal.oRegistrySettings.SaveScheduleSettings();
                 if (cGlobal.LHFq60wRAj.Count > 0)
                 {
                     cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-333013728 ^ -332251620));
@@ -442,7 +442,7 @@ namespace ASP.UserControls
                 szTaskName = cGlobal.DGMZuPTGSI();
                 // The date comes from one picker and the time of day from the other. Seconds are
                 // kept, and milliseconds are dropped.
-                var scheduleTime = new DateTime(TediRdY1Br.Value.Year, TediRdY1Br.Value.Month, TediRdY1Br.Value.Day, j0siFb8W6j.Value.Hour, j0siFb8W6j.Value.Minute, j0siFb8W6j.Value.Second);
+                var scheduleTime = new DateTime(dtpScheduleDate.Value.Year, dtpScheduleDate.Value.Month, dtpScheduleDate.Value.Day, dtpScheduleTime.Value.Hour, dtpScheduleTime.Value.Minute, dtpScheduleTime.Value.Second);
 
                 var oTaskDefinition = taskService.NewTask();
                 oTaskDefinition.RegistrationInfo.Author = Environment.UserName;
@@ -451,29 +451,29 @@ namespace ASP.UserControls
 
                 // Create a new TaskScheduler class instance
                 var objTaskScheduler = new ScanEngine.Core.cTaskScheduler();
-                ScanEngine.Core.cTaskScheduler.timePicker = j0siFb8W6j.Value;
+                ScanEngine.Core.cTaskScheduler.timePicker = dtpScheduleTime.Value;
 
                 var oSettings = new ScanEngine.Core.cTaskScheduler.TriggerSettings();
 
                 if (FymiTXTtHy.Checked) // weekly
                 {
-                    oSettings.Weekly.DaysOfWeek[0] = rn5iZIU4M3.Checked;
-                    oSettings.Weekly.DaysOfWeek[1] = rD2i3u9Q0r.Checked;
+                    oSettings.Weekly.DaysOfWeek[0] = cbMonday.Checked;
+                    oSettings.Weekly.DaysOfWeek[1] = cbTuesday.Checked;
                     oSettings.Weekly.DaysOfWeek[2] = Angi7TW4Rg.Checked;
-                    oSettings.Weekly.DaysOfWeek[3] = R3SiBu6oO2.Checked;
-                    oSettings.Weekly.DaysOfWeek[4] = kIPiAx386X.Checked;
-                    oSettings.Weekly.DaysOfWeek[5] = t49iunBxF6.Checked;
+                    oSettings.Weekly.DaysOfWeek[3] = cbThursday.Checked;
+                    oSettings.Weekly.DaysOfWeek[4] = cbFriday.Checked;
+                    oSettings.Weekly.DaysOfWeek[5] = cbSaturday.Checked;
                     oSettings.Weekly.DaysOfWeek[6] = o8PidgsEge.Checked;
                     // This builds a day-of-week bitmask in the same layout as DaysOfTheWeek:
                     // Sunday=1, Monday=2 and so on up to Saturday=64. The last checkbox carries
                     // the Sunday bit, even though it sits at index 6 of the DaysOfWeek array. For
                     // example, the first, third and fifth boxes give 2+8+32 = 42. This value is
                     // saved and later read back as reader[9].
-                    if (rn5iZIU4M3.Checked)
+                    if (cbMonday.Checked)
                     {
                         nWeekCount = nWeekCount + 2;
                     }
-                    if (rD2i3u9Q0r.Checked)
+                    if (cbTuesday.Checked)
                     {
                         nWeekCount = nWeekCount + 4;
                     }
@@ -481,15 +481,15 @@ namespace ASP.UserControls
                     {
                         nWeekCount = nWeekCount + 8;
                     }
-                    if (R3SiBu6oO2.Checked)
+                    if (cbThursday.Checked)
                     {
                         nWeekCount = nWeekCount + 16;
                     }
-                    if (kIPiAx386X.Checked)
+                    if (cbFriday.Checked)
                     {
                         nWeekCount = nWeekCount + 32;
                     }
-                    if (t49iunBxF6.Checked)
+                    if (cbSaturday.Checked)
                     {
                         nWeekCount = nWeekCount + 64;
                     }
@@ -505,7 +505,7 @@ namespace ASP.UserControls
                     oSettings.OneTimeOnly.Active = JqwitsfkXy.Checked;
                     oSettings.OneTimeOnly.Date = scheduleTime;
                 }
-                oSettings.b_Daily = sWniVqx4UV.Checked;
+                oSettings.b_Daily = rbScheduleDaily.Checked;
                 oSettings.b_Weekly = FymiTXTtHy.Checked;
                 oSettings.b_Once = JqwitsfkXy.Checked;
                 oSettings.b_NoTask = kmniqKyLSA.Checked;
@@ -513,18 +513,18 @@ namespace ASP.UserControls
                 bool bScheduleTask = true;
                 bool bSaveSettingsStatus;
                 // Choosing "no schedule" deletes the task only when one was known to exist
-                // (BgjiU9vcoU). Otherwise there is nothing to remove and only the general settings
+                // (bScheduleTaskExists). Otherwise there is nothing to remove and only the general settings
                 // are saved.
                 if (kmniqKyLSA.Checked)
                 {
                     // if user unchecks tasks, then remove the task
-                    if (this.BgjiU9vcoU)
+                    if (this.bScheduleTaskExists)
                     {
                         objTaskScheduler.DeleteSchedule(szTaskName);
                         bScheduleTask = false;
-                        BgjiU9vcoU = false;
+                        bScheduleTaskExists = false;
                         this.Create_TaskScheduler_Object(nWeekCount, scheduleTime);
-                        cGlobal.uKEqhQakG7.PbScheduleTime = DateTime.MinValue;
+                        cGlobal.oRegistrySettings.PbScheduleTime = DateTime.MinValue;
                         cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127386213 ^ -126006677)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                     }
                 }
@@ -537,7 +537,7 @@ namespace ASP.UserControls
                         cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1413628343 ^ -1415002536)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                         return;
                     }
-                    if (BgjiU9vcoU)
+                    if (bScheduleTaskExists)
                     {
                         bScheduleTask = true;
                     }
@@ -555,11 +555,11 @@ namespace ASP.UserControls
                         {
                             var szAppName = cGlobal.xpRdkwecut();
                             var szScanType = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123701560);
-                            if (CLQiMAA7I7.Checked)
+                            if (rbScheduleCustomScan.Checked)
                             {
                                 szScanType = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1642608713 - -1159531346) ^ -484332741);
                             }
-                            else if (KS9LSd2R8Y.Checked)
+                            else if (rbScheduleQuickScan.Checked)
                             {
                                 szScanType = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(350728350 >> 2 ^ 86807577);
                             }
@@ -575,14 +575,14 @@ namespace ASP.UserControls
                             // task. So re-applying a schedule updates the task rather than adding
                             // another.
                             taskService.RootFolder.RegisterTaskDefinition(szTaskUUID, oTaskDefinition);
-                            BgjiU9vcoU = true;
+                            bScheduleTaskExists = true;
                             this.Create_TaskScheduler_Object(nWeekCount, scheduleTime);
 
 
                             // The task is looked up again by name after registration, so that
                             // NextRunTime reflects what the scheduler actually computed.
                             var oTask = taskService.RootFolder.Tasks[szTaskName];
-                            cGlobal.uKEqhQakG7.PbScheduleTime = oTask.NextRunTime;
+                            cGlobal.oRegistrySettings.PbScheduleTime = oTask.NextRunTime;
                             cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311042806)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                         }
                     }
@@ -607,7 +607,7 @@ namespace ASP.UserControls
                 bSaveSettingsStatus = cGlobal.oScanSettings.SaveGeneralSettings();
                 // The general "saved" message appears only when no schedule is active. When a
                 // schedule was just created or removed, its own message has already been shown.
-                if (!BgjiU9vcoU & bSaveSettingsStatus)
+                if (!bScheduleTaskExists & bSaveSettingsStatus)
                 {
                     cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1842335722)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                 }

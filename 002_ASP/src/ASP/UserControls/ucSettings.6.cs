@@ -43,12 +43,12 @@ namespace ASP.UserControls
                 // cTaskScheduler user.
                 cTaskScheduler.timePicker = DateTime.Now.AddDays(7.0);
                 cTaskScheduler.TriggerSettings settings = new cTaskScheduler.TriggerSettings();
-                settings.Weekly.DaysOfWeek[0] = this.rn5iZIU4M3.Checked;
-                settings.Weekly.DaysOfWeek[1] = this.rD2i3u9Q0r.Checked;
+                settings.Weekly.DaysOfWeek[0] = this.cbMonday.Checked;
+                settings.Weekly.DaysOfWeek[1] = this.cbTuesday.Checked;
                 settings.Weekly.DaysOfWeek[2] = this.Angi7TW4Rg.Checked;
-                settings.Weekly.DaysOfWeek[3] = this.R3SiBu6oO2.Checked;
-                settings.Weekly.DaysOfWeek[4] = this.kIPiAx386X.Checked;
-                settings.Weekly.DaysOfWeek[5] = this.t49iunBxF6.Checked;
+                settings.Weekly.DaysOfWeek[3] = this.cbThursday.Checked;
+                settings.Weekly.DaysOfWeek[4] = this.cbFriday.Checked;
+                settings.Weekly.DaysOfWeek[5] = this.cbSaturday.Checked;
                 settings.Weekly.DaysOfWeek[6] = this.o8PidgsEge.Checked;
                 // Maps today's day name to a single bit (1, 2, 4 … 0x40) for iWeekCount. If no
                 // name matches, tmpvalue stays 0 and the weekly task is not registered further
@@ -120,7 +120,7 @@ namespace ASP.UserControls
                         service.RootFolder.RegisterTaskDefinition(str5, definition);
                         // Set only after RegisterTaskDefinition returns. If registration throws,
                         // the flag and the database row are left untouched.
-                        this.BgjiU9vcoU = true;
+                        this.bScheduleTaskExists = true;
                         this.Create_TaskScheduler_Object(tmpvalue, now);
                         // The task is read back by name, because NextRunTime is computed by the
                         // scheduler only once the task is registered.
@@ -274,17 +274,17 @@ namespace ASP.UserControls
         private void ScheduleTime_CheckedChanged(object sender, EventArgs e)
         {
             // Choosing this option clears all seven day boxes before the buttons are refreshed.
-            if (this.sWniVqx4UV.Checked)
+            if (this.rbScheduleDaily.Checked)
             {
-                this.TediRdY1Br.Enabled = false;
-                this.j0siFb8W6j.Enabled = true;
-                CheckBox btnMonday = this.rn5iZIU4M3;
-                CheckBox btnTuesday = this.rD2i3u9Q0r;
+                this.dtpScheduleDate.Enabled = false;
+                this.dtpScheduleTime.Enabled = true;
+                CheckBox btnMonday = this.cbMonday;
+                CheckBox btnTuesday = this.cbTuesday;
                 CheckBox btnWednesday = this.Angi7TW4Rg;
-                CheckBox btnThursday = this.R3SiBu6oO2;
-                CheckBox btnFriday = this.kIPiAx386X;
+                CheckBox btnThursday = this.cbThursday;
+                CheckBox btnFriday = this.cbFriday;
                 // Together with the next line, this clears all seven day boxes.
-                this.t49iunBxF6.Checked = this.o8PidgsEge.Checked = false;
+                this.cbSaturday.Checked = this.o8PidgsEge.Checked = false;
                 btnMonday.Checked = btnTuesday.Checked = btnWednesday.Checked = btnThursday.Checked = btnFriday.Checked = false;
             }
             this.UpdateButtons_CheckedChanged(sender, e);
@@ -295,13 +295,13 @@ namespace ASP.UserControls
             // This option enables both pickers and clears the day selection.
             if (this.JqwitsfkXy.Checked)
             {
-                this.TediRdY1Br.Enabled = this.j0siFb8W6j.Enabled = true;
-                CheckBox btnMonday = this.rn5iZIU4M3;
-                CheckBox btnTuesday = this.rD2i3u9Q0r;
+                this.dtpScheduleDate.Enabled = this.dtpScheduleTime.Enabled = true;
+                CheckBox btnMonday = this.cbMonday;
+                CheckBox btnTuesday = this.cbTuesday;
                 CheckBox btnWednesday = this.Angi7TW4Rg;
-                CheckBox btnThursday = this.R3SiBu6oO2;
-                CheckBox btnFriday = this.kIPiAx386X;
-                this.t49iunBxF6.Checked = this.o8PidgsEge.Checked = false;
+                CheckBox btnThursday = this.cbThursday;
+                CheckBox btnFriday = this.cbFriday;
+                this.cbSaturday.Checked = this.o8PidgsEge.Checked = false;
                 btnMonday.Checked = btnTuesday.Checked = btnWednesday.Checked = btnThursday.Checked = btnFriday.Checked = false;
             }
             this.UpdateButtons_CheckedChanged(sender, e);
@@ -313,14 +313,14 @@ namespace ASP.UserControls
             // moment.
             if (this.FymiTXTtHy.Checked)
             {
-                this.TediRdY1Br.Enabled = false;
-                this.j0siFb8W6j.Value = DateTime.Now;
-                CheckBox btnMonday = this.rn5iZIU4M3;
-                CheckBox btnTuesday = this.rD2i3u9Q0r;
+                this.dtpScheduleDate.Enabled = false;
+                this.dtpScheduleTime.Value = DateTime.Now;
+                CheckBox btnMonday = this.cbMonday;
+                CheckBox btnTuesday = this.cbTuesday;
                 CheckBox btnWednesday = this.Angi7TW4Rg;
-                CheckBox btnThursday = this.R3SiBu6oO2;
-                CheckBox btnFriday = this.kIPiAx386X;
-                this.t49iunBxF6.Checked = this.o8PidgsEge.Checked = false;
+                CheckBox btnThursday = this.cbThursday;
+                CheckBox btnFriday = this.cbFriday;
+                this.cbSaturday.Checked = this.o8PidgsEge.Checked = false;
                 btnMonday.Checked = btnTuesday.Checked = btnWednesday.Checked = btnThursday.Checked = btnFriday.Checked = false;
             }
             this.UpdateButtons_CheckedChanged(sender, e);
@@ -332,12 +332,12 @@ namespace ASP.UserControls
             // switch.
             if (this.kmniqKyLSA.Checked)
             {
-                CheckBox btnMonday = this.rn5iZIU4M3;
-                CheckBox btnTuesday = this.rD2i3u9Q0r;
+                CheckBox btnMonday = this.cbMonday;
+                CheckBox btnTuesday = this.cbTuesday;
                 CheckBox btnWednesday = this.Angi7TW4Rg;
-                CheckBox btnThursday = this.R3SiBu6oO2;
-                CheckBox btnFriday = this.kIPiAx386X;
-                this.t49iunBxF6.Checked = this.o8PidgsEge.Checked = false;
+                CheckBox btnThursday = this.cbThursday;
+                CheckBox btnFriday = this.cbFriday;
+                this.cbSaturday.Checked = this.o8PidgsEge.Checked = false;
                 btnMonday.Checked = btnTuesday.Checked = btnWednesday.Checked = btnThursday.Checked = btnFriday.Checked = false;
             }
             this.UpdateButtons_CheckedChanged(sender, e);
@@ -356,13 +356,13 @@ namespace ASP.UserControls
                 // (0 is false, 1 is true).
                 this.FXiix7YCSh.SelectedIndex = 1;
                 // The binding is done once. Rebinding on reload would reset the list.
-                if (this.d33izMH8ve.DataSource == null)
+                if (this.cmbLanguages.DataSource == null)
                 {
-                    this.d33izMH8ve.DataSource = cGlobal.oScanSettings.LanguageDetails;
-                    this.d33izMH8ve.DisplayMember = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(171726644 ^ 170470896);
-                    this.d33izMH8ve.ValueMember = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1096277310 ^ -1094887396);
+                    this.cmbLanguages.DataSource = cGlobal.oScanSettings.LanguageDetails;
+                    this.cmbLanguages.DisplayMember = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(171726644 ^ 170470896);
+                    this.cmbLanguages.ValueMember = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1096277310 ^ -1094887396);
                 }
-                this.d33izMH8ve.SelectedItem = cGlobal.oScanSettings.CurrentLangSettings;
+                this.cmbLanguages.SelectedItem = cGlobal.oScanSettings.CurrentLangSettings;
             }
             catch (Exception exception)
             {
@@ -378,12 +378,12 @@ namespace ASP.UserControls
                 // The selection index 0 or 1 becomes false or true for both the global exit flag
                 // (the setting's setter copies it) and the saved setting.
                 cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(this.FXiix7YCSh.SelectedIndex);
-                cGlobal.oScanSettings.ScanCompressedFile = this.h5bLJtWr2F.Checked;
+                cGlobal.oScanSettings.ScanCompressedFile = this.cbScanCompressedFiles.Checked;
                 // A language change takes a separate path that needs a restart. Otherwise the
                 // settings are just saved.
-                if (Convert.ToInt32(this.d33izMH8ve.SelectedValue) != ((int) cGlobal.oScanSettings.CurrentLangSettings.LangIdentifier))
+                if (Convert.ToInt32(this.cmbLanguages.SelectedValue) != ((int) cGlobal.oScanSettings.CurrentLangSettings.LangIdentifier))
                 {
-                    cGlobal.oScanSettings.LanguagePref = Convert.ToInt32(this.d33izMH8ve.SelectedValue);
+                    cGlobal.oScanSettings.LanguagePref = Convert.ToInt32(this.cmbLanguages.SelectedValue);
                     // First throws if no entry has this identifier. The exception is caught and
                     // logged below.
                     cGlobal.oScanSettings.CurrentLangSettings = cGlobal.oScanSettings.LanguageDetails.Where(lang => ((int)lang.LangIdentifier == cGlobal.oScanSettings.LanguagePref)).First();
@@ -427,13 +427,13 @@ namespace ASP.UserControls
         {
             try
             {
-                this.rRFiPuO2nt = false;
+                this.bControlsLocked = false;
                 // The controls are locked only for a button click, an empty signature database, or
                 // a help-menu sender.
                 if (((sender is cMultiResButton) || (cGlobal.DATABASE_VERSION == 0)) || (sender is ScanEngine.Core.cEnums.eOpenHelpMenuItem))
                 {
                     cGlobal.blnStopScanBtn = true;
-                    this.rRFiPuO2nt = true;
+                    this.bControlsLocked = true;
                     this.oFrmMain.DiableEnableControls(true, 5);
                 }
                 // The button is disabled while the worker runs, and no scan follows this update.
@@ -487,7 +487,7 @@ namespace ASP.UserControls
                     if (cGlobal.blnOfferUpdate)
                     {
                         cGlobal.blnStopScanBtn = true;
-                        this.rRFiPuO2nt = false;
+                        this.bControlsLocked = false;
                         this.oFrmMain.DiableEnableControls(true, 5);
                     }
                     this.UpdateSignatures(e);

@@ -34,10 +34,10 @@ namespace ASP.UserControls
             {
                 // The progress circle and idle timer are reset only when this flag is off, when no
                 // signature database is loaded (version 0), or when the main window is minimized
-                // to the tray, and even then only while the XDjvpNC6jA control is still enabled.
-                if (!rRFiPuO2nt || cGlobal.DATABASE_VERSION == 0 || oFrmMain.minimizedToTray)
+                // to the tray, and even then only while the cBtnDownloadUpdateNow control is still enabled.
+                if (!bControlsLocked || cGlobal.DATABASE_VERSION == 0 || oFrmMain.minimizedToTray)
                 {
-                    if (XDjvpNC6jA.Enabled)
+                    if (cBtnDownloadUpdateNow.Enabled)
                     {
                         oFrmMain.webMainWindow.UIThread(delegate()
                         {
@@ -61,12 +61,12 @@ namespace ASP.UserControls
                     }
                 }
 
-                // XDjvpNC6jA is disabled here, after the check above. A second completion event
+                // cBtnDownloadUpdateNow is disabled here, after the check above. A second completion event
                 // would then skip the reset block above.
-                XDjvpNC6jA.UIThread(delegate
+                cBtnDownloadUpdateNow.UIThread(delegate
                 {
-                    XDjvpNC6jA.Enabled = false;
-                    XDjvpNC6jA.Visible = false;
+                    cBtnDownloadUpdateNow.Enabled = false;
+                    cBtnDownloadUpdateNow.Visible = false;
                 }
                 );
 
@@ -105,14 +105,14 @@ namespace ASP.UserControls
         {
             // Download progress may arrive on a worker thread, so each control is updated through
             // its own UIThread call.
-            XwWL6n8JM5.UIThread(delegate()
+            prgUpdateProgress.UIThread(delegate()
             {
-                XwWL6n8JM5.Value = d.ProgressPercentage;
+                prgUpdateProgress.Value = d.ProgressPercentage;
             }
             );
-            yC9LcFxMtO.UIThread(delegate()
+            lblUpdateProgressText.UIThread(delegate()
             {
-                yC9LcFxMtO.Text = d.ProgressPercentage.ToString() + "%";
+                lblUpdateProgressText.Text = d.ProgressPercentage.ToString() + "%";
             }
             );
 
@@ -132,19 +132,19 @@ namespace ASP.UserControls
         {
             // Same as PercentageSch, but this one also shows the status text that comes with the
             // progress.
-            XwWL6n8JM5.UIThread(delegate()
+            prgUpdateProgress.UIThread(delegate()
             {
-                XwWL6n8JM5.Value = d.ProgressPercentage;
+                prgUpdateProgress.Value = d.ProgressPercentage;
             }
             );
-            jrMvyqCQ3I.UIThread(delegate()
+            lblUpdateStatus.UIThread(delegate()
             {
-                jrMvyqCQ3I.Text = d.CustomMessage;
+                lblUpdateStatus.Text = d.CustomMessage;
             }
             );
-            yC9LcFxMtO.UIThread(delegate()
+            lblUpdateProgressText.UIThread(delegate()
             {
-                yC9LcFxMtO.Text = d.ProgressPercentage.ToString() + "%";
+                lblUpdateProgressText.Text = d.ProgressPercentage.ToString() + "%";
             }
             );
 
@@ -160,7 +160,7 @@ namespace ASP.UserControls
         /// <param name="d">ProgressArgs</param>
         private void UpdatesDownLoadSch(cProgressArgs d)
         {
-            // The overall bar zkxLIVcWN6 follows download progress while the step bar XwWL6n8JM5
+            // The overall bar prgUpdateTotalProgress follows download progress while the step bar prgUpdateProgress
             // is held at 0.
             try
             {
@@ -192,29 +192,29 @@ namespace ASP.UserControls
 
                 SetNuggetDirection();
 
-                XwWL6n8JM5.UIThread(delegate()
+                prgUpdateProgress.UIThread(delegate()
                 {
-                    XwWL6n8JM5.Value = 0;
+                    prgUpdateProgress.Value = 0;
                 }
                 );
 
-                zkxLIVcWN6.UIThread(delegate()
+                prgUpdateTotalProgress.UIThread(delegate()
                 {
-                    zkxLIVcWN6.Value = d.ProgressPercentage;
+                    prgUpdateTotalProgress.Value = d.ProgressPercentage;
                 }
                 );
 
                 // The database status text is loaded once and then reused. UpdatesScanSch clears
                 // it so that it is loaded again on the next run.
-                if (string.IsNullOrEmpty(N38io3eZWZ))
+                if (string.IsNullOrEmpty(sDatabaseStatus))
                 {
-                    N38io3eZWZ = cResourceManager.LoadString("strDatabaseStatus");
+                    sDatabaseStatus = cResourceManager.LoadString("strDatabaseStatus");
                 }
 
                 // The host client gets the current percentage label and the download message in
                 // one string, for example "45% Downloading". The progress counts passed are fixed
                 // at 0 of 1.
-                string strtemp = String.Format("{0} {1}", yC9LcFxMtO.Text, d.CustomMessage);
+                string strtemp = String.Format("{0} {1}", lblUpdateProgressText.Text, d.CustomMessage);
                 // The progress counts sent to the host are fixed at 0 of 1, so the host never gets
                 // a real percentage here, only the text.
                 HomeClient.RpcSetProgress_(HomeClient.eStatuses.eStatusScanning, strtemp, 0, 1, HomeClient.EXIT_CODES.EXIT_CODE_OK, 1, 1, HomeClient.OptCompleteStatuses.eNoneNeeded);
@@ -242,9 +242,9 @@ namespace ASP.UserControls
             // is reported.
             try
             {
-                SyZvl758X2.UIThread(delegate()
+                cBtnUpdateStop.UIThread(delegate()
                 {
-                    SyZvl758X2.Enabled = false;
+                    cBtnUpdateStop.Enabled = false;
                 }
                 );
 
@@ -252,9 +252,9 @@ namespace ASP.UserControls
                 // step is highlighted even if a later step throws.
                 SetWizardState(eWizardState.InstallUpdates);
 
-                zkxLIVcWN6.UIThread(delegate()
+                prgUpdateTotalProgress.UIThread(delegate()
                 {
-                    zkxLIVcWN6.Style = ProgressBarStyle.Marquee;
+                    prgUpdateTotalProgress.Style = ProgressBarStyle.Marquee;
                 }
                 );
 
@@ -283,19 +283,19 @@ namespace ASP.UserControls
 
                 SetNuggetDirection();
 
-                XwWL6n8JM5.UIThread(delegate()
+                prgUpdateProgress.UIThread(delegate()
                 {
-                    XwWL6n8JM5.Value = 0;
+                    prgUpdateProgress.Value = 0;
                 }
                 );
-                jrMvyqCQ3I.UIThread(delegate()
+                lblUpdateStatus.UIThread(delegate()
                 {
-                    jrMvyqCQ3I.Text = String.Empty;
+                    lblUpdateStatus.Text = String.Empty;
                 }
                 );
-                yC9LcFxMtO.UIThread(delegate()
+                lblUpdateProgressText.UIThread(delegate()
                 {
-                    yC9LcFxMtO.Text = String.Empty;
+                    lblUpdateProgressText.Text = String.Empty;
                 }
                 );
                 FZrvXpbKxx.UIThread(delegate()
@@ -384,29 +384,29 @@ namespace ASP.UserControls
                 // update, so an open stop confirmation is not undone.
                 if (!oUpdator.Pause && !oUpdator.Stop)
                 {
-                    SyZvl758X2.UIThread(delegate()
+                    cBtnUpdateStop.UIThread(delegate()
                     {
-                        SyZvl758X2.Enabled = true;
-                        SyZvl758X2.Visible = true;
+                        cBtnUpdateStop.Enabled = true;
+                        cBtnUpdateStop.Visible = true;
                     }
                     );
                 }
 
-                zkxLIVcWN6.UIThread(delegate()
+                prgUpdateTotalProgress.UIThread(delegate()
                 {
-                    zkxLIVcWN6.Style = ProgressBarStyle.Marquee;
+                    prgUpdateTotalProgress.Style = ProgressBarStyle.Marquee;
                 }
                 );
 
-                XwWL6n8JM5.UIThread(delegate()
+                prgUpdateProgress.UIThread(delegate()
                 {
-                    XwWL6n8JM5.Value = 0;
+                    prgUpdateProgress.Value = 0;
                 }
                 );
 
                 // Clearing this forces UpdatesDownLoadSch to load the database status text again
                 // on the next download.
-                N38io3eZWZ = String.Empty;
+                sDatabaseStatus = String.Empty;
 
                 OQMvbfap3F.UIThread(delegate()
                 {
@@ -433,9 +433,9 @@ namespace ASP.UserControls
 
                 SetNuggetDirection();
 
-                yC9LcFxMtO.UIThread(delegate()
+                lblUpdateProgressText.UIThread(delegate()
                 {
-                    yC9LcFxMtO.Text = String.Empty;
+                    lblUpdateProgressText.Text = String.Empty;
                 }
                 );
                 FZrvXpbKxx.UIThread(delegate()
@@ -445,7 +445,7 @@ namespace ASP.UserControls
                 );
 
                 // Marks an update as in progress. SignaturesUpdateComplete sets it back to false.
-                cGlobal.bM4FpZesQy = true;
+                cGlobal.IsUpdateRunning = true;
                 if (!cGlobal.AywRXGxqhe)
                 {
                     Application.DoEvents();
@@ -476,7 +476,7 @@ namespace ASP.UserControls
                 {
                     System.Threading.Thread.Sleep(200);
                 }
-                cGlobal.bM4FpZesQy = false;
+                cGlobal.IsUpdateRunning = false;
                 oFrmMain.StopTrayAnimation();
 
                 cTabUpdateSettings.UIThread(delegate()
@@ -504,7 +504,7 @@ namespace ASP.UserControls
                     HomeClient.RpcSetProgress_(HomeClient.eStatuses.eStatusErrNotAbleToScan, strMessage, 0, 1, HomeClient.EXIT_CODES.EXIT_CODE_OK, 1, 1, HomeClient.OptCompleteStatuses.eNoneNeeded);
                 }
 
-                if (oFrmMain.DiableControlsForUpdate || rRFiPuO2nt)
+                if (oFrmMain.DiableControlsForUpdate || bControlsLocked)
                 {
                     oFrmMain.DiableEnableControls(false, 5);
                 }
@@ -603,7 +603,7 @@ namespace ASP.UserControls
                 }
                 else if(eStatus == cEnums.eUpdateStatus.UptoDate)
                 {
-                    if(rRFiPuO2nt)
+                    if(bControlsLocked)
                     {
                         this.UIThread(delegate()
                         {
@@ -713,8 +713,8 @@ namespace ASP.UserControls
 
                 // Two cGlobal values are added to the local name. For example, "setup.exe" becomes
                 // "setup" + first value + "_PR(" + second value + ")" + ".exe".
-                string strTemp = Path.GetFileNameWithoutExtension(sRetVal) + cGlobal.ckXdL3gFsg() + "_PR(" +
-                                 cGlobal.UlIdU029Sq() + ")" + Path.GetExtension(sRetVal);
+                string strTemp = Path.GetFileNameWithoutExtension(sRetVal) + cGlobal.GetModelNo() + "_PR(" +
+                                 cGlobal.GetProcessorName() + ")" + Path.GetExtension(sRetVal);
                 oCUpDet.LocalDownloadPath = Path.Combine(strUpdatePath, strTemp);
 
                 oCUpDet.UpdateName = strTemp;
@@ -792,9 +792,9 @@ namespace ASP.UserControls
             // Disabled first so that repeated clicks are ignored while the stop is handled.
             try
             {
-                SyZvl758X2.UIThread(delegate()
+                cBtnUpdateStop.UIThread(delegate()
                 {
-                    SyZvl758X2.Enabled = false;
+                    cBtnUpdateStop.Enabled = false;
                 }
                 );
                 // With AywRXGxqhe set, the update stops at once with no confirmation and no host
@@ -831,7 +831,7 @@ namespace ASP.UserControls
                         {
                             // This is set directly, not through UIThread, so it relies on the
                             // click handler running on the UI thread.
-                            SyZvl758X2.Enabled = true;
+                            cBtnUpdateStop.Enabled = true;
                             Application.DoEvents();
                         }
                         //Resume Update
@@ -859,30 +859,30 @@ namespace ASP.UserControls
                 Color oBlack = Color.FromArgb(61, 61, 72);
                 Color oGray = Color.FromArgb(91, 91, 104);
 
-                Font oOriginal = new Font(Mg0L2QXupT.Font.Name, (float)cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, FontStyle.Regular, GraphicsUnit.Pixel);
-                Font oBold = new Font(Mg0L2QXupT.Font.Name, (float)cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, FontStyle.Bold, GraphicsUnit.Pixel);
+                Font oOriginal = new Font(lblCheckUpdatesStep.Font.Name, (float)cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, FontStyle.Regular, GraphicsUnit.Pixel);
+                Font oBold = new Font(lblCheckUpdatesStep.Font.Name, (float)cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, FontStyle.Bold, GraphicsUnit.Pixel);
 
-                // The three labels (Mg0L2QXupT, zBaLQfrdDv, NYtLHRgOOh) and three arrow images
-                // (LJQL1kyN4m, TiWLaWqaIu, xEDLGlD5lx) are set in every case. An unknown state
+                // The three labels (lblCheckUpdatesStep, zBaLQfrdDv, NYtLHRgOOh) and three arrow images
+                // (pbCheckUpdatesArrow, TiWLaWqaIu, pbInstallUpdatesArrow) are set in every case. An unknown state
                 // changes nothing.
                 switch (oWizardState)
                 {
                     case eWizardState.CheckUpdates:
 
-                        Mg0L2QXupT.UIThread(delegate()
+                        lblCheckUpdatesStep.UIThread(delegate()
                         {
-                            Mg0L2QXupT.ForeColor = oBlack;
+                            lblCheckUpdatesStep.ForeColor = oBlack;
                         }
                         );
-                        Mg0L2QXupT.UIThread(delegate()
+                        lblCheckUpdatesStep.UIThread(delegate()
                         {
-                            Mg0L2QXupT.Font = oBold;
+                            lblCheckUpdatesStep.Font = oBold;
                         }
                         );
 
-                        LJQL1kyN4m.UIThread(delegate()
+                        pbCheckUpdatesArrow.UIThread(delegate()
                         {
-                            LJQL1kyN4m.SetImage(objRes.ArrowRed);
+                            pbCheckUpdatesArrow.SetImage(objRes.ArrowRed);
                         }
                         );
 
@@ -914,28 +914,28 @@ namespace ASP.UserControls
                         }
                         );
 
-                        xEDLGlD5lx.UIThread(delegate()
+                        pbInstallUpdatesArrow.UIThread(delegate()
                         {
-                            xEDLGlD5lx.SetImage(objRes.ArrowGrey);
+                            pbInstallUpdatesArrow.SetImage(objRes.ArrowGrey);
                         }
                         );
                         break;
 
                     case eWizardState.DownloadUpdates:
-                        Mg0L2QXupT.UIThread(delegate()
+                        lblCheckUpdatesStep.UIThread(delegate()
                         {
-                            Mg0L2QXupT.ForeColor = oGray;
+                            lblCheckUpdatesStep.ForeColor = oGray;
                         }
                         );
-                        Mg0L2QXupT.UIThread(delegate()
+                        lblCheckUpdatesStep.UIThread(delegate()
                         {
-                            Mg0L2QXupT.Font = oOriginal;
+                            lblCheckUpdatesStep.Font = oOriginal;
                         }
                         );
 
-                        LJQL1kyN4m.UIThread(delegate()
+                        pbCheckUpdatesArrow.UIThread(delegate()
                         {
-                            LJQL1kyN4m.SetImage(objRes.ArrowGrey);
+                            pbCheckUpdatesArrow.SetImage(objRes.ArrowGrey);
                         }
                         );
 
@@ -967,28 +967,28 @@ namespace ASP.UserControls
                         }
                         );
 
-                        xEDLGlD5lx.UIThread(delegate()
+                        pbInstallUpdatesArrow.UIThread(delegate()
                         {
-                            xEDLGlD5lx.SetImage(objRes.ArrowGrey);
+                            pbInstallUpdatesArrow.SetImage(objRes.ArrowGrey);
                         }
                         );
                         break;
 
                     case eWizardState.InstallUpdates:
-                        Mg0L2QXupT.UIThread(delegate()
+                        lblCheckUpdatesStep.UIThread(delegate()
                         {
-                            Mg0L2QXupT.ForeColor = oGray;
+                            lblCheckUpdatesStep.ForeColor = oGray;
                         }
                         );
-                        Mg0L2QXupT.UIThread(delegate()
+                        lblCheckUpdatesStep.UIThread(delegate()
                         {
-                            Mg0L2QXupT.Font = oOriginal;
+                            lblCheckUpdatesStep.Font = oOriginal;
                         }
                         );
 
-                        LJQL1kyN4m.UIThread(delegate()
+                        pbCheckUpdatesArrow.UIThread(delegate()
                         {
-                            LJQL1kyN4m.SetImage(objRes.ArrowGrey);
+                            pbCheckUpdatesArrow.SetImage(objRes.ArrowGrey);
                         }
                         );
 
@@ -1020,9 +1020,9 @@ namespace ASP.UserControls
                         }
                         );
 
-                        xEDLGlD5lx.UIThread(delegate()
+                        pbInstallUpdatesArrow.UIThread(delegate()
                         {
-                            xEDLGlD5lx.SetImage(objRes.ArrowRed);
+                            pbInstallUpdatesArrow.SetImage(objRes.ArrowRed);
                         }
                         );
                         break;

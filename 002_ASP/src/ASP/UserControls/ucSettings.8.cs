@@ -170,14 +170,14 @@ namespace ASP.UserControls
                 this.pbHelpNote.Visible = false;
                 // Stored deep-scan items take priority and also replace SysDriveItems, so both
                 // lists hold the same entries in the same order.
-                if (cGlobal.yQVqr6DJaJ.CustomScanItems.Count > 0)
+                if (cGlobal.oScanOptions.CustomScanItems.Count > 0)
                 {
-                    cGlobal.yQVqr6DJaJ.CustomScanItems.ForEach(new Action<KeyValuePair<string, int>>(pair =>
+                    cGlobal.oScanOptions.CustomScanItems.ForEach(new Action<KeyValuePair<string, int>>(pair =>
                     {
                         clbDrives.Items.Add(pair.Key, pair.Value == 1 ? true : false);
                     }));
                     SysDriveItems.Clear();
-                    cGlobal.yQVqr6DJaJ.CustomScanItems.ForEach(new Action<KeyValuePair<string, int>>(pair =>
+                    cGlobal.oScanOptions.CustomScanItems.ForEach(new Action<KeyValuePair<string, int>>(pair =>
                     {
                         SysDriveItems.Add(pair);
                     }));
@@ -226,9 +226,9 @@ namespace ASP.UserControls
                 this.cbArchEx.Checked = this.cbFolders.Checked = this.cbReg.Checked = this.cbMem.Checked = false;
                 this.cbBootSec.Checked = true;
                 cGlobal.oScanSettings.GetScanPathList(ScanEngine.Core.cEnums.eScanType.CustomScan);
-                if (cGlobal.yQVqr6DJaJ.CustomScanItems.Count > 0)
+                if (cGlobal.oScanOptions.CustomScanItems.Count > 0)
                 {
-                    cGlobal.yQVqr6DJaJ.CustomScanItems.ForEach(new Action<KeyValuePair<string, int>>(pair =>
+                    cGlobal.oScanOptions.CustomScanItems.ForEach(new Action<KeyValuePair<string, int>>(pair =>
                     {
                         clbDrives.Items.Add(pair.Key, pair.Value == 1 ? true : false);
                     }));
@@ -302,7 +302,7 @@ namespace ASP.UserControls
                     // Unchecked 0, Checked 1, Indeterminate 2. The path is taken from
                     // SelectedItem, not from the item at e.Index.
                     if (rbAddCustomDrive.Checked)
-                        cGlobal.yQVqr6DJaJ.CustomScanItems[e.Index] = new KeyValuePair<string, int>(this.clbDrives.SelectedItem.ToString().ToLower(), System.Convert.ToInt32(e.NewValue));
+                        cGlobal.oScanOptions.CustomScanItems[e.Index] = new KeyValuePair<string, int>(this.clbDrives.SelectedItem.ToString().ToLower(), System.Convert.ToInt32(e.NewValue));
                     // Both branches can run if both radio buttons are checked. Each one writes to
                     // its own list.
                     if (rbNonCustomDrives.Checked)

@@ -64,7 +64,7 @@ namespace ASP.UserControls
 
         private void EnableEventViewerButton()
         {
-            XDjvpNC6jA.Enabled = true;
+            cBtnDownloadUpdateNow.Enabled = true;
         }
 
         private void ShowScriptDialog()
@@ -87,22 +87,22 @@ namespace ASP.UserControls
 
         private void ResetDownloadMinimum()
         {
-            zkxLIVcWN6.Minimum = 0;
+            prgUpdateTotalProgress.Minimum = 0;
         }
 
         private void DisableCancelUpdate()
         {
-            SyZvl758X2.Enabled = false;
+            cBtnUpdateStop.Enabled = false;
         }
 
         private void StartDownloadMarquee()
         {
-            zkxLIVcWN6.Style = ProgressBarStyle.Marquee;
-            zkxLIVcWN6.Step = 10;
+            prgUpdateTotalProgress.Style = ProgressBarStyle.Marquee;
+            prgUpdateTotalProgress.Step = 10;
             // Lowering Maximum to 0 clamps the bar's current Value to 0. Restoring 100 then leaves
             // a 0–100 range starting from zero, so the marquee never inherits a stale position.
-            zkxLIVcWN6.Maximum = 0;
-            zkxLIVcWN6.Maximum = 100;
+            prgUpdateTotalProgress.Maximum = 0;
+            prgUpdateTotalProgress.Maximum = 100;
         }
 
         private void ClearSpaceLabelBeforeDownload()
@@ -117,17 +117,17 @@ namespace ASP.UserControls
 
         private void HideProgressBar()
         {
-            XwWL6n8JM5.Visible = false;
+            prgUpdateProgress.Visible = false;
         }
 
         private void HideDownloadStatus()
         {
-            jrMvyqCQ3I.Visible = false;
+            lblUpdateStatus.Visible = false;
         }
 
         private void ClearTimeLabel()
         {
-            yC9LcFxMtO.Text = string.Empty;
+            lblUpdateProgressText.Text = string.Empty;
         }
 
         private void ClearSpaceText()
@@ -173,23 +173,23 @@ namespace ASP.UserControls
 
         private void EnableCancelUpdate()
         {
-            SyZvl758X2.Enabled = true;
+            cBtnUpdateStop.Enabled = true;
         }
 
         private void ResetDownloadProgress()
         {
             // Maximum drops to 0 before Minimum is set, so Value is clamped to 0. Both bounds then
             // meet at zero before the style goes back to Continuous.
-            zkxLIVcWN6.Maximum = 0;
-            zkxLIVcWN6.Minimum = 0;
-            zkxLIVcWN6.Style = ProgressBarStyle.Continuous;
+            prgUpdateTotalProgress.Maximum = 0;
+            prgUpdateTotalProgress.Minimum = 0;
+            prgUpdateTotalProgress.Style = ProgressBarStyle.Continuous;
         }
 
         private void ResetScanProgress()
         {
-            XwWL6n8JM5.Maximum = 0;
-            XwWL6n8JM5.Maximum = 0;
-            XwWL6n8JM5.Style = ProgressBarStyle.Continuous;
+            prgUpdateProgress.Maximum = 0;
+            prgUpdateProgress.Maximum = 0;
+            prgUpdateProgress.Style = ProgressBarStyle.Continuous;
         }
 
         private void ClearSpaceLabelBeforeVerify()
@@ -204,7 +204,7 @@ namespace ASP.UserControls
 
         private void ClearTimeLabelAfterVerify()
         {
-            yC9LcFxMtO.Text = string.Empty;
+            lblUpdateProgressText.Text = string.Empty;
         }
 
         private void ClearSpaceTextAfterVerify()
@@ -270,7 +270,7 @@ namespace ASP.UserControls
         private void DisableCancelUpdateOnFinish()
         {
             // Once the update has finished there is nothing left to cancel.
-            SyZvl758X2.Enabled = false;
+            cBtnUpdateStop.Enabled = false;
         }
 
         /// <summary>
@@ -279,7 +279,7 @@ namespace ASP.UserControls
         /// </summary>
         private void SetCheckStageFirstImage()
         {
-            LJQL1kyN4m.Image = Resources.update_2;
+            pbCheckUpdatesArrow.Image = Resources.update_2;
         }
 
         private void SetCheckStageSecondImage()
@@ -289,12 +289,12 @@ namespace ASP.UserControls
 
         private void SetCheckStageThirdImage()
         {
-            xEDLGlD5lx.Image = Resources.update_3;
+            pbInstallUpdatesArrow.Image = Resources.update_3;
         }
 
         private void SetDownloadStageFirstImage()
         {
-            LJQL1kyN4m.Image = Resources.update_1;
+            pbCheckUpdatesArrow.Image = Resources.update_1;
         }
 
         private void SetDownloadStageSecondImage()
@@ -304,12 +304,12 @@ namespace ASP.UserControls
 
         private void SetDownloadStageThirdImage()
         {
-            xEDLGlD5lx.Image = Resources.update_4;
+            pbInstallUpdatesArrow.Image = Resources.update_4;
         }
 
         private void SetInstallStageFirstImage()
         {
-            LJQL1kyN4m.Image = Resources.update_4;
+            pbCheckUpdatesArrow.Image = Resources.update_4;
         }
 
         private void SetInstallStageSecondImage()
@@ -319,7 +319,7 @@ namespace ASP.UserControls
 
         private void SetInstallStageThirdImage()
         {
-            xEDLGlD5lx.Image = Resources.update_5;
+            pbInstallUpdatesArrow.Image = Resources.update_5;
         }
 
         private void AddFilterItemFromSettings(KeyValuePair<string, int> d)
@@ -445,17 +445,17 @@ namespace ASP.UserControls
 
             internal void UpdateProgressBar()
             {
-                oThis.XwWL6n8JM5.Minimum = 0;
+                oThis.prgUpdateProgress.Minimum = 0;
                 // Maximum must be set before Value. ProgressBar throws ArgumentOutOfRangeException
                 // when Value falls outside Minimum..Maximum, so Progress must lie between 0 and
                 // MaxCount.
-                oThis.XwWL6n8JM5.Maximum = argreport.MaxCount;
-                oThis.XwWL6n8JM5.Value = argreport.Progress;
+                oThis.prgUpdateProgress.Maximum = argreport.MaxCount;
+                oThis.prgUpdateProgress.Value = argreport.Progress;
             }
 
             internal void UpdateMessage()
             {
-                oThis.yC9LcFxMtO.Text = argreport.CustomMessage;
+                oThis.lblUpdateProgressText.Text = argreport.CustomMessage;
             }
         }
 
@@ -472,9 +472,9 @@ namespace ASP.UserControls
             {
                 // Same order as in ScanProgressUpdater: set the range first, then a Value that
                 // fits inside it.
-                oThis.XwWL6n8JM5.Minimum = 0;
-                oThis.XwWL6n8JM5.Maximum = argreport.MaxCount;
-                oThis.XwWL6n8JM5.Value = argreport.Progress;
+                oThis.prgUpdateProgress.Minimum = 0;
+                oThis.prgUpdateProgress.Maximum = argreport.MaxCount;
+                oThis.prgUpdateProgress.Value = argreport.Progress;
             }
 
             /// <summary>
@@ -485,7 +485,7 @@ namespace ASP.UserControls
                 // Progress counts tenths of a second, so integer division and remainder split it
                 // into whole seconds and one decimal digit. For example, Progress 37 gives "3.7"
                 // followed by the localized seconds text.
-                oThis.jrMvyqCQ3I.Text = String.Format("{0}.{1}",
+                oThis.lblUpdateStatus.Text = String.Format("{0}.{1}",
                                                     argreport.
                                                         Progress/10,
                                                     argreport.
@@ -496,7 +496,7 @@ namespace ASP.UserControls
 
             internal void UpdateMessage()
             {
-                oThis.yC9LcFxMtO.Text = argreport.CustomMessage;
+                oThis.lblUpdateProgressText.Text = argreport.CustomMessage;
             }
         }
 
@@ -518,8 +518,8 @@ namespace ASP.UserControls
             {
                 // Minimum is not set here, so it keeps whatever was set earlier. Progress must lie
                 // between that Minimum and MaxCount, or assigning Value throws.
-                oThis.zkxLIVcWN6.Maximum = argreport.MaxCount;
-                oThis.zkxLIVcWN6.Value = argreport.Progress;
+                oThis.prgUpdateTotalProgress.Maximum = argreport.MaxCount;
+                oThis.prgUpdateTotalProgress.Value = argreport.Progress;
             }
         }
 

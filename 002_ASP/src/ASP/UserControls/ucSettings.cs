@@ -312,15 +312,15 @@ namespace ASP.UserControls
         /// True while a schedule task is known to be registered (set from the stored schedule or
         /// after registering one).
         /// </summary>
-        private bool BgjiU9vcoU = false;
+        private bool bScheduleTaskExists = false;
         /// <summary>
         /// True while this update run has locked the main window's controls.
         /// </summary>
-        private bool rRFiPuO2nt = false;
+        private bool bControlsLocked = false;
         /// <summary>
         /// The database status text, loaded once per download.
         /// </summary>
-        private String N38io3eZWZ = String.Empty;
+        private String sDatabaseStatus = String.Empty;
         /// <summary>
         /// The deep-scan drive list with each drive's checked state (1 checked, 0 not).
         /// </summary>
@@ -381,8 +381,8 @@ namespace ASP.UserControls
         /// </summary>
         private void UpdateButtons_CheckedChanged(object sender, EventArgs e)
         {
-            sCivvix8Re.Enabled = xcMv3G1fjp.Enabled = true;
-            foreach (CheckBox oDay in new CheckBox[] { rn5iZIU4M3, rD2i3u9Q0r, Angi7TW4Rg, R3SiBu6oO2, kIPiAx386X, t49iunBxF6, o8PidgsEge })
+            sCivvix8Re.Enabled = btnSaveGeneralSettings.Enabled = true;
+            foreach (CheckBox oDay in new CheckBox[] { cbMonday, cbTuesday, Angi7TW4Rg, cbThursday, cbFriday, cbSaturday, o8PidgsEge })
             {
                 oDay.Enabled = FymiTXTtHy.Checked;
             }
@@ -444,8 +444,8 @@ namespace ASP.UserControls
             ScanProgressUpdater oUpdater = new ScanProgressUpdater();
             oUpdater.argreport = oProgress;
             oUpdater.oThis = this;
-            XwWL6n8JM5.UIThread(oUpdater.UpdateProgressBar);
-            yC9LcFxMtO.UIThread(oUpdater.UpdateMessage);
+            prgUpdateProgress.UIThread(oUpdater.UpdateProgressBar);
+            lblUpdateProgressText.UIThread(oUpdater.UpdateMessage);
         }
 
         private void ShowUpdateTotalInitialized(cProgressArgs oProgress, bool bPrintInNewLine)
@@ -461,7 +461,7 @@ namespace ASP.UserControls
             oUpdater.argreport = oProgress;
             oUpdater.oThis = this;
             OQMvbfap3F.UIThread(oUpdater.UpdateMessage);
-            zkxLIVcWN6.UIThread(oUpdater.UpdateProgressBar);
+            prgUpdateTotalProgress.UIThread(oUpdater.UpdateProgressBar);
         }
 
         private void ShowUpdateInstallStatus(string sMessage, bool bPrintInNewLine)

@@ -410,7 +410,7 @@ namespace ScanEngine.Core
                 if (!String.IsNullOrEmpty(sExtentionExcluded) && Regex.IsMatch(sFile.Name, sExtentionExcluded, RegexOptions.IgnoreCase)) 
                     return;
 
-                if (AllowScanCompressedFiles || cGlobal.yQVqr6DJaJ.ScanType == cEnums.eScanType.ContextMenuScan)
+                if (AllowScanCompressedFiles || cGlobal.oScanOptions.ScanType == cEnums.eScanType.ContextMenuScan)
                 {
                     if (Regex.IsMatch(sFile.Name, cGlobal.V20FeHZic0, RegexOptions.IgnoreCase))
                     {

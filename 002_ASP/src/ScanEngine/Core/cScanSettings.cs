@@ -2211,14 +2211,14 @@ namespace ScanEngine.Core
         /// </summary>
         public int Nag_Number_NLNoInfection_Tray
         {
-            get { return cGlobal.uKEqhQakG7.Nag_Number_NLNoInfection_Tray; }
-            set { cGlobal.uKEqhQakG7.Nag_Number_NLNoInfection_Tray = value; }
+            get { return cGlobal.oRegistrySettings.Nag_Number_NLNoInfection_Tray; }
+            set { cGlobal.oRegistrySettings.Nag_Number_NLNoInfection_Tray = value; }
         }
 
         public bool IsShown_NLNoInfection_Tray_Nag
         {
-            get { return cGlobal.uKEqhQakG7.IsShown_NLNoInfection_Tray_Nag; }
-            set { cGlobal.uKEqhQakG7.IsShown_NLNoInfection_Tray_Nag = value; }
+            get { return cGlobal.oRegistrySettings.IsShown_NLNoInfection_Tray_Nag; }
+            set { cGlobal.oRegistrySettings.IsShown_NLNoInfection_Tray_Nag = value; }
         }
 
         public cLanguageSettings CurrentLangSettings

@@ -602,7 +602,7 @@ namespace ScanEngine.Core
                             cWin32APIs.GetPlatform() == cEnums.Platform.X64 ? "x64" : "x86", Environment.OSVersion.VersionString));
 
                         writer.WriteElementString("iDefSQLiteVersion", cGlobal.DATABASE_VERSION.ToString());
-                        writer.WriteElementString("ScanType", cGlobal.yQVqr6DJaJ.ScanType.ToString());
+                        writer.WriteElementString("ScanType", cGlobal.oScanOptions.ScanType.ToString());
 
                         writer.WriteElementString("TimeElapsed", oscanLogDetails.TimeElapsed);
                         writer.WriteElementString("TotalFilesScanned", oscanLogDetails.ObjectScanned.ToString());
@@ -689,7 +689,7 @@ namespace ScanEngine.Core
                     CreateCommonXMLTags(ref writer);
 
                     writer.WriteElementString("SystemDetails", string.Format("{0};{1};{2};{3};{4}", 
-                        cGlobal.ckXdL3gFsg(), cGlobal.UlIdU029Sq(), cGlobal.VQDdoZ1qs1(),
+                        cGlobal.GetModelNo(), cGlobal.GetProcessorName(), cGlobal.VQDdoZ1qs1(),
                         cGlobal.x4Fd1ZsRAZ(), cGlobal.A7XdCyYw7M()));
 
                     writer.WriteEndElement();
