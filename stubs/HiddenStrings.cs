@@ -29,11 +29,6 @@ public static class StringResolver
 	{
 		public static string Get(int n) { return HiddenStrings.Get(n); }
 	}
-
-	public static class pSEogBg92uKBJevdRsDR
-	{
-		public static string xQAg95U4Alv(int n) { return HiddenStrings.Get(n); }
-	}
 }
 
 /// <summary>Named hidden strings: the token is the field's own name.</summary>

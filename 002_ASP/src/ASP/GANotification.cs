@@ -101,9 +101,9 @@ namespace ASP
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_isexpired, false), cGlobal.cRegDetails.IsExpired ? "True" : "False");
 
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_version, false), "");
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_size, false), cGlobal.iDyvCn3ZJi());
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_size, false), cGlobal.GetAppFileSize());
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_userid, false), cGlobal.PMmvYkoGpp());
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_clientid, false), cGlobal.pF5vfoUjrp());
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_clientid, false), cGlobal.GetMacAddress());
 
                 // The language key is written only when language settings are loaded. Otherwise
                 // the helper finds no entry for it.
@@ -115,7 +115,7 @@ namespace ASP
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_op, false), Crypto.DecryptEx(PublicDeclarations.notifier_notifierop, false));
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_utype, false), Crypto.DecryptEx(PublicDeclarations.notifier_normalutype, false));
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_baseuid, false), ASOSPBaseUID);
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_daystocollect, false), System.Convert.ToString(cGlobal.uvqM0QnPPl(PublicDeclarations.RegNotifier_DaysLimit, "")));
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_daystocollect, false), System.Convert.ToString(cGlobal.GetUserAppdataRegistryValue(PublicDeclarations.RegNotifier_DaysLimit, "")));
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_speedtestresult, false), cGlobal.ggdviQRQHV());
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_userkey, false), Registry.CurrentUser.ToString());
 
@@ -143,12 +143,12 @@ namespace ASP
         {
             try
             {
-                cGlobal.KjHMD2t9wu(StringResolver.StringTable.Get(-1196332602 << 1 ^ 1903573240), MachineInfoProvider.MachineInfo.GetMachineName(), Microsoft.Win32.RegistryValueKind.String);
-                cGlobal.KjHMD2t9wu(StringResolver.StringTable.Get(-2037915040 ^ -2037184012), SystemInfoProvider.SystemInfo.GetOperatingSystem(), Microsoft.Win32.RegistryValueKind.String);
-                cGlobal.KjHMD2t9wu(StringResolver.StringTable.Get(-1861598564 ^ 165873655 ^ -1728205067), SystemInfoProvider.SystemInfo.GetOsVersion(), Microsoft.Win32.RegistryValueKind.String);
-                cGlobal.KjHMD2t9wu(StringResolver.StringTable.Get(1477715645 << 5 ^ 43007004), SystemInfoProvider.SystemInfo.GetProcessorName(), Microsoft.Win32.RegistryValueKind.String);
+                cGlobal.SetUserAppdataRegistryValue(StringResolver.StringTable.Get(-1196332602 << 1 ^ 1903573240), MachineInfoProvider.MachineInfo.GetMachineName(), Microsoft.Win32.RegistryValueKind.String);
+                cGlobal.SetUserAppdataRegistryValue(StringResolver.StringTable.Get(-2037915040 ^ -2037184012), SystemInfoProvider.SystemInfo.GetOperatingSystem(), Microsoft.Win32.RegistryValueKind.String);
+                cGlobal.SetUserAppdataRegistryValue(StringResolver.StringTable.Get(-1861598564 ^ 165873655 ^ -1728205067), SystemInfoProvider.SystemInfo.GetOsVersion(), Microsoft.Win32.RegistryValueKind.String);
+                cGlobal.SetUserAppdataRegistryValue(StringResolver.StringTable.Get(1477715645 << 5 ^ 43007004), SystemInfoProvider.SystemInfo.GetProcessorName(), Microsoft.Win32.RegistryValueKind.String);
                 // Total memory is cast to int to fit a DWord value.
-                cGlobal.KjHMD2t9wu(StringResolver.StringTable.Get(-1136719124 ^ -1137975002), (int)SystemInfoProvider.SystemInfo.GetTotalMemory(), Microsoft.Win32.RegistryValueKind.DWord);
+                cGlobal.SetUserAppdataRegistryValue(StringResolver.StringTable.Get(-1136719124 ^ -1137975002), (int)SystemInfoProvider.SystemInfo.GetTotalMemory(), Microsoft.Win32.RegistryValueKind.DWord);
             }
             catch (Exception ex)
             {
@@ -411,7 +411,7 @@ namespace ASP
             {
                 if (!showPricePlansValue.HasValue)
                 {
-                    showPricePlansValue = (Convert.ToInt32(cGlobal.uvqM0QnPPl(REGSTR_SHOW_PRICE_PLANS, 0)) > 0);
+                    showPricePlansValue = (Convert.ToInt32(cGlobal.GetUserAppdataRegistryValue(REGSTR_SHOW_PRICE_PLANS, 0)) > 0);
                 }
 
                 var bVal = showPricePlansValue;
@@ -424,7 +424,7 @@ namespace ASP
             // the registry.
             set
             {
-                cGlobal.KjHMD2t9wu(REGSTR_SHOW_PRICE_PLANS, value, RegistryValueKind.DWord);
+                cGlobal.SetUserAppdataRegistryValue(REGSTR_SHOW_PRICE_PLANS, value, RegistryValueKind.DWord);
                 showPricePlansValue = value;
             }
         }

@@ -57,7 +57,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in Clean : {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in Clean : {1}", Name, ex.Message));
 			}
 		}
 
@@ -67,14 +67,14 @@ namespace ASP
 			{
 				// The showcase is shown only when this flag is set, and it is drawn on the UI
 				// thread.
-				if (cGlobal.qMDRdl8yNO)
+				if (cGlobal.bResetToShowcase)
 				{
 					webMainWindow.UIThread(new Action(ShowPowerBundleTab));
 				}
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> ResetToShowcase : {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> ResetToShowcase : {1}", Name, ex.Message));
 			}
 		}
 
@@ -91,7 +91,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in DoWork_venyUes5 : {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in DoWork_venyUes5 : {1}", Name, ex.Message));
 			}
 		}
 
@@ -102,7 +102,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in RunWorkerCompleted_eMYHXcfZm5 : {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in RunWorkerCompleted_eMYHXcfZm5 : {1}", Name, ex.Message));
 			}
 		}
 
@@ -116,7 +116,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in FireEventTrackingPixelInThread : {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in FireEventTrackingPixelInThread : {1}", Name, ex.Message));
 			}
 		}
 
@@ -131,7 +131,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in startScanningProcessAfterRegistration {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in startScanningProcessAfterRegistration {1}", Name, ex.Message));
 			}
 		}
 
@@ -145,7 +145,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in URLTracker : {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in URLTracker : {1}", Name, ex.Message));
 			}
 		}
 
@@ -176,7 +176,7 @@ namespace ASP
 		{
 			// The page below is opened only when this check fails, and the tracking event is
 			// chosen by whether the registration is both active and unexpired.
-			if (cGlobal.UsNZG66igr())
+			if (cGlobal.IsAppBusy())
 				return;
 			if (!cGlobal.cRegDetails.IsExpired && cGlobal.cRegDetails.IsRegistered)
 			{
@@ -220,7 +220,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in RestartUTMApp : {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in RestartUTMApp : {1}", Name, ex.Message));
 			}
 		}
 
@@ -231,7 +231,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in StartupProtection : {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in StartupProtection : {1}", Name, ex.Message));
 			}
 		}
 
@@ -242,7 +242,7 @@ namespace ASP
 				// UI changes go through webMainWindow.UIThread because this method runs on a
 				// worker thread.
 				webMainWindow.UIThread(new Action(ShowUtilityKitUiControl));
-				string utilityDBPath = Path.Combine(cGlobal.r14FPDib8a.getAppDataApplicationPath(), "UtilitiesDetails.ini");
+				string utilityDBPath = Path.Combine(cGlobal.Logger.getAppDataApplicationPath(), "UtilitiesDetails.ini");
 				bool kitexists = true;
 				// The kit is downloaded only when its database file is missing. An existing file
 				// is trusted as present without any check.
@@ -252,7 +252,7 @@ namespace ASP
 				}
 				// The utility tab appears only when the kit exists and its item list is non-empty.
 				// A null or empty list shows the error view instead.
-				if (kitexists && cGlobal.WGKF57QcIq != null && cGlobal.WGKF57QcIq.Count > 0)
+				if (kitexists && cGlobal.dicUtilities != null && cGlobal.dicUtilities.Count > 0)
 				{
 					webMainWindow.UIThread(new Action(CallFakeAntivirusORProtectPC));
 					Program.MainForm.FireEventTrackingPixelInThread("https://www.google-analytics.com/collect?v=1&a=1877561718&t=event&ec=btnclick&ea={0}&el=utility tab loaded&ep=user_id&ev=1&_u={1}&z=utility tab loaded&tid=UA-00000000-0&cn=peldavex&cs=peldavex&cm=pc&cid=1877561718", new object[]
@@ -268,7 +268,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in bgWorker1_DoWork : {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in bgWorker1_DoWork : {1}", Name, ex.Message));
 			}
 		}
 
@@ -279,7 +279,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in bgWorker1_RunWorkerCompleted : {1}", Name, ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in bgWorker1_RunWorkerCompleted : {1}", Name, ex.Message));
 			}
 		}
 
@@ -316,7 +316,7 @@ namespace ASP
 			}
 			catch (Exception ex)
 			{
-				cGlobal.r14FPDib8a.WriteToFile(string.Format("{0} -> Exception in PopulateItems : {1}", "frmMain", ex.Message));
+				cGlobal.Logger.WriteToFile(string.Format("{0} -> Exception in PopulateItems : {1}", "frmMain", ex.Message));
 			}
 		}
 
@@ -334,7 +334,7 @@ namespace ASP
 				key = null;
 				// Any failure, including a missing registry key or an empty setting, is swallowed
 				// so that startup continues.
-				Process.Start(cGlobal.tm5ZH8qG9m(surl, ""));
+				Process.Start(cGlobal.AddTrackingParams(surl, ""));
 			}
 			catch (Exception)
 			{

@@ -34,7 +34,7 @@ namespace ASP
 			/// </summary>
 			internal void SendScanTracking()
 			{
-				gIpOcHOPdbg.LoadUrlForTrackingSilently(cGlobal.lyRZ5VktvT(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-2018462617)) ^ 2019108999), gIpOcHOPdbg.oScannerUI.oScanEngine.CookiesInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.MemoryInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.RegistryInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.FileInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.WindowsSettingInfectionCount, mK8OcWoG9L8 + Y2eOcGYeaVo, gIpOcHOPdbg.oScannerUI.oScanEngine.TotalCategoriesScanned, Y2eOcGYeaVo, mK8OcWoG9L8));
+				gIpOcHOPdbg.LoadUrlForTrackingSilently(cGlobal.ReportOnlineScanRecorder(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-2018462617)) ^ 2019108999), gIpOcHOPdbg.oScannerUI.oScanEngine.CookiesInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.MemoryInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.RegistryInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.FileInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.WindowsSettingInfectionCount, mK8OcWoG9L8 + Y2eOcGYeaVo, gIpOcHOPdbg.oScannerUI.oScanEngine.TotalCategoriesScanned, Y2eOcGYeaVo, mK8OcWoG9L8));
 			}
 		}
 

@@ -74,7 +74,7 @@ namespace ASP
                 Program.MainForm = this;
                 m_bState = false;
                 m_ShowSplash = true;
-                cGlobal.wrnRbR4Blm = false;
+                cGlobal.bHideNotifications = false;
                 ProtectionRuntime.Initialize(true);
 
                 oSettingsUI = new UserControls.ucSettings();
@@ -165,7 +165,7 @@ namespace ASP
                         {
                             cGlobal.LHFq60wRAj.Clear();
                             cGlobal.LHFq60wRAj.Add("NO_PARAMS");
-                            cGlobal.wrnRbR4Blm = true;
+                            cGlobal.bHideNotifications = true;
                             COMMAND_LINE_PARAM = new List<String>(cGlobal.LHFq60wRAj);
                         }
                     }
@@ -175,8 +175,8 @@ namespace ASP
                         cGlobal.AywRXGxqhe = true;
                         notifyIcon.Visible = false;
                         m_ShowSplash = false;
-                        // The silent-check timer starts only when "c1" did not set wrnRbR4Blm.
-                        timerTask3.Enabled = !cGlobal.wrnRbR4Blm;
+                        // The silent-check timer starts only when "c1" did not set bHideNotifications.
+                        timerTask3.Enabled = !cGlobal.bHideNotifications;
                     }
                     else
                     {
@@ -203,7 +203,7 @@ namespace ASP
                                 Environment.Exit(1);
                             }
                             COMMAND_LINE_PARAM = new List<String>(cGlobal.LHFq60wRAj);
-                            cGlobal.wrnRbR4Blm = true;
+                            cGlobal.bHideNotifications = true;
                             cGlobal.AywRXGxqhe = true;
                             LAUNCHED_FROM_STARTUP = true;
                             notifyIcon.Visible = false;
@@ -418,7 +418,7 @@ namespace ASP
                 timerTask2.Interval = cGlobal.IOYRO8NmAI;
                 timerTask2.Elapsed += new ElapsedEventHandler(timerTask2_Elapsed);
 
-                timerTask3.Interval = cGlobal.jp8R0tSbDI;
+                timerTask3.Interval = cGlobal.nPowerBundleSilentCheckInterval;
                 timerTask3.Elapsed += new ElapsedEventHandler(oTimerPowerBundleSilentCheck_Elapsed);
 
                 timerTask4.Interval = cGlobal.RBRREi7Plj;
@@ -431,7 +431,7 @@ namespace ASP
                 {
                     if (cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToString() == "zh-CN")
                     {
-                        Convert.ToString(cGlobal.d13ZFtM3Kv("FONT_PASS", String.Empty));
+                        Convert.ToString(cGlobal.GetUserAppdataRegistryValue("FONT_PASS", String.Empty));
                     }
                 }
 
@@ -487,7 +487,7 @@ namespace ASP
                     case Microsoft.Win32.PowerModes.Resume:
                         Thread.Sleep(5000);
                         ShowWindow();
-                        if (cGlobal.XCnFKpQD2h)
+                        if (cGlobal.IsHomeClientRunning)
                         {
                             oScannerUI.oScanEngine.PauseScan = false;
                         }
@@ -495,7 +495,7 @@ namespace ASP
                         {
                             oSettingsUI.oUpdator.Pause = false;
                         }
-                        else if (!cGlobal.UsNZG66igr())
+                        else if (!cGlobal.IsAppBusy())
                         {
                             bgWorker5.RunWorkerAsync();
                         }
@@ -503,7 +503,7 @@ namespace ASP
                     case Microsoft.Win32.PowerModes.Suspend:
                         // On suspend, the scan and the update are paused independently, so both
                         // can be paused at once, while resume restarts only one of them.
-                        if (cGlobal.XCnFKpQD2h)
+                        if (cGlobal.IsHomeClientRunning)
                         {
                             oScannerUI.oScanEngine.PauseScan = true;
                         }
@@ -524,12 +524,12 @@ namespace ASP
         {
             try
             {
-                // Nothing is sent unless FOyRAXHNDu is set. qmURKdbDl3 is raised before navigation
+                // Nothing is sent unless FOyRAXHNDu is set. bSendBHOLog is raised before navigation
                 // starts.
                 if (cGlobal.FOyRAXHNDu)
                 {
-                    cGlobal.qmURKdbDl3 = true;
-                    string URL = cGlobal.tm5ZH8qG9m(Convert.ToString(ConfigurationManager.AppSettings["FIRST_INSTALL_DLD_URL"]), "");
+                    cGlobal.bSendBHOLog = true;
+                    string URL = cGlobal.AddTrackingParams(Convert.ToString(ConfigurationManager.AppSettings["FIRST_INSTALL_DLD_URL"]), "");
                     // The browser is local and is kept reachable only through its
                     // DocumentCompleted subscription. The one-second sleep blocks the calling
                     // thread while navigation begins.
@@ -552,7 +552,7 @@ namespace ASP
             {
                 if (cGlobal.FOyRAXHNDu)
                 {
-                    cGlobal.qmURKdbDl3 = true;
+                    cGlobal.bSendBHOLog = true;
                     // This URL is built from the configured address and the current language code.
                     string URL = cGlobal.wfrZQBT2WZ(Convert.ToString(ConfigurationManager.AppSettings["FIRST_INSTALL_REG_URL"]), cGlobal.oScanSettings.LanguageCode);
                     WebBrowser webBrowser = new WebBrowser();

@@ -99,7 +99,7 @@ namespace ASP
                     oItem.sKeyToAnalyze,
                     cGlobal.LanguageSupport.GetTranslation("security_risk"),
                     ScanUIExtensions.TranslateScanActionToStatus(cEnums.eActionType.Detected),
-                    ScanUIExtensions.TranslateDangerLevel(cGlobal.v5OgJ6lbcz)}));
+                    ScanUIExtensions.TranslateDangerLevel(cGlobal.nWindowsSettingsThreatLevel)}));
 
                 // Waits 200 ms on the calling thread after each finding, which paces the UI
                 // updates.
@@ -147,7 +147,7 @@ namespace ASP
         public bool CleanIfOptionalItemsDetected()
         {
             // The same flag is tested again below, so this early return only skips the count.
-            if (!cGlobal.V5BRur59Ed)
+            if (!cGlobal.ScanOptional)
             {
                 return false;
             }
@@ -155,7 +155,7 @@ namespace ASP
             // Only result groups holding at least one item count; a list with empty groups starts
             // nothing.
             int iFoundCount = oScannerUI.oScanEngine.DFinalResultList.Count((KeyValuePair<string, List<cFoundItems>> q) => q.Value.Count > 0);
-            if (cGlobal.V5BRur59Ed && iFoundCount > 0)
+            if (cGlobal.ScanOptional && iFoundCount > 0)
             {
                 bgWorker2.RunWorkerAsync();
                 bCleanStarted = true;
@@ -201,7 +201,7 @@ namespace ASP
                             return;
                         }
                     }
-                    else if (cGlobal.s9YFkJTpRS == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER && oLastScanLog.TotalFixedCount <= cGlobal.cRegDetails.TrialCleanItemCount && cGlobal.oRegistrySettings.GetFreeAppRegistered() == 0)
+                    else if (cGlobal.SetupType == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER && oLastScanLog.TotalFixedCount <= cGlobal.cRegDetails.TrialCleanItemCount && cGlobal.oRegistrySettings.GetFreeAppRegistered() == 0)
                     {
                         frmBeforeCleanNag oTrialBeforeCleanNag = new frmBeforeCleanNag(this.oScannerUI.TotalItemCount, oLastScanLog.MaxDamageLevel);
                         oTrialBeforeCleanNag.ShowRegistrationForm = false;
@@ -227,7 +227,7 @@ namespace ASP
                             }
                         }
                     }
-                    else if ((cGlobal.s9YFkJTpRS == cEnums.eSetupType.ONE_TIME_EMAIL_REGISTER || cGlobal.oRegistrySettings.IsShowOneTimeCleanNag_EXIT_TRAY >= 7) && 
+                    else if ((cGlobal.SetupType == cEnums.eSetupType.ONE_TIME_EMAIL_REGISTER || cGlobal.oRegistrySettings.IsShowOneTimeCleanNag_EXIT_TRAY >= 7) && 
                         cGlobal.oRegistrySettings.IsFreeCleanDone == 0 && cGlobal.oRegistrySettings.GetFreeAppRegistered() == 0)
                     {
                         frmBeforeCleanNag oOneTimeBeforeCleanNag = new frmBeforeCleanNag(this.oScannerUI.TotalItemCount, oLastScanLog.MaxDamageLevel);
@@ -483,7 +483,7 @@ namespace ASP
             {
                 // False marks a full clean; the optional clean sets it to true, and the completed
                 // handler of the optional clean reads it.
-                cGlobal.fyPqjwDr0l = false;
+                cGlobal.bIsOptionalClean = false;
                 oShieldsUI.StopFileMon();         //Stop shields during clean
                 oShieldsUI.StopRegistryMonitor(true);
                 DiableEnableControls(true, 2);
@@ -500,7 +500,7 @@ namespace ASP
                 {
                     if (!cGlobal.cRegDetails.IsRegistered || cGlobal.cRegDetails.IsExpired)
                     {
-                        if (cGlobal.s9YFkJTpRS == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER)
+                        if (cGlobal.SetupType == cEnums.eSetupType.NL_ONE_TIME_EMAIL_REGISTER)
                         {
                             cGlobal.oRegistrySettings.IsFreeCleanDone = 1;
                             // The server result is stored as 1 or 0 so the report state is kept in
@@ -570,7 +570,7 @@ namespace ASP
                     // reboot is reported.
                     HomeClientExports.HomeClient.OptCompleteStatuses status = HomeClientExports.HomeClient.OptCompleteStatuses.eNoneNeeded;//No reboot needed
 
-                    if (cGlobal.xMXqPL2nwm == true)
+                    if (cGlobal.RestartRequired == true)
                         status = HomeClientExports.HomeClient.OptCompleteStatuses.eRestartNeeded;
                     else if (cGlobal.RXFqoHinwk == true)
                         status = HomeClientExports.HomeClient.OptCompleteStatuses.eLogOffNeeded;
@@ -596,7 +596,7 @@ namespace ASP
         {
             try
             {
-                cGlobal.fyPqjwDr0l = true;
+                cGlobal.bIsOptionalClean = true;
                 oShieldsUI.StopFileMon();         //Stop shields during clean
                 oShieldsUI.StopRegistryMonitor(true);
                 DiableEnableControls(true, 2);
@@ -629,7 +629,7 @@ namespace ASP
 
                 // When the restart flag is set and the run was a full clean, the partial-clean nag
                 // is skipped and the cleaned screen is shown.
-                bool isinst = (cGlobal.xMXqPL2nwm == true && cGlobal.fyPqjwDr0l == false) ? true : false;
+                bool isinst = (cGlobal.RestartRequired == true && cGlobal.bIsOptionalClean == false) ? true : false;
                 
                 if (oScannerUI.TotalItemCount > 0 && isinst == false)
                 {

@@ -165,7 +165,7 @@ namespace ASP
         {
             try
             {
-                if (ScanEngine.cGlobal.tSHRy86mDE == true)
+                if (ScanEngine.cGlobal.bReportCleanToHomeClient == true)
                 {
                     HomeClientExports.HomeClient.RpcSetProgress_(HomeClientExports.HomeClient.eStatuses.eStatusCleanning,
                         (d.CustomMessage), oScannerUI.TotalItemCount, 1, HomeClientExports.HomeClient.EXIT_CODES.EXIT_CODE_OK,
@@ -193,7 +193,7 @@ namespace ASP
                 }
                 // DoEvents pumps messages only when the cleaner UI is in use. This keeps the
                 // window responsive during a clean that runs on the UI thread.
-                if (cGlobal.tSHRy86mDE == false)
+                if (cGlobal.bReportCleanToHomeClient == false)
                 //if called to show ui and run then only it should handle the ui stuff
                 {
                     Application.DoEvents();
@@ -441,14 +441,14 @@ namespace ASP
                     // When the check says work is in progress, a user-started exit is refused with
                     // a message. The home-client text takes priority over the update text.
                     if ((e.CloseReason != CloseReason.WindowsShutDown && e.CloseReason != CloseReason.TaskManagerClosing) &&
-                        cGlobal.UsNZG66igr())
+                        cGlobal.IsAppBusy())
                     {
                         // Tray item 2 is disabled while the message box is open, so the tray
                         // cannot start a second exit.
                         if(NotifyIconContextMenu.Items.Count > 2)
                             NotifyIconContextMenu.Items[2].Enabled = false;
                         string sMessage = cEnums.eResourceStrings.sAppShutDownIssueDesc.ToString();
-                        if (cGlobal.XCnFKpQD2h == true)
+                        if (cGlobal.IsHomeClientRunning == true)
                             sMessage = cEnums.eResourceStrings.sAppShutDownHomeClientIssueDesc.ToString();
                         else if (cGlobal.IsUpdateRunning == true)
                             sMessage = cEnums.eResourceStrings.sAppUpdateInprogressMessage.ToString();
@@ -458,7 +458,7 @@ namespace ASP
 
                         // In home-client mode the scanner view is brought forward, so the user can
                         // see the work that blocks the exit.
-                        if (cGlobal.XCnFKpQD2h == true)
+                        if (cGlobal.IsHomeClientRunning == true)
                         {
                             this.oScannerUI.Visible = true;
                             this.oHomeUI.Visible = false;
@@ -578,7 +578,7 @@ namespace ASP
 
                 // Showing the window clears the silent flags, so later balloons and tray animation
                 // work again.
-                cGlobal.wrnRbR4Blm = false;
+                cGlobal.bHideNotifications = false;
                 cGlobal.AywRXGxqhe = false;
                 this.ShowInTaskbar = true;
                 if (minimizedToTray == true || WindowState == FormWindowState.Minimized)
@@ -594,7 +594,7 @@ namespace ASP
                     minimizedToTray = false;
                     this.TopMost = false;
                     CloseIfOtherWindowsOpen(null);
-                    if (cGlobal.XCnFKpQD2h == true)
+                    if (cGlobal.IsHomeClientRunning == true)
                     {
                         this.oScannerUI.Visible = true;
                         this.oHomeUI.SendToBack();
@@ -627,7 +627,7 @@ namespace ASP
         /// </summary>
         public void ShowNotifyIcon(int timeout, string sTitle, string sText, ToolTipIcon oIcon)
         {
-            if (cGlobal.wrnRbR4Blm == false)
+            if (cGlobal.bHideNotifications == false)
             {
                 ShowNotifyIcon(timeout, sTitle, sText, string.Empty, oIcon);
             }
@@ -668,7 +668,7 @@ namespace ASP
         {
             // Exit is refused while the home client or an update is active. The window is shown
             // first, so the message box has a visible owner.
-            if (cGlobal.XCnFKpQD2h == false &&
+            if (cGlobal.IsHomeClientRunning == false &&
                     cGlobal.IsUpdateRunning == false)
             {
                 CloseIfOtherWindowsOpen(null);
@@ -685,7 +685,7 @@ namespace ASP
                 if (NotifyIconContextMenu.Items.Count > 2)
                     NotifyIconContextMenu.Items[2].Enabled = false;
                 ShowWindow();
-                cMessageBox.Show(this, cResourceManager.LoadString(cGlobal.XCnFKpQD2h ? 
+                cMessageBox.Show(this, cResourceManager.LoadString(cGlobal.IsHomeClientRunning ? 
                     cEnums.eResourceStrings.sAppShutDownHomeClientIssueDesc.ToString() :
                     cEnums.eResourceStrings.sAppUpdateInprogressMessage.ToString()), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                 if (NotifyIconContextMenu.Items.Count > 2)

@@ -147,9 +147,9 @@ namespace RegistryCleanup
 							{
 								// Strips a wrapper around the stored value before comparing, so a
 								// wrapped value and a bare value match the same default.
-								if (obj.ToString().StartsWith(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(1692378673 ^ 1691044685)) && obj.ToString().EndsWith(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(1397750713 - 1417343625 ^ -20847540)))
+								if (obj.ToString().StartsWith(StringDecoder.Decode(1692378673 ^ 1691044685)) && obj.ToString().EndsWith(StringDecoder.Decode(1397750713 - 1417343625 ^ -20847540)))
 								{
-									obj = obj.ToString().Replace(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(-1372290872 ^ -1373606476), string.Empty);
+									obj = obj.ToString().Replace(StringDecoder.Decode(-1372290872 ^ -1373606476), string.Empty);
 								}
 								bool flag = false;
 								// Comparison is case-insensitive and is tried a second time
@@ -159,7 +159,7 @@ namespace RegistryCleanup
 								{
 									flag = true;
 								}
-								else if (obj.ToString().ToLower().Equals(cRegistryDetails.RegDefaultValueData.Replace(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(83125398 ^ 81896766), "").ToLower()))
+								else if (obj.ToString().ToLower().Equals(cRegistryDetails.RegDefaultValueData.Replace(StringDecoder.Decode(83125398 ^ 81896766), "").ToLower()))
 								{
 									flag = true;
 								}
@@ -171,7 +171,7 @@ namespace RegistryCleanup
 									{
 										try
 										{
-											if (obj.ToString().ToLower() != StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(1604157057 ^ 1602884381))
+											if (obj.ToString().ToLower() != StringDecoder.Decode(1604157057 ^ 1602884381))
 											{
 												// Inside foreach, continue moves on to the next
 												// setting without recording this one.
@@ -180,7 +180,7 @@ namespace RegistryCleanup
 										}
 										catch (Exception ex)
 										{
-											this.utils.WriteToFile(string.Format(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(625305387 ^ 626133641), this, ex.Message));
+											this.utils.WriteToFile(string.Format(StringDecoder.Decode(625305387 ^ 626133641), this, ex.Message));
 										}
 									}
 									// Contains relies on the equality of cRegistryDetails; with
@@ -211,13 +211,13 @@ namespace RegistryCleanup
 					catch (Exception ex2)
 					{
 						// A failure on one setting is logged and the scan goes on with the next.
-						this.utils.WriteToFile(string.Format(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(1127253085 ^ 1126689389), this, ex2.Message));
+						this.utils.WriteToFile(string.Format(StringDecoder.Decode(1127253085 ^ 1126689389), this, ex2.Message));
 					}
 				}
 			}
 			catch (Exception ex3)
 			{
-				this.utils.WriteToFile(string.Format(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(-1652645055 << 1 ^ 988424200), this, ex3.Message));
+				this.utils.WriteToFile(string.Format(StringDecoder.Decode(-1652645055 << 1 ^ 988424200), this, ex3.Message));
 			}
 		}
 
@@ -233,7 +233,7 @@ namespace RegistryCleanup
 				RegistrySettingsScanner.SubKeyScanContext context = new RegistrySettingsScanner.SubKeyScanContext();
 				context.owner = this;
 				context.foundDetails = null;
-				context.subKey = Registry.LocalMachine.OpenSubKey(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(1170375017 + -1362059181 ^ -192655502), true);
+				context.subKey = Registry.LocalMachine.OpenSubKey(StringDecoder.Decode(1170375017 + -1362059181 ^ -192655502), true);
 				List<string> list = new List<string>(context.subKey.GetSubKeyNames().ToList<string>());
 				list.ForEach(new Action<string>(context.ScanSubKey));
 			}
@@ -294,14 +294,14 @@ namespace RegistryCleanup
 						}
 						catch (Exception ex)
 						{
-							this.utils.WriteToFile(string.Format(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(-1963002285 ^ -1964402377), this, ex.Message));
+							this.utils.WriteToFile(string.Format(StringDecoder.Decode(-1963002285 ^ -1964402377), this, ex.Message));
 						}
 					}
 				}
 			}
 			catch (Exception ex2)
 			{
-				this.utils.WriteToFile(string.Format(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(1477715645 << 5 ^ 43235524), this, ex2.Message));
+				this.utils.WriteToFile(string.Format(StringDecoder.Decode(1477715645 << 5 ^ 43235524), this, ex2.Message));
 				return false;
 			}
 			return true;
@@ -329,7 +329,7 @@ namespace RegistryCleanup
 			}
 			catch (Exception ex)
 			{
-				this.utils.WriteToFile(string.Format(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(-1131366039 ^ -1131948325), this, ex.Message));
+				this.utils.WriteToFile(string.Format(StringDecoder.Decode(-1131366039 ^ -1131948325), this, ex.Message));
 			}
 		}
 
@@ -342,14 +342,14 @@ namespace RegistryCleanup
 			{
 				if (enabled)
 				{
-					this.WriteRegistryValue(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(717369294 ^ 717368194), StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(-405841897 ^ -405264367), StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(83125398 ^ 81990890), StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(-1127013717 ^ -1127011871));
+					this.WriteRegistryValue(StringDecoder.Decode(717369294 ^ 717368194), StringDecoder.Decode(-405841897 ^ -405264367), StringDecoder.Decode(83125398 ^ 81990890), StringDecoder.Decode(-1127013717 ^ -1127011871));
 					return;
 				}
-				this.WriteRegistryValue(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(-1876581322 ^ -1876582278), StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(-2100413081 ^ -2099688095), StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(2003660506 >> 5 ^ 61610762), StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(-1963002285 ^ -1964367919));
+				this.WriteRegistryValue(StringDecoder.Decode(-1876581322 ^ -1876582278), StringDecoder.Decode(-2100413081 ^ -2099688095), StringDecoder.Decode(2003660506 >> 5 ^ 61610762), StringDecoder.Decode(-1963002285 ^ -1964367919));
 			}
 			catch (Exception ex)
 			{
-				this.utils.WriteToFile(string.Format(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(613554860 ^ 612723262), this, ex.Message));
+				this.utils.WriteToFile(string.Format(StringDecoder.Decode(613554860 ^ 612723262), this, ex.Message));
 			}
 		}
 
@@ -401,15 +401,15 @@ namespace RegistryCleanup
 			/// </summary>
 			internal void CheckDebuggerValue(string sExecusionDeb)
 			{
-				if (sExecusionDeb.ToLower().Equals(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(~1853987048 ^ -1855566637)))
+				if (sExecusionDeb.ToLower().Equals(StringDecoder.Decode(~1853987048 ^ -1855566637)))
 				{
 					this.parent.foundDetails = new ScanEngine.RegistryUtils.cRegistryDetails();
 					this.parent.foundDetails.Section = ScanEngine.Core.cEnums.eWindowsSettingSection.Execution_Debugger;
 					// The key's ToString gives its full path; the text before the first separator
 					// becomes the root key name and the rest becomes the subkey path.
-					this.parent.foundDetails.RootKey = this.valueKey.ToString().Substring(0, this.valueKey.ToString().IndexOf(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(-2066746325 ^ -2066750833)));
-					this.parent.foundDetails.RegKey = this.valueKey.ToString().Substring(this.valueKey.ToString().IndexOf(StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(2003660506 >> 5 ^ 62619090)) + 1);
-					this.parent.foundDetails.RegValueName = StringResolver.pSEogBg92uKBJevdRsDR.xQAg95U4Alv(1229277518 ^ 1230856842);
+					this.parent.foundDetails.RootKey = this.valueKey.ToString().Substring(0, this.valueKey.ToString().IndexOf(StringDecoder.Decode(-2066746325 ^ -2066750833)));
+					this.parent.foundDetails.RegKey = this.valueKey.ToString().Substring(this.valueKey.ToString().IndexOf(StringDecoder.Decode(2003660506 >> 5 ^ 62619090)) + 1);
+					this.parent.foundDetails.RegValueName = StringDecoder.Decode(1229277518 ^ 1230856842);
 					// An empty default, since quarantine deletes the value rather than restoring
 					// it.
 					this.parent.foundDetails.RegDefaultValueData = "";

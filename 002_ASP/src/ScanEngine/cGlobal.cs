@@ -76,12 +76,6 @@ namespace ScanEngine
 
         #endregion
 
-        #region Hidden strings
-
-        public static string BzNMhA4QPH0(int n) => StringDecryptor.Get(n);
-
-        #endregion
-
         #region Paths
 
         public const string ASP_DATABASE_FOLDER_NAME = "Database";
@@ -101,7 +95,7 @@ namespace ScanEngine
         public const string UIFILE_NAME = "ASP.exe";
         public const string UpdaterExeName = "AutoUpdater.exe";
         public const string PowerBundleProcessName = "PowerBundle";
-        public const string V20FeHZic0 = @"\.(zip|rar|cab|7z|gz|tar)$";
+        public const string ARCHIVE_EXTENSIONS_PATTERN = @"\.(zip|rar|cab|7z|gz|tar)$";
         public const string sYaraDecryptionKey = "0123456789abcdef0123456789abcdef";
 
         private static string AppDataPath => new CUtils().getAppDataApplicationPath();
@@ -120,7 +114,6 @@ namespace ScanEngine
         public static string YARA_INI_PATH => sYaraScanPathsIniPath;
         /// <summary>Folder of the serialized signature files (cSerializer keeps them beside the databases).</summary>
         public static string SPYWARE_PARAMETERS_SQL_LOCAL_FOLDER => DatabasePath;
-        public static string QVhFoRfE9O => SPYWARE_PARAMETERS_SQL_LOCAL_FOLDER;
         public static string UTILITY_SCAN_RESULTS_DIR => new CUtils().getUserAppDataLogPath();
         public static string DB_UPDATE_FILE_PATH => Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DatabaseUpdate.exe");
 
@@ -202,9 +195,6 @@ namespace ScanEngine
         public static object GetTrialInfo(string sName, object oDefault) => GetUserAppdataRegistryValue(sName, oDefault);
         public static object ReadRegistryKeyFromRCP(string sName, object oDefault) => GetUserAppdataRegistryValue(sName, oDefault);
         public static object GetSAD_IAPStatusValue_Mix_Non_Service(string sName) => GetUserAppdataRegistryValue(sName, 0);
-        public static object d13ZFtM3Kv(string sName, object oDefault) => GetUserAppdataRegistryValue(sName, oDefault);
-        public static object uvqM0QnPPl(string sName, object oDefault) => GetUserAppdataRegistryValue(sName, oDefault);
-        public static object J31Z7SdocO(string sName, object oDefault) => GetUserAppdataRegistryValue(sName, oDefault);
 
         /// <summary>Other names of the user-key setter.</summary>
         public static void SetRegistryValue(string sName, object oValue, RegistryValueKind eKind) => SetUserAppdataRegistryValue(sName, oValue, eKind);
@@ -219,7 +209,6 @@ namespace ScanEngine
         public static void SetSPRegistryValue(string sName, object oValue, RegistryValueKind eKind) => SetUserAppdataRegistryValue(sName, oValue, eKind);
         public static void WriteSPRegistryValue(string sName, object oValue, RegistryValueKind eKind) => SetUserAppdataRegistryValue(sName, oValue, eKind);
         public static void xOdZqxcuPl(string sName, object oValue, RegistryValueKind eKind) => SetUserAppdataRegistryValue(sName, oValue, eKind);
-        public static void KjHMD2t9wu(string sName, object oValue, RegistryValueKind eKind) => SetUserAppdataRegistryValue(sName, oValue, eKind);
 
         /// <summary>Reads a value under an HKLM key given by its path.</summary>
         public static object GetRegValue(string sKeyPath, string sName)
@@ -295,7 +284,7 @@ namespace ScanEngine
         public static cScanParams appSettings => oScanOptions;
         public static cScanParams oThisScanDetails => oScanOptions;
         public static cScanParams mScan => oScanOptions;
-        public static cEnums.eScanType pV0FTfbQMD;
+        public static cEnums.eScanType eLastScanType;
 
         /// <summary>Registration state; read from the licence library.</summary>
         public static cRegDetails cRegDetails = new cRegDetails();
@@ -303,14 +292,12 @@ namespace ScanEngine
         /// <summary>Install type, set from the registry by cRegistrySettings.GetSetupType.</summary>
         public static cEnums.eSetupType SetupType = cEnums.eSetupType.Normal;
         public static cEnums.eSetupType AppSetupType { get => SetupType; set => SetupType = value; }
-        public static cEnums.eSetupType s9YFkJTpRS { get => SetupType; set => SetupType = value; }
         public static cEnums.eSetupType iSetupType { get => SetupType; set => SetupType = value; }
         public static cEnums.eSetupType IS_ONETIME_REG_DONE { get => SetupType; set => SetupType = value; }
         public static cEnums.eSetupType setupType { get => SetupType; set => SetupType = value; }
         public static cEnums.eSetupType eCurrentSetupType { get => SetupType; set => SetupType = value; }
 
         public static cEnums.eLoadConfiguration LoadConfiguration = cEnums.eLoadConfiguration.BEST_SYSTEM_PERFORMANCE;
-        public static cEnums.eLoadConfiguration ceAq8wJUf8 { get => LoadConfiguration; set => LoadConfiguration = value; }
         public static cEnums.eLoadConfiguration SType { get => LoadConfiguration; set => LoadConfiguration = value; }
         public static cEnums.eLoadConfiguration enLoadConfiguration { get => LoadConfiguration; set => LoadConfiguration = value; }
         public static cEnums.eLoadConfiguration SelectedLoadConfiguration { get => LoadConfiguration; set => LoadConfiguration = value; }
@@ -323,7 +310,6 @@ namespace ScanEngine
         public static CUtils appErrorLog => Logger;
         public static CUtils GlobalEnvironmentConfiguration => Logger;
         public static CUtils gLogger => Logger;
-        public static CUtils r14FPDib8a => Logger;
 
         /// <summary>Names of the main page's script functions.</summary>
         public static class oJS
@@ -350,7 +336,6 @@ namespace ScanEngine
         public static Dictionary<string, KeyValuePair<string, string>> ActionsTakenLocalisation = new Dictionary<string, KeyValuePair<string, string>>();
         public static Dictionary<short, cUtilitiesDetails> sUtilitiesDetailsTemp = new Dictionary<short, cUtilitiesDetails>();
         public static Dictionary<short, cUtilitiesDetails> dicUtilities { get => sUtilitiesDetailsTemp; set => sUtilitiesDetailsTemp = value; }
-        public static Dictionary<short, cUtilitiesDetails> WGKF57QcIq { get => sUtilitiesDetailsTemp; set => sUtilitiesDetailsTemp = value; }
         public static Dictionary<string, object> Session = new Dictionary<string, object>();
         public static List<string> cVendorErrors = new List<string>();
         public static List<string> oLstTrialMessage = new List<string>();
@@ -388,7 +373,6 @@ namespace ScanEngine
         public const string SAAA_VERIFING_DOWNLOADED_FILE = "SAAA_VERIFING_DOWNLOADED_FILE";
         public const string ASP_GA_ID = "";
         public const string axqFi1Lpkf = "ASP";
-        public const string YtCFRO4qAX = "ASPChkStartup";
         public const string NewProductIsAvailableStatus = "";
 
         public static string GetScheduleName() => GetProductNameFromDesc() + " Scheduled Scan";
@@ -420,7 +404,7 @@ namespace ScanEngine
         public static DateTime dServiceMigrationDate = DateTime.MinValue;
         public static uint Ey7RwakhSA;
         /// <summary>Threat level given to every Windows-settings finding.</summary>
-        public static int v5OgJ6lbcz = 5;
+        public static int nWindowsSettingsThreatLevel = 5;
 
         /// <summary>Timer intervals and waits, in milliseconds, read from app.config where set.</summary>
         private static int GetConfigInt(string sKey, int nDefault)
@@ -430,14 +414,13 @@ namespace ScanEngine
         }
         public static int Hs1RJYfrBh = 60000;
         public static int IOYRO8NmAI = 3600000;
-        public static int jp8R0tSbDI = 300000;
+        public static int nPowerBundleSilentCheckInterval = 300000;
         public static int RBRREi7Plj = 3600000;
         public static int BrTRsq1Hod = 10000;
-        public static int vFmqLOqYL2 = 100000;
+        public static int nServiceCallTimeout = 100000;
         public static int UPDATE_URL_TRY_COUNT = GetConfigInt("UPDATE_URL_TRY_COUNT", 3);
         public static int kviRejQqke => UPDATE_URL_TRY_COUNT;
         public static int INI_REFETCH_INTERVAL = GetConfigInt("INI_REFETCH_INTERVAL", 5000);
-        public static int H3GR9ZLwv2 => INI_REFETCH_INTERVAL;
         public static int iRelogonUpdateminutes = GetConfigInt("iRelogonUpdateminutes", 60);
         public static int sMxRYjHloX => iRelogonUpdateminutes;
         public static int iAppDnldRetryCount = 3;
@@ -451,7 +434,6 @@ namespace ScanEngine
         #region Run flags
 
         public static bool RestartRequired;
-        public static bool xMXqPL2nwm { get => RestartRequired; set => RestartRequired = value; }
         public static bool LogOffRequired;
         public static bool RXFqoHinwk { get => LogOffRequired; set => LogOffRequired = value; }
         public static bool IsScanRunning;
@@ -460,9 +442,9 @@ namespace ScanEngine
         public static bool IsUpdateInProgress { get => IsUpdateRunning; set => IsUpdateRunning = value; }
         public static bool IsCleanRunning;
         /// <summary>A service call of the home client is running.</summary>
-        public static bool XCnFKpQD2h;
+        public static bool IsHomeClientRunning;
         /// <summary>True while a scan, clean, update or home-client call keeps the program busy.</summary>
-        public static bool UsNZG66igr() => XCnFKpQD2h || IsScanRunning || IsUpdateRunning || IsCleanRunning;
+        public static bool IsAppBusy() => IsHomeClientRunning || IsScanRunning || IsUpdateRunning || IsCleanRunning;
 
         /// <summary>Value given to WebBrowser.ScriptErrorsSuppressed everywhere.</summary>
         public static bool SuppressScriptErrors = true;
@@ -484,27 +466,26 @@ namespace ScanEngine
 
         public static bool bExitOnClose;
         public static bool AywRXGxqhe;
-        public static bool wrnRbR4Blm;
+        public static bool bHideNotifications;
         public static bool JjuRZw6Fjm;
-        public static bool tSHRy86mDE;
-        public static bool V5BRur59Ed;
-        public static bool ScanOptional { get => V5BRur59Ed; set => V5BRur59Ed = value; }
+        public static bool bReportCleanToHomeClient;
+        public static bool ScanOptional;
         public static bool SilentUser;
         public static bool FOyRAXHNDu;
-        public static bool qmURKdbDl3;
+        public static bool bSendBHOLog;
         public static bool hnSqs9WxeC;
         public static bool VI7qDg1WD6;
         public static bool RdpqO8ODFg;
         public static bool XuFRRCKIGe;
-        public static bool qMDRdl8yNO;
+        public static bool bResetToShowcase;
         public static bool Yf2RSKe6NC;
-        public static bool fyPqjwDr0l;
+        public static bool bIsOptionalClean;
         public static bool RhGq02WSH8;
         public static bool ScXRkCnFpX;
         public static bool zIQFxvWT2T;
-        public static bool oApFNr8VSt;
+        public static bool bUtilityDownloadInProgress;
         public static bool PtORtoVgiV;
-        public static bool C16RpxjE5C;
+        public static bool bSendSecurityCenterInfo;
         public static bool TJcRVQvDxW;
         public static bool XDPRNwR2bM;
         public static bool wkvR6YRZKS;
@@ -600,12 +581,11 @@ namespace ScanEngine
         public static string GetModelNo() => Environment.MachineName;
         public static string GetProcessorName() => Environment.ProcessorCount + " x " + (Environment.Is64BitOperatingSystem ? "x64" : "x86");
         public static string GetRam() => (Environment.WorkingSet / (1024 * 1024)).ToString();
-        public static string VQDdoZ1qs1() => GetRam();
-        public static string x4Fd1ZsRAZ() => Environment.OSVersion.VersionString;
-        public static string A7XdCyYw7M() => Environment.Is64BitOperatingSystem ? "64" : "32";
+        public static string GetOSVersionString() => Environment.OSVersion.VersionString;
+        public static string GetOSBitness() => Environment.Is64BitOperatingSystem ? "64" : "32";
         public static string PMmvYkoGpp() => Environment.UserName;
-        public static string pF5vfoUjrp() => CUtils.MacAddress;
-        public static string iDyvCn3ZJi() => new FileInfo(Application.ExecutablePath).Length.ToString();
+        public static string GetMacAddress() => CUtils.MacAddress;
+        public static string GetAppFileSize() => new FileInfo(Application.ExecutablePath).Length.ToString();
 
         #endregion
 
@@ -628,7 +608,6 @@ namespace ScanEngine
         public static string GetOrderUrl(string sUrl, int nSource, bool bRegistered) => BuildUrl(sUrl, nSource, bRegistered);
         public static string BuildUrlTracking(string sUrl, bool bRegistered) => AddTrackingParams(sUrl, string.Empty);
         public static string GetLinkToOpen(string sUrl, bool bTrack) => bTrack ? AddTrackingParams(sUrl, string.Empty) : sUrl;
-        public static string tm5ZH8qG9m(string sUrl, string sSource) => AddTrackingParams(sUrl, sSource);
         public static string wfrZQBT2WZ(string sUrl, string sLanguage) => AddTrackingParams(sUrl, sLanguage);
 
         /// <summary>Tracking address of a finished scan: the action and the counts in order.</summary>
@@ -636,7 +615,6 @@ namespace ScanEngine
         {
             return AddTrackingParams(GetConfigUrl("TRACKING_URL"), sAction) + "&counts=" + string.Join(",", oCounts);
         }
-        public static string lyRZ5VktvT(string sAction, params object[] oCounts) => ReportOnlineScanRecorder(sAction, oCounts);
 
         public static string szOrderUrl => GetConfigUrl("BuyNow");
         public static string OfferLink => GetConfigUrl("OfferLink");

@@ -301,7 +301,7 @@ namespace ASP.UserControls
         {
             try
             {
-                cGlobal.oApFNr8VSt = true;
+                cGlobal.bUtilityDownloadInProgress = true;
                 (base.Parent as ucUtilityKit).DiableEnableControls(isDisable: true, 11);
                 int del = 0;
                 string sLocalFile = Path.Combine(oUtils.getCommonAppDataApplicationPath(), Path.GetFileName(nDownloadURL));
@@ -309,7 +309,7 @@ namespace ASP.UserControls
                 if (eDownloadStatus == ScanEngine.Core.cEnums.eDownloadStatus.DownloadError)
                 {
                     MessageBox.Show(this, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2107601279 ^ -175004723 ^ 2011431424)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                    cGlobal.oApFNr8VSt = false;
+                    cGlobal.bUtilityDownloadInProgress = false;
                     return;
                 }
                 if (eDownloadStatus == ScanEngine.Core.cEnums.eDownloadStatus.DownloadSucessFull)
@@ -351,7 +351,7 @@ namespace ASP.UserControls
             catch (Exception ex2)
             {
                 oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-91065474 ^ -91792210), this, ex2.Message));
-                cGlobal.oApFNr8VSt = false;
+                cGlobal.bUtilityDownloadInProgress = false;
             }
         }
 
@@ -360,7 +360,7 @@ namespace ASP.UserControls
             try
             {
                 (base.Parent as ucUtilityKit).DiableEnableControls(isDisable: false, 11);
-                cGlobal.oApFNr8VSt = false;
+                cGlobal.bUtilityDownloadInProgress = false;
                 ControlExtensions.UIThread(pProgressbar, () => pProgressbar.Visible = false);
                 ControlExtensions.UIThread(cBtnInstall, () =>
                 {

@@ -283,7 +283,7 @@ namespace ASP.UserControls
                             if (CheckIf_C_Drive_Exists(customFilePath))
                                 oScanEngine.AllowScanFileFix = false;
                             else
-                                oScanEngine.AllowScanFileFix = cGlobal.V5BRur59Ed;
+                                oScanEngine.AllowScanFileFix = cGlobal.ScanOptional;
                             if (oUtils.ValidatePath(ref customFilePath))
                                 oScanEngine.CustomFilePathList = customFilePath;
                             else
@@ -303,7 +303,7 @@ namespace ASP.UserControls
                             if (CheckIf_C_Drive_Exists(customFilePath))
                                 oScanEngine.AllowScanFileFix = false;
                             else
-                                oScanEngine.AllowScanFileFix = cGlobal.V5BRur59Ed;
+                                oScanEngine.AllowScanFileFix = cGlobal.ScanOptional;
                             if (oUtils.ValidatePath(ref customFilePath))
                                 oScanEngine.CustomFilePathList = customFilePath;
                             else
@@ -358,7 +358,7 @@ namespace ASP.UserControls
                             if (CheckIf_C_Drive_Exists(oScanEngine.CustomFilePathList))
                                 oScanEngine.AllowScanFileFix = false;
                             else
-                                oScanEngine.AllowScanFileFix = cGlobal.V5BRur59Ed;
+                                oScanEngine.AllowScanFileFix = cGlobal.ScanOptional;
 
                         }
                     
@@ -378,11 +378,11 @@ namespace ASP.UserControls
                     oScanEngine.AllowScanMemory = true;
                     oScanEngine.AllowScanWindowsSettings = true;
 
-                    oScanEngine.AllowScanFileFix = cGlobal.V5BRur59Ed;
+                    oScanEngine.AllowScanFileFix = cGlobal.ScanOptional;
                 }
                 // Compressed files are never scanned in a quick scan, whatever the setting says.
                 this.oScanEngine.AllowScanCompressedFiles = (cGlobal.oScanOptions.ScanType != ScanEngine.Core.cEnums.eScanType.QuickScan) && cGlobal.oScanSettings.ScanCompressedFile;
-                cGlobal.pV0FTfbQMD = cGlobal.oScanOptions.ScanType;
+                cGlobal.eLastScanType = cGlobal.oScanOptions.ScanType;
                 // This may run on a worker thread, so the page calls are sent to the browser's UI
                 // thread. The last call passes each area flag as 1 or 0 in the order cookies,
                 // memory, registry, file system, Windows settings.

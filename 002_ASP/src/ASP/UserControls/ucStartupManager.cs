@@ -602,11 +602,11 @@ namespace ASP.UserControls
                                 {
                                     // Remembering the item lets the reload reselect its row.
                                     this.m_ItemToremove = oStartupItem.Item;
-                                    // Toggling the entry named axqFi1Lpkf or YtCFRO4qAX also
+                                    // Toggling the entry named axqFi1Lpkf or STARTUP_NAME_CHKSTARTUP also
                                     // updates the AutoLaunch setting, so the setting stays in step
                                     // with the entry.
                                     if ((oStartupItem.Item.ToLower() == ScanEngine.cGlobal.axqFi1Lpkf.ToLower()) ||
-                                        (oStartupItem.Item.ToLower() == ScanEngine.cGlobal.YtCFRO4qAX.ToLower()))
+                                        (oStartupItem.Item.ToLower() == ScanEngine.cGlobal.STARTUP_NAME_CHKSTARTUP.ToLower()))
                                     {
                                         SetSelfStartup(true);
                                     }
@@ -637,7 +637,7 @@ namespace ASP.UserControls
                                     {
                                         this.m_ItemToremove = oStartupItem.Item;
                                         if ((oStartupItem.Item.ToLower() == ScanEngine.cGlobal.axqFi1Lpkf.ToLower()) ||
-                                            (oStartupItem.Item.ToLower() == ScanEngine.cGlobal.YtCFRO4qAX.ToLower()))
+                                            (oStartupItem.Item.ToLower() == ScanEngine.cGlobal.STARTUP_NAME_CHKSTARTUP.ToLower()))
                                         {
                                             SetSelfStartup(false);
                                         }
@@ -878,7 +878,7 @@ namespace ASP.UserControls
                 // Only the first entry matching either name is removed, because the loop stops at
                 // the first hit.
                 if ((oSMProgram.Item.ToLower() == ScanEngine.cGlobal.axqFi1Lpkf.ToLower()) 
-                    || (oSMProgram.Item.ToLower() == ScanEngine.cGlobal.YtCFRO4qAX.ToLower()))
+                    || (oSMProgram.Item.ToLower() == ScanEngine.cGlobal.STARTUP_NAME_CHKSTARTUP.ToLower()))
                 {
                     index = i;
                     break;

@@ -404,8 +404,8 @@ namespace ScanEngine.Core
         /// </summary>
         public cEnums.eLoadConfiguration LoadConfigurationType
         {
-            get => cGlobal.ceAq8wJUf8;
-            set => cGlobal.ceAq8wJUf8 = value;
+            get => cGlobal.LoadConfiguration;
+            set => cGlobal.LoadConfiguration = value;
         }
 
         public bool AddIgnoreFileList

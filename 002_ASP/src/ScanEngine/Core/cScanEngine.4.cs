@@ -38,10 +38,10 @@ namespace ScanEngine.Core
             {
                 // Four patterns are tried: two built from the short form and two from the long
                 // form. Any match returns true.
-                if (Regex.IsMatch(sParam, string.Format(cGlobal.BzNMhA4QPH0(-1899227530 ^ -1899418794), sShortPattern)) ||
-                    Regex.IsMatch(sParam, string.Format(cGlobal.BzNMhA4QPH0(-906651650 ^ -907848348), sShortPattern)) ||
-                    Regex.IsMatch(sParam, string.Format(cGlobal.BzNMhA4QPH0(795709749 ^ 794701731), sLongPattern)) ||
-                    Regex.IsMatch(sParam, string.Format(cGlobal.BzNMhA4QPH0(-1224557281 ^ 2070204364), sLongPattern)))
+                if (Regex.IsMatch(sParam, string.Format(StringDecoder.Decode(-1899227530 ^ -1899418794), sShortPattern)) ||
+                    Regex.IsMatch(sParam, string.Format(StringDecoder.Decode(-906651650 ^ -907848348), sShortPattern)) ||
+                    Regex.IsMatch(sParam, string.Format(StringDecoder.Decode(795709749 ^ 794701731), sLongPattern)) ||
+                    Regex.IsMatch(sParam, string.Format(StringDecoder.Decode(-1224557281 ^ 2070204364), sLongPattern)))
                     return true;
                 else
                     return false;
@@ -50,7 +50,7 @@ namespace ScanEngine.Core
             {
                 // A Regex error, such as a malformed pattern built from the arguments, is logged
                 // and counted as no match.
-                oUtil.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(-1144048584 ^ -1143745886), this, sParam, sShortPattern, sLongPattern, oEx.Message));
+                oUtil.WriteToFile(string.Format(StringDecoder.Decode(-1144048584 ^ -1143745886), this, sParam, sShortPattern, sLongPattern, oEx.Message));
                 return false;
             }
         }
@@ -62,11 +62,11 @@ namespace ScanEngine.Core
                 // bDatabaseNew is cleared first and set only after a new archive is extracted and
                 // deleted. Every later DeserializeData call gets this value.
                 bDatabaseNew = false;
-                string sArchivePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, cGlobal.BzNMhA4QPH0(-1216512613 ^ -1217464209));
+                string sArchivePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, StringDecoder.Decode(-1216512613 ^ -1217464209));
                 string sPathData = oUtil.GetDatabasePath();
                 if (pArgs == null)
                 { pArgs = new cProgressArgs(); }
-                pArgs.CustomMessage = cResourceManager.LoadString(cGlobal.BzNMhA4QPH0(-1567701851 ^ -1568719733));
+                pArgs.CustomMessage = cResourceManager.LoadString(StringDecoder.Decode(-1567701851 ^ -1568719733));
                 pArgs.PrintOnNewLine = true;
                 pArgs.StartTime = DateTime.Now;
 
@@ -76,7 +76,7 @@ namespace ScanEngine.Core
                 {
                     if (oShowScanProgressEvent != null)
                     {
-                        pArgs.CustomMessage = cResourceManager.LoadString(cGlobal.BzNMhA4QPH0(-1273696159 ^ -1272335392));
+                        pArgs.CustomMessage = cResourceManager.LoadString(StringDecoder.Decode(-1273696159 ^ -1272335392));
                         oShowScanProgressEvent(pArgs);
                     }
                     // The archive is deleted only after a successful extraction, so a failed
@@ -96,7 +96,7 @@ namespace ScanEngine.Core
             }
             catch (Exception oEx)
             {
-                oUtil.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(-892487263 ^ -890823453), oEx.Message));
+                oUtil.WriteToFile(string.Format(StringDecoder.Decode(-892487263 ^ -890823453), oEx.Message));
                 return false;
             }
         }
@@ -121,7 +121,7 @@ namespace ScanEngine.Core
             catch (Exception ex)
             {
 
-                oUtil.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(104160311 ^ 103156061), ex.Message));
+                oUtil.WriteToFile(string.Format(StringDecoder.Decode(104160311 ^ 103156061), ex.Message));
             }
         } 
         /// <summary>
@@ -165,25 +165,25 @@ namespace ScanEngine.Core
                 if (!cWin32APIs.IsMinDiskAvalaible())
                 {
                     ExposeDelegateProperties(
-                        string.Format(cResourceManager.LoadString(cGlobal.BzNMhA4QPH0(-1385217016 ^ -1386188489)),
-                        cGlobal.nMinDiskSpaceRequired.ToString().Replace(cGlobal.BzNMhA4QPH0(-475505182 ^ -476677906),
-                        cGlobal.BzNMhA4QPH0(977290148 ^ 977831554))), true, string.Empty, 0);
-                    ExposeDelegateProperties(cResourceManager.LoadString(cGlobal.BzNMhA4QPH0(1754046111 ^ 1754976345)), true, string.Empty, 0);
+                        string.Format(cResourceManager.LoadString(StringDecoder.Decode(-1385217016 ^ -1386188489)),
+                        cGlobal.nMinDiskSpaceRequired.ToString().Replace(StringDecoder.Decode(-475505182 ^ -476677906),
+                        StringDecoder.Decode(977290148 ^ 977831554))), true, string.Empty, 0);
+                    ExposeDelegateProperties(cResourceManager.LoadString(StringDecoder.Decode(1754046111 ^ 1754976345)), true, string.Empty, 0);
                     return false;
                 }
                 else
                 {
 
                     ExposeDelegateProperties(
-                        string.Format(cResourceManager.LoadString(cGlobal.BzNMhA4QPH0(232758536 >> 3 ^ 29088807)),
-                        cGlobal.nMinDiskSpaceRequired.ToString().Replace(cGlobal.BzNMhA4QPH0(-1446172258 ^ -1447453238), cGlobal.BzNMhA4QPH0(-1088803696 ^ -1087412353))), true, string.Empty, 0);
+                        string.Format(cResourceManager.LoadString(StringDecoder.Decode(232758536 >> 3 ^ 29088807)),
+                        cGlobal.nMinDiskSpaceRequired.ToString().Replace(StringDecoder.Decode(-1446172258 ^ -1447453238), StringDecoder.Decode(-1088803696 ^ -1087412353))), true, string.Empty, 0);
                 }
 
                
             }
             catch (Exception oEx)
             {
-                oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(501791197 ^ 502957957) + oEx.Message);
+                oUtil.WriteToFile(StringDecoder.Decode(501791197 ^ 502957957) + oEx.Message);
             }
             return true;
         }
@@ -289,7 +289,7 @@ namespace ScanEngine.Core
                     if (oSpyWareList != null)
                         oSpyWareList.Clear();
                     oSpyWareList = null;
-                    string sUnpackerDlls = Path.Combine(CUtils.GetApplicationExecutablePath(), cGlobal.BzNMhA4QPH0(-254608670 ^ -254961668));
+                    string sUnpackerDlls = Path.Combine(CUtils.GetApplicationExecutablePath(), StringDecoder.Decode(-254608670 ^ -254961668));
                     if (Directory.Exists(sUnpackerDlls))
                         Directory.Delete(sUnpackerDlls, true);
 
@@ -299,7 +299,7 @@ namespace ScanEngine.Core
                 }
                 catch (Exception oEx)
                 {
-                    oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(-892487263 ^ -890823531) + oEx.StackTrace + cGlobal.BzNMhA4QPH0(-301206643 ^ -1861183915 ^ 1628890964) + oEx.Message);
+                    oUtil.WriteToFile(StringDecoder.Decode(-892487263 ^ -890823531) + oEx.StackTrace + StringDecoder.Decode(-301206643 ^ -1861183915 ^ 1628890964) + oEx.Message);
                 }
 
 
@@ -310,7 +310,7 @@ namespace ScanEngine.Core
             }
             catch (Exception oEx)
             {
-                oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(~-1378701921 ^ 1379067195) + oEx.StackTrace + cGlobal.BzNMhA4QPH0(-428181887 ^ -357534004 ^ -82548639) + oEx.Message);
+                oUtil.WriteToFile(StringDecoder.Decode(~-1378701921 ^ 1379067195) + oEx.StackTrace + StringDecoder.Decode(-428181887 ^ -357534004 ^ -82548639) + oEx.Message);
             }
             // true is returned even after an exception. Only a failed database load inside a
             // category returns false.
@@ -361,7 +361,7 @@ namespace ScanEngine.Core
                 ScanFileFIXReverse();
             }
             catch (Exception oEx)
-            { oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(809332246 ^ 808718098) + oEx.Message); }
+            { oUtil.WriteToFile(StringDecoder.Decode(809332246 ^ 808718098) + oEx.Message); }
             return true;
         }
         
@@ -408,17 +408,17 @@ namespace ScanEngine.Core
                                 { GC.Collect(); }
                                 pfnScanFileFix(sFilePathTypeFix, oMalwareInfoFix);
                                 //Check for 64 bit
-                                if (sFilePath.IndexOf(cGlobal.BzNMhA4QPH0(-686272515 ^ -686273253)) > -1 && cWin32APIs.GetPlatform() == cEnums.Platform.X64)
+                                if (sFilePath.IndexOf(StringDecoder.Decode(-686272515 ^ -686273253)) > -1 && cWin32APIs.GetPlatform() == cEnums.Platform.X64)
                                 {
                                     // The extra path checked here also advances iFileScanCount, so
                                     // one entry can add up to four to the count and move the 125
                                     // and 5000 boundaries.
                                     iFileScanCount++;
-                                    string sRealFilePath = sFilePath.Replace(cGlobal.BzNMhA4QPH0(61255175 ^ 61253311),
-                                        Environment.GetEnvironmentVariable(cGlobal.BzNMhA4QPH0(-1894604987 ^ -1896233181)));
+                                    string sRealFilePath = sFilePath.Replace(StringDecoder.Decode(61255175 ^ 61253311),
+                                        Environment.GetEnvironmentVariable(StringDecoder.Decode(-1894604987 ^ -1896233181)));
                                     pfnScanFileFix(sRealFilePath, oMalwareInfoFix);
                                 }
-                                if (sFilePath.IndexOf(cGlobal.BzNMhA4QPH0(-1999871462 ^ -2000344906)) > -1 && cWin32APIs.GetPlatform() == cEnums.Platform.X64)
+                                if (sFilePath.IndexOf(StringDecoder.Decode(-1999871462 ^ -2000344906)) > -1 && cWin32APIs.GetPlatform() == cEnums.Platform.X64)
                                 {
                                     iFileScanCount++;
                                     // Redirection is turned off only around this one call and
@@ -428,24 +428,24 @@ namespace ScanEngine.Core
                                     pfnScanFileFix(sFilePathTypeFix, oMalwareInfoFix);
                                     cWin32APIs.EnableWin64FsRedirection();
                                 }
-                                if (sFilePath.IndexOf(cGlobal.BzNMhA4QPH0(2099081454 ^ 2099636153)) > -1)
+                                if (sFilePath.IndexOf(StringDecoder.Decode(2099081454 ^ 2099636153)) > -1)
                                 {
                                     iFileScanCount++;
-                                    string sRealFilePath = sFilePath.Replace(cGlobal.BzNMhA4QPH0(-1186427794 ^ -1184965170),
+                                    string sRealFilePath = sFilePath.Replace(StringDecoder.Decode(-1186427794 ^ -1184965170),
                                         cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_COMMON_DESKTOPDIRECTORY));
                                     pfnScanFileFix(sRealFilePath, oMalwareInfoFix);
                                 }
                             }
                             catch (Exception exin)
-                            { oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(936759043 ^ 937468273) + exin.Message); }
+                            { oUtil.WriteToFile(StringDecoder.Decode(936759043 ^ 937468273) + exin.Message); }
                         }
                     }
                     catch (Exception exp)
-                    { oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(2031325047 ^ 2031239383) + exp.Message); }
+                    { oUtil.WriteToFile(StringDecoder.Decode(2031325047 ^ 2031239383) + exp.Message); }
                 }
             }
             catch (Exception ex)
-            { oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(-1335161417 ^ -1335122841) + ex.Message); }
+            { oUtil.WriteToFile(StringDecoder.Decode(-1335161417 ^ -1335122841) + ex.Message); }
         }
 
         public void InitializeSpywareDetails()
@@ -465,19 +465,19 @@ namespace ScanEngine.Core
                     oSpyWareList.Clear();
 
                 oSQliteFunction.CreateConnection(EnumUtils.DBFileNameValueOf(cEnums.eDbType.Spyware), true, false);
-                DataSet dsSpywareDetails = oSQliteFunction.SelectData(cGlobal.BzNMhA4QPH0(-210183989 ^ -210931189));
+                DataSet dsSpywareDetails = oSQliteFunction.SelectData(StringDecoder.Decode(-210183989 ^ -210931189));
 
                 // Each row needs every column to be present and convertible. A bad value throws,
                 // and the rows added before it stay in oSpyWareList.
                 for (int iCounter = 0; iCounter < dsSpywareDetails.Tables[0].Rows.Count; iCounter++)
                 {
                     cSpywareDetails oSpywareDets = new cSpywareDetails();
-                    oSpywareDets.SpywareId = Convert.ToUInt32(dsSpywareDetails.Tables[0].Rows[iCounter][cGlobal.BzNMhA4QPH0(-1151103840 ^ -1151589572)]);
-                    oSpywareDets.ThreatLevel = Convert.ToInt16(dsSpywareDetails.Tables[0].Rows[iCounter][cGlobal.BzNMhA4QPH0(-594261626 ^ -595031854)]);
-                    oSpywareDets.Category = Convert.ToInt16(dsSpywareDetails.Tables[0].Rows[iCounter][cGlobal.BzNMhA4QPH0(-2002966626 ^ -2001738118)]);
+                    oSpywareDets.SpywareId = Convert.ToUInt32(dsSpywareDetails.Tables[0].Rows[iCounter][StringDecoder.Decode(-1151103840 ^ -1151589572)]);
+                    oSpywareDets.ThreatLevel = Convert.ToInt16(dsSpywareDetails.Tables[0].Rows[iCounter][StringDecoder.Decode(-594261626 ^ -595031854)]);
+                    oSpywareDets.Category = Convert.ToInt16(dsSpywareDetails.Tables[0].Rows[iCounter][StringDecoder.Decode(-2002966626 ^ -2001738118)]);
                     // The name is stored as returned by EncryptString, not as the plain database
                     // text.
-                    oSpywareDets.SpywareName = oUtil.EncryptString(Convert.ToString(dsSpywareDetails.Tables[0].Rows[iCounter][cGlobal.BzNMhA4QPH0(1626584545 ^ 1627390485)]));
+                    oSpywareDets.SpywareName = oUtil.EncryptString(Convert.ToString(dsSpywareDetails.Tables[0].Rows[iCounter][StringDecoder.Decode(1626584545 ^ 1627390485)]));
                     oSpyWareList.Add(oSpywareDets);
                 }
                 dsSpywareDetails.Clear();
@@ -485,7 +485,7 @@ namespace ScanEngine.Core
             }
             catch (Exception oEx)
             {
-                oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(-1044299933 ^ -1043254269) + oEx.Message);
+                oUtil.WriteToFile(StringDecoder.Decode(-1044299933 ^ -1043254269) + oEx.Message);
             }
         }
 
@@ -514,7 +514,7 @@ namespace ScanEngine.Core
             }
             catch (Exception ex)
             {
-                oUtil.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(1600066452 ^ 1599422548), ex.Message));
+                oUtil.WriteToFile(string.Format(StringDecoder.Decode(1600066452 ^ 1599422548), ex.Message));
                 // A cookie scan error is logged but reported as success, so InitializeScan keeps
                 // going.
                 return true;
@@ -569,7 +569,7 @@ namespace ScanEngine.Core
                 ScanDll.cGlobal.lsSetupStrings      = lsStrSetupSignSignatures;
                 ScanDll.cGlobal.nMaxFileSize        = cGlobal.nMaxFileSizeToScan;
                 ScanDll.cGlobal.LogPath             = cGlobal.strAppErrorLogPath;
-                ScanDll.cGlobal.UnpackerExePath     = Path.Combine(CUtils.GetApplicationExecutablePath(), cGlobal.BzNMhA4QPH0(1428483052 ^ 1427508228));
+                ScanDll.cGlobal.UnpackerExePath     = Path.Combine(CUtils.GetApplicationExecutablePath(), StringDecoder.Decode(1428483052 ^ 1427508228));
                 ScanDll.cGlobal.ExtractionPath      = oUtil.getTempExtractionPath();
                 // The extraction folder is created here and deleted again in InitializeScan's
                 // cleanup.
@@ -579,7 +579,7 @@ namespace ScanEngine.Core
             }
             catch (Exception oEx)
             {
-                oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(707259981 ^ 706941933) + oEx.Message);
+                oUtil.WriteToFile(StringDecoder.Decode(707259981 ^ 706941933) + oEx.Message);
             }
             // Only a failed database load returns false. An exception after the loads is logged
             // and still returns true.
@@ -612,7 +612,7 @@ namespace ScanEngine.Core
             }
             catch (Exception oEx)
             {
-                oUtil.WriteToFile(cGlobal.BzNMhA4QPH0(76569020 ^ 77525833) + oEx.Message);
+                oUtil.WriteToFile(StringDecoder.Decode(76569020 ^ 77525833) + oEx.Message);
             }
             return bRetVal;
         }
@@ -650,7 +650,7 @@ namespace ScanEngine.Core
                     cIniFile oIniFile = new cIniFile(cGlobal.sYaraScanPathsIniPath);
                     foreach (string strSection in oIniFile.GetSectionNames())
                     {
-                        if (strSection == cGlobal.BzNMhA4QPH0(-796258908 ^ -797303246))
+                        if (strSection == StringDecoder.Decode(-796258908 ^ -797303246))
                         {
                             foreach (KeyValuePair<string, string> kvpItem in oIniFile.GetSectionValuesAsList(strSection))
                             {
@@ -663,7 +663,7 @@ namespace ScanEngine.Core
                                 }
                             }
                         }
-                        else if (strSection == cGlobal.BzNMhA4QPH0(536464072 ^ 535597940))
+                        else if (strSection == StringDecoder.Decode(536464072 ^ 535597940))
                         {
                             foreach (KeyValuePair<string, string> kvpItem in oIniFile.GetSectionValuesAsList(strSection))
                             {
@@ -679,7 +679,7 @@ namespace ScanEngine.Core
             }
             catch (Exception exp)
             {
-                oUtil.WriteToFile(string.Format(cGlobal.BzNMhA4QPH0(935673966 ^ 936586302), exp.Message));
+                oUtil.WriteToFile(string.Format(StringDecoder.Decode(935673966 ^ 936586302), exp.Message));
             }
             return true;
         }

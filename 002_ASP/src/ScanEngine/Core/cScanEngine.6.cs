@@ -242,7 +242,7 @@ namespace ScanEngine.Core
                 return oReturnItem;
             }
 
-            if (cGlobal.V5BRur59Ed)
+            if (cGlobal.ScanOptional)
             {
                 if ((oFilePathFIXFoundItems != null) && (oFilePathFIXFoundItems.Count(f => f.Key.Equals(oFoundItems.Value_1,
                     StringComparison.OrdinalIgnoreCase)) > 0))
@@ -412,7 +412,7 @@ namespace ScanEngine.Core
 
                 if (AllowScanCompressedFiles || cGlobal.oScanOptions.ScanType == cEnums.eScanType.ContextMenuScan)
                 {
-                    if (Regex.IsMatch(sFile.Name, cGlobal.V20FeHZic0, RegexOptions.IgnoreCase))
+                    if (Regex.IsMatch(sFile.Name, cGlobal.ARCHIVE_EXTENSIONS_PATTERN, RegexOptions.IgnoreCase))
                     {
                         // With no outer archive path, the file itself is passed as its own origin.
                         // Nested extraction keeps the outermost archive path so results point to

@@ -90,8 +90,8 @@ namespace ScanEngine.Core
                             // the displayed path is the archive path.
                             oFoundInfo.Value_4 = oUtil.getMD5(sFilePath);
                             // The extra YARA log line is written only when a global setting read
-                            // through J31Z7SdocO equals an expected value.
-                            if (Convert.ToString(cGlobal.J31Z7SdocO(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1713395304 ^ 128666477 ^ -1637030957), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210402921))) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-394994952 + 234105553) ^ -160887165))
+                            // through GetUserAppdataRegistryValue equals an expected value.
+                            if (Convert.ToString(cGlobal.GetUserAppdataRegistryValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1713395304 ^ 128666477 ^ -1637030957), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210402921))) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-394994952 + 234105553) ^ -160887165))
                             {
                                 oUtil.WriteToYARAFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(72364606 ^ 71840524)
                                     , sFilePath, lstRuleMatched[0].RuleTag[0], lstRuleMatched[0].RuleName));

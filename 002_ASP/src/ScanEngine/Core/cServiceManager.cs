@@ -46,7 +46,7 @@ namespace ScanEngine.Core
 
                 // This flag stays set for the whole send and is cleared in the finally block, so
                 // it is reset even when loading or sending throws.
-                cGlobal.XCnFKpQD2h = true;
+                cGlobal.IsHomeClientRunning = true;
 
                 // The shared proxy and its completed handler are created together, only on first
                 // use. If another method created the proxy first, this handler is not attached by
@@ -63,7 +63,7 @@ namespace ScanEngine.Core
                 // Proxy and timeout are reapplied on every call, so settings changed since the
                 // proxy was created take effect.
                 Program.oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                Program.oAspManager.Timeout = cGlobal.vFmqLOqYL2;
+                Program.oAspManager.Timeout = cGlobal.nServiceCallTimeout;
 
                 string UncompressedXML = string.Empty;
                 string sIP = string.Empty;
@@ -125,7 +125,7 @@ namespace ScanEngine.Core
 
                     // Same rule as the fragment above: appended after it, in this fixed order,
                     // without the caret-newline pairs.
-                    if (cGlobal.qmURKdbDl3 && !string.IsNullOrEmpty(BHOLogDetials))
+                    if (cGlobal.bSendBHOLog && !string.IsNullOrEmpty(BHOLogDetials))
                     {
                         try
                         {
@@ -197,7 +197,7 @@ namespace ScanEngine.Core
             }
             finally
             {
-                cGlobal.XCnFKpQD2h = false;
+                cGlobal.IsHomeClientRunning = false;
             }
             return bResult;
         }
@@ -271,7 +271,7 @@ namespace ScanEngine.Core
                 }
 
                 Program.oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                Program.oAspManager.Timeout = cGlobal.vFmqLOqYL2;
+                Program.oAspManager.Timeout = cGlobal.nServiceCallTimeout;
 
                 string HardwareHash = string.Empty; ;
                 HardwareHash = m_ScanEngineUtils.GetSystemInfo;
@@ -357,7 +357,7 @@ namespace ScanEngine.Core
                 }
 
                 Program.oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                Program.oAspManager.Timeout = cGlobal.vFmqLOqYL2;
+                Program.oAspManager.Timeout = cGlobal.nServiceCallTimeout;
 
                 string HardwareHash = string.Empty;
                 string IPAddress = string.Empty;
@@ -444,7 +444,7 @@ namespace ScanEngine.Core
                 }
 
                 Program.oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                Program.oAspManager.Timeout = cGlobal.vFmqLOqYL2;
+                Program.oAspManager.Timeout = cGlobal.nServiceCallTimeout;
 
                 string HardwareHash = string.Empty;
                 string IPAddress = string.Empty;
@@ -509,7 +509,7 @@ namespace ScanEngine.Core
             try
             {
 
-                cGlobal.XCnFKpQD2h = true;
+                cGlobal.IsHomeClientRunning = true;
 
                 if (Program.oAspManager == null)
                 {
@@ -520,7 +520,7 @@ namespace ScanEngine.Core
                 }
 
                 Program.oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                Program.oAspManager.Timeout = cGlobal.vFmqLOqYL2;
+                Program.oAspManager.Timeout = cGlobal.nServiceCallTimeout;
 
                 string UncompressedXML = string.Empty;
                 string sIP = string.Empty;
@@ -554,7 +554,7 @@ namespace ScanEngine.Core
             }
             finally
             {
-                cGlobal.XCnFKpQD2h = false;
+                cGlobal.IsHomeClientRunning = false;
             }
             return bResult;
         }
@@ -620,7 +620,7 @@ namespace ScanEngine.Core
                         // Security-center entries are added only when this switch is on. Each
                         // product becomes one entry holding its name and its update state as a
                         // number.
-                        if (cGlobal.C16RpxjE5C)
+                        if (cGlobal.bSendSecurityCenterInfo)
                         {
                             cAntiVirusDetails oAntivirusDetails = new cAntiVirusDetails();
                             var AntiVirusInfo = oAntivirusDetails.GetWMIAntiVirus();
@@ -689,8 +689,8 @@ namespace ScanEngine.Core
                     CreateCommonXMLTags(ref writer);
 
                     writer.WriteElementString("SystemDetails", string.Format("{0};{1};{2};{3};{4}", 
-                        cGlobal.GetModelNo(), cGlobal.GetProcessorName(), cGlobal.VQDdoZ1qs1(),
-                        cGlobal.x4Fd1ZsRAZ(), cGlobal.A7XdCyYw7M()));
+                        cGlobal.GetModelNo(), cGlobal.GetProcessorName(), cGlobal.GetRam(),
+                        cGlobal.GetOSVersionString(), cGlobal.GetOSBitness()));
 
                     writer.WriteEndElement();
                     // Close also ends the ActivationDetails root left open above and flushes the
@@ -913,7 +913,7 @@ namespace ScanEngine.Core
 
                 ASP.AspManager.cAspManager oAspManager = new ASP.AspManager.cAspManager();
                 oAspManager.Proxy = cGlobal.oScanSettings.LoadProxySettings();
-                oAspManager.Timeout = cGlobal.vFmqLOqYL2;
+                oAspManager.Timeout = cGlobal.nServiceCallTimeout;
 
                 string sLicenseKey = cGlobal.cRegDetails.Key;
 
