@@ -102,7 +102,7 @@ namespace ASP
 
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_version, false), "");
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_size, false), cGlobal.GetAppFileSize());
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_userid, false), cGlobal.PMmvYkoGpp());
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_userid, false), cGlobal.GetUserName());
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_clientid, false), cGlobal.GetMacAddress());
 
                 // The language key is written only when language settings are loaded. Otherwise
@@ -119,8 +119,8 @@ namespace ASP
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_speedtestresult, false), cGlobal.ggdviQRQHV());
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_userkey, false), Registry.CurrentUser.ToString());
 
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_SessionHistory, false), cGlobal.TCK783CRdm.Get_FirstAppInstallDate());
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_MFHistory, false), cGlobal.TCK783CRdm.Get_AppRegisterDate());
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_SessionHistory, false), cGlobal.oRegistrySettings.Get_FirstAppInstallDate());
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_MFHistory, false), cGlobal.oRegistrySettings.Get_AppRegisterDate());
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_AccessControlHistory, false), Crypto.DecryptEx(PublicDeclarations.notifier_AccessControlDate, false));
 
                 foreach (KeyValuePair<string, string> item in NotifierIniValues)
@@ -197,7 +197,7 @@ namespace ASP
                     // Registration is skipped only when notifications are on and both tasks
                     // already exist. Any other state registers both again, replacing tasks of the
                     // same name.
-                    if (cGlobal.TCK783CRdm.ProductNotifications == 1 && TaskExistance(eventTriggerName) && TaskExistance(rebootTriggerName))
+                    if (cGlobal.oRegistrySettings.ProductNotifications == 1 && TaskExistance(eventTriggerName) && TaskExistance(rebootTriggerName))
                         return true;
 
                     CreateTaskOnLogon(eventTriggerName, null, filePath, ConfigKeys.KeyFifth, 1, DateTime.MinValue, DateTime.MaxValue);

@@ -252,7 +252,6 @@ namespace ScanEngine
         public static cRegistrySettings oRegistrationInfo => oRegistrySettings;
         public static cRegistrySettings oRegistry => oRegistrySettings;
         public static cRegistrySettings g_oRegistrationDetails => oRegistrySettings;
-        public static cRegistrySettings TCK783CRdm => oRegistrySettings;
         public static cRegistrySettings oScheduleSettings => oRegistrySettings;
         public static cRegistrySettings ScheduleManager => oRegistrySettings;
         public static cRegistrySettings oConfig => oRegistrySettings;
@@ -583,7 +582,7 @@ namespace ScanEngine
         public static string GetRam() => (Environment.WorkingSet / (1024 * 1024)).ToString();
         public static string GetOSVersionString() => Environment.OSVersion.VersionString;
         public static string GetOSBitness() => Environment.Is64BitOperatingSystem ? "64" : "32";
-        public static string PMmvYkoGpp() => Environment.UserName;
+        public static string GetUserName() => Environment.UserName;
         public static string GetMacAddress() => CUtils.MacAddress;
         public static string GetAppFileSize() => new FileInfo(Application.ExecutablePath).Length.ToString();
 
