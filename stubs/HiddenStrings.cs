@@ -76,14 +76,6 @@ namespace ScanEngine
 	}
 }
 
-namespace h1IEqIOPtwuDa1ZBuK5Y
-{
-	public static class PgKG2pOPqwHYZS2f7W9b
-	{
-		public static string QCyOo6NihnZ(int n) { return HiddenStrings.Get(n); }
-	}
-}
-
 namespace O3mLK1QO5VJY2k2Laah
 {
 	public static class v5LKrTQJ2vlfmUtIOMa

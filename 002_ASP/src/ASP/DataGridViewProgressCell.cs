@@ -67,34 +67,34 @@ internal class DataGridViewProgressCell: DataGridViewImageCell{
 
 				// Zero and 100 show fixed status text instead of a percentage.
 				if (fPercentage == 0.0){
-                    graphics.DrawString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2037473911 ^ -2037469133), cellStyle.Font, oForeBrush,
+                    graphics.DrawString(StringDecoder.Decode(-2037473911 ^ -2037469133), cellStyle.Font, oForeBrush,
                         cellBounds.X + 6, cellBounds.Y + 2);
                 }else if(iProgress == 100){
-                    graphics.DrawString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2037473911 ^ -2037469091), cellStyle.Font, oForeBrush,
+                    graphics.DrawString(StringDecoder.Decode(-2037473911 ^ -2037469091), cellStyle.Font, oForeBrush,
                         cellBounds.X + 6, cellBounds.Y + 2);
 				}else{
-                    graphics.DrawString(iProgress.ToString() + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1011821515), cellStyle.Font, oForeBrush,
+                    graphics.DrawString(iProgress.ToString() + StringDecoder.Decode(1011811099 ^ 1011821515), cellStyle.Font, oForeBrush,
                        cellBounds.X + 6, cellBounds.Y + 2);
 				}
 			}else if(iProgress < 0){
 				// -1 and -2 are status codes with their own text; other negative values draw
 				// nothing beyond the base cell.
 				if (iProgress == -1){
-                    graphics.DrawString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(738548383 ^ 738555767), cellStyle.Font, oForeBrush,
+                    graphics.DrawString(StringDecoder.Decode(738548383 ^ 738555767), cellStyle.Font, oForeBrush,
                         cellBounds.X + 6, cellBounds.Y + 2);
                 }else if(iProgress == -2){
-                    graphics.DrawString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(446253823 ^ 446260467), cellStyle.Font, oForeBrush,
+                    graphics.DrawString(StringDecoder.Decode(446253823 ^ 446260467), cellStyle.Font, oForeBrush,
                         cellBounds.X + 6, cellBounds.Y + 2);
                 }
 			}else{
 				// CurrentRow is null when the grid has no current row, so this line throws in that
 				// case.
 				if (DataGridView.CurrentRow.Index == rowIndex){
-                    graphics.DrawString(iProgress.ToString() + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1888403455 ^ -1888393007), cellStyle.Font,
+                    graphics.DrawString(iProgress.ToString() + StringDecoder.Decode(-1888403455 ^ -1888393007), cellStyle.Font,
 						new SolidBrush(cellStyle.SelectionForeColor),
 						cellBounds.X + 6, cellBounds.Y + 2);
 				}else{
-                    graphics.DrawString(iProgress.ToString() + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ((845942179 >> 2) ^ 211495864), cellStyle.Font,
+                    graphics.DrawString(iProgress.ToString() + StringDecoder.Decode((845942179 >> 2) ^ 211495864), cellStyle.Font,
 						oForeBrush,
 						cellBounds.X + 6, cellBounds.Y + 2);
 				}

@@ -137,11 +137,11 @@ namespace ASP {
 
 
             _buttonImage = m_LeftImagetEnable;
-            string strText = ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-238135452 ^ -238126774));
+            string strText = ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-238135452 ^ -238126774));
 
             if (!_buttonIsEnabled) {
                 _buttonImage = m_LeftImageDisable;
-                strText = ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ((-1151103840 >> 2) ^ -287781506));
+                strText = ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode((-1151103840 >> 2) ^ -287781506));
             }
 
 

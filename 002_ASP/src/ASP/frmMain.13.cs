@@ -34,7 +34,7 @@ namespace ASP
 			/// </summary>
 			internal void SendScanTracking()
 			{
-				gIpOcHOPdbg.LoadUrlForTrackingSilently(cGlobal.ReportOnlineScanRecorder(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-2018462617)) ^ 2019108999), gIpOcHOPdbg.oScannerUI.oScanEngine.CookiesInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.MemoryInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.RegistryInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.FileInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.WindowsSettingInfectionCount, mK8OcWoG9L8 + Y2eOcGYeaVo, gIpOcHOPdbg.oScannerUI.oScanEngine.TotalCategoriesScanned, Y2eOcGYeaVo, mK8OcWoG9L8));
+				gIpOcHOPdbg.LoadUrlForTrackingSilently(cGlobal.ReportOnlineScanRecorder(StringDecoder.Decode(unchecked(-(-2018462617)) ^ 2019108999), gIpOcHOPdbg.oScannerUI.oScanEngine.CookiesInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.MemoryInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.RegistryInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.FileInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.WindowsSettingInfectionCount, mK8OcWoG9L8 + Y2eOcGYeaVo, gIpOcHOPdbg.oScannerUI.oScanEngine.TotalCategoriesScanned, Y2eOcGYeaVo, mK8OcWoG9L8));
 			}
 		}
 
@@ -55,7 +55,7 @@ namespace ASP
 
 			internal void ShowPrompt()
 			{
-				Result = cMessageBox.Show(Scan.gIpOcHOPdbg, global::ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-333013728 ^ -331432076)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information);
+				Result = cMessageBox.Show(Scan.gIpOcHOPdbg, global::ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-333013728 ^ -331432076)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information);
 			}
 		}
 
@@ -185,7 +185,7 @@ namespace ASP
 
 			internal void ScriptAreaOn1()
 			{
-				Owner.oScannerUI.webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1568416047 ^ -1567159217), new object[2]
+				Owner.oScannerUI.webScaner.Document.InvokeScript(StringDecoder.Decode(-1568416047 ^ -1567159217), new object[2]
 				{
 					Convert.ToString(Args.ScanArea),
 					1
@@ -194,7 +194,7 @@ namespace ASP
 
 			internal void ScriptAreaOff1()
 			{
-				Owner.oScannerUI.webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1160610222 + 343204730) ^ -816598190), new object[2]
+				Owner.oScannerUI.webScaner.Document.InvokeScript(StringDecoder.Decode(unchecked(-1160610222 + 343204730) ^ -816598190), new object[2]
 				{
 					Convert.ToString(Args.ScanArea),
 					0
@@ -203,7 +203,7 @@ namespace ASP
 
 			internal void ScriptAreaOn2()
 			{
-				Owner.oScannerUI.webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1085409886 ^ 1084676288), new object[2]
+				Owner.oScannerUI.webScaner.Document.InvokeScript(StringDecoder.Decode(1085409886 ^ 1084676288), new object[2]
 				{
 					Convert.ToString(Args.ScanArea),
 					1
@@ -212,7 +212,7 @@ namespace ASP
 
 			internal void ScriptAreaOff2()
 			{
-				Owner.oScannerUI.webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(1426240080 + 1260482447) ^ -1607404735), new object[2]
+				Owner.oScannerUI.webScaner.Document.InvokeScript(StringDecoder.Decode(unchecked(1426240080 + 1260482447) ^ -1607404735), new object[2]
 				{
 					Convert.ToString(Args.ScanArea),
 					0
@@ -221,7 +221,7 @@ namespace ASP
 
 			internal void ScriptAreaOn3()
 			{
-				Owner.oScannerUI.webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-79101228 ^ -77737910), new object[2]
+				Owner.oScannerUI.webScaner.Document.InvokeScript(StringDecoder.Decode(-79101228 ^ -77737910), new object[2]
 				{
 					Convert.ToString(Args.ScanArea),
 					1
@@ -230,7 +230,7 @@ namespace ASP
 
 			internal void ScriptAreaOff3()
 			{
-				Owner.oScannerUI.webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(851971016 ^ 853334358), new object[2]
+				Owner.oScannerUI.webScaner.Document.InvokeScript(StringDecoder.Decode(851971016 ^ 853334358), new object[2]
 				{
 					Convert.ToString(Args.ScanArea),
 					0
@@ -239,7 +239,7 @@ namespace ASP
 
 			internal void ScriptAreaOn4()
 			{
-				Owner.oScannerUI.webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815661254), new object[2]
+				Owner.oScannerUI.webScaner.Document.InvokeScript(StringDecoder.Decode(1814829144 ^ 1815661254), new object[2]
 				{
 					Convert.ToString(Args.ScanArea),
 					1
@@ -248,7 +248,7 @@ namespace ASP
 
 			internal void ScriptAreaOff4()
 			{
-				Owner.oScannerUI.webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210353371), new object[2]
+				Owner.oScannerUI.webScaner.Document.InvokeScript(StringDecoder.Decode(1211126853 ^ 1210353371), new object[2]
 				{
 					Convert.ToString(Args.ScanArea),
 					0
@@ -273,7 +273,7 @@ namespace ASP
 			/// </summary>
 			internal void UpdateStatus()
 			{
-				Progress.Owner.oScannerUI.webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ((-1383952478 >> 5) ^ -42383087), new object[5]
+				Progress.Owner.oScannerUI.webScaner.Document.InvokeScript(StringDecoder.Decode((-1383952478 >> 5) ^ -42383087), new object[5]
 				{
 					Progress.Args.CustomMessage,
 					(int)Progress.Args.ScanArea,
@@ -450,7 +450,7 @@ namespace ASP
 			{
 				// The message text depends on the status. NewUpdateAvailable gets one string, and
 				// every other status gets the other.
-				Result = cMessageBox.Show(Status.Owner, global::ScanEngine.Core.cResourceManager.LoadString((Status.UpdateStatus == cEnums.eUpdateStatus.NewUpdateAvailable) ? h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210383757) : h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822931079)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information);
+				Result = cMessageBox.Show(Status.Owner, global::ScanEngine.Core.cResourceManager.LoadString((Status.UpdateStatus == cEnums.eUpdateStatus.NewUpdateAvailable) ? StringDecoder.Decode(1211126853 ^ 1210383757) : StringDecoder.Decode(823446777 ^ 822931079)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information);
 			}
 		}
 

@@ -50,7 +50,7 @@ namespace ASP.Nags
             // Setting DocumentText starts an asynchronous load; the page is only scriptable once
             // DocumentCompleted fires, which is why all InvokeScript calls live in that handler.
             webBrowser.DocumentText = ASP.Properties.Resources.Dlg_NAG_EXIT_HTML;
-            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1068389989 ^ 1069217203), new object[]
+            Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(1068389989 ^ 1069217203), new object[]
             {
                 ScanEngine.Core.cEnums.eUTM_BTN_TYPE.EXIT_CLICK_THREE_TIME.ToString(),
                 string.Empty
@@ -66,15 +66,15 @@ namespace ASP.Nags
                 InjectPageResources();
                 // The language code is sent before the string array so the page knows which
                 // language it is about to receive.
-                webBrowser.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1428534436 >> 4 ^ -88537871), new object[]
+                webBrowser.Document.InvokeScript(StringDecoder.Decode(-1428534436 >> 4 ^ -88537871), new object[]
                 {
                     ScanEngine.cGlobal.oScanSettings.CurrentLangSettings.NameAbbv
                 });
                 // GetStrings must run before the next call, because it fills foundItems and
                 // maxDamageLevel from the last scan log; swapping the order would pass zeros on
                 // first load.
-                webBrowser.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2108662080 << 6 ^ -1811762442), GetStrings());
-                webBrowser.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1096277310 ^ -1094910102), new object[]
+                webBrowser.Document.InvokeScript(StringDecoder.Decode(-2108662080 << 6 ^ -1811762442), GetStrings());
+                webBrowser.Document.InvokeScript(StringDecoder.Decode(-1096277310 ^ -1094910102), new object[]
                 {
                     foundItems,
                     maxDamageLevel
@@ -82,13 +82,13 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                utils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732428228), this, ex.Message));
+                utils.WriteToFile(string.Format(StringDecoder.Decode(~-1733767837 ^ 1732428228), this, ex.Message));
             }
         }
 
         private void InjectPageResources()
         {
-            _ = webBrowser.Document.GetElementsByTagName(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-502446338 - 1737064397) ^ 2056739029))[0];
+            _ = webBrowser.Document.GetElementsByTagName(StringDecoder.Decode(unchecked(-502446338 - 1737064397) ^ 2056739029))[0];
             webBrowser.Document.CreateElement("SCRIPT");
             // The script text is only set when the page has an element with this id; the
             // stylesheet below is added either way.
@@ -112,33 +112,33 @@ namespace ASP.Nags
                 lastScanDate = cLastScanLogDetails.LastScanDate;
                 lastScanState = cLastScanLogDetails.LastScanState;
                 maxDamageLevel = cLastScanLogDetails.MaxDamageLevel;
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-862367083)) ^ 863198883)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1022415640 ^ -1021649133)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2107601279 ^ -175004723 ^ 2011442882)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(unchecked(-(-862367083)) ^ 863198883)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(~1022415640 ^ -1021649133)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-2107601279 ^ -175004723 ^ 2011442882)));
                 // The label for the found-item count is singular only for exactly one item; zero
                 // and every other count take the plural string.
-                list.Add(foundItems == 1 ? ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2103547359 ^ 2104792681)) : ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1080047736 ^ -1081424854)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-910790415 ^ -912086203)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-999323517 + -680788371) ^ -1680964128)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1572039277 ^ -1571187019)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(33758317 ^ -1555286518 ^ -1587926693)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1678505463 ^ -1679688171)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1678354426 ^ 1679578046)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(498108291 >> 5 ^ 16281680)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1073021280 ^ -1071707596)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(288604127 ^ 287794821)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127240286 ^ -1337050385 ^ 1211143229)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815658974)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(738548383 ^ 739268945)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-79101228 ^ -77793688)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1742265733 ^ -309494344 ^ 1975475133)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2118858703 ^ 2120102743)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(738548383 ^ 739270369)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1550998325 + 1994799788) ^ 442948591)));
+                list.Add(foundItems == 1 ? ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(2103547359 ^ 2104792681)) : ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1080047736 ^ -1081424854)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-910790415 ^ -912086203)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(unchecked(-999323517 + -680788371) ^ -1680964128)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1572039277 ^ -1571187019)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(33758317 ^ -1555286518 ^ -1587926693)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1678505463 ^ -1679688171)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(1678354426 ^ 1679578046)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(498108291 >> 5 ^ 16281680)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1073021280 ^ -1071707596)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(288604127 ^ 287794821)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-127240286 ^ -1337050385 ^ 1211143229)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(1814829144 ^ 1815658974)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(738548383 ^ 739268945)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-79101228 ^ -77793688)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1742265733 ^ -309494344 ^ 1975475133)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(2118858703 ^ 2120102743)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(738548383 ^ 739270369)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(unchecked(-1550998325 + 1994799788) ^ 442948591)));
             }
             catch (Exception ex)
             {
-                utils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327560046), this, ex.Message));
+                utils.WriteToFile(string.Format(StringDecoder.Decode(328398774 ^ 327560046), this, ex.Message));
             }
             // The page indexes these strings by position, so entries must stay in this order and
             // none may be inserted or dropped.
@@ -148,7 +148,7 @@ namespace ASP.Nags
         public void BuyNow()
         {
             ScanEngine.Core.cEnums.eUTM_BTN_TYPE umtBtnType = ScanEngine.Core.cEnums.eUTM_BTN_TYPE.EXIT_CLICK_THREE_TIME;
-            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1678505463 ^ -1679775265), new object[]
+            Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(-1678505463 ^ -1679775265), new object[]
             {
                 umtBtnType.ToString(),
                 string.Empty

@@ -60,7 +60,7 @@ namespace ASP.Nags
             webBrowser.DocumentCompleted += WebBrowser_DocumentCompleted;
             webBrowser.DocumentText = ASP.Properties.Resources.Dlg_NAG_EXIT_HTML_OFFER_ONE_TIME;
             ScanEngine.Core.cEnums.eUTM_BTN_TYPE umtBtnType = ScanEngine.Core.cEnums.eUTM_BTN_TYPE.TRAIL_EXIT_OFFER_SHOWN_ONE_TIME_KEY_fifteen;
-            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(898870951 - 260848809) ^ 638833192), new object[]
+            Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(unchecked(898870951 - 260848809) ^ 638833192), new object[]
             {
                 umtBtnType.ToString(),
                 string.Empty
@@ -72,14 +72,14 @@ namespace ASP.Nags
             try
             {
                 InjectPageResources();
-                webBrowser.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1190038496 + 1983110723) ^ 793899559), new object[]
+                webBrowser.Document.InvokeScript(StringDecoder.Decode(unchecked(-1190038496 + 1983110723) ^ 793899559), new object[]
                 {
                     ScanEngine.cGlobal.oScanSettings.CurrentLangSettings.NameAbbv
                 });
                 // Must run before the next call, since GetStrings fills foundItems and
                 // maxDamageLevel used there.
                 webBrowser.Document.InvokeScript("CreatLanguageArrray", GetStrings());
-                webBrowser.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2108662080 << 6 ^ -1811714648), new object[]
+                webBrowser.Document.InvokeScript(StringDecoder.Decode(-2108662080 << 6 ^ -1811714648), new object[]
                 {
                     foundItems,
                     maxDamageLevel
@@ -106,7 +106,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                utils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1906651211 + -890961319) ^ 1495934794), this, ex.Message));
+                utils.WriteToFile(string.Format(StringDecoder.Decode(unchecked(-1906651211 + -890961319) ^ 1495934794), this, ex.Message));
             }
         }
 
@@ -114,7 +114,7 @@ namespace ASP.Nags
         {
             try
             {
-                if (MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080729564)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.OK)
+                if (MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(1082092156 ^ 1080729564)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.OK)
                 {
                     // Set before closing so the caller, reading the Email property, acts on the
                     // confirmed state; the close is marshalled onto the UI thread.
@@ -130,7 +130,7 @@ namespace ASP.Nags
             }
             catch (Exception ex)
             {
-                utils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(1286565217 - -693399553) ^ 1981163682), this, ex.Message));
+                utils.WriteToFile(string.Format(StringDecoder.Decode(unchecked(1286565217 - -693399553) ^ 1981163682), this, ex.Message));
             }
         }
 
@@ -156,17 +156,17 @@ namespace ASP.Nags
                 lastScanDate = cLastScanLogDetails.LastScanDate;
                 lastScanState = cLastScanLogDetails.LastScanState;
                 maxDamageLevel = cLastScanLogDetails.MaxDamageLevel;
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127240286 ^ -1337050385 ^ 1211219589)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-333013728 ^ -332173612)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1326395928 ^ 1327154852)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(203255504 ^ 251365870 ^ 49484492)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1938701503 ^ 1939589793)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1181498797 ^ -1182387093)));
-                list.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-470862722 ^ -470105576)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-127240286 ^ -1337050385 ^ 1211219589)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-333013728 ^ -332173612)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(1326395928 ^ 1327154852)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(203255504 ^ 251365870 ^ 49484492)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(1938701503 ^ 1939589793)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1181498797 ^ -1182387093)));
+                list.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-470862722 ^ -470105576)));
             }
             catch (Exception ex)
             {
-                utils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1743702417 ^ -1744442697), this, ex.Message));
+                utils.WriteToFile(string.Format(StringDecoder.Decode(-1743702417 ^ -1744442697), this, ex.Message));
             }
             return list.ToArray();
         }
@@ -191,18 +191,18 @@ namespace ASP.Nags
                 string text = Convert.ToString(webBrowser.Document.GetElementById("EmailID_INPUT").GetAttribute("value"));
                 text = text.Trim();
                 // Text equal to the localized placeholder counts as no input.
-                if (text == ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1422572412 ^ 1423920452)))
+                if (text == ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(1422572412 ^ 1423920452)))
                 {
                     text = string.Empty;
                 }
                 if (string.IsNullOrEmpty(text))
                 {
-                    MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(671882308 ^ 672787182)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(671882308 ^ 672787182)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
                 if (!utils.IsEmailAddressValid(text))
                 {
-                    MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-410084309 ^ -409244931)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBoxEx.Show(this, ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-410084309 ^ -409244931)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
                 // A case-insensitive match with the address the server already knows closes
@@ -239,7 +239,7 @@ namespace ASP.Nags
             catch (Exception ex)
             {
                 // Logged with the form Name, not the form itself as in the other handlers.
-                utils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1057532355 ^ -1058889423), Name, ex.Message));
+                utils.WriteToFile(string.Format(StringDecoder.Decode(-1057532355 ^ -1058889423), Name, ex.Message));
             }
         }
 

@@ -53,7 +53,7 @@ namespace ASP.Nags
             infectionsFound = nInfectionsFound;
             // Reports that the offer was shown, once per form instance, on a background thread so
             // construction does not wait on the network.
-            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012637901), new object[2]
+            Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(1011811099 ^ 1012637901), new object[2]
                 {
                     ScanEngine.Core.cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_SHOWN_ONE_TIME_KEY_fifteen.ToString(),
                     string.Empty
@@ -64,10 +64,10 @@ namespace ASP.Nags
             // Injection runs before the script calls so the selection script and styles are in
             // place when the page fills in its text.
             InjectScriptAndStyles();
-            webBrowser.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-721732112 ^ -722494028), new object[] {ScanEngine.cGlobal.oScanSettings.CurrentLangSettings.NameAbbv});
+            webBrowser.Document.InvokeScript(StringDecoder.Decode(-721732112 ^ -722494028), new object[] {ScanEngine.cGlobal.oScanSettings.CurrentLangSettings.NameAbbv});
             // The string array is passed as the argument list, so the page function receives each
             // string as a separate argument, in the order built by GetStrings.
-            webBrowser.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-394994952 + 234105553) ^ -159643841), GetStrings());
+            webBrowser.Document.InvokeScript(StringDecoder.Decode(unchecked(-394994952 + 234105553) ^ -159643841), GetStrings());
             // The e-mail box is prefilled only when the flag is exactly 1 and a stored address
             // remains after trimming. Email is updated even when the trimmed address is empty.
             if (ScanEngine.cGlobal.oRegistrySettings.IsServerInformedForFreeCleaning == 1)
@@ -77,15 +77,15 @@ namespace ASP.Nags
                 Email = g;
                 if (!string.IsNullOrEmpty(g))
                 {
-                    webBrowser.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(343762099)) ^ -342397315), new object[] {g});
+                    webBrowser.Document.InvokeScript(StringDecoder.Decode(unchecked(-(343762099)) ^ -342397315), new object[] {g});
                 }
             }
         }
         private void InjectScriptAndStyles()
         {
-            _ = webBrowser.Document.GetElementsByTagName(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1742265733 ^ -309494344 ^ 1975435303))[0];
-            webBrowser.Document.CreateElement(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1409457621 << 6 ^ 11791024));
-            HtmlElement d = webBrowser.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822111481));
+            _ = webBrowser.Document.GetElementsByTagName(StringDecoder.Decode(-1742265733 ^ -309494344 ^ 1975435303))[0];
+            webBrowser.Document.CreateElement(StringDecoder.Decode(1409457621 << 6 ^ 11791024));
+            HtmlElement d = webBrowser.Document.GetElementById(StringDecoder.Decode(823446777 ^ 822111481));
             // The script text is set only if the page contains the element. A page without it
             // still gets the stylesheet below.
             if (d != null)
@@ -100,12 +100,12 @@ namespace ASP.Nags
             // them changes which text appears where.
             return new List<string>
                 {
-                    ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1678354426 ^ 1679577608)),
-                    ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(745040659 ^ 746429709)),
-                    ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1048714540 << 4 ^ -399235848)),
-                    ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-410084309 ^ -409245107)),
-                    ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2016477902 ^ -547169534 ^ -1488571418)),
-                    ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1883532264 ^ -1884390030))
+                    ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(1678354426 ^ 1679577608)),
+                    ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(745040659 ^ 746429709)),
+                    ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(1048714540 << 4 ^ -399235848)),
+                    ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-410084309 ^ -409245107)),
+                    ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(2016477902 ^ -547169534 ^ -1488571418)),
+                    ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1883532264 ^ -1884390030))
                 }.ToArray();
         }
         private void OnCloseTimerElapsed(object d, System.Timers.ElapsedEventArgs e)
@@ -130,7 +130,7 @@ namespace ASP.Nags
             }
             catch (Exception d)
             {
-                utils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(288604127 ^ 287724943), Name,
+                utils.WriteToFile(string.Format(StringDecoder.Decode(288604127 ^ 287724943), Name,
                     d.Message));
             }
         }
@@ -147,19 +147,19 @@ namespace ASP.Nags
                 string d = string.Empty;
                 string e =
                     Convert.ToString(
-                        webBrowser.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(851971016 ^ 853409090))
+                        webBrowser.Document.GetElementById(StringDecoder.Decode(851971016 ^ 853409090))
                             .GetAttribute(
-                                h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012594055))).Trim();
+                                StringDecoder.Decode(1011811099 ^ 1012594055))).Trim();
                 // The field may still hold its placeholder text. Matching it is treated the same
                 // as an empty entry.
-                if (e == ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-999323517 + -680788371) ^ -1680969528)))
+                if (e == ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(unchecked(-999323517 + -680788371) ^ -1680969528)))
                 {
                     e = string.Empty;
                 }
                 if (string.IsNullOrEmpty(e))
                 {
                     MessageBoxEx.Show(this,
-                        ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547657418)),
+                        ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-519730429 << 5 ^ 547657418)),
                         ScanEngine.cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
@@ -167,7 +167,7 @@ namespace ASP.Nags
                 if (!utils.IsEmailAddressValid(e))
                 {
                     MessageBoxEx.Show(this,
-                        ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1988696879 ^ 1989996025)),
+                        ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(1988696879 ^ 1989996025)),
                         ScanEngine.cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
@@ -206,7 +206,7 @@ namespace ASP.Nags
             }
             catch (Exception m)
             {
-                utils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(1286565217 - -693399553) ^ 1981164142),
+                utils.WriteToFile(string.Format(StringDecoder.Decode(unchecked(1286565217 - -693399553) ^ 1981164142),
                     Name, m.Message));
             }
         }
@@ -214,7 +214,7 @@ namespace ASP.Nags
         {
             // The close event is reported before the close is queued, so it is sent even though
             // the form goes away.
-            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-721732112 ^ -722493914), new object[2]
+            Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(-721732112 ^ -722493914), new object[2]
                 {
                     ScanEngine.Core.cEnums.eUTM_BTN_TYPE.TRAIL_NAG_OFFER_CLOSE_fifteen.ToString(),
                     string.Empty
@@ -278,14 +278,14 @@ namespace ASP.Nags
             catch (Exception m)
             {
                 utils.WriteToFile(string.Format(
-                    h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123729926), Name,
+                    StringDecoder.Decode(25756063 ^ 1130769025 ^ 1123729926), Name,
                     m.ToString()));
             }
         }
         public void showmsg()
         {
             if (MessageBoxEx.Show(this,
-                    ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-91065474 ^ -91781410)), ScanEngine.cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.OK)
+                    ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-91065474 ^ -91781410)), ScanEngine.cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk) == DialogResult.OK)
             {
                 // OK clears the global flag and closes through the UI thread. Cancel clears Email
                 // and closes with DialogResult.Yes.
@@ -312,7 +312,7 @@ namespace ASP.Nags
             webBrowser.Dock = DockStyle.Fill;
             webBrowser.Location = new Point(0, 0);
             webBrowser.MinimumSize = new Size(20, 20);
-            webBrowser.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(203255504 ^ 251365870 ^ 49483252);
+            webBrowser.Name = StringDecoder.Decode(203255504 ^ 251365870 ^ 49483252);
             webBrowser.ScrollBarsEnabled = false;
             webBrowser.Size = new Size(400, 300);
             webBrowser.TabIndex = 0;
@@ -325,10 +325,10 @@ namespace ASP.Nags
             ClientSize = new Size(400, 300);
             Controls.Add(webBrowser);
             FormBorderStyle = FormBorderStyle.None;
-            Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(350728350 >> 2 ^ 87027567);
+            Name = StringDecoder.Decode(350728350 >> 2 ^ 87027567);
             ShowIcon = false;
             ShowInTaskbar = false;
-            Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1978954620);
+            Text = StringDecoder.Decode(-1977774132 ^ -1978954620);
             ResumeLayout(false);
         }
         /// <summary>

@@ -85,47 +85,47 @@ namespace ASP.UserControls
             nEULAurl = string.Empty;
             nPrivacyPolicy = string.Empty;
             InitializeComponent();
-            lblPrivacyPolicy.Text = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(862367083 ^ 863208421));
-            lbland.Text = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1773795165 ^ -1772940651));
-            lnkEULA.Text = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2103547359 ^ 2104802077));
-            lnkPrivacy.Text = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-470862722 ^ -470148456));
+            lblPrivacyPolicy.Text = cResourceManager.LoadString(StringDecoder.Decode(862367083 ^ 863208421));
+            lbland.Text = cResourceManager.LoadString(StringDecoder.Decode(-1773795165 ^ -1772940651));
+            lnkEULA.Text = cResourceManager.LoadString(StringDecoder.Decode(2103547359 ^ 2104802077));
+            lnkPrivacy.Text = cResourceManager.LoadString(StringDecoder.Decode(-470862722 ^ -470148456));
             if (oUtilitiesDetails.Priority != 1)
             {
-                if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815649808) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(815968476 << 4 ^ 171930342))
+                if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(1814829144 ^ 1815649808) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(815968476 << 4 ^ 171930342))
                 {
-                    lblPrivacyPolicy.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(711120845 ^ 712417817), 9f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-                    lnkEULA.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012627151), 9f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                    lblPrivacyPolicy.Font = new global::System.Drawing.Font(StringDecoder.Decode(711120845 ^ 712417817), 9f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                    lnkEULA.Font = new global::System.Drawing.Font(StringDecoder.Decode(1011811099 ^ 1012627151), 9f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
                 }
-                else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1666077320 ^ -1666854298) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(793072227 ^ 793849197))
+                else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-1666077320 ^ -1666854298) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(793072227 ^ 793849197))
                 {
                     if (oUtils.IsWindowsXP())
                     {
-                        lblPrivacyPolicy.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1181498797 ^ -1182287993), 8.75f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-                        lnkEULA.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1979057640), 8.75f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                        lblPrivacyPolicy.Font = new global::System.Drawing.Font(StringDecoder.Decode(-1181498797 ^ -1182287993), 8.75f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                        lnkEULA.Font = new global::System.Drawing.Font(StringDecoder.Decode(-1977774132 ^ -1979057640), 8.75f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
                     }
                     else
                     {
-                        lblPrivacyPolicy.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1568416047 ^ -1567118587), 7.75f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-                        lnkEULA.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1364195357 ^ 464382666 ^ -1257662211), 7.75f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                        lblPrivacyPolicy.Font = new global::System.Drawing.Font(StringDecoder.Decode(-1568416047 ^ -1567118587), 7.75f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                        lnkEULA.Font = new global::System.Drawing.Font(StringDecoder.Decode(-1364195357 ^ 464382666 ^ -1257662211), 7.75f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
                     }
                 }
-                else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-160889399 ^ -159548721))
+                else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-160889399 ^ -159548721))
                 {
-                    lblPrivacyPolicy.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1888403455 ^ -1889192491), 9f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-                    lnkEULA.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(667957534 ^ 1766365791 ^ 1317852821), 9f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                    lblPrivacyPolicy.Font = new global::System.Drawing.Font(StringDecoder.Decode(-1888403455 ^ -1889192491), 9f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                    lnkEULA.Font = new global::System.Drawing.Font(StringDecoder.Decode(667957534 ^ 1766365791 ^ 1317852821), 9f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
                 }
-                else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1503152969 ^ -1502360703) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1558793891 ^ -1560097165) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(171726644 ^ 170403954) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(862367083 ^ 863120021))
+                else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-1503152969 ^ -1502360703) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-1558793891 ^ -1560097165) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(171726644 ^ 170403954) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(862367083 ^ 863120021))
                 {
-                    lblPrivacyPolicy.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-922477473 >> 1 ^ -459899909), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-                    lnkEULA.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1713395304 ^ 128666477 ^ -1637837023), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                    lblPrivacyPolicy.Font = new global::System.Drawing.Font(StringDecoder.Decode(-922477473 >> 1 ^ -459899909), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                    lnkEULA.Font = new global::System.Drawing.Font(StringDecoder.Decode(-1713395304 ^ 128666477 ^ -1637837023), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
                 }
             }
-            else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-333013728 ^ -332209602) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1988696879 ^ 1990026249))
+            else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-333013728 ^ -332209602) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(1988696879 ^ 1990026249))
             {
-                lblPrivacyPolicy.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(677268302 ^ 675954330), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-                lnkEULA.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2079969107 ^ -2079177351), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-                lbland.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1040602871 ^ 95295271 ^ -1002189830), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-                lnkPrivacy.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2107601279 ^ -175004723 ^ 2011519128), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                lblPrivacyPolicy.Font = new global::System.Drawing.Font(StringDecoder.Decode(677268302 ^ 675954330), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                lnkEULA.Font = new global::System.Drawing.Font(StringDecoder.Decode(-2079969107 ^ -2079177351), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                lbland.Font = new global::System.Drawing.Font(StringDecoder.Decode(-1040602871 ^ 95295271 ^ -1002189830), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                lnkPrivacy.Font = new global::System.Drawing.Font(StringDecoder.Decode(-2107601279 ^ -175004723 ^ 2011519128), 10f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
             }
             if (!oUtilitiesDetails.IsInstalled)
             {
@@ -149,7 +149,7 @@ namespace ASP.UserControls
                 lnkPrivacy.Visible = false;
                 cBtnInstall.BackColor = Color.FromArgb(17, 155, 227);
             }
-            Font font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1979964770 ^ 1981262006), 11f);
+            Font font = new global::System.Drawing.Font(StringDecoder.Decode(1979964770 ^ 1981262006), 11f);
             cBtnInstall.Font = font;
             cBtnInstall.NormalFont = font;
             cBtnInstall.HoverFont = font;
@@ -170,104 +170,104 @@ namespace ASP.UserControls
             lblKeyFeature1.Text = oUtilitiesDetails.KeyFeaturestr1;
             lblKeyFeature2.Text = oUtilitiesDetails.KeyFeaturestr2;
             lblKeyFeature3.Text = oUtilitiesDetails.KeyFeaturestr3;
-            if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269813294) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2079969107 ^ -2079174733))
+            if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-2113917145 << 3 ^ 269813294) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-2079969107 ^ -2079174733))
             {
-                global::System.Drawing.Font font2 = (oUtils.IsWindowsXP()) ? new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2018462617 ^ 2019245645), 6.75f, FontStyle.Bold) : new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269815020), 8f, FontStyle.Bold);
+                global::System.Drawing.Font font2 = (oUtils.IsWindowsXP()) ? new global::System.Drawing.Font(StringDecoder.Decode(2018462617 ^ 2019245645), 6.75f, FontStyle.Bold) : new global::System.Drawing.Font(StringDecoder.Decode(-2113917145 << 3 ^ 269815020), 8f, FontStyle.Bold);
                 lblKeyFeature1.Font = font2;
                 lblKeyFeature2.Font = font2;
                 lblKeyFeature3.Font = font2;
             }
-            else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1364195357 ^ 464382666 ^ -1257663953) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(936430171 ^ 935638381) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(909299100 ^ 908479090) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2096884639 ^ -2096075921) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1350134781 << 5 ^ -255393954))
+            else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-1364195357 ^ 464382666 ^ -1257663953) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(936430171 ^ 935638381) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(909299100 ^ 908479090) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-2096884639 ^ -2096075921) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-1350134781 << 5 ^ -255393954))
             {
-                global::System.Drawing.Font font3 = ((!oUtils.IsWindowsXP() || (cGlobal.oScanSettings.LanguageCode != h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2037473911 ^ -2036721049) && cGlobal.oScanSettings.LanguageCode != h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-470862722 ^ -470070408))) ? new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1060359411 ^ -1059567911), 8f, FontStyle.Bold) : new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(550418461 ^ 551210441), 6.75f, FontStyle.Bold));
+                global::System.Drawing.Font font3 = ((!oUtils.IsWindowsXP() || (cGlobal.oScanSettings.LanguageCode != StringDecoder.Decode(-2037473911 ^ -2036721049) && cGlobal.oScanSettings.LanguageCode != StringDecoder.Decode(-470862722 ^ -470070408))) ? new global::System.Drawing.Font(StringDecoder.Decode(-1060359411 ^ -1059567911), 8f, FontStyle.Bold) : new global::System.Drawing.Font(StringDecoder.Decode(550418461 ^ 551210441), 6.75f, FontStyle.Bold));
                 lblKeyFeature1.Font = font3;
                 lblKeyFeature2.Font = font3;
                 lblKeyFeature3.Font = font3;
             }
-            else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732464090) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1057532355 ^ -1058811453) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(33758317 ^ -1555286518 ^ -1587849919))
+            else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(~-1733767837 ^ 1732464090) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-1057532355 ^ -1058811453) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(33758317 ^ -1555286518 ^ -1587849919))
             {
-                global::System.Drawing.Font font4 = ((!oUtils.IsWindowsXP()) ? new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1383952478 >> 5 ^ -42442327), 9f, FontStyle.Bold) : new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1938701503 ^ 1939491179), 7f, FontStyle.Bold));
+                global::System.Drawing.Font font4 = ((!oUtils.IsWindowsXP()) ? new global::System.Drawing.Font(StringDecoder.Decode(-1383952478 >> 5 ^ -42442327), 9f, FontStyle.Bold) : new global::System.Drawing.Font(StringDecoder.Decode(1938701503 ^ 1939491179), 7f, FontStyle.Bold));
                 lblKeyFeature1.Font = font4;
                 lblKeyFeature2.Font = font4;
                 lblKeyFeature3.Font = font4;
             }
-            else if (cGlobal.oScanSettings.LanguageCode != h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~2107790039 ^ -2109090736))
+            else if (cGlobal.oScanSettings.LanguageCode != StringDecoder.Decode(~2107790039 ^ -2109090736))
             {
-                global::System.Drawing.Font featureFont = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1485153344 ^ -99951926 ^ 1566897374), 9f, FontStyle.Bold);
+                global::System.Drawing.Font featureFont = new global::System.Drawing.Font(StringDecoder.Decode(-1485153344 ^ -99951926 ^ 1566897374), 9f, FontStyle.Bold);
                 lblKeyFeature1.Font = featureFont;
                 lblKeyFeature2.Font = featureFont;
                 lblKeyFeature3.Font = featureFont;
             }
             nEULAurl = oUtilitiesDetails.EULA;
             nPrivacyPolicy = oUtilitiesDetails.PrivacyPolicy;
-            if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 705642645))
+            if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(1412857638 >> 1 ^ 705642645))
             {
-                lblTitle.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127240286 ^ -1337050385 ^ 1210343457), 8f);
-                global::System.Drawing.Font font5 = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327582306), 9.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+                lblTitle.Font = new global::System.Drawing.Font(StringDecoder.Decode(-127240286 ^ -1337050385 ^ 1210343457), 8f);
+                global::System.Drawing.Font font5 = new global::System.Drawing.Font(StringDecoder.Decode(328398774 ^ 327582306), 9.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
                 cBtnInstall.Font = font5;
                 cBtnInstall.NormalFont = font5;
                 cBtnInstall.HoverFont = font5;
                 cBtnInstall.DisabledFont = font5;
                 cBtnInstall.DisabledForeColor = Color.White;
             }
-            else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311052626) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-172348350 ^ -173124764) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822129607) || cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-333013728 ^ -332209642))
+            else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(1311872188 ^ 1311052626) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-172348350 ^ -173124764) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(823446777 ^ 822129607) || cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-333013728 ^ -332209642))
             {
-                lblTitle.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-443967993 ^ -443958421), 9f);
-                global::System.Drawing.Font font6 = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(711120845 ^ 712417817), 10.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+                lblTitle.Font = new global::System.Drawing.Font(StringDecoder.Decode(-443967993 ^ -443958421), 9f);
+                global::System.Drawing.Font font6 = new global::System.Drawing.Font(StringDecoder.Decode(711120845 ^ 712417817), 10.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
                 cBtnInstall.Font = font6;
                 cBtnInstall.NormalFont = font6;
                 cBtnInstall.HoverFont = font6;
                 cBtnInstall.DisabledFont = font6;
                 cBtnInstall.DisabledForeColor = Color.White;
             }
-            else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1560332194 ^ 1561639100))
+            else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(1560332194 ^ 1561639100))
             {
-                lblTitle.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2118858703 ^ 2118851235), 9f);
-                global::System.Drawing.Font font7 = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269815020), 9.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+                lblTitle.Font = new global::System.Drawing.Font(StringDecoder.Decode(2118858703 ^ 2118851235), 9f);
+                global::System.Drawing.Font font7 = new global::System.Drawing.Font(StringDecoder.Decode(-2113917145 << 3 ^ 269815020), 9.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
                 cBtnInstall.Font = font7;
                 cBtnInstall.NormalFont = font7;
                 cBtnInstall.HoverFont = font7;
                 cBtnInstall.DisabledFont = font7;
                 cBtnInstall.DisabledForeColor = Color.White;
             }
-            else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2108662080 << 6 ^ -1811689706))
+            else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-2108662080 << 6 ^ -1811689706))
             {
-                lblTitle.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547689908), 12f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-                global::System.Drawing.Font font8 = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(558486259 ^ 559785767), 10.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+                lblTitle.Font = new global::System.Drawing.Font(StringDecoder.Decode(-519730429 << 5 ^ 547689908), 12f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                global::System.Drawing.Font font8 = new global::System.Drawing.Font(StringDecoder.Decode(558486259 ^ 559785767), 10.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
                 cBtnInstall.Font = font8;
                 cBtnInstall.NormalFont = font8;
                 cBtnInstall.HoverFont = font8;
                 cBtnInstall.DisabledFont = font8;
                 cBtnInstall.DisabledForeColor = Color.White;
             }
-            else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-79101228 ^ -77759014))
+            else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-79101228 ^ -77759014))
             {
-                lblTitle.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1075217163 ^ -1075228263), 8.1f);
+                lblTitle.Font = new global::System.Drawing.Font(StringDecoder.Decode(-1075217163 ^ -1075228263), 8.1f);
             }
-            else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2037473911 ^ -2036720703))
+            else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-2037473911 ^ -2036720703))
             {
-                lblTitle.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(259822052 ^ 259832968), 7.5f);
-                Font font10 = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1938701503 ^ 1939491179), 9.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+                lblTitle.Font = new global::System.Drawing.Font(StringDecoder.Decode(259822052 ^ 259832968), 7.5f);
+                Font font10 = new global::System.Drawing.Font(StringDecoder.Decode(1938701503 ^ 1939491179), 9.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
                 cBtnInstall.Font = font10;
                 cBtnInstall.NormalFont = font10;
                 cBtnInstall.HoverFont = font10;
                 cBtnInstall.DisabledFont = font10;
                 cBtnInstall.DisabledForeColor = Color.White;
             }
-            else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1075217163 ^ -1073937485))
+            else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-1075217163 ^ -1073937485))
             {
-                lblTitle.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(259822052 ^ 259832968), 9f);
-                global::System.Drawing.Font font11 = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(33758317 ^ -1555286518 ^ -1587847245), 10.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+                lblTitle.Font = new global::System.Drawing.Font(StringDecoder.Decode(259822052 ^ 259832968), 9f);
+                global::System.Drawing.Font font11 = new global::System.Drawing.Font(StringDecoder.Decode(33758317 ^ -1555286518 ^ -1587847245), 10.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
                 cBtnInstall.Font = font11;
                 cBtnInstall.NormalFont = font11;
                 cBtnInstall.HoverFont = font11;
                 cBtnInstall.DisabledFont = font11;
                 cBtnInstall.DisabledForeColor = Color.White;
             }
-            else if (cGlobal.oScanSettings.LanguageCode == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1568416047 ^ -1567139537))
+            else if (cGlobal.oScanSettings.LanguageCode == StringDecoder.Decode(-1568416047 ^ -1567139537))
             {
-                lblTitle.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(711120845 ^ 712417817), 12f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
-                global::System.Drawing.Font font12 = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1773795165 ^ -1772978825), 9.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+                lblTitle.Font = new global::System.Drawing.Font(StringDecoder.Decode(711120845 ^ 712417817), 12f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                global::System.Drawing.Font font12 = new global::System.Drawing.Font(StringDecoder.Decode(-1773795165 ^ -1772978825), 9.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
                 cBtnInstall.Font = font12;
                 cBtnInstall.NormalFont = font12;
                 cBtnInstall.HoverFont = font12;
@@ -276,9 +276,9 @@ namespace ASP.UserControls
             }
             else
             {
-                lblTitle.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(203255504 ^ 251365870 ^ 49451754), 12.5f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
+                lblTitle.Font = new global::System.Drawing.Font(StringDecoder.Decode(203255504 ^ 251365870 ^ 49451754), 12.5f, FontStyle.Regular, GraphicsUnit.Pixel, 0);
             }
-            lblKeybenefits.Text = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080706400));
+            lblKeybenefits.Text = cResourceManager.LoadString(StringDecoder.Decode(1082092156 ^ 1080706400));
         }
 
         public void disablecontrols(bool isdisable)
@@ -308,7 +308,7 @@ namespace ASP.UserControls
                 ScanEngine.Core.cEnums.eDownloadStatus eDownloadStatus = DownloadFile(nDownloadURL, sLocalFile, ref del, "");
                 if (eDownloadStatus == ScanEngine.Core.cEnums.eDownloadStatus.DownloadError)
                 {
-                    MessageBox.Show(this, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2107601279 ^ -175004723 ^ 2011431424)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+                    MessageBox.Show(this, cResourceManager.LoadString(StringDecoder.Decode(-2107601279 ^ -175004723 ^ 2011431424)), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OK, MessageBoxIcon.Hand);
                     cGlobal.bUtilityDownloadInProgress = false;
                     return;
                 }
@@ -321,7 +321,7 @@ namespace ASP.UserControls
                         processStartInfo.CreateNoWindow = false;
                         processStartInfo.UseShellExecute = false;
                         processStartInfo.FileName = sLocalFile;
-                        processStartInfo.Arguments = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-343762099 ^ -342475279);
+                        processStartInfo.Arguments = StringDecoder.Decode(-343762099 ^ -342475279);
                         try
                         {
                             using (Process process = Process.Start(processStartInfo))
@@ -331,7 +331,7 @@ namespace ASP.UserControls
                         }
                         catch (Exception ex)
                         {
-                            oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(862367083 ^ 863207961), this, ex.Message));
+                            oUtils.WriteToFile(string.Format(StringDecoder.Decode(862367083 ^ 863207961), this, ex.Message));
                         }
                     }
                 }
@@ -350,7 +350,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex2)
             {
-                oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-91065474 ^ -91792210), this, ex2.Message));
+                oUtils.WriteToFile(string.Format(StringDecoder.Decode(-91065474 ^ -91792210), this, ex2.Message));
                 cGlobal.bUtilityDownloadInProgress = false;
             }
         }
@@ -365,14 +365,14 @@ namespace ASP.UserControls
                 ControlExtensions.UIThread(cBtnInstall, () =>
                 {
                     cBtnInstall.Visible = true;
-                    cBtnInstall.Text = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1745241456 ^ -1746104824));
+                    cBtnInstall.Text = cResourceManager.LoadString(StringDecoder.Decode(-1745241456 ^ -1746104824));
                 });
                 (base.Parent as ucUtilityKit).RefreshDetails(isRefreshNormal: true);
                 (base.Parent as ucUtilityKit).InitControl(bLoadCompletedLocal: true);
             }
             catch (Exception ex)
             {
-                oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1013665321 ^ -1014922763), this, ex.Message));
+                oUtils.WriteToFile(string.Format(StringDecoder.Decode(-1013665321 ^ -1014922763), this, ex.Message));
             }
         }
 
@@ -457,15 +457,15 @@ namespace ASP.UserControls
                         return;
                     }
                     string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(nCompletePath);
-                    if (nCompletePath.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1745241456 ^ -1746105828)) && !oUtils.IsWindowsXP())
+                    if (nCompletePath.Contains(StringDecoder.Decode(-1745241456 ^ -1746105828)) && !oUtils.IsWindowsXP())
                     {
                         try
                         {
-                            Process.Start(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-470862722 ^ -470154042), nCompletePath);
-                            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1979110374), new object[2]
+                            Process.Start(StringDecoder.Decode(-470862722 ^ -470154042), nCompletePath);
+                            Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(-1977774132 ^ -1979110374), new object[2]
 				{
 					ScanEngine.Core.cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
-					string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-483077367 ^ -484318243), fileNameWithoutExtension)
+					string.Format(StringDecoder.Decode(-483077367 ^ -484318243), fileNameWithoutExtension)
 				});
                         }
                         catch
@@ -482,10 +482,10 @@ namespace ASP.UserControls
                             FileName = nCompletePath,
                             Arguments = nArgument
                         });
-                        Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1068389989 ^ 1069217203), new object[2]
+                        Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(1068389989 ^ 1069217203), new object[2]
 			{
 				ScanEngine.Core.cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
-				string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-7842864 ^ -6462716), fileNameWithoutExtension)
+				string.Format(StringDecoder.Decode(-7842864 ^ -6462716), fileNameWithoutExtension)
 			});
                     }
                     catch
@@ -495,9 +495,9 @@ namespace ASP.UserControls
                 else
                 {
                     DialogResult dialogResult = DialogResult.OK;
-                    if (cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToString() == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(845942179 >> 2 ^ 210729488))
+                    if (cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToString() == StringDecoder.Decode(845942179 >> 2 ^ 210729488))
                     {
-                        dialogResult = MessageBox.Show(this, string.Format(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1680111888 ^ -1680951778)), nProductName), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
+                        dialogResult = MessageBox.Show(this, string.Format(cResourceManager.LoadString(StringDecoder.Decode(-1680111888 ^ -1680951778)), nProductName), cGlobal.GetProductNameFromDesc(), MessageBoxButtons.OKCancel, MessageBoxIcon.Question);
                     }
                     if (dialogResult != DialogResult.OK)
                     {
@@ -511,10 +511,10 @@ namespace ASP.UserControls
                         try
                         {
                             string arg = Path.GetFileNameWithoutExtension(nDownloadURL);
-                            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-168283138 ^ -169045976), new object[2]
+                            Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(-168283138 ^ -169045976), new object[2]
 				{
 					ScanEngine.Core.cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
-					string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(852102032 << 6 ^ -1298672328), arg)
+					string.Format(StringDecoder.Decode(852102032 << 6 ^ -1298672328), arg)
 				});
                         }
                         catch
@@ -525,7 +525,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080711976), this, ex.Message));
+                oUtils.WriteToFile(string.Format(StringDecoder.Decode(1082092156 ^ 1080711976), this, ex.Message));
             }
         }
 
@@ -544,22 +544,22 @@ namespace ASP.UserControls
         {
             Process.Start(nPrivacyPolicy);
             string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(nCompletePath);
-            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327570528), new object[2]
+            Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(328398774 ^ 327570528), new object[2]
 			{
 				ScanEngine.Core.cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
-				string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1558793891 ^ -1560051513), fileNameWithoutExtension)
+				string.Format(StringDecoder.Decode(-1558793891 ^ -1560051513), fileNameWithoutExtension)
 			});
         }
 
         private void lnkEULA_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            string arg = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1986195606 ^ -1987573524), cGlobal.oScanSettings.LanguageCode);
-            Process.Start(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2103547359 ^ 2104833545), nEULAurl, arg));
+            string arg = string.Format(StringDecoder.Decode(-1986195606 ^ -1987573524), cGlobal.oScanSettings.LanguageCode);
+            Process.Start(string.Format(StringDecoder.Decode(2103547359 ^ 2104833545), nEULAurl, arg));
             string fileNameWithoutExtension = Path.GetFileNameWithoutExtension(nCompletePath);
-            Program.MainForm.FireEventTrackingPixelInThread(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012637901), new object[2]
+            Program.MainForm.FireEventTrackingPixelInThread(StringDecoder.Decode(1011811099 ^ 1012637901), new object[2]
 			{
 				ScanEngine.Core.cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
-				string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1773795165 ^ -1772930719), fileNameWithoutExtension)
+				string.Format(StringDecoder.Decode(-1773795165 ^ -1772930719), fileNameWithoutExtension)
 			});
         }
 
@@ -616,7 +616,7 @@ namespace ASP.UserControls
             customPanel1.Controls.Add(pProgressbar);
             customPanel1.Curvature = 4;
             customPanel1.Location = new Point(0, 0);
-            customPanel1.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-910790415 ^ -912128027);
+            customPanel1.Name = StringDecoder.Decode(-910790415 ^ -912128027);
             customPanel1.Size = new Size(716, 163);
             customPanel1.TabIndex = 0;
             pnlPrivacyPolicy.AutoSize = true;
@@ -625,44 +625,44 @@ namespace ASP.UserControls
             pnlPrivacyPolicy.Controls.Add(lnkEULA);
             pnlPrivacyPolicy.Controls.Add(lblPrivacyPolicy);
             pnlPrivacyPolicy.Location = new Point(129, 140);
-            pnlPrivacyPolicy.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~2107790039 ^ -2109170448);
+            pnlPrivacyPolicy.Name = StringDecoder.Decode(~2107790039 ^ -2109170448);
             pnlPrivacyPolicy.Size = new Size(360, 19);
             pnlPrivacyPolicy.TabIndex = 35;
             lnkPrivacy.AutoSize = true;
-            lnkPrivacy.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080762280), 11f, FontStyle.Bold, GraphicsUnit.Pixel);
+            lnkPrivacy.Font = new global::System.Drawing.Font(StringDecoder.Decode(1082092156 ^ 1080762280), 11f, FontStyle.Bold, GraphicsUnit.Pixel);
             lnkPrivacy.Location = new Point(186, 3);
-            lnkPrivacy.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(550418461 ^ 551258593);
+            lnkPrivacy.Name = StringDecoder.Decode(550418461 ^ 551258593);
             lnkPrivacy.Size = new Size(76, 13);
             lnkPrivacy.TabIndex = 42;
             lnkPrivacy.TabStop = true;
-            lnkPrivacy.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(72364606 ^ 71630890);
+            lnkPrivacy.Text = StringDecoder.Decode(72364606 ^ 71630890);
             lnkPrivacy.LinkClicked += new LinkLabelLinkClickedEventHandler(lnkPrivacy_LinkClicked);
             lbland.AutoSize = true;
-            lbland.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 705645127), 11f, FontStyle.Bold, GraphicsUnit.Pixel);
+            lbland.Font = new global::System.Drawing.Font(StringDecoder.Decode(1412857638 >> 1 ^ 705645127), 11f, FontStyle.Bold, GraphicsUnit.Pixel);
             lbland.ForeColor = Color.DimGray;
             lbland.Location = new Point(164, 3);
-            lbland.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(203255504 ^ 251365870 ^ 49534218);
+            lbland.Name = StringDecoder.Decode(203255504 ^ 251365870 ^ 49534218);
             lbland.Size = new Size(26, 13);
             lbland.TabIndex = 41;
-            lbland.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-172348350 ^ -173072890);
+            lbland.Text = StringDecoder.Decode(-172348350 ^ -173072890);
             lnkEULA.AutoSize = true;
-            lnkEULA.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1428534436 >> 4 ^ -88485535), 11f, FontStyle.Bold, GraphicsUnit.Pixel);
+            lnkEULA.Font = new global::System.Drawing.Font(StringDecoder.Decode(-1428534436 >> 4 ^ -88485535), 11f, FontStyle.Bold, GraphicsUnit.Pixel);
             lnkEULA.Location = new Point(135, 3);
-            lnkEULA.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1568416047 ^ -1567167329);
+            lnkEULA.Name = StringDecoder.Decode(-1568416047 ^ -1567167329);
             lnkEULA.Size = new Size(33, 13);
             lnkEULA.TabIndex = 40;
             lnkEULA.TabStop = true;
-            lnkEULA.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1824521507 << 2 ^ 1293236502);
+            lnkEULA.Text = StringDecoder.Decode(-1824521507 << 2 ^ 1293236502);
             lnkEULA.LinkClicked += new LinkLabelLinkClickedEventHandler(lnkEULA_LinkClicked);
             lblPrivacyPolicy.Anchor = AnchorStyles.Left | AnchorStyles.Right;
             lblPrivacyPolicy.AutoSize = true;
-            lblPrivacyPolicy.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1364195357 ^ 464382666 ^ -1257662211), 11f, FontStyle.Bold, GraphicsUnit.Pixel);
+            lblPrivacyPolicy.Font = new global::System.Drawing.Font(StringDecoder.Decode(-1364195357 ^ 464382666 ^ -1257662211), 11f, FontStyle.Bold, GraphicsUnit.Pixel);
             lblPrivacyPolicy.ForeColor = Color.DimGray;
             lblPrivacyPolicy.Location = new Point(2, 3);
-            lblPrivacyPolicy.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 455655705);
+            lblPrivacyPolicy.Name = StringDecoder.Decode(1612969023 ^ 2065565512 ^ 455655705);
             lblPrivacyPolicy.Size = new Size(137, 13);
             lblPrivacyPolicy.TabIndex = 39;
-            lblPrivacyPolicy.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547640050);
+            lblPrivacyPolicy.Text = StringDecoder.Decode(-519730429 << 5 ^ 547640050);
             pnlKeybenifit.Controls.Add(lblKeyFeature3);
             pnlKeybenifit.Controls.Add(checkmark3);
             pnlKeybenifit.Controls.Add(lblKeyFeature2);
@@ -670,48 +670,48 @@ namespace ASP.UserControls
             pnlKeybenifit.Controls.Add(lblKeyFeature1);
             pnlKeybenifit.Controls.Add(checkmark1);
             pnlKeybenifit.Location = new Point(129, 63);
-            pnlKeybenifit.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(33758317 ^ -1555286518 ^ -1587930963);
+            pnlKeybenifit.Name = StringDecoder.Decode(33758317 ^ -1555286518 ^ -1587930963);
             pnlKeybenifit.Size = new Size(438, 71);
             pnlKeybenifit.TabIndex = 34;
             lblKeyFeature3.AutoSize = true;
-            lblKeyFeature3.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-343762099 ^ -342430055), 13.75f, FontStyle.Bold, GraphicsUnit.Pixel);
+            lblKeyFeature3.Font = new global::System.Drawing.Font(StringDecoder.Decode(-343762099 ^ -342430055), 13.75f, FontStyle.Bold, GraphicsUnit.Pixel);
             lblKeyFeature3.ForeColor = Color.DimGray;
             lblKeyFeature3.Location = new Point(15, 48);
-            lblKeyFeature3.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-470862722 ^ -470153578);
+            lblKeyFeature3.Name = StringDecoder.Decode(-470862722 ^ -470153578);
             lblKeyFeature3.Size = new Size(254, 19);
             lblKeyFeature3.TabIndex = 5;
-            lblKeyFeature3.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1678505463 ^ -1679738621);
+            lblKeyFeature3.Text = StringDecoder.Decode(-1678505463 ^ -1679738621);
             checkmark3.Image = Resources.check_mark;
             checkmark3.Location = new Point(4, 54);
-            checkmark3.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1470400210 ^ 1471155736);
+            checkmark3.Name = StringDecoder.Decode(1470400210 ^ 1471155736);
             checkmark3.Size = new Size(10, 10);
             checkmark3.TabIndex = 4;
             checkmark3.TabStop = false;
             lblKeyFeature2.AutoSize = true;
-            lblKeyFeature2.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(851971016 ^ 853311004), 13.75f, FontStyle.Bold, GraphicsUnit.Pixel);
+            lblKeyFeature2.Font = new global::System.Drawing.Font(StringDecoder.Decode(851971016 ^ 853311004), 13.75f, FontStyle.Bold, GraphicsUnit.Pixel);
             lblKeyFeature2.ForeColor = Color.DimGray;
             lblKeyFeature2.Location = new Point(15, 25);
-            lblKeyFeature2.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1151103840 >> 2 ^ -288501646);
+            lblKeyFeature2.Name = StringDecoder.Decode(-1151103840 >> 2 ^ -288501646);
             lblKeyFeature2.Size = new Size(254, 19);
             lblKeyFeature2.TabIndex = 3;
-            lblKeyFeature2.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1080047736 ^ -1081412478);
+            lblKeyFeature2.Text = StringDecoder.Decode(-1080047736 ^ -1081412478);
             checkmark2.Image = Resources.check_mark;
             checkmark2.Location = new Point(4, 31);
-            checkmark2.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1073021280 ^ -1071745468);
+            checkmark2.Name = StringDecoder.Decode(-1073021280 ^ -1071745468);
             checkmark2.Size = new Size(10, 10);
             checkmark2.TabIndex = 2;
             checkmark2.TabStop = false;
             lblKeyFeature1.AutoSize = true;
-            lblKeyFeature1.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815637388), 13.75f, FontStyle.Bold, GraphicsUnit.Pixel);
+            lblKeyFeature1.Font = new global::System.Drawing.Font(StringDecoder.Decode(1814829144 ^ 1815637388), 13.75f, FontStyle.Bold, GraphicsUnit.Pixel);
             lblKeyFeature1.ForeColor = Color.DimGray;
             lblKeyFeature1.Location = new Point(15, 1);
-            lblKeyFeature1.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814455807 ^ 1815303811);
+            lblKeyFeature1.Name = StringDecoder.Decode(1814455807 ^ 1815303811);
             lblKeyFeature1.Size = new Size(254, 19);
             lblKeyFeature1.TabIndex = 1;
-            lblKeyFeature1.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(171726644 ^ 170484798);
+            lblKeyFeature1.Text = StringDecoder.Decode(171726644 ^ 170484798);
             checkmark1.Image = Resources.check_mark;
             checkmark1.Location = new Point(4, 8);
-            checkmark1.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-79101228 ^ -77758856);
+            checkmark1.Name = StringDecoder.Decode(-79101228 ^ -77758856);
             checkmark1.Size = new Size(10, 10);
             checkmark1.TabIndex = 0;
             checkmark1.TabStop = false;
@@ -735,7 +735,7 @@ namespace ASP.UserControls
             cBtnInstall.IconLeft = 0f;
             cBtnInstall.IconTop = 0f;
             cBtnInstall.Location = new Point(569, 67);
-            cBtnInstall.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(711120845 ^ 712500307);
+            cBtnInstall.Name = StringDecoder.Decode(711120845 ^ 712500307);
             cBtnInstall.NormalFont = null;
             cBtnInstall.NormalForeColor = Color.White;
             cBtnInstall.NormalIcon = null;
@@ -743,7 +743,7 @@ namespace ASP.UserControls
             cBtnInstall.Size = new Size(132, 41);
             cBtnInstall.TabIndex = 33;
             cBtnInstall.TabStop = false;
-            cBtnInstall.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-238135452 ^ -237280036);
+            cBtnInstall.Text = StringDecoder.Decode(-238135452 ^ -237280036);
             cBtnInstall.TextLeft = 0f;
             cBtnInstall.TextTop = 0f;
             cBtnInstall.UseIconLeft = false;
@@ -753,47 +753,47 @@ namespace ASP.UserControls
             cBtnInstall.Click += new EventHandler(cBtnInstall_Click);
             imgProduct.BackColor = Color.White;
             imgProduct.BackgroundImageLayout = ImageLayout.Center;
-            imgProduct.ImageLocation = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-228272989 ^ -228261562);
+            imgProduct.ImageLocation = StringDecoder.Decode(-228272989 ^ -228261562);
             imgProduct.Location = new Point(19, 36);
-            imgProduct.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1073021280 ^ -1071657620);
+            imgProduct.Name = StringDecoder.Decode(-1073021280 ^ -1071657620);
             imgProduct.Size = new Size(90, 90);
             imgProduct.SizeMode = PictureBoxSizeMode.CenterImage;
             imgProduct.TabIndex = 32;
             imgProduct.TabStop = false;
             lblTitle.Anchor = AnchorStyles.Left | AnchorStyles.Right;
             lblTitle.AutoSize = true;
-            lblTitle.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1413628343 ^ -1414935652), 14.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
+            lblTitle.Font = new global::System.Drawing.Font(StringDecoder.Decode(~1413628343 ^ -1414935652), 14.75f, FontStyle.Bold, GraphicsUnit.Pixel, 0);
             lblTitle.ForeColor = Color.DimGray;
             lblTitle.Location = new Point(180, 64);
             lblTitle.MaximumSize = new Size(440, 50);
-            lblTitle.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-91065474 ^ -91799398);
+            lblTitle.Name = StringDecoder.Decode(-91065474 ^ -91799398);
             lblTitle.Size = new Size(50, 20);
             lblTitle.TabIndex = 31;
-            lblTitle.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-721732112 ^ -721742566);
+            lblTitle.Text = StringDecoder.Decode(-721732112 ^ -721742566);
             lblKeybenefits.Anchor = AnchorStyles.Left | AnchorStyles.Right;
             lblKeybenefits.AutoSize = true;
-            lblKeybenefits.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 457039387), 11.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
+            lblKeybenefits.Font = new global::System.Drawing.Font(StringDecoder.Decode(1612969023 ^ 2065565512 ^ 457039387), 11.25f, FontStyle.Bold, GraphicsUnit.Point, 0);
             lblKeybenefits.ForeColor = Color.FromArgb(71, 142, 25);
             lblKeybenefits.Location = new Point(129, 37);
             lblKeybenefits.MaximumSize = new Size(440, 50);
-            lblKeybenefits.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1979964770 ^ 1981214362);
+            lblKeybenefits.Name = StringDecoder.Decode(1979964770 ^ 1981214362);
             lblKeybenefits.Size = new Size(101, 20);
             lblKeybenefits.TabIndex = 29;
-            lblKeybenefits.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-910790415 ^ -912046871);
+            lblKeybenefits.Text = StringDecoder.Decode(-910790415 ^ -912046871);
             lblname.Anchor = AnchorStyles.Left | AnchorStyles.Right;
             lblname.AutoSize = true;
-            lblname.Font = new global::System.Drawing.Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1938701503 ^ 1939491179), 15f, FontStyle.Bold, GraphicsUnit.Point, 0);
+            lblname.Font = new global::System.Drawing.Font(StringDecoder.Decode(1938701503 ^ 1939491179), 15f, FontStyle.Bold, GraphicsUnit.Point, 0);
             lblname.Location = new Point(128, 6);
             lblname.MaximumSize = new Size(440, 50);
-            lblname.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1186427794 ^ -1185040296);
+            lblname.Name = StringDecoder.Decode(-1186427794 ^ -1185040296);
             lblname.Size = new Size(134, 28);
             lblname.TabIndex = 27;
-            lblname.Text = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1608244769 ^ -1607395945);
+            lblname.Text = StringDecoder.Decode(-1608244769 ^ -1607395945);
             pProgressbar.BackColor = Color.FromArgb(141, 141, 141);
             pProgressbar.BorderStyle = BorderStyle.FixedSingle;
             pProgressbar.ForeColor = SystemColors.Highlight;
             pProgressbar.Location = new Point(569, 67);
-            pProgressbar.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(711120845 ^ 712500137);
+            pProgressbar.Name = StringDecoder.Decode(711120845 ^ 712500137);
             pProgressbar.Size = new Size(131, 38);
             pProgressbar.TabIndex = 30;
             pProgressbar.Value = 0f;
@@ -801,7 +801,7 @@ namespace ASP.UserControls
             AutoScaleMode = AutoScaleMode.None;
             BackColor = Color.White;
             Controls.Add(customPanel1);
-            Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080712956);
+            Name = StringDecoder.Decode(1082092156 ^ 1080712956);
             Size = new Size(716, 163);
             customPanel1.ResumeLayout(false);
             customPanel1.PerformLayout();

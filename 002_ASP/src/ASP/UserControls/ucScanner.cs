@@ -160,28 +160,28 @@ namespace ASP.UserControls
             {
                 // Each element is looked up before its style is set, because the page may not
                 // contain it.
-                if (webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1883532264 ^ -1884372976)) != null)
-                    webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2096884639 ^ -2096021399)).Style = "display:None";
+                if (webScaner.Document.GetElementById(StringDecoder.Decode(-1883532264 ^ -1884372976)) != null)
+                    webScaner.Document.GetElementById(StringDecoder.Decode(-2096884639 ^ -2096021399)).Style = "display:None";
             }
             else
             {
-                if (webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123712790)) != null)
-                    webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1678354426 ^ 1679619058)).Style = "display:block";
+                if (webScaner.Document.GetElementById(StringDecoder.Decode(25756063 ^ 1130769025 ^ 1123712790)) != null)
+                    webScaner.Document.GetElementById(StringDecoder.Decode(1678354426 ^ 1679619058)).Style = "display:block";
                 // This extra element is shown only when a language is loaded and its abbreviation
                 // differs from the one compared here. Otherwise the element is hidden.
-                if (cGlobal.oScanSettings.CurrentLangSettings != null && cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToString() != h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1073021280 ^ -1071740968))
+                if (cGlobal.oScanSettings.CurrentLangSettings != null && cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToString() != StringDecoder.Decode(-1073021280 ^ -1071740968))
                 {
-                    if (webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1105514019 ^ -1106352683)) != null)
-                        webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1824521507 << 2 ^ 1293246332)).Style = "display:block";
+                    if (webScaner.Document.GetElementById(StringDecoder.Decode(-1105514019 ^ -1106352683)) != null)
+                        webScaner.Document.GetElementById(StringDecoder.Decode(-1824521507 << 2 ^ 1293246332)).Style = "display:block";
                 }
-                else if (webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1883532264 ^ -1884372976)) != null)
-                    webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-767649685 ^ -768881565)).Style = "display:None";
+                else if (webScaner.Document.GetElementById(StringDecoder.Decode(-1883532264 ^ -1884372976)) != null)
+                    webScaner.Document.GetElementById(StringDecoder.Decode(-767649685 ^ -768881565)).Style = "display:None";
             }
             // Passes the language first, then the strings, so the page knows the language before
             // it places the text.
             if (cGlobal.oScanSettings.CurrentLangSettings != null)
-                webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123781466), new string[] { cGlobal.oScanSettings.CurrentLangSettings.NameAbbv });
-            webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(343762099)) ^ -342386245), GetStrings());
+                webScaner.Document.InvokeScript(StringDecoder.Decode(25756063 ^ 1130769025 ^ 1123781466), new string[] { cGlobal.oScanSettings.CurrentLangSettings.NameAbbv });
+            webScaner.Document.InvokeScript(StringDecoder.Decode(unchecked(-(343762099)) ^ -342386245), GetStrings());
         }
 
         /// <summary>
@@ -191,23 +191,23 @@ namespace ASP.UserControls
         public string[] GetStrings()
         {
             List<string> str = new List<string>();
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311050144)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-936430171)) ^ 935698095)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(33758317 ^ -1555286518 ^ -1587904691)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1190038496 + 1983110723) ^ 793773877)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1824521507 << 2 ^ 1293245960)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(132520241 ^ 133385367)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2107601279 ^ -175004723 ^ 2011461766)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(259822052 ^ 258589714)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1413628343 ^ -1414990948)) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547632720));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(771561922 ^ 770200690)) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(72364606 ^ 71656462));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1842340248)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1593703912)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732404284)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-977893054 ^ 979116047)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547632772)));
-            str.Add(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269757976)));
-            str.Add(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-443967993 ^ -442692673), GetScanTypeStr(), cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-470862722 ^ -470129860))));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(1311872188 ^ 1311050144)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(unchecked(-(-936430171)) ^ 935698095)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(33758317 ^ -1555286518 ^ -1587904691)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(unchecked(-1190038496 + 1983110723) ^ 793773877)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(-1824521507 << 2 ^ 1293245960)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(132520241 ^ 133385367)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(-2107601279 ^ -175004723 ^ 2011461766)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(259822052 ^ 258589714)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(~1413628343 ^ -1414990948)) + StringDecoder.Decode(-519730429 << 5 ^ 547632720));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(771561922 ^ 770200690)) + StringDecoder.Decode(72364606 ^ 71656462));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(2070861245 << 5 ^ 1842340248)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(-1592306582 ^ -1593703912)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(~-1733767837 ^ 1732404284)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(~-977893054 ^ 979116047)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(-519730429 << 5 ^ 547632772)));
+            str.Add(cResourceManager.LoadString(StringDecoder.Decode(-2113917145 << 3 ^ 269757976)));
+            str.Add(string.Format(StringDecoder.Decode(-443967993 ^ -442692673), GetScanTypeStr(), cResourceManager.LoadString(StringDecoder.Decode(-470862722 ^ -470129860))));
             return str.ToArray();
         }
 
@@ -217,20 +217,20 @@ namespace ASP.UserControls
         /// </summary>
         public string GetScanTypeStr()
         {
-            string ss = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1765131672));
+            string ss = cResourceManager.LoadString(StringDecoder.Decode(-1763742402 ^ -1765131672));
             switch (cGlobal.oScanOptions.ScanType)
             {
                 case ScanEngine.Core.cEnums.eScanType.CustomScan:
-                    ss = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-767649685 ^ -768895867));
+                    ss = cResourceManager.LoadString(StringDecoder.Decode(-767649685 ^ -768895867));
                     break;
                 case ScanEngine.Core.cEnums.eScanType.DeepScan:
-                    ss = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1195357783 >> 1 ^ 596282461));
+                    ss = cResourceManager.LoadString(StringDecoder.Decode(1195357783 >> 1 ^ 596282461));
                     break;
                 case ScanEngine.Core.cEnums.eScanType.QuickScan:
-                    ss = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1085409886 ^ 1084710152));
+                    ss = cResourceManager.LoadString(StringDecoder.Decode(1085409886 ^ 1084710152));
                     break;
                 case ScanEngine.Core.cEnums.eScanType.ContextMenuScan:
-                    ss = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1485153344 ^ -99951926 ^ 1566936548));
+                    ss = cResourceManager.LoadString(StringDecoder.Decode(-1485153344 ^ -99951926 ^ 1566936548));
                     break;
             }
             return ss;
@@ -251,13 +251,13 @@ namespace ASP.UserControls
                     // A scan type is taken from the global list only when it holds one of three
                     // markers. Among the three, the first match in the order deep, custom, quick
                     // wins.
-                    if (cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1979120840)) || cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-598337110 ^ -599616172)) || cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269868472)))
+                    if (cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(-1977774132 ^ -1979120840)) || cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(-598337110 ^ -599616172)) || cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(-2113917145 << 3 ^ 269868472)))
                     {
-                        if (cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1428534436 >> 4 ^ -88528831)))
+                        if (cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(-1428534436 >> 4 ^ -88528831)))
                             cGlobal.oScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.DeepScan;
-                        else if (cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1181088091 ^ 1181840804)))
+                        else if (cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(~-1181088091 ^ 1181840804)))
                             cGlobal.oScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.CustomScan;
-                        else if (cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2103547359 ^ 2104832351)))
+                        else if (cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(2103547359 ^ 2104832351)))
                             cGlobal.oScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.QuickScan;
                     }
 
@@ -388,10 +388,10 @@ namespace ASP.UserControls
                 // memory, registry, file system, Windows settings.
                 ControlExtensions.UIThread(this.webScaner, (Action)delegate
                 {
-                    webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(500094941 ^ 500927387));
-                    webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(72364606 ^ 71643336), GetStrings());
-                    webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127386213 ^ -126029843), new object[] { h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 446251445) });
-                    webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(745040659 ^ 746403701), new object[] { Convert.ToInt32(oScanEngine.AllowScanCookies), Convert.ToInt32(oScanEngine.AllowScanMemory), Convert.ToInt32(oScanEngine.AllowScanRegistry), Convert.ToInt32(oScanEngine.AllowScanFileSystem), Convert.ToInt32(oScanEngine.AllowScanWindowsSettings) });
+                    webScaner.Document.InvokeScript(StringDecoder.Decode(500094941 ^ 500927387));
+                    webScaner.Document.InvokeScript(StringDecoder.Decode(72364606 ^ 71643336), GetStrings());
+                    webScaner.Document.InvokeScript(StringDecoder.Decode(-127386213 ^ -126029843), new object[] { StringDecoder.Decode(unchecked(-(-446253823)) ^ 446251445) });
+                    webScaner.Document.InvokeScript(StringDecoder.Decode(745040659 ^ 746403701), new object[] { Convert.ToInt32(oScanEngine.AllowScanCookies), Convert.ToInt32(oScanEngine.AllowScanMemory), Convert.ToInt32(oScanEngine.AllowScanRegistry), Convert.ToInt32(oScanEngine.AllowScanFileSystem), Convert.ToInt32(oScanEngine.AllowScanWindowsSettings) });
                 });
 
                 bValid = true;
@@ -405,13 +405,13 @@ namespace ASP.UserControls
                         try { Directory.Delete(extractionFolderPath, true); }
                         catch (Exception ex)
                         {
-                            this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210385369), this, ex.Message));
+                            this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(1211126853 ^ 1210385369), this, ex.Message));
                         }
                     }
             }
             catch (Exception ex)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1988696879 ^ 1989952305), this, ex.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(1988696879 ^ 1989952305), this, ex.Message));
                 bValid = false;
             }
             return bValid;
@@ -440,7 +440,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                this.oUtils.WriteToFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(771501344 - -1042954463) ^ 1815297429), this, ex.Message));
+                this.oUtils.WriteToFile(String.Format(StringDecoder.Decode(unchecked(771501344 - -1042954463) ^ 1815297429), this, ex.Message));
                 throw;
             }
             return retVal;
@@ -468,18 +468,18 @@ namespace ASP.UserControls
                         this.oScanEngine.PauseScan = true;
                         // The parent must be frmMain. Any other parent makes the cast throw, and
                         // the outer catch logs it.
-                        if (DialogResult.Yes == cMessageBox.Show((frmMain)this.Parent, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(259822052 ^ 258591070)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question))
+                        if (DialogResult.Yes == cMessageBox.Show((frmMain)this.Parent, cResourceManager.LoadString(StringDecoder.Decode(259822052 ^ 258591070)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question))
                         {
                             this.BStop = true;
                             ControlExtensions.UIThread(this.webScaner, (Action)delegate
                             {
                                 try
                                 {
-                                    webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-922477473 >> 1 ^ -459844957));
+                                    webScaner.Document.InvokeScript(StringDecoder.Decode(-922477473 >> 1 ^ -459844957));
                                 }
                                 catch (Exception ex1)
                                 {
-                                    oUtils.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822186071) + ex1.Message);
+                                    oUtils.WriteToFile(StringDecoder.Decode(823446777 ^ 822186071) + ex1.Message);
                                 }
                             });
                             Application.DoEvents();
@@ -496,7 +496,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex1)
             {
-                this.oUtils.WriteToFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311034460), this, ex1.Message));
+                this.oUtils.WriteToFile(String.Format(StringDecoder.Decode(1311872188 ^ 1311034460), this, ex1.Message));
             }
         }
 
@@ -514,16 +514,16 @@ namespace ASP.UserControls
                     {
                         ControlExtensions.UIThread(this.webScaner, (Action)delegate
                         {
-                            webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(2106724764 - -2019959394) ^ -168988912)).Style = "display:block";
-                            webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1742265733 ^ -309494344 ^ 1975452373)).Style = "display:None";
+                            webScaner.Document.GetElementById(StringDecoder.Decode(unchecked(2106724764 - -2019959394) ^ -168988912)).Style = "display:block";
+                            webScaner.Document.GetElementById(StringDecoder.Decode(-1742265733 ^ -309494344 ^ 1975452373)).Style = "display:None";
                         });
                     }
                     else
                     {
 						ControlExtensions.UIThread(this.webScaner, (Action)delegate
                         {
-                            webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080702826)).Style = "display:None";
-                            webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1568416047 ^ -1567194561)).Style = "display:block";
+                            webScaner.Document.GetElementById(StringDecoder.Decode(1082092156 ^ 1080702826)).Style = "display:None";
+                            webScaner.Document.GetElementById(StringDecoder.Decode(-1568416047 ^ -1567194561)).Style = "display:block";
                         });
 
                     }
@@ -532,7 +532,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex1)
             {
-                this.oUtils.WriteToFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(171726644 ^ 170462752), this, ex1.Message));
+                this.oUtils.WriteToFile(String.Format(StringDecoder.Decode(171726644 ^ 170462752), this, ex1.Message));
             }
         }
 
@@ -553,7 +553,7 @@ namespace ASP.UserControls
                     //Initialize scanning paramters
                     if (!this.InitializeScanParams())
                     {
-                        cMessageBox.Show(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1713395304 ^ 128666477 ^ -1637762153));
+                        cMessageBox.Show(StringDecoder.Decode(-1713395304 ^ 128666477 ^ -1637762153));
                         this.oScanEngine.AbortScan = true;
                     }
                 }
@@ -562,7 +562,7 @@ namespace ASP.UserControls
                     //Extract threat signature file and read is contents.
                     if (!this.oScanEngine.ExtractDatabase())
                     {
-                        cMessageBox.Show(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-238135452 ^ -237302062));
+                        cMessageBox.Show(StringDecoder.Decode(-238135452 ^ -237302062));
                         this.oScanEngine.AbortScan = true;
                     }
                 }
@@ -575,14 +575,14 @@ namespace ASP.UserControls
                         {
                             ControlExtensions.UIThread(this.webScaner, (Action)delegate
                             {
-                                webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(288604127 ^ 287761123));
+                                webScaner.Document.InvokeScript(StringDecoder.Decode(288604127 ^ 287761123));
                                 ControlExtensions.UIThread(this.webScaner, (Action)delegate
                                 {
-                                    webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1593604364), new object[] { h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822186393), 0 });
+                                    webScaner.Document.InvokeScript(StringDecoder.Decode(-1592306582 ^ -1593604364), new object[] { StringDecoder.Decode(823446777 ^ 822186393), 0 });
                                 });
                                 ControlExtensions.UIThread(this.webScaner, (Action)delegate
                                 {
-                                    webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1593702138), new object[] { cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1048714540 << 4 ^ -399208636)), 0, 0, 0, 0 });
+                                    webScaner.Document.InvokeScript(StringDecoder.Decode(-1592306582 ^ -1593702138), new object[] { cResourceManager.LoadString(StringDecoder.Decode(1048714540 << 4 ^ -399208636)), 0, 0, 0, 0 });
                                 });
                             });
                             // Runs the scan itself between the page updates for start and finish.
@@ -590,29 +590,29 @@ namespace ASP.UserControls
                             this.oScanEngine.InitializeScan();
                             ControlExtensions.UIThread(this.webScaner, (Action)delegate
                             {
-                                webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(1888403455)) ^ -1889264499));
+                                webScaner.Document.InvokeScript(StringDecoder.Decode(unchecked(-(1888403455)) ^ -1889264499));
                             });
                             ControlExtensions.UIThread(this.webScaner, (Action)delegate
                             {
-                                webScaner.Document.InvokeScript(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(132520241 ^ 133352367), new object[] { h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(343762099)) ^ -342374659), 0 });
+                                webScaner.Document.InvokeScript(StringDecoder.Decode(132520241 ^ 133352367), new object[] { StringDecoder.Decode(unchecked(-(343762099)) ^ -342374659), 0 });
                             });
                             GC.Collect();
                         }
                         else
                         {
-                            this.oUtils.WriteToFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127240286 ^ -1337050385 ^ 1211176797), this));
+                            this.oUtils.WriteToFile(String.Format(StringDecoder.Decode(-127240286 ^ -1337050385 ^ 1211176797), this));
                         }
                     }
                     else
                     {
-                        this.oUtils.WriteToFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1986195606 ^ -1987554022), this));
+                        this.oUtils.WriteToFile(String.Format(StringDecoder.Decode(-1986195606 ^ -1987554022), this));
                     }
                 }
                 Application.DoEvents();
             }
             catch (Exception ex)
             {
-                this.oUtils.WriteToFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2096884639 ^ -2096017791), this, ex.Message));
+                this.oUtils.WriteToFile(String.Format(StringDecoder.Decode(-2096884639 ^ -2096017791), this, ex.Message));
             }
 
         }
@@ -627,7 +627,7 @@ namespace ASP.UserControls
             catch (Exception ex)
             {
 
-                this.oUtils.WriteToFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2107601279 ^ -175004723 ^ 2011461210), this, ex.Message));
+                this.oUtils.WriteToFile(String.Format(StringDecoder.Decode(-2107601279 ^ -175004723 ^ 2011461210), this, ex.Message));
             }
         }
 
@@ -637,10 +637,10 @@ namespace ASP.UserControls
         /// </summary>
         private void LoadPageResources()
         {
-            HtmlElement head = this.webScaner.Document.GetElementsByTagName(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-91065474 ^ -91820902))[0];
-            HtmlElement scriptElement1 = this.webScaner.Document.CreateElement(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1842227280));
-            HtmlElement CodeElement1 = webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822111481));
-            HtmlElement CodeElement2 = webScaner.Document.GetElementById(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1906651211 + -890961319) ^ 1495959902));
+            HtmlElement head = this.webScaner.Document.GetElementsByTagName(StringDecoder.Decode(-91065474 ^ -91820902))[0];
+            HtmlElement scriptElement1 = this.webScaner.Document.CreateElement(StringDecoder.Decode(2070861245 << 5 ^ 1842227280));
+            HtmlElement CodeElement1 = webScaner.Document.GetElementById(StringDecoder.Decode(823446777 ^ 822111481));
+            HtmlElement CodeElement2 = webScaner.Document.GetElementById(StringDecoder.Decode(unchecked(-1906651211 + -890961319) ^ 1495959902));
             if (CodeElement1 != null)
                 ((IfacesEnumsStructsClasses.IHTMLScriptElement)CodeElement1.DomElement).text = ASP.Properties.Resources.DisableSelection;
             if (CodeElement2 != null)
@@ -821,7 +821,7 @@ namespace ASP.UserControls
             catch (Exception ex)
             {
 
-                this.oUtils.WriteToFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732405754), this, ex.Message));
+                this.oUtils.WriteToFile(String.Format(StringDecoder.Decode(~-1733767837 ^ 1732405754), this, ex.Message));
             }
         }
 
@@ -835,7 +835,7 @@ namespace ASP.UserControls
             catch (Exception ex)
             {
 
-                oUtils.WriteToFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(898870951 - 260848809) ^ 638724704), this, ex.Message));
+                oUtils.WriteToFile(String.Format(StringDecoder.Decode(unchecked(898870951 - 260848809) ^ 638724704), this, ex.Message));
             }
         }
 
@@ -849,7 +849,7 @@ namespace ASP.UserControls
             catch (Exception ex)
             {
 
-                oUtils.WriteToFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-421386344 ^ -419988410), this, ex.Message));
+                oUtils.WriteToFile(String.Format(StringDecoder.Decode(-421386344 ^ -419988410), this, ex.Message));
             }
         }
 
@@ -872,7 +872,7 @@ namespace ASP.UserControls
             this.webScaner.Location = new System.Drawing.Point(0, 0);
             this.webScaner.Margin = new System.Windows.Forms.Padding(0);
             this.webScaner.MinimumSize = new System.Drawing.Size(20, 20);
-            this.webScaner.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1068389989 ^ 1069222527);
+            this.webScaner.Name = StringDecoder.Decode(1068389989 ^ 1069222527);
             this.webScaner.ScrollBarsEnabled = false;
             this.webScaner.Size = new System.Drawing.Size(845, 660);
             this.webScaner.TabIndex = 31;
@@ -883,7 +883,7 @@ namespace ASP.UserControls
             this.BackColor = System.Drawing.Color.White;
             this.Controls.Add(this.webScaner);
             this.MaximumSize = new System.Drawing.Size(845, 660);
-            this.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269755656);
+            this.Name = StringDecoder.Decode(-2113917145 << 3 ^ 269755656);
             this.Size = new System.Drawing.Size(845, 660);
             this.ResumeLayout(false);
         }

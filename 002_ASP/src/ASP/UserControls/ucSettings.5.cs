@@ -54,10 +54,10 @@ namespace ASP.UserControls
             DateTime time = DateTime.Now;
             try
             {
-                this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-610458122)) ^ 611824942), false, true);
-                if (this.oSQL.doesTableExist(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1181088091 ^ 1181783652)))
+                this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), StringDecoder.Decode(unchecked(-(-610458122)) ^ 611824942), false, true);
+                if (this.oSQL.doesTableExist(StringDecoder.Decode(~-1181088091 ^ 1181783652)))
                 {
-                    string sql = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1367986671 - -1195638321) ^ -173057846);
+                    string sql = StringDecoder.Decode(unchecked(-1367986671 - -1195638321) ^ -173057846);
                     SQLiteDataReader reader = this.oSQL.SelectDataReader(sql);
                     // Each row overwrites the controls, so if several rows exist, the last one
                     // read wins.
@@ -149,7 +149,7 @@ namespace ASP.UserControls
                             this.dtpScheduleDate.Value = time;
                             this.dtpScheduleTime.Value = time;
                         }
-                        this.i32iYQnZBu.Text = this.GetScheduleDescription(scheduleType, scheduleDays, time) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 445499093);
+                        this.i32iYQnZBu.Text = this.GetScheduleDescription(scheduleType, scheduleDays, time) + StringDecoder.Decode(unchecked(-(-446253823)) ^ 445499093);
                     }
                     this.oSQL.oConnection.Close();
                     // A run-once schedule whose time has already passed cannot fire again. So the
@@ -173,7 +173,7 @@ namespace ASP.UserControls
                         }
                         catch (Exception exception)
                         {
-                            this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732396578), exception.Message));
+                            this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(~-1733767837 ^ 1732396578), exception.Message));
                         }
                     }
                 }
@@ -187,7 +187,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception2)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269749252), exception2.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(-2113917145 << 3 ^ 269749252), exception2.Message));
             }
         }
 
@@ -198,7 +198,7 @@ namespace ASP.UserControls
         /// </summary>
         private string GetScheduleDescription(int iScheduleType, int iScheduleDays, DateTime dtScheduleTime)
         {
-            string description = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327651506));
+            string description = cResourceManager.LoadString(StringDecoder.Decode(328398774 ^ 327651506));
             try
             {
                 TaskTriggerType triggerType;
@@ -206,13 +206,13 @@ namespace ASP.UserControls
                 switch (iScheduleType)
                 {
                     case 2:
-                        description = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1470400210 ^ 1471280054), cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1742265733 ^ -309494344 ^ 1975462587)), dtScheduleTime.ToShortTimeString());
+                        description = string.Format(StringDecoder.Decode(1470400210 ^ 1471280054), cResourceManager.LoadString(StringDecoder.Decode(-1742265733 ^ -309494344 ^ 1975462587)), dtScheduleTime.ToShortTimeString());
                         cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_DAILY;
                         break;
 
                     case 1:
                         string shortDatePattern = CultureInfo.CurrentCulture.DateTimeFormat.FullDateTimePattern;
-                        description = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-443967993 ^ -442703005), cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-438769567 - -989188028) ^ 551275913)), dtScheduleTime.ToString(shortDatePattern));
+                        description = string.Format(StringDecoder.Decode(-443967993 ^ -442703005), cResourceManager.LoadString(StringDecoder.Decode(unchecked(-438769567 - -989188028) ^ 551275913)), dtScheduleTime.ToString(shortDatePattern));
                         cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_RUNONCE;
                         break;
 
@@ -225,7 +225,7 @@ namespace ASP.UserControls
                         // covers the 7 day bits (at most 127).
                         trigger.DaysOfWeek = (DaysOfTheWeek)((short)iScheduleDays);
                         weekDaysString = this.GetWeekDaysString(trigger.DaysOfWeek);
-                        description = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(259822052 ^ 258597962), cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-370716931 ^ -1930687403 ^ 1696479076)), dtScheduleTime.ToShortTimeString(), weekDaysString);
+                        description = string.Format(StringDecoder.Decode(259822052 ^ 258597962), cResourceManager.LoadString(StringDecoder.Decode(-370716931 ^ -1930687403 ^ 1696479076)), dtScheduleTime.ToShortTimeString(), weekDaysString);
                         cGlobal.oRegistrySettings.ScheduleType = ScanEngine.Core.cEnums.SCHEDULE_OPTIONS.SCHEDULE_WEEKLY;
                         break;
                     }
@@ -244,12 +244,12 @@ namespace ASP.UserControls
                 cGlobal.oRegistrySettings.SaveScheduleSettings();
                 if (cGlobal.LHFq60wRAj.Count > 0)
                 {
-                    cGlobal.LHFq60wRAj.Contains(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-333013728 ^ -332251620));
+                    cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(-333013728 ^ -332251620));
                 }
             }
             catch (Exception exception)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-598337110 ^ -599561152), exception.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(-598337110 ^ -599561152), exception.Message));
             }
             return description;
         }
@@ -341,15 +341,15 @@ namespace ASP.UserControls
                 // "AllDays", so it is handled separately and all seven day names are listed.
                 if (oDaysofWeek == DaysOfTheWeek.AllDays)
                 {
-                    input = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1593695680), new object[]
+                    input = string.Format(StringDecoder.Decode(-1592306582 ^ -1593695680), new object[]
                     {
-                        cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(653430021 ^ 652733217)),
-                        cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(677268302 ^ 676015472)),
-                        cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2108662080 << 6 ^ -1811753384)),
-                        cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(350728350 >> 2 ^ 86805077)),
-                        cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(771561922 ^ 770211662)),
-                        cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1428534436 >> 4 ^ -88554989)),
-                        cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2016477902 ^ -547169534 ^ -1488535796))
+                        cResourceManager.LoadString(StringDecoder.Decode(653430021 ^ 652733217)),
+                        cResourceManager.LoadString(StringDecoder.Decode(677268302 ^ 676015472)),
+                        cResourceManager.LoadString(StringDecoder.Decode(-2108662080 << 6 ^ -1811753384)),
+                        cResourceManager.LoadString(StringDecoder.Decode(350728350 >> 2 ^ 86805077)),
+                        cResourceManager.LoadString(StringDecoder.Decode(771561922 ^ 770211662)),
+                        cResourceManager.LoadString(StringDecoder.Decode(-1428534436 >> 4 ^ -88554989)),
+                        cResourceManager.LoadString(StringDecoder.Decode(2016477902 ^ -547169534 ^ -1488535796))
                     });
                 }
                 else
@@ -366,13 +366,13 @@ namespace ASP.UserControls
                     // If nothing was collected, the raw ToString text is kept.
                     if (dayNames.finalDays.Count > 0)
                     {
-                        input = string.Join(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1906651211 + -890961319) ^ 1495966846), dayNames.finalDays.ToArray());
+                        input = string.Join(StringDecoder.Decode(unchecked(-1906651211 + -890961319) ^ 1495966846), dayNames.finalDays.ToArray());
                     }
                 }
             }
             catch (Exception ex)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1593695726), this, ex.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(-1592306582 ^ -1593695726), this, ex.Message));
             }
             return input;
         }
@@ -382,15 +382,15 @@ namespace ASP.UserControls
             bool result = false;
             try
             {
-                RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(815968476 << 4 ^ 171867006) + serviceName, true);
+                RegistryKey registryKey = Registry.LocalMachine.OpenSubKey(StringDecoder.Decode(815968476 << 4 ^ 171867006) + serviceName, true);
                 if (registryKey != null)
                 {
                     // For a Windows service, a registry Start value of 4 means the service is
                     // disabled. A disabled service cannot be started by ServiceController, so an
                     // external process is run first to change its start mode.
-                    if (Convert.ToInt32(registryKey.GetValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1572039277 ^ -1571167595))) == 4)
+                    if (Convert.ToInt32(registryKey.GetValue(StringDecoder.Decode(-1572039277 ^ -1571167595))) == 4)
                     {
-                        this.oUtils.ExecuteProcess(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1883532264 ^ -1884364020), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(1888403455)) ^ -1889257699) + serviceName + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732396466), false, true, true);
+                        this.oUtils.ExecuteProcess(StringDecoder.Decode(-1883532264 ^ -1884364020), StringDecoder.Decode(unchecked(-(1888403455)) ^ -1889257699) + serviceName + StringDecoder.Decode(~-1733767837 ^ 1732396466), false, true, true);
                     }
                     registryKey.Close();
                 }
@@ -405,7 +405,7 @@ namespace ASP.UserControls
             }
             catch (Exception ex)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-410084309 ^ -409212063), this, ex.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(-410084309 ^ -409212063), this, ex.Message));
             }
             return result;
         }
@@ -417,14 +417,14 @@ namespace ASP.UserControls
             // is created, so nothing is changed or saved.
             if (ScanEngine.Core.cTaskScheduler.GetSchedulerServiceStatus() != ServiceControllerStatus.Running)
             {
-                if (DialogResult.Yes == cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2096884639 ^ -2096012313)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information))
+                if (DialogResult.Yes == cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(StringDecoder.Decode(-2096884639 ^ -2096012313)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information))
                 {
                     // The 500 ms value is the most StartService waits for the Running state. A
                     // slower start counts as a failure here, even if the service reaches Running
                     // later.
-                    if (!this.StartService(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123703988), 500))
+                    if (!this.StartService(StringDecoder.Decode(25756063 ^ 1130769025 ^ 1123703988), 500))
                     {
-                        cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(852102032 << 6 ^ -1298689090)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
+                        cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(StringDecoder.Decode(852102032 << 6 ^ -1298689090)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
                         return;
                     }
                 }
@@ -525,7 +525,7 @@ namespace ASP.UserControls
                         bScheduleTaskExists = false;
                         this.Create_TaskScheduler_Object(nWeekCount, scheduleTime);
                         cGlobal.oRegistrySettings.PbScheduleTime = DateTime.MinValue;
-                        cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127386213 ^ -126006677)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                        cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(StringDecoder.Decode(-127386213 ^ -126006677)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                     }
                 }
                 else if (Get_UpdateTime(scheduleTime)) // make sure something has been configured
@@ -534,7 +534,7 @@ namespace ASP.UserControls
                     // and nothing is scheduled or saved.
                     if (nWeekCount.Equals(0) && oSettings.b_Weekly)
                     {
-                        cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1413628343 ^ -1415002536)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                        cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(StringDecoder.Decode(~1413628343 ^ -1415002536)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                         return;
                     }
                     if (bScheduleTaskExists)
@@ -554,14 +554,14 @@ namespace ASP.UserControls
                         if (objTaskScheduler.CreateSchedule(ref oSettings, ref oTaskDefinition))
                         {
                             var szAppName = cGlobal.xpRdkwecut();
-                            var szScanType = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123701560);
+                            var szScanType = StringDecoder.Decode(25756063 ^ 1130769025 ^ 1123701560);
                             if (rbScheduleCustomScan.Checked)
                             {
-                                szScanType = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1642608713 - -1159531346) ^ -484332741);
+                                szScanType = StringDecoder.Decode(unchecked(-1642608713 - -1159531346) ^ -484332741);
                             }
                             else if (rbScheduleQuickScan.Checked)
                             {
-                                szScanType = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(350728350 >> 2 ^ 86807577);
+                                szScanType = StringDecoder.Decode(350728350 >> 2 ^ 86807577);
                             }
                             // The action runs the application with a scan-type argument. Which
                             // argument is used depends on which scan-type radio button is checked,
@@ -583,13 +583,13 @@ namespace ASP.UserControls
                             // NextRunTime reflects what the scheduler actually computed.
                             var oTask = taskService.RootFolder.Tasks[szTaskName];
                             cGlobal.oRegistrySettings.PbScheduleTime = oTask.NextRunTime;
-                            cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311042806)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                            cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(StringDecoder.Decode(1311872188 ^ 1311042806)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                         }
                     }
                 }
                 else if (JqwitsfkXy.Checked)
                 {
-                    cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-936430171)) ^ 935703081)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
+                    cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(StringDecoder.Decode(unchecked(-(-936430171)) ^ 935703081)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
                     return;
                 }
                 cGlobal.oScanSettings.AutoScan = R2ULOUVNwu.Checked;
@@ -609,14 +609,14 @@ namespace ASP.UserControls
                 // schedule was just created or removed, its own message has already been shown.
                 if (!bScheduleTaskExists & bSaveSettingsStatus)
                 {
-                    cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1842335722)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                    cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(StringDecoder.Decode(2070861245 << 5 ^ 1842335722)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                 }
                 this.showScheduleTime();
                 return;
             }
             catch (Exception ex)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(845942179 >> 2 ^ 210664398), this, ex.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(845942179 >> 2 ^ 210664398), this, ex.Message));
                 return;
             }
             finally {

@@ -21,7 +21,7 @@ namespace ASP.UserControls
             // The scan needs the Task Scheduler service. If it is not running and cannot be
             // started within the 500 ms wait, the method returns without registering anything or
             // touching the saved settings.
-            if ((cTaskScheduler.GetSchedulerServiceStatus() != ServiceControllerStatus.Running) && !StartService(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1485153344 ^ -99951926 ^ 1566963360), 500))
+            if ((cTaskScheduler.GetSchedulerServiceStatus() != ServiceControllerStatus.Running) && !StartService(StringDecoder.Decode(-1485153344 ^ -99951926 ^ 1566963360), 500))
             {
                 return;
             }
@@ -53,31 +53,31 @@ namespace ASP.UserControls
                 // Maps today's day name to a single bit (1, 2, 4 … 0x40) for iWeekCount. If no
                 // name matches, tmpvalue stays 0 and the weekly task is not registered further
                 // down.
-                if (Convert.ToString(now.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-1560332194)) ^ 1561706318))
+                if (Convert.ToString(now.DayOfWeek) == StringDecoder.Decode(unchecked(-(-1560332194)) ^ 1561706318))
                 {
                     tmpvalue = 2;
                 }
-                else if (Convert.ToString(now.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-999323517 + -680788371) ^ -1680933364))
+                else if (Convert.ToString(now.DayOfWeek) == StringDecoder.Decode(unchecked(-999323517 + -680788371) ^ -1680933364))
                 {
                     tmpvalue = 4;
                 }
-                else if (Convert.ToString(now.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1678505463 ^ -1679723769))
+                else if (Convert.ToString(now.DayOfWeek) == StringDecoder.Decode(-1678505463 ^ -1679723769))
                 {
                     tmpvalue = 8;
                 }
-                else if (Convert.ToString(now.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(771561922 ^ 770203878))
+                else if (Convert.ToString(now.DayOfWeek) == StringDecoder.Decode(771561922 ^ 770203878))
                 {
                     tmpvalue = 0x10;
                 }
-                else if (Convert.ToString(now.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822195649))
+                else if (Convert.ToString(now.DayOfWeek) == StringDecoder.Decode(823446777 ^ 822195649))
                 {
                     tmpvalue = 0x20;
                 }
-                else if (Convert.ToString(now.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1057532355 ^ -1058918539))
+                else if (Convert.ToString(now.DayOfWeek) == StringDecoder.Decode(-1057532355 ^ -1058918539))
                 {
                     tmpvalue = 0x40;
                 }
-                else if (Convert.ToString(now.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(1888403455)) ^ -1889257123))
+                else if (Convert.ToString(now.DayOfWeek) == StringDecoder.Decode(unchecked(-(1888403455)) ^ -1889257123))
                 {
                     tmpvalue = 1;
                 }
@@ -110,7 +110,7 @@ namespace ASP.UserControls
                     if (scheduler.CreateSchedule(ref settings, ref definition))
                     {
                         string path = cGlobal.GetAppExeName();
-                        string arguments = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 445395649);
+                        string arguments = StringDecoder.Decode(unchecked(-(-446253823)) ^ 445395649);
                         definition.Actions.Add(new ExecAction(path, arguments, null));
                         string unicodeString = taskName;
                         // The UTF-16 encode/decode round trip gives back the same string, so str5
@@ -146,7 +146,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(653430021 ^ 652735593), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(653430021 ^ 652735593), this, exception.Message));
             }
             finally
             {
@@ -164,41 +164,41 @@ namespace ASP.UserControls
             try
             {
                 // The connection must be open before the table checks and writes below.
-                this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-333013728 ^ -332140028), false, true);
+                this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), StringDecoder.Decode(-333013728 ^ -332140028), false, true);
                 int number = 3;
                 // At most one of these seven flags is 1, the one for the weekday of oSchTime. If
                 // no name matches, all stay 0.
-                int monday = Convert.ToString(oSchTime.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-438769567 - -989188028) ^ 551272689) ? 1 : 0;
-                int tuesday = Convert.ToString(oSchTime.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(500094941 ^ 500936481) ? 1 : 0;
-                int wednesday = Convert.ToString(oSchTime.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1568416047 ^ -1567184929) ? 1 : 0;
-                int thursday = Convert.ToString(oSchTime.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(771561922 ^ 770203878) ? 1 : 0;
-                int friday = Convert.ToString(oSchTime.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-977893054 ^ 979111813) ? 1 : 0;
-                int saturday = Convert.ToString(oSchTime.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(738548383 ^ 739255255) ? 1 : 0;
-                int sunday = Convert.ToString(oSchTime.DayOfWeek) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(500094941 ^ 500936321) ? 1 : 0;
+                int monday = Convert.ToString(oSchTime.DayOfWeek) == StringDecoder.Decode(unchecked(-438769567 - -989188028) ^ 551272689) ? 1 : 0;
+                int tuesday = Convert.ToString(oSchTime.DayOfWeek) == StringDecoder.Decode(500094941 ^ 500936481) ? 1 : 0;
+                int wednesday = Convert.ToString(oSchTime.DayOfWeek) == StringDecoder.Decode(-1568416047 ^ -1567184929) ? 1 : 0;
+                int thursday = Convert.ToString(oSchTime.DayOfWeek) == StringDecoder.Decode(771561922 ^ 770203878) ? 1 : 0;
+                int friday = Convert.ToString(oSchTime.DayOfWeek) == StringDecoder.Decode(~-977893054 ^ 979111813) ? 1 : 0;
+                int saturday = Convert.ToString(oSchTime.DayOfWeek) == StringDecoder.Decode(738548383 ^ 739255255) ? 1 : 0;
+                int sunday = Convert.ToString(oSchTime.DayOfWeek) == StringDecoder.Decode(500094941 ^ 500936321) ? 1 : 0;
                 int status = 2;
                 // The statement runs only when the table is missing, so the second check below can
                 // then find it.
-                if (!this.oSQL.doesTableExist(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1765146112)))
+                if (!this.oSQL.doesTableExist(StringDecoder.Decode(-1763742402 ^ -1765146112)))
                 {
-                    string sqlQuery = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2103547359 ^ 2104818311);
+                    string sqlQuery = StringDecoder.Decode(2103547359 ^ 2104818311);
                     this.oSQL.deleteData(sqlQuery);
                 }
-                if (this.oSQL.doesTableExist(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1383952478 >> 5 ^ -42370237)))
+                if (this.oSQL.doesTableExist(StringDecoder.Decode(-1383952478 >> 5 ^ -42370237)))
                 {
                     // The old rows are cleared before the new one is written, so the table holds a
                     // single schedule.
-                    this.oSQL.deleteData(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815702022));
+                    this.oSQL.deleteData(StringDecoder.Decode(1814829144 ^ 1815702022));
                     if (number != 0)
                     {
                         // The row is built by string concatenation of integers and the formatted
                         // time. Reordering the pieces changes which column gets which value.
-                        this.oSQL.deleteData((h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815702216) + number + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 706426215) + monday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1592303970) + tuesday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1181498797 ^ -1181497177) + wednesday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(671882308 ^ 671880880) + thursday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-(1558793891) ^ -1558791255) + friday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1057532355 ^ -1057530679) + saturday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-(1503152969) ^ -1503150525) + sunday + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1763743798) + taskDayCount + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1160610222 + 343204730 ^ -817403080) + status + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1678505463 ^ -1679722063) + oSchTime.ToString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(500094941 ^ 500933661)) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1397735473 + -1405578337 ^ -6479830)));
+                        this.oSQL.deleteData((StringDecoder.Decode(1814829144 ^ 1815702216) + number + StringDecoder.Decode(1412857638 >> 1 ^ 706426215) + monday + StringDecoder.Decode(-1592306582 ^ -1592303970) + tuesday + StringDecoder.Decode(-1181498797 ^ -1181497177) + wednesday + StringDecoder.Decode(671882308 ^ 671880880) + thursday + StringDecoder.Decode(-(1558793891) ^ -1558791255) + friday + StringDecoder.Decode(-1057532355 ^ -1057530679) + saturday + StringDecoder.Decode(-(1503152969) ^ -1503150525) + sunday + StringDecoder.Decode(-1763742402 ^ -1763743798) + taskDayCount + StringDecoder.Decode(-1160610222 + 343204730 ^ -817403080) + status + StringDecoder.Decode(-1678505463 ^ -1679722063) + oSchTime.ToString(StringDecoder.Decode(500094941 ^ 500933661)) + StringDecoder.Decode(1397735473 + -1405578337 ^ -6479830)));
                     }
                 }
             }
             catch (Exception ex)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1485153344 ^ -99951926 ^ 1566962952), ex.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(-1485153344 ^ -99951926 ^ 1566962952), ex.Message));
             }
         }
 
@@ -210,11 +210,11 @@ namespace ASP.UserControls
             switch (trigger.TriggerType)
             {
                 case TaskTriggerType.Daily:
-                    str = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2103547359 ^ 2104814693), ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1906651211 + -890961319) ^ 1495967606)), trigger.StartBoundary.ToShortTimeString());
+                    str = string.Format(StringDecoder.Decode(2103547359 ^ 2104814693), ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(unchecked(-1906651211 + -890961319) ^ 1495967606)), trigger.StartBoundary.ToShortTimeString());
                     break;
 
                 case TaskTriggerType.Time:
-                    str = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(898870951 - 260848809) ^ 638715972), ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(132520241 ^ 133393573)), trigger.StartBoundary.ToString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1666077320 ^ -1666919256)));
+                    str = string.Format(StringDecoder.Decode(unchecked(898870951 - 260848809) ^ 638715972), ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(132520241 ^ 133393573)), trigger.StartBoundary.ToString(StringDecoder.Decode(-1666077320 ^ -1666919256)));
                     break;
 
                 case TaskTriggerType.Weekly:
@@ -222,7 +222,7 @@ namespace ASP.UserControls
                     string str3 = string.Empty;
                     // DaysOfWeek is a flags enum, so several days print as a comma-separated list.
                     str3 = ((WeeklyTrigger) td.Triggers[0]).DaysOfWeek.ToString();
-                    str = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-922477473 >> 1 ^ -459835499), ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123704530)), trigger.StartBoundary.ToShortTimeString(), str3);
+                    str = string.Format(StringDecoder.Decode(-922477473 >> 1 ^ -459835499), ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(25756063 ^ 1130769025 ^ 1123704530)), trigger.StartBoundary.ToShortTimeString(), str3);
                     break;
                 }
             }
@@ -235,8 +235,8 @@ namespace ASP.UserControls
             bool flag = true;
             // Both times go through the same format and parse round trip, so they are compared at
             // the same precision.
-            DateTime time = Convert.ToDateTime(DateTime.Now.ToString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(771501344 - -1042954463) ^ 1815289845)));
-            dtSelValue = Convert.ToDateTime(dtSelValue.ToString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(350728350 >> 2 ^ 86808109)));
+            DateTime time = Convert.ToDateTime(DateTime.Now.ToString(StringDecoder.Decode(unchecked(771501344 - -1042954463) ^ 1815289845)));
+            dtSelValue = Convert.ToDateTime(dtSelValue.ToString(StringDecoder.Decode(350728350 >> 2 ^ 86808109)));
             // True only when the selected time is strictly later than now. An equal time counts as
             // not later.
             flag = DateTime.Compare(dtSelValue, time) > 0;
@@ -261,8 +261,8 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 705581473), this, exception.Message));
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080692808), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(1412857638 >> 1 ^ 705581473), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(1082092156 ^ 1080692808), this, exception.Message));
             }
             finally
             {
@@ -350,8 +350,8 @@ namespace ASP.UserControls
                 // Clearing first keeps the two entries from duplicating when settings are
                 // reloaded.
                 this.FXiix7YCSh.Items.Clear();
-                this.FXiix7YCSh.Items.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1232852422 - -1425936398 ^ 194461896)).Replace(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-502446338 - 1737064397) ^ 2056762341), ScanEngine.cGlobal.GetProductNameFromDesc()));
-                this.FXiix7YCSh.Items.Add(ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732397118)).Replace(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-922477473 >> 1 ^ -459900165), ScanEngine.cGlobal.GetProductNameFromDesc()));
+                this.FXiix7YCSh.Items.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1232852422 - -1425936398 ^ 194461896)).Replace(StringDecoder.Decode(unchecked(-502446338 - 1737064397) ^ 2056762341), ScanEngine.cGlobal.GetProductNameFromDesc()));
+                this.FXiix7YCSh.Items.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(~-1733767837 ^ 1732397118)).Replace(StringDecoder.Decode(-922477473 >> 1 ^ -459900165), ScanEngine.cGlobal.GetProductNameFromDesc()));
                 // Index 1 is the default. ValidateGeneralSettings turns the index into ExitOnClose
                 // (0 is false, 1 is true).
                 this.FXiix7YCSh.SelectedIndex = 1;
@@ -359,14 +359,14 @@ namespace ASP.UserControls
                 if (this.cmbLanguages.DataSource == null)
                 {
                     this.cmbLanguages.DataSource = cGlobal.oScanSettings.LanguageDetails;
-                    this.cmbLanguages.DisplayMember = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(171726644 ^ 170470896);
-                    this.cmbLanguages.ValueMember = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1096277310 ^ -1094887396);
+                    this.cmbLanguages.DisplayMember = StringDecoder.Decode(171726644 ^ 170470896);
+                    this.cmbLanguages.ValueMember = StringDecoder.Decode(-1096277310 ^ -1094887396);
                 }
                 this.cmbLanguages.SelectedItem = cGlobal.oScanSettings.CurrentLangSettings;
             }
             catch (Exception exception)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1597011679 ^ -1596263457), this.Name, exception.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(-1597011679 ^ -1596263457), this.Name, exception.Message));
             }
         }
 
@@ -388,7 +388,7 @@ namespace ASP.UserControls
                     // logged below.
                     cGlobal.oScanSettings.CurrentLangSettings = cGlobal.oScanSettings.LanguageDetails.Where(lang => ((int)lang.LangIdentifier == cGlobal.oScanSettings.LanguagePref)).First();
                     cGlobal.oScanSettings.LanguageCode = cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToLower();
-                    DialogResult result = cMessageBox.Show(this.oFrmMain, ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1517749292 ^ -1516486762)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question);
+                    DialogResult result = cMessageBox.Show(this.oFrmMain, ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1517749292 ^ -1516486762)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Question);
                     if (result == DialogResult.Yes)
                     {
                         // Error reporting and the settings are saved before the restart, because
@@ -399,7 +399,7 @@ namespace ASP.UserControls
                         cGlobal.bExitOnClose = true;
                         cGlobal.blnScanInProgress = false;
                         cGlobal.cVendorErrors.Clear();
-                        cGlobal.SetValueInRegistry(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-610458122)) ^ 611720824), 1, RegistryValueKind.DWord);
+                        cGlobal.SetValueInRegistry(StringDecoder.Decode(unchecked(-(-610458122)) ^ 611720824), 1, RegistryValueKind.DWord);
                         // Restart starts a new instance. Exit then ends this one at once, so no
                         // code after this line runs.
                         Application.Restart();
@@ -413,13 +413,13 @@ namespace ASP.UserControls
                     cGlobal.blnErrorReporting = this.M0xL4rvfwM.Checked;
                     if (cGlobal.oScanSettings.SaveGeneralSettings())
                     {
-                        cMessageBox.Show(this.oFrmMain, ScanEngine.Core.cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547625002)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
+                        cMessageBox.Show(this.oFrmMain, ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-519730429 << 5 ^ 547625002)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Information);
                     }
                 }
             }
             catch (Exception exception)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1678354426 ^ 1679613106), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(1678354426 ^ 1679613106), this, exception.Message));
             }
         }
 
@@ -447,7 +447,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(344880603 ^ 345706053), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(344880603 ^ 345706053), this, exception.Message));
             }
         }
 
@@ -503,7 +503,7 @@ namespace ASP.UserControls
             }
             catch (Exception exception)
             {
-                this.oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1151103840 >> 2 ^ -288515888), this, exception.Message));
+                this.oUtils.WriteToFile(string.Format(StringDecoder.Decode(-1151103840 >> 2 ^ -288515888), this, exception.Message));
             }
         }
     }

@@ -268,7 +268,7 @@ namespace ScanEngine.Core
                 }
                 catch (Exception oEx)
                 {
-                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1568416047 ^ -1567347745) + oEx.StackTrace + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1517749292 ^ -1516302692) + oEx.Message);
+                    oUtil.WriteToFile(StringDecoder.Decode(-1568416047 ^ -1567347745) + oEx.StackTrace + StringDecoder.Decode(-1517749292 ^ -1516302692) + oEx.Message);
                     InitializeFileSystemScan_Win7SP1Lower();
                 }
 
@@ -336,7 +336,7 @@ namespace ScanEngine.Core
                 oRegistrySettingsScanner.ScanRegistry();
             }
             catch (Exception oEx)
-            { oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-977893054 ^ 979272493) + oEx.Message); }
+            { oUtil.WriteToFile(StringDecoder.Decode(~-977893054 ^ 979272493) + oEx.Message); }
             return true;
         }
 

@@ -84,16 +84,16 @@ namespace ScanEngine.Core
                             // spyware name, so a matching rule needs at least one tag or the
                             // indexing here throws and the outer catch logs it.
                             oFoundInfo.DisplayValue = oFoundItemsInfo.PackedType == cEnums.ePackedType.CompressedZip ? sFileNameInArchive : lstRuleMatched[0].RuleName;
-                            oFoundInfo.SpywareName = lstRuleMatched[0].RuleTag[0] + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080519520);
+                            oFoundInfo.SpywareName = lstRuleMatched[0].RuleTag[0] + StringDecoder.Decode(1082092156 ^ 1080519520);
                             oFoundInfo.FoundType = cEnums.eDbType.YARARuleSet;
                             // The MD5 is always taken from sFilePath, the file on disk, even when
                             // the displayed path is the archive path.
                             oFoundInfo.Value_4 = oUtil.getMD5(sFilePath);
                             // The extra YARA log line is written only when a global setting read
                             // through GetUserAppdataRegistryValue equals an expected value.
-                            if (Convert.ToString(cGlobal.GetUserAppdataRegistryValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1713395304 ^ 128666477 ^ -1637030957), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210402921))) == h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-394994952 + 234105553) ^ -160887165))
+                            if (Convert.ToString(cGlobal.GetUserAppdataRegistryValue(StringDecoder.Decode(-1713395304 ^ 128666477 ^ -1637030957), StringDecoder.Decode(1211126853 ^ 1210402921))) == StringDecoder.Decode(unchecked(-394994952 + 234105553) ^ -160887165))
                             {
-                                oUtil.WriteToYARAFile(String.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(72364606 ^ 71840524)
+                                oUtil.WriteToYARAFile(String.Format(StringDecoder.Decode(72364606 ^ 71840524)
                                     , sFilePath, lstRuleMatched[0].RuleTag[0], lstRuleMatched[0].RuleName));
                             }
                             //Force GC
@@ -103,11 +103,11 @@ namespace ScanEngine.Core
                 }
                 catch (AccessViolationException exAv)
                 {
-                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1678354426 ^ 1678878250) + exAv.Message);
+                    oUtil.WriteToFile(StringDecoder.Decode(1678354426 ^ 1678878250) + exAv.Message);
                 }
                 catch (Exception Ex)
                 {
-                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~2107790039 ^ -2109362310) + Ex.Message);
+                    oUtil.WriteToFile(StringDecoder.Decode(~2107790039 ^ -2109362310) + Ex.Message);
                 }
                 finally
                 {
@@ -123,7 +123,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-862367083)) ^ 863940597) + Ex.Message);
+                oUtil.WriteToFile(StringDecoder.Decode(unchecked(-(-862367083)) ^ 863940597) + Ex.Message);
             }
             // Returns false on any exception, including an access violation from the native
             // scanner, so a failing file is treated as clean.
@@ -188,7 +188,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Exx)
             {
-                oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1085409886 ^ 1084885128) + Exx.Message);
+                oUtil.WriteToFile(StringDecoder.Decode(1085409886 ^ 1084885128) + Exx.Message);
             }
             // False is returned for a null or empty path and when neither list is set, so such
             // paths are never YARA-scanned.
@@ -234,11 +234,11 @@ namespace ScanEngine.Core
                 }
                 catch (UnauthorizedAccessException uaEx)
                 {
-                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1742265733 ^ -309494344 ^ 1974623425) + uaEx.Message);
+                    oUtil.WriteToFile(StringDecoder.Decode(-1742265733 ^ -309494344 ^ 1974623425) + uaEx.Message);
                 }
                 catch (Exception Ex)
                 {
-                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127386213 ^ -126861573) + Ex.Message);
+                    oUtil.WriteToFile(StringDecoder.Decode(-127386213 ^ -126861573) + Ex.Message);
                 }
 
                 #endregion File Scanning
@@ -309,13 +309,13 @@ namespace ScanEngine.Core
                         }
                         catch (Exception Ex)
                         {
-                            oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(771561922 ^ 769989196) + Ex.Message);
+                            oUtil.WriteToFile(StringDecoder.Decode(771561922 ^ 769989196) + Ex.Message);
                         }
                     }
                 }
                 catch (Exception Ex)
                 {
-                    oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-999323517 + -680788371) ^ -1681685170) + Ex.Message);
+                    oUtil.WriteToFile(StringDecoder.Decode(unchecked(-999323517 + -680788371) ^ -1681685170) + Ex.Message);
                 }
 
                 #endregion Directory Scanning
@@ -330,7 +330,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1019600526 ^ 1021173088) + Ex.Message);
+                oUtil.WriteToFile(StringDecoder.Decode(1019600526 ^ 1021173088) + Ex.Message);
             }
         }
 
@@ -416,7 +416,7 @@ namespace ScanEngine.Core
 
                 // Only one extension is sent to the RAR extractor; every other archive type goes
                 // to the Xceed path below.
-                if (sFilePath.ToLower().EndsWith(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1597011679 ^ -1596486337)))
+                if (sFilePath.ToLower().EndsWith(StringDecoder.Decode(-1597011679 ^ -1596486337)))
                 {
                     // A progress handler is added on each call and never removed, so each later
                     // archive adds another subscription and progress is raised once per archive
@@ -455,7 +455,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(473491038 ^ 471917172), sFilePath, Ex.Message));
+                oUtil.WriteToFile(string.Format(StringDecoder.Decode(473491038 ^ 471917172), sFilePath, Ex.Message));
             }
         }
 
@@ -557,7 +557,7 @@ namespace ScanEngine.Core
                     }
                     catch (Exception Ex)
                     {
-                        oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1841476558), this, Ex.Message, FileName));
+                        oUtil.WriteToFile(string.Format(StringDecoder.Decode(2070861245 << 5 ^ 1841476558), this, Ex.Message, FileName));
                     }
                 }
                 #endregion ScanSpywareDefinedFolders
@@ -588,7 +588,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1075217163 ^ -1074694111) + Ex.Message);
+                oUtil.WriteToFile(StringDecoder.Decode(-1075217163 ^ -1074694111) + Ex.Message);
             }
         }
 
@@ -659,7 +659,7 @@ namespace ScanEngine.Core
                             {
                                 // The decoded tokens are swapped in the entry before it is shown,
                                 // so the label shows a readable path, not the raw database form.
-                                string sItemText = sItem.Replace(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1978992786), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(298707783 >> 3 ^ 37333964)).Replace(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1422572412 ^ 1422568928), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2096884639 ^ -2096889147));
+                                string sItemText = sItem.Replace(StringDecoder.Decode(-1977774132 ^ -1978992786), StringDecoder.Decode(298707783 >> 3 ^ 37333964)).Replace(StringDecoder.Decode(1422572412 ^ 1422568928), StringDecoder.Decode(-2096884639 ^ -2096889147));
                                 this.ExposeDelegateProperties(sItemText, false, sItemText, cEnums.eScanArea.Registry, 0);
                                 sItemText = null;
                             }
@@ -681,14 +681,14 @@ namespace ScanEngine.Core
                     }
                     catch (Exception Ex)
                     {
-                        oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(473491038 ^ 471917418) + Ex.Message);
+                        oUtil.WriteToFile(StringDecoder.Decode(473491038 ^ 471917418) + Ex.Message);
                     }
                 }
                 return;
             }
             catch (Exception Ex)
             {
-                oUtil.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 455472855) + Ex.Message);
+                oUtil.WriteToFile(StringDecoder.Decode(1612969023 ^ 2065565512 ^ 455472855) + Ex.Message);
                 return;
             }
             finally
@@ -728,7 +728,7 @@ namespace ScanEngine.Core
             { //Separate Keyname and Values to find the registry in the system
                 // Entries are lower-cased before splitting, so value names and data from the
                 // database are compared in lower case.
-                npath = Regex.Split(sRegPath.ToLower(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-977893054 ^ 979242537));
+                npath = Regex.Split(sRegPath.ToLower(), StringDecoder.Decode(~-977893054 ^ 979242537));
 
                 // Checking the condition, If its Value or key or valuedata
                 #region Registry Value/Key/Valuedata
@@ -751,7 +751,7 @@ namespace ScanEngine.Core
                     strHive = npath[0];
                     szActualParentHiveStr = npath[1];
                 }
-                else if (npath.Length == 6 && sRegPath.EndsWith(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1841476000)))
+                else if (npath.Length == 6 && sRegPath.EndsWith(StringDecoder.Decode(2070861245 << 5 ^ 1841476000)))
                 {
                     bRegistryValueCheck = true;
                     strHive = npath[0];
@@ -784,7 +784,7 @@ namespace ScanEngine.Core
                 }
                 catch (Exception exKey)
                 {
-                    oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1824521507 << 2 ^ 1293421944), exKey.Message));
+                    oUtil.WriteToFile(string.Format(StringDecoder.Decode(-1824521507 << 2 ^ 1293421944), exKey.Message));
                 }
 
                 //Key Exist in the regdsitry ..... to check for the deletion of Valuelist and Value data
@@ -911,7 +911,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1979348552), Ex.Message));
+                oUtil.WriteToFile(string.Format(StringDecoder.Decode(-1977774132 ^ -1979348552), Ex.Message));
             }
             finally
             {
@@ -963,7 +963,7 @@ namespace ScanEngine.Core
             { //Separate Keyname and Values to find the registry in the system
                 // Entries are lower-cased before splitting, so value names and data from the
                 // database are compared in lower case.
-                npath = Regex.Split(sRegPath.ToLower(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(1426240080 + 1260482447) ^ -1607247541));
+                npath = Regex.Split(sRegPath.ToLower(), StringDecoder.Decode(unchecked(1426240080 + 1260482447) ^ -1607247541));
 
                 #region Registry Value/Key/Valuedata
 
@@ -985,7 +985,7 @@ namespace ScanEngine.Core
                     strHive = npath[0];
                     szActualParentHiveStr = npath[1];
                 }
-                else if (npath.Length == 6 && sRegPath.EndsWith(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547972704)))
+                else if (npath.Length == 6 && sRegPath.EndsWith(StringDecoder.Decode(-519730429 << 5 ^ 547972704)))
                 {
                     bRegistryValueCheck = true;
                     strHive = npath[0];
@@ -1025,7 +1025,7 @@ namespace ScanEngine.Core
                 }
                 catch (Exception exKey)
                 {
-                    oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1181088091 ^ 1182662486), exKey.Message));
+                    oUtil.WriteToFile(string.Format(StringDecoder.Decode(~-1181088091 ^ 1182662486), exKey.Message));
                 }
                 #endregion Get IntPtr value for key. intSubKeyWO == 0 if key does not exist.
 
@@ -1149,7 +1149,7 @@ namespace ScanEngine.Core
             }
             catch (Exception Ex)
             {
-                oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1763742402 ^ -1765315766), Ex.Message));
+                oUtil.WriteToFile(string.Format(StringDecoder.Decode(-1763742402 ^ -1765315766), Ex.Message));
             }
             finally
             {

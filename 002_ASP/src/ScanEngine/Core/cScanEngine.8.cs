@@ -16,7 +16,7 @@ namespace ScanEngine.Core
 	{
 		public void SetPermission()
 		{
-			string name = Environment.UserDomainName + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1080047736 ^ -1080045268) + Environment.UserName;
+			string name = Environment.UserDomainName + StringDecoder.Decode(-1080047736 ^ -1080045268) + Environment.UserName;
 			RegistrySecurity registrySecurity = new RegistrySecurity();
 			RegistryAccessRule rule = new RegistryAccessRule(name, RegistryRights.FullControl, InheritanceFlags.ContainerInherit, PropagationFlags.None, AccessControlType.Allow);
 			registrySecurity.AddAccessRule(rule);
@@ -46,8 +46,8 @@ namespace ScanEngine.Core
 					// The full key name is split at the first separator into Value_1 and Value_2,
 					// with the separator itself dropped. A name with no separator makes Substring
 					// throw; that is caught and logged, and the rest of this key is abandoned.
-					cFoundItems.Value_1 = text2.Substring(0, text2.IndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-394994952 + 234105553) ^ -160885907)));
-					cFoundItems.Value_2 = text2.Substring(text2.IndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311867416)) + 1);
+					cFoundItems.Value_1 = text2.Substring(0, text2.IndexOf(StringDecoder.Decode(unchecked(-394994952 + 234105553) ^ -160885907)));
+					cFoundItems.Value_2 = text2.Substring(text2.IndexOf(StringDecoder.Decode(1311872188 ^ 1311867416)) + 1);
 					cFoundItems.Value_3 = string.Empty;
 					cFoundItems.IsParentId = false;
 					cFoundItems.ThreatLevel = oBaseFoundItem.ThreatLevel;
@@ -81,7 +81,7 @@ namespace ScanEngine.Core
 			}
 			catch (Exception ex)
 			{
-				oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 444681239), FullKey, ex.Message));
+				oUtil.WriteToFile(string.Format(StringDecoder.Decode(unchecked(-(-446253823)) ^ 444681239), FullKey, ex.Message));
 			}
 			finally
 			{
@@ -117,8 +117,8 @@ namespace ScanEngine.Core
 						cFoundItems cFoundItems = new cFoundItems();
 						cFoundItems.FoundType = cEnums.eDbType.Registry;
 						cFoundItems.FoundArea = cEnums.eScanArea.Registry;
-						cFoundItems.Value_1 = text2.Substring(0, text2.IndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(500094941 ^ 500089209)));
-						cFoundItems.Value_2 = text2.Substring(text2.IndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(771501344 - -1042954463) ^ 1814459227)) + 1);
+						cFoundItems.Value_1 = text2.Substring(0, text2.IndexOf(StringDecoder.Decode(500094941 ^ 500089209)));
+						cFoundItems.Value_2 = text2.Substring(text2.IndexOf(StringDecoder.Decode(unchecked(771501344 - -1042954463) ^ 1814459227)) + 1);
 						cFoundItems.Value_3 = text.ToLower();
 						cFoundItems.IsParentId = false;
 						cFoundItems.ThreatLevel = oBaseFoundItem.ThreatLevel;
@@ -147,7 +147,7 @@ namespace ScanEngine.Core
 			}
 			catch (Exception ex)
 			{
-				oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(33758317 ^ -1555286518 ^ -1588122329), FullKey, ex.Message));
+				oUtil.WriteToFile(string.Format(StringDecoder.Decode(33758317 ^ -1555286518 ^ -1588122329), FullKey, ex.Message));
 			}
 		}
 
@@ -181,7 +181,7 @@ namespace ScanEngine.Core
 					// For archive entries the shown name is the container path joined with the
 					// entry's last path segment. Value_1 later stores the container path, so an
 					// action on the hit targets the archive, not the extracted file.
-					arg = ZipFilePath + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080520158) + FilePath.Substring(FilePath.LastIndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-862367083)) ^ 862370767)) + 1) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(771561922 ^ 771560070);
+					arg = ZipFilePath + StringDecoder.Decode(1082092156 ^ 1080520158) + FilePath.Substring(FilePath.LastIndexOf(StringDecoder.Decode(unchecked(-(-862367083)) ^ 862370767)) + 1) + StringDecoder.Decode(771561922 ^ 771560070);
 					oFoundItem.PackedType = cEnums.ePackedType.CompressedZip;
 				}
 				if (lsIgnoreFileList.BinarySearch(FilePath) > -1)
@@ -223,7 +223,7 @@ namespace ScanEngine.Core
 								oFoundItem.Value_2 = cScanFile.Md5Signature.ToString();
 								oFoundItem.Value_3 = cScanFile.Signature.ToString();
 								oFoundItem.Value_4 = oUtil.getMD5(FilePath);
-								oFoundItem.Value_5 = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2108662080 << 6 ^ -1811716060), cScanFile.PublicKey.ToString(), cScanFile.DigSignSubject);
+								oFoundItem.Value_5 = string.Format(StringDecoder.Decode(-2108662080 << 6 ^ -1811716060), cScanFile.PublicKey.ToString(), cScanFile.DigSignSubject);
 								oFoundItem.DisplayValue = arg;
 								oFoundItem.FoundType = cEnums.eDbType.Md5;
 								DatabaseType = cEnums.eDbType.Md5;
@@ -263,7 +263,7 @@ namespace ScanEngine.Core
 								oFoundItem.DisplayValue = arg;
 								oFoundItem.FoundType = cEnums.eDbType.FileSignature;
 								oFoundItem.Value_4 = oUtil.getMD5(FilePath);
-								oFoundItem.Value_5 = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1413628343 ^ -1414961556), cScanFile.PublicKey.ToString(), cScanFile.DigSignSubject);
+								oFoundItem.Value_5 = string.Format(StringDecoder.Decode(~1413628343 ^ -1414961556), cScanFile.PublicKey.ToString(), cScanFile.DigSignSubject);
 								DatabaseType = cEnums.eDbType.FileSignature;
 								if (oFoundItem.PackedType != cEnums.ePackedType.CompressedZip)
 								{
@@ -317,7 +317,7 @@ namespace ScanEngine.Core
 								oFoundItem.Value_2 = cScanFile.Md5Signature.ToString();
 								oFoundItem.Value_3 = cScanFile.Signature.ToString();
 								oFoundItem.Value_4 = oUtil.getMD5(FilePath);
-								oFoundItem.Value_5 = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(898870951 - 260848809) ^ 638822874), cScanFile.PublicKey.ToString(), cScanFile.DigSignSubject);
+								oFoundItem.Value_5 = string.Format(StringDecoder.Decode(unchecked(898870951 - 260848809) ^ 638822874), cScanFile.PublicKey.ToString(), cScanFile.DigSignSubject);
 								oFoundItem.DisplayValue = arg;
 								oFoundItem.FoundType = cEnums.eDbType.FilePaths;
 								DatabaseType = cEnums.eDbType.FilePaths;
@@ -368,13 +368,13 @@ namespace ScanEngine.Core
 				}
 				catch (Exception ex)
 				{
-					oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(852102032 << 6 ^ -1298471990), this, ex.Message));
+					oUtil.WriteToFile(string.Format(StringDecoder.Decode(852102032 << 6 ^ -1298471990), this, ex.Message));
 					return false;
 				}
 			}
 			catch (Exception ex2)
 			{
-				oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(171726644 ^ 170155780), this, ex2.Message));
+				oUtil.WriteToFile(string.Format(StringDecoder.Decode(171726644 ^ 170155780), this, ex2.Message));
 				return false;
 			}
 			return false;
@@ -404,7 +404,7 @@ namespace ScanEngine.Core
 					{
 						return false;
 					}
-					arg = ZipFilePath + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1105514019 ^ -1107085697) + FilePath.Substring(FilePath.LastIndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(852102032 << 6 ^ -1300041052)) + 1) + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1145465081 ^ -1145463741);
+					arg = ZipFilePath + StringDecoder.Decode(-1105514019 ^ -1107085697) + FilePath.Substring(FilePath.LastIndexOf(StringDecoder.Decode(852102032 << 6 ^ -1300041052)) + 1) + StringDecoder.Decode(-1145465081 ^ -1145463741);
 					oFoundItem.PackedType = cEnums.ePackedType.CompressedZip;
 				}
 				if (lsIgnoreFileList.BinarySearch(FilePath) > -1)
@@ -513,7 +513,7 @@ namespace ScanEngine.Core
 			}
 			catch (Exception ex)
 			{
-				oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127240286 ^ -1337050385 ^ 1211909595), this, ex.Message));
+				oUtil.WriteToFile(string.Format(StringDecoder.Decode(-127240286 ^ -1337050385 ^ 1211909595), this, ex.Message));
 				return false;
 			}
 			return false;
@@ -550,7 +550,7 @@ namespace ScanEngine.Core
 				if (oShowScanProgressEvent != null)
 				{
 					pArgs.PrintOnNewLine = true;
-					pArgs.CustomMessage = cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(203255504 ^ 251365870 ^ 49432682));
+					pArgs.CustomMessage = cResourceManager.LoadString(StringDecoder.Decode(203255504 ^ 251365870 ^ 49432682));
 					oShowScanProgressEvent(pArgs);
 				}
 				// Each database's stored results are loaded into its own array before any merge.
@@ -565,7 +565,7 @@ namespace ScanEngine.Core
 				oLoadDatabase.LoadResultSetArray(ref oRegistryFoundItems, cEnums.eDbType.Registry);
 				if (oInitializeScanResultEvent != null)
 				{
-					string arg = string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(132520241 ^ 134091263), DateTime.Now);
+					string arg = string.Format(StringDecoder.Decode(132520241 ^ 134091263), DateTime.Now);
 					oInitializeScanResultEvent(arg);
 				}
 				// All databases merge into the single dictionary oFinalResultList, keyed by threat,
@@ -598,12 +598,12 @@ namespace ScanEngine.Core
 				GC.Collect();
 				if (oScanResultLoadCompleteEvent != null)
 				{
-					oScanResultLoadCompleteEvent.Invoke(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-502446338 - 1737064397) ^ 2057031399), iTotalItemsFound, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()));
+					oScanResultLoadCompleteEvent.Invoke(string.Format(StringDecoder.Decode(unchecked(-502446338 - 1737064397) ^ 2057031399), iTotalItemsFound, DateTime.Now.ToLongDateString(), DateTime.Now.ToLongTimeString()));
 				}
 			}
 			catch (Exception ex)
 			{
-				oUtil.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(845942179 >> 2 ^ 209914248), ex.Message));
+				oUtil.WriteToFile(string.Format(StringDecoder.Decode(845942179 >> 2 ^ 209914248), ex.Message));
 			}
 		}
 	}

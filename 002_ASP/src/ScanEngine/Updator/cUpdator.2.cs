@@ -15,7 +15,7 @@ namespace ScanEngine.Updator
 			{
 				if (UpdateInitalizedEvent != null & bRaiseEvents)
 				{
-					UpdateInitalizedEvent(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1409457621 << 6 ^ 11644950)), true);
+					UpdateInitalizedEvent(cResourceManager.LoadString(StringDecoder.Decode(1409457621 << 6 ^ 11644950)), true);
 				}
 				LsUpdates.Clear();
 				GetDatabaseVersionDetails(out currentUpdateVersion, out dbVersionDate);
@@ -25,26 +25,26 @@ namespace ScanEngine.Updator
 				{
 					if (UpdateFinishedEvent != null & bRaiseEvents)
 					{
-						UpdateFinishedEvent(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1422572412 ^ 1423863370)), true, false);
+						UpdateFinishedEvent(cResourceManager.LoadString(StringDecoder.Decode(1422572412 ^ 1423863370)), true, false);
 					}
 					return cEnums.eUpdateStatus.ConnectionError;
 				}
-				string fileName = Path.Combine(oUtils.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1597011679 ^ -1596250109));
+				string fileName = Path.Combine(oUtils.getAppDataApplicationPath(), StringDecoder.Decode(-1597011679 ^ -1596250109));
 				FileStream fileStream = new FileStream(fileName, FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
 				StreamWriter streamWriter = new StreamWriter(fileStream);
 				streamWriter.Write(sIniDetails.ToLower());
 				streamWriter.Close();
 				fileStream.Close();
-				if (!string.IsNullOrEmpty(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1593732668), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(498108291 >> 5 ^ 16466420), fileName)))
+				if (!string.IsNullOrEmpty(cWin32APIs.IniReadValue(StringDecoder.Decode(-1592306582 ^ -1593732668), StringDecoder.Decode(498108291 >> 5 ^ 16466420), fileName)))
 				{
 					cUpdateDetails cUpdateDetails = new cUpdateDetails();
-					cUpdateDetails.UpdateUrl = cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 455816921), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 705559161), fileName);
-					cUpdateDetails.TotalSize = Convert.ToInt32(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(1013665321)) ^ -1014860679), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1733767837 ^ 1732375704), fileName));
-					cUpdateDetails.UpdateSha1 = Convert.ToString(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(711120845 ^ 712249955), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1986195606 ^ -1987327686), fileName));
-					cUpdateDetails.OpenInBrowser = Convert.ToInt32(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311199506), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-721732112 ^ -722601044), fileName));
+					cUpdateDetails.UpdateUrl = cWin32APIs.IniReadValue(StringDecoder.Decode(1612969023 ^ 2065565512 ^ 455816921), StringDecoder.Decode(1412857638 >> 1 ^ 705559161), fileName);
+					cUpdateDetails.TotalSize = Convert.ToInt32(cWin32APIs.IniReadValue(StringDecoder.Decode(unchecked(-(1013665321)) ^ -1014860679), StringDecoder.Decode(~-1733767837 ^ 1732375704), fileName));
+					cUpdateDetails.UpdateSha1 = Convert.ToString(cWin32APIs.IniReadValue(StringDecoder.Decode(711120845 ^ 712249955), StringDecoder.Decode(-1986195606 ^ -1987327686), fileName));
+					cUpdateDetails.OpenInBrowser = Convert.ToInt32(cWin32APIs.IniReadValue(StringDecoder.Decode(1311872188 ^ 1311199506), StringDecoder.Decode(-721732112 ^ -722601044), fileName));
 					cUpdateDetails.UpdateType = 2;
 					cUpdateDetails.Secquence = 1;
-					string fileNameToBeSaved = Path.GetFileName(cUpdateDetails.UpdateUrl.Substring(cUpdateDetails.UpdateUrl.LastIndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-910790415 ^ -912079367)) + 1));
+					string fileNameToBeSaved = Path.GetFileName(cUpdateDetails.UpdateUrl.Substring(cUpdateDetails.UpdateUrl.LastIndexOf(StringDecoder.Decode(-910790415 ^ -912079367)) + 1));
 					if (!Directory.Exists(localSavePath))
 					{
 						Directory.CreateDirectory(localSavePath);
@@ -57,20 +57,20 @@ namespace ScanEngine.Updator
 				else
 				{
 					int result = 0;
-					int.TryParse(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1326395928 ^ 1327101024), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1666077320 ^ -1666749452), fileName), out result);
+					int.TryParse(cWin32APIs.IniReadValue(StringDecoder.Decode(1326395928 ^ 1327101024), StringDecoder.Decode(-1666077320 ^ -1666749452), fileName), out result);
 					if (result > 0)
 					{
 						for (int i = 0; i < result; i++)
 						{
 							int num = i + 1;
 							cUpdateDetails cUpdateDetails2 = new cUpdateDetails();
-							cUpdateDetails2.UpdateUrl = cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-253411986 ^ -252445930), num.ToString(), fileName);
-							cUpdateDetails2.TotalSize = Convert.ToInt32(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-977893054 ^ 979349701), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822217311) + num, fileName));
-							cUpdateDetails2.UpdateType = Convert.ToInt32(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1938701503 ^ 1939405511), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(823446777 ^ 822217291) + num, fileName));
-							cUpdateDetails2.UpdateSha1 = Convert.ToString(cWin32APIs.IniReadValue(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 455816463), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1517749292 ^ -1516356220) + num, fileName));
+							cUpdateDetails2.UpdateUrl = cWin32APIs.IniReadValue(StringDecoder.Decode(-253411986 ^ -252445930), num.ToString(), fileName);
+							cUpdateDetails2.TotalSize = Convert.ToInt32(cWin32APIs.IniReadValue(StringDecoder.Decode(~-977893054 ^ 979349701), StringDecoder.Decode(823446777 ^ 822217311) + num, fileName));
+							cUpdateDetails2.UpdateType = Convert.ToInt32(cWin32APIs.IniReadValue(StringDecoder.Decode(1938701503 ^ 1939405511), StringDecoder.Decode(823446777 ^ 822217291) + num, fileName));
+							cUpdateDetails2.UpdateSha1 = Convert.ToString(cWin32APIs.IniReadValue(StringDecoder.Decode(1612969023 ^ 2065565512 ^ 455816463), StringDecoder.Decode(-1517749292 ^ -1516356220) + num, fileName));
 							cUpdateDetails2.Secquence = num;
 							string text = string.Empty;
-							text = Path.GetFileName(cUpdateDetails2.UpdateUrl.Substring(cUpdateDetails2.UpdateUrl.LastIndexOf(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(350728350 >> 2 ^ 86858031)) + 1));
+							text = Path.GetFileName(cUpdateDetails2.UpdateUrl.Substring(cUpdateDetails2.UpdateUrl.LastIndexOf(StringDecoder.Decode(350728350 >> 2 ^ 86858031)) + 1));
 							if (!Directory.Exists(localSavePath))
 							{
 								Directory.CreateDirectory(localSavePath);
@@ -85,7 +85,7 @@ namespace ScanEngine.Updator
 					{
 						if (UpdateFinishedEvent != null & bRaiseEvents)
 						{
-							UpdateFinishedEvent(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1211126853 ^ 1210351803)), true, true);
+							UpdateFinishedEvent(cResourceManager.LoadString(StringDecoder.Decode(1211126853 ^ 1210351803)), true, true);
 						}
 						return cEnums.eUpdateStatus.UptoDate;
 					}
@@ -105,7 +105,7 @@ namespace ScanEngine.Updator
 			}
 			catch (Exception ex)
 			{
-				oUtils.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1517749292 ^ -1516356350) + ex.Message);
+				oUtils.WriteToFile(StringDecoder.Decode(-1517749292 ^ -1516356350) + ex.Message);
 				return cEnums.eUpdateStatus.ConnectionError;
 			}
 			return cEnums.eUpdateStatus.ConnectionError;
@@ -132,7 +132,7 @@ namespace ScanEngine.Updator
 			}
 			catch (Exception ex)
 			{
-				oUtils.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(1286565217 - -693399553) ^ 1981094814) + ex.Message);
+				oUtils.WriteToFile(StringDecoder.Decode(unchecked(1286565217 - -693399553) ^ 1981094814) + ex.Message);
 			}
 			return result;
 		}
@@ -147,7 +147,7 @@ namespace ScanEngine.Updator
 			System.Net.Cache.HttpRequestCachePolicy cachePolicy = new System.Net.Cache.HttpRequestCachePolicy(System.Net.Cache.HttpRequestCacheLevel.NoCacheNoStore);
 			request.CachePolicy = cachePolicy;
 			WebResponse response = request.GetResponse();
-			Console.WriteLine(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(288604127 ^ 287678453), response.IsFromCache);
+			Console.WriteLine(StringDecoder.Decode(288604127 ^ 287678453), response.IsFromCache);
 			return response;
 		}
 		public void CheckForUpdate_Temp(bool bRaiseEvents)
@@ -156,7 +156,7 @@ namespace ScanEngine.Updator
 			{
 				if (UpdateInitalizedEvent != null & bRaiseEvents)
 				{
-					UpdateInitalizedEvent(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 445616041)), true);
+					UpdateInitalizedEvent(cResourceManager.LoadString(StringDecoder.Decode(unchecked(-(-446253823)) ^ 445616041)), true);
 				}
 				LsUpdates.Clear();
 				GetDatabaseVersionDetails(out currentUpdateVersion, out dbVersionDate);
@@ -193,9 +193,9 @@ namespace ScanEngine.Updator
 				}
 				if (!flag && UpdateFinishedEvent != null & bRaiseEvents)
 				{
-					UpdateFinishedEvent(cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327557760)), true, false);
+					UpdateFinishedEvent(cResourceManager.LoadString(StringDecoder.Decode(328398774 ^ 327557760)), true, false);
 				}
-				FileStream fileStream = new FileStream(Path.Combine(oUtils.getAppDataApplicationPath(), h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1666077320 ^ -1666904998)), FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
+				FileStream fileStream = new FileStream(Path.Combine(oUtils.getAppDataApplicationPath(), StringDecoder.Decode(-1666077320 ^ -1666904998)), FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite);
 				StreamWriter streamWriter = new StreamWriter(fileStream);
 				streamWriter.Write(sIniDetails.ToLower());
 				streamWriter.Close();

@@ -92,7 +92,7 @@ namespace ScanEngine.Updator
 			}
 			catch (Exception ex)
 			{
-				oUtils.WriteToFile(string.Format(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547864130),
+				oUtils.WriteToFile(string.Format(StringDecoder.Decode(-519730429 << 5 ^ 547864130),
 					ex.Message));
 				result = false;
 			}
@@ -152,7 +152,7 @@ namespace ScanEngine.Updator
 			}
 			catch (Exception ex)
 			{
-				oUtils.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1311872188 ^ 1311197932) +
+				oUtils.WriteToFile(StringDecoder.Decode(1311872188 ^ 1311197932) +
 				                   ex.Message);
 			}
 		}
@@ -207,7 +207,7 @@ namespace ScanEngine.Updator
 					if (UpdateFinishedEvent != null)
 					{
 						UpdateFinishedEvent(
-							cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(872769242 ^
+							cResourceManager.LoadString(StringDecoder.Decode(872769242 ^
 							                                                                        873707618)), true,
 							false);
 					}
@@ -221,11 +221,11 @@ namespace ScanEngine.Updator
 					// that cannot be deleted is logged and skipped, and the rest are still
 					// processed.
 					if (directoryInfo.GetFiles(
-						    h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(738548383 ^ 739477227))
+						    StringDecoder.Decode(738548383 ^ 739477227))
 					    .Length > 0)
 					{
 						FileInfo[] files = directoryInfo.GetFiles(
-							h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-610458122)) ^
+							StringDecoder.Decode(unchecked(-(-610458122)) ^
 							                                                      611583614));
 						foreach (FileInfo fileInfo in files)
 						{
@@ -236,7 +236,7 @@ namespace ScanEngine.Updator
 							catch (Exception ex)
 							{
 								oUtils.WriteToFile(string.Format(
-									h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1326395928 ^ 1327099126),
+									StringDecoder.Decode(1326395928 ^ 1327099126),
 									ex.Message));
 							}
 						}
@@ -245,7 +245,7 @@ namespace ScanEngine.Updator
 					if (UpdateInstallStatusEvent != null)
 					{
 						UpdateInstallStatusEvent(string.Format(
-							cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(
+							cResourceManager.LoadString(StringDecoder.Decode(
 								-1057532355 ^ -1058914371))), false);
 					}
 
@@ -264,7 +264,7 @@ namespace ScanEngine.Updator
 					if (UpdateInstallStatusEvent != null)
 					{
 						UpdateInstallStatusEvent(string.Format(
-							cResourceManager.LoadString(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(
+							cResourceManager.LoadString(StringDecoder.Decode(
 								298707783 >> 3 ^ 36492520))), false);
 					}
 
@@ -375,7 +375,7 @@ namespace ScanEngine.Updator
 			}
 			catch (Exception ex)
 			{
-				oUtils.WriteToFile(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(1286565217 -
+				oUtils.WriteToFile(StringDecoder.Decode(unchecked(1286565217 -
 				                                                                          -693399553) ^
 				                                                                       1981088376) +
 				                   ex.Message);
@@ -403,8 +403,8 @@ namespace ScanEngine.Updator
 				try
 				{
 					SQLiteCommand selectCommand = new SQLiteCommand(
-						h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-79101228 ^ -77603436) + tableName +
-						h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-(-446253823)) ^ 445641819),
+						StringDecoder.Decode(-79101228 ^ -77603436) + tableName +
+						StringDecoder.Decode(unchecked(-(-446253823)) ^ 445641819),
 						sQLiteConnection);
 					SQLiteDataAdapter sQLiteDataAdapter = new SQLiteDataAdapter(selectCommand);
 					// The command builder supplies the insert command that Update uses below.
@@ -427,7 +427,7 @@ namespace ScanEngine.Updator
 						catch (Exception ex3)
 						{
 							oUtils.WriteToFile(
-								h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(653430021 ^
+								StringDecoder.Decode(653430021 ^
 								                                                       652497525) + ex3.Message);
 							sQLiteTransaction.Rollback();
 						}
@@ -443,7 +443,7 @@ namespace ScanEngine.Updator
 				catch (Exception ex2)
 				{
 					oUtils.WriteToFile(
-						h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(677268302 ^ 675845182) + ex2.Message);
+						StringDecoder.Decode(677268302 ^ 675845182) + ex2.Message);
 					sQLiteTransaction.Rollback();
 				}
 				finally
@@ -458,7 +458,7 @@ namespace ScanEngine.Updator
 		internal bool IsSerializedFileAvailable(cEnums.eDbType dbType)
 		{
 			return File.Exists(Path.Combine(cGlobal.SPYWARE_PARAMETERS_SQL_LOCAL_FOLDER,
-				dbType + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-1906651211 +
+				dbType + StringDecoder.Decode(unchecked(-1906651211 +
 				                                                                    -890961319) ^
 				                                                         1495862674)));
 		}
@@ -491,9 +491,9 @@ namespace ScanEngine.Updator
 						DataSet dataSet2 = null;
 						SQLiteCommand selectCommand =
 							new SQLiteCommand(
-								h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127240286 ^ -1337050385 ^
+								StringDecoder.Decode(-127240286 ^ -1337050385 ^
 								                                                       1211273957) +
-								dbType + h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(
+								dbType + StringDecoder.Decode(
 									-1057532355 ^ -1058936679), sQLiteConnection);
 						SQLiteDataAdapter sQLiteDataAdapter = new SQLiteDataAdapter(selectCommand);
 						SQLiteCommandBuilder sQLiteCommandBuilder = new SQLiteCommandBuilder(sQLiteDataAdapter);
@@ -547,7 +547,7 @@ namespace ScanEngine.Updator
 							catch (Exception ex3)
 							{
 								oUtils.WriteToFile(
-									h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-922477473 >> 1 ^
+									StringDecoder.Decode(-922477473 >> 1 ^
 									                                                       -460008985) +
 									ex3.Message);
 								sQLiteTransaction.Rollback();
@@ -569,7 +569,7 @@ namespace ScanEngine.Updator
 					catch (Exception ex2)
 					{
 						oUtils.WriteToFile(
-							h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(288604127 ^ 287662103) +
+							StringDecoder.Decode(288604127 ^ 287662103) +
 							ex2.Message);
 						sQLiteTransaction.Rollback();
 					}
@@ -596,13 +596,13 @@ namespace ScanEngine.Updator
 				cSQliteFunction cSQliteFunction = new cSQliteFunction();
 				cSQliteFunction.CreateConnection(targetDbFile, false, false);
 				cSQliteFunction.deleteData(string.Format(
-					h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1350134781 << 5 ^ -255565922),
+					StringDecoder.Decode(-1350134781 << 5 ^ -255565922),
 					Path.Combine(sourcePath, sourceDbFile), tableName, columnName, value));
 			}
 			catch (Exception ex)
 			{
 				oUtils.WriteToFile(
-					h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-519730429 << 5 ^ 547848370) +
+					StringDecoder.Decode(-519730429 << 5 ^ 547848370) +
 					ex.Message);
 			}
 		}
@@ -648,7 +648,7 @@ namespace ScanEngine.Updator
 					cSQliteFunction cSQliteFunction2 = new cSQliteFunction();
 					cSQliteFunction2.CreateConnection(EnumUtils.DBFileNameValueOf(dbType), false, false);
 					cSQliteFunction2.deleteData(string.Format(
-						h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080658562),
+						StringDecoder.Decode(1082092156 ^ 1080658562),
 						Path.Combine(sourcePath, sourceDbFile), dbType, columnName));
 				}
 				else
@@ -660,7 +660,7 @@ namespace ScanEngine.Updator
 			catch (Exception ex)
 			{
 				oUtils.WriteToFile(
-					h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(711120845 ^ 712259103) +
+					StringDecoder.Decode(711120845 ^ 712259103) +
 					ex.Message);
 			}
 		}

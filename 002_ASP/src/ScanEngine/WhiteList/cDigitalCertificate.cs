@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Security.Cryptography.X509Certificates;
 using System.Linq;
 using System.IO;
-using h1IEqIOPtwuDa1ZBuK5Y;
 using ScanDll;
 
 namespace ScanEngine.WhiteList
@@ -198,7 +197,7 @@ namespace ScanEngine.WhiteList
         {
             try
             {
-                if (!filename.EndsWith(PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1096277310 ^ -1094825440)))
+                if (!filename.EndsWith(StringDecoder.Decode(-1096277310 ^ -1094825440)))
                 {
                     return false;
                 }
@@ -208,7 +207,7 @@ namespace ScanEngine.WhiteList
                 }
                 X509Certificate2 certificate = new X509Certificate2(X509Certificate.CreateFromSignedFile(filename).Handle);
                 var finfo = certificate.GetNameInfo(X509NameType.DnsName, false).ToLower();
-                if (finfo.Contains(PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815777866)) || finfo.Contains(PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1195357783 >> 1 ^ 596201747)))
+                if (finfo.Contains(StringDecoder.Decode(1814829144 ^ 1815777866)) || finfo.Contains(StringDecoder.Decode(1195357783 >> 1 ^ 596201747)))
                 {
                     return true;
                 }
@@ -238,7 +237,7 @@ namespace ScanEngine.WhiteList
                     stream.Close(); stream.Dispose();
                     string signature = new System.Text.ASCIIEncoding().GetString(header);
                     header = null;
-                    if (signature.ToUpper() == PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-238135452 ^ -237445886))
+                    if (signature.ToUpper() == StringDecoder.Decode(-238135452 ^ -237445886))
                     {
                         return true;
                     }
@@ -263,7 +262,7 @@ namespace ScanEngine.WhiteList
                 }
                 string malwareInfoLower = malwareinfo.ToLower();
                 bool isSysProduct = false;
-                if (malwareInfoLower.Contains( PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1040602871 ^ 95295271 ^ -1002359744)))
+                if (malwareInfoLower.Contains( StringDecoder.Decode(-1040602871 ^ 95295271 ^ -1002359744)))
                 {
                     return true;
                 }
@@ -374,7 +373,7 @@ namespace ScanEngine.WhiteList
             try
             {
                  string path = filePath;
-                 Guid actionId = new Guid(PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1743702417 ^ -1744323347));
+                 Guid actionId = new Guid(StringDecoder.Decode(-1743702417 ^ -1744323347));
                  WINTRUST_FILE_INFO fileInfo = new  WINTRUST_FILE_INFO()
                 {
                     pcwszFilePath = path,
@@ -413,214 +412,214 @@ namespace ScanEngine.WhiteList
                 {
 
                     case ERROR_SUCCESS:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(936430171 ^ 935739529);
+                        message = StringDecoder.Decode(936430171 ^ 935739529);
                         IsDigitallySigned = true;
                         break;
                     case CRYPT_E_BAD_LEN:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-767649685 ^ -769125549);
+                        message = StringDecoder.Decode(-767649685 ^ -769125549);
                         break;
                     case CRYPT_E_BAD_ENCODE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1678354426 ^ 1679764554);
+                        message = StringDecoder.Decode(1678354426 ^ 1679764554);
                         break;
                     case CRYPT_E_FILE_ERROR:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1592306582 ^ -1593714570);
+                        message = StringDecoder.Decode(-1592306582 ^ -1593714570);
                         break;
                     case CRYPT_E_NOT_FOUND:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(33758317 ^ -1555286518 ^ -1587960083);
+                        message = StringDecoder.Decode(33758317 ^ -1555286518 ^ -1587960083);
                         break;
                     case CRYPT_E_EXISTS:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1883532264 ^ -1884481324);
+                        message = StringDecoder.Decode(-1883532264 ^ -1884481324);
                         break;
                     case CRYPT_E_NO_PROVIDER:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(862367083 ^ 862986359);
+                        message = StringDecoder.Decode(862367083 ^ 862986359);
                         break;
                     case CRYPT_E_SELF_SIGNED:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2049222392 ^ -2050108276);
+                        message = StringDecoder.Decode(-2049222392 ^ -2050108276);
                         break;
                     case CRYPT_E_DELETED_PREV:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(815968476 << 4 ^ 171802650);
+                        message = StringDecoder.Decode(815968476 << 4 ^ 171802650);
                         break;
                     case CRYPT_E_NO_MATCH:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1422572412 ^ 1423717690);
+                        message = StringDecoder.Decode(1422572412 ^ 1423717690);
                         break;
                     case CRYPT_E_UNEXPECTED_MSG_TYPE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-91065474 ^ -91947534);
+                        message = StringDecoder.Decode(-91065474 ^ -91947534);
                         break;
                     case CRYPT_E_NO_KEY_PROPERTY:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1743702417 ^ -1744324239);
+                        message = StringDecoder.Decode(-1743702417 ^ -1744324239);
                         break;
                     case CRYPT_E_NO_DECRYPT_CERT:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(259822052 ^ 258612860);
+                        message = StringDecoder.Decode(259822052 ^ 258612860);
                         break;
                     case CRYPT_E_BAD_MSG:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1743702417 ^ -1744329137);
+                        message = StringDecoder.Decode(-1743702417 ^ -1744329137);
                         break;
                     case CRYPT_E_NO_SIGNER:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1013665321 ^ -1014882021);
+                        message = StringDecoder.Decode(-1013665321 ^ -1014882021);
                         break;
                     case CRYPT_E_PENDING_CLOSE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ((-1237691497 - 507549959) ^ -1745933330);
+                        message = StringDecoder.Decode((-1237691497 - 507549959) ^ -1745933330);
                         break;
                     case CRYPT_E_REVOKED:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815775662);
+                        message = StringDecoder.Decode(1814829144 ^ 1815775662);
                         break;
                     case CRYPT_E_NO_REVOCATION_DLL:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1978982916);
+                        message = StringDecoder.Decode(-1977774132 ^ -1978982916);
                         break;
                     case CRYPT_E_NO_REVOCATION_CHECK:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1814829144 ^ 1815775986);
+                        message = StringDecoder.Decode(1814829144 ^ 1815775986);
                         break;
                     case CRYPT_E_REVOCATION_OFFLINE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 455827507);
+                        message = StringDecoder.Decode(1612969023 ^ 2065565512 ^ 455827507);
                         break;
                     case CRYPT_E_NOT_IN_REVOCATION_DATABASE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012504337);
+                        message = StringDecoder.Decode(1011811099 ^ 1012504337);
                         break;
                     case CRYPT_E_INVALID_NUMERIC_STRING:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~-1181088091 ^ 1181969914);
+                        message = StringDecoder.Decode(~-1181088091 ^ 1181969914);
                         break;
                     case CRYPT_E_INVALID_PRINTABLE_STRING:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-127240286 ^ -1337050385 ^ 1211292081);
+                        message = StringDecoder.Decode(-127240286 ^ -1337050385 ^ 1211292081);
                         break;
                     case CRYPT_E_INVALID_IA5_STRING:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ((771501344 - -1042954463) ^ 1815146659);
+                        message = StringDecoder.Decode((771501344 - -1042954463) ^ 1815146659);
                         break;
                     case CRYPT_E_INVALID_X500_STRING:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(350728350 >> 2 ^ 86997453);
+                        message = StringDecoder.Decode(350728350 >> 2 ^ 86997453);
                         break;
                     case CRYPT_E_NOT_CHAR_STRING:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(738548383 ^ 739494929);
+                        message = StringDecoder.Decode(738548383 ^ 739494929);
                         break;
                     case CRYPT_E_FILERESIZED:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012503771);
+                        message = StringDecoder.Decode(1011811099 ^ 1012503771);
                         break;
                     case CRYPT_E_SECURITY_SETTINGS:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ((-438769567 - -989188028) ^ 551035109);
+                        message = StringDecoder.Decode((-438769567 - -989188028) ^ 551035109);
                         break;
                     case CRYPT_E_NO_VERIFY_USAGE_DLL:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1612969023 ^ 2065565512 ^ 455829987);
+                        message = StringDecoder.Decode(1612969023 ^ 2065565512 ^ 455829987);
                         break;
                     case CRYPT_E_NO_VERIFY_USAGE_CHECK:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327445666);
+                        message = StringDecoder.Decode(328398774 ^ 327445666);
                         break;
                     case CRYPT_E_VERIFY_USAGE_OFFLINE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-238135452 ^ -237449992);
+                        message = StringDecoder.Decode(-238135452 ^ -237449992);
                         break;
                     case CRYPT_E_NOT_IN_CTL:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1842097138);
+                        message = StringDecoder.Decode(2070861245 << 5 ^ 1842097138);
                         break;
                     case CRYPT_E_NO_TRUSTED_SIGNER:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123661780);
+                        message = StringDecoder.Decode(25756063 ^ 1130769025 ^ 1123661780);
                         break;
                     case CRYPT_E_MISSING_PUBKEY_PARA:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(667957534 ^ 1766365791 ^ 1317944891);
+                        message = StringDecoder.Decode(667957534 ^ 1766365791 ^ 1317944891);
                         break;
                     case CRYPT_E_OSS_ERROR:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(653430021 ^ 652480743);
+                        message = StringDecoder.Decode(653430021 ^ 652480743);
                         break;
                     case TRUST_E_NOSIGNATURE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012508217);
+                        message = StringDecoder.Decode(1011811099 ^ 1012508217);
                         break;
                     case CERT_E_EXPIRED:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(25756063 ^ 1130769025 ^ 1123651146);
+                        message = StringDecoder.Decode(25756063 ^ 1130769025 ^ 1123651146);
                         IsDigitallySigned = true;
                         IsExpired = true;
                         break;
                     case CERT_E_VALIDITYPERIODNESTING:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-922477473 >> 1 ^ -460019619);
+                        message = StringDecoder.Decode(-922477473 >> 1 ^ -460019619);
                         break;
                     case CERT_E_ROLE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(2070861245 << 5 ^ 1842090146);
+                        message = StringDecoder.Decode(2070861245 << 5 ^ 1842090146);
                         break;
                     case CERT_E_PATHLENCONST:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-443967993 ^ -442551873);
+                        message = StringDecoder.Decode(-443967993 ^ -442551873);
                         break;
                     case CERT_E_CRITICAL:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(72364606 ^ 71735926);
+                        message = StringDecoder.Decode(72364606 ^ 71735926);
                         break;
                     case CERT_E_PURPOSE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1080047736 ^ -1081512112);
+                        message = StringDecoder.Decode(-1080047736 ^ -1081512112);
                         break;
                     case CERT_E_ISSUERCHAINING:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1977774132 ^ -1978980682);
+                        message = StringDecoder.Decode(-1977774132 ^ -1978980682);
                         break;
                     case CERT_E_MALFORMED:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1073021280 ^ -1071885128);
+                        message = StringDecoder.Decode(-1073021280 ^ -1071885128);
                         break;
                     case CERT_E_UNTRUSTEDROOT:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(498108291 >> 5 ^ 16461520);
+                        message = StringDecoder.Decode(498108291 >> 5 ^ 16461520);
                         break;
                     case CERT_E_CHAINING:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1068389989 ^ 1069088171);
+                        message = StringDecoder.Decode(1068389989 ^ 1069088171);
                         break;
                     case TRUST_E_FAIL:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(446253823 ^ 445638311);
+                        message = StringDecoder.Decode(446253823 ^ 445638311);
                         break;
                     case CERT_E_REVOKED:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(344880603 ^ 345561427);
+                        message = StringDecoder.Decode(344880603 ^ 345561427);
                         break;
                     case CERT_E_UNTRUSTEDTESTROOT:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1986195606 ^ -1987337320);
+                        message = StringDecoder.Decode(-1986195606 ^ -1987337320);
                         break;
                     case CERT_E_REVOCATION_FAILURE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1986195606 ^ -1987337562);
+                        message = StringDecoder.Decode(-1986195606 ^ -1987337562);
                         break;
                     case CERT_E_CN_NO_MATCH:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1011811099 ^ 1012510051);
+                        message = StringDecoder.Decode(1011811099 ^ 1012510051);
                         break;
                     case CERT_E_WRONG_USAGE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1412857638 >> 1 ^ 705532259);
+                        message = StringDecoder.Decode(1412857638 >> 1 ^ 705532259);
                         break;
                     case TRUST_E_EXPLICIT_DISTRUST:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ((1286565217 - -693399553) ^ 1981116988);
+                        message = StringDecoder.Decode((1286565217 - -693399553) ^ 1981116988);
                         break;
                     case CERT_E_UNTRUSTEDCA:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-598337110 ^ -599738780);
+                        message = StringDecoder.Decode(-598337110 ^ -599738780);
                         break;
                     case CERT_E_INVALID_POLICY:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1105514019 ^ -1106411153);
+                        message = StringDecoder.Decode(-1105514019 ^ -1106411153);
                         break;
                     case CERT_E_INVALID_NAME:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-2113917145 << 3 ^ 269994436);
+                        message = StringDecoder.Decode(-2113917145 << 3 ^ 269994436);
                         break;
                     case TRUST_E_SYSTEM_ERROR:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ((-1160610222 + 343204730) ^ -816709906);
+                        message = StringDecoder.Decode((-1160610222 + 343204730) ^ -816709906);
                         break;
                     case TRUST_E_NO_SIGNER_CERT:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1713395304 ^ 128666477 ^ -1637712517);
+                        message = StringDecoder.Decode(-1713395304 ^ 128666477 ^ -1637712517);
                         break;
                     case TRUST_E_COUNTER_SIGNER:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1413628343 ^ -1414848938);
+                        message = StringDecoder.Decode(~1413628343 ^ -1414848938);
                         break;
                     case TRUST_E_CERT_SIGNATURE:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(851971016 ^ 853453758);
+                        message = StringDecoder.Decode(851971016 ^ 853453758);
                         break;
                     case TRUST_E_TIME_STAMP:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(328398774 ^ 327440212);
+                        message = StringDecoder.Decode(328398774 ^ 327440212);
                         break;
                     case TRUST_E_BAD_DIGEST:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ((-1237691497 - 507549959) ^ -1745937640);
+                        message = StringDecoder.Decode((-1237691497 - 507549959) ^ -1745937640);
                         break;
                     case TRUST_E_BASIC_CONSTRAINTS:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-1503152969 ^ -1502538425);
+                        message = StringDecoder.Decode(-1503152969 ^ -1502538425);
                         break;
                     case TRUST_E_FINANCIAL_CRITERIA:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(~1022415640 ^ -1021735277);
+                        message = StringDecoder.Decode(~1022415640 ^ -1021735277);
                         break;
                     case TRUST_E_PROVIDER_UNKNOWN:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1470400210 ^ 1471292876);
+                        message = StringDecoder.Decode(1470400210 ^ 1471292876);
                         break;
                     case TRUST_E_ACTION_UNKNOWN:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1082092156 ^ 1080674604);
+                        message = StringDecoder.Decode(1082092156 ^ 1080674604);
                         break;
                     case TRUST_E_SUBJECT_FORM_UNKNOWN:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ((1286565217 - -693399553) ^ 1981118820);
+                        message = StringDecoder.Decode((1286565217 - -693399553) ^ 1981118820);
                         break;
                     case TRUST_E_SUBJECT_NOT_TRUSTED:
-                        message = PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(259822052 ^ 258618670);
+                        message = StringDecoder.Decode(259822052 ^ 258618670);
                         break;
                     default:
-                        message = string.Format(PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(132520241 ^ 133205429), message);
+                        message = string.Format(StringDecoder.Decode(132520241 ^ 133205429), message);
                         break;
                 }
             }

@@ -997,7 +997,7 @@ namespace System.Windows.Forms
         {
           if (this.fallbackFont == null || this.fallbackFont.Size != font1.Size || this.fallbackFont.Style != font1.Style)
           {
-            Font font2 = new Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(898870951 - 260848809 ^ 638016674), font1.Size, font1.Style);
+            Font font2 = new Font(StringDecoder.Decode(898870951 - 260848809 ^ 638016674), font1.Size, font1.Style);
             base.Font = font2;
             if (this.fallbackFont != null)
               this.fallbackFont.Dispose();
@@ -1015,7 +1015,7 @@ namespace System.Windows.Forms
       {
         if (this.fallbackFont == null || this.fallbackFont.Size != font1.Size || this.fallbackFont.Style != font1.Style)
         {
-          Font font3 = new Font(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(unchecked(-502446338 - 1737064397) ^ 2055465565), font1.Size, font1.Style);
+          Font font3 = new Font(StringDecoder.Decode(unchecked(-502446338 - 1737064397) ^ 2055465565), font1.Size, font1.Style);
           base.Font = font3;
           if (this.fallbackFont != null)
             this.fallbackFont.Dispose();

@@ -36,7 +36,7 @@ namespace System.Windows.Forms
 			}
 			catch (Exception ex)
 			{
-				MessageBoxEx.Show(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(1048714540 << 4 ^ -400425152) + ex.Message);
+				MessageBoxEx.Show(StringDecoder.Decode(1048714540 << 4 ^ -400425152) + ex.Message);
 			}
 		}
 
@@ -49,7 +49,7 @@ namespace System.Windows.Forms
 			}
 			catch (Exception ex)
 			{
-				MessageBoxEx.Show(h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-470862722 ^ -470869506) + ex.Message);
+				MessageBoxEx.Show(StringDecoder.Decode(-470862722 ^ -470869506) + ex.Message);
 			}
 		}
 
@@ -84,7 +84,7 @@ namespace System.Windows.Forms
 		private void InitializeComponent()
 		{
 			SuspendLayout();
-			base.Name = h1IEqIOPtwuDa1ZBuK5Y.PgKG2pOPqwHYZS2f7W9b.QCyOo6NihnZ(-79101228 ^ -79089804);
+			base.Name = StringDecoder.Decode(-79101228 ^ -79089804);
 			base.Size = new System.Drawing.Size(239, 224);
 			ResumeLayout(false);
 		}
