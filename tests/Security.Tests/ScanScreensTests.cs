@@ -255,7 +255,7 @@ namespace Security.Tests
                         Thread.Sleep(20);
                     }
                     // The item's name and threat level come from the spyware table through a hidden
-                    // SELECT (cScanEngine.4.cs): it stays at level None, is not counted, and the
+                    // SELECT (cScanEngine.ScanSetup.cs): it stays at level None, is not counted, and the
                     // finish screen is chosen instead, which ends at its page's first script call.
                     cFoundItems oItem = Assert.Single(oEngine.DFinalResultList.SelectMany(x => x.Value));
                     Assert.Equal(new object[] { sFound.ToLower(), 0, 0 }, new object[] { oItem.Value_1, oItem.ThreatLevel, oMain.oScannerUI.TotalItemCount });
