@@ -748,7 +748,6 @@ namespace ScanEngine.Core
                             try
                             {
                                 //copy to quarantined archieve path
-                                //FIXED: BUG: Ransomware obstructs backup and delete process #85
                                 clsFileInfo.CopyTo(quarantineFilePath);
 
                                 try
