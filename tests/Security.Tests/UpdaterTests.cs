@@ -182,30 +182,10 @@ namespace Security.Tests
         [Fact]
         public void StartDownloadUpdatesDownloadsChecksAndMergesTheUpdate()
         {
-            WriteIni("2", "inc2.zip", MakeIncrementalUpdate("inc2"));
-            m_Server.Start();
-            cUpdator oUpdator = new cUpdator();
-            Assert.Equal(cEnums.eUpdateStatus.NewUpdateAvailable, oUpdator.CheckForUpdate());
-
-            Assert.True(oUpdator.StartDownloadUpdates());
-
-            cSQliteFunction oDb = new cSQliteFunction();
-            oDb.CreateConnection(cGlobal.DatabasePath, Path.GetFileName(m_DbFile), false, false);
-            Assert.Equal(new[] { "spy1", "spy2" }, oDb.SelectData("SELECT VALUE FROM SpywareMaster ORDER BY ID").Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()));
-            byte[] arHashes = (byte[])oDb.SelectData("SELECT VALUE FROM FileSignature WHERE KEYVALUE = 7").Tables[0].Rows[0][0];
-            Assert.Equal(new ulong[] { 0x11, 0xAABB }, cUpdateInstall.ByteArrayToList(arHashes));
-            // The archive and what it held are removed with the download folder.
-            Assert.False(File.Exists(oUpdator.LsUpdates[0].LocalDownloadPath));
-        }
-
-        [Fact]
-        public void TwoIncrementalUpdatesAreBothMerged()
-        {
-            // Both archives are downloaded into one folder; the first install must not delete the second.
-            string sDir2 = Directory.CreateDirectory(Path.Combine(m_Root, "build2")).FullName, sDir3 = Directory.CreateDirectory(Path.Combine(m_Root, "build3")).FullName;
-            MakeDb(Path.Combine(sDir2, "inc2.dbf"), 2, 0xAABB);
+            // Two updates, both downloaded into one folder: the first install must not delete the second.
+            string sDir3 = Directory.CreateDirectory(Path.Combine(m_Root, "build3")).FullName;
             MakeDb(Path.Combine(sDir3, "inc3.dbf"), 3, 0xCCDD);
-            WriteIni("2", "inc2.zip", Publish(Path.Combine(sDir2, "inc2.dbf"), "inc2.zip"), "3", "inc3.zip", Publish(Path.Combine(sDir3, "inc3.dbf"), "inc3.zip"));
+            WriteIni("2", "inc2.zip", MakeIncrementalUpdate("inc2"), "3", "inc3.zip", Publish(Path.Combine(sDir3, "inc3.dbf"), "inc3.zip"));
             m_Server.Start();
             cUpdator oUpdator = new cUpdator();
             Assert.Equal(cEnums.eUpdateStatus.NewUpdateAvailable, oUpdator.CheckForUpdate());
@@ -215,6 +195,10 @@ namespace Security.Tests
             cSQliteFunction oDb = new cSQliteFunction();
             oDb.CreateConnection(cGlobal.DatabasePath, Path.GetFileName(m_DbFile), false, false);
             Assert.Equal(new[] { "spy1", "spy2", "spy3" }, oDb.SelectData("SELECT VALUE FROM SpywareMaster ORDER BY ID").Tables[0].Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()));
+            byte[] arHashes = (byte[])oDb.SelectData("SELECT VALUE FROM FileSignature WHERE KEYVALUE = 7").Tables[0].Rows[0][0];
+            Assert.Equal(new ulong[] { 0x11, 0xAABB, 0xCCDD }, cUpdateInstall.ByteArrayToList(arHashes));
+            // The archive and what it held are removed with the download folder.
+            Assert.False(File.Exists(oUpdator.LsUpdates[0].LocalDownloadPath));
         }
 
         [Fact]
