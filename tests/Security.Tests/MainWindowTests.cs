@@ -35,7 +35,7 @@ namespace Security.Tests
         {
             UiThread.PutBackUserValues(m_OldValues);
             cGlobal.bExitOnClose = false;
-            cGlobal.AywRXGxqhe = false;
+            cGlobal.bSilentMode = false;
             cGlobal.IsScanInProgress = false;
         }
 
@@ -163,7 +163,7 @@ namespace Security.Tests
                 Assert.True(oForm.minimizedToTray);
                 // Its stop entry sends /qc; in silent mode the scan stops without asking.
                 cGlobal.IsScanInProgress = true;
-                cGlobal.AywRXGxqhe = true;
+                cGlobal.bSilentMode = true;
                 Call(oForm, "remScanProcessNotifyicon_Click", oForm, EventArgs.Empty);
                 Assert.True(oForm.oScannerUI.BStop);
                 cGlobal.IsScanInProgress = false;

@@ -111,11 +111,11 @@ namespace Security.Tests
             WithMain(oMain =>
             {
                 // A scan started from the command line stops without asking.
-                cGlobal.LHFq60wRAj = new List<string> { "/STARTSCAN" };
+                cGlobal.lsCommandLineArgs = new List<string> { "/STARTSCAN" };
                 oMain.oScannerUI.StopScan();
                 Assert.True(oMain.oScannerUI.BStop);
                 Assert.True(oMain.oScannerUI.oScanEngine.AbortScan);
-                Assert.Empty(cGlobal.LHFq60wRAj);
+                Assert.Empty(cGlobal.lsCommandLineArgs);
 
                 DoWorkEventArgs oArgs = new DoWorkEventArgs(null);
                 oMain.oScannerUI.StartScan(ref oArgs);

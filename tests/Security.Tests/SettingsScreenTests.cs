@@ -321,7 +321,7 @@ namespace Security.Tests
             string sName = cGlobal.GetProductNameFromDesc();
             Microsoft.Win32.TaskScheduler.TaskDefinition oDefinition = new Microsoft.Win32.TaskScheduler.TaskService().NewTask();
             oDefinition.Triggers.Add(new Microsoft.Win32.TaskScheduler.WeeklyTrigger { DaysOfWeek = Microsoft.Win32.TaskScheduler.DaysOfTheWeek.AllDays });
-            oDefinition.Actions.Add(new Microsoft.Win32.TaskScheduler.ExecAction(cGlobal.xpRdkwecut(), "/quick_scan", null));
+            oDefinition.Actions.Add(new Microsoft.Win32.TaskScheduler.ExecAction(cGlobal.GetProductNameFromDesc(), "/quick_scan", null));
             new Microsoft.Win32.TaskScheduler.TaskService().RootFolder.RegisterTaskDefinition(sName, oDefinition);
             try
             {

@@ -213,7 +213,7 @@ namespace Security.Tests
             // ucSettings first asks for the "Schedule" service: there is none here, so the dialog
             // stops there; the schedule itself is made as it then does.
             Assert.False(new ScanEngine.Core.cTaskScheduler().IsSchedulerService());
-            string sName = cGlobal.DGMZuPTGSI();
+            string sName = cGlobal.GetScheduleName();
             DateTime dtWhen = new DateTime(2030, 1, 2, 3, 4, 0);
             ScanEngine.Core.cTaskScheduler.timePicker = dtWhen;
             foreach (string sKind in new[] { "once", "daily", "weekly" })
@@ -225,7 +225,7 @@ namespace Security.Tests
                 {
                     TaskDefinition oDefinition = oService.NewTask();
                     Assert.True(new ScanEngine.Core.cTaskScheduler().CreateSchedule(ref oSettings, ref oDefinition));
-                    oDefinition.Actions.Add(new ExecAction(cGlobal.xpRdkwecut(), "/quickscan", null));
+                    oDefinition.Actions.Add(new ExecAction(cGlobal.GetProductNameFromDesc(), "/quickscan", null));
                     oService.RootFolder.RegisterTaskDefinition(sName, oDefinition);
                 }
                 Trigger oTrigger = Assert.Single(new TaskService().RootFolder.Tasks[sName].Definition.Triggers);

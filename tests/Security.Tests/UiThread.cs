@@ -94,7 +94,7 @@ namespace Security.Tests
         public static ASP.frmMain NewMainForm(params string[] args)
         {
             // frmMain's parameterless constructor reads the argument list, so it is set first.
-            ScanEngine.cGlobal.LHFq60wRAj = new List<string>(args);
+            ScanEngine.cGlobal.lsCommandLineArgs = new List<string>(args);
             // The nag counters the installer leaves in the user key: their default text is hidden, so
             // without them the constructor stops at its first line.
             foreach (string sName in new[] { HiddenStrings.Get(-2049222392 ^ -2050166372), HiddenStrings.Get(-470862722 ^ -470246186) })

@@ -92,10 +92,10 @@ namespace ASP
                 // Dictionary.Add throws on a repeated key. The outer catch then logs it and the
                 // file is left with no values written, because none are written until the loop.
                 Dictionary<string, string> NotifierIniValues = new Dictionary<string, string>();
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_scanengineVersion, false), cGlobal.AKDVvkqL04());
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_uninstallerversion, false), cGlobal.jixVITqQML());
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_databaseVersion, false), cGlobal.lVWVXcruaa());
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_detectionEnginversion, false), cGlobal.RNuVJSnrBl());
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_scanengineVersion, false), cGlobal.GetApplicationVersion());
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_uninstallerversion, false), cGlobal.GetApplicationVersion());
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_databaseVersion, false), cGlobal.GetDatabaseVersion());
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_detectionEnginversion, false), cGlobal.GetDetectionEngineVersion());
 
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_isregistered, false), cGlobal.cRegDetails.IsRegistered ? "True" : "False");
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_isexpired, false), cGlobal.cRegDetails.IsExpired ? "True" : "False");
@@ -116,7 +116,7 @@ namespace ASP
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_utype, false), Crypto.DecryptEx(PublicDeclarations.notifier_normalutype, false));
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_baseuid, false), ASOSPBaseUID);
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_daystocollect, false), System.Convert.ToString(cGlobal.GetUserAppdataRegistryValue(PublicDeclarations.RegNotifier_DaysLimit, "")));
-                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_speedtestresult, false), cGlobal.ggdviQRQHV());
+                NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_speedtestresult, false), cGlobal.GetAppRegKeyPath());
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_userkey, false), Registry.CurrentUser.ToString());
 
                 NotifierIniValues.Add(Crypto.DecryptEx(PublicDeclarations.notifier_SessionHistory, false), cGlobal.oRegistrySettings.Get_FirstAppInstallDate());
@@ -431,14 +431,14 @@ namespace ASP
 
 
         /// <summary>
-        /// Writes only when the parent key returned by ggdviQRQHV already exists. The notifier
+        /// Writes only when the parent key returned by GetAppRegKeyPath already exists. The notifier
         /// subkey beneath it is created on demand.
         /// </summary>
         public static void SetUserAppDataRootRegistryValueNotifier(string name, object value, RegistryValueKind kind)
         {
             try
             {
-                RegistryKey regkey = Registry.CurrentUser.OpenSubKey(cGlobal.ggdviQRQHV(), true);
+                RegistryKey regkey = Registry.CurrentUser.OpenSubKey(cGlobal.GetAppRegKeyPath(), true);
 
 
                 if (regkey != null)

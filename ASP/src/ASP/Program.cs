@@ -19,7 +19,7 @@ namespace ASP
         public static void Main(string[] args)
         {
             // frmMain's parameterless constructor reads the argument list, so it is set first.
-            cGlobal.LHFq60wRAj = new List<string>(args);
+            cGlobal.lsCommandLineArgs = new List<string>(args);
             // A second instance hands its arguments to the first one and ends.
             if (!WinSingleInstance.Start())
             {

@@ -564,7 +564,7 @@ namespace ASP
                 cGlobal.oRegistrySettings.SaveSettings();
 
                 // send response back to Agent if it's installed
-                if (cGlobal.JjuRZw6Fjm == true)
+                if (cGlobal.bReportProgressToHomeClient == true)
                 {
                     // Restart takes priority over log-off when both flags are set; otherwise no
                     // reboot is reported.
@@ -572,7 +572,7 @@ namespace ASP
 
                     if (cGlobal.RestartRequired == true)
                         status = HomeClientExports.HomeClient.OptCompleteStatuses.eRestartNeeded;
-                    else if (cGlobal.RXFqoHinwk == true)
+                    else if (cGlobal.LogOffRequired == true)
                         status = HomeClientExports.HomeClient.OptCompleteStatuses.eLogOffNeeded;
 
                     HomeClient.RpcSetProgress_(HomeClient.eStatuses.eStatusCleaned,

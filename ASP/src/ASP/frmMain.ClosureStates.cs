@@ -19,9 +19,9 @@ namespace ASP
 {
 	public partial class frmMain : Form
 	{
-		private sealed partial class OZRjtpOchUBgmYetSsKH
+		private sealed partial class ScanTrackingState
 		{
-			public frmMain gIpOcHOPdbg;
+			public frmMain Owner;
 
 			public int mK8OcWoG9L8;
 
@@ -34,7 +34,7 @@ namespace ASP
 			/// </summary>
 			internal void SendScanTracking()
 			{
-				gIpOcHOPdbg.LoadUrlForTrackingSilently(cGlobal.ReportOnlineScanRecorder(StringDecoder.Decode(unchecked(-(-2018462617)) ^ 2019108999), gIpOcHOPdbg.oScannerUI.oScanEngine.CookiesInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.MemoryInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.RegistryInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.FileInfectionCount, gIpOcHOPdbg.oScannerUI.oScanEngine.WindowsSettingInfectionCount, mK8OcWoG9L8 + Y2eOcGYeaVo, gIpOcHOPdbg.oScannerUI.oScanEngine.TotalCategoriesScanned, Y2eOcGYeaVo, mK8OcWoG9L8));
+				Owner.LoadUrlForTrackingSilently(cGlobal.ReportOnlineScanRecorder(StringDecoder.Decode(unchecked(-(-2018462617)) ^ 2019108999), Owner.oScannerUI.oScanEngine.CookiesInfectionCount, Owner.oScannerUI.oScanEngine.MemoryInfectionCount, Owner.oScannerUI.oScanEngine.RegistryInfectionCount, Owner.oScannerUI.oScanEngine.FileInfectionCount, Owner.oScannerUI.oScanEngine.WindowsSettingInfectionCount, mK8OcWoG9L8 + Y2eOcGYeaVo, Owner.oScannerUI.oScanEngine.TotalCategoriesScanned, Y2eOcGYeaVo, mK8OcWoG9L8));
 			}
 		}
 
@@ -46,7 +46,7 @@ namespace ASP
 		{
 			public DialogResult Result;
 
-			public OZRjtpOchUBgmYetSsKH Scan;
+			public ScanTrackingState Scan;
 
 			public ScanPromptState()
 			{
@@ -55,7 +55,7 @@ namespace ASP
 
 			internal void ShowPrompt()
 			{
-				Result = cMessageBox.Show(Scan.gIpOcHOPdbg, global::ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-333013728 ^ -331432076)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information);
+				Result = cMessageBox.Show(Scan.Owner, global::ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-333013728 ^ -331432076)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.YesNo, cMessageBox.CMIcon.Information);
 			}
 		}
 

@@ -61,11 +61,11 @@ namespace ASP
                 }
 
                 // Reading Handle forces the window handle to be created here. On a 64-bit process
-                // ToInt32 can throw OverflowException, and the catch then leaves Ey7RwakhSA at its
+                // ToInt32 can throw OverflowException, and the catch then leaves nMainWindowHandle at its
                 // previous value.
                 try
                 {
-                    cGlobal.Ey7RwakhSA = Convert.ToUInt32(this.Handle.ToInt32());
+                    cGlobal.nMainWindowHandle = Convert.ToUInt32(this.Handle.ToInt32());
                 }
                 catch (Exception)
                 {
@@ -112,13 +112,13 @@ namespace ASP
                 }
 
                 // This whole block handles launch options and runs only when at least one argument
-                // is present. That guarantees LHFq60wRAj[0] exists further down.
-                if (cGlobal.LHFq60wRAj.Count > 0)
+                // is present. That guarantees lsCommandLineArgs[0] exists further down.
+                if (cGlobal.lsCommandLineArgs.Count > 0)
                 {
                     COMMAND_LINE_PARAM.Clear();
-                    // COMMAND_LINE_PARAM gets its own copy, so clearing LHFq60wRAj for "c1" below
+                    // COMMAND_LINE_PARAM gets its own copy, so clearing lsCommandLineArgs for "c1" below
                     // does not empty it. It is reassigned explicitly afterwards.
-                    COMMAND_LINE_PARAM = new List<String>(cGlobal.LHFq60wRAj);
+                    COMMAND_LINE_PARAM = new List<String>(cGlobal.lsCommandLineArgs);
                     // The scan date uses the invariant culture, so the stored text is always
                     // "yyyy-MM-dd HH:mm:ss" with ASCII digits, for example "2000-01-31 13:05:09".
                     string MyScanDate = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture);
@@ -135,44 +135,44 @@ namespace ASP
                     // Only "K1" and "k1" match; the list is compared element by element,
                     // case-sensitively. "IRPO" suppresses quick-scan scheduling even when K1 is
                     // present.
-                    if (cGlobal.LHFq60wRAj.Contains("K1") || cGlobal.LHFq60wRAj.Contains("k1"))
+                    if (cGlobal.lsCommandLineArgs.Contains("K1") || cGlobal.lsCommandLineArgs.Contains("k1"))
                     {
-                        if (!cGlobal.LHFq60wRAj.Contains("IRPO"))
+                        if (!cGlobal.lsCommandLineArgs.Contains("IRPO"))
                         {
                             oSettingsUI.SetQuickScanSchedular();
                             cGlobal.hnSqs9WxeC = false;
                         }
                     }
-                    if (cGlobal.LHFq60wRAj.Contains("F1") || cGlobal.LHFq60wRAj.Contains("f1"))
+                    if (cGlobal.lsCommandLineArgs.Contains("F1") || cGlobal.lsCommandLineArgs.Contains("f1"))
                     {
                         cGlobal.VI7qDg1WD6 = true;
                     }
                     if (cGlobal.FOyRAXHNDu)
                     {
-                        if (cGlobal.LHFq60wRAj.Contains("U1") || cGlobal.LHFq60wRAj.Contains("u1"))
+                        if (cGlobal.lsCommandLineArgs.Contains("U1") || cGlobal.lsCommandLineArgs.Contains("u1"))
                         {
                             // The first-install download request is sent only when the signature
                             // database version is still 0 and "IRPO" is absent. SendFirstInstallRegistration runs
                             // for every U1 or u1 launch regardless.
-                            if (cGlobal.DATABASE_VERSION == 0 && !cGlobal.LHFq60wRAj.Contains("IRPO"))
+                            if (cGlobal.DATABASE_VERSION == 0 && !cGlobal.lsCommandLineArgs.Contains("IRPO"))
                                 SendFirstInstallDownloadRequest();
                             SendFirstInstallRegistration(string.Empty);
                         }
                         // Only the lowercase "c1" matches. The arguments are replaced by the
                         // single entry "NO_PARAMS", so none of the option checks below match any
                         // more, and the list still has one element for the index lookup.
-                        if (cGlobal.LHFq60wRAj.Contains("c1"))
+                        if (cGlobal.lsCommandLineArgs.Contains("c1"))
                         {
-                            cGlobal.LHFq60wRAj.Clear();
-                            cGlobal.LHFq60wRAj.Add("NO_PARAMS");
+                            cGlobal.lsCommandLineArgs.Clear();
+                            cGlobal.lsCommandLineArgs.Add("NO_PARAMS");
                             cGlobal.bHideNotifications = true;
-                            COMMAND_LINE_PARAM = new List<String>(cGlobal.LHFq60wRAj);
+                            COMMAND_LINE_PARAM = new List<String>(cGlobal.lsCommandLineArgs);
                         }
                     }
-                    if (cGlobal.LHFq60wRAj.Contains("/INVOKEDBYCA"))
+                    if (cGlobal.lsCommandLineArgs.Contains("/INVOKEDBYCA"))
                     {
                         utils.KillASPifExists();
-                        cGlobal.AywRXGxqhe = true;
+                        cGlobal.bSilentMode = true;
                         notifyIcon.Visible = false;
                         m_ShowSplash = false;
                         // The silent-check timer starts only when "c1" did not set bHideNotifications.
@@ -180,7 +180,7 @@ namespace ASP
                     }
                     else
                     {
-                        if (cGlobal.LHFq60wRAj.Contains("SILENT"))
+                        if (cGlobal.lsCommandLineArgs.Contains("SILENT"))
                         {
                             // Environment.Exit ends the process with code 1 at once, without
                             // waiting for the message loop that Application.Exit only requests.
@@ -191,45 +191,45 @@ namespace ASP
                             Environment.Exit(1);
                             return;
                         }
-                        if (cGlobal.LHFq60wRAj.Contains("/STARTSCAN"))
+                        if (cGlobal.lsCommandLineArgs.Contains("/STARTSCAN"))
                         {
                             // If a standalone install exists, the arguments are passed on joined
                             // by single spaces and this process exits. The lines after this block
                             // run only when no standalone file is present.
                             if (File.Exists(utils.GetASPStandAlonePath()))
                             {
-                                utils.LaunchASPifExists(string.Join(" ", cGlobal.LHFq60wRAj.ToArray()));
+                                utils.LaunchASPifExists(string.Join(" ", cGlobal.lsCommandLineArgs.ToArray()));
                                 Application.Exit();
                                 Environment.Exit(1);
                             }
-                            COMMAND_LINE_PARAM = new List<String>(cGlobal.LHFq60wRAj);
+                            COMMAND_LINE_PARAM = new List<String>(cGlobal.lsCommandLineArgs);
                             cGlobal.bHideNotifications = true;
-                            cGlobal.AywRXGxqhe = true;
+                            cGlobal.bSilentMode = true;
                             LAUNCHED_FROM_STARTUP = true;
                             notifyIcon.Visible = false;
                             cGlobal.RdpqO8ODFg = true;
                             // This sleep blocks the constructor, and therefore the UI thread, for
-                            // BrTRsq1Hod milliseconds. The log lines on either side record its
+                            // nSilentStartScanDelay milliseconds. The log lines on either side record its
                             // start and end.
-                            utils.WriteToFile("::GPO BUNDLE SCAN:: START SILENT SLEEP: " + cGlobal.BrTRsq1Hod);
-                            System.Threading.Thread.Sleep(cGlobal.BrTRsq1Hod);
-                            utils.WriteToFile("::GPO BUNDLE SCAN:: STOP SILENT SLEEP: " + cGlobal.BrTRsq1Hod);
+                            utils.WriteToFile("::GPO BUNDLE SCAN:: START SILENT SLEEP: " + cGlobal.nSilentStartScanDelay);
+                            System.Threading.Thread.Sleep(cGlobal.nSilentStartScanDelay);
+                            utils.WriteToFile("::GPO BUNDLE SCAN:: STOP SILENT SLEEP: " + cGlobal.nSilentStartScanDelay);
                             m_ShowSplash = false;
                         }
                         else
                         {
                             // A request to exit, skip or stop a scan makes this instance terminate
                             // immediately, without building any UI.
-                            if (cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.eexitscanserverappfunc.ToString()) ||
-                                cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.eskipstepfunc.ToString()) ||
-                                cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estopscanrpcfunc.ToString()))
+                            if (cGlobal.lsCommandLineArgs.Contains(cEnums.RpcFuncIdentifier.eexitscanserverappfunc.ToString()) ||
+                                cGlobal.lsCommandLineArgs.Contains(cEnums.RpcFuncIdentifier.eskipstepfunc.ToString()) ||
+                                cGlobal.lsCommandLineArgs.Contains(cEnums.RpcFuncIdentifier.estopscanrpcfunc.ToString()))
                             {
                                 m_ShowSplash = false;
                                 Application.Exit();
                                 Environment.Exit(1);
                                 return;
                             }
-                            else if (cGlobal.lsASOParams.Contains(cGlobal.LHFq60wRAj[0]))
+                            else if (cGlobal.lsASOParams.Contains(cGlobal.lsCommandLineArgs[0]))
                             {
                                 m_ShowSplash = false;
                             }
@@ -238,14 +238,14 @@ namespace ASP
                                 // Update, schedule, registry, quick, full and /STARTSCAN requests
                                 // are handed to the standalone install only when its file exists.
                                 // Otherwise this instance continues and serves them itself.
-                                if ((cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartdatabaseupdscanrpcfunc.ToString()) ||
-                                    cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartscschupscanrpcfunc.ToString()) ||
-                                    cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartregscanrpcfunc.ToString()) ||
-                                    cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartquickscanrpcfunc.ToString()) ||
-                                    cGlobal.LHFq60wRAj.Contains(cEnums.RpcFuncIdentifier.estartfullscanrpcfunc.ToString()) ||
-                                    cGlobal.LHFq60wRAj.Contains("/STARTSCAN")) && File.Exists(utils.GetASPStandAlonePath()))
+                                if ((cGlobal.lsCommandLineArgs.Contains(cEnums.RpcFuncIdentifier.estartdatabaseupdscanrpcfunc.ToString()) ||
+                                    cGlobal.lsCommandLineArgs.Contains(cEnums.RpcFuncIdentifier.estartscschupscanrpcfunc.ToString()) ||
+                                    cGlobal.lsCommandLineArgs.Contains(cEnums.RpcFuncIdentifier.estartregscanrpcfunc.ToString()) ||
+                                    cGlobal.lsCommandLineArgs.Contains(cEnums.RpcFuncIdentifier.estartquickscanrpcfunc.ToString()) ||
+                                    cGlobal.lsCommandLineArgs.Contains(cEnums.RpcFuncIdentifier.estartfullscanrpcfunc.ToString()) ||
+                                    cGlobal.lsCommandLineArgs.Contains("/STARTSCAN")) && File.Exists(utils.GetASPStandAlonePath()))
                                 {
-                                    utils.LaunchASPifExists(string.Join(" ", cGlobal.LHFq60wRAj.ToArray()));
+                                    utils.LaunchASPifExists(string.Join(" ", cGlobal.lsCommandLineArgs.ToArray()));
                                     Application.Exit();
                                     Environment.Exit(1);
                                 }
@@ -412,7 +412,7 @@ namespace ASP
                 // System.Timers.Timer raises Elapsed on a thread-pool thread, so these handlers
                 // run off the UI thread. An interval of zero or less throws ArgumentException,
                 // which the outer catch would log, skipping the rest of the setup.
-                timerTask1.Interval = cGlobal.Hs1RJYfrBh;
+                timerTask1.Interval = cGlobal.nScheduledScanCheckInterval;
                 timerTask1.Elapsed += new ElapsedEventHandler(OnTimerRunScanner_Tick);
 
                 timerTask2.Interval = cGlobal.IOYRO8NmAI;
@@ -421,7 +421,7 @@ namespace ASP
                 timerTask3.Interval = cGlobal.nPowerBundleSilentCheckInterval;
                 timerTask3.Elapsed += new ElapsedEventHandler(oTimerPowerBundleSilentCheck_Elapsed);
 
-                timerTask4.Interval = cGlobal.RBRREi7Plj;
+                timerTask4.Interval = cGlobal.nTrayMenuUpdateInterval;
                 timerTask4.Elapsed += new ElapsedEventHandler(asynchronousTrayMenuUpdate);
 
                 // Settings are saved after all launch-option flags above have been changed.
@@ -447,17 +447,17 @@ namespace ASP
             try
             {
                 cFileHelper oFileHelper = new cFileHelper();
-                // When XuFRRCKIGe is set, the unknown-extension entry is added only if it is
+                // When bFileHelperEnabled is set, the unknown-extension entry is added only if it is
                 // absent and the system is compatible; otherwise it is removed only if present and
                 // compatible. The Status value is written as 1 or 0 in both cases, whatever the
                 // compatibility check returned.
-                if (cGlobal.XuFRRCKIGe)
+                if (cGlobal.bFileHelperEnabled)
                 {
                     if (!oFileHelper.CheckIfFileHelperExists() && oFileHelper.CheckCompatibilty())
                     {
                         oFileHelper.AddUnknownFileExtEntry();
                     }
-                    cGlobal.xOdZqxcuPl(cFileHelper.FILE_HELPER_KEY + "//Status", 1, RegistryValueKind.DWord);
+                    cGlobal.SetUserAppdataRegistryValue(cFileHelper.FILE_HELPER_KEY + "//Status", 1, RegistryValueKind.DWord);
                 }
                 else
                 {
@@ -465,7 +465,7 @@ namespace ASP
                     {
                         oFileHelper.RemoveUnknownFileExtEntry();
                     }
-                    cGlobal.xOdZqxcuPl(cFileHelper.FILE_HELPER_KEY + "//Status", 0, RegistryValueKind.DWord);
+                    cGlobal.SetUserAppdataRegistryValue(cFileHelper.FILE_HELPER_KEY + "//Status", 0, RegistryValueKind.DWord);
                 }
                 oFileHelper = null;
             }
@@ -554,7 +554,7 @@ namespace ASP
                 {
                     cGlobal.bSendBHOLog = true;
                     // This URL is built from the configured address and the current language code.
-                    string URL = cGlobal.wfrZQBT2WZ(Convert.ToString(ConfigurationManager.AppSettings["FIRST_INSTALL_REG_URL"]), cGlobal.oScanSettings.LanguageCode);
+                    string URL = cGlobal.AddTrackingParams(Convert.ToString(ConfigurationManager.AppSettings["FIRST_INSTALL_REG_URL"]), cGlobal.oScanSettings.LanguageCode);
                     WebBrowser webBrowser = new WebBrowser();
                     webBrowser.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(webBrowser_DocumentCompleted);
                     webBrowser.ScriptErrorsSuppressed = true;

@@ -298,7 +298,7 @@ namespace ASP
 					// A first-install date is recorded only when the marker is present and no
 					// existing record is reported. An overwrite instead goes through the separate
 					// branch below, which also opens the after-install page.
-					if (cGlobal.LHFq60wRAj.Contains("q2bmMcI04q") && !cGlobal.LHFq60wRAj.Contains("A_RECORD_ALREADY"))
+					if (cGlobal.lsCommandLineArgs.Contains("q2bmMcI04q") && !cGlobal.lsCommandLineArgs.Contains("A_RECORD_ALREADY"))
 					{
 						// The install date is stored as a day/month/year string, while the
 						// registry keeps UtcNow ticks. For example, 638400000000000000 is a tick
@@ -307,7 +307,7 @@ namespace ASP
 						cRegistrySettings.utmInstalledDate = DateTime.UtcNow.Ticks.ToString();
 						FireAfterInstallURL(Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["AfterInstallAddress"]));
 					}
-					else if (cGlobal.LHFq60wRAj.Contains("OVERWRITE"))
+					else if (cGlobal.lsCommandLineArgs.Contains("OVERWRITE"))
 					{
 						cGlobal.xWudVBhMWk(DateTime.Now.ToString("dd/MM/yyyy"));
 						FireAfterInstallURL(Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["AfterInstallAddress"]));
@@ -326,7 +326,7 @@ namespace ASP
 			{
 				// The key is opened read-only, and the value read from it is discarded, so its
 				// content never changes which URL is opened.
-				RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(cGlobal.dweFIknScM() + "\\7u04Lq4OdbVyaENALx", false);
+				RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(cGlobal.GetAppRegKeyPath() + "\\7u04Lq4OdbVyaENALx", false);
 				if (key != null)
 				{
 					Convert.ToString(key.GetValue("OTPCollectionDone", string.Empty));

@@ -144,7 +144,7 @@ namespace ASP
                     });
                     // When the flag is set, the same message and total item count are also sent to
                     // the home client over RPC with a scanning status.
-                    if (ScanEngine.cGlobal.JjuRZw6Fjm == true)  /// if woring for home client application then update the progress to Hc
+                    if (ScanEngine.cGlobal.bReportProgressToHomeClient == true)  /// if woring for home client application then update the progress to Hc
                         HomeClientExports.HomeClient.RpcSetProgress_(HomeClientExports.HomeClient.eStatuses.eStatusScanning,
                             (d.CustomMessage), oScannerUI.TotalItemCount, 1, HomeClientExports.HomeClient.EXIT_CODES.EXIT_CODE_OK,
                              1, 1, HomeClientExports.HomeClient.OptCompleteStatuses.eNoneNeeded);
@@ -363,7 +363,7 @@ namespace ASP
         {
             try
             {
-                if (cGlobal.AywRXGxqhe == false)
+                if (cGlobal.bSilentMode == false)
                 {
                     string sResString = cResourceManager.LoadString(cEnums.eResourceStrings.sResString.ToString());
                     // Texts longer than 64 characters are cut to 61 plus "..." so they stay within
@@ -494,7 +494,7 @@ namespace ASP
             try
             {
                 bAppToMinimize = true;
-                if (ScanEngine.cGlobal.AywRXGxqhe == false)
+                if (ScanEngine.cGlobal.bSilentMode == false)
                 {
                     minimizedToTray = true;
                     // The tray-nag timer runs while the window is in the tray.
@@ -557,7 +557,7 @@ namespace ASP
 	
                 if (boolWebPageIsReady == false)
                 {
-                    if (ScanEngine.cGlobal.LHFq60wRAj.Count > 0)
+                    if (ScanEngine.cGlobal.lsCommandLineArgs.Count > 0)
                     {
                         HomeClientExports.HomeClient.RpcSetStateInfo_(HomeClientExports.HomeClient.eStatuses.eStatusErrNotAbleToScan, HomeClientExports.HomeClient.EXIT_CODES.EXIT_CODE_OK);
                     }
@@ -579,7 +579,7 @@ namespace ASP
                 // Showing the window clears the silent flags, so later balloons and tray animation
                 // work again.
                 cGlobal.bHideNotifications = false;
-                cGlobal.AywRXGxqhe = false;
+                cGlobal.bSilentMode = false;
                 this.ShowInTaskbar = true;
                 if (minimizedToTray == true || WindowState == FormWindowState.Minimized)
                 {

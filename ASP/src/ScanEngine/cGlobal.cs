@@ -61,11 +61,8 @@ namespace ScanEngine
         public static Version cAppVersion => m_oAssembly.GetName().Version;
 
         public static string GetApplicationVersion() => cAppVersion.ToString();
-        public static string AKDVvkqL04() => GetApplicationVersion();
-        public static string jixVITqQML() => GetApplicationVersion();
-        public static string RNuVJSnrBl() => typeof(ScanDll.cGlobal).Assembly.GetName().Version.ToString();
-        public static string lVWVXcruaa() => DATABASE_VERSION.ToString();
-        public static string xpRdkwecut() => GetProductNameFromDesc();
+        public static string GetDetectionEngineVersion() => typeof(ScanDll.cGlobal).Assembly.GetName().Version.ToString();
+        public static string GetDatabaseVersion() => DATABASE_VERSION.ToString();
 
         /// <summary>Short folder name of the product under the company folder.</summary>
         public static string DATABASE_DIR_APP_NAME => GetProductNameFromDesc();
@@ -83,7 +80,7 @@ namespace ScanEngine
         public const string HIST_FOLDERNAME = "History";
         public const string CONFIG_UPDATE_FILE = "Config";
         public const string strBackupFolderName = "Backup";
-        public const string GBVFjqSGrE = "Quarantine";
+        public const string QUARANTINE_FOLDER_NAME = "Quarantine";
         public const string QUARANTINECOMPRESSEDARCHIEVE = ".zip";
         public const string UPDATE_FILE = "ToolUpdtDetails";
         public const string PARAMETER_SQL_FILE_EXTENSION = ".sql";
@@ -106,7 +103,7 @@ namespace ScanEngine
         public static string DEBUG_LOG_FILE => Path.Combine(AppDataPath, "Debug.log");
         public static string DEBUG_LOG_YARA => Path.Combine(AppDataPath, "Yara.log");
         public static string strAppErrorLogPath => AppDataPath;
-        public static string LOCQUARANTINEFOLDERPATH => Path.Combine(AppDataPath, GBVFjqSGrE);
+        public static string LOCQUARANTINEFOLDERPATH => Path.Combine(AppDataPath, QUARANTINE_FOLDER_NAME);
         public static string QuarantinePath => LOCQUARANTINEFOLDERPATH;
         public static string sYaraRulesFilePath => Path.Combine(DatabasePath, "YaraRules.dat");
         public static string sWhiteListDBFilePath => Path.Combine(DatabasePath, "SafeDB.db");
@@ -144,7 +141,6 @@ namespace ScanEngine
         public const string ShowOneTimeExitNagSettingInServer = "ShowOneTimeExitNag";
         public const string ShowEXitTrayNagSettingInServer = "ShowExitTrayNag";
         public const string HOMEPAGE_SUBKEYTOWATCH = @"Software\Microsoft\Internet Explorer";
-        public static string GmGFdnQnVi => HOMEPAGE_SUBKEYTOWATCH;
         public static string HandlerRegPaths => HOMEPAGE_SUBKEYTOWATCH;
         public const string IEHOME_DEFAULT = "about:blank";
 
@@ -152,8 +148,6 @@ namespace ScanEngine
         public static string GetAppRegKeyPath() => @"SOFTWARE\" + GetCompanyName() + @"\" + GetProductNameFromDesc();
         public static string GetAppRegistryPath() => GetAppRegKeyPath();
         public static string RegistryPath => GetAppRegKeyPath();
-        public static string dweFIknScM() => GetAppRegKeyPath();
-        public static string ggdviQRQHV() => GetAppRegKeyPath();
         public static string UIRegKeyPath => GetAppRegKeyPath() + @"\UI";
         public static string ScanInfoRegKeyPath => GetAppRegKeyPath() + @"\ScanInfo";
         public static string SP_REGPATH => @"\" + GetAppRegKeyPath() + @"\SP";
@@ -208,7 +202,6 @@ namespace ScanEngine
         public static void UpdateSystemSetting(string sName, object oValue, RegistryValueKind eKind) => SetUserAppdataRegistryValue(sName, oValue, eKind);
         public static void SetSPRegistryValue(string sName, object oValue, RegistryValueKind eKind) => SetUserAppdataRegistryValue(sName, oValue, eKind);
         public static void WriteSPRegistryValue(string sName, object oValue, RegistryValueKind eKind) => SetUserAppdataRegistryValue(sName, oValue, eKind);
-        public static void xOdZqxcuPl(string sName, object oValue, RegistryValueKind eKind) => SetUserAppdataRegistryValue(sName, oValue, eKind);
 
         /// <summary>Reads a value under an HKLM key given by its path.</summary>
         public static object GetRegValue(string sKeyPath, string sName)
@@ -346,12 +339,12 @@ namespace ScanEngine
         public static string[] ASP_CONTEXTMENU_PATH = new string[0];
 
         /// <summary>Command-line arguments, set before the main form is made.</summary>
-        public static List<string> LHFq60wRAj = new List<string>();
-        public static List<string> GetCommandLineArgs() => LHFq60wRAj;
+        public static List<string> lsCommandLineArgs = new List<string>();
+        public static List<string> GetCommandLineArgs() => lsCommandLineArgs;
         public static List<string> commandLineFromFile = new List<string>();
         public static List<string> lsASOParams = Enum.GetNames(typeof(cEnums.RpcFuncIdentifier)).ToList();
         /// <summary>Arguments of an unattended run.</summary>
-        public static List<string> hmgdyylJIf() => new List<string> { "/STARTSCAN", "/INVOKEDBYCA", "SILENT" };
+        public static List<string> GetUnattendedRunArgs() => new List<string> { "/STARTSCAN", "/INVOKEDBYCA", "SILENT" };
 
         #endregion
 
@@ -371,11 +364,9 @@ namespace ScanEngine
         public const string SAAA_UPTO_DATE = "SAAA_UPTO_DATE";
         public const string SAAA_VERIFING_DOWNLOADED_FILE = "SAAA_VERIFING_DOWNLOADED_FILE";
         public const string ASP_GA_ID = "";
-        public const string axqFi1Lpkf = "ASP";
         public const string NewProductIsAvailableStatus = "";
 
         public static string GetScheduleName() => GetProductNameFromDesc() + " Scheduled Scan";
-        public static string DGMZuPTGSI() => GetScheduleName();
         public static string GetScanSchedularID() => GetScheduleName();
         public static int GetTaskIndex() => 0;
 
@@ -391,7 +382,7 @@ namespace ScanEngine
         public static string sSpywareMasterVersion = string.Empty;
         public static int GetTotalCleanItemsCountARM;
         public static long nMaxFileSizeToScan = 52428800;
-        public static long P7tqfjosHG = 52428800;
+        public static long nMaxFileSizeToHash = 52428800;
         public static long nMinDiskSpaceRequired = 100;
         public static long MinimumHardDiskSpaceRequired => nMinDiskSpaceRequired;
         public static long nExtensionsNeeded;
@@ -401,7 +392,7 @@ namespace ScanEngine
         public static int IsShowthreeTimeExitNag_EXIT_TRAY;
         public static int is_MWB_curl;
         public static DateTime dServiceMigrationDate = DateTime.MinValue;
-        public static uint Ey7RwakhSA;
+        public static uint nMainWindowHandle;
         /// <summary>Threat level given to every Windows-settings finding.</summary>
         public static int nWindowsSettingsThreatLevel = 5;
 
@@ -411,17 +402,15 @@ namespace ScanEngine
             int nValue;
             return int.TryParse(ConfigurationManager.AppSettings[sKey], out nValue) ? nValue : nDefault;
         }
-        public static int Hs1RJYfrBh = 60000;
+        public static int nScheduledScanCheckInterval = 60000;
         public static int IOYRO8NmAI = 3600000;
         public static int nPowerBundleSilentCheckInterval = 300000;
-        public static int RBRREi7Plj = 3600000;
-        public static int BrTRsq1Hod = 10000;
+        public static int nTrayMenuUpdateInterval = 3600000;
+        public static int nSilentStartScanDelay = 10000;
         public static int nServiceCallTimeout = 100000;
         public static int UPDATE_URL_TRY_COUNT = GetConfigInt("UPDATE_URL_TRY_COUNT", 3);
-        public static int kviRejQqke => UPDATE_URL_TRY_COUNT;
         public static int INI_REFETCH_INTERVAL = GetConfigInt("INI_REFETCH_INTERVAL", 5000);
         public static int iRelogonUpdateminutes = GetConfigInt("iRelogonUpdateminutes", 60);
-        public static int sMxRYjHloX => iRelogonUpdateminutes;
         public static int iAppDnldRetryCount = 3;
         public static int iAppDnldRetryServer = GetConfigInt("TotalServers", 1);
         public static int iAppDnldRetryInterwal = 5000;
@@ -434,7 +423,6 @@ namespace ScanEngine
 
         public static bool RestartRequired;
         public static bool LogOffRequired;
-        public static bool RXFqoHinwk { get => LogOffRequired; set => LogOffRequired = value; }
         public static bool IsScanRunning;
         public static bool IsScanInProgress { get => IsScanRunning; set => IsScanRunning = value; }
         public static bool IsUpdateRunning;
@@ -447,7 +435,6 @@ namespace ScanEngine
 
         /// <summary>Value given to WebBrowser.ScriptErrorsSuppressed everywhere.</summary>
         public static bool SuppressScriptErrors = true;
-        public static bool DfkqvTcYXu => SuppressScriptErrors;
         public static bool bShowWebScriptErrors => SuppressScriptErrors;
         public static bool bIsErrorSuppressed => SuppressScriptErrors;
         public static bool IsDotNetError => SuppressScriptErrors;
@@ -464,9 +451,9 @@ namespace ScanEngine
         public static bool bShowErrcAndErrd => SuppressScriptErrors;
 
         public static bool bExitOnClose;
-        public static bool AywRXGxqhe;
+        public static bool bSilentMode;
         public static bool bHideNotifications;
-        public static bool JjuRZw6Fjm;
+        public static bool bReportProgressToHomeClient;
         public static bool bReportCleanToHomeClient;
         public static bool ScanOptional;
         public static bool SilentUser;
@@ -475,19 +462,19 @@ namespace ScanEngine
         public static bool hnSqs9WxeC;
         public static bool VI7qDg1WD6;
         public static bool RdpqO8ODFg;
-        public static bool XuFRRCKIGe;
+        public static bool bFileHelperEnabled;
         public static bool bResetToShowcase;
         public static bool Yf2RSKe6NC;
         public static bool bIsOptionalClean;
         public static bool RhGq02WSH8;
-        public static bool ScXRkCnFpX;
+        public static bool bAskBeforeAppDownload;
         public static bool zIQFxvWT2T;
         public static bool bUtilityDownloadInProgress;
-        public static bool PtORtoVgiV;
+        public static bool bShowStartupShieldTab;
         public static bool bSendSecurityCenterInfo;
-        public static bool TJcRVQvDxW;
-        public static bool XDPRNwR2bM;
-        public static bool wkvR6YRZKS;
+        public static bool bIncludeStartupManagerLog;
+        public static bool bIncludeInstalledAppsLog;
+        public static bool bMatchDatabaseFolders;
         public static bool IsAppShutDown;
         public static bool IsAutoStartCleaning;
         public static bool IsProcInProgress;
@@ -607,7 +594,6 @@ namespace ScanEngine
         public static string GetOrderUrl(string sUrl, int nSource, bool bRegistered) => BuildUrl(sUrl, nSource, bRegistered);
         public static string BuildUrlTracking(string sUrl, bool bRegistered) => AddTrackingParams(sUrl, string.Empty);
         public static string GetLinkToOpen(string sUrl, bool bTrack) => bTrack ? AddTrackingParams(sUrl, string.Empty) : sUrl;
-        public static string wfrZQBT2WZ(string sUrl, string sLanguage) => AddTrackingParams(sUrl, sLanguage);
 
         /// <summary>Tracking address of a finished scan: the action and the counts in order.</summary>
         public static string ReportOnlineScanRecorder(string sAction, params object[] oCounts)

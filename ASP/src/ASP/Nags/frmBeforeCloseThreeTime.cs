@@ -45,7 +45,7 @@ namespace ASP.Nags
             // Script in the page calls back into this form's public methods, so renaming or
             // removing them breaks the page buttons.
             webBrowser.ObjectForScripting = this;
-            webBrowser.ScriptErrorsSuppressed = ScanEngine.cGlobal.DfkqvTcYXu;
+            webBrowser.ScriptErrorsSuppressed = ScanEngine.cGlobal.SuppressScriptErrors;
             webBrowser.DocumentCompleted += WebBrowser_DocumentCompleted;
             // Setting DocumentText starts an asynchronous load; the page is only scriptable once
             // DocumentCompleted fires, which is why all InvokeScript calls live in that handler.

@@ -56,7 +56,7 @@ namespace ASP.Nags
             webBrowser.IsWebBrowserContextMenuEnabled = true;
             webBrowser.WebBrowserShortcutsEnabled = false;
             webBrowser.ObjectForScripting = this;
-            webBrowser.ScriptErrorsSuppressed = ScanEngine.cGlobal.DfkqvTcYXu;
+            webBrowser.ScriptErrorsSuppressed = ScanEngine.cGlobal.SuppressScriptErrors;
             webBrowser.DocumentCompleted += WebBrowser_DocumentCompleted;
             webBrowser.DocumentText = ASP.Properties.Resources.Dlg_NAG_EXIT_HTML_OFFER_ONE_TIME;
             ScanEngine.Core.cEnums.eUTM_BTN_TYPE umtBtnType = ScanEngine.Core.cEnums.eUTM_BTN_TYPE.TRAIL_EXIT_OFFER_SHOWN_ONE_TIME_KEY_fifteen;

@@ -43,7 +43,7 @@ namespace ASP.Nags
             // chkDontAskAgain, showmsg, GetStrings). That is why the class carries
             // [ComVisible(true)], and why renaming those members breaks the page.
             webBrowser.ObjectForScripting = this;
-            webBrowser.ScriptErrorsSuppressed = ScanEngine.cGlobal.DfkqvTcYXu;
+            webBrowser.ScriptErrorsSuppressed = ScanEngine.cGlobal.SuppressScriptErrors;
             webBrowser.DocumentCompleted += OnDocumentCompleted;
             // Setting DocumentText starts an asynchronous load. All DOM work waits for
             // OnDocumentCompleted, which is attached on the line above so no completion is missed.

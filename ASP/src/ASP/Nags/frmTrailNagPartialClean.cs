@@ -73,7 +73,7 @@ namespace ASP.Nags
 			// Page script can call the public methods LearnMore, BuyNow and ShowRegistration
 			// through window.external.
 			this.scrWebView.ObjectForScripting = this;
-			this.scrWebView.ScriptErrorsSuppressed = ScanEngine.cGlobal.DfkqvTcYXu;
+			this.scrWebView.ScriptErrorsSuppressed = ScanEngine.cGlobal.SuppressScriptErrors;
 			// The handler is attached before DocumentText is set so that the completion event
 			// cannot be missed.
 			this.scrWebView.DocumentCompleted += new WebBrowserDocumentCompletedEventHandler(this.scrWebView_DocumentCompleted);

@@ -102,7 +102,7 @@ namespace ASP.UserControls
             // The page's script calls back into this control (BuyNow and the other public
             // members), which is why the class is ComVisible.
             webScaner.ObjectForScripting = this;
-            webScaner.ScriptErrorsSuppressed = cGlobal.DfkqvTcYXu;
+            webScaner.ScriptErrorsSuppressed = cGlobal.SuppressScriptErrors;
             // Setting DocumentText starts an asynchronous load. DocumentCompleted fires later from
             // the message loop, so subscribing on the next line still catches it.
             webScaner.DocumentText = Properties.Resources.ASP_2021_scan_tab;
@@ -251,13 +251,13 @@ namespace ASP.UserControls
                     // A scan type is taken from the global list only when it holds one of three
                     // markers. Among the three, the first match in the order deep, custom, quick
                     // wins.
-                    if (cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(-1977774132 ^ -1979120840)) || cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(-598337110 ^ -599616172)) || cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(-2113917145 << 3 ^ 269868472)))
+                    if (cGlobal.lsCommandLineArgs.Contains(StringDecoder.Decode(-1977774132 ^ -1979120840)) || cGlobal.lsCommandLineArgs.Contains(StringDecoder.Decode(-598337110 ^ -599616172)) || cGlobal.lsCommandLineArgs.Contains(StringDecoder.Decode(-2113917145 << 3 ^ 269868472)))
                     {
-                        if (cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(-1428534436 >> 4 ^ -88528831)))
+                        if (cGlobal.lsCommandLineArgs.Contains(StringDecoder.Decode(-1428534436 >> 4 ^ -88528831)))
                             cGlobal.oScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.DeepScan;
-                        else if (cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(~-1181088091 ^ 1181840804)))
+                        else if (cGlobal.lsCommandLineArgs.Contains(StringDecoder.Decode(~-1181088091 ^ 1181840804)))
                             cGlobal.oScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.CustomScan;
-                        else if (cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(2103547359 ^ 2104832351)))
+                        else if (cGlobal.lsCommandLineArgs.Contains(StringDecoder.Decode(2103547359 ^ 2104832351)))
                             cGlobal.oScanOptions.ScanType = ScanEngine.Core.cEnums.eScanType.QuickScan;
                     }
 
@@ -454,13 +454,13 @@ namespace ASP.UserControls
         {
             try
             {
-                if (!cGlobal.AywRXGxqhe)
+                if (!cGlobal.bSilentMode)
                 {
                     // If the global list overlaps the returned set, it is cleared so the same run
                     // is not taken up again, and the scan stops without a prompt.
-                    if (cGlobal.LHFq60wRAj.Intersect(cGlobal.hmgdyylJIf()).ToList().Count > 0)
+                    if (cGlobal.lsCommandLineArgs.Intersect(cGlobal.GetUnattendedRunArgs()).ToList().Count > 0)
                     {
-                        cGlobal.LHFq60wRAj.Clear();
+                        cGlobal.lsCommandLineArgs.Clear();
                         this.BStop = true;
                     }
                     else

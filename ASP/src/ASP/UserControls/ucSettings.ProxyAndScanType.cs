@@ -380,7 +380,7 @@ namespace ASP.UserControls
                 // against. The name is cleared once counting is done.
                 TaskNameMatcher fileAttrib = new TaskNameMatcher();
                 Microsoft.Win32.TaskScheduler.TaskService ts = new Microsoft.Win32.TaskScheduler.TaskService();
-                fileAttrib.taskName = ScanEngine.cGlobal.DGMZuPTGSI() + "EmGP107triKrXbzpDmdUEQ==";
+                fileAttrib.taskName = ScanEngine.cGlobal.GetScheduleName() + "EmGP107triKrXbzpDmdUEQ==";
                 // Only tasks in the scheduler's root folder are counted.
                 int appCountRunOnce = ts.RootFolder.Tasks.Count(fileAttrib.IsMatch);
                 if (appCountRunOnce > 0)
@@ -418,7 +418,7 @@ namespace ASP.UserControls
                     if (checkIfRunOnceTaskExists())
                     {
                         Microsoft.Win32.TaskScheduler.TaskService ts = new Microsoft.Win32.TaskScheduler.TaskService();
-                        ts.RootFolder.DeleteTask(cGlobal.DGMZuPTGSI() + "hjIz9KLUK7hqPzTrI3Jp6A==");
+                        ts.RootFolder.DeleteTask(cGlobal.GetScheduleName() + "hjIz9KLUK7hqPzTrI3Jp6A==");
                         // Refreshes the exclusion status shown in the panel once the task has been
                         // deleted.
                         getStartupExclusionStatus(false);

@@ -161,7 +161,7 @@ namespace ASP.UserControls
                         {
                             if (DateTime.Now.Subtract(time).TotalSeconds > 0.0)
                             {
-                                new ScanEngine.Core.cTaskScheduler().DeleteSchedule(cGlobal.DGMZuPTGSI());
+                                new ScanEngine.Core.cTaskScheduler().DeleteSchedule(cGlobal.GetScheduleName());
                                 this.kmniqKyLSA.Checked = true;
                                 this.Create_TaskScheduler_Object(0, time);
                                 this.LoadScheduleSettings();
@@ -242,9 +242,9 @@ namespace ASP.UserControls
                 cGlobal.oRegistrySettings.ScheduleType = this.ConvertTaskTypeToComboIndex((int)taskTriggerType);
                 cGlobal.oRegistrySettings.TOOLHWND = Convert.ToUInt32(this.Handle.ToInt32());
                 cGlobal.oRegistrySettings.SaveScheduleSettings();
-                if (cGlobal.LHFq60wRAj.Count > 0)
+                if (cGlobal.lsCommandLineArgs.Count > 0)
                 {
-                    cGlobal.LHFq60wRAj.Contains(StringDecoder.Decode(-333013728 ^ -332251620));
+                    cGlobal.lsCommandLineArgs.Contains(StringDecoder.Decode(-333013728 ^ -332251620));
                 }
             }
             catch (Exception exception)
@@ -439,7 +439,7 @@ namespace ASP.UserControls
             int nWeekCount = 0;
             try
             {
-                szTaskName = cGlobal.DGMZuPTGSI();
+                szTaskName = cGlobal.GetScheduleName();
                 // The date comes from one picker and the time of day from the other. Seconds are
                 // kept, and milliseconds are dropped.
                 var scheduleTime = new DateTime(dtpScheduleDate.Value.Year, dtpScheduleDate.Value.Month, dtpScheduleDate.Value.Day, dtpScheduleTime.Value.Hour, dtpScheduleTime.Value.Minute, dtpScheduleTime.Value.Second);
@@ -553,7 +553,7 @@ namespace ASP.UserControls
                         }
                         if (objTaskScheduler.CreateSchedule(ref oSettings, ref oTaskDefinition))
                         {
-                            var szAppName = cGlobal.xpRdkwecut();
+                            var szAppName = cGlobal.GetProductNameFromDesc();
                             var szScanType = StringDecoder.Decode(25756063 ^ 1130769025 ^ 1123701560);
                             if (rbScheduleCustomScan.Checked)
                             {

@@ -47,10 +47,10 @@ namespace ASP.UserControls
                         }
                         );
 
-                        // With no signature database and the AywRXGxqhe flag set, the process
+                        // With no signature database and the bSilentMode flag set, the process
                         // exits with code 1. Nothing after this point runs, including the status
                         // report to the host client.
-                        if (cGlobal.DATABASE_VERSION == 0 && cGlobal.AywRXGxqhe)
+                        if (cGlobal.DATABASE_VERSION == 0 && cGlobal.bSilentMode)
                         {
                             // Application.Exit only closes the message loops, so Environment.Exit
                             // is also called to end the process at once.
@@ -116,9 +116,9 @@ namespace ASP.UserControls
             }
             );
 
-            // DoEvents is skipped when AywRXGxqhe is set. Every progress handler in this file uses
+            // DoEvents is skipped when bSilentMode is set. Every progress handler in this file uses
             // the same guard, so change them together.
-            if (!cGlobal.AywRXGxqhe)
+            if (!cGlobal.bSilentMode)
             {
                 Application.DoEvents();
             }
@@ -148,7 +148,7 @@ namespace ASP.UserControls
             }
             );
 
-            if (!cGlobal.AywRXGxqhe)
+            if (!cGlobal.bSilentMode)
             {
                 Application.DoEvents();
             }
@@ -219,7 +219,7 @@ namespace ASP.UserControls
                 // a real percentage here, only the text.
                 HomeClient.RpcSetProgress_(HomeClient.eStatuses.eStatusScanning, strtemp, 0, 1, HomeClient.EXIT_CODES.EXIT_CODE_OK, 1, 1, HomeClient.OptCompleteStatuses.eNoneNeeded);
 
-                if (!cGlobal.AywRXGxqhe)
+                if (!cGlobal.bSilentMode)
                 {
                     Application.DoEvents();
                 }
@@ -331,7 +331,7 @@ namespace ASP.UserControls
                     );
                 }
 
-                if (!cGlobal.AywRXGxqhe)
+                if (!cGlobal.bSilentMode)
                 {
                     Application.DoEvents();
                 }
@@ -446,7 +446,7 @@ namespace ASP.UserControls
 
                 // Marks an update as in progress. SignaturesUpdateComplete sets it back to false.
                 cGlobal.IsUpdateRunning = true;
-                if (!cGlobal.AywRXGxqhe)
+                if (!cGlobal.bSilentMode)
                 {
                     Application.DoEvents();
                 }
@@ -490,10 +490,10 @@ namespace ASP.UserControls
 
                 if (!bSilent && !oFrmMain.minimizedToTray)
                 {
-                    // The message box appears only when AywRXGxqhe is off, no follow-up scan will
+                    // The message box appears only when bSilentMode is off, no follow-up scan will
                     // run, and the user has not stopped the update. The host report below is sent
                     // whenever the call is not silent and the window is not minimized to the tray.
-                    if (!cGlobal.AywRXGxqhe && (!StartScanAfterUpdate || cGlobal.DATABASE_VERSION == 0) && !oUpdator.Stop)
+                    if (!cGlobal.bSilentMode && (!StartScanAfterUpdate || cGlobal.DATABASE_VERSION == 0) && !oUpdator.Stop)
                     {
                         this.UIThread(delegate()
                         {
@@ -566,7 +566,7 @@ namespace ASP.UserControls
                     DialogResult Results = DialogResult.No;
                     // The user is asked only when this flag is set. Otherwise the new application
                     // download goes ahead without asking.
-                    if (cGlobal.ScXRkCnFpX)
+                    if (cGlobal.bAskBeforeAppDownload)
                     {
                         oFrmMain.ShowWindow();
                         this.UIThread(delegate()
@@ -797,20 +797,20 @@ namespace ASP.UserControls
                     cBtnUpdateStop.Enabled = false;
                 }
                 );
-                // With AywRXGxqhe set, the update stops at once with no confirmation and no host
+                // With bSilentMode set, the update stops at once with no confirmation and no host
                 // report.
-                if (cGlobal.AywRXGxqhe)
+                if (cGlobal.bSilentMode)
                 {
                     oUpdator.Stop = true;
                 }
                 else
                 {
                     //Check download caancel or scanning cancel.
-                    if (cGlobal.LHFq60wRAj.Intersect(cGlobal.hmgdyylJIf()).ToList().Count > 0)
+                    if (cGlobal.lsCommandLineArgs.Intersect(cGlobal.GetUnattendedRunArgs()).ToList().Count > 0)
                     {
                         // The list is cleared before stopping, so a second click takes the
                         // confirmation path below.
-                        cGlobal.LHFq60wRAj.Clear();
+                        cGlobal.lsCommandLineArgs.Clear();
                         //Download cancel click then call stop
                         oUpdator.Stop = true;
                         HomeClient.RpcSetStateInfo_(HomeClient.eStatuses.eStatusScanned, HomeClient.EXIT_CODES.EXIT_CODE_OK);
@@ -1027,7 +1027,7 @@ namespace ASP.UserControls
                         );
                         break;
                 }
-                if (!cGlobal.AywRXGxqhe)
+                if (!cGlobal.bSilentMode)
                 {
                     Application.DoEvents();
                 }

@@ -116,7 +116,7 @@ namespace ASP.UserControls
                 // This opens the hosts tab and sets its button and event list to match the loaded
                 // settings.
                 cbtnHostsTab_Click(this, null);
-                if (ScanEngine.cGlobal.PtORtoVgiV)
+                if (ScanEngine.cGlobal.bShowStartupShieldTab)
                 {
                     cbtnStartupTab.Visible = true;
                 }
@@ -306,7 +306,7 @@ namespace ASP.UserControls
 
                         // The key opened is the "main" subkey under the monitored path, in the
                         // current user's hive, opened for writing.
-                        RegistryKey oRegKeyi = Registry.CurrentUser.OpenSubKey(String.Format(@"{0}\{1}", ScanEngine.cGlobal.GmGFdnQnVi, IEHOME_SUBKEYTOWATCH), true);
+                        RegistryKey oRegKeyi = Registry.CurrentUser.OpenSubKey(String.Format(@"{0}\{1}", ScanEngine.cGlobal.HOMEPAGE_SUBKEYTOWATCH, IEHOME_SUBKEYTOWATCH), true);
                         // This only writes when a baseline value was read earlier.
                         if (oRegKeyi != null && dRegMonValue.Count > 0)
                         {
@@ -423,7 +423,7 @@ namespace ASP.UserControls
         {
             // This takes the baseline of the values under the "main" subkey.
             // CompareValuesInRegMonitorPaths compares new readings against it.
-            dRegMonValue = oCUtils.GetRegistryExtWithValue(IEHOME_SUBKEYTOWATCH, Registry.CurrentUser, ScanEngine.cGlobal.GmGFdnQnVi, IEHOME_VALUETOWATCH, String.Empty);
+            dRegMonValue = oCUtils.GetRegistryExtWithValue(IEHOME_SUBKEYTOWATCH, Registry.CurrentUser, ScanEngine.cGlobal.HOMEPAGE_SUBKEYTOWATCH, IEHOME_VALUETOWATCH, String.Empty);
             // Any earlier monitor is stopped and its handlers are detached first, so calling this
             // again never leaves two monitors raising events.
             if (oregMon != null)
@@ -436,7 +436,7 @@ namespace ASP.UserControls
             // The monitor watches the whole key in the current user's hive. Changes to other
             // values also arrive here and are filtered by the comparison.
             oregMon = new cRegistryMonitor(Microsoft.Win32.RegistryHive.CurrentUser,
-                                 ScanEngine.cGlobal.GmGFdnQnVi);
+                                 ScanEngine.cGlobal.HOMEPAGE_SUBKEYTOWATCH);
 
             oregMon.RegChanged += new EventHandler(oregMon_RegChanged);
             oregMon.Error += new System.IO.ErrorEventHandler(OregMon_Error);
@@ -478,7 +478,7 @@ namespace ASP.UserControls
                 }
                 // The baseline is refreshed after every event, whether or not a notification was
                 // raised. Each later event is then compared against the latest reading.
-                dRegMonValue = oCUtils.GetRegistryExtWithValue(IEHOME_SUBKEYTOWATCH, Registry.CurrentUser, ScanEngine.cGlobal.GmGFdnQnVi, IEHOME_VALUETOWATCH, String.Empty);
+                dRegMonValue = oCUtils.GetRegistryExtWithValue(IEHOME_SUBKEYTOWATCH, Registry.CurrentUser, ScanEngine.cGlobal.HOMEPAGE_SUBKEYTOWATCH, IEHOME_VALUETOWATCH, String.Empty);
 
             }
             catch (Exception ex)
@@ -581,7 +581,7 @@ namespace ASP.UserControls
                 // changed value is returned.
                 Dictionary<string, string> dHasMatch = null;
                 //compare keys
-                dHasMatch = oCUtils.GetRegistryExtWithValue(IEHOME_SUBKEYTOWATCH, Registry.CurrentUser, ScanEngine.cGlobal.GmGFdnQnVi, IEHOME_VALUETOWATCH, String.Empty);
+                dHasMatch = oCUtils.GetRegistryExtWithValue(IEHOME_SUBKEYTOWATCH, Registry.CurrentUser, ScanEngine.cGlobal.HOMEPAGE_SUBKEYTOWATCH, IEHOME_VALUETOWATCH, String.Empty);
                 if (dHasMatch != null && dHasMatch.Keys.Count == dRegMonValue.Count)
                 {
 

@@ -602,10 +602,10 @@ namespace ASP.UserControls
                                 {
                                     // Remembering the item lets the reload reselect its row.
                                     this.m_ItemToremove = oStartupItem.Item;
-                                    // Toggling the entry named axqFi1Lpkf or STARTUP_NAME_CHKSTARTUP also
+                                    // Toggling the entry named STARTUP_NAME or STARTUP_NAME_CHKSTARTUP also
                                     // updates the AutoLaunch setting, so the setting stays in step
                                     // with the entry.
-                                    if ((oStartupItem.Item.ToLower() == ScanEngine.cGlobal.axqFi1Lpkf.ToLower()) ||
+                                    if ((oStartupItem.Item.ToLower() == ScanEngine.cGlobal.STARTUP_NAME.ToLower()) ||
                                         (oStartupItem.Item.ToLower() == ScanEngine.cGlobal.STARTUP_NAME_CHKSTARTUP.ToLower()))
                                     {
                                         SetSelfStartup(true);
@@ -636,7 +636,7 @@ namespace ASP.UserControls
                                     else if (result1 == cSMGlobal.eResult.SUCCESS)
                                     {
                                         this.m_ItemToremove = oStartupItem.Item;
-                                        if ((oStartupItem.Item.ToLower() == ScanEngine.cGlobal.axqFi1Lpkf.ToLower()) ||
+                                        if ((oStartupItem.Item.ToLower() == ScanEngine.cGlobal.STARTUP_NAME.ToLower()) ||
                                             (oStartupItem.Item.ToLower() == ScanEngine.cGlobal.STARTUP_NAME_CHKSTARTUP.ToLower()))
                                         {
                                             SetSelfStartup(false);
@@ -877,7 +877,7 @@ namespace ASP.UserControls
                 cSMGlobal.STARTUP_PROGRAM oSMProgram = m_oStartupInfo[i];
                 // Only the first entry matching either name is removed, because the loop stops at
                 // the first hit.
-                if ((oSMProgram.Item.ToLower() == ScanEngine.cGlobal.axqFi1Lpkf.ToLower()) 
+                if ((oSMProgram.Item.ToLower() == ScanEngine.cGlobal.STARTUP_NAME.ToLower()) 
                     || (oSMProgram.Item.ToLower() == ScanEngine.cGlobal.STARTUP_NAME_CHKSTARTUP.ToLower()))
                 {
                     index = i;

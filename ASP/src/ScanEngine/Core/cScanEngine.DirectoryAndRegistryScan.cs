@@ -347,9 +347,9 @@ namespace ScanEngine.Core
             {
                 return false;
             }
-            // Database folder matching runs only while the global flag wkvR6YRZKS is set;
+            // Database folder matching runs only while the global flag bMatchDatabaseFolders is set;
             // otherwise no folder counts as a database folder.
-            if (cGlobal.wkvR6YRZKS)
+            if (cGlobal.bMatchDatabaseFolders)
             {
                 UInt64 sigCRC = 0;
                 // The lookup key is a CRC-64 of the lower-cased, normalised path in the system

@@ -300,7 +300,7 @@ namespace ScanEngine.Core
         }
 
         /// <summary>
-        /// Falls back to cGlobal.GBVFjqSGrE when nothing has been set, and stores that value, so
+        /// Falls back to cGlobal.QUARANTINE_FOLDER_NAME when nothing has been set, and stores that value, so
         /// later reads return the same name even if the global changes.
         /// </summary>
         public string QuarantineFolderName
@@ -311,7 +311,7 @@ namespace ScanEngine.Core
                 // clear the folder, it restores the default on the next read.
                 if (string.IsNullOrEmpty(sQuarantineFolderName))
                 {
-                    sQuarantineFolderName = cGlobal.GBVFjqSGrE;
+                    sQuarantineFolderName = cGlobal.QUARANTINE_FOLDER_NAME;
                 }
                 return sQuarantineFolderName;
             }

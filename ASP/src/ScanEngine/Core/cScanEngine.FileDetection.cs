@@ -422,8 +422,8 @@ namespace ScanEngine.Core
 				long num3 = 0L;
 				cEnums.eFileType eFileType = oUtil.isFilePE(FilePath, out num3);
 				// Hashes are computed only for files that are not NONPE and whose size is below
-				// cGlobal.P7tqfjosHG. Larger files and non-PE files reach the path lookup only.
-				if (!eFileType.Equals(cEnums.eFileType.NONPE) && num3 < cGlobal.P7tqfjosHG)
+				// cGlobal.nMaxFileSizeToHash. Larger files and non-PE files reach the path lookup only.
+				if (!eFileType.Equals(cEnums.eFileType.NONPE) && num3 < cGlobal.nMaxFileSizeToHash)
 				{
 					// Files under system file protection are never reported, not even by path.
 					if (cWin32APIs.isFileSystemProtected(FilePath))

@@ -100,7 +100,7 @@ namespace ScanEngine.Core
                     // Each extra fragment is appended only when its switch is on and the text is
                     // non-empty. A failure here is logged and skipped, so the rest of the log is
                     // still sent.
-                    if (cGlobal.TJcRVQvDxW && !string.IsNullOrEmpty(SMLogDetails))
+                    if (cGlobal.bIncludeStartupManagerLog && !string.IsNullOrEmpty(SMLogDetails))
                     {
                         try
                         {
@@ -144,7 +144,7 @@ namespace ScanEngine.Core
                         }
                     }
 
-                    if (cGlobal.XDPRNwR2bM && !string.IsNullOrEmpty(AddRemoveXMLLog))
+                    if (cGlobal.bIncludeInstalledAppsLog && !string.IsNullOrEmpty(AddRemoveXMLLog))
                     {
                         try
                         {
