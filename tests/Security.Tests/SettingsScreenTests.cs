@@ -187,7 +187,7 @@ namespace Security.Tests
                 };
                 string sStored = Stored();
                 cCheckBox oArchives = Field<cCheckBox>("cbScanCompressedFiles");
-                ComboBox oExit = Field<ComboBox>("FXiix7YCSh");
+                ComboBox oExit = Field<ComboBox>("cmbExitOnClose");
                 bool bStored = oArchives.Checked;
                 int nStoredExit = oExit.SelectedIndex;
                 oArchives.Checked = !bStored;
@@ -223,7 +223,7 @@ namespace Security.Tests
             OnScreen(s =>
             {
                 Click(s.cTabUpdateSettings);
-                Field<CheckBox>("booikDTFPs").Checked = false;
+                Field<CheckBox>("cbAutoUpdate").Checked = false;
                 Field<RadioButton>("rbUseCustomProxy").Checked = true;
                 Field<CheckBox>("cbUseAuth").Checked = true;
                 Field<TextBox>("txtPAddress").Text = "10.1.2.3";
@@ -304,10 +304,10 @@ namespace Security.Tests
                 Click(s.cTabSchedule);
                 bool bAutoLaunch = cGlobal.oScanSettings.AutoLaunch;
                 Field<RadioButton>("rbScheduleDaily").Checked = true;
-                Click(Field<CheckBox>("ameilbxoSp"));
+                Click(Field<CheckBox>("cbAutoLaunch"));
                 // The service is not running: starting it is offered (Yes), fails, and an error is shown.
                 Answer(Message(DialogResult.Yes), Message(DialogResult.OK));
-                Click(Field<Control>("sCivvix8Re"));
+                Click(Field<Control>("btnSaveScheduleSettings"));
                 Assert.Equal(new[] { "Yes", "OK" }, m_Answered);
                 Assert.Equal(arTasks, new Microsoft.Win32.TaskScheduler.TaskService().RootFolder.Tasks.Select(t => t.Name).ToArray());
                 cGlobal.oScanSettings.ShowGeneralSettings();
@@ -355,7 +355,7 @@ namespace Security.Tests
             {
                 Click(s.cTabIgnorelist);
                 Answer(PickFolder(sFolder));
-                Click(Field<Control>("anovmFhaTq"));
+                Click(Field<Control>("btnAddIgnoreFolder"));
                 Assert.Empty(Field<CheckedListBox>("clbIgnoreList").Items);
                 Assert.False(Field<Control>("btnRemoveIgnoreItem").Enabled);
                 Assert.Empty(m_Main.oScannerUI.oScanEngine.GetFromIgnoreList(cEnums.eIgnoreListType.Folder));

@@ -21,7 +21,7 @@ namespace ASP.UserControls
                 //General Settings
                 #region GeneralSettings
 
-                GgXvJxUSbS.Text = cResourceManager.LoadString("lblCTScanTitle");
+                lblCustomScanTitle.Text = cResourceManager.LoadString("lblCTScanTitle");
 
                 cTabCustomScan.Text = cResourceManager.LoadString("lblGenSetCTScan");
                 cbArchEx.Text = cResourceManager.LoadString("lblGenSetCTScanZIP");
@@ -32,7 +32,7 @@ namespace ASP.UserControls
                 rbAddCustomDrive.Text = cResourceManager.LoadString("lblGenSetCTScanAppD");
                 rbNonCustomDrives.Text = cResourceManager.LoadString("lblGenSetCTScanStart");
                 cbBootSec.Text = cResourceManager.LoadString("lblGenSetsd");
-                jLNLuGKARx.Text = cResourceManager.LoadString("lblCTScanStart");
+                lblCustomScanType.Text = cResourceManager.LoadString("lblCTScanStart");
                 btnSaveScanSettings.Text = cResourceManager.LoadString("lblGenSetSave");
                 // The Save button takes over the other button's position, so both share one spot
                 // on the custom scan tab; this must run while that button is still placed where
@@ -40,7 +40,7 @@ namespace ASP.UserControls
                 btnSaveScanSettings.Location = btnScanNow.Location;
                 btnScanNow.Text = cResourceManager.LoadString("lblCTScanBtn");
                 btnResetScanSettings.Text = cResourceManager.LoadString("lblCTScanDefault");
-                pFKLbwWWfe.Text = cResourceManager.LoadString("lblGenSetHint");
+                lblCustomScanGeneralHint.Text = cResourceManager.LoadString("lblGenSetHint");
                 lblCustomScanHint.Text = cResourceManager.LoadString("lblCTScanHint");
                 lblCustomScanInfo.Text = cResourceManager.LoadString("lblGenSetInfo");
                 lblGenSettingsTitle.Text = cResourceManager.LoadString("lblGenSettings");
@@ -52,12 +52,12 @@ namespace ASP.UserControls
                 // Shares the hint key with the custom scan tab, so editing that resource changes
                 // both tabs.
                 lblGeneralHint.Text = cResourceManager.LoadString("lblGenSetHint");
-                DEOvMHZ3AT.Text = cResourceManager.LoadString("lblGenSetResetInfo");
+                lblResetInfo.Text = cResourceManager.LoadString("lblGenSetResetInfo");
                 lblAboutInfo.Text = cResourceManager.LoadString("lblGenSetAboutInfo");
                 btnSaveGeneralSettings.Text = cResourceManager.LoadString("lblGenSetSave");
 
-                R2ULOUVNwu.Text = cResourceManager.LoadString("lblGenSetASPIcon");
-                ameilbxoSp.Text = cResourceManager.LoadString("lblGenSetCheckup");
+                cbAutoScan.Text = cResourceManager.LoadString("lblGenSetASPIcon");
+                cbAutoLaunch.Text = cResourceManager.LoadString("lblGenSetCheckup");
                 cbScanCompressedFiles.Text = cResourceManager.LoadString("lblGenSetAV");
                 M0xL4rvfwM.Text = cResourceManager.LoadString("lblGenSetGr");
                 lblLanguageCaption.Text = cResourceManager.LoadString("lblGenSetLangAut");
@@ -72,11 +72,11 @@ namespace ASP.UserControls
                 // again changes nothing and can be removed without effect.
                 btnSaveGeneralSettings.Text = cResourceManager.LoadString("lblGenSetSave");
                 btnAddIgnoreFile.Text = cResourceManager.LoadString("lblIlFiles");
-                anovmFhaTq.Text = cResourceManager.LoadString("lblIlQuarantine");
+                btnAddIgnoreFolder.Text = cResourceManager.LoadString("lblIlQuarantine");
                 btnRemoveIgnoreItem.Text = cResourceManager.LoadString("lblIlRemove");
-                wouvfPqt9U.Text = cResourceManager.LoadString("lblIlInfo");
+                lblIgnoreListInfo.Text = cResourceManager.LoadString("lblIlInfo");
                 // Two controls show the same ignore list info text.
-                kBNvrHZArD.Text = cResourceManager.LoadString("lblIlInfo");
+                lblIgnoreListFooter.Text = cResourceManager.LoadString("lblIlInfo");
                 #endregion
 
                 //Schedule
@@ -86,49 +86,49 @@ namespace ASP.UserControls
 
                 lblScheduleTitle.Text = cResourceManager.LoadString("lblSchedTitle");
                 lblScheduleFrequency.Text = cResourceManager.LoadString("lblSchedFrequency");
-                JqwitsfkXy.Text = cResourceManager.LoadString("lblSchedActive");
-                FymiTXTtHy.Text = cResourceManager.LoadString("lblSchedInterval");
+                rbScheduleOnce.Text = cResourceManager.LoadString("lblSchedActive");
+                rbScheduleWeekly.Text = cResourceManager.LoadString("lblSchedInterval");
                 rbScheduleDaily.Text = cResourceManager.LoadString("lblSchedDaily");
-                kmniqKyLSA.Text = cResourceManager.LoadString("lblSchedWeekly");
+                rbScheduleNone.Text = cResourceManager.LoadString("lblSchedWeekly");
                 lblScheduleScanType.Text = cResourceManager.LoadString("lblSchedScanType");
                 // These scan options reuse the custom scan captions, so the schedule and custom
                 // scan tabs change together.
-                fhwieQqafd.Text = cResourceManager.LoadString("lblGenSetCTScanStart");
+                rbScheduleDeepScan.Text = cResourceManager.LoadString("lblGenSetCTScanStart");
                 rbScheduleCustomScan.Text = cResourceManager.LoadString("lblGenSetCTScanAppD");
                 rbScheduleQuickScan.Text = cResourceManager.LoadString("lblGenSetCTScanProcM");
                 lblScheduleDays.Text = cResourceManager.LoadString("lblSchedDays");
 
                 cbMonday.Text = cResourceManager.LoadString("lblDayMon");
                 cbTuesday.Text = cResourceManager.LoadString("lblDayTue");
-                Angi7TW4Rg.Text = cResourceManager.LoadString("lblDayWed");
+                cbWednesday.Text = cResourceManager.LoadString("lblDayWed");
                 cbThursday.Text = cResourceManager.LoadString("lblDayThu");
                 cbFriday.Text = cResourceManager.LoadString("lblDayFri");
                 cbSaturday.Text = cResourceManager.LoadString("lblDaySat");
-                o8PidgsEge.Text = cResourceManager.LoadString("lblDaySun");
+                cbSunday.Text = cResourceManager.LoadString("lblDaySun");
 
                 lblScheduleTime.Text = cResourceManager.LoadString("lblSchedTime");
-                i32iYQnZBu.Text = cResourceManager.LoadString("lblSchedNextRun");
-                sCivvix8Re.Text = cResourceManager.LoadString("lblGenSetSave");
-                DiGviTICgD.Text = cResourceManager.LoadString("lblGenSetInfo");
+                lblScheduleNextRun.Text = cResourceManager.LoadString("lblSchedNextRun");
+                btnSaveScheduleSettings.Text = cResourceManager.LoadString("lblGenSetSave");
+                lblScheduleInfo.Text = cResourceManager.LoadString("lblGenSetInfo");
                 #endregion
 
                 //Update Settings
                 #region UpdateSettings
 
                 cTabUpdateSettings.Text = cResourceManager.LoadString("lblGenSetUpd");
-                YFWvqbS3rH.Text = cResourceManager.LoadString("lblUpdTitle");
-                booikDTFPs.Text = cResourceManager.LoadString("lblGenSetUpd2");
+                lblUpdateTitle.Text = cResourceManager.LoadString("lblUpdTitle");
+                cbAutoUpdate.Text = cResourceManager.LoadString("lblGenSetUpd2");
                 cBtnDownloadUpdateNow.Text = cResourceManager.LoadString("lblUpdNow");
-                hggvVJM4Vc.Text = cResourceManager.LoadString("lblUpdWeekly");
+                lblUpdateWeekly.Text = cResourceManager.LoadString("lblUpdWeekly");
                 // The title key is used for two controls on the update tab.
                 lblUpdateSubTitle.Text = cResourceManager.LoadString("lblUpdTitle");
 
-                L8ILUtt4Mw.Text = cResourceManager.LoadString("lblUpdHigh");
+                lblPriorityHigh.Text = cResourceManager.LoadString("lblUpdHigh");
                 lblPriorityLow.Text = cResourceManager.LoadString("lblUpdLow");
 
                 lblUpdateDaily.Text = cResourceManager.LoadString("lblUpdDayly");
                 lblUpdateSeparator.Text = cResourceManager.LoadString("lblUpdSep");
-                eYTLCWmvyC.Text = cResourceManager.LoadString("lblUpdInterval");
+                lblUpdateInterval.Text = cResourceManager.LoadString("lblUpdInterval");
                 lblUpdatePriority.Text = cResourceManager.LoadString("lblUpdPriority");
                 lblLastUpdate.Text = cResourceManager.LoadString("lblUpdLast");
                 btnSaveUpdateSettings.Text = cResourceManager.LoadString("lblGenSetSave");
@@ -142,8 +142,8 @@ namespace ASP.UserControls
                 // The step numbers are fixed outside the localized text, so translations of the
                 // reset steps must not carry their own numbering.
                 lblCheckUpdatesStep.Text = string.Format("{0} {1}", "1.", cResourceManager.LoadString("lblGenSetResetStep1"));
-                zBaLQfrdDv.Text = string.Format("{0} {1}", "2.", cResourceManager.LoadString("lblGenSetResetStep2"));
-                NYtLHRgOOh.Text = string.Format("{0} {1}", "3.", cResourceManager.LoadString("lblGenSetResetStep3"));
+                lblDownloadUpdatesStep.Text = string.Format("{0} {1}", "2.", cResourceManager.LoadString("lblGenSetResetStep2"));
+                lblInstallUpdatesStep.Text = string.Format("{0} {1}", "3.", cResourceManager.LoadString("lblGenSetResetStep3"));
                 lblResetTitle.Text = cResourceManager.LoadString("lblGenSetReset");
                 cBtnUpdateStop.Text = cResourceManager.LoadString("lblGenSetResetNow");
                 lblHelpTitle.Text = cResourceManager.LoadString("lblGenSetHelp");

@@ -11,9 +11,9 @@ namespace ASP.UserControls
         public Panel settingsSubtabPanel;
 
         // Custom scan page (tabPage1).
-        private cLabel GgXvJxUSbS;
-        private cLabel jLNLuGKARx;
-        private cLabel pFKLbwWWfe;
+        private cLabel lblCustomScanTitle;
+        private cLabel lblCustomScanType;
+        private cLabel lblCustomScanGeneralHint;
         private cLabel lblCustomScanHint;
         private cLabel lblCustomScanInfo;
         private cLabel lblDriveNote;
@@ -42,9 +42,9 @@ namespace ASP.UserControls
         private CheckedListBox clbIgnoreList;
         private cMultiResButton btnRemoveIgnoreItem;
         private cMultiResButton btnAddIgnoreFile;
-        private cMultiResButton anovmFhaTq;
-        private cLabel wouvfPqt9U;
-        private cLabel kBNvrHZArD;
+        private cMultiResButton btnAddIgnoreFolder;
+        private cLabel lblIgnoreListInfo;
+        private cLabel lblIgnoreListFooter;
 
         // Schedule page (tabPage3).
         private cLabel lblScheduleTitle;
@@ -52,35 +52,35 @@ namespace ASP.UserControls
         private cLabel lblScheduleScanType;
         private cLabel lblScheduleDays;
         private cLabel lblScheduleTime;
-        private cLabel i32iYQnZBu;
-        private cLabel DiGviTICgD;
-        private cOptionButton JqwitsfkXy;
+        private cLabel lblScheduleNextRun;
+        private cLabel lblScheduleInfo;
+        private cOptionButton rbScheduleOnce;
         private cOptionButton rbScheduleDaily;
-        private cOptionButton FymiTXTtHy;
-        private cOptionButton kmniqKyLSA;
+        private cOptionButton rbScheduleWeekly;
+        private cOptionButton rbScheduleNone;
         private Panel pnlScheduleScanType;
-        private cOptionButton fhwieQqafd;
+        private cOptionButton rbScheduleDeepScan;
         private cOptionButton rbScheduleCustomScan;
         private cOptionButton rbScheduleQuickScan;
         private cCheckBox cbMonday;
         private cCheckBox cbTuesday;
-        private cCheckBox Angi7TW4Rg;
+        private cCheckBox cbWednesday;
         private cCheckBox cbThursday;
         private cCheckBox cbFriday;
         private cCheckBox cbSaturday;
-        private cCheckBox o8PidgsEge;
-        private cCheckBox R2ULOUVNwu;
-        private cCheckBox ameilbxoSp;
+        private cCheckBox cbSunday;
+        private cCheckBox cbAutoScan;
+        private cCheckBox cbAutoLaunch;
         private DateTimePicker dtpScheduleDate;
         private DateTimePicker dtpScheduleTime;
-        private cMultiResButton sCivvix8Re;
+        private cMultiResButton btnSaveScheduleSettings;
 
         // General page (tabPage4).
         private cLabel lblGenSettingsTitle;
         private cLabel lblLanguageLink;
         private cLabel lblUpdateInfo;
         private cLabel lblGeneralHint;
-        private cLabel DEOvMHZ3AT;
+        private cLabel lblResetInfo;
         private cLabel lblAboutInfo;
         private cLabel lblGenSett;
         private cLabel lblDiskType;
@@ -89,42 +89,42 @@ namespace ASP.UserControls
         private cMultiResButton btnSaveGeneralSettings;
         private cCheckBox cbScanCompressedFiles;
         private cCheckBox M0xL4rvfwM;
-        private cComboBox FXiix7YCSh;
+        private cComboBox cmbExitOnClose;
 
         // Language page (tabPage5).
         private cLabel lblLanguageCaption;
         private cComboBox cmbLanguages;
 
         // Update page (tabPage6): steps, progress, proxy settings and the update frame.
-        private cLabel YFWvqbS3rH;
-        private cLabel hggvVJM4Vc;
+        private cLabel lblUpdateTitle;
+        private cLabel lblUpdateWeekly;
         private cLabel lblUpdateSubTitle;
-        private cLabel L8ILUtt4Mw;
+        private cLabel lblPriorityHigh;
         private cLabel lblPriorityLow;
         private cLabel lblUpdateDaily;
         private cLabel lblUpdateSeparator;
-        private cLabel eYTLCWmvyC;
+        private cLabel lblUpdateInterval;
         private cLabel lblUpdatePriority;
         private cLabel lblLastUpdate;
         private cLabel lblAboutTitle;
         private cLabel lblCheckUpdatesStep;
-        private cLabel zBaLQfrdDv;
-        private cLabel NYtLHRgOOh;
+        private cLabel lblDownloadUpdatesStep;
+        private cLabel lblInstallUpdatesStep;
         private cLabel lblResetTitle;
         private cLabel lblHelpTitle;
         private cLabel lblRemoveStartupExclusion;
         private cLabel lblUpdateStatus;
         private cLabel lblUpdateProgressText;
-        private cLabel OQMvbfap3F;
-        private cLabel FZrvXpbKxx;
+        private cLabel lblUpdateEstimate;
+        private cLabel lblUpdateSpace;
         private cLabel lblUpdateVersion;
-        private cCheckBox booikDTFPs;
+        private cCheckBox cbAutoUpdate;
         public cCheckBox botEnableSlientScanner;
         private cMultiResButton cBtnDownloadUpdateNow;
         private cMultiResButton cBtnUpdateStop;
         private cMultiResButton btnSaveUpdateSettings;
         private PictureBox pbCheckUpdatesArrow;
-        private PictureBox TiWLaWqaIu;
+        private PictureBox pbDownloadUpdatesArrow;
         private PictureBox pbInstallUpdatesArrow;
         private ProgressBar prgUpdateProgress;
         private ProgressBar prgUpdateTotalProgress;
@@ -180,8 +180,8 @@ namespace ASP.UserControls
             cTabMainSettings.SelectedIndexChanged += new EventHandler(cTabMainSettings_SelectedIndexChanged);
 
             // Custom scan page
-            GgXvJxUSbS = AddTo(tabPage1, new cLabel(), 10, 8, 500, 20);
-            jLNLuGKARx = AddTo(tabPage1, new cLabel(), 10, 32, 200, 20);
+            lblCustomScanTitle = AddTo(tabPage1, new cLabel(), 10, 8, 500, 20);
+            lblCustomScanType = AddTo(tabPage1, new cLabel(), 10, 32, 200, 20);
             rbQuickScan = AddTo(tabPage1, new cOptionButton(), 10, 54, 180, 22);
             rbNonCustomDrives = AddTo(tabPage1, new cOptionButton(), 200, 54, 180, 22);
             rbAddCustomDrive = AddTo(tabPage1, new cOptionButton(), 390, 54, 180, 22);
@@ -214,7 +214,7 @@ namespace ASP.UserControls
             btnSelectDrive = AddTo(pnlSelectDrives, new cMultiResButton(), 570, 72, 150, 30);
             btnClearPath = AddTo(pnlSelectDrives, new cMultiResButton(), 570, 108, 150, 30);
             btnClearPath.Click += new EventHandler(btnClearPath_Click);
-            pFKLbwWWfe = AddTo(tabPage1, new cLabel(), 10, 336, 360, 20);
+            lblCustomScanGeneralHint = AddTo(tabPage1, new cLabel(), 10, 336, 360, 20);
             lblCustomScanHint = AddTo(tabPage1, new cLabel(), 10, 358, 360, 20);
             lblCustomScanInfo = AddTo(tabPage1, new cLabel(), 10, 380, 360, 20);
             btnScanNow = AddTo(tabPage1, new cMultiResButton(), 590, 366, 150, 32);
@@ -225,74 +225,74 @@ namespace ASP.UserControls
             btnCancelScanSettings = AddTo(tabPage1, new cMultiResButton(), 590, 336, 150, 26);
 
             // Ignore list page
-            wouvfPqt9U = AddTo(tabPage2, new cLabel(), 10, 8, 720, 20);
+            lblIgnoreListInfo = AddTo(tabPage2, new cLabel(), 10, 8, 720, 20);
             clbIgnoreList = AddTo(tabPage2, new CheckedListBox(), 10, 32, 560, 300);
             clbIgnoreList.CheckOnClick = true;
             btnAddIgnoreFile = AddTo(tabPage2, new cMultiResButton(), 580, 32, 150, 30);
             btnAddIgnoreFile.Click += new EventHandler(btnAddFile_Click);
-            anovmFhaTq = AddTo(tabPage2, new cMultiResButton(), 580, 68, 150, 30);
-            anovmFhaTq.Click += new EventHandler(btnAddFolder_Click);
+            btnAddIgnoreFolder = AddTo(tabPage2, new cMultiResButton(), 580, 68, 150, 30);
+            btnAddIgnoreFolder.Click += new EventHandler(btnAddFolder_Click);
             btnRemoveIgnoreItem = AddTo(tabPage2, new cMultiResButton(), 580, 104, 150, 30);
             btnRemoveIgnoreItem.Click += new EventHandler(btnRemove_Click);
-            kBNvrHZArD = AddTo(tabPage2, new cLabel(), 10, 340, 720, 20);
+            lblIgnoreListFooter = AddTo(tabPage2, new cLabel(), 10, 340, 720, 20);
 
             // Schedule page: frequency radios on the page, scan-type radios in their own panel so
             // the two groups choose independently.
             lblScheduleTitle = AddTo(tabPage3, new cLabel(), 10, 8, 500, 20);
             lblScheduleFrequency = AddTo(tabPage3, new cLabel(), 10, 30, 120, 20);
-            kmniqKyLSA = AddTo(tabPage3, new cOptionButton(), 10, 52, 140, 22);
-            JqwitsfkXy = AddTo(tabPage3, new cOptionButton(), 160, 52, 140, 22);
+            rbScheduleNone = AddTo(tabPage3, new cOptionButton(), 10, 52, 140, 22);
+            rbScheduleOnce = AddTo(tabPage3, new cOptionButton(), 160, 52, 140, 22);
             rbScheduleDaily = AddTo(tabPage3, new cOptionButton(), 310, 52, 140, 22);
-            FymiTXTtHy = AddTo(tabPage3, new cOptionButton(), 460, 52, 140, 22);
-            kmniqKyLSA.CheckedChanged += new EventHandler(ScheduleOther_CheckedChanged);
-            JqwitsfkXy.CheckedChanged += new EventHandler(ScheduleOnce_CheckedChanged);
+            rbScheduleWeekly = AddTo(tabPage3, new cOptionButton(), 460, 52, 140, 22);
+            rbScheduleNone.CheckedChanged += new EventHandler(ScheduleOther_CheckedChanged);
+            rbScheduleOnce.CheckedChanged += new EventHandler(ScheduleOnce_CheckedChanged);
             rbScheduleDaily.CheckedChanged += new EventHandler(ScheduleTime_CheckedChanged);
-            FymiTXTtHy.CheckedChanged += new EventHandler(ScheduleNow_CheckedChanged);
+            rbScheduleWeekly.CheckedChanged += new EventHandler(ScheduleNow_CheckedChanged);
             lblScheduleScanType = AddTo(tabPage3, new cLabel(), 10, 80, 120, 20);
             pnlScheduleScanType = AddTo(tabPage3, new Panel(), 10, 100, 600, 26);
-            fhwieQqafd = AddTo(pnlScheduleScanType, new cOptionButton(), 0, 2, 180, 22);
+            rbScheduleDeepScan = AddTo(pnlScheduleScanType, new cOptionButton(), 0, 2, 180, 22);
             rbScheduleCustomScan = AddTo(pnlScheduleScanType, new cOptionButton(), 190, 2, 180, 22);
             rbScheduleQuickScan = AddTo(pnlScheduleScanType, new cOptionButton(), 380, 2, 180, 22);
             lblScheduleDays = AddTo(tabPage3, new cLabel(), 10, 132, 120, 20);
             cbMonday = AddTo(tabPage3, new cCheckBox(), 10, 154, 95, 22);
             cbTuesday = AddTo(tabPage3, new cCheckBox(), 110, 154, 95, 22);
-            Angi7TW4Rg = AddTo(tabPage3, new cCheckBox(), 210, 154, 95, 22);
+            cbWednesday = AddTo(tabPage3, new cCheckBox(), 210, 154, 95, 22);
             cbThursday = AddTo(tabPage3, new cCheckBox(), 310, 154, 95, 22);
             cbFriday = AddTo(tabPage3, new cCheckBox(), 410, 154, 95, 22);
             cbSaturday = AddTo(tabPage3, new cCheckBox(), 510, 154, 95, 22);
-            o8PidgsEge = AddTo(tabPage3, new cCheckBox(), 610, 154, 95, 22);
+            cbSunday = AddTo(tabPage3, new cCheckBox(), 610, 154, 95, 22);
             lblScheduleTime = AddTo(tabPage3, new cLabel(), 10, 184, 120, 20);
             dtpScheduleDate = AddTo(tabPage3, new DateTimePicker(), 10, 206, 160, 24);
             dtpScheduleDate.Format = DateTimePickerFormat.Short;
             dtpScheduleTime = AddTo(tabPage3, new DateTimePicker(), 180, 206, 120, 24);
             dtpScheduleTime.Format = DateTimePickerFormat.Time;
             dtpScheduleTime.ShowUpDown = true;
-            R2ULOUVNwu = AddTo(tabPage3, new cCheckBox(), 10, 240, 360, 22);
-            ameilbxoSp = AddTo(tabPage3, new cCheckBox(), 10, 264, 360, 22);
-            foreach (Control oControl in new Control[] { cbMonday, cbTuesday, Angi7TW4Rg, cbThursday, cbFriday, cbSaturday, o8PidgsEge, R2ULOUVNwu, ameilbxoSp, fhwieQqafd, rbScheduleCustomScan, rbScheduleQuickScan })
+            cbAutoScan = AddTo(tabPage3, new cCheckBox(), 10, 240, 360, 22);
+            cbAutoLaunch = AddTo(tabPage3, new cCheckBox(), 10, 264, 360, 22);
+            foreach (Control oControl in new Control[] { cbMonday, cbTuesday, cbWednesday, cbThursday, cbFriday, cbSaturday, cbSunday, cbAutoScan, cbAutoLaunch, rbScheduleDeepScan, rbScheduleCustomScan, rbScheduleQuickScan })
                 ((ButtonBase)oControl).Click += new EventHandler(UpdateButtons_CheckedChanged);
             dtpScheduleDate.ValueChanged += new EventHandler(UpdateButtons_CheckedChanged);
             dtpScheduleTime.ValueChanged += new EventHandler(UpdateButtons_CheckedChanged);
-            i32iYQnZBu = AddTo(tabPage3, new cLabel(), 10, 296, 560, 40);
-            DiGviTICgD = AddTo(tabPage3, new cLabel(), 10, 340, 560, 20);
-            sCivvix8Re = AddTo(tabPage3, new cMultiResButton(), 590, 366, 150, 32);
-            sCivvix8Re.Click += new EventHandler(btnApplySchedule_Click);
+            lblScheduleNextRun = AddTo(tabPage3, new cLabel(), 10, 296, 560, 40);
+            lblScheduleInfo = AddTo(tabPage3, new cLabel(), 10, 340, 560, 20);
+            btnSaveScheduleSettings = AddTo(tabPage3, new cMultiResButton(), 590, 366, 150, 32);
+            btnSaveScheduleSettings.Click += new EventHandler(btnApplySchedule_Click);
 
             // General page
             lblGenSettingsTitle = AddTo(tabPage4, new cLabel(), 10, 8, 500, 20);
             cbScanCompressedFiles = AddTo(tabPage4, new cCheckBox(), 10, 34, 360, 22);
             M0xL4rvfwM = AddTo(tabPage4, new cCheckBox(), 10, 58, 360, 22);
-            FXiix7YCSh = AddTo(tabPage4, new cComboBox(), 10, 86, 360, 24);
-            FXiix7YCSh.DropDownStyle = ComboBoxStyle.DropDownList;
+            cmbExitOnClose = AddTo(tabPage4, new cComboBox(), 10, 86, 360, 24);
+            cmbExitOnClose.DropDownStyle = ComboBoxStyle.DropDownList;
             cbScanCompressedFiles.Click += new EventHandler(UpdateButtons_CheckedChanged);
             M0xL4rvfwM.Click += new EventHandler(UpdateButtons_CheckedChanged);
-            FXiix7YCSh.SelectionChangeCommitted += new EventHandler(UpdateButtons_CheckedChanged);
+            cmbExitOnClose.SelectionChangeCommitted += new EventHandler(UpdateButtons_CheckedChanged);
             lblLanguageLink = AddTo(tabPage4, new cLabel(), 10, 118, 360, 20);
             lblLanguageLink.Cursor = Cursors.Hand;
             lblLanguageLink.Click += new EventHandler(cTabLangSettings_Click);
             lblUpdateInfo = AddTo(tabPage4, new cLabel(), 10, 142, 720, 20);
             lblGeneralHint = AddTo(tabPage4, new cLabel(), 10, 166, 720, 20);
-            DEOvMHZ3AT = AddTo(tabPage4, new cLabel(), 10, 190, 720, 20);
+            lblResetInfo = AddTo(tabPage4, new cLabel(), 10, 190, 720, 20);
             lblAboutInfo = AddTo(tabPage4, new cLabel(), 10, 214, 720, 20);
             lblGenSett = AddTo(tabPage4, new cLabel(), 10, 244, 160, 22);
             lblDiskType = AddTo(tabPage4, new cLabel(), 175, 244, 160, 22);
@@ -308,33 +308,33 @@ namespace ASP.UserControls
             cmbLanguages.SelectionChangeCommitted += new EventHandler(ValidateGeneralSettings);
 
             // Update page
-            YFWvqbS3rH = AddTo(tabPage6, new cLabel(), 10, 8, 500, 20);
+            lblUpdateTitle = AddTo(tabPage6, new cLabel(), 10, 8, 500, 20);
             lblUpdateSubTitle = AddTo(tabPage6, new cLabel(), 10, 30, 500, 20);
             lblUpdateVersion = AddTo(tabPage6, new cLabel(), 520, 8, 220, 20);
             lblCheckUpdatesStep = AddTo(tabPage6, new cLabel(), 34, 56, 200, 20);
-            zBaLQfrdDv = AddTo(tabPage6, new cLabel(), 274, 56, 200, 20);
-            NYtLHRgOOh = AddTo(tabPage6, new cLabel(), 514, 56, 200, 20);
+            lblDownloadUpdatesStep = AddTo(tabPage6, new cLabel(), 274, 56, 200, 20);
+            lblInstallUpdatesStep = AddTo(tabPage6, new cLabel(), 514, 56, 200, 20);
             pbCheckUpdatesArrow = AddTo(tabPage6, new PictureBox(), 10, 58, 16, 16);
-            TiWLaWqaIu = AddTo(tabPage6, new PictureBox(), 250, 58, 16, 16);
+            pbDownloadUpdatesArrow = AddTo(tabPage6, new PictureBox(), 250, 58, 16, 16);
             pbInstallUpdatesArrow = AddTo(tabPage6, new PictureBox(), 490, 58, 16, 16);
             prgUpdateProgress = AddTo(tabPage6, new ProgressBar(), 10, 84, 600, 16);
             lblUpdateProgressText = AddTo(tabPage6, new cLabel(), 620, 82, 120, 20);
             lblUpdateStatus = AddTo(tabPage6, new cLabel(), 10, 104, 600, 20);
             prgUpdateTotalProgress = AddTo(tabPage6, new ProgressBar(), 10, 128, 600, 16);
-            OQMvbfap3F = AddTo(tabPage6, new cLabel(), 10, 148, 529, 22);
-            FZrvXpbKxx = AddTo(tabPage6, new cLabel(), 140, 148, 200, 22);
+            lblUpdateEstimate = AddTo(tabPage6, new cLabel(), 10, 148, 529, 22);
+            lblUpdateSpace = AddTo(tabPage6, new cLabel(), 140, 148, 200, 22);
             cBtnDownloadUpdateNow = AddTo(tabPage6, new cMultiResButton(), 620, 110, 120, 30);
             cBtnDownloadUpdateNow.Click += new EventHandler(cBtnDownloadUpdateNow_Click);
             cBtnUpdateStop = AddTo(tabPage6, new cMultiResButton(), 620, 146, 120, 30);
             cBtnUpdateStop.Click += new EventHandler(cBtnUpdateStop_Click);
-            booikDTFPs = AddTo(tabPage6, new cCheckBox(), 10, 178, 300, 22);
+            cbAutoUpdate = AddTo(tabPage6, new cCheckBox(), 10, 178, 300, 22);
             botEnableSlientScanner = AddTo(tabPage6, new cCheckBox(), 320, 178, 300, 22);
-            hggvVJM4Vc = AddTo(tabPage6, new cLabel(), 10, 202, 120, 20);
+            lblUpdateWeekly = AddTo(tabPage6, new cLabel(), 10, 202, 120, 20);
             lblUpdateDaily = AddTo(tabPage6, new cLabel(), 135, 202, 120, 20);
             lblUpdateSeparator = AddTo(tabPage6, new cLabel(), 260, 202, 20, 20);
-            eYTLCWmvyC = AddTo(tabPage6, new cLabel(), 285, 202, 120, 20);
+            lblUpdateInterval = AddTo(tabPage6, new cLabel(), 285, 202, 120, 20);
             lblUpdatePriority = AddTo(tabPage6, new cLabel(), 410, 202, 100, 20);
-            L8ILUtt4Mw = AddTo(tabPage6, new cLabel(), 515, 202, 100, 20);
+            lblPriorityHigh = AddTo(tabPage6, new cLabel(), 515, 202, 100, 20);
             lblPriorityLow = AddTo(tabPage6, new cLabel(), 620, 202, 100, 20);
             lblLastUpdate = AddTo(tabPage6, new cLabel(), 10, 224, 360, 20);
             rbDetectProxy = AddTo(tabPage6, new cOptionButton(), 10, 248, 220, 22);

@@ -274,16 +274,16 @@ namespace ASP.UserControls
         this.oSQL.CreateConnection(this.oUtils.getAppDataApplicationPath(), "DBSP_Config", false, true);
         // Reads the first checked schedule option and maps it to a value from 0 to 4. A value of 0
         // stores no schedule row.
-        int num1 = this.kmniqKyLSA.Checked ? 0 : (this.JqwitsfkXy.Checked ? 1 : (this.rbScheduleDaily.Checked ? 2 : (this.FymiTXTtHy.Checked ? 3 : 4)));
+        int num1 = this.rbScheduleNone.Checked ? 0 : (this.rbScheduleOnce.Checked ? 1 : (this.rbScheduleDaily.Checked ? 2 : (this.rbScheduleWeekly.Checked ? 3 : 4)));
         int num2 = this.cbMonday.Checked ? 1 : 0;
         int num3 = this.cbTuesday.Checked ? 1 : 0;
-        int num4 = this.Angi7TW4Rg.Checked ? 1 : 0;
+        int num4 = this.cbWednesday.Checked ? 1 : 0;
         int num5 = this.cbThursday.Checked ? 1 : 0;
         int num6 = this.cbFriday.Checked ? 1 : 0;
         int num7 = this.cbSaturday.Checked ? 1 : 0;
-        int num8 = this.o8PidgsEge.Checked ? 1 : 0;
+        int num8 = this.cbSunday.Checked ? 1 : 0;
         // Stored as 1 or 2 depending on which option is checked, and 0 when neither is.
-        int num9 = this.fhwieQqafd.Checked ? 1 : (this.rbScheduleQuickScan.Checked ? 2 : 0);
+        int num9 = this.rbScheduleDeepScan.Checked ? 1 : (this.rbScheduleQuickScan.Checked ? 2 : 0);
         if (!this.oSQL.doesTableExist("Defender_Settings"))
         {
           string tableName = "DBSP_Config";

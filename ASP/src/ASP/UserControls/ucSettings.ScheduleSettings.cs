@@ -49,8 +49,8 @@ namespace ASP.UserControls
         private void LoadScheduleSettings()
         {
             int scheduleType = 0;
-            this.kmniqKyLSA.Checked = true;
-            this.fhwieQqafd.Checked = true;
+            this.rbScheduleNone.Checked = true;
+            this.rbScheduleDeepScan.Checked = true;
             DateTime time = DateTime.Now;
             try
             {
@@ -78,7 +78,7 @@ namespace ASP.UserControls
                             switch (scheduleType)
                             {
                                 case 1:
-                                    this.JqwitsfkXy.Checked = true;
+                                    this.rbScheduleOnce.Checked = true;
                                     break;
 
                                 case 2:
@@ -86,18 +86,18 @@ namespace ASP.UserControls
                                     break;
 
                                 case 3:
-                                    this.FymiTXTtHy.Checked = true;
+                                    this.rbScheduleWeekly.Checked = true;
                                     break;
 
                                 default:
-                                    this.kmniqKyLSA.Checked = true;
+                                    this.rbScheduleNone.Checked = true;
                                     break;
                             }
                         }
                         int scheduleDays = 0;
                         // Per-day flags and the day mask (reader[9]) are read only for weekly
                         // schedules. For the other types, scheduleDays stays 0.
-                        if (this.FymiTXTtHy.Checked)
+                        if (this.rbScheduleWeekly.Checked)
                         {
                             if (reader[2] != null)
                             {
@@ -109,7 +109,7 @@ namespace ASP.UserControls
                             }
                             if (reader[4] != null)
                             {
-                                this.Angi7TW4Rg.Checked = Convert.ToInt32(reader[4]) == 1;
+                                this.cbWednesday.Checked = Convert.ToInt32(reader[4]) == 1;
                             }
                             if (reader[5] != null)
                             {
@@ -125,7 +125,7 @@ namespace ASP.UserControls
                             }
                             if (reader[8] != null)
                             {
-                                this.o8PidgsEge.Checked = Convert.ToInt32(reader[8]) == 1;
+                                this.cbSunday.Checked = Convert.ToInt32(reader[8]) == 1;
                             }
                             scheduleDays = Convert.ToInt32(reader[9]);
                         }
@@ -149,7 +149,7 @@ namespace ASP.UserControls
                             this.dtpScheduleDate.Value = time;
                             this.dtpScheduleTime.Value = time;
                         }
-                        this.i32iYQnZBu.Text = this.GetScheduleDescription(scheduleType, scheduleDays, time) + StringDecoder.Decode(unchecked(-(-446253823)) ^ 445499093);
+                        this.lblScheduleNextRun.Text = this.GetScheduleDescription(scheduleType, scheduleDays, time) + StringDecoder.Decode(unchecked(-(-446253823)) ^ 445499093);
                     }
                     this.oSQL.oConnection.Close();
                     // A run-once schedule whose time has already passed cannot fire again. So the
@@ -162,7 +162,7 @@ namespace ASP.UserControls
                             if (DateTime.Now.Subtract(time).TotalSeconds > 0.0)
                             {
                                 new ScanEngine.Core.cTaskScheduler().DeleteSchedule(cGlobal.GetScheduleName());
-                                this.kmniqKyLSA.Checked = true;
+                                this.rbScheduleNone.Checked = true;
                                 this.Create_TaskScheduler_Object(0, time);
                                 this.LoadScheduleSettings();
                                 // The return skips the rest of this call, because the nested
@@ -177,12 +177,12 @@ namespace ASP.UserControls
                         }
                     }
                 }
-                this.sCivvix8Re.Enabled = false;
+                this.btnSaveScheduleSettings.Enabled = false;
                 // With no stored schedule, 8 is passed as the type. It matches no case in
                 // GetScheduleDescription, so the default text and SCHEDULE_NEVER are used.
                 if (scheduleType == 0)
                 {
-                    this.i32iYQnZBu.Text = this.GetScheduleDescription(8, 0, DateTime.MinValue);
+                    this.lblScheduleNextRun.Text = this.GetScheduleDescription(8, 0, DateTime.MinValue);
                 }
             }
             catch (Exception exception2)
@@ -455,15 +455,15 @@ namespace ASP.UserControls
 
                 var oSettings = new ScanEngine.Core.cTaskScheduler.TriggerSettings();
 
-                if (FymiTXTtHy.Checked) // weekly
+                if (rbScheduleWeekly.Checked) // weekly
                 {
                     oSettings.Weekly.DaysOfWeek[0] = cbMonday.Checked;
                     oSettings.Weekly.DaysOfWeek[1] = cbTuesday.Checked;
-                    oSettings.Weekly.DaysOfWeek[2] = Angi7TW4Rg.Checked;
+                    oSettings.Weekly.DaysOfWeek[2] = cbWednesday.Checked;
                     oSettings.Weekly.DaysOfWeek[3] = cbThursday.Checked;
                     oSettings.Weekly.DaysOfWeek[4] = cbFriday.Checked;
                     oSettings.Weekly.DaysOfWeek[5] = cbSaturday.Checked;
-                    oSettings.Weekly.DaysOfWeek[6] = o8PidgsEge.Checked;
+                    oSettings.Weekly.DaysOfWeek[6] = cbSunday.Checked;
                     // This builds a day-of-week bitmask in the same layout as DaysOfTheWeek:
                     // Sunday=1, Monday=2 and so on up to Saturday=64. The last checkbox carries
                     // the Sunday bit, even though it sits at index 6 of the DaysOfWeek array. For
@@ -477,7 +477,7 @@ namespace ASP.UserControls
                     {
                         nWeekCount = nWeekCount + 4;
                     }
-                    if (Angi7TW4Rg.Checked)
+                    if (cbWednesday.Checked)
                     {
                         nWeekCount = nWeekCount + 8;
                     }
@@ -493,29 +493,29 @@ namespace ASP.UserControls
                     {
                         nWeekCount = nWeekCount + 64;
                     }
-                    if (o8PidgsEge.Checked)
+                    if (cbSunday.Checked)
                     {
                         nWeekCount = nWeekCount + 1;
                     }
                     oSettings.iWeekCount = nWeekCount;
                     oSettings.Daily.Interval = ushort.Parse(scheduleTime.Hour.ToString());
                 }
-                if (JqwitsfkXy.Checked) // one time scan
+                if (rbScheduleOnce.Checked) // one time scan
                 {
-                    oSettings.OneTimeOnly.Active = JqwitsfkXy.Checked;
+                    oSettings.OneTimeOnly.Active = rbScheduleOnce.Checked;
                     oSettings.OneTimeOnly.Date = scheduleTime;
                 }
                 oSettings.b_Daily = rbScheduleDaily.Checked;
-                oSettings.b_Weekly = FymiTXTtHy.Checked;
-                oSettings.b_Once = JqwitsfkXy.Checked;
-                oSettings.b_NoTask = kmniqKyLSA.Checked;
+                oSettings.b_Weekly = rbScheduleWeekly.Checked;
+                oSettings.b_Once = rbScheduleOnce.Checked;
+                oSettings.b_NoTask = rbScheduleNone.Checked;
 
                 bool bScheduleTask = true;
                 bool bSaveSettingsStatus;
                 // Choosing "no schedule" deletes the task only when one was known to exist
                 // (bScheduleTaskExists). Otherwise there is nothing to remove and only the general settings
                 // are saved.
-                if (kmniqKyLSA.Checked)
+                if (rbScheduleNone.Checked)
                 {
                     // if user unchecks tasks, then remove the task
                     if (this.bScheduleTaskExists)
@@ -587,13 +587,13 @@ namespace ASP.UserControls
                         }
                     }
                 }
-                else if (JqwitsfkXy.Checked)
+                else if (rbScheduleOnce.Checked)
                 {
                     cMessageBox.Show(this.oFrmMain, cResourceManager.LoadString(StringDecoder.Decode(unchecked(-(-936430171)) ^ 935703081)), cGlobal.GetProductNameFromDesc(), cMessageBox.CMButtons.OK, cMessageBox.CMIcon.Error);
                     return;
                 }
-                cGlobal.oScanSettings.AutoScan = R2ULOUVNwu.Checked;
-                cGlobal.oScanSettings.AutoLaunch = ameilbxoSp.Checked;
+                cGlobal.oScanSettings.AutoScan = cbAutoScan.Checked;
+                cGlobal.oScanSettings.AutoLaunch = cbAutoLaunch.Checked;
                 // Start-up registration is brought into line with the checkbox on every Apply,
                 // whichever way the schedule branch went.
                 if (cGlobal.oScanSettings.AutoLaunch)

@@ -45,11 +45,11 @@ namespace ASP.UserControls
                 cTaskScheduler.TriggerSettings settings = new cTaskScheduler.TriggerSettings();
                 settings.Weekly.DaysOfWeek[0] = this.cbMonday.Checked;
                 settings.Weekly.DaysOfWeek[1] = this.cbTuesday.Checked;
-                settings.Weekly.DaysOfWeek[2] = this.Angi7TW4Rg.Checked;
+                settings.Weekly.DaysOfWeek[2] = this.cbWednesday.Checked;
                 settings.Weekly.DaysOfWeek[3] = this.cbThursday.Checked;
                 settings.Weekly.DaysOfWeek[4] = this.cbFriday.Checked;
                 settings.Weekly.DaysOfWeek[5] = this.cbSaturday.Checked;
-                settings.Weekly.DaysOfWeek[6] = this.o8PidgsEge.Checked;
+                settings.Weekly.DaysOfWeek[6] = this.cbSunday.Checked;
                 // Maps today's day name to a single bit (1, 2, 4 … 0x40) for iWeekCount. If no
                 // name matches, tmpvalue stays 0 and the weekly task is not registered further
                 // down.
@@ -242,7 +242,7 @@ namespace ASP.UserControls
             flag = DateTime.Compare(dtSelValue, time) > 0;
             // When that option box is unchecked, the time check is ignored and the result is
             // always true.
-            if (this.JqwitsfkXy.Checked.Equals(false))
+            if (this.rbScheduleOnce.Checked.Equals(false))
             {
                 flag = true;
             }
@@ -280,11 +280,11 @@ namespace ASP.UserControls
                 this.dtpScheduleTime.Enabled = true;
                 CheckBox btnMonday = this.cbMonday;
                 CheckBox btnTuesday = this.cbTuesday;
-                CheckBox btnWednesday = this.Angi7TW4Rg;
+                CheckBox btnWednesday = this.cbWednesday;
                 CheckBox btnThursday = this.cbThursday;
                 CheckBox btnFriday = this.cbFriday;
                 // Together with the next line, this clears all seven day boxes.
-                this.cbSaturday.Checked = this.o8PidgsEge.Checked = false;
+                this.cbSaturday.Checked = this.cbSunday.Checked = false;
                 btnMonday.Checked = btnTuesday.Checked = btnWednesday.Checked = btnThursday.Checked = btnFriday.Checked = false;
             }
             this.UpdateButtons_CheckedChanged(sender, e);
@@ -293,15 +293,15 @@ namespace ASP.UserControls
         private void ScheduleOnce_CheckedChanged(object sender, EventArgs e)
         {
             // This option enables both pickers and clears the day selection.
-            if (this.JqwitsfkXy.Checked)
+            if (this.rbScheduleOnce.Checked)
             {
                 this.dtpScheduleDate.Enabled = this.dtpScheduleTime.Enabled = true;
                 CheckBox btnMonday = this.cbMonday;
                 CheckBox btnTuesday = this.cbTuesday;
-                CheckBox btnWednesday = this.Angi7TW4Rg;
+                CheckBox btnWednesday = this.cbWednesday;
                 CheckBox btnThursday = this.cbThursday;
                 CheckBox btnFriday = this.cbFriday;
-                this.cbSaturday.Checked = this.o8PidgsEge.Checked = false;
+                this.cbSaturday.Checked = this.cbSunday.Checked = false;
                 btnMonday.Checked = btnTuesday.Checked = btnWednesday.Checked = btnThursday.Checked = btnFriday.Checked = false;
             }
             this.UpdateButtons_CheckedChanged(sender, e);
@@ -311,16 +311,16 @@ namespace ASP.UserControls
         {
             // The picker is reset to the current time so a "now" run starts from the present
             // moment.
-            if (this.FymiTXTtHy.Checked)
+            if (this.rbScheduleWeekly.Checked)
             {
                 this.dtpScheduleDate.Enabled = false;
                 this.dtpScheduleTime.Value = DateTime.Now;
                 CheckBox btnMonday = this.cbMonday;
                 CheckBox btnTuesday = this.cbTuesday;
-                CheckBox btnWednesday = this.Angi7TW4Rg;
+                CheckBox btnWednesday = this.cbWednesday;
                 CheckBox btnThursday = this.cbThursday;
                 CheckBox btnFriday = this.cbFriday;
-                this.cbSaturday.Checked = this.o8PidgsEge.Checked = false;
+                this.cbSaturday.Checked = this.cbSunday.Checked = false;
                 btnMonday.Checked = btnTuesday.Checked = btnWednesday.Checked = btnThursday.Checked = btnFriday.Checked = false;
             }
             this.UpdateButtons_CheckedChanged(sender, e);
@@ -330,14 +330,14 @@ namespace ASP.UserControls
         {
             // Every schedule mode clears the day boxes, so no stale selection survives a mode
             // switch.
-            if (this.kmniqKyLSA.Checked)
+            if (this.rbScheduleNone.Checked)
             {
                 CheckBox btnMonday = this.cbMonday;
                 CheckBox btnTuesday = this.cbTuesday;
-                CheckBox btnWednesday = this.Angi7TW4Rg;
+                CheckBox btnWednesday = this.cbWednesday;
                 CheckBox btnThursday = this.cbThursday;
                 CheckBox btnFriday = this.cbFriday;
-                this.cbSaturday.Checked = this.o8PidgsEge.Checked = false;
+                this.cbSaturday.Checked = this.cbSunday.Checked = false;
                 btnMonday.Checked = btnTuesday.Checked = btnWednesday.Checked = btnThursday.Checked = btnFriday.Checked = false;
             }
             this.UpdateButtons_CheckedChanged(sender, e);
@@ -349,12 +349,12 @@ namespace ASP.UserControls
             {
                 // Clearing first keeps the two entries from duplicating when settings are
                 // reloaded.
-                this.FXiix7YCSh.Items.Clear();
-                this.FXiix7YCSh.Items.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1232852422 - -1425936398 ^ 194461896)).Replace(StringDecoder.Decode(unchecked(-502446338 - 1737064397) ^ 2056762341), ScanEngine.cGlobal.GetProductNameFromDesc()));
-                this.FXiix7YCSh.Items.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(~-1733767837 ^ 1732397118)).Replace(StringDecoder.Decode(-922477473 >> 1 ^ -459900165), ScanEngine.cGlobal.GetProductNameFromDesc()));
+                this.cmbExitOnClose.Items.Clear();
+                this.cmbExitOnClose.Items.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(-1232852422 - -1425936398 ^ 194461896)).Replace(StringDecoder.Decode(unchecked(-502446338 - 1737064397) ^ 2056762341), ScanEngine.cGlobal.GetProductNameFromDesc()));
+                this.cmbExitOnClose.Items.Add(ScanEngine.Core.cResourceManager.LoadString(StringDecoder.Decode(~-1733767837 ^ 1732397118)).Replace(StringDecoder.Decode(-922477473 >> 1 ^ -459900165), ScanEngine.cGlobal.GetProductNameFromDesc()));
                 // Index 1 is the default. ValidateGeneralSettings turns the index into ExitOnClose
                 // (0 is false, 1 is true).
-                this.FXiix7YCSh.SelectedIndex = 1;
+                this.cmbExitOnClose.SelectedIndex = 1;
                 // The binding is done once. Rebinding on reload would reset the list.
                 if (this.cmbLanguages.DataSource == null)
                 {
@@ -374,10 +374,10 @@ namespace ASP.UserControls
         {
             try
             {
-                this.oFrmMain.mItem_Automatic_Update.Enabled = cGlobal.oScanSettings.AutoUpdate = this.booikDTFPs.Checked;
+                this.oFrmMain.mItem_Automatic_Update.Enabled = cGlobal.oScanSettings.AutoUpdate = this.cbAutoUpdate.Checked;
                 // The selection index 0 or 1 becomes false or true for both the global exit flag
                 // (the setting's setter copies it) and the saved setting.
-                cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(this.FXiix7YCSh.SelectedIndex);
+                cGlobal.oScanSettings.ExitOnClose = Convert.ToBoolean(this.cmbExitOnClose.SelectedIndex);
                 cGlobal.oScanSettings.ScanCompressedFile = this.cbScanCompressedFiles.Checked;
                 // A language change takes a separate path that needs a restart. Otherwise the
                 // settings are just saved.

@@ -30,55 +30,55 @@ namespace ASP.UserControls
                     {
                         case "br":
                             rbScheduleDaily.Location = new Point(200, 26);
-                            FymiTXTtHy.Location = new Point(323, 26);
-                            kmniqKyLSA.Location = new Point(480, 26);
+                            rbScheduleWeekly.Location = new Point(323, 26);
+                            rbScheduleNone.Location = new Point(480, 26);
                             // Each case sets only the positions and fonts that language needs; the
                             // fonts use pixel units, so their size does not follow the system DPI
                             // setting.
-                            R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(202 ^ 205), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
+                            cbAutoScan.Font = new Font(ScanEngine.cRes.GetString(202 ^ 205), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
                             SetCommonVisualevents();
                             break;
                         case "ja":
                             rbScheduleDaily.Location = new Point(190, 26);
-                            DEOvMHZ3AT.Font = new Font(ScanEngine.cRes.GetString(196 ^ 201), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
+                            lblResetInfo.Font = new Font(ScanEngine.cRes.GetString(196 ^ 201), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
                             rbNonCustomDrives.Location = new Point(226, 19);
                             rbAddCustomDrive.Location = new Point(419, 19);
-                            R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(108 ^ 99), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
+                            cbAutoScan.Font = new Font(ScanEngine.cRes.GetString(108 ^ 99), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
                             rbScheduleCustomScan.Location = new Point(195, 88);
                             // Japanese and Korean use ScaleTabButton, which gives smaller tab
                             // fonts (10 and 11 px) than SetCommonVisualevents (12 and 13 px).
                             ScaleTabButton();
                             break;
                         case "ko":
-                            R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(232 ^ 237), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
+                            cbAutoScan.Font = new Font(ScanEngine.cRes.GetString(232 ^ 237), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
                             ScaleTabButton();
                             // For Korean, the custom scan tab font is set after ScaleTabButton, so
                             // this 11 px font replaces the 10 px one that call sets.
                             cTabCustomScan.HoverFont = cTabCustomScan.DownFont = cTabCustomScan.NormalFont = cTabCustomScan.Font = new Font(ScanEngine.cRes.GetString(55 ^ 48), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
                             rbScheduleCustomScan.Location = new Point(195, 88);
-                            FXiix7YCSh.Font = new Font(ScanEngine.cRes.GetString(182 ^ 187), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
+                            cmbExitOnClose.Font = new Font(ScanEngine.cRes.GetString(182 ^ 187), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
                             break;
                         case "es":
                             rbScheduleDaily.Location = new Point(205, 26);
-                            FymiTXTtHy.Location = new Point(323, 26);
-                            kmniqKyLSA.Location = new Point(470, 26);
+                            rbScheduleWeekly.Location = new Point(323, 26);
+                            rbScheduleNone.Location = new Point(470, 26);
                             rbNonCustomDrives.Location = new Point(226, 19);
                             rbAddCustomDrive.Location = new Point(419, 19);
-                            R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(147 ^ 149), 10F, FontStyle.Regular, GraphicsUnit.Pixel);
+                            cbAutoScan.Font = new Font(ScanEngine.cRes.GetString(147 ^ 149), 10F, FontStyle.Regular, GraphicsUnit.Pixel);
                             rbScheduleCustomScan.Location = new Point(195, 88);
-                            FXiix7YCSh.Font = new Font(ScanEngine.cRes.GetString(19 ^ 24), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
+                            cmbExitOnClose.Font = new Font(ScanEngine.cRes.GetString(19 ^ 24), 11F, FontStyle.Regular, GraphicsUnit.Pixel);
                             // Spanish uses UpdateTabButtons, which sets all five tabs to 12 px.
                             UpdateTabButtons();
                             break;
                         case "tr":
-                            R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(122 ^ 123), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
+                            cbAutoScan.Font = new Font(ScanEngine.cRes.GetString(122 ^ 123), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
                             break;
                         case "nl":
                             // For Dutch, the common tab fonts are set first and then one location
                             // and one font are changed.
                             SetCommonVisualevents();
                             rbScheduleDaily.Location = new Point(165, 26);
-                            R2ULOUVNwu.Font = new Font(ScanEngine.cRes.GetString(255 ^ 252), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
+                            cbAutoScan.Font = new Font(ScanEngine.cRes.GetString(255 ^ 252), 12F, FontStyle.Regular, GraphicsUnit.Pixel);
                             break;
                         case "de":
                             SetCommonVisualevents();
@@ -243,14 +243,14 @@ namespace ASP.UserControls
             }
             else if (this.cTabMainSettings.SelectedIndex == (int)SettingTabs.ScheduleScan)
             {
-                this.sCivvix8Re.Select();
+                this.btnSaveScheduleSettings.Select();
             }
             else
             {
                 try
                 {
-                    this.R2ULOUVNwu.Checked = cGlobal.oScanSettings.AutoScan;
-                    this.ameilbxoSp.Checked = cGlobal.oScanSettings.AutoLaunch;
+                    this.cbAutoScan.Checked = cGlobal.oScanSettings.AutoScan;
+                    this.cbAutoLaunch.Checked = cGlobal.oScanSettings.AutoLaunch;
                     // The picker always starts at the current time rather than at a stored value.
                     this.dtpScheduleTime.Value = DateTime.Now;
 
@@ -280,7 +280,7 @@ namespace ASP.UserControls
                 {
                     cGlobal.oScanSettings.ShowGeneralSettings();
 
-                    this.booikDTFPs.Checked = cGlobal.oScanSettings.AutoUpdate;
+                    this.cbAutoUpdate.Checked = cGlobal.oScanSettings.AutoUpdate;
                     this.cbScanCompressedFiles.Checked = cGlobal.oScanSettings.ScanCompressedFile;
 
                     // The power-saving checkbox is loaded only when that option is shown;
@@ -294,7 +294,7 @@ namespace ASP.UserControls
                     // ExitOnClose is converted to an int and used as the list index, so the list
                     // order must match that conversion, for example false gives 0 and true gives
                     // 1.
-                    this.FXiix7YCSh.SelectedIndex = Convert.ToInt32(cGlobal.oScanSettings.ExitOnClose);
+                    this.cmbExitOnClose.SelectedIndex = Convert.ToInt32(cGlobal.oScanSettings.ExitOnClose);
                     this.btnSaveGeneralSettings.Enabled = false;
 
                     this.cTabMainSettings.SelectedIndex = (int)SettingTabs.GeneralSettings;
@@ -319,7 +319,7 @@ namespace ASP.UserControls
             }
             this.cTabUpdateSettings.Checked = true;
             this.cTabMainSettings.SelectedIndex = (int)SettingTabs.UpdateSettings;
-            this.booikDTFPs.Checked = cGlobal.oScanSettings.AutoUpdate;
+            this.cbAutoUpdate.Checked = cGlobal.oScanSettings.AutoUpdate;
         }
 
         public void cTabLangSettings_Click(object sender, EventArgs e) //regional

@@ -77,12 +77,12 @@ namespace ASP.UserControls
 
         private void ClearSpaceLabel()
         {
-            FZrvXpbKxx.Text = "";
+            lblUpdateSpace.Text = "";
         }
 
         private void ShowCalculatingText()
         {
-            FZrvXpbKxx.Text = cResourceManager.LoadString("TxtCalculating");
+            lblUpdateSpace.Text = cResourceManager.LoadString("TxtCalculating");
         }
 
         private void ResetDownloadMinimum()
@@ -107,12 +107,12 @@ namespace ASP.UserControls
 
         private void ClearSpaceLabelBeforeDownload()
         {
-            FZrvXpbKxx.Text = "";
+            lblUpdateSpace.Text = "";
         }
 
         private void ShowDownloadingText()
         {
-            FZrvXpbKxx.Text = cResourceManager.LoadString("TxtDownloading");
+            lblUpdateSpace.Text = cResourceManager.LoadString("TxtDownloading");
         }
 
         private void HideProgressBar()
@@ -132,43 +132,43 @@ namespace ASP.UserControls
 
         private void ClearSpaceText()
         {
-            FZrvXpbKxx.Text = string.Empty;
+            lblUpdateSpace.Text = string.Empty;
         }
 
         private void DisableEstimateAutoSize()
         {
-            OQMvbfap3F.AutoSize = false;
+            lblUpdateEstimate.AutoSize = false;
         }
 
         private void SetEstimateSize()
         {
             // This fixed size only holds because AutoSize is turned off first. Otherwise the label
             // would resize to fit its text.
-            OQMvbfap3F.Size = new Size(529, 22);
+            lblUpdateEstimate.Size = new Size(529, 22);
         }
 
         private void SetEstimateLocation()
         {
             // The vertical position works out to 362.
-            OQMvbfap3F.Location = new Point(144, 353 + 9);
+            lblUpdateEstimate.Location = new Point(144, 353 + 9);
         }
 
         private void CenterEstimateText()
         {
-            OQMvbfap3F.TextAlign = ContentAlignment.MiddleCenter;
+            lblUpdateEstimate.TextAlign = ContentAlignment.MiddleCenter;
         }
 
         private void PlaceSpaceLabelWide()
         {
             // The label sits 130 pixels to the right of the estimate label's left edge, on the
             // same row. The narrow variant uses 115.
-            FZrvXpbKxx.Location = new Point(OQMvbfap3F.Location.X + 120 + 10, OQMvbfap3F.Location.Y);
+            lblUpdateSpace.Location = new Point(lblUpdateEstimate.Location.X + 120 + 10, lblUpdateEstimate.Location.Y);
         }
 
         private void PlaceSpaceLabelNarrow()
         {
             // 105 plus 10 gives a 115-pixel offset, 15 less than the wide placement.
-            FZrvXpbKxx.Location = new Point(OQMvbfap3F.Location.X + 105 + 10, OQMvbfap3F.Location.Y);
+            lblUpdateSpace.Location = new Point(lblUpdateEstimate.Location.X + 105 + 10, lblUpdateEstimate.Location.Y);
         }
 
         private void EnableCancelUpdate()
@@ -194,12 +194,12 @@ namespace ASP.UserControls
 
         private void ClearSpaceLabelBeforeVerify()
         {
-            FZrvXpbKxx.Text = string.Empty;
+            lblUpdateSpace.Text = string.Empty;
         }
 
         private void ShowVerifyingText()
         {
-            FZrvXpbKxx.Text = cResourceManager.LoadString("TxtVerifyUpdate");
+            lblUpdateSpace.Text = cResourceManager.LoadString("TxtVerifyUpdate");
         }
 
         private void ClearTimeLabelAfterVerify()
@@ -209,7 +209,7 @@ namespace ASP.UserControls
 
         private void ClearSpaceTextAfterVerify()
         {
-            FZrvXpbKxx.Text = string.Empty;
+            lblUpdateSpace.Text = string.Empty;
         }
 
         private void OpenUpdateTab()
@@ -284,7 +284,7 @@ namespace ASP.UserControls
 
         private void SetCheckStageSecondImage()
         {
-            TiWLaWqaIu.Image = Resources.update_4;
+            pbDownloadUpdatesArrow.Image = Resources.update_4;
         }
 
         private void SetCheckStageThirdImage()
@@ -299,7 +299,7 @@ namespace ASP.UserControls
 
         private void SetDownloadStageSecondImage()
         {
-            TiWLaWqaIu.Image = Resources.update_2;
+            pbDownloadUpdatesArrow.Image = Resources.update_2;
         }
 
         private void SetDownloadStageThirdImage()
@@ -314,7 +314,7 @@ namespace ASP.UserControls
 
         private void SetInstallStageSecondImage()
         {
-            TiWLaWqaIu.Image = Resources.update_1;
+            pbDownloadUpdatesArrow.Image = Resources.update_1;
         }
 
         private void SetInstallStageThirdImage()
@@ -511,7 +511,7 @@ namespace ASP.UserControls
 
             internal void UpdateMessage()
             {
-                oThis.OQMvbfap3F.Text = argreport.CustomMessage;
+                oThis.lblUpdateEstimate.Text = argreport.CustomMessage;
             }
 
             internal void UpdateProgressBar()
@@ -534,7 +534,7 @@ namespace ASP.UserControls
 
             internal void ShowMessage()
             {
-                oThis.OQMvbfap3F.Text = Message;
+                oThis.lblUpdateEstimate.Text = Message;
             }
         }
 
@@ -549,7 +549,7 @@ namespace ASP.UserControls
 
             internal void ShowMessage()
             {
-                oThis.OQMvbfap3F.Text = Message;
+                oThis.lblUpdateEstimate.Text = Message;
             }
         }
 

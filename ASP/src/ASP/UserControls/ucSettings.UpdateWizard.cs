@@ -164,9 +164,9 @@ namespace ASP.UserControls
             // is held at 0.
             try
             {
-                OQMvbfap3F.UIThread(delegate()
+                lblUpdateEstimate.UIThread(delegate()
                 {
-                    OQMvbfap3F.Text = d.CustomMessage;
+                    lblUpdateEstimate.Text = d.CustomMessage;
                 }
                 );
 
@@ -175,17 +175,17 @@ namespace ASP.UserControls
                 // is finally shown.
                 if (cGlobal.zIQFxvWT2T)
                 {
-                    FZrvXpbKxx.UIThread(delegate()
+                    lblUpdateSpace.UIThread(delegate()
                     {
-                        FZrvXpbKxx.SetBackgroundImage(objRes.Nugget);
+                        lblUpdateSpace.SetBackgroundImage(objRes.Nugget);
                     }
                     );
                 }
                 else
                 {
-                    FZrvXpbKxx.UIThread(delegate()
+                    lblUpdateSpace.UIThread(delegate()
                     {
-                        FZrvXpbKxx.SetBackgroundImage(Resources.NuggetGreen);
+                        lblUpdateSpace.SetBackgroundImage(Resources.NuggetGreen);
                     }
                     );
                 }
@@ -258,25 +258,25 @@ namespace ASP.UserControls
                 }
                 );
 
-                OQMvbfap3F.UIThread(delegate()
+                lblUpdateEstimate.UIThread(delegate()
                 {
-                    OQMvbfap3F.Text = strMessage;
+                    lblUpdateEstimate.Text = strMessage;
                 }
                 );
 
                 if (cGlobal.zIQFxvWT2T)
                 {
-                    FZrvXpbKxx.UIThread(delegate()
+                    lblUpdateSpace.UIThread(delegate()
                     {
-                        FZrvXpbKxx.SetBackgroundImage(objRes.Nugget);
+                        lblUpdateSpace.SetBackgroundImage(objRes.Nugget);
                     }
                     );
                 }
                 else
                 {
-                    FZrvXpbKxx.UIThread(delegate()
+                    lblUpdateSpace.UIThread(delegate()
                     {
-                        FZrvXpbKxx.SetBackgroundImage(Resources.NuggetGreen);
+                        lblUpdateSpace.SetBackgroundImage(Resources.NuggetGreen);
                     }
                     );
                 }
@@ -298,9 +298,9 @@ namespace ASP.UserControls
                     lblUpdateProgressText.Text = String.Empty;
                 }
                 );
-                FZrvXpbKxx.UIThread(delegate()
+                lblUpdateSpace.UIThread(delegate()
                 {
-                    FZrvXpbKxx.Visible = true;
+                    lblUpdateSpace.Visible = true;
                 }
                 );
 
@@ -309,24 +309,24 @@ namespace ASP.UserControls
                 // text or its translation skips this block.
                 if (strMessage == objRes.strApplyingUpdatesW.ToString())
                 {
-                    OQMvbfap3F.UIThread(delegate()
+                    lblUpdateEstimate.UIThread(delegate()
                     {
-                        OQMvbfap3F.Visible = true;
+                        lblUpdateEstimate.Visible = true;
                     }
                     );
-                    OQMvbfap3F.UIThread(delegate()
+                    lblUpdateEstimate.UIThread(delegate()
                     {
-                        OQMvbfap3F.BringToFront();
+                        lblUpdateEstimate.BringToFront();
                     }
                     );
-                    OQMvbfap3F.UIThread(delegate()
+                    lblUpdateEstimate.UIThread(delegate()
                     {
-                        OQMvbfap3F.Refresh();
+                        lblUpdateEstimate.Refresh();
                     }
                     );
-                    OQMvbfap3F.UIThread(delegate()
+                    lblUpdateEstimate.UIThread(delegate()
                     {
-                        OQMvbfap3F.Update();
+                        lblUpdateEstimate.Update();
                     }
                     );
                 }
@@ -354,17 +354,17 @@ namespace ASP.UserControls
             if (cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToString() == "ar-sa" ||
                 cGlobal.oScanSettings.CurrentLangSettings.NameAbbv.ToString() == "he-IL")
             {
-                FZrvXpbKxx.UIThread(delegate()
+                lblUpdateSpace.UIThread(delegate()
                 {
-                    FZrvXpbKxx.SetBackgroundImage(objRes.NuggetReversed);
+                    lblUpdateSpace.SetBackgroundImage(objRes.NuggetReversed);
                 }
                 );
             }
             else
             {
-                FZrvXpbKxx.UIThread(delegate()
+                lblUpdateSpace.UIThread(delegate()
                 {
-                    FZrvXpbKxx.SetBackgroundImage(objRes.Nugget);
+                    lblUpdateSpace.SetBackgroundImage(objRes.Nugget);
                 }
                 );
             }
@@ -408,25 +408,25 @@ namespace ASP.UserControls
                 // on the next download.
                 sDatabaseStatus = String.Empty;
 
-                OQMvbfap3F.UIThread(delegate()
+                lblUpdateEstimate.UIThread(delegate()
                 {
-                    OQMvbfap3F.Text = strMessage;
+                    lblUpdateEstimate.Text = strMessage;
                 }
                 );
 
                 if (cGlobal.zIQFxvWT2T)
                 {
-                    FZrvXpbKxx.UIThread(delegate()
+                    lblUpdateSpace.UIThread(delegate()
                     {
-                        FZrvXpbKxx.SetBackgroundImage(objRes.Nugget);
+                        lblUpdateSpace.SetBackgroundImage(objRes.Nugget);
                     }
                     );
                 }
                 else
                 {
-                    FZrvXpbKxx.UIThread(delegate()
+                    lblUpdateSpace.UIThread(delegate()
                     {
-                        FZrvXpbKxx.SetBackgroundImage(Resources.NuggetGreen);
+                        lblUpdateSpace.SetBackgroundImage(Resources.NuggetGreen);
                     }
                     );
                 }
@@ -438,9 +438,9 @@ namespace ASP.UserControls
                     lblUpdateProgressText.Text = String.Empty;
                 }
                 );
-                FZrvXpbKxx.UIThread(delegate()
+                lblUpdateSpace.UIThread(delegate()
                 {
-                    FZrvXpbKxx.Visible = true;
+                    lblUpdateSpace.Visible = true;
                 }
                 );
 
@@ -862,8 +862,8 @@ namespace ASP.UserControls
                 Font oOriginal = new Font(lblCheckUpdatesStep.Font.Name, (float)cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, FontStyle.Regular, GraphicsUnit.Pixel);
                 Font oBold = new Font(lblCheckUpdatesStep.Font.Name, (float)cGlobal.oScanSettings.CurrentLangSettings.ReduceFontSize, FontStyle.Bold, GraphicsUnit.Pixel);
 
-                // The three labels (lblCheckUpdatesStep, zBaLQfrdDv, NYtLHRgOOh) and three arrow images
-                // (pbCheckUpdatesArrow, TiWLaWqaIu, pbInstallUpdatesArrow) are set in every case. An unknown state
+                // The three labels (lblCheckUpdatesStep, lblDownloadUpdatesStep, lblInstallUpdatesStep) and three arrow images
+                // (pbCheckUpdatesArrow, pbDownloadUpdatesArrow, pbInstallUpdatesArrow) are set in every case. An unknown state
                 // changes nothing.
                 switch (oWizardState)
                 {
@@ -886,31 +886,31 @@ namespace ASP.UserControls
                         }
                         );
 
-                        zBaLQfrdDv.UIThread(delegate()
+                        lblDownloadUpdatesStep.UIThread(delegate()
                         {
-                            zBaLQfrdDv.ForeColor = oBlack;
+                            lblDownloadUpdatesStep.ForeColor = oBlack;
                         }
                         );
-                        zBaLQfrdDv.UIThread(delegate()
+                        lblDownloadUpdatesStep.UIThread(delegate()
                         {
-                            zBaLQfrdDv.Font = oBold;
-                        }
-                        );
-
-                        TiWLaWqaIu.UIThread(delegate()
-                        {
-                            TiWLaWqaIu.SetImage(objRes.ArrowGrey);
+                            lblDownloadUpdatesStep.Font = oBold;
                         }
                         );
 
-                        NYtLHRgOOh.UIThread(delegate()
+                        pbDownloadUpdatesArrow.UIThread(delegate()
                         {
-                            NYtLHRgOOh.ForeColor = oGray;
+                            pbDownloadUpdatesArrow.SetImage(objRes.ArrowGrey);
                         }
                         );
-                        NYtLHRgOOh.UIThread(delegate()
+
+                        lblInstallUpdatesStep.UIThread(delegate()
                         {
-                            NYtLHRgOOh.Font = oOriginal;
+                            lblInstallUpdatesStep.ForeColor = oGray;
+                        }
+                        );
+                        lblInstallUpdatesStep.UIThread(delegate()
+                        {
+                            lblInstallUpdatesStep.Font = oOriginal;
                         }
                         );
 
@@ -939,31 +939,31 @@ namespace ASP.UserControls
                         }
                         );
 
-                        zBaLQfrdDv.UIThread(delegate()
+                        lblDownloadUpdatesStep.UIThread(delegate()
                         {
-                            zBaLQfrdDv.ForeColor = oBlack;
+                            lblDownloadUpdatesStep.ForeColor = oBlack;
                         }
                         );
-                        zBaLQfrdDv.UIThread(delegate()
+                        lblDownloadUpdatesStep.UIThread(delegate()
                         {
-                            zBaLQfrdDv.Font = oBold;
-                        }
-                        );
-
-                        TiWLaWqaIu.UIThread(delegate()
-                        {
-                            TiWLaWqaIu.SetImage(objRes.ArrowRed);
+                            lblDownloadUpdatesStep.Font = oBold;
                         }
                         );
 
-                        NYtLHRgOOh.UIThread(delegate()
+                        pbDownloadUpdatesArrow.UIThread(delegate()
                         {
-                            NYtLHRgOOh.ForeColor = oBlack;
+                            pbDownloadUpdatesArrow.SetImage(objRes.ArrowRed);
                         }
                         );
-                        NYtLHRgOOh.UIThread(delegate()
+
+                        lblInstallUpdatesStep.UIThread(delegate()
                         {
-                            NYtLHRgOOh.Font = oBold;
+                            lblInstallUpdatesStep.ForeColor = oBlack;
+                        }
+                        );
+                        lblInstallUpdatesStep.UIThread(delegate()
+                        {
+                            lblInstallUpdatesStep.Font = oBold;
                         }
                         );
 
@@ -992,31 +992,31 @@ namespace ASP.UserControls
                         }
                         );
 
-                        zBaLQfrdDv.UIThread(delegate()
+                        lblDownloadUpdatesStep.UIThread(delegate()
                         {
-                            zBaLQfrdDv.ForeColor = oGray;
+                            lblDownloadUpdatesStep.ForeColor = oGray;
                         }
                         );
-                        zBaLQfrdDv.UIThread(delegate()
+                        lblDownloadUpdatesStep.UIThread(delegate()
                         {
-                            zBaLQfrdDv.Font = oOriginal;
-                        }
-                        );
-
-                        TiWLaWqaIu.UIThread(delegate()
-                        {
-                            TiWLaWqaIu.SetImage(objRes.ArrowGrey);
+                            lblDownloadUpdatesStep.Font = oOriginal;
                         }
                         );
 
-                        NYtLHRgOOh.UIThread(delegate()
+                        pbDownloadUpdatesArrow.UIThread(delegate()
                         {
-                            NYtLHRgOOh.ForeColor = oBlack;
+                            pbDownloadUpdatesArrow.SetImage(objRes.ArrowGrey);
                         }
                         );
-                        NYtLHRgOOh.UIThread(delegate()
+
+                        lblInstallUpdatesStep.UIThread(delegate()
                         {
-                            NYtLHRgOOh.Font = oBold;
+                            lblInstallUpdatesStep.ForeColor = oBlack;
+                        }
+                        );
+                        lblInstallUpdatesStep.UIThread(delegate()
+                        {
+                            lblInstallUpdatesStep.Font = oBold;
                         }
                         );
 
@@ -1048,7 +1048,7 @@ namespace ASP.UserControls
             try
             {
                 // Saved as 1 or 0.
-                cGlobal.oScanSettings.AutoUpdate = booikDTFPs.Checked;
+                cGlobal.oScanSettings.AutoUpdate = cbAutoUpdate.Checked;
                 cGlobal.oScanSettings.SaveUpdateSettings(Convert.ToInt32(cGlobal.oScanSettings.AutoUpdate));
                 // The timer is turned on when the box is checked but is not turned off when it is
                 // cleared.

@@ -381,10 +381,10 @@ namespace ASP.UserControls
         /// </summary>
         private void UpdateButtons_CheckedChanged(object sender, EventArgs e)
         {
-            sCivvix8Re.Enabled = btnSaveGeneralSettings.Enabled = true;
-            foreach (CheckBox oDay in new CheckBox[] { cbMonday, cbTuesday, Angi7TW4Rg, cbThursday, cbFriday, cbSaturday, o8PidgsEge })
+            btnSaveScheduleSettings.Enabled = btnSaveGeneralSettings.Enabled = true;
+            foreach (CheckBox oDay in new CheckBox[] { cbMonday, cbTuesday, cbWednesday, cbThursday, cbFriday, cbSaturday, cbSunday })
             {
-                oDay.Enabled = FymiTXTtHy.Checked;
+                oDay.Enabled = rbScheduleWeekly.Checked;
             }
         }
 
@@ -460,7 +460,7 @@ namespace ASP.UserControls
             DownloadProgressUpdater oUpdater = new DownloadProgressUpdater();
             oUpdater.argreport = oProgress;
             oUpdater.oThis = this;
-            OQMvbfap3F.UIThread(oUpdater.UpdateMessage);
+            lblUpdateEstimate.UIThread(oUpdater.UpdateMessage);
             prgUpdateTotalProgress.UIThread(oUpdater.UpdateProgressBar);
         }
 
