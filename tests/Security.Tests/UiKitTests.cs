@@ -118,7 +118,7 @@ namespace Security.Tests
                 {
                     oHost = b.Owner;
                     iWidth = b.Width;
-                    oOverlay = Application.OpenForms.OfType<frmShowTransDialog>().FirstOrDefault(f => f.Visible);
+                    oOverlay = Application.OpenForms.OfType<frmShowTransDialog>().FirstOrDefault(f => f.Visible && !f.InvokeRequired);
                 });
                 Assert.Equal(DialogResult.Yes, eResult);
                 Assert.Equal(600, iWidth);

@@ -72,6 +72,11 @@ namespace Security.Tests
         }
 
         private static readonly HashSet<Form> m_Closed = new HashSet<Form>();
+        /// <summary>
+        /// Forms of other threads still open when the test that asked them to close ended: their thread
+        /// has ended (a worker's overlay), so nothing closes them, and they are not waited for again.
+        /// </summary>
+        private static readonly HashSet<Form> m_Dead = new HashSet<Form>();
 
         /// <summary>
         /// Closes the forms of other threads: frmMain's splash, shown on a thread of its own until the
@@ -83,7 +88,7 @@ namespace Security.Tests
             List<Form> lsOther = Application.OpenForms.Cast<Form>().Where(f => f.IsHandleCreated && f.InvokeRequired).ToList();
             foreach (Form oForm in lsOther.Where(m_Closed.Add))
                 oForm.BeginInvoke(new Action(oForm.Close));
-            return lsOther.Count > 0;
+            return lsOther.Any(f => !m_Dead.Contains(f));
         }
 
         /// <summary>
@@ -219,6 +224,7 @@ namespace Security.Tests
                             Application.DoEvents();
                             Thread.Sleep(50);
                         }
+                        m_Dead.UnionWith(m_Closed);
                         ASP.Program.MainForm = null;
                         // Forms the test left open.
                         foreach (Form oForm in Application.OpenForms.Cast<Form>().Where(f => f.IsHandleCreated && !f.InvokeRequired).ToList())
