@@ -169,10 +169,9 @@ public class DataGridViewCustomHeaderPainter {
             // header cell's bounds (the column's width, the headers' height), matching where the
             // painter draws it.
             _checkBoxLocation = new Rectangle(new Point((this.OwningColumn.Width - 15) / 2, (this.DataGridView.ColumnHeadersHeight - 15) / 2), new Size(15, 15));
-            Rectangle selectRect = new Rectangle(_checkBoxLocation.Location, _checkBoxLocation.Size);
             // The checked state flips and the grid is repainted only when the click lands inside
             // the box.
-            if (selectRect.Contains(e.Location))
+            if (_checkBoxLocation.Contains(e.Location))
             {
                 i_Checked = !i_Checked;
                 this.DataGridView.Invalidate();
