@@ -410,7 +410,7 @@ namespace ASP.UserControls
                         {
                             try
                             {
-                                System.Diagnostics.Process.Start("InstallFlashPlayer.exe", nCompletePath);
+                                System.Diagnostics.Process.Start(nCompletePath, nArgument);
                                 Program.MainForm.FireEventTrackingPixelInThread("UIUtilToolNameTrack", new[] { cEnums.eUTM_BTN_TYPE.UIUtilityTab.ToString(),
                                     string.Format("ADCampaignAttributedConnection=Utility Tab;Application Name={0}", filename) });
                             }
@@ -462,6 +462,12 @@ namespace ASP.UserControls
         {
             return cGlobal.dicUtilities.Any(kvp => kvp.Value.DownloadURL != null
                 && string.Equals(kvp.Value.DownloadURL.ToString(), url, StringComparison.Ordinal));
+        }
+
+        private bool IsListedLink(string url)
+        {
+            return cGlobal.dicUtilities.Any(kvp => string.Equals(kvp.Value.EULA, url, StringComparison.Ordinal)
+                || string.Equals(kvp.Value.PrivacyPolicy, url, StringComparison.Ordinal));
         }
 
         private bool IsListedCompletePath(string completePath)
@@ -650,7 +656,8 @@ namespace ASP.UserControls
         {
             try
             {
-                System.Diagnostics.Process.Start(eulaurl);
+                if (this.IsListedLink(eulaurl))
+                    System.Diagnostics.Process.Start(eulaurl);
             }
             catch (Exception ex)
             {
@@ -665,7 +672,8 @@ namespace ASP.UserControls
         {
             try
             {
-                System.Diagnostics.Process.Start(ppurl);
+                if (this.IsListedLink(ppurl))
+                    System.Diagnostics.Process.Start(ppurl);
             }
             catch (Exception ex)
             {
