@@ -159,8 +159,8 @@ namespace ASP.Nags
             List<string> arrStrings = new List<string>();
             try
             {
-                string MoreDetails = "Results_40_Warning_More_Description";
-                arrStrings.Add(string.Format("FILES_IN_QUARANTINE"
+                string MoreDetails = cResourceManager.LoadString("Results_40_Warning_More_Description");
+                arrStrings.Add(string.Format(cResourceManager.LoadString("FILES_IN_QUARANTINE")
                     , m_nInfectionsFound.ToString(), MoreDetails));
             }
             catch (Exception ex)
