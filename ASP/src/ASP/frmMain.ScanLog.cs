@@ -105,10 +105,10 @@ namespace ASP
                 // Count the shown items to tell us whether we have actionable entries
                 int iShownCount = oScannerUI.oScanEngine.DFinalResultList.Count(p => p.Value[0].ActionPerformed == cEnums.eActionType.Detected);
 
-                // This is true only when there is at least one result group and every group's
-                // first item already has an action taken. With no results it is false.
+                // This is true only when at least one result group's first item has no action
+                // taken yet. With no results it is false.
                 m_bState = (oScannerUI.oScanEngine.DFinalResultList.Count > 0) &&
-                                    (iShownCount == 0);
+                                    (iShownCount > 0);
 
                 // The flag reaches the registry only when CanSaveThreatStatus allows it. It is
                 // stored as a DWord of 0 or 1.
@@ -362,12 +362,12 @@ namespace ASP
 
                 DataSet dsLogDetails = cGlobal.oScanSettings.ShowAllLogDetails();
 
-                // Row 0 of the log details table is taken as the current log, and every later row
-                // as an archive log.
+                // The last row of the log details table (the newest rowid) is taken as the current
+                // log, and every earlier row as an archive log.
                 if (dsLogDetails.Tables[0].Rows.Count > 0)
                 {
                     string sCurrentLog =
-                        dsLogDetails.Tables[0].Rows[0]["LogPath"].ToString();
+                        dsLogDetails.Tables[0].Rows[dsLogDetails.Tables[0].Rows.Count - 1]["LogPath"].ToString();
                     dReadList =
                         new Dictionary<string, List<cFoundItems>>();
 
@@ -391,7 +391,7 @@ namespace ASP
 
                 if (dsLogDetails.Tables[0].Rows.Count > 1)
                 {
-                    for (int i = 1; i < dsLogDetails.Tables[0].Rows.Count; i++)
+                    for (int i = 0; i < dsLogDetails.Tables[0].Rows.Count - 1; i++)
                     {
                         try
                         {
@@ -414,9 +414,7 @@ namespace ASP
                             });
 
                             // Aggregate rebuilds the whole archive dictionary on each pass. The
-                            // else branch uses Add, so a key already present that does not meet
-                            // the merge condition throws. The catch below then drops the rest of
-                            // that archive log.
+                            // else branch joins the lists of a key that is already present.
                             dArchiveList = dArchiveList.
                                                 Concat(dReadList).
                                                 Aggregate(new Dictionary<string, List<cFoundItems>>(),
@@ -437,7 +435,7 @@ namespace ASP
                                                             }
                                                             else
                                                             {
-                                                                pcThreats.Add(o.Key, o.Value);
+                                                                pcThreats[o.Key] = pcThreats.TryGetValue(o.Key, out mValue) ? mValue.Concat(o.Value).ToList() : o.Value;
                                                             }
                                                             return pcThreats;
                                                         });
