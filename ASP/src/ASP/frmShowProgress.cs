@@ -50,14 +50,13 @@ namespace ASP
 
 		public void UpdateStatus(string sMessage)
 		{
-			// UIThread marshals the label write to the thread that owns the label, which lets
-			// worker threads report status.
+			// UIThread marshals the label write and its repaint to the thread that owns the label,
+			// which lets worker threads report status.
 			this.lblMessage.UIThread(delegate()
 			{
 				this.lblMessage.Text = sMessage;
+				lblMessage.Refresh();
 			});
-			// Refresh runs on the calling thread, not inside the marshalled delegate.
-			lblMessage.Refresh();
 		}
 
 		public void UpdateStatus(string sMessage, Bitmap oImagetoDisplay)
