@@ -352,10 +352,10 @@ namespace ScanEngine.Core
                         if (oFoldersFoundItems != null)
                         {
                             // The match is case-insensitive and uses StartsWith. It looks for a
-                            // stored folder entry whose Value_1 begins with this item's Value_1.
+                            // stored folder entry whose Value_1 this item's Value_1 begins with.
                             oAlreadyAddedItem =
-                                    oFoldersFoundItems.Values.SelectMany(entry => entry).FirstOrDefault(x => x.Value_1.StartsWith(
-                                    oFoundItems.Value_1, StringComparison.OrdinalIgnoreCase));
+                                    oFoldersFoundItems.Values.SelectMany(entry => entry).FirstOrDefault(x => oFoundItems.Value_1.StartsWith(
+                                    x.Value_1, StringComparison.OrdinalIgnoreCase));
 
                             // This is still true when no folder results exist yet, so file hits go
                             // on to be stored.
@@ -552,22 +552,29 @@ namespace ScanEngine.Core
             {
                 // On access denial, attributes are reset to Normal and the file is scanned once
                 // more. Any attribute left set, such as one the system keeps, makes GetAttributes
-                // differ from Normal, and the retry is skipped.
-                File.SetAttributes(sFile.FullName, FileAttributes.Normal);
-
-                //rescan the file
-                if (File.GetAttributes(sFile.FullName) == FileAttributes.Normal)
+                // differ from Normal, and the retry is skipped. A retry that fails is logged.
+                try
                 {
-                    ulong outHash2 = 0;
-                    cFoundItems oFoundItems = new cFoundItems();
-                    cEnums.eDbType foundFileCategory;
-                    cMalwareInfo<ulong> oMalwareFoundInfoFrom = null;
-                    if (ScanFileUsingScanDll(sFile.FullName, ref oFoundItems, out outHash2, out foundFileCategory, PathIfFileIsCompressed
-                        , out oMalwareFoundInfoFrom, bPerformYaraScan))
+                    File.SetAttributes(sFile.FullName, FileAttributes.Normal);
+
+                    //rescan the file
+                    if (File.GetAttributes(sFile.FullName) == FileAttributes.Normal)
                     {
-                        //signature found, handle it now
-                        _ = _AddInfectionToDicDictionary<ulong>(oFoundItems, outHash2, foundFileCategory, cEnums.eScanArea.FileSystem, oMalwareFoundInfoFrom);
+                        ulong outHash2 = 0;
+                        cFoundItems oFoundItems = new cFoundItems();
+                        cEnums.eDbType foundFileCategory;
+                        cMalwareInfo<ulong> oMalwareFoundInfoFrom = null;
+                        if (ScanFileUsingScanDll(sFile.FullName, ref oFoundItems, out outHash2, out foundFileCategory, PathIfFileIsCompressed
+                            , out oMalwareFoundInfoFrom, bPerformYaraScan))
+                        {
+                            //signature found, handle it now
+                            _ = _AddInfectionToDicDictionary<ulong>(oFoundItems, outHash2, foundFileCategory, cEnums.eScanArea.FileSystem, oMalwareFoundInfoFrom);
+                        }
                     }
+                }
+                catch (Exception exp)
+                {
+                    oUtil.WriteToFile(string.Format("b03ed0a0d17f485eaa770ba1da382d27", this, exp.Message, sFile.Name));
                 }
             }
             catch (Exception exp)
