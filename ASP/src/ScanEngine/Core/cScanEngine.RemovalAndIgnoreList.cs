@@ -584,7 +584,7 @@ namespace ScanEngine.Core
                             oRemoveFromIgnoreList_Updating(string.Format(cResourceManager.LoadString("strNoOfItemUpdated"), nRowsAffected));
                         }
                     }
-                    else if (oAskForConfirmationEvent(cResourceManager.LoadString("strConfirmForRemoveAll")))
+                    else if (OnAskForConfirmation(cResourceManager.LoadString("strConfirmForRemoveAll")))
                     {
                         // With no item list, every row matching the type is deleted, and only
                         // after the user confirms. Any "AND" text is stripped from the where
