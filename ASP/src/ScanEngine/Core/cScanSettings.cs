@@ -760,12 +760,10 @@ namespace ScanEngine.Core
                     if (key2 != null)
                     {
                         string[] values = key2.GetValueNames();
-                        // First() throws when no name matches. The outer catch then logs the error
-                        // and leaves LanguageID and LanguageCode at their earlier values, because
-                        // the assignments below are skipped.
+                        // With no name matching, the values read from HKLM are kept.
                         if (!string.IsNullOrEmpty((from x in values
                             where x.ToLower() == ScanConstants.LANGUAGE_PREF
-                            select x).First<string>()))
+                            select x).FirstOrDefault<string>()))
                         {
                             str = Convert.ToString(key2.GetValue("LanguageCode", string.Empty));
                             num = Convert.ToInt32(key2.GetValue("LanguageId", 0));
@@ -857,15 +855,14 @@ namespace ScanEngine.Core
                 try
                 {
                     // The second pass runs in its own try block, so a failed HKLM write does not
-                    // stop it. First() throws when no name matches LANGUAGE_PREF; that is caught
-                    // and logged here.
+                    // stop it. HKCU is written only when it already holds LANGUAGE_PREF.
                     RegistryKey key3 = Registry.CurrentUser.OpenSubKey(cGlobal.RegistryPath, true);
                     if (key3 != null)
                     {
                         string[] values = key3.GetValueNames();
                         if (!string.IsNullOrEmpty((from x in values
                             where x.ToLower() == ScanConstants.LANGUAGE_PREF
-                            select x).First<string>()))
+                            select x).FirstOrDefault<string>()))
                         {
                             key3.SetValue("LanguageCode", this.LanguageCode, RegistryValueKind.String);
                             key3.SetValue("LanguageId", this.LanguageID, RegistryValueKind.DWord);
