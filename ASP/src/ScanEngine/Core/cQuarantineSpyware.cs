@@ -1810,11 +1810,9 @@ namespace ScanEngine.Core
                         if (Backup)
                         {
                             //check if the key is not existing
-                            Console.WriteLine("not found");
-                            string result1 = Console.ReadLine();
-                            if (!result1.ToLower().Contains("unable to open the sub"))
+                            if (this.m_clsUtilities.GetRegistryHive(RegKey.Substring(0, RegKey.IndexOf(@"\"))).OpenSubKey(RegKey.Substring(RegKey.IndexOf(@"\") + 1)) == null)
                             {
-                                result = false;
+                                result = true;
                             }
                         }
                     }
