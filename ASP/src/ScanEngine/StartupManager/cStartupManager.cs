@@ -337,9 +337,10 @@ namespace ScanEngine.StartupManager
                     if (RegistryHive == cSMGlobal.HKEY_LOCAL_MACHINE)
                     {
                         oRegKey = RegistryOperation._openSubKey(Registry.LocalMachine, strPathName, false, RegistryOperation.RegWow64Options.KEY_WOW64_64KEY);
-                        // The location is stored in the "REGISTRY\MACHINE\..." form. Later code
-                        // splits it at the first backslash to find the hive and the subpath.
-                        strScheduleLocation = Path.Combine(@"REGISTRY\MACHINE", strPathName);
+                        // The location is stored in the "HKEY_LOCAL_MACHINE\..." form, as a key's
+                        // Name gives it. Later code splits it at the first backslash to find the
+                        // hive and the subpath.
+                        strScheduleLocation = Path.Combine(Registry.LocalMachine.Name, strPathName);
                     }
 
                     if (oRegKey != null)
@@ -498,14 +499,15 @@ namespace ScanEngine.StartupManager
 
                                 if (strValueNames != null && hKey != UIntPtr.Zero)
                                 {
+                                    // nStatus becomes SUCCESS unless a value name is the item,
+                                    // i.e. the value is gone although the 64-bit delete failed.
+                                    // This lets the method go on to write the backup.
+                                    nStatus = cSMGlobal.eResult.SUCCESS;
                                     foreach (string strValueName in strValueNames)
                                     {
-                                        // nStatus becomes SUCCESS if any value name differs from
-                                        // the item. This lets the method go on to write the backup
-                                        // even though the 64-bit delete failed.
-                                        if (strValueName != StartUpProgram.Item)
+                                        if (strValueName == StartUpProgram.Item)
                                         {
-                                            nStatus = cSMGlobal.eResult.SUCCESS;
+                                            nStatus = cSMGlobal.eResult.FAIL;
                                         }
                                     }
 
