@@ -118,14 +118,14 @@ namespace ScanEngine.Utils
                         if (productType == 1)
                         {
                             // For major version 5, product type 1 is split into two editions by a
-                            // single suite-mask bit.
+                            // single suite-mask bit, the personal suite's.
                             if ((suiteMask & 512) != 0)
                             {
-                                edition = "Professional";
+                                edition = "Home";
                             }
                             else
                             {
-                                edition = "Home";
+                                edition = "Professional";
                             }
                         }
                         else if (productType == 3)
