@@ -185,10 +185,10 @@ namespace ScanEngine.Utils
 
                 if (iRes == Success)
                 {
-                    // The subkey name is enumerated under HKEY_CURRENT_USER, but its default value
-                    // is read from the same path under HKEY_LOCAL_MACHINE; the view follows
-                    // whichever view opened the key, 64-bit when the first attempt succeeded.
-                    li.Add(sNameBuffer.ToString(), RegFind(@"HKEY_LOCAL_MACHINE\" + sKeyPath + @"\" + sNameBuffer.ToString(), "", bolRegistryKeyExists ? 64 : 32));
+                    // The subkey name is enumerated under HKEY_CURRENT_USER, and its default value
+                    // is read from the same path there; the view follows whichever view opened the
+                    // key, 64-bit when the first attempt succeeded.
+                    li.Add(sNameBuffer.ToString(), RegFind(@"HKEY_CURRENT_USER\" + sKeyPath + @"\" + sNameBuffer.ToString(), "", bolRegistryKeyExists ? 64 : 32));
                     Console.WriteLine(sNameBuffer.ToString());
                     // Clearing the buffer before the next call means no characters from a longer
                     // previous name can remain in it.
