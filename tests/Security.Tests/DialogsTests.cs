@@ -432,6 +432,16 @@ namespace Security.Tests
                         .Invoke(oKit, new object[] { oTool.DownloadURL, sLocal, nBytes, "" });
                     Assert.Equal(cEnums.eDownloadStatus.DownloadSucessFull, eStatus);
                     Assert.Equal(new byte[] { 7, 7, 7, 7 }, File.ReadAllBytes(sLocal));
+
+                    // The page's button for an installed parental control tool starts it with its
+                    // switches.
+                    string sTool = Path.Combine(m_Root, "ParentalControl.exe");
+                    File.WriteAllText(sTool, "#!/bin/sh\necho \"$@\" > \"$0.ran\"\n");
+                    System.Diagnostics.Process.Start("chmod", "+x " + sTool).WaitForExit();
+                    oTool.CompletePath = sTool;
+                    oKit.cBtnInstall_Click(oTool.DownloadURL, oTool.ProductName, "true", sTool, "/scan");
+                    PumpUntil(() => File.Exists(sTool + ".ran"), 10);
+                    Assert.Equal("/scan", File.ReadAllText(sTool + ".ran").Trim());
                 });
             }
             finally
@@ -528,12 +538,18 @@ namespace Security.Tests
             cGlobal.SetUserAppdataRegistryValue(NAG_COUNTERS[2], "0", RegistryValueKind.String);
             InTray(6, oMain =>
             {
+                string[] arStrings = null;
                 frmNLWithInfection_Tray oPopUp = Assert.IsType<frmNLWithInfection_Tray>(Assert.Single(TrayTimerTick(oMain, f =>
                 {
+                    // Its page's text, given a language's text with places for the count and the details.
+                    cGlobal.lRCDic1["FILES_IN_QUARANTINE"] = "{0} found. {1}";
+                    arStrings = ((frmNLWithInfection_Tray)f).GetStrings();
+                    cGlobal.lRCDic1.Remove("FILES_IN_QUARANTINE");
                     ((frmNLWithInfection_Tray)f).chkDontAskAgain(true);
                     ((frmNLWithInfection_Tray)f).CloseFrm();
                 })));
                 Assert.False(oPopUp.ShowResults);
+                Assert.Equal(new[] { Field<int>(oPopUp, "m_nInfectionsFound") + " found. " + cResourceManager.LoadString("Results_40_Warning_More_Description") }, arStrings);
                 Assert.False(cGlobal.cUserExperienceSettings.IsShown_NLInfection_Tray_Nag);
                 Assert.False(cGlobal.cRegDetails.IsRegistered);
             });

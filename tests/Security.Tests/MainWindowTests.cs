@@ -97,6 +97,53 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void ScanResultsWithAThreatLeftAreRecordedAsThreatsFound()
+        {
+            UiThread.Run(() =>
+            {
+                frmMain oForm = NewMainForm();
+                string sKey = Registry.CurrentUser.Name + cGlobal.SP_REGPATH;
+                object oOld = Registry.GetValue(sKey, cGlobal.THREATS_FOUND_KEYNAME, null);
+                try
+                {
+                    oForm.oScannerUI.oScanEngine.DFinalResultList = new Dictionary<string, List<cFoundItems>> { { "Adware", new List<cFoundItems> { new cFoundItems { Value_1 = "/tmp/found.exe" } } } };
+                    Call(oForm, "UpdateThreatsUIElements", "1");
+                    WaitWorker(Field<BackgroundWorker>(oForm, "bgWorker3"));
+                    Assert.Equal(1, Registry.GetValue(sKey, cGlobal.THREATS_FOUND_KEYNAME, null));
+                    File.Delete(oForm.m_CurrentLogName + ".log");
+                }
+                finally
+                {
+                    Registry.SetValue(sKey, cGlobal.THREATS_FOUND_KEYNAME, oOld ?? 0, RegistryValueKind.DWord);
+                    oForm.Dispose();
+                }
+            });
+        }
+
+        [Fact]
+        public void ThreatsToSendAreThoseInNoEarlierLog()
+        {
+            UiThread.Run(() =>
+            {
+                frmMain oForm = NewMainForm();
+                foreach (System.Data.DataRow oRow in cGlobal.oScanSettings.ShowAllLogDetails().Tables[0].Rows)
+                    cGlobal.oScanSettings.DeleteLog(oRow["LogPath"].ToString());
+                // Two earlier logs that each saw one threat, then the current log with a third.
+                string[][] arLogs = { new[] { "/tmp/a.exe" }, new[] { "/tmp/b.exe" }, new[] { "/tmp/a.exe", "/tmp/b.exe", "/tmp/c.exe" } };
+                foreach (string[] arPaths in arLogs)
+                {
+                    string sLog = Path.Combine(Path.GetTempPath(), "scanlogs" + Guid.NewGuid().ToString("N") + ".log");
+                    oForm.oSerializer.SerializeToXML<string, List<cFoundItems>>(new Dictionary<string, List<cFoundItems>> { { "Adware", arPaths.Select(s => new cFoundItems { Value_1 = s, SpywareName = "Adware.Test" }).ToList() } }, sLog);
+                    cGlobal.oScanSettings.SaveLastScanLogDetails(sLog, arPaths.Length, 0, false, 0, 5, "00:00:01", cGlobal.GetApplicationVersion(), cEnums.eScanType.QuickScan);
+                }
+                Assert.Equal(new[] { "Adware:/tmp/c.exe" }, oForm.CompareCurrentLogWithOldLogs().SelectMany(p => p.Value.Select(o => p.Key + ":" + o.Value_1)));
+                foreach (System.Data.DataRow oRow in cGlobal.oScanSettings.ShowAllLogDetails().Tables[0].Rows)
+                    cGlobal.oScanSettings.DeleteLog(oRow["LogPath"].ToString());
+                oForm.Dispose();
+            });
+        }
+
+        [Fact]
         public void QuickScanSwitch_EndsAtTheScannerPage_ThenSavesAndSendsTheLog()
         {
             string sRoot = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "sec-main-" + Guid.NewGuid().ToString("N"))).FullName;

@@ -308,5 +308,52 @@ namespace Security.Tests
                 cRegistrySections.bLoadWindowsSettings = bOldLoad;
             }
         }
+
+        [Fact]
+        public void FileHitInAFoundFolderIsCoveredByTheFoldersItem()
+        {
+            string sFolder = Directory.CreateDirectory(Path.Combine(m_Dir, "scan", "found")).FullName;
+            AddSignature(m_DbFile, cEnums.eDbType.Folders, 4, PathSignature(sFolder));
+            bool bOldMatch = ScanEngine.cGlobal.bMatchDatabaseFolders;
+            ScanEngine.cGlobal.bMatchDatabaseFolders = true;
+            try
+            {
+                cScanEngine oEngine = new cScanEngine();
+                cFoundItems oFolder = Assert.Single(Scan(oEngine, Path.Combine(m_Dir, "scan")));
+                cFoundItems oStored;
+                Assert.False(oEngine.CheckDuplicateFileInFolderResults(new cFoundItems { Value_1 = Path.Combine(sFolder, "later.exe") }, 0, cEnums.eDbType.FilePaths, out oStored));
+                Assert.Same(oFolder, oStored);
+            }
+            finally
+            {
+                ScanEngine.cGlobal.bMatchDatabaseFolders = bOldMatch;
+            }
+        }
+
+        [Fact]
+        public void RemovingTheWholeIgnoreListWithNoOneToConfirmIsCancelled()
+        {
+            string sIgnoreDb = Path.Combine(new CUtils().getAppDataApplicationPath(), Source.SCF_IGNORE);
+            bool bHadDb = File.Exists(sIgnoreDb);
+            using (System.Data.SQLite.SQLiteConnection oDb = new System.Data.SQLite.SQLiteConnection("Data Source=" + sIgnoreDb))
+            using (System.Data.SQLite.SQLiteCommand oCmd = new System.Data.SQLite.SQLiteCommand("CREATE TABLE IF NOT EXISTS [" + Source.SCF_IGNORE + "] (DATA TEXT, TYPE INTEGER)", oDb))
+            {
+                oDb.Open();
+                oCmd.ExecuteNonQuery();
+            }
+            try
+            {
+                cScanEngine oEngine = new cScanEngine();
+                List<string> lsMessages = new List<string>();
+                oEngine.oRemoveFromIgnoreList_UpdatingEvent += s => lsMessages.Add(s);
+                Assert.True(oEngine.RemoveFromIgnoreList(null, cEnums.eIgnoreListType.Any));
+                Assert.Equal(new[] { cResourceManager.LoadString("strOperationCancelled") }, lsMessages);
+            }
+            finally
+            {
+                if (!bHadDb)
+                    File.Delete(sIgnoreDb);
+            }
+        }
     }
 }

@@ -132,6 +132,19 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void LanguageIdOfTheMachineKeyIsReadWhenNoLanguageCodeIsStored()
+        {
+            // The user key is there, but neither key holds a language code.
+            foreach (RegistryKey oRoot in new[] { Registry.CurrentUser, Registry.LocalMachine })
+                using (RegistryKey oKey = oRoot.CreateSubKey(cGlobal.RegistryPath))
+                    oKey.DeleteValue("LanguageCode", false);
+            using (RegistryKey oKey = Registry.LocalMachine.CreateSubKey(cGlobal.RegistryPath))
+                oKey.SetValue("LanguageId", (int)cEnums.LanguageIdentifier.ASO_LANG_FRENCH, RegistryValueKind.DWord);
+            m_Settings.GetLanguageFromRegistry();
+            Assert.Equal((int)cEnums.LanguageIdentifier.ASO_LANG_FRENCH, m_Settings.LanguageID);
+        }
+
+        [Fact]
         public void ShieldEventsAreListedByTheColumnsTheStringsNameAndDeletedById()
         {
             LoadEnglishStrings(m_Settings.CurrentLangSettings.LanguageName);

@@ -165,6 +165,20 @@ namespace Security.Tests
                     Assert.Equal("Please wait", oProgress.Controls.Find("label1", true).Single().Text);
                     oOverlay.UpdateProgressStatus("Step 2");
                     Assert.Equal("Step 2", oProgress.Controls.Find("lblMessage", true).Single().Text);
+                    // A worker's status reaches the box through the box's own thread.
+                    bool bCheck = Control.CheckForIllegalCrossThreadCalls;
+                    Control.CheckForIllegalCrossThreadCalls = true;
+                    try
+                    {
+                        Exception oError = null;
+                        Thread oWorker = new Thread(() => oError = Record.Exception(() => oOverlay.Status = "Step 3"));
+                        oWorker.Start();
+                        while (oWorker.IsAlive)
+                            Application.DoEvents();
+                        Assert.Null(oError);
+                    }
+                    finally { Control.CheckForIllegalCrossThreadCalls = bCheck; }
+                    Assert.Equal("Step 3", oProgress.Controls.Find("lblMessage", true).Single().Text);
                     oOverlay.CloseAll();
                     Assert.False(oOverlay.Visible);
                     Assert.False(oProgress.Visible);
