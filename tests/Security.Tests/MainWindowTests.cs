@@ -126,8 +126,12 @@ namespace Security.Tests
             UiThread.Run(() =>
             {
                 frmMain oForm = NewMainForm();
-                foreach (System.Data.DataRow oRow in cGlobal.oScanSettings.ShowAllLogDetails().Tables[0].Rows)
-                    cGlobal.oScanSettings.DeleteLog(oRow["LogPath"].ToString());
+                void DeleteLogs()
+                {
+                    foreach (System.Data.DataRow oRow in cGlobal.oScanSettings.ShowAllLogDetails().Tables[0].Rows)
+                        cGlobal.oScanSettings.DeleteLog(oRow["LogPath"].ToString());
+                }
+                DeleteLogs();
                 // Two earlier logs that each saw one threat, then the current log with a third.
                 string[][] arLogs = { new[] { "/tmp/a.exe" }, new[] { "/tmp/b.exe" }, new[] { "/tmp/a.exe", "/tmp/b.exe", "/tmp/c.exe" } };
                 foreach (string[] arPaths in arLogs)
@@ -137,8 +141,7 @@ namespace Security.Tests
                     cGlobal.oScanSettings.SaveLastScanLogDetails(sLog, arPaths.Length, 0, false, 0, 5, "00:00:01", cGlobal.GetApplicationVersion(), cEnums.eScanType.QuickScan);
                 }
                 Assert.Equal(new[] { "Adware:/tmp/c.exe" }, oForm.CompareCurrentLogWithOldLogs().SelectMany(p => p.Value.Select(o => p.Key + ":" + o.Value_1)));
-                foreach (System.Data.DataRow oRow in cGlobal.oScanSettings.ShowAllLogDetails().Tables[0].Rows)
-                    cGlobal.oScanSettings.DeleteLog(oRow["LogPath"].ToString());
+                DeleteLogs();
                 oForm.Dispose();
             });
         }
