@@ -294,6 +294,13 @@ namespace ASP.UserControls
                         oUTILS.WriteToFile(String.Format("{0} - Blocking Host Shield FAILED! :Host Revert File Prefix is null when HostFileMonitor blocking is set to Yes in SystemProtector config file.", this));
                     }
                 }
+                else if (oShieldType == cEnums.eShieldType.IEHomePageMonitor)
+                {
+                    // The start page is set back to the revert value.
+                    RegistryKey oKeyIE = Registry.CurrentUser.OpenSubKey(string.Format(@"{0}\{1}", cGlobal.HandlerRegPaths, IEHOME_SUBKEYTOWATCH), true);
+                    if (oKeyIE != null)
+                        oKeyIE.SetValue(IEHOME_VALUETOWATCH, IEHOME_REVERT_VALUE);
+                }
 
                 // When "don't ask again" is checked, the denial is stored against the shown
                 // detail. Later prompts for the same detail then revert without asking, as ShowNag
