@@ -153,7 +153,7 @@ namespace ASP
 		{
 			try
 			{
-				string pixelURL = "https://www.google-analytics.com/collect?v=1&a=1877561718&t=event&ec={0}&ea={1}&el={2}&ev={3}&_u={4}&z={5}&tid={6}&cn=peldavex&cs=peldavex&cm=pc&cid={5}";
+				string pixelURL = "https://www.google-analytics.com/collect?v=1&a=1877561718&t=event&ec={0}&ea={1}&el={2}&ev={3}&_u={4}&z={5}&tid=UA-00000000-0&cn=peldavex&cs=peldavex&cm=pc&cid={5}";
 				// Replace swaps every occurrence, so both z and cid receive the MAC address.
 				// Placeholders are filled by text replacement rather than string.Format, so the
 				// values are inserted as they are, with no escaping.
