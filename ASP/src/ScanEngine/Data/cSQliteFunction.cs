@@ -354,6 +354,7 @@ namespace ScanEngine.Data
             catch (Exception ex)
             {
                 m_utils.WriteToFile("UpdateViaDataSet " + ex.Message);
+                oConnection.Close();
             }
 
             return functionReturnValue;
@@ -451,7 +452,7 @@ namespace ScanEngine.Data
                         else if (byFieldType[i] == (byte)cSQliteFunction.DataType.DateTime)
                         {
                             m_dataCommandSelect.Parameters.Add("@" + sFieldName[i],
-                                DbType.Currency).Value = Convert.ToDateTime(sFieldValue[i]);
+                                DbType.DateTime).Value = Convert.ToDateTime(sFieldValue[i]);
                         }
                     }
 
@@ -659,10 +660,10 @@ namespace ScanEngine.Data
             m_dataAdapter = new SQLiteDataAdapter(m_dataCommandSelect);
             //Filling Dataset
             m_dataAdapter.Fill(ds);
-            if (ds.Tables[0].Rows[0]["Max"] != System.DBNull.Value)
+            if (ds.Tables[0].Rows[0][0] != System.DBNull.Value)
             {
                 //Getting Max
-                uiSpywareMax = Convert.ToUInt32(ds.Tables[0].Rows[0]["Max"]);
+                uiSpywareMax = Convert.ToUInt32(ds.Tables[0].Rows[0][0]);
                 if (uiSpywareMax < uiMinId)
                 {
                     uiSpywareMax = uiMinId;
@@ -761,7 +762,7 @@ namespace ScanEngine.Data
                         else if (sFieldType[i] == (byte)cSQliteFunction.DataType.DateTime)
                         {
                             m_dataCommandSelect.Parameters.Add("@" + System.Convert.ToString(sFieldName[i]),
-                                           System.Data.DbType.Currency).Value =
+                                           System.Data.DbType.DateTime).Value =
                                            Convert.ToDateTime(sFieldValue[i]);
                         }
                     }
@@ -906,7 +907,7 @@ namespace ScanEngine.Data
                 }
                 else if (aFieldTypes[i] == (byte)cSQliteFunction.DataType.DateTime)
                 {
-                    m_dataCommandSelect.Parameters.Add("@" + aFieldNames[i], DbType.Currency).Value =
+                    m_dataCommandSelect.Parameters.Add("@" + aFieldNames[i], DbType.DateTime).Value =
                         Convert.ToDateTime(aFieldValues[i]);
                 }
             }
@@ -924,7 +925,7 @@ namespace ScanEngine.Data
                 }
                 else if (aWhereFieldTypes[i] == (byte)cSQliteFunction.DataType.DateTime)
                 {
-                    m_dataCommandSelect.Parameters.Add("@" + aWhereFieldNames[i], DbType.Currency).Value = aWhereFieldValues[i];
+                    m_dataCommandSelect.Parameters.Add("@" + aWhereFieldNames[i], DbType.DateTime).Value = aWhereFieldValues[i];
                 }
             }
             // An empty table name returns 0 without running the statement, although the command
@@ -980,7 +981,7 @@ namespace ScanEngine.Data
                 else if (aFieldTypes[i] == (byte)cSQliteFunction.DataType.DateTime)
                 {
                     m_dataCommandSelect.Parameters.Add("@" + System.Convert.ToString(aFieldNames[i]),
-                        System.Data.DbType.Currency).Value =
+                        System.Data.DbType.DateTime).Value =
                         Convert.ToDateTime(aFieldValues[i]);
                 }
             }
@@ -1033,7 +1034,7 @@ namespace ScanEngine.Data
             // Reads the time from SQLite's datetime('now','localtime') rather than from the
             // machine clock in .NET.
             ds = SelectData("Select datetime('now','localtime')");
-            return Convert.ToDateTime(ds.Tables[0].Rows[0]["Now"]);
+            return Convert.ToDateTime(ds.Tables[0].Rows[0][0]);
         }
 
         /// <summary>
@@ -1041,14 +1042,13 @@ namespace ScanEngine.Data
         /// </summary>
         public DateTime getDateTime(byte byDateFormat)
         {
-            // Only an SQLiteException falls back to the local machine clock. Other errors reach
-            // the caller.
+            // Any failure falls back to the local machine clock.
             try
             {
                 ds = SelectData("Select dateTime('now','localtime'," + byDateFormat + ", 'localtime')");
                 return Convert.ToDateTime(ds.Tables[0].Rows[0]["local"]);
             }
-            catch (System.Data.SQLite.SQLiteException)
+            catch (Exception)
             {
                 return DateTime.Now;
             }
