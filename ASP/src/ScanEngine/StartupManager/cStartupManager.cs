@@ -607,8 +607,8 @@ namespace ScanEngine.StartupManager
         /// <returns>FAIL,SUCCESS,ITEMEXISTS.</returns>
         private cSMGlobal.eResult EnableRegistryItem(cSMGlobal.STARTUP_PROGRAM StartUpProgram)
         {
-            // Restores a backed-up value: it deletes the GUID backup subkey, then writes the value
-            // back to its original key.
+            // Restores a backed-up value: it writes the value back to its original key, then deletes
+            // the GUID backup subkey once the write succeeded.
             cSMGlobal.eResult nStatus = cSMGlobal.eResult.FAIL;
             RegistryKey oRegKey = null;
 
@@ -632,24 +632,6 @@ namespace ScanEngine.StartupManager
                         return nStatus;
                     }
 
-                    if (StartUpProgram.RegistryHive == cSMGlobal.HKEY_LOCAL_MACHINE)
-                    {
-                        oRegKey = Registry.LocalMachine.OpenSubKey(cSMGlobal.sRegistryPath, true);
-                    }
-                    else if (StartUpProgram.RegistryHive == cSMGlobal.HKEY_CURRENT_USER)
-                    {
-                        oRegKey = Registry.CurrentUser.OpenSubKey(cSMGlobal.sRegistryPath, true);
-                    }
-
-                    if (oRegKey != null)
-                    {
-                        // The backup is deleted before the value is restored. If the restore fails
-                        // after this, the entry is lost from both places.
-                        oRegKey.DeleteSubKeyTree(strPath);
-                        oRegKey.Close();
-                        oRegKey = null;
-                    }
-
                     // RestoredPath was stored lower-case with its hive prefix, for example
                     // "hkey_local_machine\software\...". Everything after the first backslash is
                     // the subkey.
@@ -664,11 +646,11 @@ namespace ScanEngine.StartupManager
                         }
                         else
                         {
-                            // Non-Wow6432 HKLM entries are written through the 64-bit view. The
-                            // method reports SUCCESS without checking what SetRegValue64bit
-                            // returned.
-                            this.SetRegValue64bit(strRestorePath, StartUpProgram.Item, StartUpProgram.Command);
-                            nStatus = cSMGlobal.eResult.SUCCESS;
+                            // Non-Wow6432 HKLM entries are written through the 64-bit view.
+                            if (this.SetRegValue64bit(strRestorePath, StartUpProgram.Item, StartUpProgram.Command))
+                            {
+                                nStatus = cSMGlobal.eResult.SUCCESS;
+                            }
                         }
                     }
                     else if (StartUpProgram.RegistryHive == cSMGlobal.HKEY_CURRENT_USER)
@@ -682,6 +664,27 @@ namespace ScanEngine.StartupManager
                         oRegKey.Close();
                         oRegKey = null;
                         nStatus = cSMGlobal.eResult.SUCCESS;
+                    }
+
+                    // The backup is deleted only after the value is restored, so a failed restore
+                    // keeps the entry in its backup.
+                    if (nStatus == cSMGlobal.eResult.SUCCESS)
+                    {
+                        if (StartUpProgram.RegistryHive == cSMGlobal.HKEY_LOCAL_MACHINE)
+                        {
+                            oRegKey = Registry.LocalMachine.OpenSubKey(cSMGlobal.sRegistryPath, true);
+                        }
+                        else if (StartUpProgram.RegistryHive == cSMGlobal.HKEY_CURRENT_USER)
+                        {
+                            oRegKey = Registry.CurrentUser.OpenSubKey(cSMGlobal.sRegistryPath, true);
+                        }
+
+                        if (oRegKey != null)
+                        {
+                            oRegKey.DeleteSubKeyTree(strPath);
+                            oRegKey.Close();
+                            oRegKey = null;
+                        }
                     }
                 }
             }
@@ -1428,9 +1431,8 @@ namespace ScanEngine.StartupManager
                         nStatus = cSMGlobal.eResult.ITEMEXISTS;
                         foreach (string sFilename in Directory.GetFiles(sStartupFilePath))
                         {
-                            // Matching is by substring, so item "app" also matches "myapp.lnk".
-                            // The first match in directory order is the one moved.
-                            if (sFilename.Contains(strItemName))
+                            // The item is the file's name, so only the file of that name is moved.
+                            if (Path.GetFileName(sFilename) == strItemName)
                             {
                                 string strStartupPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Startup), Path.GetFileName(sFilename));
                                 // File.Move throws if a file with that name already exists in the
@@ -1459,7 +1461,7 @@ namespace ScanEngine.StartupManager
                             nStatus = cSMGlobal.eResult.ITEMEXISTS;
                             foreach (string sFilename in Directory.GetFiles(sStartupFilePath))
                             {
-                                if (sFilename.Contains(strItemName))
+                                if (Path.GetFileName(sFilename) == strItemName)
                                 {
                                     StringBuilder szPath = new StringBuilder(260);
                                     SHGetSpecialFolderPath(IntPtr.Zero, szPath, 24, false);
@@ -1514,7 +1516,7 @@ namespace ScanEngine.StartupManager
                         nStatus = cSMGlobal.eResult.ITEMEXISTS;
                         foreach (string sFilename in Directory.GetFiles(strStartupPath))
                         {
-                            if (sFilename.Contains(strItemName))
+                            if (Path.GetFileName(sFilename) == strItemName)
                             {
                                 string sStartupFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), cSMGlobal.sBackupsStartupFilesPath);
 
@@ -1582,7 +1584,7 @@ namespace ScanEngine.StartupManager
                             nStatus = cSMGlobal.eResult.ITEMEXISTS;
                             foreach (string sFilename in Directory.GetFiles(strAllStartupPath))
                             {
-                                if (sFilename.Contains(strItemName))
+                                if (Path.GetFileName(sFilename) == strItemName)
                                 {
                                     string sStartupFilePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), cSMGlobal.sBackupsStartupFilesPath);
 
@@ -1981,12 +1983,14 @@ namespace ScanEngine.StartupManager
                     {
                         string[] sCodePage = { "0409", "0408", "040C" };
 
-                        // All three fallbacks are tried, and the last one overwrites the earlier
-                        // results, including a non-empty one.
-                        for (int nCount = 0; nCount < 3; nCount++)
+                        // The fallback languages are tried with the file's code page, until one
+                        // gives the value.
+                        for (int nCount = 0; nCount < 3 && string.IsNullOrEmpty(strPropValue); nCount++)
                         {
-                            VerQueryValue(buffer, string.Format(@"\StringFileInfo\{1}\{0}", sProperty, sCodePage[nCount]), out pValue, out iValueLength);
-                            strPropValue = Marshal.PtrToStringAnsi(pValue);
+                            if (VerQueryValue(buffer, string.Format(@"\StringFileInfo\{1}{2}\{0}", sProperty, sCodePage[nCount], hiword.ToString("X4")), out pValue, out iValueLength))
+                            {
+                                strPropValue = Marshal.PtrToStringAnsi(pValue);
+                            }
                         }
                     }
 
