@@ -486,38 +486,38 @@ namespace ScanEngine.Utils
 		{
 			// Roaming application data is tried first. The temp folders come before the profile
 			// because they usually sit inside it.
-			if (cWin32APIs.Replace(sFilePath, this.envUserAppData, this.sUserAppDataReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+			if (cWin32APIs.Replace(sFilePath, this.envUserAppData, this.sUserAppDataReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 			{
-				if (cWin32APIs.Replace(sFilePath, this.shortTemp, this.sUserTempFolderReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+				if (cWin32APIs.Replace(sFilePath, this.shortTemp, this.sUserTempFolderReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 				{
-					if (cWin32APIs.Replace(sFilePath, this.envTemp, this.sUserTempFolderReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+					if (cWin32APIs.Replace(sFilePath, this.envTemp, this.sUserTempFolderReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 					{
-						if (cWin32APIs.Replace(sFilePath, this.envCommonDesktopDirectory, this.sCommonDesktopReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+						if (cWin32APIs.Replace(sFilePath, this.envCommonDesktopDirectory, this.sCommonDesktopReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 						{
-							if (cWin32APIs.Replace(sFilePath, this.envUserDesktopDirectory, this.sUserDesktopReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+							if (cWin32APIs.Replace(sFilePath, this.envUserDesktopDirectory, this.sUserDesktopReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 							{
-								if (cWin32APIs.Replace(sFilePath, this.envWindows, this.sWindowsReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+								if (cWin32APIs.Replace(sFilePath, this.envWindows, this.sWindowsReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 								{
-									if (cWin32APIs.Replace(sFilePath, this.envCommonStartMenu, this.sCommonStartMenuReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+									if (cWin32APIs.Replace(sFilePath, this.envCommonStartMenu, this.sCommonStartMenuReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 									{
-										if (cWin32APIs.Replace(sFilePath, this.envProgramFiles, this.sProgramFilesReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+										if (cWin32APIs.Replace(sFilePath, this.envProgramFiles, this.sProgramFilesReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 										{
-											if (cWin32APIs.Replace(sFilePath, this.envProgramFilesNoDrive, this.sProgramFilesReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+											if (cWin32APIs.Replace(sFilePath, this.envProgramFilesNoDrive, this.sProgramFilesReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 											{
-												if (cWin32APIs.Replace(sFilePath, this.envUserStartMenu, this.sUserStartMenuReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+												if (cWin32APIs.Replace(sFilePath, this.envUserStartMenu, this.sUserStartMenuReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 												{
 													// The USERPROFILE value is tried before the shell's
 													// profile folder. When both give the same path, the
 													// "%SYSTEMDRIVE%\Users\%USERNAME%" form is the one
 													// produced.
-													if (cWin32APIs.Replace(sFilePath, this.envUserProfile, this.sUserProfileReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+													if (cWin32APIs.Replace(sFilePath, this.envUserProfile, this.sUserProfileReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 													{
-														if (cWin32APIs.Replace(sFilePath, this.envProfile, this.sProfileReverse, ref sFilePath, StringComparison.Ordinal) != 1)
+														if (cWin32APIs.Replace(sFilePath, this.envProfile, this.sProfileReverse + "\\", ref sFilePath, StringComparison.Ordinal) != 1)
 														{
 															// "\Temp" is tried before "\Local\Temp". The second
 															// one is attempted only when the first did not
 															// return 1.
-															if (cWin32APIs.Replace(sFilePath, this.environmentTempFolder, "%TEMP%", ref sFilePath, StringComparison.Ordinal) == 1)
+															if (cWin32APIs.Replace(sFilePath, this.environmentTempFolder, "%TEMP%\\", ref sFilePath, StringComparison.Ordinal) == 1)
 															{
 																if (cWin32APIs.Replace(sFilePath, "\\Temp", "%TEMP%", ref sFilePath, StringComparison.Ordinal) != 1)
 																{
