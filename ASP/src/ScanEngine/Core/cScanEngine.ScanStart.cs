@@ -176,7 +176,7 @@ namespace ScanEngine.Core
                     #region Local
                     string sSystemFolder = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM).ToLower();
                     //check if tye string contains the system folder
-                    if (sCustomFilePathList[iLoop].StartsWith(sSystemFolder))
+                    if (sCustomFilePathList[iLoop].ToLower().StartsWith(sSystemFolder))
                     {
                         bWow64FsRedirection = cWin32APIs.DisableWin64FsRedirection();
                     }
