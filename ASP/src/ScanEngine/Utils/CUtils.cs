@@ -1364,7 +1364,7 @@ namespace ScanEngine.Utils
         public string DecodeSpywareName(string sSpywareName)
         {
             if (cWin32APIs.Replace(sSpywareName, "system.io.largefilename", "system.io.fileloadexception", ref sSpywareName, StringComparison.OrdinalIgnoreCase) != -1) return sSpywareName;
-            cWin32APIs.Replace(sSpywareName, "AT", "@", ref sSpywareName, StringComparison.OrdinalIgnoreCase);
+            cWin32APIs.Replace(sSpywareName, "AT", "@", ref sSpywareName, StringComparison.Ordinal);
             return sSpywareName;
         }
 
@@ -1445,7 +1445,7 @@ namespace ScanEngine.Utils
                 }
                 //This is to prevent false positive for 64 bit OS.
                 string sSystemFolder = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM).ToLower();
-                if (CustomPathList[index].StartsWith(sSystemFolder))
+                if (CustomPathList[index].ToLower().StartsWith(sSystemFolder))
                 {
                     bIsRedirected = cWin32APIs.DisableWin64FsRedirection();
                 }
@@ -1481,7 +1481,7 @@ namespace ScanEngine.Utils
             {
                 //This is to prevent false positive for 64 bit OS.
                 string sSystemFolder = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM).ToLower();
-                if (CustomPathList[index].StartsWith(sSystemFolder))
+                if (CustomPathList[index].ToLower().StartsWith(sSystemFolder))
                 {
                     bIsRedirected = cWin32APIs.DisableWin64FsRedirection();
                 }
@@ -1520,7 +1520,7 @@ namespace ScanEngine.Utils
                     
                     string sSystemFolder = cWin32APIs.GetShFolderPath(cEnums.CSIDL.CSIDL_SYSTEM).ToLower();
                     //This is to prevent false positive for 64 bit OS.
-                    if (lsCustomPathList[index].StartsWith(sSystemFolder))
+                    if (lsCustomPathList[index].ToLower().StartsWith(sSystemFolder))
                     {
                         bIsRedirected = cWin32APIs.DisableWin64FsRedirection();
                     }
