@@ -800,7 +800,7 @@ namespace ScanEngine.Core
                         else if (foundItem.PackedType == cEnums.ePackedType.CompressedZip)
                         {
                             //need to make sure the compressed item exists in the database
-                            DataRow[] result1 = this.m_sqliteClass.oDsUpdate.Tables[0].Select("qItemName=" + this.m_clsUtilities.EncryptString(foundItem.Value_1.ToLower()) + " AND qItemFoundInArea <> 'Cookies'");
+                            DataRow[] result1 = this.m_sqliteClass.oDsUpdate.Tables[0].Select("qItemName='" + this.m_clsUtilities.EncryptString(foundItem.Value_1.ToLower()) + "' AND qItemFoundInArea <> 'Cookies'");
                             //if item does not exist, then break this
                             if (result1.Length == 0)
                             {
@@ -894,8 +894,8 @@ namespace ScanEngine.Core
                 }
                 else if (foundItem.PackedType == cEnums.ePackedType.CompressedZip)
                 {
-                    // Unlike the file routine, this lookup compares the plain lower-cased path in
-                    // quotes.
+                    // Unlike the file routine, this lookup compares the plain lower-cased path, not
+                    // its encrypted form.
                     DataRow[] result = this.m_sqliteClass.oDsUpdate.Tables[0].Select("qItemName='" + foundItem.Value_1.ToLower() + "' AND qItemFoundInArea <> 'Cookies'");
                     if (result.Length == 0)
                     {
