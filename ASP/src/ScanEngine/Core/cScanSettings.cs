@@ -184,7 +184,6 @@ namespace ScanEngine.Core
                 this.oSQLiteFunc.deleteData("DROP TABLE IF EXISTS `ShieldList`;");
                 this.CreateTable("ShieldList");
             }
-            this.CreateTable("LaunchSetting");
             // Every check above shares one connection. It is closed here and replaced by a fresh,
             // unopened connection built from the same string, so later calls start from a closed
             // connection.
@@ -218,7 +217,6 @@ namespace ScanEngine.Core
             { "ScanLogDetails", "ScanDate TEXT, FoundItem INTEGER, FixedCount INTEGER, LogPath TEXT, DBVersion INTEGER, MaxSeverityLevel INTEGER, ObjectScanned INTEGER, TimeElapsed TEXT, ScanEngineVersion TEXT, ScanType TEXT" },
             { "Setting", "AutoScan INTEGER, AutoUpdate INTEGER, AutoLaunch INTEGER, ScanCompressed INTEGER, ExitOnClose INTEGER, LanguagePref INTEGER, AutoSendLogs INTEGER, LogSendDate TEXT, IsLogSend INTEGER" },
             { "UpdateSetting", "AutoUpdate INTEGER" },
-            { "LaunchSetting", "AutoLaunch INTEGER" },
             { "ProxySetting", "ProxySettingOK INTEGER DEFAULT 1, UseProxy INTEGER, AutoDetectProxyIE INTEGER, ProxyIPAddress TEXT, ProxyPort INTEGER, UseAuthentication INTEGER, UserName TEXT, Password TEXT" },
             { "ShieldList", "ShieldName INTEGER, ShieldEnum TEXT, ShieldState INTEGER" },
             { "ShieldEventList", "rowid INTEGER PRIMARY KEY AUTOINCREMENT, ShieldName INTEGER, Allowed INTEGER, Path TEXT" },
@@ -312,15 +310,15 @@ namespace ScanEngine.Core
                 {
                     oUtils.WriteToFile("Delete older Records started");
                     // Only the newest 20 log rows are kept. With 23 rows, num3 is 3, and the 3
-                    // earliest by ScanDate are removed along with their log files on disk.
+                    // earliest are removed along with their log files on disk.
                     uint num2 = function.getCount("ScanLogDetails", "");
                     if (num2 > 20)
                     {
                         uint num3 = num2 - 20;
                         List<int> list = new List<int>();
-                        // ScanDate holds the text from DateTime.Now.ToString(), so "earliest"
-                        // follows the sort order of that text.
-                        DataSet set = function.SelectData(string.Concat(new object[] { "Select LogPath, rowid from ScanLogDetails order by ScanDate limit ", num3, " OFFSET 0" }));
+                        // ScanDate holds the text from DateTime.Now.ToString(), whose order is not the
+                        // dates' order, so "earliest" follows the rows' order, as the last scan does.
+                        DataSet set = function.SelectData(string.Concat(new object[] { "Select LogPath, rowid from ScanLogDetails order by rowid limit ", num3, " OFFSET 0" }));
                         for (int i = 0; i < set.Tables[0].Rows.Count; i++)
                         {
                             string path = set.Tables[0].Rows[i]["LogPath"].ToString();
@@ -956,7 +954,7 @@ namespace ScanEngine.Core
                     uint max = this.oSQLiteFunc.getMax("Setting", "rowid");
                     if (max > 0)
                     {
-                        this.oSQLiteFunc.deleteData(string.Format("update UpdateSetting SET AutoUpdate = {0} where rowid = '{1}'", AutoUpdate, max));
+                        this.oSQLiteFunc.deleteData(string.Format("update Setting SET AutoUpdate = {0} where rowid = '{1}'", AutoUpdate, max));
                     }
                     else
                     {
@@ -983,7 +981,7 @@ namespace ScanEngine.Core
                     uint max = this.oSQLiteFunc.getMax("Setting", "rowid");
                     if (max > 0)
                     {
-                        this.oSQLiteFunc.deleteData(string.Format("update LaunchSetting SET AutoLaunch = {0} where rowid = '{1}'", AutoLaunch, max));
+                        this.oSQLiteFunc.deleteData(string.Format("update Setting SET AutoLaunch = {0} where rowid = '{1}'", AutoLaunch, max));
                     }
                     else
                     {
