@@ -206,18 +206,18 @@ namespace ScanEngine.Utils
 			string SYSTEMROOT = @"c:\windows";
 			string WIN_EXPLORER = @"c:\windows\explorer.exe";
 			string IEXPLOREPATH = @"c:\program files (x86)";
-			string ODBCCONFPATH = @"c:\windows";
+			string ODBCCONFPATH = @"c:\windows\odbcconf.exe";
 			string REPLPATH1 = string.Empty;
 			string REPLPATH2 = string.Empty;
 			string REPLPATH3 = string.Empty;
 			string REPLPATH4 = string.Empty;
-			string ODBCCONFWOW64PATH = @"c:\windows";
+			string ODBCCONFWOW64PATH = @"c:\windows\syswow64\odbcconf.exe";
 			string REPLPATH5 = string.Empty;
 			string REPLPATH6 = string.Empty;
 			string REPLPATH7 = string.Empty;
 			string REPLPATH8 = string.Empty;
 			string REPLPATH9 = string.Empty;
-			string EDGERUNNERPATH = @"c:\windows";
+			string EDGERUNNERPATH = @"c:\windows\system32\edgerunner.exe";
 		#endregion
 	}
 }
