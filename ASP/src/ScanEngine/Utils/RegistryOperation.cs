@@ -108,12 +108,16 @@ namespace ScanEngine.Utils
             if (RegOpenKeyExW(GetRootKey(area[0]), pieceOfPath, 0, KEY_READ | KEY_QUERY_VALUE | samDesiredValue, out hKey) == Success)
             {
                 UInt32 type;
-                // The value is read into a 100-character buffer; the return code of the query is
-                // ignored, so a failed or too-large read still returns whatever the buffer holds,
-                // often an empty string.
+                // The value is read into a 100-character buffer; a longer value gives MoreData and
+                // the size it needs, and is read again into a buffer of that size. A missing value
+                // gives an empty string.
                 var strRegValueBuffer = new StringBuilder(100);
                 int bufferSize = strRegValueBuffer.Capacity;
-                RegQueryValueEx_DllImport(hKey, strData, 0, out type, strRegValueBuffer, ref bufferSize);
+                if (RegQueryValueEx_DllImport(hKey, strData, 0, out type, strRegValueBuffer, ref bufferSize) == MoreData)
+                {
+                    strRegValueBuffer = new StringBuilder(bufferSize);
+                    RegQueryValueEx_DllImport(hKey, strData, 0, out type, strRegValueBuffer, ref bufferSize);
+                }
                 return strRegValueBuffer.ToString();
             }
 
@@ -151,7 +155,12 @@ namespace ScanEngine.Utils
             uint lpType;
             StringBuilder strRegValueBuffer = new StringBuilder(100);
             int intBufferSize = strRegValueBuffer.Capacity;
-            RegQueryValueEx_DllImport(RegistryHandle, ValueName, 0, out lpType, strRegValueBuffer, ref intBufferSize);
+            // A value longer than the buffer is read again into a buffer of the size it needs.
+            if (RegQueryValueEx_DllImport(RegistryHandle, ValueName, 0, out lpType, strRegValueBuffer, ref intBufferSize) == MoreData)
+            {
+                strRegValueBuffer = new StringBuilder(intBufferSize);
+                RegQueryValueEx_DllImport(RegistryHandle, ValueName, 0, out lpType, strRegValueBuffer, ref intBufferSize);
+            }
             return strRegValueBuffer.ToString();
         }
         #endregion
