@@ -566,9 +566,8 @@ public class OleDbFunction
         {
             s_pppath = (val);
         }
-        // Ordinal and case-sensitive: after the lower-casing above, "\PROGRAM FILES" matches only
-        // if the path was empty and skipped that block.
-        s_pppath = s_pppath.Replace(MyUserProfile36, @"\" + sXManageConstant.MYDRIVE);
+        // The path is lower case here, so the folder is matched in lower case.
+        s_pppath = s_pppath.Replace(MyUserProfile36.ToLower(), @"\" + sXManageConstant.MYDRIVE);
         // Ordinal Replace after lower-casing, so it matches only when MyUsers contains no
         // upper-case letters.
         s_pppath = s_pppath.Replace(sFileManageConstant.MyUsers, sFileConstantValue.USERPROFILE);
