@@ -49,6 +49,38 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void SQliteFunctionReadsMaxAndTimeAndBindsDates()
+        {
+            cSQliteFunction oSQL = new cSQliteFunction();
+            oSQL.CreateConnection(m_Dir, "t.db", false, true);
+            oSQL.SelectData("CREATE TABLE Items (Id INTEGER, Seen TEXT)");
+            byte[] aTypes = { (byte)cSQliteFunction.DataType.Number, (byte)cSQliteFunction.DataType.DateTime };
+            Assert.Equal(1u, oSQL.insertData("Items", new[] { "Id", "Seen" }, aTypes, new[] { "150000", "2026-01-31 10:00:00" }));
+            Assert.Equal(150000u, oSQL.getSpywareMax("Items", "Id"));
+            Assert.Single(oSQL.SelectData("SELECT Id FROM Items", "Seen = @Seen", new[] { "Seen" }, new[] { aTypes[1] }, new[] { "2026-01-31 10:00:00" }).Tables[0].Rows);
+            Assert.InRange(oSQL.getDateTime(), DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+            Assert.InRange(oSQL.getDateTime(1), DateTime.Now.AddMinutes(-1), DateTime.Now.AddMinutes(1));
+        }
+
+        [Fact]
+        public void DataSetUpdateAfterAFailedOneIsWritten()
+        {
+            cSQliteFunction oSQL = new cSQliteFunction();
+            oSQL.CreateConnection(m_Dir, "t.db", false, true);
+            oSQL.SelectData("CREATE TABLE Items (Name TEXT UNIQUE)");
+            oSQL.oConnection = new System.Data.SQLite.SQLiteConnection(oSQL.DatabaseConnectionString);
+            oSQL.FillBlankDataSet("SELECT * FROM Items");
+            oSQL.oDsUpdate.Tables[0].Rows.Add("a.exe");
+            oSQL.oDsUpdate.Tables[0].Rows.Add("a.exe");
+            Assert.False(oSQL.UpdateViaDataSet());
+
+            oSQL.FillBlankDataSet("SELECT * FROM Items");
+            oSQL.oDsUpdate.Tables[0].Rows.Add("b.exe");
+            Assert.True(oSQL.UpdateViaDataSet());
+            Assert.Equal(1u, oSQL.getCount("Items", "Name"));
+        }
+
+        [Fact]
         public void IniValuesAreWrittenAndReadBack()
         {
             string sIni = Path.Combine(m_Dir, "t.ini");
@@ -112,6 +144,9 @@ namespace Security.Tests
             string sPath = Path.Combine(Path.GetFullPath(Path.GetTempPath()), "x.exe");
             new cFileCacheManager().ValidateFilePath(ref sPath);
             Assert.StartsWith("%TEMP%", sPath);
+            // The placeholder form keeps the separator after the folder.
+            Assert.EndsWith("\\TEMP\\x.exe", new cFileCacheManager().CheckForEnvVars(Path.Combine(Path.GetTempPath(), "x.exe")));
+            Assert.Equal(@"c:\windows\odbcconf.exe", new cFileCacheManagerNew().ReplaceConstants(@"C:\Windows/odbcconf.exe"));
         }
 
         [Fact]

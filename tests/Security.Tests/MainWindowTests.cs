@@ -254,5 +254,13 @@ namespace Security.Tests
                 oForm.Dispose();
             });
         }
+
+        [Fact]
+        public void TrackingPixelUrlHasEveryPlaceFilled()
+        {
+            string sUrl = frmMain.ReturnFormattedPixelURL("scan");
+            Assert.Contains("&el=scan&", sUrl);
+            Assert.DoesNotContain("{", sUrl);
+        }
     }
 }

@@ -126,6 +126,38 @@ namespace Security.Tests
             });
         }
 
+        [Fact]
+        public void WindowShield_SavedDenyOfAHomePageRevertsTheStartPage()
+        {
+            const string MAIN = @"Software\Microsoft\Internet Explorer\Main";
+            object oOld;
+            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(MAIN))
+            {
+                oOld = oKey.GetValue(ucWindowShield.IEHOME_VALUETOWATCH);
+                oKey.SetValue(ucWindowShield.IEHOME_VALUETOWATCH, "http://start.example/");
+            }
+            try
+            {
+                OnMainForm(oMain =>
+                {
+                    cGlobal.oScanSettings.AddShieldEvent(cEnums.eShieldType.IEHomePageMonitor, (int)cEnums.AllowOrDenyOption.AllowOption.Deny, "http://start.example/");
+                    oMain.oWindowShieldUI.ShowNag(new KeyValuePair<string, string>("main", "http://start.example/"), cEnums.eShieldType.IEHomePageMonitor);
+                });
+                using (RegistryKey oKey = Registry.CurrentUser.OpenSubKey(MAIN))
+                    Assert.Equal(ucWindowShield.IEHOME_REVERT_VALUE, oKey.GetValue(ucWindowShield.IEHOME_VALUETOWATCH));
+            }
+            finally
+            {
+                using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(MAIN))
+                {
+                    if (oOld == null)
+                        oKey.DeleteValue(ucWindowShield.IEHOME_VALUETOWATCH, false);
+                    else
+                        oKey.SetValue(ucWindowShield.IEHOME_VALUETOWATCH, oOld);
+                }
+            }
+        }
+
         private static string[] States(ucWebProtection oWeb)
         {
             return Field<DataGridView>(oWeb, "DGVextensionList").Rows.Cast<DataGridViewRow>().Select(r => ((ucWebProtection.cWPItem)r.DataBoundItem).wpstatusEng).ToArray();

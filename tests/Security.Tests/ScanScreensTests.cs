@@ -336,9 +336,15 @@ namespace Security.Tests
                         File.WriteAllText(arFiles[i], "MZ" + i);
                         oMain.oScannerUI.oScanEngine.DFinalResultList[m_Id + i] = new List<cFoundItems> { NewItem(m_Id + i, cEnums.eScanArea.FileSystem, arFiles[i]) };
                     }
-                    oMain.oScannerUI.TotalItemCount = 2;
-                    oMain.oScannerUI.CleanStart();
+                    // A file found inside an archive, gone by the clean; its archive is not to be
+                    // quarantined whole (the question is answered No).
+                    cFoundItems oPacked = NewItem("z" + m_Id, cEnums.eScanArea.FileSystem, (sDir + "/c.zip/c.exe").Replace('/', '\\'));
+                    oPacked.PackedType = cEnums.ePackedType.CompressedZip;
+                    oMain.oScannerUI.oScanEngine.DFinalResultList["z" + m_Id] = new List<cFoundItems> { oPacked };
+                    oMain.oScannerUI.TotalItemCount = 3;
+                    Assert.Single(CloseModals<cMessageBox>(() => oMain.oScannerUI.CleanStart()));
                     Assert.DoesNotContain(arFiles, File.Exists);
+                    Assert.Equal(cEnums.eActionType.Quarantine, oPacked.ActionPerformed);
 
                     oMain.ShowScreen(3, 3, true);
                     oMain.oQuarantineUI.LoadQuarantineList();

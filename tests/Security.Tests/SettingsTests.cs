@@ -10,6 +10,7 @@ using Microsoft.Win32;
 using Microsoft.Win32.TaskScheduler;
 using ScanEngine;
 using ScanEngine.Core;
+using ScanEngine.Data;
 using ScanEngine.Utils;
 using Xunit;
 
@@ -94,6 +95,9 @@ namespace Security.Tests
             m_Settings.LanguageID = (int)cEnums.LanguageIdentifier.ASO_LANG_FRENCH;
             Assert.True(m_Settings.SaveGeneralSettings());
             Assert.True(m_Settings.SaveGeneralSettings(true, false, true, true, false, 5));
+            // The update and start-up options saved on their own.
+            Assert.True(m_Settings.SaveUpdateSettings(1));
+            Assert.True(m_Settings.SaveAutoLaunchSettings(0));
             Assert.True(m_Settings.SetInternetSettings(true, false, "10.0.0.1", 8080, true, "o'neil", "secret"));
             cGlobal.oAssetManager.ScanType = cEnums.eScanType.CustomScan;
             cGlobal.oAssetManager.ScanRegistry = true;
@@ -108,7 +112,7 @@ namespace Security.Tests
             // The program on its next start.
             cScanSettings oRead = new cScanSettings();
             oRead.ShowGeneralSettings();
-            Assert.True(oRead.AutoScan && !oRead.AutoUpdate && oRead.AutoLaunch && oRead.ScanCompressedFile && !oRead.ExitOnClose);
+            Assert.True(oRead.AutoScan && oRead.AutoUpdate && !oRead.AutoLaunch && oRead.ScanCompressedFile && !oRead.ExitOnClose);
             Assert.Equal(5, oRead.LanguagePref);
             Assert.True(oRead.UseProxy && !oRead.AutoDetectIESettings && oRead.UseAuthenication);
             Assert.Equal(new object[] { "10.0.0.1", 8080, "o'neil", "secret" }, new object[] { oRead.IPAddress, oRead.Port, oRead.UserName, oRead.Passoword });
@@ -191,6 +195,27 @@ namespace Security.Tests
             {
                 Thread.CurrentThread.CurrentCulture = oCulture;
             }
+        }
+
+        [Fact]
+        public void ScanLogHistoryDeletesTheOldestLogsWhateverTheirDatesText()
+        {
+            string sLogDir = Directory.CreateDirectory(Path.Combine(m_Dir, "months")).FullName;
+            for (int i = 1; i <= 21; i++)
+            {
+                File.WriteAllText(Path.Combine(sLogDir, "scan" + i + ".log"), "log");
+                m_Settings.SaveLastScanLogDetails(Path.Combine(sLogDir, "scan" + i), i, 0, false, 2, 100, "00:01", "1.0", cEnums.eScanType.QuickScan);
+                // The first 20 scans were saved on 30 September and 1 October, in the culture's text.
+                if (i == 20)
+                {
+                    cSQliteFunction oSQL = new cSQliteFunction();
+                    oSQL.CreateConnection(Path.Combine(new CUtils().getAppDataApplicationPath(), "user.db"));
+                    oSQL.deleteData("update ScanLogDetails set ScanDate = case when LogPath like '%scan1.log' then '9/30/2026 10:00:00 AM' else '10/1/2026 10:00:00 AM' end");
+                }
+            }
+
+            Assert.False(File.Exists(Path.Combine(sLogDir, "scan1.log")));
+            Assert.Equal(20, Enumerable.Range(2, 20).Count(i => File.Exists(Path.Combine(sLogDir, "scan" + i + ".log"))));
         }
 
         [Fact]

@@ -183,6 +183,19 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void RunValueWhoseKeyIsGoneStaysDisabledInItsBackup()
+        {
+            SetRunValue(m_Exe);
+            cStartupManager oManager = new cStartupManager();
+            oManager.DisableItem(Find(oManager, cSMGlobal.eScheduleLocation.Registry));
+            var oDisabled = Find(oManager, cSMGlobal.eScheduleLocation.Registry);
+            oDisabled.RestoredPath = @"hkey_current_user\software\" + m_Id;
+
+            Assert.Equal(cSMGlobal.eResult.FAIL, oManager.EnableItem(oDisabled));
+            Assert.Equal(cSMGlobal.eCurrentStatus.Disabled, Find(oManager, cSMGlobal.eScheduleLocation.Registry).Status);
+        }
+
+        [Fact]
         public void RemoveOfDisabledRunValueDeletesItsBackup()
         {
             SetRunValue(m_Exe);
@@ -213,6 +226,25 @@ namespace Security.Tests
 
             Assert.True(oManager.RemoveItem(Find(oManager, cSMGlobal.eScheduleLocation.Path)));
             Assert.False(File.Exists(sLink));
+        }
+
+        [Fact]
+        public void DisablingAShortcutMovesThatFileAloneWhenAnotherNameHoldsIt()
+        {
+            string sLink = MakeShortcut(), sOther = Path.Combine(m_AllStartup, "old" + m_Id + ".lnk");
+            File.Copy(sLink, sOther);
+            try
+            {
+                cStartupManager oManager = new cStartupManager();
+                Assert.Equal(cSMGlobal.eResult.SUCCESS, oManager.DisableItem(Find(oManager, cSMGlobal.eScheduleLocation.Path)));
+                Assert.True(File.Exists(Path.Combine(m_AllBackups, m_Id + ".lnk")));
+                Assert.True(File.Exists(sOther));
+            }
+            finally
+            {
+                File.Delete(sOther);
+                File.Delete(Path.Combine(m_AllBackups, "old" + m_Id + ".lnk"));
+            }
         }
 
         [Fact]
