@@ -107,18 +107,8 @@ namespace ScanEngine.Utils
             // The handle is stored in the hKey field and is never closed here.
             if (RegOpenKeyExW(GetRootKey(area[0]), pieceOfPath, 0, KEY_READ | KEY_QUERY_VALUE | samDesiredValue, out hKey) == Success)
             {
-                UInt32 type;
-                // The value is read into a 100-character buffer; a longer value gives MoreData and
-                // the size it needs, and is read again into a buffer of that size. A missing value
-                // gives an empty string.
-                var strRegValueBuffer = new StringBuilder(100);
-                int bufferSize = strRegValueBuffer.Capacity;
-                if (RegQueryValueEx_DllImport(hKey, strData, 0, out type, strRegValueBuffer, ref bufferSize) == MoreData)
-                {
-                    strRegValueBuffer = new StringBuilder(bufferSize);
-                    RegQueryValueEx_DllImport(hKey, strData, 0, out type, strRegValueBuffer, ref bufferSize);
-                }
-                return strRegValueBuffer.ToString();
+                // The value is read as GetRegValue reads it; a missing value gives an empty string.
+                return GetRegValue(hKey, strData);
             }
 
             // Null means the key could not be opened; an absent value under an open key yields a
