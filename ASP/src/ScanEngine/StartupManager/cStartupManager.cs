@@ -1541,8 +1541,8 @@ namespace ScanEngine.StartupManager
                                         this.ItemRunning(this, strItemName, ref bAction);
                                     }
 
-                                    // If the handler declines, nothing is moved, yet SUCCESS is
-                                    // still returned below.
+                                    // If the handler declines, or none is attached, nothing is
+                                    // moved and FAIL is returned below.
                                     if (bAction)
                                     {
                                         // The process is killed before the move, because the file
@@ -1557,7 +1557,7 @@ namespace ScanEngine.StartupManager
                                     File.Move(sFilename, strFilename);
                                 }
 
-                                nStatus = cSMGlobal.eResult.SUCCESS;
+                                nStatus = (pid == 0 || bAction) ? cSMGlobal.eResult.SUCCESS : cSMGlobal.eResult.FAIL;
                                 break;
                             }
 
@@ -1619,7 +1619,7 @@ namespace ScanEngine.StartupManager
                                         File.Move(sFilename, strFilename);
                                     }
 
-                                    nStatus = cSMGlobal.eResult.SUCCESS;
+                                    nStatus = (pid == 0 || bAction) ? cSMGlobal.eResult.SUCCESS : cSMGlobal.eResult.FAIL;
                                     break;
                                 }
 
