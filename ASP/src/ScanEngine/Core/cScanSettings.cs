@@ -55,7 +55,7 @@ namespace ScanEngine.Core
             this.oUtils = new CUtils();
             this.oTaskScheduler = new cTaskScheduler();
             this.sRegPathForStartup = string.Format(@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", new object[0]);
-            this.sReg64PathForContextMenu = string.Format(@"*\shell\", new object[0]);
+            this.sReg64PathForContextMenu = string.Format(@"*\", new object[0]);
             this.sStartupValueName = cGlobal.STARTUP_NAME;
             this.sStartupValueName_ChkStartup = cGlobal.STARTUP_NAME_CHKSTARTUP;
             this._LanguageDetails = new List<cLanguageSettings>();
