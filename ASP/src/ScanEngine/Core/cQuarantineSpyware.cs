@@ -1947,17 +1947,19 @@ namespace ScanEngine.Core
                         break;
 
                     case RegistryValueKind.DWord:
-                        // DWord values are written with the default number formatting of the boxed
-                        // value.
-                        resultString = string.Format(@"""{0}""=dword:{1}", RegValueName, RegValue);
+                        // DWord values are written as eight hex digits, as the .reg format reads
+                        // them; for example 16 gives "name"=dword:00000010.
+                        resultString = string.Format(@"""{0}""=dword:{1:x8}", RegValueName, RegValue);
                         break;
 
                     case RegistryValueKind.ExpandString:
-                        resultString = string.Format(@"""{0}""=hex(2):{1}", RegValueName, RegValue);
+                        // Expand strings and multi strings are written as the hex pairs of their
+                        // UTF-16 text, each string ending in a null, as the .reg format reads them.
+                        resultString = string.Format(@"""{0}""=hex(2):{1}", RegValueName, BitConverter.ToString(Encoding.Unicode.GetBytes(RegValue + "\0")).Replace("-", ","));
                         break;
 
                     case RegistryValueKind.MultiString:
-                        resultString = string.Format(@"""{0}""=hex(7):{1}", RegValueName, RegValue);
+                        resultString = string.Format(@"""{0}""=hex(7):{1}", RegValueName, BitConverter.ToString(Encoding.Unicode.GetBytes(string.Join("\0", (string[])RegValue) + "\0\0")).Replace("-", ","));
                         break;
 
                     case RegistryValueKind.String:
@@ -1968,7 +1970,7 @@ namespace ScanEngine.Core
 
                     case RegistryValueKind.Unknown:
                         // Unknown kinds are written in the same dword form as DWord values.
-                        resultString = string.Format(@"""{0}""=dword:{1}", RegValueName, RegValue);
+                        resultString = string.Format(@"""{0}""=dword:{1:x8}", RegValueName, RegValue);
                         break;
 
                 }
