@@ -331,6 +331,33 @@ namespace Security.Tests
         }
 
         [Fact]
+        public void QuarantineBacksUpRegistryValuesInRegFileForm()
+        {
+            string sKey = @"Software\sec-reg-" + Guid.NewGuid().ToString("N");
+            using (RegistryKey oKey = Registry.CurrentUser.CreateSubKey(sKey))
+            {
+                oKey.SetValue("d", 16, RegistryValueKind.DWord);
+                oKey.SetValue("e", @"c:\x", RegistryValueKind.ExpandString);
+                oKey.SetValue("m", new[] { "a", "b" }, RegistryValueKind.MultiString);
+            }
+            try
+            {
+                string sFile = Path.Combine(m_Dir, "_#_HKEY_VALUE.reg-tmp");
+                cQuarantineSpyware oQuarantine = new cQuarantineSpyware();
+                foreach (string sValue in new[] { "d", "e", "m" })
+                    Assert.True(oQuarantine.Backup_Restore_Registry(sFile, true, @"current_user\" + sKey, sValue));
+                string sText = File.ReadAllText(sFile);
+                Assert.Contains("\"d\"=dword:00000010", sText);
+                Assert.Contains("\"e\"=hex(2):63,00,3A,00,5C,00,78,00,00,00", sText);
+                Assert.Contains("\"m\"=hex(7):61,00,00,00,62,00,00,00,00,00", sText);
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(sKey);
+            }
+        }
+
+        [Fact]
         public void RemovingTheWholeIgnoreListWithNoOneToConfirmIsCancelled()
         {
             string sIgnoreDb = Path.Combine(new CUtils().getAppDataApplicationPath(), Source.SCF_IGNORE);

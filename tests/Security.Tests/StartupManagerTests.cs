@@ -11,8 +11,8 @@ namespace Security.Tests
 {
     /// <summary>
     /// The startup manager as ucStartupManager and frmAddStartupProgram drive it: the list, add,
-    /// disable/enable and remove, on Run values (HKCU), all-users startup-folder shortcuts and
-    /// logon tasks (the Task Scheduler stand-in) that each test makes and removes.
+    /// disable/enable and remove, on Run values (HKCU), all-users startup-folder shortcuts and files,
+    /// and logon tasks (the Task Scheduler stand-in) that each test makes and removes.
     /// </summary>
     public class StartupManagerTests : IDisposable
     {
@@ -244,6 +244,31 @@ namespace Security.Tests
             {
                 File.Delete(sOther);
                 File.Delete(Path.Combine(m_AllBackups, "old" + m_Id + ".lnk"));
+            }
+        }
+
+        [Fact]
+        public void RunningStartupFileIsKeptAndNotDisabledWhenTheUserDeclines()
+        {
+            string sFile = Path.Combine(m_AllStartup, m_Id);
+            File.Copy("/bin/sleep", sFile);
+            System.Diagnostics.Process oProcess = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(sFile, "60") { UseShellExecute = false });
+            try
+            {
+                // The item as ucStartupManager passes it from its grid row (the listed command, the
+                // lower-cased path, isn't found on a case-sensitive file system).
+                cSMGlobal.STARTUP_PROGRAM oItem = new cSMGlobal.STARTUP_PROGRAM { Item = m_Id, SchedulePath = m_AllStartup, ScheduleLocation = cSMGlobal.eScheduleLocation.Path, Status = cSMGlobal.eCurrentStatus.Enabled };
+                cStartupManager oManager = new cStartupManager();
+                oManager.ItemRunning += (object sender, string strItem, ref bool bAction) => bAction = false;
+                Assert.Equal(cSMGlobal.eResult.FAIL, oManager.DisableItem(oItem));
+                Assert.True(File.Exists(sFile));
+            }
+            finally
+            {
+                oProcess.Kill();
+                oProcess.WaitForExit();
+                File.Delete(sFile);
+                File.Delete(Path.Combine(m_AllBackups, m_Id));
             }
         }
 
